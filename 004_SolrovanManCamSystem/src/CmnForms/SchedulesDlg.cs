@@ -1,0 +1,47 @@
+using System.Collections.Generic;
+using System.Windows.Forms;
+using languageApi;
+using Solrovan.AirSchedule;
+using Solrovan.ManCamSystem.Objects;
+
+namespace Solrovan.ManCamSystem.CmnForms
+{
+    public partial class SchedulesDlg : Form
+    {
+        public SchedulesDlg(uint scheduleId)
+        {
+            InitializeComponent();
+
+            this.UpdateSchedulesList(scheduleId);
+        }
+
+        void UpdateSchedulesList(uint scheduleId)
+        {
+            List<Schedule> l = new List<Schedule>();
+
+            foreach ( IScheduleFolder folder in ScheduleManager.GetScheduleFolders(true) )
+            {
+                l.Add(new Schedule(folder));
+            }
+
+            this.schedulesList.ValueMember   = "Id";
+			this.schedulesList.DisplayMember = "Name";
+			this.schedulesList.DataSource    = l;
+
+			if ( l.Count > 0 )
+			{
+			    // Selecting by Id picks nothing visible when no schedule has that Id; the list
+			    // stays bound either way.
+			    this.schedulesList.SelectedValue = scheduleId;
+			}
+        }
+
+        /// <summary>
+        /// Returns null when nothing is selected, for example when no schedule folders exist.
+        /// </summary>
+        public Schedule GetSelectedSchedule()
+        {
+        	return (Schedule)this.schedulesList.SelectedItem;
+        }
+    }
+}

@@ -1,0 +1,33 @@
+namespace Solrovan.ManCamSystem.Objects
+{
+    /// <summary>
+    /// Plain id and name holder for a physical device, used as an ICustomItem.
+    /// </summary>
+    public class PhysDevice : ICustomItem
+    {
+        private string id;
+        private string name;
+
+        public PhysDevice()
+        {
+        }
+
+        public PhysDevice(string id, string name)
+        {
+            this.id = id;
+            this.name = name;
+        }
+
+        public string Id
+        {
+            get { return id; }
+            set { id = value; }
+        }
+
+        public string Name
+        {
+            get { return name; }
+            set { name = value; }
+        }
+    }
+}

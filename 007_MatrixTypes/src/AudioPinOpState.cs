@@ -1,0 +1,15 @@
+using System;
+
+namespace MatrixTypes
+{
+    /// <summary>
+    /// Stored as a number in the "OperationState" value.
+    /// </summary>
+    [Flags]
+    public enum AudioPinOpState
+    {
+        stateUndefined = 0,
+        stateOffline = 0x0001,
+        stateOnline = 0x0002,
+    }
+}

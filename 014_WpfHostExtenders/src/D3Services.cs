@@ -1,0 +1,92 @@
+using System;
+using D3API.Common.Plugin;
+using NetHelpers.Localized;
+using Solrovan.Plugins;
+using Solrovan.Helpers;
+using Solrovan.Sys;
+using Solrovan.SolrovanEnvironment;
+using Microsoft.Practices.Unity;
+using WpfHost.Core;
+using WpfHost.Interfaces;
+using System.IO;
+
+
+
+namespace WpfHost.Extenders
+{
+    /// <summary>
+    /// Plugin that starts the configured services in one separate process when the host creates it.
+    /// </summary>
+    [LocalizedDisplayName("PluginName", typeof(Properties.ServicesResource))]
+    [LocalizedDescription("txt_D3ServicesDescription", typeof(Properties.ServicesResource))]
+    [Extender("ServicePlugins")]
+    public class D3Services:BasePlugin
+    {
+
+      
+
+        private const string DebugId = "D3ServicePluginLog";
+        private UnityContainer Container;
+
+        public D3Services()
+        {
+            DebugLog.Register(DebugId, "d3 service plugin", true);
+        }
+
+        D3ServicesSettings Settings;
+        protected override void OnCreate()
+        {
+            base.OnCreate();
+
+            var nd = SolrovanEnvironment.ConfigurationImpl.GetSettingsNode(typeof(D3ServicesSettings));
+            Settings = D3ServicesSettings.Deserialize(nd.FindNode("ServicesToStart"));
+
+            // With no stored settings or an empty list, no container is built and no process is
+            // started.
+            if (Settings == null || Settings.D3Parameter == null) return;
+            if (Settings.D3Parameter.Count == 0) return;
+
+            // Registered as a singleton so MainLoader and ServiceController share one
+            // ErrorHandlingService.
+            Container = new UnityContainer();
+            Container.RegisterType<ErrorHandlingService>(Singleton());
+            var MainLoader = Container.Resolve<MainLoader>();
+            
+            // Only checked entries are joined, e.g.
+            // "D3Services/localhost/8000/PlayerService;D3Services/localhost/8001/ScheduleService",
+            // with the last ';' trimmed. If nothing is checked, the process still starts, with an
+            // empty parameter string.
+            string Parametr = string.Empty;
+            foreach (var service in Settings.D3Parameter)
+            {
+                if (service.CheckState == false) continue;
+                Parametr += service.ConName + "/";
+                Parametr += service.Host + "/";
+                Parametr += service.Port.ToString() + "/";
+                Parametr += service.Name + ";"; 
+            }
+            HostStartupInfo info = new HostStartupInfo()
+            {
+               FullAssemblyPath = Path.GetFullPath(@"..\D3\D3\EXE\Release\ServicesModelProcess.exe"),
+               MainClass = "ServicesModelProcess.StarterService",
+               Parameters = Parametr.TrimEnd(';')
+            };     
+               
+            MainLoader.LoadServiceCommand.Execute(info);  
+        }
+
+        protected override void OnShutdown()
+        {
+            // Container is null when OnCreate returned early.
+            if (Container != null)
+                Container.Dispose();
+
+            base.OnShutdown();
+        }
+
+        private static ContainerControlledLifetimeManager Singleton()
+        {
+            return new ContainerControlledLifetimeManager();
+        }
+ }
+}

@@ -1,0 +1,19 @@
+using Solrovan;
+using System;
+
+namespace FZ77 {
+    public class SimpleElement : Element {
+        public SimpleElement(IMediaElem mediaElem) : base(mediaElem) {
+            // Keeps its own clone so later changes to the source element do not change this
+            // element.
+            MediaElem = (IMediaElem)((ICloneable)mediaElem).Clone();
+            Duration = mediaElem.GetDuration();
+        }
+
+        public IMediaElem MediaElem { get; private set; }
+
+        public uint DbId { get { return MediaElem.DbId; } }
+
+        public override TimeSpan Duration { get; set; }
+    }
+}

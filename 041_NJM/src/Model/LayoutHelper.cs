@@ -1,0 +1,36 @@
+using System.Collections.Generic;
+using System.Linq;
+
+namespace NJM.Model
+{
+    public static class LayoutHelper
+    {
+        /// <summary>
+        /// Reverse lookup of NextButtons: lists every button that links to btn_id, with that link's
+        /// AutoStart flag and the linking button's id.
+        /// </summary>
+        public static List<ButtonLink> GetPrevButtonArray(this ILayout layout, string btn_id)
+        {
+            var res = new List<ButtonLink>();
+
+            foreach (var item in layout.Pages)
+            {
+                foreach (var item2 in item.Buttons)
+                {
+                    // Self-links are skipped, and only the first link from each button to the
+                    // target is counted.
+                    if (item2.NextButtons != null && item2.Id != btn_id)
+                    {
+                        var link = item2.NextButtons.FirstOrDefault(x => x.BtnId == btn_id);
+                        if (link != null)
+                        {
+                            res.Add(new ButtonLink(item2.Id, link.AutoStart));
+                        }
+                    }
+                }
+            }
+
+            return res;
+        }
+    }
+}

@@ -1,0 +1,12 @@
+namespace MediaPlanner.ObjectModel
+{
+    /// <summary>
+    /// Values run from 0 to 3 in order.
+    /// </summary>
+    public enum CommitedOperations {
+        FirstOperation = 0,
+        SecondOperation = 1,
+        ThirdOperation = 2,
+        FourthOperation = 3
+    }
+}

@@ -1,0 +1,23 @@
+namespace MediaPlanner.ObjectModel
+{
+    /// <summary>
+    /// Вид применения скидки
+    /// </summary>
+    public enum DiscountApplyType
+    {
+        /// <summary>
+        /// Скидка
+        /// </summary>
+        Discount,
+
+        /// <summary>
+        /// Наценка
+        /// </summary>
+        Margin,
+
+        /// <summary>
+        /// Скидка не указано
+        /// </summary>
+        None
+    }
+}

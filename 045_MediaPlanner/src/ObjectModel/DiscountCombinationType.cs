@@ -1,0 +1,11 @@
+namespace MediaPlanner.ObjectModel
+{
+    /// <summary>
+    /// Whether discounts combine by adding or by multiplying.
+    /// </summary>
+    public enum DiscountCombinationType
+    {
+        Addition, // вычитать
+        Multiplication// умножить
+    }
+}

@@ -1,0 +1,18 @@
+namespace MediaPlanner.ObjectModel.GridCells
+{
+    /// <summary>
+    /// Состояние ячеки
+    /// </summary>
+    public enum CellState
+    {
+        /// <summary>
+        /// Не доступно к внесению сюжетов
+        /// </summary>
+        Disabled,
+
+        /// <summary>
+        /// Доступно к внесению сюжетов
+        /// </summary>
+        Empty
+    }
+}

@@ -1,0 +1,7 @@
+namespace MediaPlanner.ObjectModel.GridCells
+{
+    /// <summary>
+    /// Raised when a conflict check completes.
+    /// </summary>
+    public delegate void CheckConflictDone();
+}

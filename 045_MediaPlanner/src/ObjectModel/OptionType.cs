@@ -1,0 +1,18 @@
+namespace MediaPlanner.ObjectModel
+{
+    /// <summary>
+    /// Local or common scope for an option.
+    /// </summary>
+    public enum OptionType
+    {
+        /// <summary>
+        /// Локальная
+        /// </summary>
+        Local,
+
+        /// <summary>
+        /// Общая
+        /// </summary>
+        Common
+    }
+}

@@ -1,0 +1,11 @@
+namespace MediaPlanner.ObjectModel
+{
+    /// <summary>
+    /// Built-in XSLT or external processor.
+    /// </summary>
+    public enum ReportProcessorType
+    {
+        Xslt,
+        External
+    }
+}

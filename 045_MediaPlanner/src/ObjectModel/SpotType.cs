@@ -1,0 +1,28 @@
+namespace MediaPlanner.ObjectModel
+{
+    /// <summary>
+    /// Тип спота
+    /// </summary>
+    public enum SpotType
+    {
+        /// <summary>
+        /// Показ сюжета
+        /// </summary>
+        ShowSpot = 0,
+
+        /// <summary>
+        /// Спонсирование выпусков новостей
+        /// </summary>
+        SponsoringSpot = 1,
+
+        /// <summary>
+        /// Врезка в блоки
+        /// </summary>
+        DirectInclusionSpot = 2,
+
+        /// <summary>
+        /// Пользоватейский
+        /// </summary>
+        CustomSpot = 3
+    }
+}

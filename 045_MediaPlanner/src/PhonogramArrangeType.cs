@@ -1,0 +1,13 @@
+namespace MediaPlanner
+{
+    /// <summary>
+    /// How phonograms are handled when their position becomes invalid.
+    /// </summary>
+    public enum PhonogramArrangeType
+    {
+        DoNothig,
+        Delete,
+        MoveNearest,
+        MoveForward
+    }
+}

@@ -1,0 +1,13 @@
+using System;
+
+namespace D23API.Fields
+{
+    /// <summary>
+    /// Flags enum; currently only EnumerableValues is defined.
+    /// </summary>
+    [Flags]
+    public enum FieldOptions
+    {
+        EnumerableValues = 0x00000001,                // Поле содержит ограниченный список значений
+    }
+}

@@ -1,0 +1,14 @@
+namespace PodCasts.Infrastructure.Domain
+{
+    /// <summary>
+    /// Upload states, in the order they occur.
+    /// </summary>
+    public enum UploadStatus
+    {
+        NotStarted,
+        Starting,
+        Uploading,
+        Completed,
+        Failed
+    }
+}

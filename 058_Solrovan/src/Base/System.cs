@@ -1,0 +1,70 @@
+using System.ComponentModel;
+using System.Reflection;
+using Solrovan.Helpers;
+using D3API.Properties;
+
+namespace Solrovan.Base
+{
+    public static class Attributes
+    {
+        /// <summary>
+        /// Returns the first attribute only when it is a DescriptionAttribute, else the enum name;
+        /// any failure returns "Unknown".
+        /// </summary>
+        public static string GetEnumDescription(object obj)
+        {
+            try
+            {
+                object[] attrs = obj.GetType().GetField(obj.ToString()).GetCustomAttributes(false);
+                if (attrs.Length != 0)
+                {
+                    var description = attrs[0] as DescriptionAttribute;
+                    if (description != null)
+                        return description.Description;
+                }
+                return obj.ToString();
+            }
+            catch
+            {
+                return "Unknown";
+            }
+        }
+    }
+}
+
+namespace Solrovan
+{
+    public enum ActionResult
+    {
+        [LocalizedDescription("ActionResultError", typeof(Resources))]
+        Error = 0,
+        [LocalizedDescription("ActionResultSuccess", typeof(Resources))]
+        Success = 1,
+        [LocalizedDescription("ActionResultWithoutEffect", typeof(Resources))]
+        WithoutEffect = 2,
+        [LocalizedDescription("Undefined", typeof(Resources))]
+        Undefined = 3,
+    }
+
+    public enum AspectRatio
+    {
+        Ar4x3 = 0,
+        Ar16x9 = 1
+    }
+
+    public enum FileFormat
+    {
+        [LocalizedDescription("FileFormatXML", typeof(Resources))]
+        XML = 0,
+        [LocalizedDescription("FileFormatJSON", typeof(Resources))]
+        JSON = 1,
+        [LocalizedDescription("FileFormatTXT", typeof(Resources))]
+        TXT = 2,
+    }
+
+    public interface IDescription
+    {
+        string Title { get; }
+        string Description { get; }
+    }
+}

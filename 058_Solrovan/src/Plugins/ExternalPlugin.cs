@@ -1,0 +1,9 @@
+namespace Solrovan.Plugins
+{
+    public class ExternalPlugin
+    {
+        public ExternalPlugin()
+        {
+        }
+    }
+}

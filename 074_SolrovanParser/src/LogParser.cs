@@ -1,0 +1,483 @@
+using System;
+using System.Text.RegularExpressions;
+using System.Collections.Generic;
+using System.Diagnostics;
+using System.Data;
+
+namespace Solrovan.Parser
+{
+	/// <summary>
+	/// Signature of the progress callback: percent done, records counted, estimated total, and
+	/// whether the run has finished.
+	/// </summary>
+	public delegate void ProgressMethod(double percent, long count, double estimated_count, bool finished);
+
+	[Flags] 
+	public enum GettingData{List, DataTable};
+
+	public class LogParser
+	{
+		#region Constants
+
+		/// <summary>
+		/// Defaults that can be changed at run time. The constructors without an interval pass 100,
+		/// which equals INTERVAL_MS.
+		/// </summary>
+		public static int BUFFER_SIZE			= 1024;
+		public static int INTERVAL_MS			= 100; //ms
+		public static int NIGHT_INTERVAL_MINUTES= 10;		//min
+		public static int MAX_FIELDS_IN_RECORD	= 7;
+		public static int TABLE_FIELDS_COUNT	= 10;
+		
+		#endregion Constants
+		#region Fields
+
+		string pDurationRegExpFileName;
+
+		public InStatusJurnal StatusJurnalMethod = null;
+		public int Interval = INTERVAL_MS;
+
+		public bool IsDurationField = false;
+		public DurationRegExp DurationSelect = null;
+
+		public FilesHistory Files = null;
+		public ProgressMethod ProgressCallback = null;
+
+		#endregion Fields
+		#region Methods
+
+		/// <summary>
+		/// "as" gives null if GetData returns nothing or something that is not a list.
+		/// </summary>
+		public List<RecordData> DataByPeriod(DateTime begin, DateTime end, StringFilterGroup expressions, System.Threading.ManualResetEvent stop_event)
+		{
+			object obj = GetData(null, begin, end, expressions, stop_event, null, GettingData.List);
+			return obj as List<RecordData>;
+		}
+		
+		public List<RecordData> DataByPeriod(List<RecordData> datalist, DateTime begin, DateTime end, StringFilterGroup expressions, System.Threading.ManualResetEvent stop_event)
+		{
+			object obj = GetData(datalist, begin, end, expressions, stop_event, null, GettingData.List);
+			return obj as List<RecordData>;
+		}
+
+		public List<RecordData> DataByPeriod(List<RecordData> datalist, DateTime begin, DateTime end, StringFilterGroup expressions, System.Threading.ManualResetEvent stop_event, GettingRecord rec_method)
+		{
+			object obj = GetData(datalist, begin, end, expressions, stop_event, rec_method, GettingData.List);
+			return obj as List<RecordData>;
+		}
+
+		public List<RecordData> DataByAll(System.Threading.ManualResetEvent stop_event)
+		{
+			return DataByAll(null, stop_event);
+		}
+
+		/// <summary>
+		/// The locals are passed crosswise, so GetData receives MinValue as begin and MaxValue as
+		/// end, which covers every time.
+		/// </summary>
+		public List<RecordData> DataByAll(List<RecordData> datalist, System.Threading.ManualResetEvent stop_event)
+		{
+			DateTime begin	= DateTime.MaxValue;
+			DateTime end	= DateTime.MinValue;
+
+			object obj = GetData(datalist, end, begin, null, stop_event, null, GettingData.List);
+			return obj as List<RecordData>;
+		}
+
+		public List<RecordData> DataByAll(List<RecordData> datalist, System.Threading.ManualResetEvent stop_event, GettingRecord rec_method)
+		{
+			DateTime begin	= DateTime.MaxValue;
+			DateTime end	= DateTime.MinValue;
+
+			object obj = GetData(datalist, end, begin, null, stop_event, rec_method, GettingData.List);
+			return obj as List<RecordData>;
+		}
+
+		public DataTable DataTableByPeriod(DateTime begin, DateTime end, StringFilterGroup expressions, System.Threading.ManualResetEvent stop_event)
+		{
+			return DataTableByPeriod(null, begin, end, expressions, stop_event, string.Empty);
+		}
+
+		public DataTable DataTableByPeriod(DataTable datatable, DateTime begin, DateTime end, StringFilterGroup expressions, System.Threading.ManualResetEvent stop_event)
+		{
+			return DataTableByPeriod(datatable, begin, end, expressions, stop_event, string.Empty);
+		}
+
+		/// <summary>
+		/// Returns null if GetData gives null or sql_where fails in DataTable.Select. With a
+		/// non-empty sql_where, the matching rows are copied into a new table that has the same
+		/// column names and types but no keys or constraints. The table GetData returned is then
+		/// cleared, and the new table is returned in its place.
+		/// </summary>
+		public DataTable DataTableByPeriod(DataTable datatable, DateTime begin, DateTime end, StringFilterGroup expressions, System.Threading.ManualResetEvent stop_event, string sql_where)
+		{
+			// BeginLoadData turns off notifications, index upkeep and constraints while rows are
+			// loaded. EndLoadData turns them back on and checks the constraints.
+			if (datatable != null)
+				datatable.BeginLoadData();
+
+			object obj = GetData(datatable, begin, end, expressions, stop_event, null, GettingData.DataTable);
+
+			if (datatable != null)
+				datatable.EndLoadData();
+
+			if(obj == null)
+				return null;
+
+			// This cast throws if GetData returns something other than a DataTable.
+			DataTable datatbl = (DataTable) obj;
+
+			if (datatbl != null && sql_where != string.Empty)
+			{
+				DataTable __dt = new DataTable(datatbl.TableName);
+				foreach (DataColumn column in datatbl.Columns)
+					__dt.Columns.Add(column.ColumnName, column.DataType);
+
+				DataRow[] rows = null;
+				DataRow[] rows2 = null;
+
+
+				try
+				{
+					rows2 = datatbl.Select(sql_where);
+					rows = rows2;
+
+					for (int z = 0; z < rows.Length; z++)
+					{
+						DataRow dataRow = rows[z];
+						__dt.Rows.Add(dataRow.ItemArray);
+					}
+
+				}
+				catch (Exception)
+				{
+					return null;
+				}
+
+				datatbl.Clear();
+				return __dt;
+			}
+			return datatbl;
+		}
+
+		/// <summary>
+		/// The full time range with no filter group and no stop event.
+		/// </summary>
+		public DataTable DataTableByAll()
+		{
+			string sql_where = string.Empty;
+			return DataTableByPeriod(null, DateTime.MinValue, DateTime.MaxValue, null, null, sql_where);
+		}
+
+		public DataTable DataTableByAll(string sql_where)
+		{
+			return DataTableByPeriod(null, DateTime.MinValue, DateTime.MaxValue, null, null, sql_where);
+		}
+
+		public DataTable DataTableByAll(StringFilterGroup expressions)
+		{
+			string sql_where = string.Empty;
+			return DataTableByPeriod(null, DateTime.MinValue, DateTime.MaxValue, expressions, null, sql_where);
+		}
+
+		public DataTable DataTableByAll(StringFilterGroup expressions, string sql_where)
+		{
+			return DataTableByPeriod(null, DateTime.MinValue, DateTime.MaxValue, expressions, null, sql_where);
+
+		}
+
+		public DataTable DataTableByAll(DataTable datatable, StringFilterGroup expressions, string sql_where)
+		{
+			return DataTableByPeriod(datatable, DateTime.MinValue, DateTime.MaxValue, expressions, null, sql_where);
+		}
+
+
+		public DataTable DataTableByAll(System.Threading.ManualResetEvent stop_event)
+		{
+			string sql_where = string.Empty;
+			return DataTableByPeriod(null, DateTime.MinValue, DateTime.MaxValue, null, stop_event, sql_where);
+		}
+
+		public DataTable DataTableByAll(System.Threading.ManualResetEvent stop_event, string sql_where)
+		{
+			return DataTableByPeriod(null, DateTime.MinValue, DateTime.MaxValue, null, stop_event, sql_where);
+		}
+
+		public DataTable DataTableByAll(DataTable datatable, System.Threading.ManualResetEvent stop_event, string sql_where)
+		{
+			return DataTableByPeriod(datatable, DateTime.MinValue, DateTime.MaxValue, null, stop_event, sql_where);
+		}
+
+		public DataTable DataTableByAll(DataTable datatable, System.Threading.ManualResetEvent stop_event, StringFilterGroup expressions)
+		{
+			string sql_where = string.Empty;
+			return DataTableByPeriod(datatable, DateTime.MinValue, DateTime.MaxValue, expressions, stop_event, sql_where);
+		}
+
+		public DataTable DataTableByAll(DataTable datatable, System.Threading.ManualResetEvent stop_event, StringFilterGroup expressions, string sql_where)
+		{
+			return DataTableByPeriod(datatable, DateTime.MinValue, DateTime.MaxValue, expressions, stop_event, sql_where);
+
+		}
+
+		#endregion methods
+		#region private
+
+		/// <summary>
+		/// Reads a duration in milliseconds from the row using DurationSelect.Groups and writes it
+		/// into columns 9 and 10. Each group maps a field to a regex. Fields cast to int are used
+		/// as column indices. The first group that yields a duration wins.
+		/// </summary>
+		private ValueType GetDuration(DataRow row)
+		{
+			if(!IsDurationField && DurationSelect == null && row.Table.Columns.Count != 10)
+				return null;
+
+			ValueType duration = null;
+
+			foreach(SortedList<Fields, Regex> list in DurationSelect.Groups)
+			{
+				bool condition = true;
+				for(int n = 0; n < list.Count; n ++)
+				{
+					if(!condition)
+					{
+						duration = null;
+						break;
+					}
+
+					// Fields.Unknown entries are skipped.
+					Fields field = list.Keys[n];
+					if(field != Fields.Unknown)
+					{
+						Regex reg = list.Values[n];
+			
+						// Non-message fields act only as conditions. A failed condition is noticed
+						// at the start of the next step, where it discards the duration and leaves
+						// the group.
+						if(field != Fields.Message)
+							condition = reg.IsMatch(row[(int)field].ToString());
+						else
+						{
+							// Only the named group "duration" is read, and when there are several
+							// matches the last one wins. Text that is missing or not an int gives
+							// null.
+							foreach(Match match in reg.Matches(row[(int)field].ToString()))
+							{
+								GroupCollection gc = match.Groups;
+								try
+								{
+									duration = int.Parse(gc["duration"].Value);
+								}
+								catch(Exception)
+								{
+									duration = null;
+								}
+							}
+						}
+					}
+				}
+
+				if(duration != null)
+					break;
+			}
+			if(duration != null)
+			{
+				// Column 10 gets the start time, which is the record time in column 4 minus the
+				// duration. For example, 12:00:05.000 with a duration of 1500 gives 12:00:03.500.
+				row[9] = duration;
+				DateTime current_datetime = (DateTime) row[4];
+				TimeSpan diff = TimeSpan.FromMilliseconds((int)duration);
+				DateTime before_datetime = current_datetime.Subtract(diff);
+				row[10] = before_datetime;
+			}
+			return duration;
+		}
+
+		/// <summary>
+		/// Returns false when the container for data_in is null, when the filter group is empty, or
+		/// when the message type has no EventLogEntryType. Returns true when the record is stored
+		/// or is skipped by the filter. by_fields must hold at least 6 entries; index 6 (user) is
+		/// optional.
+		/// </summary>
+		private bool RecordAnalyze(List<RecordData> list, DataTable table, string record, string file_name, string computer_name, string source_name, string[] by_fields, int begin, int end, DateTime datetime, StringFilterGroup expressions, GettingRecord rec_method, GettingData data_in)
+		{
+			if((list == null && data_in == GettingData.List) || (table == null && data_in == GettingData.DataTable))
+				return false;
+
+			if(expressions != null && expressions.IsEmpty)
+				return false;
+			
+			DataRow data_row;
+			// With no filter group, every record is treated as Information.
+			MessagesType msg_type = MessagesType.Information;
+
+			if (expressions != null)
+			{
+				// The source-name filter runs before Result, so records from other sources are
+				// never classified.
+				if(expressions.IsFilterBySourceNames)
+					if(!expressions.FilterBySourceNames.Contains(source_name))
+						return true;
+
+				msg_type = expressions.Result(record);
+
+				if (msg_type == MessagesType.Exclude)
+					return true;
+				if(!expressions.GettingError && msg_type == MessagesType.Error)
+					return true;
+				if(!expressions.GettingWarning && msg_type == MessagesType.Warning)
+					return true;
+				if(!expressions.GettingInformation && msg_type == MessagesType.Information)
+					return true;
+				if(msg_type == MessagesType.Unknown)	
+					return true;
+			}
+
+			string date_time_str	= by_fields[0];
+			string category			= by_fields[3];
+			// Empty fields are stored as "(unknown)" instead of an empty string.
+			if(category == string.Empty)
+				category = "(unknown)";
+			string event_id			= by_fields[4];
+			if(event_id == string.Empty)
+				event_id = "(unknown)";
+			string message			= by_fields[5];
+			if (message == string.Empty)
+				message = "(unknown)";
+
+            string user = null;
+            if (by_fields.Length >= 7)
+                user    = by_fields[6]; 
+			if(user == null || user == string.Empty)
+				user = "(unknown)";
+
+            EventLogEntryType entry_type;
+            switch (msg_type)
+            {
+                case MessagesType.Error:
+                    entry_type = EventLogEntryType.Error;
+                    break;
+                case MessagesType.Warning:
+                    entry_type = EventLogEntryType.Warning;
+                    break;
+                case MessagesType.Information:
+                    entry_type = EventLogEntryType.Information;
+                    break;
+                default:
+                    return false;
+            }
+            if (data_in == GettingData.List)
+            {
+                RecordData rec_data = new RecordData(date_time_str, source_name, datetime, category, event_id, message, user, entry_type);
+
+                // The callback sees the record before it is added to the list.
+                if (rec_method != null)
+                    rec_method(rec_data);
+
+                list.Add(rec_data);
+            }
+            else if (data_in == GettingData.DataTable)
+            {
+                // Columns 0 to 8 are filled here. When IsDurationField is true, GetDuration also
+                // writes columns 9 and 10, so the table then needs at least 11 columns.
+                data_row = table.NewRow();
+                data_row[0] = computer_name;
+                data_row[1] = source_name;
+                data_row[2] = entry_type.ToString();
+                data_row[3] = date_time_str;
+                data_row[4] = datetime;
+                data_row[5] = category;
+                data_row[6] = event_id;
+                data_row[7] = message;
+                data_row[8] = user;
+
+                if (IsDurationField)
+                    GetDuration(data_row);
+
+                table.Rows.Add(data_row);
+            }
+            return true;
+        }
+
+		private void AppendInJurnal(string infostr, string source_name, int event_id, EventLogEntryType msg_type, bool fatal)
+		{
+			// Without a StatusJurnalMethod the message is dropped.
+			if(StatusJurnalMethod != null)
+			{
+				JurnalMessage jm = new JurnalMessage(infostr, source_name, event_id, msg_type, fatal);
+				StatusJurnalMethod(jm);
+			}
+		}
+
+		void Initialization(InStatusJurnal method, int interval, string duration_regexp_filename, FilesHistory files, bool clear_positions)
+		{
+			ProgressCallback		= null;
+
+			DurationSelect			= null;
+			// Going through the property sets IsDurationField and DurationSelect. An empty name
+			// turns duration reading off.
+			DurationRegExpFileName	= duration_regexp_filename;
+		
+			StatusJurnalMethod		= method;
+			Interval				= interval;
+
+			Files					= files;
+			// Saved file positions are cleared only when clear_positions is true and files is not
+			// null.
+			if(files != null && clear_positions)
+				files.ClearAllPositions();
+			}
+
+		public LogParser(InStatusJurnal method, int interval, string duration_regexp_filename, FilesHistory files, bool clear_positions)
+		{
+			Initialization(method, interval, duration_regexp_filename, files, clear_positions);
+		}
+		public LogParser(InStatusJurnal method, int interval, FilesHistory files, bool clear_positions)
+		{
+			Initialization(method, interval, string.Empty, files, clear_positions);
+		}
+		public LogParser(InStatusJurnal method, FilesHistory files, bool clear_positions)
+		{
+			Initialization(method, 100, string.Empty, files, clear_positions);
+		}
+		public LogParser(FilesHistory files, bool clear_positions)
+		{
+			Initialization(null, 100, string.Empty, files, clear_positions);
+		}
+		public LogParser()
+		{
+			Initialization(null, 100, string.Empty, null, true);
+		}
+
+		#endregion private
+		#region Properties
+
+		public string DurationRegExpFileName
+		{
+			get
+			{
+				return pDurationRegExpFileName;
+			}
+			set
+			{
+				DurationSelect = null;
+				// File.Exists returns false for null, empty or invalid paths instead of throwing,
+				// so those values turn duration reading off.
+				IsDurationField = System.IO.File.Exists(value);
+				if(!IsDurationField)
+				{
+					pDurationRegExpFileName = string.Empty;
+				}
+				else
+				{
+					pDurationRegExpFileName = value;
+					DurationSelect = new DurationRegExp(value);
+				}
+			}
+		}
+		#endregion properties
+
+	}
+}

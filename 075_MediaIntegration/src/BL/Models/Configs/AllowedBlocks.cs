@@ -1,0 +1,3 @@
+namespace MediaIntegration.BL.Models.Configs
+{
+}

@@ -1,0 +1,13 @@
+namespace ValueRemoteSource.Client.Model
+{
+	/// <summary>
+	/// NotChanged is the last member, so a default value is Inserted rather than NotChanged.
+	/// </summary>
+	public enum NodeState
+	{
+		Inserted,
+		Updated,
+		Deleted,
+		NotChanged
+	}
+}

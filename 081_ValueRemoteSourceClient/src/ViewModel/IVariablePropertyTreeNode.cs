@@ -1,0 +1,10 @@
+namespace ValueRemoteSource.Client.ViewModel
+{
+	/// <summary>
+	/// Full value text kept beside the shortened Value.
+	/// </summary>
+	interface IVariablePropertyTreeNode
+	{
+		string PreviousValue { get; set; }
+	}
+}

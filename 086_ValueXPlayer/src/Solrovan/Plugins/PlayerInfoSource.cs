@@ -1,0 +1,7 @@
+namespace Solrovan.Plugins {
+	/// <summary>
+	/// Marker class
+	/// </summary>
+	class PlayerInfoSource {
+	}
+}

@@ -1,0 +1,56 @@
+using System;
+
+namespace Solrovan.Serialization
+{
+
+	using System.Xml.Serialization;
+
+
+	public class BaseSerializing
+	{
+		/// <summary>
+		/// An existing file is deleted first, so CreateNew does not throw.
+		/// </summary>
+		public void Save(string filename)
+		{
+
+            XmlSerializer xs = new XmlSerializer(GetType());
+			if (System.IO.File.Exists(filename))
+				System.IO.File.Delete(filename);
+            using (System.IO.FileStream fs = new System.IO.FileStream(filename, System.IO.FileMode.CreateNew))
+            {
+                xs.Serialize(fs, this);
+            }
+		}
+		/// <summary>
+		/// Returns null when the file is absent or when reading fails for any reason. DTDs and
+		/// external resolving are turned off for the reader.
+		/// </summary>
+		public static object Load(string filename, Type type)
+		{
+            object oj = null;
+            XmlSerializer xs = new XmlSerializer(type);
+            if (!System.IO.File.Exists(filename))
+                return null;
+            using (System.IO.FileStream fs = new System.IO.FileStream(filename, System.IO.FileMode.Open))
+            {
+                try
+                {
+                    System.Xml.XmlReaderSettings settings = new System.Xml.XmlReaderSettings();
+                    settings.DtdProcessing = System.Xml.DtdProcessing.Prohibit;
+                    settings.XmlResolver = null;
+                    using (System.Xml.XmlReader reader = System.Xml.XmlReader.Create(fs, settings))
+                    {
+                        oj = xs.Deserialize(reader);
+                    }
+                }
+                catch
+                {
+                    oj = null;
+                }
+            }
+			
+			return oj;
+		}
+	}
+}
