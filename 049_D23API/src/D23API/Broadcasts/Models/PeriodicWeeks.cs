@@ -6,6 +6,7 @@ namespace D23API.Broadcasts.Models
     public enum PeriodicWeeks
     {
         WeekAny,
+        Every = WeekAny,
         Week1,
         Week2,
         Week3,
