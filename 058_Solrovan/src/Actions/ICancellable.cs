@@ -1,0 +1,8 @@
+namespace Solrovan.Actions
+{
+    public interface ICancellable
+    {
+        void Cancel();
+        bool IsCancelRequested { get; }
+    }
+}

@@ -1,0 +1,7 @@
+namespace Solrovan.Plugins
+{
+    public interface ISampleExportInterface
+    {
+        void Do();
+    }
+}

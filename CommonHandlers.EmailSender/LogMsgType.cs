@@ -1,0 +1,9 @@
+namespace CommonHandlers.EmailSender
+{
+    public enum LogMsgType
+    {
+        ERROR,
+        WARN,
+        INFO,
+    }
+}
