@@ -54,7 +54,7 @@ namespace NetHelpers
         /// Collects every attribute from the property and from all same-named interface properties;
         /// duplicates across sources are kept.
         /// </summary>
-        public static IEnumerable<T> GetAttributesIncludeInterfaces<T>( PropertyInfo prop_info ) where T : Attribute
+        public static IEnumerable<T> GetAttributesIncludeInterfaces<T>( this PropertyInfo prop_info ) where T : Attribute
         {
 
             var type = prop_info.ReflectedType;
