@@ -1,0 +1,112 @@
+using System.Collections.Generic;
+using System.ComponentModel;
+using System.Resources;
+using System.Runtime.InteropServices;
+using System.Runtime.Serialization;
+using System.Threading;
+using NetHelpers.Compile;
+using NetHelpers.Localized;
+using NetHelpers.Serialization;
+using Xunit;
+
+namespace NetHelpers.Tests
+{
+    public interface ICalc
+    {
+        int Add(int a, int b);
+    }
+
+    public enum Speed
+    {
+        [EnumDisplayName("Mode_Fast", typeof(TestResources))]
+        Fast,
+        Slow
+    }
+
+    public class MeterSettings
+    {
+        [LocalizedDisplayName("Prop_Name", "Tests")]
+        [LocalizedDescription("Prop_Desc", "Tests")]
+        [LocalizedCategory("Prop_Cat", "Tests")]
+        public int Level { get; set; }
+    }
+
+    [StructLayout(LayoutKind.Sequential, Pack = 1)]
+    public struct Header
+    {
+        public short Kind;
+        public int Length;
+    }
+
+    [DataContract]
+    public class Item
+    {
+        [DataMember] public string Name;
+    }
+
+    public class NetHelpers043Tests
+    {
+        [Fact]
+        public void LocalizedAttributesReadRegisteredResources()
+        {
+            var manager = new ResourceManager(typeof(TestResources));
+            LocalizedDisplayNameAttribute.SetResourceManager("Tests", manager);
+            LocalizedDescriptionAttribute.SetResourceManager("Tests", manager);
+            LocalizedCategoryAttribute.SetResourceManager("Tests", manager);
+
+            var prop = TypeDescriptor.GetProperties(typeof(MeterSettings))["Level"];
+
+            Assert.Equal("Level name", prop.DisplayName);
+            Assert.Equal("Level description", prop.Description);
+            Assert.Equal("Meter", prop.Category);
+        }
+
+        [Fact]
+        public void EnumDisplayNameGivesResourceText()
+        {
+            Assert.Equal("Fast mode", Speed.Fast.GetDisplayName());
+            Assert.Equal("Slow", Speed.Slow.GetDisplayName());
+        }
+
+        [Fact]
+        public void InlineCompilerImplementsInterfaceFromSnippet()
+        {
+            var calc = new InlineCompiler().CreateImplementation<ICalc>("return a * 10 + b;");
+            Assert.Equal(42, calc.Add(4, 2));
+        }
+
+        [Fact]
+        public void StructHelperRoundTrip()
+        {
+            var bytes = StructHelper.StructToByte(new Header { Kind = 7, Length = 1000 });
+            Assert.Equal(6, bytes.Length);
+            var back = StructHelper.ByteToStruct<Header>(bytes);
+            Assert.Equal(7, back.Kind);
+            Assert.Equal(1000, back.Length);
+        }
+
+        [Fact]
+        public void DataContractRoundTripThroughString()
+        {
+            var text = SerializationHelper.SerializeDataContractToString(new Item { Name = "jingle" });
+            var back = (Item)SerializationHelper.DeserializeDataContractFromString(typeof(Item), text);
+            Assert.Equal("jingle", back.Name);
+        }
+
+        [Fact]
+        public void EventsProxyDeliversEventsInOrder()
+        {
+            var proxy = EventsProxy.GetInstance();
+            var got = new List<int>();
+            var done = new ManualResetEventSlim();
+            List<IEventsQueue> handlers = null;
+            proxy.AddReferenceHandler<int>(ref handlers, (s, e) => { got.Add(e); if (e == 3) done.Set(); });
+            proxy.CallReferenceHandlers(handlers, this, 1);
+            proxy.CallReferenceHandlers(handlers, this, 2);
+            proxy.CallReferenceHandlers(handlers, this, 3);
+            Assert.True(done.Wait(5000));
+            EventsProxy.ReleaseInstance();
+            Assert.Equal(new[] { 1, 2, 3 }, got);
+        }
+    }
+}
