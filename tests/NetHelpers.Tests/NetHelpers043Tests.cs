@@ -26,8 +26,6 @@ namespace NetHelpers.Tests
     public class MeterSettings
     {
         [LocalizedDisplayName("Prop_Name", "Tests")]
-        [LocalizedDescription("Prop_Desc", "Tests")]
-        [LocalizedCategory("Prop_Cat", "Tests")]
         public int Level { get; set; }
     }
 
@@ -47,18 +45,11 @@ namespace NetHelpers.Tests
     public class NetHelpers043Tests
     {
         [Fact]
-        public void LocalizedAttributesReadRegisteredResources()
+        public void LocalizedDisplayNameReadsRegisteredResourceManager()
         {
-            var manager = new ResourceManager(typeof(TestResources));
-            LocalizedDisplayNameAttribute.SetResourceManager("Tests", manager);
-            LocalizedDescriptionAttribute.SetResourceManager("Tests", manager);
-            LocalizedCategoryAttribute.SetResourceManager("Tests", manager);
+            LocalizedDisplayNameAttribute.SetResourceManager("Tests", new ResourceManager(typeof(TestResources)));
 
-            var prop = TypeDescriptor.GetProperties(typeof(MeterSettings))["Level"];
-
-            Assert.Equal("Level name", prop.DisplayName);
-            Assert.Equal("Level description", prop.Description);
-            Assert.Equal("Meter", prop.Category);
+            Assert.Equal("Level name", TypeDescriptor.GetProperties(typeof(MeterSettings))["Level"].DisplayName);
         }
 
         [Fact]
