@@ -8,8 +8,6 @@ namespace Solrovan.Plugins
     using System.ComponentModel;
     using Solrovan.Helpers;
     using D3API.Common.Plugin;
-    using D23API.Common.Method;
-    using D23API.Common.Templates;
 
     /// <summary>
     /// Standard info about plugin component (virtual device)

@@ -6,8 +6,6 @@ using System.Xml.Serialization;
 using System.Threading;
 using TaskProgress;
 using Solrovan.Sys;
-using D23API.Common.Templates;
-using D23API.Common.Method;
 
 namespace Solrovan.ValueSafe
 {

@@ -35,6 +35,14 @@ namespace Solrovan.Events
 						return Implementation.Connect(target, notification_thread_name);
 				}
 
+				/// <summary>
+				/// One-argument form: the end point's name names the notification thread.
+				/// </summary>
+				public static IEventServerConnection Connect(IEventEndPoint target)
+				{
+						return Implementation.Connect(target, target.EventEndPointName);
+				}
+
 				public static void DisableLog(string evt_type, string sender, string receiver)
 				{
 						Implementation.DisableLog(evt_type, sender, receiver);

@@ -16,6 +16,14 @@ namespace Solrovan.Sys
 						Implementation.DoDbgLog(id, sub_id, data, event_log_type);
 				}
 
+				/// <summary>
+				/// Three-argument form: logged as plain text.
+				/// </summary>
+				public static void DoDbgLog(string id, string sub_id, string data)
+				{
+						DoDbgLog(id, sub_id, data, EVT_LOG_TYPE.DL_TEXT);
+				}
+
 				public static void Assert(bool condition, string message1, string message2)
 				{
 						Implementation.Assert(condition, message1, message2);

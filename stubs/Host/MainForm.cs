@@ -1,0 +1,87 @@
+// Stand-in for the native host's main window: a menu of the extension points' actions and a
+// tab for each window plug-in.
+using System;
+using System.Linq;
+using System.Windows.Forms;
+using Solrovan.Actions;
+using Solrovan.Plugins;
+
+namespace Host
+{
+    public class MainForm : Form
+    {
+        private readonly PluginHost _host;
+        private readonly TabControl _tabs = new TabControl { Dock = DockStyle.Fill };
+
+        public MainForm(PluginHost host)
+        {
+            _host = host;
+            Text = "Program host";
+            Width = 1024;
+            Height = 700;
+            var menu = new MenuStrip();
+            foreach (var point in host.Actions)
+            {
+                var item = new ToolStripMenuItem(point.Key);
+                foreach (var action in point.Value)
+                    item.DropDownItems.Add(new ToolStripMenuItem(action.Info.Title ?? action.Info.UID, null, (s, e) => Run(action)) { ToolTipText = action.Info.Description });
+                menu.Items.Add(item);
+            }
+            MainMenuStrip = menu;
+            Controls.Add(_tabs);
+            Controls.Add(menu);
+            Load += (s, e) => ShowWindows();
+        }
+
+        private void ShowWindows()
+        {
+            foreach (var site in _host.Plugins.ToList())
+            {
+                var window = site.Plugin as IWindow;
+                if (window == null)
+                    continue;
+                var page = new TabPage(site.UniqueId);
+                _tabs.TabPages.Add(page);
+                if (!window.CreateChildWnd(page))
+                {
+                    page.Text += " (failed)";
+                    continue;
+                }
+                window.SetWindowPosSize(0, 0, page.ClientSize.Width, page.ClientSize.Height);
+                page.Resize += (s, e) => window.SetWindowPosSize(0, 0, page.ClientSize.Width, page.ClientSize.Height);
+            }
+            foreach (var error in _host.Errors)
+                Console.Error.WriteLine(error);
+        }
+
+        private void Run(IAction action)
+        {
+            try
+            {
+                if (action.CanDo(null, null))
+                    action.Do(null, null);
+                else
+                    MessageBox.Show(this, "The action can't be run here.", action.Info.Title);
+            }
+            catch (Exception ex)
+            {
+                MessageBox.Show(this, ex.GetBaseException().Message, action.Info.Title);
+            }
+        }
+
+        protected override void OnFormClosing(FormClosingEventArgs e)
+        {
+            foreach (var window in _host.Plugins.Select(p => p.Plugin).OfType<IWindowPlugin>())
+            {
+                if (!window.CanDestroyWindow())
+                {
+                    e.Cancel = true;
+                    return;
+                }
+            }
+            foreach (var window in _host.Plugins.Select(p => p.Plugin).OfType<IWindow>())
+                window.DestroyWindow();
+            base.OnFormClosing(e);
+        }
+    }
+}
