@@ -43,7 +43,7 @@ namespace Solrovan.Sys
 		/// Shows a dialog for choosing library items of the given media type; the chosen ids are
 		/// written back through dst_array, so the caller's array reference is replaced.
 		/// </summary>
-		bool BrowseForDbItems(int gui_owner_hwnd, Solrovan.MediaType type, ref int[] dst_array);
+		bool BrowseForDbItems(int gui_owner_hwnd, Solrovan.MediaType type, out int[] dst_array);
 
 		/// <summary>
 		/// Shorter overload without flags or preselected categories; selected_type and dst_array

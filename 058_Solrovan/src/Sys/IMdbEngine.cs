@@ -35,11 +35,11 @@ namespace Solrovan.Sys
         }
 
         /// <summary>
-        /// dst_array is passed by ref and may be replaced with the selected ids.
+        /// dst_array is an out parameter and receives the selected ids.
         /// </summary>
-        public static bool BrowseForDbItems(int gui_owner_hwnd, MediaType type, ref int[] dst_array)
+        public static bool BrowseForDbItems(int gui_owner_hwnd, MediaType type, out int[] dst_array)
         {
-            return Implementation.BrowseForDbItems(gui_owner_hwnd, type, ref dst_array);
+            return Implementation.BrowseForDbItems(gui_owner_hwnd, type, out dst_array);
         }
 
         /// <summary>
