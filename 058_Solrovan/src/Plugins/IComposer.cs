@@ -3,7 +3,7 @@ using System;
 namespace Solrovan.Plugins
 {
     [AttributeUsage(AttributeTargets.Property | AttributeTargets.Parameter, AllowMultiple = false)]
-    public class Importing : Attribute
+    public class Importing : System.Attribute
     {
         public Importing()
         {
@@ -15,7 +15,7 @@ namespace Solrovan.Plugins
     /// instance is reused.
     /// </summary>
     [AttributeUsage(AttributeTargets.Class, AllowMultiple = false)]
-    public class Exporting : Attribute
+    public class Exporting : System.Attribute
     {
         public Type ExportType { get; private set; }
         public bool Singleton { get; private set; }

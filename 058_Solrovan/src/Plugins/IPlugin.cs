@@ -7,7 +7,7 @@ namespace Solrovan.Plugins
     /// Declares a type the plugin needs; one attribute per required type.
     /// </summary>
     [AttributeUsage(AttributeTargets.Class, AllowMultiple = true)]
-    public class DependsFrom : Attribute
+    public class DependsFrom : System.Attribute
     {
         Type _RequiredType;
         public Type RequiredType

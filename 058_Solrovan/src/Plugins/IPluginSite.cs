@@ -8,7 +8,7 @@ namespace Solrovan.Plugins
     /// Binds a class to a named extension point; a class may carry several.
     /// </summary>
     [AttributeUsage(AttributeTargets.Class, AllowMultiple = true)]
-    public class Extender : Attribute
+    public class Extender : System.Attribute
     {
         private string _ExtensionPointName;
         public Extender(string extention_point_name)
