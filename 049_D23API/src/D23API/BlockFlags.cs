@@ -8,6 +8,7 @@ namespace D23API
     [Flags]
     public enum BlockFlags : uint
     {
+        BF_NONE                      = 0x00000000,
         BF_NOLATE                    = 0x00000001,
         BF_NOEARL                    = 0x00000004,
         BF_SPLIT_BLK                 = 0x00000008,
@@ -35,6 +36,17 @@ namespace D23API
         BF_REGIONAL                  = 0x00010000,
         BF_MAIN_IN_REGION            = 0x00020000,
         BF_DISABLE_UPDATE_REGION     = 0x00040000,
+
+        // Names 038 (D3API.Common.ScheduleBlockHelper) uses. The precision flags are the
+        // not-late/not-early and split bits; the three fixed-time modes are the three time-fix
+        // bits of BF_TIME_MASK (the plain one for the default mode, every hour).
+        FIX_TIME_NOT_LATER           = BF_NOLATE,
+        FIX_TIME_NOT_EARLIER         = BF_NOEARL,
+        FIX_CUT_BLOCKS               = BF_SPLIT_BLK,
+        FIX_CUT_PHRASES              = BF_SPLIT_PH,
+        BF_FIX_TIME_EVERY_HOUR       = BF_TIME_FIX,
+        BF_FIX_TIME_ON_RADIO_AUTO    = BF_ETIME_FIX,
+        BF_FIX_TIME_ON_INTERVAL      = BF_NTIME_FIX,
     }
 
     /// <summary>
@@ -44,6 +56,7 @@ namespace D23API
     [Flags]
     public enum BlockRetrFlags : uint
     {
+        BRF_NONE                     = 0x0000,
         BRF_DTMF_ONLY                = 0x0004,  // Ждать только DTMF сигнал для продолжения работы блока после команды "Ждать".
         BRF_SKIP_FIRST_ON_DTMF       = 0x0008,  // Ждать первого попадания на DTMF сигнал в начале блока.
         BRF_RETR                     = 0x0010,  // Повторять ролик заполнения интервала.
@@ -54,5 +67,15 @@ namespace D23API
         BRF_SPLIT_BLK                = 0x0040,
         BRF_SPLIT_PH                 = 0x0080,
         BRF_SPLIT_MUS                = 0x0100,
+
+        // Names 038 (D3API.Common.ScheduleBlockHelper) uses. The cut flags are the split bits.
+        CUT_BLOCKS                   = BRF_SPLIT_BLK,
+        CUT_PHRASES                  = BRF_SPLIT_PH,
+        CUT_MUSIC                    = BRF_SPLIT_MUS,
+        // No bit above has these meanings; their values are not known from the tree, so they
+        // take bits this enum leaves unassigned.
+        START_BY_COMMAND_ONLY        = 0x0001,
+        SKIP_FIRST_JINGLE            = 0x0002,
+        NOT_START_BY_X_PLAYER        = 0x0200,
     }
 }
