@@ -14,10 +14,10 @@ namespace Solrovan
         uint DbId { get; set; }
         long ModifyFT { get; set; }
         uint SamplingFrequency { get; }
-        string Name { get; }
+        string Name { get; set; }
         string Comment { get; }
         string FileName { get; }
-        string IdNumber { get; }
+        string IdNumber { get; set; }
         /// <summary>
         /// Id of the element inside its schedule block.
         /// </summary>
@@ -65,7 +65,9 @@ namespace Solrovan
         List<AttributeValue> Category { get; set; }
         List<AttributeValue> Artist { get; set; }
         List<AttributeValue> Author { get; set; }
-        Markup CurrentMarkup { get; }
+        Markup CurrentMarkup { get; set; }
+        bool IsVideo { get; }
+        VideoFormat VideoFmt { get; }
         /// <summary>
         /// 7 days by 24 hours; true where the item may be aired.
         /// </summary>
@@ -74,7 +76,16 @@ namespace Solrovan
 
         List<Attribute> GetAttibutes();
         List<AttributeValue> GetAttibuteValues(Attribute attrib);
+        /// <summary>
+        /// Values of the attribute with this name; null when the item has none.
+        /// </summary>
+        List<AttributeValue> GetAttributeValuesByName(string name);
         void SetAttibuteValues(Attribute attribute, List<AttributeValue> attib_values);
+        /// <summary>
+        /// Property kept with the item by plug-ins (see DynamicData); null when not set.
+        /// </summary>
+        object GetProperty(string index);
+        void SetProperty(string index, object value);
         bool IsInRotation(long time);
         bool LoadFileInfo();
         /// <summary>

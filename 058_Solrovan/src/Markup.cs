@@ -9,9 +9,11 @@ namespace Solrovan
     public class Markup
     {
         /// <summary>
-        /// The marks 044 copies from the native label record, with the other names parts use for
-        /// them. 004 and 031 compute the run time from the same four marks, so their names pair
-        /// up: Start/CueIn, Load/FadeIn, FadeOutStart/FadeOut, FadeOutEnd/CueOut.
+        /// The marks 044 copies from the native label record (RollIn to Outro), with the other
+        /// names parts use for them. 004 and 031 compute the run time from the same four marks,
+        /// so their names pair up: Start/CueIn, Load/FadeIn, FadeOutStart/FadeOut,
+        /// FadeOutEnd/CueOut. The marks from CueOut on are set by parts only (048 writes the vocal,
+        /// overlap and sustain marks of imported items).
         /// </summary>
         public enum LabelId
         {
@@ -26,6 +28,12 @@ namespace Solrovan
             IntroDelay,
             Outro,
             CueOut,
+            StartVocal,
+            EndVocal,
+            OverlapStartFade,
+            OverlapEndFade,
+            SustainStart,
+            SustainEnd,
 
             CueIn = Start,
             Load = FadeIn,
@@ -48,12 +56,12 @@ namespace Solrovan
         }
 
         /// <summary>
-        /// Samples the item plays before the next one starts: the Start mark, to which the host
-        /// adds the next item's own start offset to find where this one ends.
+        /// Whole play length in samples (048 reads it as the whole duration right after setting
+        /// SmplTotalSize).
         /// </summary>
         public int Playtime
         {
-            get { return GetMark(LabelId.Start); }
+            get { return SmplTotalSize; }
         }
 
         public int GetMark(LabelId id)

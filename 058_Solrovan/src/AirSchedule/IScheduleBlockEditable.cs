@@ -18,6 +18,10 @@ namespace Solrovan.AirSchedule
         /// inserts it at the end). An in_block_id already in the block is refused.
         /// </summary>
         void InsertElement(IMediaElem elem, uint before_elem_id, uint in_block_id);
+        /// <summary>
+        /// The same, with a new id given by the host.
+        /// </summary>
+        void InsertElement(IMediaElem elem, uint before_elem_id);
         void RemoveElement(uint mediaElemId);
     }
 }

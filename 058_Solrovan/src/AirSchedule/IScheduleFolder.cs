@@ -10,5 +10,9 @@ namespace Solrovan.AirSchedule
     {
         ISchedule OpenSchedule(DateTime date);
         ISchedule OpenScheduleExclusive(DateTime date);
+        /// <summary>
+        /// Asks the host to open the coming days' schedules ahead of time.
+        /// </summary>
+        void AskOpenAhead();
     }
 }
