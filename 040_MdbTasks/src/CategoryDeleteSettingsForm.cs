@@ -49,7 +49,7 @@ namespace MdbTasks
         {
             var descriptions = from Enum value in Enum.GetValues(source)
                                let name = value.ToString()
-                               let attribute = Attribute.GetCustomAttribute(value.GetType().GetField(name), typeof(LocalizedDescriptionAttribute)) as LocalizedDescriptionAttribute
+                               let attribute = System.Attribute.GetCustomAttribute(value.GetType().GetField(name), typeof(LocalizedDescriptionAttribute)) as LocalizedDescriptionAttribute
                                select new
                                {
                                    ((DescriptionAttribute)attribute).Description,

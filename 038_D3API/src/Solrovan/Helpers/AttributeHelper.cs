@@ -12,7 +12,7 @@ namespace Solrovan.Helpers
         /// <typeparam name="AT">Attribute type</typeparam>
         /// <param name="src">Attribute source</param>
         /// <returns>Attribute object or null</returns>
-        public static AT SingleAttribute<AT>(Type src, bool inherit) where AT : Attribute
+        public static AT SingleAttribute<AT>(Type src, bool inherit) where AT : System.Attribute
         {
             // Returns the first match in reflection order; with several matching attributes, which
             // one is used is not specified.
@@ -22,7 +22,7 @@ namespace Solrovan.Helpers
             return attributes[0] as AT;
         }
 
-        public static VT SingleValue<AT, VT>(Type src, string prop_name, bool inherit) where AT : Attribute where VT : class
+        public static VT SingleValue<AT, VT>(Type src, string prop_name, bool inherit) where AT : System.Attribute where VT : class
         {
             AT attr = SingleAttribute<AT>(src, inherit);
             if (attr == null)

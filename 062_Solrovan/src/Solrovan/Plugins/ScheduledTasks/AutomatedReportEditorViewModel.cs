@@ -304,7 +304,7 @@ namespace Solrovan.Plugins.ScheduledTasks
             // binding. A value that lacks LocalizedDescriptionAttribute makes the cast result
             // null, and reading Description then throws.
             return Enum.GetValues(source).Cast<object>()
-                .Select(Value => new { Description = ((Solrovan.Helpers.LocalizedDescriptionAttribute)Attribute.GetCustomAttribute(Value.GetType().GetField(Value.ToString()), typeof(Solrovan.Helpers.LocalizedDescriptionAttribute))).Description, Value })
+                .Select(Value => new { Description = ((Solrovan.Helpers.LocalizedDescriptionAttribute)System.Attribute.GetCustomAttribute(Value.GetType().GetField(Value.ToString()), typeof(Solrovan.Helpers.LocalizedDescriptionAttribute))).Description, Value })
                 .ToList();
         }
 
