@@ -4,8 +4,8 @@ using System.Collections.Generic;
 namespace Solrovan
 {
     /// <summary>
-    /// A media library item, alone or as an element of a schedule block. Times are in
-    /// milliseconds, marks in samples. Category, Artist and Author, like GetAttibuteValues, give
+    /// A media library item, alone or as an element of a schedule block. StartTime, PlanStartTime
+    /// and PlanSize are in milliseconds. Category, Artist and Author, like GetAttibuteValues, give
     /// null when the item has no such value.
     /// </summary>
     public interface IMediaElem : IValueContainer, IVCSerializable, ICloneable, IDisposable

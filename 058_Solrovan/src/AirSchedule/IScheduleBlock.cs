@@ -5,8 +5,8 @@ namespace Solrovan.AirSchedule
 {
     /// <summary>
     /// A block of a schedule. Type holds a BlockType value, Flags a D23API.BlockFlags and
-    /// RetrFlags a D23API.BlockRetrFlags value; Time is the start in the day and the sizes are in
-    /// milliseconds. Elements yields IMediaElem items.
+    /// RetrFlags a D23API.BlockRetrFlags value; Time is the start in the day in milliseconds.
+    /// Elements yields IMediaElem items.
     /// </summary>
     public interface IScheduleBlock : IValueContainer, IVCSerializable, ICloneable
     {
