@@ -39,17 +39,14 @@ namespace HtmlConvertor
                                 // two-space gap.
                                 var maxLength = GetMaxTextLength(node, j);
                                 var value = GetText(column);
-                                // An empty cell writes no padding, so later cells in that row
-                                // shift left out of their column.
-                                if (!string.IsNullOrEmpty(value))
+                                // An empty cell is padded like any other, so later cells in
+                                // that row stay in their column.
+                                if (value.Length < maxLength)
                                 {
-                                    if (value.Length < maxLength)
-                                    {
-                                        value = value + new String(' ', maxLength - value.Length);
-                                    }
-                                    value = value + new String(' ', 2);
-                                    result += WebUtility.HtmlEncode(value);
+                                    value = value + new String(' ', maxLength - value.Length);
                                 }
+                                value = value + new String(' ', 2);
+                                result += WebUtility.HtmlEncode(value);
                             }
 
                             result += "\r\n";
