@@ -112,8 +112,24 @@ namespace Solrovan.Parser
 			return true;
 		}
 
+		/// <summary>
+		/// Writes the sets in the form LoadFromFile reads: one "FIELD = regex" line per entry, a
+		/// blank line between sets; Fields.Unknown entries are not written.
+		/// </summary>
 		public bool SaveInFile(string filename)
 		{
+			List<String> lines = new List<String>();
+			foreach (SortedList<Fields, Regex> set in this.Groups)
+			{
+				if (lines.Count > 0)
+					lines.Add(String.Empty);
+				foreach (KeyValuePair<Fields, Regex> entry in set)
+				{
+					if (entry.Key != Fields.Unknown)
+						lines.Add(String.Format("{0} = {1}", entry.Key.ToString().ToUpper(), entry.Value));
+				}
+			}
+			File.WriteAllLines(filename, lines.ToArray());
 			return true;
 		}
 

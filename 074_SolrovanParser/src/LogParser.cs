@@ -3,6 +3,9 @@ using System.Text.RegularExpressions;
 using System.Collections.Generic;
 using System.Diagnostics;
 using System.Data;
+using System.Globalization;
+using System.IO;
+using System.Text;
 
 namespace Solrovan.Parser
 {
@@ -400,6 +403,137 @@ namespace Solrovan.Parser
             }
             return true;
         }
+
+		/// <summary>
+		/// Reads the records written since the saved position of each file in Files, one line a
+		/// record with MAX_FIELDS_IN_RECORD tab-separated fields (date and time, source, type, group,
+		/// thread id, message, thread name), and stores those of the period begin..end that the filter
+		/// group takes into data (a List&lt;RecordData&gt; or a DataTable, a new one when null). A line
+		/// still being written (no line end yet) is left for the next run. Returns the list or table,
+		/// or null when a record could not be analysed.
+		/// </summary>
+		private object GetData(object data, DateTime begin, DateTime end, StringFilterGroup expressions, System.Threading.ManualResetEvent stop_event, GettingRecord rec_method, GettingData data_in)
+		{
+			List<RecordData> list = null;
+			DataTable table = null;
+			if (data_in == GettingData.List)
+				list = (data as List<RecordData>) ?? new List<RecordData>();
+			else
+				table = (data as DataTable) ?? CreateTable();
+			object result = (data_in == GettingData.List) ? (object)list : table;
+
+			if (Files == null)
+				return result;
+
+			string computer_name = Environment.MachineName;
+			if (expressions != null && expressions.IsFilterByMachineName && !expressions.FilterByMachineNames.Contains(computer_name))
+				return result;
+
+			string[] files = Files.GetFiles();
+			long total = 0;
+			foreach (string file in files)
+				total += Math.Max(0, new FileInfo(file).Length - Files.GetPosition(file));
+
+			long done = 0;
+			long count = 0;
+			DateTime last_progress = DateTime.Now;
+			byte[] buffer = new byte[BUFFER_SIZE];
+			bool stopped = false;
+
+			foreach (string file in files)
+			{
+				long line_start = Files.GetPosition(file);
+				try
+				{
+					using (FileStream fs = new FileStream(file, FileMode.Open, FileAccess.Read, FileShare.ReadWrite | FileShare.Delete, BUFFER_SIZE))
+					{
+						// A file shorter than its saved position was written anew.
+						if (line_start > fs.Length)
+							line_start = 0;
+						fs.Seek(line_start, SeekOrigin.Begin);
+
+						MemoryStream line = new MemoryStream();
+						int n;
+						while (!stopped && (n = fs.Read(buffer, 0, buffer.Length)) > 0)
+						{
+							long chunk_start = fs.Position - n;
+							for (int i = 0; i < n; i++)
+							{
+								if (buffer[i] != (byte)'\n')
+								{
+									line.WriteByte(buffer[i]);
+									continue;
+								}
+
+								long line_end = chunk_start + i;
+								string record = Encoding.UTF8.GetString(line.GetBuffer(), 0, (int)line.Length).TrimStart('\uFEFF').TrimEnd('\r');
+								line.SetLength(0);
+
+								string[] by_fields = record.Split(new char[] { '\t' }, MAX_FIELDS_IN_RECORD);
+								DateTime datetime;
+								if (by_fields.Length >= MAX_FIELDS_IN_RECORD - 1
+									&& DateTime.TryParse(by_fields[0], CultureInfo.InvariantCulture, DateTimeStyles.AllowWhiteSpaces, out datetime)
+									&& datetime >= begin && datetime <= end)
+								{
+									if (!RecordAnalyze(list, table, record, file, computer_name, by_fields[1], by_fields, (int)line_start, (int)line_end, datetime, expressions, rec_method, data_in))
+									{
+										AppendInJurnal(string.Format("Log record in {0} at {1} could not be analysed", file, line_start), "log_parser", 0, EventLogEntryType.Error, false);
+										return null;
+									}
+									count = (data_in == GettingData.List) ? list.Count : table.Rows.Count;
+								}
+								line_start = line_end + 1;
+							}
+
+							done += n;
+							if (stop_event != null && stop_event.WaitOne(0))
+								stopped = true;
+							if (ProgressCallback != null && (DateTime.Now - last_progress).TotalMilliseconds >= Interval)
+							{
+								last_progress = DateTime.Now;
+								double part = (total > 0) ? (double)done / total : 1.0;
+								ProgressCallback(part * 100.0, count, (part > 0) ? count / part : count, false);
+							}
+						}
+					}
+				}
+				catch (IOException ex)
+				{
+					AppendInJurnal(string.Format("Log file {0} could not be read: {1}", file, ex.Message), "log_parser", 0, EventLogEntryType.Warning, false);
+				}
+				Files.SetPosition(file, line_start);
+				if (stopped)
+					break;
+			}
+
+			if (ProgressCallback != null)
+				ProgressCallback(100.0, count, count, true);
+			return result;
+		}
+
+		/// <summary>
+		/// The table RecordAnalyze fills: columns 0 to 8, and 9 (duration, ms) and 10 (start time)
+		/// when duration rules are set.
+		/// </summary>
+		private DataTable CreateTable()
+		{
+			DataTable table = new DataTable("LogRecords");
+			table.Columns.Add("Computer", typeof(string));
+			table.Columns.Add("Source", typeof(string));
+			table.Columns.Add("Type", typeof(string));
+			table.Columns.Add("DateTimeString", typeof(string));
+			table.Columns.Add("DateTime", typeof(DateTime));
+			table.Columns.Add("Category", typeof(string));
+			table.Columns.Add("EventID", typeof(string));
+			table.Columns.Add("Message", typeof(string));
+			table.Columns.Add("User", typeof(string));
+			if (IsDurationField)
+			{
+				table.Columns.Add("Duration", typeof(int));
+				table.Columns.Add("StartTime", typeof(DateTime));
+			}
+			return table;
+		}
 
 		private void AppendInJurnal(string infostr, string source_name, int event_id, EventLogEntryType msg_type, bool fatal)
 		{

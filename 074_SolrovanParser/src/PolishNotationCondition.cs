@@ -223,13 +223,14 @@ namespace Solrovan.Parser
 			{
 				polish_expression_array.Add(Result.Trim());
 			}
-			// Only the topmost remaining operator is emitted. With stacked operators such as "a |
-			// b & c" the lower ones are dropped.
-			if (Stack != null)
+			// Every remaining operator is emitted, top first, so stacked ones such as in "a & b | c"
+			// are kept.
+			while (Stack != null)
 			{
 				// Добавление текущего оператора (если он присутствует)
 				char cs = Stack.Value;
 				polish_expression_array.Add(cs.ToString());
+				Stack = Stack.Next;
 			}
 			if (openBracket != closeBracket)
 			{

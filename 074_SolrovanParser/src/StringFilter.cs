@@ -1,4 +1,3 @@
-using Solrovan.Core;
 using System;
 using System.Collections.Generic;
 using System.Diagnostics;
@@ -13,6 +12,21 @@ namespace Solrovan.Parser
 		public InStatusJurnal StatusJurnalMethod; // Стандатрный метод журнала состояний! 
 
 		private MessagesType pMsgType = MessagesType.Information; // Уровень сообщения выбранного набора
+
+		public StringFilter(MessagesType msg_type, InStatusJurnal status_jurnal, string expression)
+		{
+			this.pMsgType = msg_type;
+			this.StatusJurnalMethod = status_jurnal;
+			this.Expression = expression;
+		}
+
+		public StringFilter(MessagesType msg_type, InStatusJurnal status_jurnal) : this(msg_type, status_jurnal, String.Empty)
+		{
+		}
+
+		public StringFilter()
+		{
+		}
 
 		/// <summary>
 		/// For non-Information filters an empty expression compiles to "-", matching nothing,
