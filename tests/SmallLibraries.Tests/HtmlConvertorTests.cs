@@ -1,0 +1,19 @@
+using System.Text;
+using HtmlConvertor;
+using Xunit;
+
+namespace SmallLibraries.Tests
+{
+    public class HtmlConvertorTests
+    {
+        [Fact]
+        public void TableBecomesAlignedColumns()
+        {
+            var html = new StringBuilder("<p>Top</p><table><tr><td>ab</td><td></td><td>x</td></tr><tr><td>abcde</td><td>z</td><td>y</td></tr></table>");
+
+            var text = new Convertor().ConvertHtmlToTxt(html).ToString();
+
+            Assert.Equal("Top<pre>ab        x  \r\nabcde  z  y  \r\n</pre>", text);
+        }
+    }
+}
