@@ -7,7 +7,7 @@ namespace Solrovan.Helpers
     /// Help location of a component, a URI kept in the resources of resource_type.
     /// </summary>
     [AttributeUsage(AttributeTargets.Class)]
-    public class LocalizedHelpURI : Attribute
+    public class LocalizedHelpURI : System.Attribute
     {
         private readonly LocalizedResourceString _resource;
 
