@@ -1,7 +1,8 @@
 namespace Solrovan
 {
     /// <summary>
-    /// Media database attribute (category, artist, author...), known by its database id.
+    /// A media library attribute (category, artist, author or a user attribute), known by its
+    /// database id.
     /// </summary>
     public class Attribute
     {
