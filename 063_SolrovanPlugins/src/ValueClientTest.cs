@@ -6,7 +6,6 @@ namespace Solrovan.Plugins
     using System.Data;
     using System.Windows.Forms;
 
-    using NetHelpers.CLRSprache;
     using NetHelpers.Localized;
 
     using Solrovan.Helpers;
@@ -22,7 +21,7 @@ namespace Solrovan.Plugins
 
     [Browsable(false)]
     [DependsFrom(typeof(ExternalPlugin))]
-    public partial class ValueClientTest : UserControl, IBasePlugin, IWindowPlugin
+    public partial class ValueClientTest : UserControl, IBasePlugin, IWindowPlugin, IConfigMember, IConfigPart, IEventEndPoint
     {
         #region public
 

@@ -7,7 +7,6 @@ namespace Solrovan.Plugins
     using System.Threading;
     using System.Windows.Forms;
 
-    using NetHelpers.CLRSprache;
     using NetHelpers.Localized;
 
     using Solrovan.Helpers;
@@ -26,7 +25,7 @@ namespace Solrovan.Plugins
     [LocalizedCategory("txt_Category_Value_Server", typeof(D3API.Common.Properties.Resources))]
     [LocalizedHelpURI("url_ValueServerHelp", typeof(Solrovan.Plugins.Properties.Resource))]
 
-   public class ValueServer :  IBasePlugin
+   public class ValueServer :  IBasePlugin, IConfigMember, IConfigPart, IEventEndPoint
     {
 
         const String log_sub_id = "ValueServer";
