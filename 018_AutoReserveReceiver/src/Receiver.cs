@@ -9,7 +9,7 @@ using Solrovan.Sys;
 
 namespace AutoReserveReceiver
 {
-    public class Receiver : IBasePlugin, IEventEndPoint, ImScheduler
+    public class Receiver : IBasePlugin, IConfigMember, IConfigPart, IEventEndPoint, ImScheduler
     {
         private static TimeSpan AnswerTimeout = new TimeSpan(0, 0, 60);
         internal class TimelineItem: ImScheduled, ImTextSource, IComparable<TimelineItem>
