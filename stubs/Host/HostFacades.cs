@@ -19,6 +19,8 @@ namespace Host
             SolrovanEnvironment.ConfigurationImpl = new HostConfiguration(host);
             SolrovanEnvironment.AdministrationImpl = new HostAdministration();
             SolrovanEnvironment.EmailSenderImpl = new Solrovan.Plugins.EmailSender.EmailSender(new MailSenderParamReader());
+            SolrovanEnvironment.ScheduleManagerImpl = new HostScheduleManager(host);
+            SolrovanEnvironment.DigiChronosImpl = new HostChronos(host);
         }
     }
 

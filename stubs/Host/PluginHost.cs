@@ -110,6 +110,8 @@ namespace Host
                     LoadAssembly(words[1]);
                 else if (words[0] == "settings" && words.Length == 2)
                     _settingsFile = Path.Combine(RootPath, words[1]);
+                else if (words[0] == "schedules" && words.Length == 2)
+                    ((HostScheduleManager)SolrovanEnvironment.ScheduleManagerImpl).Open(words[1]);
                 else
                     Errors.Add($"line {number}: unknown host line '{line}'");
             }
