@@ -5,7 +5,6 @@ using System.ComponentModel;
 using System.Windows.Forms;
 using System.Drawing;
 using System.Windows.Forms.VisualStyles;
-using D23.API.Tools;
 using System.Data;
 using Wintellect.PowerCollections;
 

@@ -1,0 +1,4 @@
+namespace storm.controls.planningGrid
+{
+    internal delegate void AreaEventHandler(object sender, AreaEventArgs e);
+}
