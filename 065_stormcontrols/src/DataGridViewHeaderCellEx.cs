@@ -381,7 +381,15 @@ namespace storm.controls {
 			var textMap = new Dictionary<object, string>();
 			foreach (object val in list) {
 				DataGridViewCellStyle cellStyle = Style;
-				textMap.Add(val, GetFormattedValue(val, -1, ref cellStyle, null, null, DataGridViewDataErrorContexts.Formatting).ToString());
+				string text;
+				try {
+					text = GetFormattedValue(val, -1, ref cellStyle, null, null, DataGridViewDataErrorContexts.Formatting).ToString();
+				}
+				catch (ArgumentOutOfRangeException) {
+					// Mono's GetFormattedValue refuses the header row (-1); the plain value text stands in.
+					text = Convert.ToString(val);
+				}
+				textMap.Add(val, text);
 			}
 			list.Sort((a, b) => textMap[a].CompareTo(textMap[b]));
 		    popupControl.Update(grid, OwningColumn.DataPropertyName, list,textMap,  hasBlanks, !grid.HasFilters(OwningColumn.DataPropertyName));

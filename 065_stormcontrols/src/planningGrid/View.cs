@@ -53,7 +53,7 @@ namespace storm.controls.planningGrid
 			source.Changed += source_Changed;
 			source.CellChanged += source_CellChanged;
 			selection.Changed += selection_Changed;
-			Layout();
+			// The first layout waits for the source's Changed: the grid does not hold the view yet.
 		}
 
 		public void Dispose()
@@ -202,11 +202,22 @@ namespace storm.controls.planningGrid
 				&& location.Column < columnCount - source.FixedLeftColumns - source.FixedRightColumns;
 		}
 
+		/// <summary>The scrolling-cell location of a cell, or Empty for a fixed cell.</summary>
+		private CellLocation GetScrollingLocation(int row, int column)
+		{
+			row -= source.FixedTopRows;
+			column -= source.FixedLeftColumns;
+			if (row < 0 || column < 0)
+				return CellLocation.Empty;
+			var location = new CellLocation(row, column);
+			return IsScrollingCell(location) ? location : CellLocation.Empty;
+		}
+
 		/// <summary>The scrolling-cell location of a cell, or Empty for a fixed or unselectable cell.</summary>
 		private CellLocation GetSelectableLocation(int row, int column)
 		{
-			var location = new CellLocation(row - source.FixedTopRows, column - source.FixedLeftColumns);
-			if (!IsScrollingCell(location))
+			CellLocation location = GetScrollingLocation(row, column);
+			if (location == CellLocation.Empty)
 				return CellLocation.Empty;
 			ICellClass cellClass = source.GetCellClass(row, column);
 			if (cellClass == null || !cellClass.Selectable)
@@ -248,8 +259,8 @@ namespace storm.controls.planningGrid
 					graphics.IntersectClip(rect);
 					graphics.TranslateTransform(rect.X, rect.Y);
 					cellClass.DrawCell(graphics, source.GetCellData(row, column), rect.Size);
-					var location = new CellLocation(row - source.FixedTopRows, column - source.FixedLeftColumns);
-					if (IsScrollingCell(location))
+					CellLocation location = GetScrollingLocation(row, column);
+					if (location != CellLocation.Empty)
 					{
 						if (selection.HasCell(location))
 							using (var brush = new SolidBrush(Color.FromArgb(80, SystemColors.Highlight)))
