@@ -8,7 +8,7 @@ namespace Solrovan.Helpers
     /// Icon of a component, an image kept in the resources of resource_type.
     /// </summary>
     [AttributeUsage(AttributeTargets.Class)]
-    public class ResourceImageAttribute : Attribute
+    public class ResourceImageAttribute : System.Attribute
     {
         private readonly LocalizedResourceString _resource;
 
