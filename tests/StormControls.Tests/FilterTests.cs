@@ -1,3 +1,4 @@
+using System.Collections.Generic;
 using System.Data;
 using System.Windows.Forms;
 using storm.controls;
@@ -53,6 +54,29 @@ namespace StormControls.Tests
                 Assert.Equal("b", row["name"]);
                 Assert.NotEqual(2, row["statusId"]);
             }
+        }
+
+        [Fact]
+        public void UncheckingAValueInTheHeaderDropDownHidesItsRows()
+        {
+            var source = new BindingSource(MakeTable(), null);
+            DataGridViewEx grid = MakeGrid(source);
+            var header = (DataGridViewHeaderCellEx)grid.Columns["name"].HeaderCell;
+            var values = new List<object> { "a", "b", "c" };
+            var texts = new Dictionary<object, string> { { "a", "a" }, { "b", "b" }, { "c", "c" } };
+            var popup = new CheckedPopupControl();
+            popup.Update(grid, "name", values, texts, false, true);
+
+            var list = (MultiSelectionList)popup.Control;
+            foreach (TreeNode node in list.Tree.Nodes)
+                if ("a".Equals(node.Tag))
+                    node.Checked = false;
+            Assert.False(list.AllNode.Checked);
+            popup.Fill(grid, header);
+
+            Assert.Equal(4, source.Count);
+            foreach (DataRowView row in source)
+                Assert.NotEqual("a", row["name"]);
         }
     }
 }

@@ -84,6 +84,7 @@ namespace StormControls.Tests
                 grid.DoubleClickAt(point);
 
                 Assert.Equal(new CellLocation(1, 2), grid.ActiveCell);
+                Assert.Equal(new[] { new CellLocation(1, 2) }, grid.Selection.Cells);
                 // Shown time 1 is the plan's time 2, shown day 2 the plan's day 3.
                 Assert.Equal(new CellLocation(2, 3), grid.GetRealLocation(grid.ActiveCell));
                 Assert.Single(plan.Added);
