@@ -8,7 +8,7 @@ namespace storm.controls
     /// <summary>
     /// Text filter drop-down: the column keeps the rows whose value matches the typed text
     /// anywhere ("*text*"; the user may type more * wildcards). The grid is filtered as the user
-    /// types (TextChangedEvent); Enter applies and closes, Escape closes.
+    /// types (TextChangedEvent); in the PopupForm Enter applies and closes, Escape closes.
     /// </summary>
     public class FilterSelectionControl : IGridPopupControl
     {
@@ -27,13 +27,6 @@ namespace storm.controls
             {
                 if (!ignoreTextChanged)
                     TextChangedEvent?.Invoke(this, EventArgs.Empty);
-            };
-            textBox.KeyDown += (s, e) =>
-            {
-                if (e.KeyCode == Keys.Enter)
-                    Applied?.Invoke(this, EventArgs.Empty);
-                else if (e.KeyCode == Keys.Escape)
-                    Hidden?.Invoke(this, EventArgs.Empty);
             };
         }
 
