@@ -21,6 +21,8 @@ namespace Host
             SolrovanEnvironment.EmailSenderImpl = new Solrovan.Plugins.EmailSender.EmailSender(new MailSenderParamReader());
             SolrovanEnvironment.ScheduleManagerImpl = new HostScheduleManager(host);
             SolrovanEnvironment.DigiChronosImpl = new HostChronos(host);
+            SolrovanEnvironment.MdbEngineImpl = host.MdbEngine;
+            SolrovanEnvironment.DmManagerImpl = new HostDmManager();
         }
     }
 

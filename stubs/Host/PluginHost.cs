@@ -40,6 +40,7 @@ namespace Host
         }
 
         public ValueNode Settings { get; private set; }
+        public HostMdbEngine MdbEngine { get; } = new HostMdbEngine();
         public EventBus Bus { get; private set; }
         public string RootPath { get; private set; } = AppDomain.CurrentDomain.BaseDirectory;
 
@@ -110,6 +111,8 @@ namespace Host
                     LoadAssembly(words[1]);
                 else if (words[0] == "settings" && words.Length == 2)
                     _settingsFile = Path.Combine(RootPath, words[1]);
+                else if (words[0] == "database" && words.Length == 3 && Enum.TryParse(words[1], out DB_STR_TYPE db))
+                    MdbEngine.ConnectionStrings[db] = words[2];
                 else if (words[0] == "schedules" && words.Length == 2)
                     ((HostScheduleManager)SolrovanEnvironment.ScheduleManagerImpl).Open(words[1]);
                 else
