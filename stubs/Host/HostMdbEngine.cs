@@ -11,12 +11,25 @@ namespace Host
     {
         public readonly Dictionary<DB_STR_TYPE, string> ConnectionStrings = new Dictionary<DB_STR_TYPE, string>();
 
+        public bool TurnedOn => false;
+        public bool IsConnected => false;
+
         public bool PlayDbItem(int gui_owner_hwnd, int db_id) { return false; }
         public bool EditDbItem(int gui_owner_hwnd, int db_id) { return false; }
 
         public bool BrowseForDbItems(int gui_owner_hwnd, MediaType type, out int[] dst_array)
         {
             dst_array = new int[0];
+            return false;
+        }
+
+        public bool BrowseForDbCategories(int gui_owner_hwnd, MediaType default_type, ref MediaType selected_type, ref string[] dst_array)
+        {
+            return false;
+        }
+
+        public bool BrowseForDbCategories(int gui_owner_hwnd, BrowseDbFlags flags, MediaType default_type, ref MediaType selected_type, string[] default_array, ref string[] dst_array)
+        {
             return false;
         }
 
