@@ -75,7 +75,7 @@ namespace Host
 
         IValueContainer ISpfConfiguration.GetSharedSettings()
         {
-            return _host.Settings.CreateNode("Shared", "");
+            return _host.Settings.Node("Shared");
         }
 
         public IScheduleInfo GetScheduleInfoById(uint id)
@@ -85,7 +85,7 @@ namespace Host
 
         public IValueContainer GetSettingsNode(Type settings_type)
         {
-            return _host.Settings.CreateNode("Types\\" + settings_type.FullName, "");
+            return _host.Settings.Node("Types\\" + settings_type.FullName);
         }
 
         public IValueContainerXmlSerialize CreateValueContainer(string name)

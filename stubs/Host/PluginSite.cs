@@ -63,17 +63,17 @@ namespace Host
             switch (scope)
             {
                 case SettingsScope.Plugin:
-                    return settings.CreateNode("Plugins\\" + UniqueId, "");
+                    return settings.Node("Plugins\\" + UniqueId);
                 case SettingsScope.PluginType:
-                    return settings.CreateNode("PluginTypes\\" + _typeName, "");
+                    return settings.Node("PluginTypes\\" + _typeName);
                 case SettingsScope.User:
-                    return settings.CreateNode("User", "");
+                    return settings.Node("User");
                 case SettingsScope.MachineSettings:
-                    return settings.CreateNode("Machine", "");
+                    return settings.Node("Machine");
                 case SettingsScope.GlobalSettings:
-                    return settings.CreateNode("Global", "");
+                    return settings.Node("Global");
                 default:
-                    return settings.CreateNode("MID", "");
+                    return settings.Node("MID");
             }
         }
     }

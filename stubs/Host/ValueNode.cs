@@ -59,12 +59,24 @@ namespace Host
                 return node._values.Where(v => v.Key == name).Select(v => v.Value).FirstOrDefault();
         }
 
+        /// <summary>
+        /// Adds a new child node, as the host's containers do: a second node of the same name
+        /// stands beside the first (lists are written this way). Nodes on the way to it are found
+        /// or created.
+        /// </summary>
         public IValueContainer CreateNode(string path, string name_for_user)
         {
-            ValueNode node = this;
-            foreach (var part in Split(path))
-                node = node.Child(part, true);
-            return node;
+            string name;
+            var parent = Walk(path, true, out name);
+            return parent.Add(name);
+        }
+
+        /// <summary>
+        /// The node at path, created when missing.
+        /// </summary>
+        public IValueContainer Node(string path)
+        {
+            return FindNode(path) ?? CreateNode(path, "");
         }
 
         public IValueContainer FindNode(string path)
@@ -248,13 +260,15 @@ namespace Host
         {
             ValueNode child;
             lock (_sync)
-            {
                 child = _nodes.FirstOrDefault(n => n.ContainerName == name);
-                if (child != null || !create)
-                    return child;
-                child = new ValueNode(name, _sync) { Changed = OnChanged };
+            return child != null || !create ? child : Add(name);
+        }
+
+        private ValueNode Add(string name)
+        {
+            var child = new ValueNode(name, _sync) { Changed = OnChanged };
+            lock (_sync)
                 _nodes.Add(child);
-            }
             OnChanged();
             return child;
         }
