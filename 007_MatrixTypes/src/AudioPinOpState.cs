@@ -11,5 +11,6 @@ namespace MatrixTypes
         stateUndefined = 0,
         stateOffline = 0x0001,
         stateOnline = 0x0002,
+        Online = stateOnline,   // 019's spelling
     }
 }

@@ -13,6 +13,8 @@ namespace MatrixTypes
 	    AddConn = 2,	// Add a new mix connection
 	    DelConn = 3,	// Delete one existing mix connection
 	    ChgGain = 4,	// Change mix gain
+	    Connect = SetConn,	// 019's spelling: route the input to the output
+	    SmartBreak = DelConn,	// 019's spelling: break the output's route (no input given)
     }
 
     [DataContract(IsReference=true)]

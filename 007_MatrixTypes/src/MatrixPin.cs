@@ -10,7 +10,8 @@ namespace MatrixTypes
     /// Bits combine freely, for example 0x0003 is a level indicator plus a volume control.
     /// </summary>
     [Flags]
-    public enum PinCaps
+    // Named PinDefaultCaps as 019 (the newer MatrixTypes) calls it; nothing else used PinCaps.
+    public enum PinDefaultCaps
 	{
 		capsHasLevelIndicator= 0x0001,	    // Has level indicator device
 		capsHasVolumeControl = 0x0002,	    // Has volume level control device. normally gain too.
@@ -21,6 +22,8 @@ namespace MatrixTypes
 		capsNoConnDiscControl= 0x0040,      // This route may not be connected or disconnected.
 		capsUsedAsCuePin	 = 0x0080,      // This input is used for mixing for a cue
 		capsHasClipDetector	 = 0x0100,      // This input has clip detector
+		CantReceive = capsNoConnDiscControl,    // 019's spelling: the output takes no route changes
+		Marked = capsUsedAsCuePin,              // 019's spelling: the pin is the PFL (cue) pin
 	};
 
 	public interface ICustomItem
@@ -43,6 +46,10 @@ namespace MatrixTypes
         Input,
         Output,
         Undefined,
+        // 019's spellings
+        DstPin = Output,
+        Linear = Output,
+        Feedback = Input,
     }
 
     /// <summary>
@@ -50,7 +57,7 @@ namespace MatrixTypes
     /// </summary>
     [DataContract(IsReference=true)]
     [KnownType(typeof(InputType))]
-    [KnownType(typeof(PinCaps))]
+    [KnownType(typeof(PinDefaultCaps))]
     [KnownType(typeof(MatrixPinState))]
     [KnownType(typeof(AudioPinOpState))]
     [KnownType(typeof(MatrixMix))]
@@ -62,7 +69,7 @@ namespace MatrixTypes
 		int numChannels;
 
 		[DataMember]
-		PinCaps defCapsFlags;	// Define device capabilities
+		PinDefaultCaps defCapsFlags;	// Define device capabilities
 
 		[DataMember]
 		MatrixPinState stateFlags;
@@ -150,7 +157,7 @@ namespace MatrixTypes
 			set{ numChannels = value; }
 		}
 
-		public PinCaps DefCapsFlags
+		public PinDefaultCaps DefCapsFlags
 		{
 			get{ return defCapsFlags;}
 			set{ defCapsFlags = value; }
@@ -349,7 +356,7 @@ namespace MatrixTypes
             // Numbers are cast straight to the enums with no range check.
             type = (InputType)Convert.ToInt32(container.GetValue("Type"));
 			numChannels = Convert.ToInt32( container.GetValue( "NumChannels" ) );
-  			defCapsFlags = (PinCaps)Convert.ToInt32( container.GetValue( "DefCapsFlags" ) );
+  			defCapsFlags = (PinDefaultCaps)Convert.ToInt32( container.GetValue( "DefCapsFlags" ) );
 			stateFlags = (MatrixPinState)Convert.ToInt32( container.GetValue( "StateFlags" ) );
 			operationState = (AudioPinOpState)Convert.ToInt32( container.GetValue( "OperationState" ) );
 

@@ -32,6 +32,10 @@ namespace MatrixTypes
 
 		allValidActionBits = 0x00001FFF,
 
+		// 019's spellings: it sends ...ProtectedPin to lift a pin's protection and ...ProtectedAll to set it.
+		SetStatePinProtectedPin = actProtectOff,
+		SetStatePinProtectedAll = actProtectOn,
+
 		/// <summary>
 		/// Falls outside allValidActionBits.
 		/// </summary>

@@ -7,5 +7,10 @@ namespace MatrixTypes
     {
         Axia = 0,
         Synapse = 1,
+        // Spellings and types of the newer MatrixTypes that 001 and 019 use.
+        AxiaMatrix = Axia,
+        Encoder = 2,
+        MVG = 3,
+        DVG = 4,
     }
 }
