@@ -32,7 +32,7 @@ namespace MatrixConfigurator
             // modal dialog and returns its result.
             var view = new EditorView();
             var viewModel = new MatrixConfigViewModel(view, inputCont, outputCont, confProp, matrix_type);
-            return viewModel.ShowDialog();
+            return viewModel.ShowDialog(null);   // no owner window: the host hands none in
         }
     }
 }

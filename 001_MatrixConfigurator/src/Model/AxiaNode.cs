@@ -1,7 +1,6 @@
 using D3API.Common.ValueContainer;
 using Solrovan;
 using Solrovan.Practices.Prism.Extender;
-using Solrovan.Practices.Prism.Extender.Enums;
 using MatrixConfigurator.Helper;
 using MatrixTypes;
 using System;

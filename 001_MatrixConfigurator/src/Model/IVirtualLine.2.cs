@@ -5,17 +5,7 @@ using System.ComponentModel;
 
 namespace MatrixConfigurator.Model
 {
-    public interface IVirtualLine
-    {
-        string MatrixId { get; set; }
-        string Name { get; set; }
-        /// <summary>
-        /// Read-only; the implementing line derives it rather than taking it from callers.
-        /// </summary>
-        string SuffixIn { get; }
-        string SuffixOut { get; }
-        bool Cue { get; set; }
-    }
+    // IVirtualLine itself is declared once, in IVirtualLine.cs (this copy held the same members).
 
     public enum InputType
     {

@@ -4,7 +4,7 @@ using System.Windows.Controls;
 using Solrovan.Practices.Prism.Extender.View;
 using MatrixConfigurator.Model;
 using MatrixConfigurator.ViewModel;
-using MatrixTypes;
+// (no "using MatrixTypes": Model has its own MatrixPin and InputType)
 
 namespace MatrixConfigurator.View
 {

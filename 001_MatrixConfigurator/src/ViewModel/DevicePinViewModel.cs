@@ -10,7 +10,7 @@ using MatrixConfigurator.Properties;
 using MatrixConfigurator.ViewModel.System;
 using Microsoft.Practices.Prism.Commands;
 using Microsoft.Practices.Prism.ViewModel;
-using MatrixTypes;
+// (no "using MatrixTypes": Model has its own MatrixPin and InputType)
 
 namespace MatrixConfigurator.ViewModel
 {

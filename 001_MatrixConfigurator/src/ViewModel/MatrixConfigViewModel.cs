@@ -13,7 +13,7 @@ using MatrixConfigurator.Helper;
 using MatrixConfigurator.Model;
 using MatrixConfigurator.Properties;
 using MatrixConfigurator.View;
-using MatrixTypes;
+using Constants = MatrixTypes.Constants;  // only Constants: Model has its own MatrixPin and InputType
 
 namespace MatrixConfigurator.ViewModel
 {
