@@ -384,7 +384,7 @@ namespace Peakmeter
         // Labels
         [Description("Шкала меток в dB")]
         [Category(MetadataCategoryName)]
-        [TypeConverter(typeof(DoubleArrayConverter))]
+        [TypeConverter(typeof(DoubleArrayTypeConverter))]
         public double[] Labels
         {
             // Positive values must be listed in ascending order and the set must contain 0. Labels

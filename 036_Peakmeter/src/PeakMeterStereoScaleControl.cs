@@ -90,7 +90,7 @@ namespace Peakmeter
 
         [Description("Шкала меток в dB")]
         [Category("PeakMeter Properties")]
-        [TypeConverter(typeof(Converters.DoubleArrayConverter))]
+        [TypeConverter(typeof(Converters.DoubleArrayTypeConverter))]
         public double[] Labels
         {
             get
@@ -154,7 +154,9 @@ namespace Peakmeter
             [EnumDisplayName("LinearScaleType", typeof(Properties.Resources))]
             Linear,
             [EnumDisplayName("CombinedScaleType", typeof(Properties.Resources))]
-            Composite
+            Composite,
+            // 039's default scale type; GetScaleCoeff has no case for it, so it draws as Log.
+            Synchro
         }
 
         private static void OnForegroundChanged(DependencyObject d, DependencyPropertyChangedEventArgs e)
