@@ -1,0 +1,99 @@
+using System;
+using System.Linq;
+using Host;
+using MatrixConfigurator.Model;
+using MatrixConfigurator.Properties;
+using MatrixConfigurator.ViewModel;
+using Solrovan.Practices.Prism.Extender.View;
+using Xunit;
+
+namespace Matrix.Tests
+{
+    /// <summary>
+    /// 001: the configurator's view model as Configurator.DoModalEdit makes it, with a view of the
+    /// test's own (the WPF window does not run under Mono).
+    /// </summary>
+    public class MatrixConfiguratorTests
+    {
+        class FakeView : IDialogWindow
+        {
+            public object DataContext { get; set; }
+            public event EventHandler Closed;
+            public void Show() { }
+            public void ShowDialog(object owner) { }
+            public void Close() { Closed?.Invoke(this, EventArgs.Empty); }
+        }
+
+        private static ValueNode AxiaConfig()
+        {
+            var root = new ValueNode("input");
+            var unit = root.CreateNode(@"MatrixConfig\Devices\MatrixUnit", "");
+            unit.SetValue("DeviceTypeTag", "Axia");
+            var node = unit.CreateNode(@"DeviceConfig\Node", "");
+            node.SetValue("Id", "node1");
+            node.SetValue("Ip", "127.0.0.1");
+            var pin = node.CreateNode("Pin", "");
+            pin.SetValue("Num", 3);
+            pin.SetValue("Type", "in");
+            pin.SetValue("DetectThreshold", -40.0);
+            var input = unit.CreateNode(@"Inputs\Pin", "");
+            input.SetValue("Name", "Studio 1");
+            input.SetValue("DeviceId", "in_node1_03");
+            input.SetValue("MatrixId", "mx_in_in_node1_03");
+            var output = unit.CreateNode(@"Outputs\Pin", "");
+            output.SetValue("Name", "Air");
+            output.SetValue("DeviceId", "out_node1_01");
+            output.SetValue("MatrixId", "mx_out_out_node1_01");
+            output.SetValue("Cue", true);
+            var line = root.CreateNode(@"MatrixConfig\VirtualLines\Line", "");
+            line.SetValue("MatrixId", "L1");
+            line.SetValue("Name", "Line 1");
+            var group = root.CreateNode(@"MatrixConfig\Automation\Group", "");
+            group.SetValue("MatrixId", "G1");
+            group.SetValue("Name", "Group 1");
+            group.CreateNode(@"UnitedInputs\Source", "").SetValue("MatrixId", "mx_in_in_node1_03");
+            return root;
+        }
+
+        private static string Describe(MatrixConfigViewModel vm)
+        {
+            return string.Join("|", vm.AxiaNodes.Select(n => $"{n.Id} {n.Ip} " + string.Join(",", n.Pins.Select(p => $"{p.DeviceId} {p.DetectTreshold}"))))
+                + " / " + string.Join("|", vm.InputMatrixPins.Select(p => $"{p.Name} {p.DeviceId} {p.MatrixId}"))
+                + " / " + string.Join("|", vm.OutMatrixPins.Select(p => $"{p.Name} {p.DeviceId} {p.MatrixId} {p.Cue}"))
+                + " / " + string.Join("|", vm.VirtualLines.Select(l => $"{l.GetType().Name} {l.MatrixId} {l.Name} "
+                    + string.Join(",", (l as VirtualInputGroup)?.Inputs.Select(i => i.MatrixId) ?? new string[0])));
+        }
+
+        [Fact]
+        public void OkSavesTheConfigTreeItLoaded()
+        {
+            var output = new ValueNode("output");
+            var vm = new MatrixConfigViewModel(new FakeView(), AxiaConfig(), output, new ValueNode("conf"), MatrixTypes.MatrixTypes.Axia);
+            Assert.Equal("node1 127.0.0.1 in_node1_03 -40 / Studio 1 in_node1_03 mx_in_in_node1_03|Line 1 L1.In L1.In|Group 1 G1 G1 / "
+                + "Air out_node1_01 mx_out_out_node1_01 True|Line 1 L1.Out L1.Out False|Group 1 G1.Group G1.Group False / "
+                + "VirtualLine L1 Line 1 |VirtualInputGroup G1 Group 1 mx_in_in_node1_03", Describe(vm));
+
+            // OK saves, then closing stores the window position on a WPF Window, which Mono lacks.
+            Record.Exception(() => vm.OkCommand.Execute());
+
+            var again = new MatrixConfigViewModel(new FakeView(), output, new ValueNode("output2"), new ValueNode("conf"), MatrixTypes.MatrixTypes.Axia);
+            Assert.Equal(Describe(vm), Describe(again));
+        }
+
+        [Fact]
+        public void SynapseServerAddressMustBeAnIp()
+        {
+            var vm = new MatrixConfigViewModel(new FakeView(), new ValueNode("input"), new ValueNode("output"), new ValueNode("conf"), MatrixTypes.MatrixTypes.Synapse);
+            Assert.True(vm.OkCommand.CanExecute());
+
+            vm.ServerIpAddrA1 = "127.0.0.256";
+            Assert.Equal(Resources.InvalidIP, vm["ServerIpAddrA1"]);
+            Assert.Equal("127.0.0.1", vm.SynapseNode.ServerIpAddrA1);
+            Assert.False(vm.OkCommand.CanExecute());
+
+            vm.ServerIpAddrA1 = "127.0.0.5:15352";
+            Assert.Null(vm["ServerIpAddrA1"]);
+            Assert.True(vm.OkCommand.CanExecute());
+        }
+    }
+}
