@@ -1,0 +1,11 @@
+namespace MatrixTypes
+{
+    public interface ICustomItemState
+    {
+        ItemState State
+        {
+            get;
+            set;
+        }
+    }
+}
