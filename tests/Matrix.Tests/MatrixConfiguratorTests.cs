@@ -95,5 +95,57 @@ namespace Matrix.Tests
             Assert.Null(vm["ServerIpAddrA1"]);
             Assert.True(vm.OkCommand.CanExecute());
         }
+            [Fact]
+        public void NodeDialogRefusesAnIpAnotherNodeHas()
+        {
+            var nodes = new[] { new AxiaNode { Id = "node1", Ip = "127.0.0.1" } };
+            var vm = new AxiaNodeViewModel(new FakeView(), nodes, new ValueNode("conf"));
+
+            vm.Ip = "127.0.0.1";
+            Assert.NotNull(vm["Ip"]);
+            Assert.Null(vm.AxiaNode.Ip);
+
+            vm.Ip = "127.0.0.2";
+            vm.Id = "node2";
+            Assert.Null(vm["Ip"]);
+            Assert.True(vm.OkCommand.CanExecute());
+            Assert.Equal("127.0.0.2", vm.AxiaNode.Ip);
+            Assert.Equal("admin", vm.AxiaNode.Login);
+        }
+
+        [Fact]
+        public void DevicePinDialogRefusesANumberOutOfRangeOrTaken()
+        {
+            var node = new AxiaNode { Id = "node1", Ip = "127.0.0.1" };
+            node.AddPin(new DevicePin(node) { Type = InputType.Input, Number = 3 });
+            var vm = new DevicePinViewModel(new FakeView(), new DevicePin(node) { Type = InputType.Input }, new ValueNode("conf"));
+
+            vm.Number = 25;
+            Assert.NotNull(vm["Number"]);
+            vm.Number = 3;
+            Assert.NotNull(vm["Number"]);
+            vm.Number = 4;
+            Assert.Null(vm["Number"]);
+            Assert.Equal("in_node1_04", vm.DeviceId);
+        }
+
+        [Fact]
+        public void InputGroupDialogTakesThePinsMovedIntoIt()
+        {
+            var config = new MatrixConfigViewModel(new FakeView(), AxiaConfig(), new ValueNode("output"), new ValueNode("conf"), MatrixTypes.MatrixTypes.Axia);
+            var group = new VirtualInputGroup(config.InputMatrixPins);
+            var vm = new VirtualInputGroupViewModel(new FakeView(), group, config.VirtualLines, new ValueNode("conf"));
+            vm.MatrixId = "G2";
+            vm.Name = "Group 2";
+
+            vm.SelectedSourceItem = vm.SourcePinsCollection.Single(p => p.MatrixId == "mx_in_in_node1_03");
+            vm.MoveFromToTargetCommand.Execute(true);
+            Assert.True(vm.OkCommand.CanExecute());
+            // OK hands the pins to the group, then closing needs a WPF Window (not under Mono).
+            Record.Exception(() => vm.OkCommand.Execute());
+
+            Assert.Equal(new[] { "mx_in_in_node1_03" }, group.Inputs.Select(p => p.MatrixId));
+            Assert.Equal("G2", group.MatrixId);
+        }
     }
 }

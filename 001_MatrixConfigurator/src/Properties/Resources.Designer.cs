@@ -122,7 +122,7 @@ namespace MatrixConfigurator.Properties {
         
         /// <summary>
         ///   Looks up a localized string similar to Error
-        ///{0}: &quot;{1}&quot; value is already exists..
+        ///{0}: value is already exists..
         /// </summary>
         public static string AllreadyExistsErrorFormat {
             get {
@@ -411,7 +411,7 @@ namespace MatrixConfigurator.Properties {
         
         /// <summary>
         ///   Looks up a localized string similar to Error
-        ///{0}: &quot;{1}&quot; value must be between {2} and {3}..
+        ///value must be between {0} and {1}..
         /// </summary>
         public static string RangeErrorFormat {
             get {
