@@ -1,8 +1,8 @@
 using System;
 
-[assembly: global::System.Data.Objects.DataClasses.EdmRelationshipAttribute("D3_DB_Model", "FK__PH_TO_ATT__ph_id__778AC167", "PH", global::System.Data.Objects.DataClasses.RelationshipMultiplicity.One, typeof(global::D3_DB_Model.PH), "PH_TO_ATTRVALS", global::System.Data.Objects.DataClasses.RelationshipMultiplicity.Many, typeof(global::D3_DB_Model.PH_TO_ATTRVALS), true)]
-[assembly: global::System.Data.Objects.DataClasses.EdmRelationshipAttribute("D3_DB_Model", "FK_ph_to_ph_link", "PH", global::System.Data.Objects.DataClasses.RelationshipMultiplicity.One, typeof(global::D3_DB_Model.PH), "ph_to_ph", global::System.Data.Objects.DataClasses.RelationshipMultiplicity.Many, typeof(global::D3_DB_Model.ph_to_ph), true)]
-[assembly: global::System.Data.Objects.DataClasses.EdmRelationshipAttribute("D3_DB_Model", "FK_ph_val_reflection_ph_id", "PH", global::System.Data.Objects.DataClasses.RelationshipMultiplicity.One, typeof(global::D3_DB_Model.PH), "ph_val_reflection", global::System.Data.Objects.DataClasses.RelationshipMultiplicity.Many, typeof(global::D3_DB_Model.ph_val_reflection), true)]
+[assembly: global::System.Data.Objects.DataClasses.EdmRelationshipAttribute("D3_DB_Model", "FK__PH_TO_ATT__ph_id__778AC167", "PH", global::System.Data.Metadata.Edm.RelationshipMultiplicity.One, typeof(global::D3_DB_Model.PH), "PH_TO_ATTRVALS", global::System.Data.Metadata.Edm.RelationshipMultiplicity.Many, typeof(global::D3_DB_Model.PH_TO_ATTRVALS), true)]
+[assembly: global::System.Data.Objects.DataClasses.EdmRelationshipAttribute("D3_DB_Model", "FK_ph_to_ph_link", "PH", global::System.Data.Metadata.Edm.RelationshipMultiplicity.One, typeof(global::D3_DB_Model.PH), "ph_to_ph", global::System.Data.Metadata.Edm.RelationshipMultiplicity.Many, typeof(global::D3_DB_Model.ph_to_ph), true)]
+[assembly: global::System.Data.Objects.DataClasses.EdmRelationshipAttribute("D3_DB_Model", "FK_ph_val_reflection_ph_id", "PH", global::System.Data.Metadata.Edm.RelationshipMultiplicity.One, typeof(global::D3_DB_Model.PH), "ph_val_reflection", global::System.Data.Metadata.Edm.RelationshipMultiplicity.Many, typeof(global::D3_DB_Model.ph_val_reflection), true)]
 
 namespace D3_DB_Model
 {
