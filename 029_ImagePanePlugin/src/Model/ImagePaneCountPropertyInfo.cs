@@ -1,7 +1,6 @@
 using System;
 
 using D3API.Common;
-using D3API.Common.Extensions.Logs;
 using D3API.Common.Helpers;
 
 using D3Model;
@@ -11,6 +10,7 @@ using NDB;
 using Solrovan;
 using Solrovan.ExtProperty;
 using Solrovan.Sys;
+using ImagePane.Plugin.Helper;
 
 namespace ImagePane.Plugin.Model
 {

@@ -1,5 +1,4 @@
 using D3API.Common;
-using D3API.Common.Extensions.Logs;
 using D3API.Common.Helpers;
 
 using D3Model;
@@ -9,6 +8,7 @@ using NDBAPI;
 using Solrovan;
 using Solrovan.ExtProperty;
 using Solrovan.Sys;
+using IMdbEngine = NDBAPI.IMdbEngine;
 
 namespace ImagePane.Plugin.Model
 {

@@ -4,7 +4,6 @@ using System.Collections.Generic;
 using System.Linq;
 
 using D3API.Common;
-using D3API.Common.Extensions.Logs;
 using D3API.Common.Helpers;
 
 using D3Model;

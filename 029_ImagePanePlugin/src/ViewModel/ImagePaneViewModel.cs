@@ -16,7 +16,6 @@ using Microsoft.Practices.Prism.ViewModel;
 
 using D3API;
 using D3API.Common;
-using D3API.Common.Extensions.Logs;
 using D3API.Common.Helpers;
 
 using D3Model;
