@@ -242,8 +242,8 @@ namespace Host
 
         /// <summary>
         /// The [Extender(point)] classes that can be created: those without [DependsFrom], or
-        /// whose required types are ExternalPlugin, a started plug-in's class or another creatable
-        /// extender. Those that depend on another come after it.
+        /// whose required types are ExternalPlugin, a started plug-in's class, another creatable
+        /// extender or an extender of another point. Those that depend on another come after it.
         /// </summary>
         internal List<Type> ExtenderTypes(string point, Type extender_type)
         {
@@ -259,7 +259,7 @@ namespace Host
                 foreach (var t in candidates.Except(ordered).ToList())
                 {
                     var needs = t.GetCustomAttributes(typeof(DependsFrom), true).Cast<DependsFrom>().Select(d => d.RequiredType);
-                    if (needs.All(n => available.Any(a => n.IsAssignableFrom(a)) || candidates.Contains(n) && ordered.Contains(n)))
+                    if (needs.All(n => available.Any(a => n.IsAssignableFrom(a)) || candidates.Contains(n) && ordered.Contains(n) || !candidates.Contains(n) && n.IsDefined(typeof(Extender), false)))
                     {
                         ordered.Add(t);
                         available.Add(t);
