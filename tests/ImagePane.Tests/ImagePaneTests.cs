@@ -1,0 +1,163 @@
+using System;
+using System.Collections.Generic;
+using System.IO;
+using System.Linq;
+using System.Windows.Forms;
+using Host;
+using ImagePane.Plugin;
+using ImagePane.Plugin.Model;
+using ImagePane.Plugin.ViewModel;
+using Moq;
+using Solrovan;
+using Solrovan.ExtProperty;
+using Solrovan.Plugins;
+using Solrovan.Practices.Prism.Extender.View;
+using Xunit;
+
+namespace ImagePane.Tests
+{
+    public class ImagePaneTests : IDisposable
+    {
+        private readonly PluginHost _host = new PluginHost();
+        private readonly string _dir = Path.Combine(Path.GetTempPath(), "ImagePane.Tests." + Guid.NewGuid().ToString("N"));
+
+        public ImagePaneTests()
+        {
+            Directory.CreateDirectory(_dir);
+        }
+
+        public void Dispose()
+        {
+            _host.Shutdown();
+            Directory.Delete(_dir, true);
+        }
+
+        private class PaneView : IView
+        {
+            public object DataContext { get; set; }
+        }
+
+        private class Properties : Dictionary<string, object>, IExtPropertyContainer
+        {
+            public object GetProperty(string index) { object value; return TryGetValue(index, out value) ? value : null; }
+            public void SetProperty(string index, object value) { this[index] = value; }
+        }
+
+        /// <summary>
+        /// A picture of the media database with the given id (0: not stored).
+        /// </summary>
+        private static IMediaElem MediaItem(uint db_id)
+        {
+            var elem = new Mock<IMediaElem>();
+            var properties = new Properties();
+            elem.SetupGet(e => e.DbId).Returns(db_id);
+            elem.SetupGet(e => e.DynamicData).Returns(properties);
+            return elem.Object;
+        }
+
+        /// <summary>
+        /// Answers the modal dialogs that a command opens as a person would: types the next text
+        /// into the dialog's text box and presses its OK button.
+        /// </summary>
+        private sealed class DialogAnswers : IDisposable
+        {
+            private readonly Queue<string> _texts;
+            private readonly Timer _timer = new Timer { Interval = 100 };
+
+            public DialogAnswers(params string[] texts)
+            {
+                _texts = new Queue<string>(texts);
+                _timer.Tick += (s, e) =>
+                {
+                    var dialog = Application.OpenForms.Cast<Form>().LastOrDefault(f => f.Modal && f.AcceptButton != null);
+                    if (dialog == null || _texts.Count == 0)
+                        return;
+                    var box = All(dialog).First(c => c is TextBox || c is ComboBox && ((ComboBox)c).DropDownStyle == ComboBoxStyle.DropDown);
+                    box.Text = _texts.Dequeue();
+                    ((Button)dialog.AcceptButton).PerformClick();
+                };
+                _timer.Start();
+            }
+
+            private static IEnumerable<Control> All(Control parent)
+            {
+                return parent.Controls.Cast<Control>().SelectMany(c => new[] { c }.Concat(All(c)));
+            }
+
+            public void Dispose()
+            {
+                _timer.Dispose();
+            }
+        }
+
+        private ImagePaneViewModel Pane(IMediaElem item)
+        {
+            var pane = new ImagePaneViewModel(new PaneView(), 0, new ValueNode("ImagePane"));
+            pane.CurrentMediaElem = item;
+            return pane;
+        }
+
+        [Fact]
+        public void Host_creates_the_page_and_the_fields_of_a_media_item_from_the_sample()
+        {
+            var sample = Path.Combine(AppDomain.CurrentDomain.BaseDirectory, "..", "..", "..", "..", "..", "samples", "image-pane.cfg");
+            _host.Start(File.ReadAllLines(sample));
+            Assert.Empty(_host.Errors);
+
+            var pages = _host.DefineExtensionPoint("ElemProperties", typeof(IPropertyWnd)).CreateExtenders("ElemProperties");
+            var page = Assert.Single(pages.OfType<ImagePanePlugin>());
+            Assert.Equal("Edit media items", page.PageName);
+            var fields = _host.DefineExtensionPoint("MediaElemFields", typeof(IExtPropertyProvider)).CreateExtenders("MediaElemFields");
+            var saver = Assert.Single(fields.OfType<ImagePaneSavePlugin>());
+            Assert.Equal(new[] { "ImagePanePropertyInfo", "ImagePaneCountPropertyInfo" }, saver.Properties.Select(p => p.UID));
+        }
+
+        [Fact]
+        public void Adding_a_picture_file_puts_it_in_the_list_and_delete_takes_it_out()
+        {
+            var file = Path.Combine(_dir, "cover.png");
+            File.WriteAllBytes(file, new byte[0]);
+            Assert.False(Pane(MediaItem(0)).AddFileCommand.CanExecute());
+            var pane = Pane(MediaItem(7));
+            Assert.True(pane.AddFileCommand.CanExecute());
+            Assert.False(pane.DeleteCommand.CanExecute());
+
+            // The file dialog, then the category browser.
+            using (new DialogAnswers(file, "Covers"))
+                pane.AddFileCommand.Execute();
+
+            var added = Assert.Single(pane.MediaItemCollection);
+            Assert.Equal(file, added.Location.LocationPath);
+            Assert.Equal(MediaItemState.Inserted, added.State);
+            Assert.Equal("Covers", added.Categories.Single().Name);
+
+            pane.SelectedMediaItems = new List<MediaItemWithState> { added };
+            Assert.True(pane.DeleteCommand.CanExecute());
+            pane.DeleteCommand.Execute();
+            Assert.Empty(pane.MediaItemCollection);
+        }
+    
+        [Fact]
+        public void Save_plugin_gives_the_pictures_of_an_item_as_the_pane_left_them()
+        {
+            _host.Start(new[] { "load ImagePanePlugin" });
+            var fields = _host.DefineExtensionPoint("MediaElemFields", typeof(IExtPropertyProvider)).CreateExtenders("MediaElemFields");
+            IExtPropertyProvider saver = fields.OfType<ImagePaneSavePlugin>().Single();
+            var images = saver.Properties.Single(p => p.UID == "ImagePanePropertyInfo");
+            var count = saver.Properties.Single(p => p.UID == "ImagePaneCountPropertyInfo");
+            var item = MediaItem(7);
+            // No media database: nothing is linked to the item.
+            Assert.Equal("", saver.GetProperty(item, images).ToString());
+            Assert.Equal("", saver.GetProperty(item, count).ToString());
+
+            var file = Path.Combine(_dir, "cover.png");
+            File.WriteAllBytes(file, new byte[0]);
+            var pane = Pane(item);
+            using (new DialogAnswers(file, "Covers"))
+                pane.AddFileCommand.Execute();
+            pane.SaveChangesAndClose();
+
+            Assert.Equal(file, saver.GetProperty(item, images).ToString());
+        }
+    }
+}
