@@ -14,8 +14,7 @@ namespace NDB
     {
      /// <summary>
      /// Returns the links stored for source_item, ordered by Order. Only the linked id, order and
-     /// link type are copied. The joined str_id and name columns are read from the database but
-     /// never used.
+     /// link type (its str_id) are copied; the joined name column is read but not used.
      /// </summary>
      public IDbLink[] GetLinkedMediaItems(IDbItem source_item)
      {
@@ -42,9 +41,8 @@ namespace NDB
                DbLink rec = new DbLink();
                rec.LinkedItem.DbIdentity = Convert.ToUInt32(dr["ph_link"]);
                rec.Order = Convert.ToInt32(dr["order"]);
-               // LinkType holds the numeric link_type id as text, not the str_id that
-               // UpdateLinkedMediaItems looks up by.
-               rec.LinkType = Convert.ToString(dr["link_type"]);
+               // The link type's str_id, which UpdateLinkedMediaItems looks up by.
+               rec.LinkType = Convert.ToString(dr["str_id"]);
                arr.Add(rec);
              }
            }
