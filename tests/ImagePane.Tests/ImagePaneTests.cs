@@ -56,8 +56,20 @@ namespace ImagePane.Tests
         }
 
         /// <summary>
-        /// Answers the modal dialogs that a command opens as a person would: types the next text
-        /// into the dialog's text box and presses its OK button.
+        /// The host's media database, whose category browser the user answers with "Covers".
+        /// </summary>
+        private class CategoryBrowser : HostMdbEngine, Solrovan.Sys.IMdbEngine
+        {
+            bool Solrovan.Sys.IMdbEngine.BrowseForDbCategories(int gui_owner_hwnd, MediaType default_type, ref MediaType selected_type, ref string[] dst_array)
+            {
+                dst_array = new[] { "Covers" };
+                return true;
+            }
+        }
+
+        /// <summary>
+        /// Answers the modal dialogs that a command opens (the file dialog) as a person would: types
+        /// the next text into the dialog's text box and presses its OK button.
         /// </summary>
         private sealed class DialogAnswers : IDisposable
         {
@@ -92,6 +104,7 @@ namespace ImagePane.Tests
 
         private ImagePaneViewModel Pane(IMediaElem item)
         {
+            SolrovanEnvironment.MdbEngineImpl = new CategoryBrowser();
             var pane = new ImagePaneViewModel(new PaneView(), 0, new ValueNode("ImagePane"));
             pane.CurrentMediaElem = item;
             return pane;
@@ -122,8 +135,7 @@ namespace ImagePane.Tests
             Assert.True(pane.AddFileCommand.CanExecute());
             Assert.False(pane.DeleteCommand.CanExecute());
 
-            // The file dialog, then the category browser.
-            using (new DialogAnswers(file, "Covers"))
+            using (new DialogAnswers(file))
                 pane.AddFileCommand.Execute();
 
             var added = Assert.Single(pane.MediaItemCollection);
@@ -153,7 +165,7 @@ namespace ImagePane.Tests
             var file = Path.Combine(_dir, "cover.png");
             File.WriteAllBytes(file, new byte[0]);
             var pane = Pane(item);
-            using (new DialogAnswers(file, "Covers"))
+            using (new DialogAnswers(file))
                 pane.AddFileCommand.Execute();
             pane.SaveChangesAndClose();
 
