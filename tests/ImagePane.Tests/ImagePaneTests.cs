@@ -148,7 +148,7 @@ namespace ImagePane.Tests
             pane.DeleteCommand.Execute();
             Assert.Empty(pane.MediaItemCollection);
         }
-    
+
         [Fact]
         public void Save_plugin_gives_the_pictures_of_an_item_as_the_pane_left_them()
         {
