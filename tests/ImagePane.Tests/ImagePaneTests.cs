@@ -7,7 +7,6 @@ using Host;
 using ImagePane.Plugin;
 using ImagePane.Plugin.Model;
 using ImagePane.Plugin.ViewModel;
-using Moq;
 using Solrovan;
 using Solrovan.ExtProperty;
 using Solrovan.Plugins;
@@ -37,22 +36,12 @@ namespace ImagePane.Tests
             public object DataContext { get; set; }
         }
 
-        private class Properties : Dictionary<string, object>, IExtPropertyContainer
-        {
-            public object GetProperty(string index) { object value; return TryGetValue(index, out value) ? value : null; }
-            public void SetProperty(string index, object value) { this[index] = value; }
-        }
-
         /// <summary>
-        /// A picture of the media database with the given id (0: not stored).
+        /// A media item of the host with the given database id (0: not stored).
         /// </summary>
         private static IMediaElem MediaItem(uint db_id)
         {
-            var elem = new Mock<IMediaElem>();
-            var properties = new Properties();
-            elem.SetupGet(e => e.DbId).Returns(db_id);
-            elem.SetupGet(e => e.DynamicData).Returns(properties);
-            return elem.Object;
+            return new HostMediaElem { DbId = db_id };
         }
 
         /// <summary>
