@@ -18,7 +18,8 @@ namespace ImagePane.Tests
     public class ImagePaneTests : IDisposable
     {
         private readonly PluginHost _host = new PluginHost();
-        private readonly string _dir = Path.Combine(Path.GetTempPath(), "ImagePane.Tests." + Guid.NewGuid().ToString("N"));
+        // One folder for every run: Mono's file dialog completes the typed name from the names it opened before.
+        private readonly string _dir = Path.Combine(Path.GetTempPath(), "ImagePane.Tests");
 
         public ImagePaneTests()
         {
