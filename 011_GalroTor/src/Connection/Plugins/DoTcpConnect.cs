@@ -214,15 +214,12 @@ namespace GalroTor.Connection.Plugins
                     while (buffer.Count > 0)
                     {
                         int term_index = ByteSearch(buffer, Terminator);
-                        // A terminator at index 0 also returns here and stays in the buffer, so
-                        // all later data waits behind it.
-                        if (term_index <= 0)
+                        if (term_index < 0)
                             return;
 
-                        // The copied message is term_index + 1 bytes long, so it includes the
-                        // first terminator byte; e.g. "AB\r\n" with a "\r\n" terminator gives
-                        // "AB\r".
-                        byte[] onedata = new byte[term_index + 1];
+                        // The message is the bytes before the terminator; e.g. "AB\r\n" with a
+                        // "\r\n" terminator gives "AB".
+                        byte[] onedata = new byte[term_index];
                         buffer.CopyTo(0, onedata, 0, onedata.Length);
                         // Removes the message body together with the full terminator, e.g. 4 bytes
                         // for "AB\r\n".

@@ -70,9 +70,8 @@ namespace GalroTor.Connection.Plugins
                     OnError(description);
                     break;
                 case "CONNECTION_STATE":
-                    // The value is unboxed as uint, so it must be boxed as uint; a boxed int
-                    // causes an InvalidCastException.
-                    uint connect_state = (uint)incoming.GetValue("Connected");
+                    // DoTcpConnect sends Connected as an int (1 or 0).
+                    uint connect_state = Convert.ToUInt32(incoming.GetValue("Connected"));
                     OnConnectedState(connect_state == 1);
 
                     Object error = incoming.GetValue("Error");
