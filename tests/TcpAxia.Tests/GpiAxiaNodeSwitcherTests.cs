@@ -1,0 +1,47 @@
+using Host;
+using Solrovan.Events;
+using Xunit;
+
+namespace TcpAxia.Tests
+{
+    public class GpiAxiaNodeSwitcherTests
+    {
+        private const string Section = "[axia1] Solrovan.Plugins.GpiAxiaNodeSwitcher, SolrovanPlugins034";
+
+        [Fact]
+        public void IndicatorOnSwitchesToReserveAndNodeReplyFiresSwitchInd()
+        {
+            using (var node = new Peer())
+            using (var host = new PluginHost())
+            {
+                var du_man = new Catcher("DU_MAN");
+                host.Start(new[] { Section, "ip 127.0.0.1:" + node.Port, "ch_info 1 IND_1 STR_1 12 13" });
+                Assert.Empty(host.Errors);
+                node.Accept(10000);
+                Assert.Equal("LOGIN\nDST\n", node.ReadUntil("DST\n"));
+
+                var evt = EventManager.CreateDigiEvent();
+                evt.Type = "DU_IND_ON";
+                evt.Sender = "gpi";
+                evt.SetValue("IND_ID", "IND_1");
+                Assert.True(EventManager.FireEvent(evt));
+                Assert.Equal("DST 1 ADDR:\"239.192.0.13\"\n", node.ReadUntil("\n"));
+
+                node.Write("DST 1 ADDR:\"239.192.0.13\"\r\n");
+                var sw = du_man.Next("SWITCH_IND");
+                Assert.Equal(1, sw.GetValue("ON"));
+                Assert.Equal("STR_1", sw.GetValue("STR_ID"));
+            }
+        }
+
+        [Fact]
+        public void ChInfoWithRepeatedNodeNumberIsRejected()
+        {
+            using (var host = new PluginHost())
+            {
+                host.Start(new[] { Section, "ch_info 1 IND_1 STR_1 12 13", "ch_info 1 IND_2 STR_2 14 15" });
+                Assert.Equal(new[] { "axia1: config line rejected: ch_info 1 IND_2 STR_2 14 15" }, host.Errors);
+            }
+        }
+    }
+}
