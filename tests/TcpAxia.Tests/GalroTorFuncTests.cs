@@ -1,6 +1,8 @@
 using System.Collections.Concurrent;
+using System.Linq;
 using System.Threading;
 using System.Threading.Tasks;
+using System.Windows.Forms;
 using System.Xml.Linq;
 using GalroTor;
 using Xunit;
@@ -29,16 +31,26 @@ namespace TcpAxia.Tests
         {
             var server = new Peer();
             Func.Initialize("SRV", "CLIENT", "127.0.0.1", server.Port, callback);
-            for (int i = 0; i < 5; i++)
+            try
             {
-                server.Accept(10000);
-                Assert.Equal("CLIENT", Read(server).Element("HOST").Value);
-                Write(server, "<root><Type>HOST</Type><HOST>SRV</HOST></root>");
-                // The client waits 5 ms for the answer; else it drops the link and calls again.
-                if (!server.ClosedWithin(300))
-                    return server;
+                for (int i = 0; i < 50; i++)
+                {
+                    server.Accept(10000);
+                    var hello = server.ReadUntil("\0");
+                    // The client waits 5 ms for the answer; else it drops the link and calls again.
+                    Write(server, "<root><Type>HOST</Type><HOST>SRV</HOST></root>");
+                    Assert.Equal("CLIENT", XElement.Parse(hello.TrimEnd('\0')).Element("HOST").Value);
+                    if (!server.ClosedWithin(300))
+                        return server;
+                }
+                throw new System.TimeoutException("no HOST handshake");
             }
-            throw new System.TimeoutException("no HOST handshake");
+            catch
+            {
+                Func.Deinitialize();
+                server.Dispose();
+                throw;
+            }
         }
 
         [Fact]
@@ -101,8 +113,10 @@ namespace TcpAxia.Tests
                     var answer = Task.Run(() =>
                     {
                         var evt = Read(server);
-                        // the wait dialog is open by then
-                        Thread.Sleep(1000);
+                        // The dialog takes the first package that comes while it is shown.
+                        for (int i = 0; i < 100 && !Application.OpenForms.OfType<frmProcessing>().Any(f => f.Visible); i++)
+                            Thread.Sleep(100);
+                        Thread.Sleep(300);
                         Write(server, "<root><Type>EVT</Type><Cmd>ANSWER</Cmd><Src>SRV</Src><ARGS><ELEMENTS>&lt;LIST/&gt;</ELEMENTS></ARGS></root>");
                         return evt;
                     });
