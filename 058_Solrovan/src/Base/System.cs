@@ -44,6 +44,14 @@ namespace Solrovan
         WithoutEffect = 2,
         [LocalizedDescription("Undefined", typeof(Resources))]
         Undefined = 3,
+
+        // Names other parts use
+        [LocalizedDescription("ActionResultError", typeof(Resources))]
+        Fail = Error,
+        [LocalizedDescription("ActionResultError", typeof(Resources))]
+        Failed = Error,
+        [LocalizedDescription("ActionResultWithoutEffect", typeof(Resources))]
+        Unnecessary = WithoutEffect,
     }
 
     public enum AspectRatio
@@ -60,6 +68,14 @@ namespace Solrovan
         JSON = 1,
         [LocalizedDescription("FileFormatTXT", typeof(Resources))]
         TXT = 2,
+
+        // Names other parts use
+        [LocalizedDescription("FileFormatXML", typeof(Resources))]
+        simple_xml = XML,
+        [LocalizedDescription("FileFormatJSON", typeof(Resources))]
+        json = JSON,
+        [LocalizedDescription("FileFormatTXT", typeof(Resources))]
+        txt = TXT,
     }
 
     public interface IDescription
