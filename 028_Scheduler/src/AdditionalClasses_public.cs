@@ -23,7 +23,8 @@ namespace Scheduler
 		/// <summary>
 		/// Выполнить задачу сразу после завершения предыдущей
 		/// </summary>
-		AppendToQueue = 0
+		AppendToQueue = 0,
+		Queue = AppendToQueue,
 	}
 
 	/// <summary>
@@ -48,6 +49,9 @@ namespace Scheduler
 		/// иначе - закнчить выполнение задачи
 		/// </summary>
 		OnEffect = 3,
+
+		Success = OnSuccess,
+		Fail = OnError,
 	}
 
     /// <summary>
@@ -62,126 +66,11 @@ namespace Scheduler
     }
 
 	/// <summary>
-	/// Параметры задачи, кроме имени и списка действий
+	/// Параметры задачи, кроме имени и списка действий: the saving and loading piece of
+	/// TaskSettings (TaskSettings.cs holds its properties, steps and copying).
 	/// </summary>
-	[LocalizedDisplayNameAttribute("col_Settings", "Scheduler")]
-	public class TaskSettings : IVCSerializable, IVCDeserializable, ICloneable
+	internal partial class TaskSettings : IVCSerializable, IVCDeserializable
 	{
-        /// <summary>
-        /// Создает новый объект с параметрами задачи по умолчанию
-        /// </summary>
-		public TaskSettings()
-		{
-			// Defaults: sequential, reject triggers while busy, and 3 parallel runs once parallel
-			// is turned on.
-			AllowParallel = false;
-			MaxParallelCount = 3;
-			OvertaskAction = QueuePolicy.Reject;
-		}
-
-		[LocalizedDisplayNameAttribute("col_Steps", "Scheduler")]
-		/// <summary>
-		/// Список действий, выполняемых шаг за шагом в порядке обавления
-		/// </summary>
-		public List<ActionStep> Steps = new List<ActionStep>();
-
-		[LocalizedDisplayNameAttribute("col_Enabled", "Scheduler")]
-		/// <summary>
-		/// Разрешение или запрет к выполнению этой задачи
-		/// </summary>
-		public bool Enabled { get; set; }
-
-		[LocalizedDisplayNameAttribute("col_AllowParallel", "Scheduler")]
-		/// <summary>
-		/// Разрешать одновременное выполнение этой задачи, с запуском в нескольких потоках
-		/// </summary>
-		public bool AllowParallel { get; set; }
-		[LocalizedDisplayNameAttribute("col_MaxParallelCount", "Scheduler")]
-		/// <summary>
-		/// Максимальное количество одновременных выполнений задачи (учитывается только если AllowParallel = true)
-		/// </summary>
-		public int MaxParallelCount { get; set; }
-
-		[LocalizedDisplayNameAttribute("col_OverTaskAction", "Scheduler")]
-		/// <summary>
-		/// Плановое задание времени запуска, но выполнение предыдущей задачи еще не закончилось
-		/// </summary>
-		public QueuePolicy OvertaskAction { get; set; }
-
-
-        /// <summary>
-        /// Создать новый инстанс задачи с теми же параметрами
-        /// </summary>
-        /// <returns></returns>
-		public object Clone()
-		{
-			TaskSettings s = new TaskSettings();
-			s.AllowParallel = AllowParallel;
-			s.Enabled = Enabled;
-			s.MaxParallelCount = MaxParallelCount;
-			s.OvertaskAction = OvertaskAction;
-			foreach (ActionStep st in Steps)
-			{
-				// Cloned steps share their action and argument objects with the source, and their
-				// per-step mail flags are set from this object's task-level flags, which are
-				// copied only after the loop.
-				s.AddStep(null, st.Action, st.Arguments, st.Title, st.StepCondition);
-			}
-
-			s.MailSendOnSuccess = MailSendOnSuccess;
-            s.MailSendOnWithoutEffect = MailSendOnWithoutEffect;
-            s.MailSendOnFail = MailSendOnFail;
-            s.MailAddressOnSuccess = MailAddressOnSuccess;
-            s.MailAddressOnWithoutEffect = MailAddressOnWithoutEffect;
-            s.MailAddressOnFail = MailAddressOnFail;
-            s.MailSubject = MailSubject;
-            s.MailBody = MailBody;
-			return s;
-		}
-
-        /// <summary>
-        /// Добавляет новый шаг в существующий список шагов, с сохранением порядка выполнения
-        /// </summary>
-        /// <param name="after_step">Добавить после этого шага, или можно задавать <c>null</c> - для добавления в начало</param>
-        /// <param name="act_info">Действие, выполняемое на этом шаге</param>
-        /// <param name="args">Аргумент, передаваемый в действие</param>
-        /// <param name="title">Наименование действия</param>
-        /// <param name="step_con">Условие перехода к следующему действию</param>
-        /// <returns></returns>
-		public ActionStep AddStep(ActionStep after_step, ActionInfo act_info, object args, string title, NextStepCondition step_con)
-		{
-			ActionStep step = new ActionStep(act_info.UID);
-			step.AfterStep = after_step;
-			step.Title = title;
-			step.StepCondition = step_con;
-
-			step.MailSendOnSuccess = MailSendOnSuccess;
-			step.MailSendOnWithoutEffect = MailSendOnWithoutEffect;
-			step.MailSendOnFail = MailSendOnFail;
-
-			step.Action = new ActionWithArgs(act_info, args);
-			if (after_step == null)
-			{
-				Steps.Insert(0, step);
-			}
-			else
-			{
-				int idx = Steps.IndexOf(after_step);
-				// An after_step that is not in the list is logged, and the step goes to the end
-				// instead.
-				if (idx < 0)
-				{
-					DigiException.AssertAndLog("Can't insert after step, because after_step not found");
-					Steps.Add(step);
-				}
-				else
-				{
-					Steps.Insert(idx + 1, step);
-				}
-			}
-			return step;
-		}
-
         /// <summary>
         /// Добавляет действие в самый конец списка
         /// </summary>
@@ -269,8 +158,6 @@ namespace Scheduler
 						obj.LoadFrom(arg_node);
 					}
 				}
-				// Each step is inserted at the front, so steps come back in the reverse of their
-				// saved order.
 				ActionStep new_step = AddStep(null, info, obj, title, step_con);
 
 				new_step.MailSendOnSuccess = MailSendOnSuccess;
@@ -332,50 +219,6 @@ namespace Scheduler
 		}
 
 
-		[LocalizedDisplayNameAttribute("col_MailSendOnSuccess", "Scheduler")]
-		/// <summary>
-		/// Отправить уведомление по e-mail после успешного выполнения задачи
-		/// </summary>
-		public bool MailSendOnSuccess { get; set; }
-		[LocalizedDisplayNameAttribute("col_MailSendOnWithoutEffect", "Scheduler")]
-		/// <summary>
-		/// Отправить уведомление по e-mail после выполнения задачи, но без действий
-		/// </summary>
-		public bool MailSendOnWithoutEffect { get; set; }
-		[LocalizedDisplayNameAttribute("col_MailSendOnFail", "Scheduler")]
-		/// <summary>
-		/// Отправить уведомление по e-mail после выполнения задачи c ошибкой
-		/// </summary>
-        public bool MailSendOnFail { get; set; }
-		
-
-        [LocalizedDisplayNameAttribute("col_MailAddressOnSuccess", "Scheduler")]
-        /// <summary>
-        /// Адрес, по которому отправлялось уведомление после успешного выполнения задачи
-        /// </summary>
-		public string MailAddressOnSuccess { get; set; }
-        [LocalizedDisplayNameAttribute("col_MailAddressOnWithoutEffect", "Scheduler")]
-        /// <summary>
-        /// Адрес, по которому отправлялось уведомление после выполнения задачи, но без действий
-        /// </summary>
-        public string MailAddressOnWithoutEffect { get; set; }
-        [LocalizedDisplayNameAttribute("col_MailAddressOnFail", "Scheduler")]
-        /// <summary>
-        /// Адрес, по которому отправлялось уведомление после выполнения задачи c ошибкой
-        /// </summary>
-        public string MailAddressOnFail { get; set; }
-
-
-		[LocalizedDisplayNameAttribute("col_MailSubject", "Scheduler")]
-		/// <summary>
-		/// Строка в теме писма
-		/// </summary>
-		public string MailSubject { get; set; }
-		/// <summary>
-		/// Строка в теле письма
-		/// </summary>
-		[LocalizedDisplayNameAttribute("col_MailBody", "Scheduler")]
-		public string MailBody { get; set; }
 	}
 
 

@@ -5,7 +5,6 @@ using Solrovan;
 using Solrovan.Actions;
 using Solrovan.Sys;
 using D3API;
-using Solrovan.Core;
 using D3API.Common;
 using D3API.Common.Action;
 

@@ -2,7 +2,6 @@ using Solrovan.Plugins;
 using D3API.Common.Plugin;
 using Solrovan.Actions;
 using D3API.Common;
-using Solrovan.Core;
 using Solrovan.ValueSafe;
 using Resources = Scheduler.Properties.Scheduler;
 using Solrovan;

@@ -1,9 +1,8 @@
-using D3API.Profile.Actions;
 using Solrovan;
 using Solrovan.Base;
 using Solrovan.Sys;
 using Solrovan.Actions;
-using Solrovan.Profile;
+using Solrovan.Helpers;
 using Solrovan.ValueSafe;
 using NetHelpers.Localized;
 using System;
@@ -151,7 +150,7 @@ namespace Scheduler
 				lock (CurrentlyActive)
 				{
 					if ((object)LastResult == null) return "";
-					string s = LastResult.Result.GetEnumDescription();
+					string s = LastResult.Result.GetDescription();
 					if (!string.IsNullOrEmpty(LastResult.Message))
 					{
 						s += "; " + LastResult.Message;
@@ -478,8 +477,6 @@ namespace Scheduler
 						}
 					}
 
-					// Each step is inserted at the front, so steps load in the reverse of their
-					// stored order.
 					ActionStep new_step = sets.AddStep(null, info, obj, title, step_con);
 
 					new_step.MailSendOnSuccess = MailSendOnSuccess;
@@ -609,7 +606,7 @@ namespace Scheduler
 			get 
 			{
 				if((object)LastResult == null) return string.Empty;
-				return LastResult.Result.GetEnumDescription(); 
+				return LastResult.Result.GetDescription(); 
 			}
 		}
 

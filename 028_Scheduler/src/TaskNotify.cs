@@ -1,7 +1,6 @@
 using CommonHandlers.EmailSender;
 using D3API.Helpers;
 using Solrovan.Sys;
-using Solrovan.Utils;
 using Scheduler.Properties;
 using System.Net.Mail;
 

@@ -1,15 +1,13 @@
 using System.Collections.Generic;
 using D3API.Common;
 using D3API.Common.Plugin;
-using D3API.Common.Ext;
 using Solrovan.Plugins;
 using Solrovan.Actions;
 using D3API.Common.Action;
-using Solrovan.IO.MenuServices;
 
 namespace Scheduler
 {
-    [ExtenderAttribute("MainMenu")]
+    [Extender("MainMenu")]
 	[DependsFrom(typeof(TaskSchedulerManager))]
     public class TaskSchedulerMenu : BasePlugin,IActionExtender
     {

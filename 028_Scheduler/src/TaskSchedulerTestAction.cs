@@ -7,7 +7,6 @@ using Solrovan.Sys;
 using D3API.Common;
 using D3API.Common.Action;
 using Solrovan;
-using Solrovan.Core;
 using D3API;
 using System.Threading;
 using D3API.Common.Plugin;

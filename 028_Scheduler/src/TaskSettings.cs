@@ -1,10 +1,7 @@
 using Solrovan.Actions;
-using Solrovan.DCP_SVClient.Commands;
-using Solrovan.Logging;
 using System;
 using System.Collections.Generic;
 using System.ComponentModel;
-using Solrovan.Internal;
 using NetHelpers.Localized;
 using D3API.PropertyGrid;
 
@@ -14,7 +11,7 @@ namespace Scheduler
     /// Settings of one scheduled job: an ordered list of steps, limits on parallel runs and the
     /// e-mail notices sent when the job ends.
     /// </summary>
-    internal class TaskSettings : ICloneable, IMailNotify
+    internal partial class TaskSettings : ICloneable, IMailNotify
     {
         #region Properties
         [TypeConverter(typeof(BooleanTypeConverter))]
