@@ -13,10 +13,11 @@ using D3API.PropertyGrid;
 using Solrovan;
 using Solrovan.Actions;
 using Solrovan.Helpers;
-using Solrovan.Plugins.Convert;
 using Solrovan.Plugins.ScheduledTasks.Properties;
 using Solrovan.Sys;
 using NetHelpers.Localized;
+using LocalizedCategoryAttribute = Solrovan.Helpers.LocalizedCategoryAttribute;
+using LocalizedDescriptionAttribute = Solrovan.Helpers.LocalizedDescriptionAttribute;
 
 namespace Solrovan.Plugins.ScheduledTasks
 {
