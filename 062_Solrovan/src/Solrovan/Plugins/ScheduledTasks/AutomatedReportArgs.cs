@@ -665,7 +665,7 @@ namespace Solrovan.Plugins.ScheduledTasks
             // Values are read in the container's enumeration order and cast to string; entries
             // with other types throw.
             if (nodeSourceDirectories != null)
-                foreach (var v in nodeSourceDirectories.Values)
+                foreach (IValue v in nodeSourceDirectories.Values)
                     SourceDirectories.Add((string)v.Value);
 
             SyncronizationType = src.LoadEnum("SyncronizationType", SyncronizationTypes.None);

@@ -22,14 +22,14 @@ namespace Solrovan.Plugins.ScheduledTasks
         /// </summary>
         private static Dictionary<string, string> _dateTimePatterns = new Dictionary<string, string>()
         {
-            { AutomatedReport.Properties.Resources.Date, @"%yyyy%_%dd%_%MM%" },
-            { AutomatedReport.Properties.Resources.Year, @"%yyyy%" },
-            { AutomatedReport.Properties.Resources.Month, @"%MM%" },
-            { AutomatedReport.Properties.Resources.Day, @"%dd%" },
-            { AutomatedReport.Properties.Resources.Time, @"%HH%_%mm%_%ss%" },
-            { AutomatedReport.Properties.Resources.Hour, @"%HH%" },
-            { AutomatedReport.Properties.Resources.Minutes, @"%mm%" },
-            { AutomatedReport.Properties.Resources.Seconds, @"%ss%" }
+            { global::AutomatedReport.Properties.Resources.Date, @"%yyyy%_%dd%_%MM%" },
+            { global::AutomatedReport.Properties.Resources.Year, @"%yyyy%" },
+            { global::AutomatedReport.Properties.Resources.Month, @"%MM%" },
+            { global::AutomatedReport.Properties.Resources.Day, @"%dd%" },
+            { global::AutomatedReport.Properties.Resources.Time, @"%HH%_%mm%_%ss%" },
+            { global::AutomatedReport.Properties.Resources.Hour, @"%HH%" },
+            { global::AutomatedReport.Properties.Resources.Minutes, @"%mm%" },
+            { global::AutomatedReport.Properties.Resources.Seconds, @"%ss%" }
         };
 
         public object TunableSettings

@@ -589,9 +589,9 @@ namespace Solrovan.Plugins.ScheduledTasks
 
                 switch (this.DataSource.ReportSource)
                 {
-                    // The Internal source always uses text output and never on-air-only, and both
-                    // controls are locked so the user cannot change them.
-                    case AutomatedReportArgs.ReportSources.Internal:
+                    // The playback-log source always uses text output and never on-air-only, and
+                    // both controls are locked so the user cannot change them.
+                    case AutomatedReportArgs.ReportSources.PlaybackLogs:
                         this.DataSource.OnAirOnly = false;
                         this.OnAirOnlyEnabled = false;
                         this.DataSource.ReportFileType = AutomatedReportArgs.ReportFileTypes.TxtFile;
