@@ -21,6 +21,7 @@ namespace Host
             SolrovanEnvironment.EmailSenderImpl = new Solrovan.Plugins.EmailSender.EmailSender(new MailSenderParamReader());
             SolrovanEnvironment.ScheduleManagerImpl = new HostScheduleManager(host);
             SolrovanEnvironment.DigiChronosImpl = new HostChronos(host);
+            HostScheduledTasks.Install(host);
         }
     }
 

@@ -218,7 +218,7 @@ namespace Host
                 {
                     try
                     {
-                        actions.AddRange(extender.GetActionsFor(null) ?? Enumerable.Empty<IAction>());
+                        actions.AddRange(HostMenus.ActionsOf(extender, name));
                     }
                     catch (Exception ex)
                     {
