@@ -188,13 +188,6 @@ namespace Scheduler.Properties
             get { return ResourceManager.GetString("btn_Up", Culture); }
         }
 
-        /// <summary>
-        ///   Looks up a localized string similar to Allow parallel runs.
-        /// </summary>
-        internal static string col_AllowParallel
-        {
-            get { return ResourceManager.GetString("col_AllowParallel", Culture); }
-        }
 
         /// <summary>
         ///   Looks up a localized string similar to Allow parallel runs.
@@ -276,29 +269,8 @@ namespace Scheduler.Properties
             get { return ResourceManager.GetString("col_MailBody", Culture); }
         }
 
-        /// <summary>
-        ///   Looks up a localized string similar to Send on failure.
-        /// </summary>
-        internal static string col_MailSendOnFail
-        {
-            get { return ResourceManager.GetString("col_MailSendOnFail", Culture); }
-        }
 
-        /// <summary>
-        ///   Looks up a localized string similar to Send on success.
-        /// </summary>
-        internal static string col_MailSendOnSuccess
-        {
-            get { return ResourceManager.GetString("col_MailSendOnSuccess", Culture); }
-        }
 
-        /// <summary>
-        ///   Looks up a localized string similar to Send on no effect.
-        /// </summary>
-        internal static string col_MailSendOnWithoutEffect
-        {
-            get { return ResourceManager.GetString("col_MailSendOnWithoutEffect", Culture); }
-        }
 
         /// <summary>
         ///   Looks up a localized string similar to Subject.
@@ -340,13 +312,6 @@ namespace Scheduler.Properties
             get { return ResourceManager.GetString("col_OnWithoutEffectTask", Culture); }
         }
 
-        /// <summary>
-        ///   Looks up a localized string similar to When still running.
-        /// </summary>
-        internal static string col_OverTaskAction
-        {
-            get { return ResourceManager.GetString("col_OverTaskAction", Culture); }
-        }
 
         /// <summary>
         ///   Looks up a localized string similar to When still running.
@@ -364,13 +329,6 @@ namespace Scheduler.Properties
             get { return ResourceManager.GetString("col_Selected", Culture); }
         }
 
-        /// <summary>
-        ///   Looks up a localized string similar to Settings.
-        /// </summary>
-        internal static string col_Settings
-        {
-            get { return ResourceManager.GetString("col_Settings", Culture); }
-        }
 
         /// <summary>
         ///   Looks up a localized string similar to Status.
