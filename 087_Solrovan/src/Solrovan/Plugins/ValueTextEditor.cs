@@ -144,6 +144,7 @@ namespace Solrovan.Plugins {
 				lvitem.Height = 120;
 				lvitem.SetText += lvitem_SetText;
 				lvitem.CancelText += lvitem_ReadText;
+				lvitem.Enter += lvitem_Enter;
 				// Items that came from the configuration (FromVid) get a gray background to tell
 				// them apart from user items.
 				if( item.FromVid ) {
@@ -163,6 +164,17 @@ namespace Solrovan.Plugins {
 			tlsHtmlI.Enabled = false;
 			listPanel.Controls.Clear();
 			focused_control = null;
+		}
+
+		/// <summary>
+		/// The B/U/I buttons act on the item last entered, and only an html item takes them.
+		/// </summary>
+		private void lvitem_Enter( object sender, EventArgs e ) {
+			focused_control = (ItemControl) sender;
+			bool html = focused_control.Item.Format == SettingItem.EValueTextFormat.html;
+			tlsHtmlB.Enabled = html;
+			tlsHtmlU.Enabled = html;
+			tlsHtmlI.Enabled = html;
 		}
 
 		private bool lvitem_ReadText( SettingItem item ) {
