@@ -92,7 +92,7 @@ namespace Solrovan.Plugins
 				var info = (TimerInfo) fixed_info.Clone();
 				ListViewItem item = lstSettings.Items.Add(info.TimerID);
 				item.Tag = fixed_info;
-				if (info.FromVid)
+				if (fixed_info.FromVid)
 					item.BackColor = System.Drawing.Color.LightGray;
 				item.SubItems.Add(info.Description);
 				item.SubItems.Add(info.ValueName);

@@ -96,11 +96,16 @@ namespace Solrovan.Plugins {
 						if( ctrl.Item == item ) {
 							item.Format = format;
 							item.CurrentText = text_value;
-							// Uses Invoke without checking InvokeRequired, because this path is
-							// reached from the event thread.
-							this.Invoke( new MethodInvoker( () => {
+							// Marshalled to the UI thread once the window exists; before that
+							// (values read right after ConfigFinished) the text is set directly.
+							var showValue = new MethodInvoker( () => {
 								ctrl.ValueTextFromEvent( item.CurrentText );
-							} ) );
+							} );
+							if( this.InvokeRequired ) {
+								this.Invoke( showValue );
+							} else {
+								showValue.Invoke();
+							}
 						}
 					}
 					break;
