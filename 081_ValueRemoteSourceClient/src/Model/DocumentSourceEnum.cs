@@ -10,6 +10,10 @@ namespace ValueRemoteSource.Client.Model
 	{
 		Web,
 		[LocalizedDescription("FileSystem", typeof(Resources))]
-		FileSystem
+		FileSystem,
+
+		// The spellings the service (016) uses
+		URL = Web,
+		File = FileSystem
 	}
 }

@@ -10,6 +10,9 @@ namespace ValueRemoteSource.Client.Model
 	{
 		XML,
 		[LocalizedDescription("PlainText", typeof(Resources))]
-		PlainText
+		PlainText,
+
+		// The spelling the service (016) uses
+		Text = PlainText
 	}
 }

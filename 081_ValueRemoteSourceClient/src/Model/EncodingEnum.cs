@@ -9,6 +9,10 @@ namespace ValueRemoteSource.Client.Model
 		Win1251,
 		Win1252,
 		UTF8,
-		UTF16
+		UTF16,
+
+		// The spellings the service (016) uses
+		Windows1251 = Win1251,
+		Windows1252 = Win1252
 	}
 }

@@ -8,6 +8,12 @@ namespace ValueRemoteSource.Client.Model
 		Inserted,
 		Updated,
 		Deleted,
-		NotChanged
+		NotChanged,
+
+		// The spellings the service (016) uses
+		Added = Inserted,
+		Modified = Updated,
+		Removed = Deleted,
+		Unmodified = NotChanged
 	}
 }

@@ -3,7 +3,6 @@ using System.Linq.Expressions;
 using System.ComponentModel.DataAnnotations;
 
 using Solrovan;
-using Solrovan.Practices.Prism.Extender.Validation;
 using Solrovan.Practices.Prism.Extender.View;
 using Solrovan.Practices.Prism.Extender.ViewModel;
 

@@ -7,7 +7,6 @@ using System.Xml.XPath;
 using System.ComponentModel.DataAnnotations;
 
 using Solrovan.Helpers;
-using Solrovan.Practices.Prism.Extender.Validation;
 using Solrovan.Practices.Prism.Extender.View;
 using Solrovan.Practices.Prism.Extender.ViewModel;
 
