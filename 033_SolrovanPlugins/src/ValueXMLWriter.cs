@@ -27,6 +27,8 @@ namespace Solrovan.Plugins
 
         public ValueXMLWriter()
         {
+            // Sized before the anchored controls are added, so their anchors keep these margins.
+            Size = new Size(506, 305);
             lstItems.View = View.Details;
             lstItems.FullRowSelect = true;
             lstItems.MultiSelect = false;
@@ -56,7 +58,6 @@ namespace Solrovan.Plugins
             btnRemove.Location = new Point(165, 279);
             btnRemove.Click += (s, e) => RemoveSelected();
 
-            Size = new Size(506, 305);
             Controls.Add(lstItems);
             Controls.Add(btnAdd);
             Controls.Add(btnEdit);

@@ -3,7 +3,6 @@ using System.Linq;
 using System.IO;
 using Solrovan;
 using Solrovan.Sys;
-using D2;
 using ValueRemoteSource.Client;
 using ValueRemoteSource.Client.Model;
 using ValueRemoteSource.Client.ViewModel;
@@ -16,7 +15,7 @@ namespace ValueRemoteSource.Service.Model
         public TextDataSource(PropertyTreeNodeContract dataSourceNode): base(dataSourceNode)
         {
             // A wrong document type is logged, but the object is still constructed.
-            if (_dataSourceNode.SelectedDocumentType != DocumentTypeEnum.text)
+            if (_dataSourceNode.SelectedDocumentType != DocumentTypeEnum.Text)
             {
                 DigiException.AssertAndLog("DataSourceNode transfer in constructor of TextDataSource as parameter has invalid SelectedDocumentType");
                 return;
@@ -49,10 +48,10 @@ namespace ValueRemoteSource.Service.Model
             {
                 // Plain text has no node tree, so XPath is refused and null is returned without
                 // visiting children.
-                case SelectorTypeEnum.xpath:
+                case SelectorTypeEnum.XPath:
                     DigiException.AssertAndLog("Can not use XPath in text document");
                     return result;
-                case SelectorTypeEnum.regexp:
+                case SelectorTypeEnum.RegExp:
                     // An empty or null parent result falls back to the whole document, so a child
                     // whose parent matched nothing searches the full text rather than yielding
                     // nothing.

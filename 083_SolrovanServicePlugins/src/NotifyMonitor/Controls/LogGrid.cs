@@ -27,6 +27,8 @@ namespace Solrovan.ServicePlugins.NotifyMonitor.Controls
 
 		public LogGrid()
 		{
+			// Sized before the anchored controls are added, so their anchors keep these margins.
+			Size = new Size(387, 318);
 			MainGrid = new DataGridView
 			{
 				Name = "MainGrid",
@@ -56,7 +58,6 @@ namespace Solrovan.ServicePlugins.NotifyMonitor.Controls
 
 			Controls.Add(MainGrid);
 			Controls.Add(AutoScrollCb);
-			Size = new Size(387, 318);
 		}
 
 		public void SetBL(NotifyMonitorBl bl)

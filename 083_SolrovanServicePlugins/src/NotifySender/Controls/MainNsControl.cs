@@ -34,6 +34,8 @@ namespace Solrovan.ServicePlugins.NotifySender.Controls
 
 		public MainNsControl()
 		{
+			// Sized before the anchored controls are added, so their anchors keep these margins.
+			Size = new Size(606, 336);
 			EventsLb.Name = "EventsLb";
 			EventsLb.Anchor = AnchorStyles.Top | AnchorStyles.Bottom | AnchorStyles.Left;
 			EventsLb.Location = new Point(3, 3);
@@ -91,7 +93,6 @@ namespace Solrovan.ServicePlugins.NotifySender.Controls
 			SendBtn.Size = new Size(85, 23);
 			SendBtn.Click += (s, e) => SendSelected();
 			Controls.AddRange(new Control[] { ParametersTb, InfoLbl, SendBtn });
-			Size = new Size(606, 336);
 			FillFields();
 		}
 
