@@ -121,6 +121,20 @@ namespace ValueTools.Tests
         }
 
         [Fact]
+        public void EditDialogShowsAnItemAndGivesItBackAsItsSettingsLine()
+        {
+            var item = new SettingItem();
+            item.Parse("TITLE;\"/tmp/title.xml\";ANSI;\"cp\";\"%FILE% /tmp/copy.xml\";\"/bin\";5;/studio.ValueServer");
+            using (var dlg = new EditSettingItem(new[] { item }, item))
+            {
+                var back = new SettingItem();
+                back.Parse(dlg.Data.ToString());
+                Assert.Equal(item.ToString(), back.ToString());
+                Assert.Equal(("studio", "ValueServer", 5), (back.ValueServerAddressMID.Host, back.ValueServerAddressMID.Module, back.WaitOption));
+            }
+        }
+
+        [Fact]
         public void NotifySenderFiresItsEventAndMonitorCapturesIt()
         {
             Directory.CreateDirectory(_system);
