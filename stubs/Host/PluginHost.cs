@@ -40,6 +40,7 @@ namespace Host
         }
 
         public ValueNode Settings { get; private set; }
+        public HostMdbEngine MdbEngine { get; } = new HostMdbEngine();
         public EventBus Bus { get; private set; }
         public string RootPath { get; private set; } = AppDomain.CurrentDomain.BaseDirectory;
 
@@ -110,6 +111,10 @@ namespace Host
                     LoadAssembly(words[1]);
                 else if (words[0] == "settings" && words.Length == 2)
                     _settingsFile = Path.Combine(RootPath, words[1]);
+                else if (words[0] == "database" && words.Length == 3 && Enum.TryParse(words[1], out DB_STR_TYPE db))
+                    MdbEngine.ConnectionStrings[db] = words[2];
+                else if (words[0] == "schedules" && words.Length == 2)
+                    ((HostScheduleManager)SolrovanEnvironment.ScheduleManagerImpl).Open(words[1]);
                 else
                     Errors.Add($"line {number}: unknown host line '{line}'");
             }
@@ -235,8 +240,8 @@ namespace Host
 
         /// <summary>
         /// The [Extender(point)] classes that can be created: those without [DependsFrom], or
-        /// whose required types are ExternalPlugin, a started plug-in's class or another creatable
-        /// extender. Those that depend on another come after it.
+        /// whose required types are ExternalPlugin, a started plug-in's class, another creatable
+        /// extender or an extender of another point. Those that depend on another come after it.
         /// </summary>
         internal List<Type> ExtenderTypes(string point, Type extender_type)
         {
@@ -254,7 +259,7 @@ namespace Host
                 foreach (var t in candidates.Except(ordered).ToList())
                 {
                     var needs = t.GetCustomAttributes(typeof(DependsFrom), true).Cast<DependsFrom>().Select(d => d.RequiredType);
-                    if (needs.All(n => available.Any(a => n.IsAssignableFrom(a)) || candidates.Contains(n) && ordered.Contains(n)))
+                    if (needs.All(n => available.Any(a => n.IsAssignableFrom(a)) || candidates.Contains(n) && ordered.Contains(n) || !candidates.Contains(n) && n.IsDefined(typeof(Extender), false)))
                     {
                         ordered.Add(t);
                         available.Add(t);
