@@ -130,11 +130,11 @@ namespace ValueRemoteSource.Client.ViewModel
 						switch (_selectedItem.Node.NodeType)
 						{
 							case NodeTypeEnum.DataSource:
-                                curType = EnumDescription.GetDescription(NodeTypeEnum.Variable);
+                                curType = NodeTypeEnum.Variable.GetDescription();
 								break;
                             case NodeTypeEnum.Variable:
                             case NodeTypeEnum.Selector:
-                                curType = EnumDescription.GetDescription(NodeTypeEnum.Selector);
+                                curType = NodeTypeEnum.Selector.GetDescription();
                                 break;
 						}
 

@@ -91,7 +91,7 @@ namespace ValueRemoteSource.Client.ViewModel
             {
                 // The dictionary is static, so it is built once and shared by all dialogs.
                 if (_selectorTypes == null)
-                    _selectorTypes = Enum.GetValues(typeof(SelectorTypeEnum)).Cast<SelectorTypeEnum>().ToDictionary((o) => o, (o) => EnumDescription.GetDescription(o));
+                    _selectorTypes = Enum.GetValues(typeof(SelectorTypeEnum)).Cast<SelectorTypeEnum>().ToDictionary((o) => o, (o) => o.GetDescription());
 
                 return _selectorTypes;
             }
