@@ -7,7 +7,6 @@ using System.Xml.XPath;
 using System.ComponentModel.DataAnnotations;
 
 using Solrovan.Helpers;
-using Solrovan.Practices.Prism.Extender.Validation;
 using Solrovan.Practices.Prism.Extender.View;
 using Solrovan.Practices.Prism.Extender.ViewModel;
 
@@ -92,7 +91,7 @@ namespace ValueRemoteSource.Client.ViewModel
             {
                 // The dictionary is static, so it is built once and shared by all dialogs.
                 if (_selectorTypes == null)
-                    _selectorTypes = Enum.GetValues(typeof(SelectorTypeEnum)).Cast<SelectorTypeEnum>().ToDictionary((o) => o, (o) => EnumDescription.GetDescription(o));
+                    _selectorTypes = Enum.GetValues(typeof(SelectorTypeEnum)).Cast<SelectorTypeEnum>().ToDictionary((o) => o, (o) => o.GetDescription());
 
                 return _selectorTypes;
             }
