@@ -1,9 +1,7 @@
 using System;
 using System.Collections.Generic;
 using System.Diagnostics;
-using DotNet.D3ApiObjects;
 using Solrovan.DbImport;
-using Solrovan.Core.DataSource;
 using System.ComponentModel;
 
 namespace Solrovan.Plugins
