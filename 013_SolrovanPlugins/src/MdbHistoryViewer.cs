@@ -270,6 +270,11 @@ namespace Solrovan.Plugins
             return true;
         }
 
+        // A read-only page: it edits no object, its rows come from the LoadHistoryBy... calls.
+        public bool GuiToObject(object object_to_edit) { return true; }
+        public void ObjectToGui(object object_to_edit) { }
+        public bool ValidateObject(object object_to_edit) { return true; }
+
         public void CopySelectedToClipboard()
         {
             StringBuilder sb = new StringBuilder();
