@@ -6,7 +6,7 @@ using System.Linq;
 using System.Resources;
 using System.Windows.Forms;
 using Solrovan;
-using Solrovan.SolrovanEnvironment;
+using static Solrovan.SolrovanEnvironment;
 using Solrovan.Helpers;
 using Solrovan.Sys;
 
