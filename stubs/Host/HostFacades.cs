@@ -1,6 +1,6 @@
 // Stand-ins for the native host's facades: configuration and licence (always "not licensed"),
-// users and rights (administration off, the machine's user), and e-mail through the program's
-// own EmailSender with the SMTP node of the shared settings.
+// users and rights (administration off, the machine's user), the media database (HostMdbEngine),
+// and e-mail through the program's own EmailSender with the SMTP node of the shared settings.
 using System;
 using System.Globalization;
 using System.IO;
@@ -18,6 +18,7 @@ namespace Host
             SolrovanEnvironment.PluginManagerImpl = host;
             SolrovanEnvironment.ConfigurationImpl = new HostConfiguration(host);
             SolrovanEnvironment.AdministrationImpl = new HostAdministration();
+            SolrovanEnvironment.MdbEngineImpl = new HostMdbEngine(host);
             SolrovanEnvironment.EmailSenderImpl = new Solrovan.Plugins.EmailSender.EmailSender(new MailSenderParamReader());
         }
     }

@@ -44,6 +44,11 @@ namespace Host
         public string RootPath { get; private set; } = AppDomain.CurrentDomain.BaseDirectory;
 
         /// <summary>
+        /// The media database's connection string (config line "mdb &lt;connection string&gt;").
+        /// </summary>
+        public string MdbConnectionString { get; set; }
+
+        /// <summary>
         /// Config lines and plug-ins that failed, one message each.
         /// </summary>
         public List<string> Errors { get; } = new List<string>();
@@ -74,9 +79,9 @@ namespace Host
 
         /// <summary>
         /// Config: "load &lt;assembly&gt;" loads an assembly for its extenders; "settings &lt;file&gt;"
-        /// names the settings file; "[&lt;unique id&gt;] &lt;type&gt;, &lt;assembly&gt;" starts a plug-in
-        /// section, and the lines under it are its config lines: a key, then values ("..." keeps
-        /// spaces). '#' starts a comment line.
+        /// names the settings file; "mdb &lt;connection string&gt;" the media database's;
+        /// "[&lt;unique id&gt;] &lt;type&gt;, &lt;assembly&gt;" starts a plug-in section, and the lines under
+        /// it are its config lines: a key, then values ("..." keeps spaces). '#' starts a comment line.
         /// </summary>
         public void Start(IEnumerable<string> config_lines)
         {
@@ -110,6 +115,8 @@ namespace Host
                     LoadAssembly(words[1]);
                 else if (words[0] == "settings" && words.Length == 2)
                     _settingsFile = Path.Combine(RootPath, words[1]);
+                else if (words[0] == "mdb" && words.Length == 2)
+                    MdbConnectionString = words[1];
                 else
                     Errors.Add($"line {number}: unknown host line '{line}'");
             }
