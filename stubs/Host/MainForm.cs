@@ -58,10 +58,20 @@ namespace Host
         {
             try
             {
-                if (action.CanDo(null, null))
-                    action.Do(null, null);
-                else
-                    MessageBox.Show(this, "The action can't be run here.", action.Info.Title);
+                // An action that needs a target (e.g. a media item id) gets the one the user types.
+                object target = null;
+                if (!action.CanDo(null, null))
+                {
+                    target = HostInputBox.Ask(this, action.Info.Title, "Target (e.g. a media item id):", "");
+                    if (target == null)
+                        return;
+                    if (!action.CanDo(target, null))
+                    {
+                        MessageBox.Show(this, "The action can't be run on '" + target + "'.", action.Info.Title);
+                        return;
+                    }
+                }
+                action.Do(target, null);
             }
             catch (Exception ex)
             {
