@@ -1,5 +1,5 @@
 // Stand-in for the native host's main window: a menu of the extension points' actions and a
-// tab for each window plug-in.
+// tab for each window plug-in and each settings page.
 using System;
 using System.Linq;
 using System.Windows.Forms;
@@ -50,8 +50,37 @@ namespace Host
                 window.SetWindowPosSize(0, 0, page.ClientSize.Width, page.ClientSize.Height);
                 page.Resize += (s, e) => window.SetWindowPosSize(0, 0, page.ClientSize.Width, page.ClientSize.Height);
             }
+            foreach (var host_page in _host.Pages)
+                ShowPage(host_page);
             foreach (var error in _host.Errors)
                 Console.Error.WriteLine(error);
+        }
+
+        /// <summary>
+        /// A settings page on a tab, filled from its object; Apply writes it back.
+        /// </summary>
+        private void ShowPage(HostPropertyPage host_page)
+        {
+            var page = host_page.Page;
+            var tab = new TabPage(page.PageName ?? host_page.Id);
+            var area = new Panel { Dock = DockStyle.Fill };
+            var apply = new Button { Text = "Apply", Dock = DockStyle.Bottom };
+            tab.Controls.Add(area);
+            tab.Controls.Add(apply);
+            _tabs.TabPages.Add(tab);
+            if (!page.CreateChildWnd(area))
+            {
+                tab.Text += " (failed)";
+                return;
+            }
+            page.SetWindowPosSize(0, 0, area.ClientSize.Width, area.ClientSize.Height);
+            area.Resize += (s, e) => page.SetWindowPosSize(0, 0, area.ClientSize.Width, area.ClientSize.Height);
+            page.ObjectToGui(host_page.Object);
+            apply.Click += (s, e) =>
+            {
+                if (!host_page.Apply())
+                    MessageBox.Show(this, "The page did not take its values.", tab.Text);
+            };
         }
 
         private void Run(IAction action)
@@ -91,6 +120,8 @@ namespace Host
             }
             foreach (var window in _host.Plugins.Select(p => p.Plugin).OfType<IWindow>())
                 window.DestroyWindow();
+            foreach (var host_page in _host.Pages)
+                host_page.Page.DestroyWindow();
             base.OnFormClosing(e);
         }
     }

@@ -56,6 +56,11 @@ namespace Host
         public IEnumerable<PluginSite> Plugins => _plugins;
 
         /// <summary>
+        /// Settings pages (IPropertyWnd classes that are no plug-ins) and the objects they edit.
+        /// </summary>
+        public List<HostPropertyPage> Pages { get; } = new List<HostPropertyPage>();
+
+        /// <summary>
         /// Actions offered at each extension point, by point name.
         /// </summary>
         public Dictionary<string, List<IAction>> Actions { get; } = new Dictionary<string, List<IAction>>();
@@ -141,7 +146,13 @@ namespace Host
             IBasePlugin plugin;
             try
             {
-                plugin = (IBasePlugin)Activator.CreateInstance(type);
+                var created = Activator.CreateInstance(type);
+                if (!(created is IBasePlugin) && created is IPropertyWnd)
+                {
+                    StartPage(section, (IPropertyWnd)created);
+                    return;
+                }
+                plugin = (IBasePlugin)created;
             }
             catch (Exception ex)
             {
@@ -166,6 +177,33 @@ namespace Host
             {
                 Errors.Add($"{section.Id}: {ex.GetBaseException().Message}");
             }
+        }
+
+        /// <summary>
+        /// A settings page's lines: "object &lt;type&gt;, &lt;assembly&gt;" (quoted) names the type of the
+        /// object it edits, "file &lt;name&gt;" the XML file that keeps that object.
+        /// </summary>
+        private void StartPage(Section section, IPropertyWnd page)
+        {
+            Type type = null;
+            string file = null;
+            foreach (var words in section.Lines)
+            {
+                if (words.Length == 2 && words[0] == "object")
+                    type = Type.GetType(words[1]);
+                else if (words.Length == 2 && words[0] == "file")
+                    file = Path.Combine(RootPath, words[1]);
+                else
+                    Errors.Add($"{section.Id}: config line rejected: {string.Join(" ", words)}");
+            }
+            if (type == null)
+            {
+                Errors.Add($"{section.Id}: a settings page needs an object type it can find");
+                return;
+            }
+            var host_page = new HostPropertyPage(section.Id, page);
+            host_page.SetObject(type, file);
+            Pages.Add(host_page);
         }
 
         public Assembly LoadAssembly(string name)
