@@ -1,9 +1,12 @@
 // Stand-in for the native host's main window: a menu of the extension points' actions and a
-// tab for each window plug-in and each settings page.
+// tab for each window plug-in and each settings page; a text file import through the media
+// database import's preprocessors.
 using System;
+using System.IO;
 using System.Linq;
 using System.Windows.Forms;
 using Solrovan.Actions;
+using Solrovan.DbImport;
 using Solrovan.Plugins;
 
 namespace Host
@@ -27,6 +30,11 @@ namespace Host
                     item.DropDownItems.Add(new ToolStripMenuItem(action.Info.Title ?? action.Info.UID, null, (s, e) => Run(action)) { ToolTipText = action.Info.Description });
                 menu.Items.Add(item);
             }
+            var import = new ToolStripMenuItem("DB import");
+            foreach (var point in host.ExtenderSets.Where(p => p.Value.OfType<IDbImportPreprocessor>().Any()).Select(p => p.Key))
+                import.DropDownItems.Add(new ToolStripMenuItem(point + "...", null, (s, e) => ImportFile(point)));
+            if (import.DropDownItems.Count > 0)
+                menu.Items.Add(import);
             MainMenuStrip = menu;
             Controls.Add(_tabs);
             Controls.Add(menu);
@@ -105,6 +113,43 @@ namespace Host
             catch (Exception ex)
             {
                 MessageBox.Show(this, ex.GetBaseException().Message, action.Info.Title);
+            }
+        }
+
+        /// <summary>
+        /// Imports a text file as the host's file import would, up to storing it: the item goes
+        /// through the point's preprocessors and the text to store is shown.
+        /// </summary>
+        private void ImportFile(string point)
+        {
+            using (var dialog = new OpenFileDialog())
+            {
+                if (dialog.ShowDialog(this) != DialogResult.OK)
+                    return;
+                var source = HostInputBox.Ask(this, point, "Source name:", Path.GetFileNameWithoutExtension(dialog.FileName));
+                if (source == null)
+                    return;
+                var item = new DbImportItem
+                {
+                    Sender = "", Receiver = "", Name = Path.GetFileName(dialog.FileName), Subject = "",
+                    Body = File.ReadAllText(dialog.FileName), AgencyName = source, AgencyCategory = "",
+                    AgencyService = "", AgencyPriority = "", AgencyTag = "", Field1 = "", Field2 = "",
+                    Field3 = "", Field4 = "", Field5 = "", Field6 = "", Date = File.GetLastWriteTime(dialog.FileName)
+                };
+                try
+                {
+                    item = _host.Preprocess(point, item, source);
+                }
+                catch (Exception ex)
+                {
+                    MessageBox.Show(this, ex.GetBaseException().Message, point);
+                    return;
+                }
+                using (var view = new Form { Text = item.Name, Width = 600, Height = 400 })
+                {
+                    view.Controls.Add(new TextBox { Multiline = true, ReadOnly = true, ScrollBars = ScrollBars.Both, Dock = DockStyle.Fill, Text = item.Body });
+                    view.ShowDialog(this);
+                }
             }
         }
 

@@ -11,6 +11,7 @@ using System.Text;
 using System.Threading;
 using Solrovan;
 using Solrovan.Actions;
+using Solrovan.DbImport;
 using Solrovan.Events;
 using Solrovan.Plugins;
 using Solrovan.Sys;
@@ -64,6 +65,11 @@ namespace Host
         /// Actions offered at each extension point, by point name.
         /// </summary>
         public Dictionary<string, List<IAction>> Actions { get; } = new Dictionary<string, List<IAction>>();
+
+        /// <summary>
+        /// The extenders created for each extension point, by point name.
+        /// </summary>
+        public Dictionary<string, IExtenderSet> ExtenderSets { get; } = new Dictionary<string, IExtenderSet>();
 
         public SynchronizationContext MainThreadContext { get; set; }
         public IServiceProvider ServiceProviderInstance => this;
@@ -256,6 +262,7 @@ namespace Host
             foreach (var name in points)
             {
                 var set = (ExtenderSet)DefineExtensionPoint(name, typeof(object)).CreateExtenders(name);
+                ExtenderSets[name] = set;
                 var actions = new List<IAction>();
                 foreach (var extender in set.OfType<IActionExtender>())
                 {
@@ -271,6 +278,20 @@ namespace Host
                 if (actions.Count > 0)
                     Actions[name] = actions;
             }
+        }
+
+        /// <summary>
+        /// The host's media database import: an imported item goes through the
+        /// IDbImportPreprocessor extenders of its import's point ("DbImportFilePreprocessors",
+        /// "DbImportPOP3Preprocessors") in turn before it is stored.
+        /// </summary>
+        public DbImportItem Preprocess(string point, DbImportItem item, string source_name)
+        {
+            IExtenderSet set;
+            if (ExtenderSets.TryGetValue(point, out set))
+                foreach (var preprocessor in set.OfType<IDbImportPreprocessor>())
+                    item = preprocessor.Process(item, source_name);
+            return item;
         }
 
         public IExtensionPoint DefineExtensionPoint(string name, Type extender_type)
