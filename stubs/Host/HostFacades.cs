@@ -1,6 +1,6 @@
 // Stand-ins for the native host's facades: configuration and licence (always "not licensed"),
-// users and rights (administration off, the machine's user), the media database (HostMdbEngine),
-// and e-mail through the program's own EmailSender with the SMTP node of the shared settings.
+// users and rights (administration off, the machine's user), and e-mail through the program's
+// own EmailSender with the SMTP node of the shared settings.
 using System;
 using System.Globalization;
 using System.IO;
@@ -18,8 +18,11 @@ namespace Host
             SolrovanEnvironment.PluginManagerImpl = host;
             SolrovanEnvironment.ConfigurationImpl = new HostConfiguration(host);
             SolrovanEnvironment.AdministrationImpl = new HostAdministration();
-            SolrovanEnvironment.MdbEngineImpl = new HostMdbEngine(host);
             SolrovanEnvironment.EmailSenderImpl = new Solrovan.Plugins.EmailSender.EmailSender(new MailSenderParamReader());
+            SolrovanEnvironment.ScheduleManagerImpl = new HostScheduleManager(host);
+            SolrovanEnvironment.DigiChronosImpl = new HostChronos(host);
+            SolrovanEnvironment.MdbEngineImpl = host.MdbEngine;
+            SolrovanEnvironment.DmManagerImpl = new HostDmManager();
         }
     }
 
@@ -72,7 +75,7 @@ namespace Host
 
         IValueContainer ISpfConfiguration.GetSharedSettings()
         {
-            return _host.Settings.CreateNode("Shared", "");
+            return _host.Settings.Node("Shared");
         }
 
         public IScheduleInfo GetScheduleInfoById(uint id)
@@ -82,7 +85,7 @@ namespace Host
 
         public IValueContainer GetSettingsNode(Type settings_type)
         {
-            return _host.Settings.CreateNode("Types\\" + settings_type.FullName, "");
+            return _host.Settings.Node("Types\\" + settings_type.FullName);
         }
 
         public IValueContainerXmlSerialize CreateValueContainer(string name)

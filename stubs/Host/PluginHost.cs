@@ -41,13 +41,9 @@ namespace Host
         }
 
         public ValueNode Settings { get; private set; }
+        public HostMdbEngine MdbEngine { get; } = new HostMdbEngine();
         public EventBus Bus { get; private set; }
         public string RootPath { get; private set; } = AppDomain.CurrentDomain.BaseDirectory;
-
-        /// <summary>
-        /// The media database's connection string (config line "mdb &lt;connection string&gt;").
-        /// </summary>
-        public string MdbConnectionString { get; set; }
 
         /// <summary>
         /// Config lines and plug-ins that failed, one message each.
@@ -90,9 +86,9 @@ namespace Host
 
         /// <summary>
         /// Config: "load &lt;assembly&gt;" loads an assembly for its extenders; "settings &lt;file&gt;"
-        /// names the settings file; "mdb &lt;connection string&gt;" the media database's;
-        /// "[&lt;unique id&gt;] &lt;type&gt;, &lt;assembly&gt;" starts a plug-in section, and the lines under
-        /// it are its config lines: a key, then values ("..." keeps spaces). '#' starts a comment line.
+        /// names the settings file; "[&lt;unique id&gt;] &lt;type&gt;, &lt;assembly&gt;" starts a plug-in
+        /// section, and the lines under it are its config lines: a key, then values ("..." keeps
+        /// spaces). '#' starts a comment line.
         /// </summary>
         public void Start(IEnumerable<string> config_lines)
         {
@@ -126,8 +122,10 @@ namespace Host
                     LoadAssembly(words[1]);
                 else if (words[0] == "settings" && words.Length == 2)
                     _settingsFile = Path.Combine(RootPath, words[1]);
-                else if (words[0] == "mdb" && words.Length == 2)
-                    MdbConnectionString = words[1];
+                else if (words[0] == "database" && words.Length == 3 && Enum.TryParse(words[1], out DB_STR_TYPE db))
+                    MdbEngine.ConnectionStrings[db] = words[2];
+                else if (words[0] == "schedules" && words.Length == 2)
+                    ((HostScheduleManager)SolrovanEnvironment.ScheduleManagerImpl).Open(words[1]);
                 else
                     Errors.Add($"line {number}: unknown host line '{line}'");
             }
@@ -301,8 +299,8 @@ namespace Host
 
         /// <summary>
         /// The [Extender(point)] classes that can be created: those without [DependsFrom], or
-        /// whose required types are ExternalPlugin, a started plug-in's class or another creatable
-        /// extender. Those that depend on another come after it.
+        /// whose required types are ExternalPlugin, a started plug-in's class, another creatable
+        /// extender or an extender of another point. Those that depend on another come after it.
         /// </summary>
         internal List<Type> ExtenderTypes(string point, Type extender_type)
         {
@@ -318,7 +316,7 @@ namespace Host
                 foreach (var t in candidates.Except(ordered).ToList())
                 {
                     var needs = t.GetCustomAttributes(typeof(DependsFrom), true).Cast<DependsFrom>().Select(d => d.RequiredType);
-                    if (needs.All(n => available.Any(a => n.IsAssignableFrom(a)) || candidates.Contains(n) && ordered.Contains(n)))
+                    if (needs.All(n => available.Any(a => n.IsAssignableFrom(a)) || candidates.Contains(n) && ordered.Contains(n) || !candidates.Contains(n) && n.IsDefined(typeof(Extender), false)))
                     {
                         ordered.Add(t);
                         available.Add(t);

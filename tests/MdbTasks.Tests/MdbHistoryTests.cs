@@ -24,7 +24,7 @@ namespace MdbTasks.Tests
                 {
                     host.Start(new[]
                     {
-                        "mdb \"Data Source=127.0.0.1," + port + ";Initial Catalog=MDB;User ID=t;Password=t;Connect Timeout=3\"",
+                        "database MDB \"Data Source=127.0.0.1," + port + ";Initial Catalog=MDB;User ID=t;Password=t;Connect Timeout=3\"",
                         "[MdbHistoryViewer] Solrovan.Plugins.MdbHistoryViewer, SolrovanPlugins013",
                     });
                     var action = host.Actions["Mdb.DeletedItemsContextMenu"].Single(a => a.Info.UID == "DeletesItemsHistory");
