@@ -1,9 +1,12 @@
 // Stand-in for the native host's main window: a menu of the extension points' actions and a
-// tab for each window plug-in.
+// tab for each window plug-in and each settings page; a text file import through the media
+// database import's preprocessors.
 using System;
+using System.IO;
 using System.Linq;
 using System.Windows.Forms;
 using Solrovan.Actions;
+using Solrovan.DbImport;
 using Solrovan.Plugins;
 
 namespace Host
@@ -27,6 +30,11 @@ namespace Host
                     item.DropDownItems.Add(new ToolStripMenuItem(action.Info.Title ?? action.Info.UID, null, (s, e) => Run(action)) { ToolTipText = action.Info.Description });
                 menu.Items.Add(item);
             }
+            var import = new ToolStripMenuItem("DB import");
+            foreach (var point in host.ExtenderSets.Where(p => p.Value.OfType<IDbImportPreprocessor>().Any()).Select(p => p.Key))
+                import.DropDownItems.Add(new ToolStripMenuItem(point + "...", null, (s, e) => ImportFile(point)));
+            if (import.DropDownItems.Count > 0)
+                menu.Items.Add(import);
             MainMenuStrip = menu;
             Controls.Add(_tabs);
             Controls.Add(menu);
@@ -50,22 +58,98 @@ namespace Host
                 window.SetWindowPosSize(0, 0, page.ClientSize.Width, page.ClientSize.Height);
                 page.Resize += (s, e) => window.SetWindowPosSize(0, 0, page.ClientSize.Width, page.ClientSize.Height);
             }
+            foreach (var host_page in _host.Pages)
+                ShowPage(host_page);
             foreach (var error in _host.Errors)
                 Console.Error.WriteLine(error);
+        }
+
+        /// <summary>
+        /// A settings page on a tab, filled from its object; Apply writes it back.
+        /// </summary>
+        private void ShowPage(HostPropertyPage host_page)
+        {
+            var page = host_page.Page;
+            var tab = new TabPage(page.PageName ?? host_page.Id);
+            var area = new Panel { Dock = DockStyle.Fill };
+            var apply = new Button { Text = "Apply", Dock = DockStyle.Bottom };
+            tab.Controls.Add(area);
+            tab.Controls.Add(apply);
+            _tabs.TabPages.Add(tab);
+            if (!page.CreateChildWnd(area))
+            {
+                tab.Text += " (failed)";
+                return;
+            }
+            page.SetWindowPosSize(0, 0, area.ClientSize.Width, area.ClientSize.Height);
+            area.Resize += (s, e) => page.SetWindowPosSize(0, 0, area.ClientSize.Width, area.ClientSize.Height);
+            page.ObjectToGui(host_page.Object);
+            apply.Click += (s, e) =>
+            {
+                if (!host_page.Apply())
+                    MessageBox.Show(this, "The page did not take its values.", tab.Text);
+            };
         }
 
         private void Run(IAction action)
         {
             try
             {
-                if (action.CanDo(null, null))
-                    action.Do(null, null);
-                else
-                    MessageBox.Show(this, "The action can't be run here.", action.Info.Title);
+                // An action that needs a target (e.g. a media item id) gets the one the user types.
+                object target = null;
+                if (!action.CanDo(null, null))
+                {
+                    target = HostInputBox.Ask(this, action.Info.Title, "Target (e.g. a media item id):", "");
+                    if (target == null)
+                        return;
+                    if (!action.CanDo(target, null))
+                    {
+                        MessageBox.Show(this, "The action can't be run on '" + target + "'.", action.Info.Title);
+                        return;
+                    }
+                }
+                action.Do(target, null);
             }
             catch (Exception ex)
             {
                 MessageBox.Show(this, ex.GetBaseException().Message, action.Info.Title);
+            }
+        }
+
+        /// <summary>
+        /// Imports a text file as the host's file import would, up to storing it: the item goes
+        /// through the point's preprocessors and the text to store is shown.
+        /// </summary>
+        private void ImportFile(string point)
+        {
+            using (var dialog = new OpenFileDialog())
+            {
+                if (dialog.ShowDialog(this) != DialogResult.OK)
+                    return;
+                var source = HostInputBox.Ask(this, point, "Source name:", Path.GetFileNameWithoutExtension(dialog.FileName));
+                if (source == null)
+                    return;
+                var item = new DbImportItem
+                {
+                    Sender = "", Receiver = "", Name = Path.GetFileName(dialog.FileName), Subject = "",
+                    Body = File.ReadAllText(dialog.FileName), AgencyName = source, AgencyCategory = "",
+                    AgencyService = "", AgencyPriority = "", AgencyTag = "", Field1 = "", Field2 = "",
+                    Field3 = "", Field4 = "", Field5 = "", Field6 = "", Date = File.GetLastWriteTime(dialog.FileName)
+                };
+                try
+                {
+                    item = _host.Preprocess(point, item, source);
+                }
+                catch (Exception ex)
+                {
+                    MessageBox.Show(this, ex.GetBaseException().Message, point);
+                    return;
+                }
+                using (var view = new Form { Text = item.Name, Width = 600, Height = 400 })
+                {
+                    view.Controls.Add(new TextBox { Multiline = true, ReadOnly = true, ScrollBars = ScrollBars.Both, Dock = DockStyle.Fill, Text = item.Body });
+                    view.ShowDialog(this);
+                }
             }
         }
 
@@ -81,6 +165,8 @@ namespace Host
             }
             foreach (var window in _host.Plugins.Select(p => p.Plugin).OfType<IWindow>())
                 window.DestroyWindow();
+            foreach (var host_page in _host.Pages)
+                host_page.Page.DestroyWindow();
             base.OnFormClosing(e);
         }
     }

@@ -11,6 +11,7 @@ using System.Text;
 using System.Threading;
 using Solrovan;
 using Solrovan.Actions;
+using Solrovan.DbImport;
 using Solrovan.Events;
 using Solrovan.Plugins;
 using Solrovan.Sys;
@@ -52,9 +53,19 @@ namespace Host
         public IEnumerable<PluginSite> Plugins => _plugins;
 
         /// <summary>
+        /// Settings pages (IPropertyWnd classes that are no plug-ins) and the objects they edit.
+        /// </summary>
+        public List<HostPropertyPage> Pages { get; } = new List<HostPropertyPage>();
+
+        /// <summary>
         /// Actions offered at each extension point, by point name.
         /// </summary>
         public Dictionary<string, List<IAction>> Actions { get; } = new Dictionary<string, List<IAction>>();
+
+        /// <summary>
+        /// The extenders created for each extension point, by point name.
+        /// </summary>
+        public Dictionary<string, IExtenderSet> ExtenderSets { get; } = new Dictionary<string, IExtenderSet>();
 
         public SynchronizationContext MainThreadContext { get; set; }
         public IServiceProvider ServiceProviderInstance => this;
@@ -139,7 +150,13 @@ namespace Host
             IBasePlugin plugin;
             try
             {
-                plugin = (IBasePlugin)Activator.CreateInstance(type);
+                var created = Activator.CreateInstance(type);
+                if (!(created is IBasePlugin) && created is IPropertyWnd)
+                {
+                    StartPage(section, (IPropertyWnd)created);
+                    return;
+                }
+                plugin = (IBasePlugin)created;
             }
             catch (Exception ex)
             {
@@ -164,6 +181,33 @@ namespace Host
             {
                 Errors.Add($"{section.Id}: {ex.GetBaseException().Message}");
             }
+        }
+
+        /// <summary>
+        /// A settings page's lines: "object &lt;type&gt;, &lt;assembly&gt;" (quoted) names the type of the
+        /// object it edits, "file &lt;name&gt;" the XML file that keeps that object.
+        /// </summary>
+        private void StartPage(Section section, IPropertyWnd page)
+        {
+            Type type = null;
+            string file = null;
+            foreach (var words in section.Lines)
+            {
+                if (words.Length == 2 && words[0] == "object")
+                    type = Type.GetType(words[1]);
+                else if (words.Length == 2 && words[0] == "file")
+                    file = Path.Combine(RootPath, words[1]);
+                else
+                    Errors.Add($"{section.Id}: config line rejected: {string.Join(" ", words)}");
+            }
+            if (type == null)
+            {
+                Errors.Add($"{section.Id}: a settings page needs an object type it can find");
+                return;
+            }
+            var host_page = new HostPropertyPage(section.Id, page);
+            host_page.SetObject(type, file);
+            Pages.Add(host_page);
         }
 
         public Assembly LoadAssembly(string name)
@@ -216,6 +260,7 @@ namespace Host
             foreach (var name in points)
             {
                 var set = (ExtenderSet)DefineExtensionPoint(name, typeof(object)).CreateExtenders(name);
+                ExtenderSets[name] = set;
                 var actions = new List<IAction>();
                 foreach (var extender in set.OfType<IActionExtender>())
                 {
@@ -231,6 +276,20 @@ namespace Host
                 if (actions.Count > 0)
                     Actions[name] = actions;
             }
+        }
+
+        /// <summary>
+        /// The host's media database import: an imported item goes through the
+        /// IDbImportPreprocessor extenders of its import's point ("DbImportFilePreprocessors",
+        /// "DbImportPOP3Preprocessors") in turn before it is stored.
+        /// </summary>
+        public DbImportItem Preprocess(string point, DbImportItem item, string source_name)
+        {
+            IExtenderSet set;
+            if (ExtenderSets.TryGetValue(point, out set))
+                foreach (var preprocessor in set.OfType<IDbImportPreprocessor>())
+                    item = preprocessor.Process(item, source_name);
+            return item;
         }
 
         public IExtensionPoint DefineExtensionPoint(string name, Type extender_type)
