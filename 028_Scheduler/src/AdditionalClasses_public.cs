@@ -122,10 +122,9 @@ namespace Scheduler
 			MailSubject = D3API.Common.ValueContainer.VCLoader.Load(container, "MailSubject", MailSubject);
 			MailBody = D3API.Common.ValueContainer.VCLoader.Load(container, "MailBody", MailBody);
 
-			// CreateNode is used here instead of FindNode, so the "Steps" node is made when it is
-			// missing; an existing node is assumed to be returned.
+			// The "Steps" node is made when it is missing; CreateNode alone would add a new, empty one.
 			Steps.Clear();
-			var ns = container.CreateNode("Steps", string.Empty);
+			var ns = container.FindNode("Steps") ?? container.CreateNode("Steps", string.Empty);
 			foreach(IValueContainer cn in ns)
 			{
 				if (!cn.ContainerName.StartsWith("Step")) continue;

@@ -124,7 +124,9 @@ namespace Scheduler
 			var enabled = new List<TriggerInfo>();
 			foreach (var uid in List(root, "TriggerList"))
 			{
-				var node = root.CreateNode("Triggers\\" + uid, "");
+				var node = root.FindNode("Triggers\\" + uid);
+				if (node == null)
+					continue;
 				string factory_uid = D3API.Common.ValueContainer.VCLoader.Load(node, "Factory", "");
 				var factory = Factories.FirstOrDefault(f => f.UID == factory_uid);
 				if (factory == null)
@@ -148,7 +150,9 @@ namespace Scheduler
 			foreach (var uid in List(root, "TaskList"))
 			{
 				var task = new ScheduledTask();
-				task.LoadFrom(root.CreateNode("Tasks\\" + uid, ""));
+				var node = root.FindNode("Tasks\\" + uid);
+				if (node != null)
+					task.LoadFrom(node);
 				Tasks.Add(task);
 			}
 			foreach (var info in enabled)
@@ -158,6 +162,9 @@ namespace Scheduler
 		internal void Save()
 		{
 			var root = Settings;
+			// The nodes are written anew: CreateNode adds a node beside one of the same name.
+			(root as IValueContainerEditable)?.DeleteNode("Triggers");
+			(root as IValueContainerEditable)?.DeleteNode("Tasks");
 			foreach (var info in Triggers)
 			{
 				var node = root.CreateNode("Triggers\\" + info.UID, "");

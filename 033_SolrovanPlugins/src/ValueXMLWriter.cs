@@ -69,7 +69,10 @@ namespace Solrovan.Plugins
             PluginSite = site;
             var persist = site as IPluginSitePersist;
             if (persist != null)
-                settingItemsContainer = persist.GetSettingsNode(SettingsScope.Plugin).CreateNode("SettingItems", null);
+            {
+                var settings = persist.GetSettingsNode(SettingsScope.Plugin);
+                settingItemsContainer = settings.FindNode("SettingItems") ?? settings.CreateNode("SettingItems", null);
+            }
             EventSubscription = EventManager.Connect(this, "PluginThread");
             // Replies to the writer's GET_VALUE come back to this end point by its unique id.
             _do = new DoValueXMLWriter(site.UniqueId, EventSubscription);

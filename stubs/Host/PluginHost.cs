@@ -308,8 +308,6 @@ namespace Host
                 .Where(t => !t.IsAbstract && t.GetCustomAttributes(typeof(Extender), false).Cast<Extender>().Any(e => e.ExtensionPointName == point))
                 .Where(t => Fits(t, extender_type)).ToList();
             var available = new HashSet<Type>(_plugins.Where(p => p.Plugin != null).Select(p => p.Plugin.GetType())) { typeof(ExternalPlugin) };
-            // An extender of another point counts as there (a kernel plug-in that depends on its menu extender).
-            available.UnionWith(_assemblies.SelectMany(LoadableTypes).Where(t => t.IsDefined(typeof(Extender), false)).Except(candidates));
             var ordered = new List<Type>();
             bool added = true;
             while (added)

@@ -1,3 +1,4 @@
+extern alias p033;
 using System;
 using System.Collections.Concurrent;
 using System.IO;
@@ -16,6 +17,8 @@ using Solrovan.Serialization;
 using ValueRemoteSource.Client.Model;
 using ValueRemoteSource.Client.ViewModel;
 using Xunit;
+using EditSettingItem = p033::Solrovan.Plugins.EditSettingItem;
+using SettingItem = p033::Solrovan.Plugins.SettingItem;
 
 namespace ValueTools.Tests
 {
