@@ -57,7 +57,11 @@ namespace Solrovan
     public enum AspectRatio
     {
         Ar4x3 = 0,
-        Ar16x9 = 1
+        Ar16x9 = 1,
+
+        // Names other parts use
+        Standard = Ar4x3,
+        SixteenToNine = Ar16x9,
     }
 
     public enum FileFormat
