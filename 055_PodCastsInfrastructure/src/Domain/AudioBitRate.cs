@@ -14,6 +14,10 @@ namespace PodCasts.Infrastructure.Domain
         [Description("192kbps")] K192 = 192,
         [Description("256kbps")] K256 = 256,
         [Description("320kbps")] K320 = 320,
-        [Description("384kbps")] K384 = 384
+        [Description("384kbps")] K384 = 384,
+
+        // Names 051 uses
+        [Description("Undefined")] Copy = None,
+        [Description("256kbps")] Mb_256 = K256
     }
 }

@@ -11,6 +11,9 @@ namespace PodCasts.Infrastructure.Domain
     {
         [Description("YouTube")] YouTube,
         [Description("VK")] Vk,
-        [Description("Facebook")] Facebook
+        [Description("Facebook")] Facebook,
+
+        // Name 051 uses
+        [Description("YouTube")] StrEnumYoutube = YouTube
     }
 }

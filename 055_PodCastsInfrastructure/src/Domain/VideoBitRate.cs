@@ -19,6 +19,20 @@ namespace PodCasts.Infrastructure.Domain
         [Description("16Mbps")] K16000 = 16000,
         [Description("24Mbps")] K24000 = 24000,
         [Description("40Mbps")] K40000 = 40000,
-        [Description("60Mbps")] K60000 = 60000
+        [Description("60Mbps")] K60000 = 60000,
+
+        // Names 051 uses
+        [Description("1Mbps")] High_1000 = K1000,
+        [Description("1.5Mbps")] High_1500 = K1500,
+        [Description("2.5Mbps")] High_2500 = K2500,
+        [Description("4Mbps")] High_4000 = K4000,
+        [Description("5Mbps")] High_5000 = K5000,
+        [Description("7.5Mbps")] High_7500 = K7500,
+        [Description("8Mbps")] High_8000 = K8000,
+        [Description("12Mbps")] High_12000 = K12000,
+        [Description("16Mbps")] High_16000 = K16000,
+        [Description("24Mbps")] High_24000 = K24000,
+        [Description("40Mbps")] High_40000 = K40000,
+        [Description("60Mbps")] High_60000 = K60000
     }
 }

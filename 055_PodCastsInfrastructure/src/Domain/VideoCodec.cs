@@ -7,6 +7,9 @@ namespace PodCasts.Infrastructure.Domain
     /// </summary>
     public enum VideoCodec
     {
-        [Description("MPEG4/AVC")] H264
+        [Description("MPEG4/AVC")] H264,
+
+        // Name 051 uses
+        [Description("MPEG4/AVC")] Avc = H264
     }
 }

@@ -2,7 +2,7 @@ using System;
 using System.IO;
 using System.Threading;
 using System.Threading.Tasks;
-using Solrovan.SolrovanEnvironment;
+using static Solrovan.SolrovanEnvironment;
 using PodCasts.Infrastructure.Domain;
 using PodCasts.Infrastructure.Skylark.SkylarkExceptions;
 

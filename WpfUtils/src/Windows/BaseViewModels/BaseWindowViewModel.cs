@@ -1,0 +1,29 @@
+using System;
+using System.Windows;
+using CommonUtils;
+
+namespace WpfUtils.Windows.BaseViewModels
+{
+    /// <summary>
+    /// View model of a window: its title, the window showing it and the native window that owns
+    /// that window.
+    /// </summary>
+    public abstract class BaseWindowViewModel : BaseNotifier, IDisposable
+    {
+        public abstract string WindowTitle { get; set; }
+
+        public virtual Window CurrentWindow { get; set; }
+
+        public IntPtr ParentWindow { get; set; }
+
+        public void Dispose()
+        {
+            Dispose(true);
+            GC.SuppressFinalize(this);
+        }
+
+        protected virtual void Dispose(bool disposing)
+        {
+        }
+    }
+}
