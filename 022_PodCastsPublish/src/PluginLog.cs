@@ -42,7 +42,7 @@ namespace PodCasts.Publish
 		/// <summary>
 		/// Logged at ERROR level, with the exception expanded into text by ExceptionExpander.
 		/// </summary>
-		public static void LogException(Exception exception, [CallerFilePath] string file_path = null, [CallerMemberName] string member_name = null)
+		public static void LogException(this Exception exception, [CallerFilePath] string file_path = null, [CallerMemberName] string member_name = null)
 		{
 			GenerateSubIdAndLog(EVT_LOG_TYPE.ERROR, file_path, member_name, ExceptionExpander.Expand(exception));
 		}

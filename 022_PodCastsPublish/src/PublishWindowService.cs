@@ -98,7 +98,7 @@ namespace PodCasts.Publish
 				// The default record directory is used only if it is set and exists; otherwise
 				// empty.
 				string rec_dir = !string.IsNullOrEmpty(recording_dir) && Directory.Exists(recording_dir) ? recording_dir : string.Empty;
-				filename = Settings.Models.Templates.VideoFileTypeHelper.SelectOpenFilename(null, rec_dir, filter, initial_dir);
+				filename = Settings.Models.Templates.VideoFileTypeHelper.SelectOpenFilename(null, null, rec_dir, initial_dir);
 			}
 
 			if (string.IsNullOrEmpty(filename))

@@ -3,7 +3,7 @@ using System.Collections.Generic;
 using System.IO;
 using System.Linq;
 using System.Runtime.CompilerServices;
-using Solrovan.SolrovanEnvironment;
+using static Solrovan.SolrovanEnvironment;
 using Google.Apis.Util.Store;
 using Newtonsoft.Json;
 using PodCasts.Infrastructure.YouTube;
