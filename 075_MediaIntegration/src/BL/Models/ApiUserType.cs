@@ -24,6 +24,13 @@ namespace MediaIntegration.BL.Models
         JalvoLin,
 
 		[Description("ZalreDor")]
-		ZalreDor
+		ZalreDor,
+
+        [Description("MediaBox")]
+        MediaBox,
+
+        // Name the API user view model uses for no type
+        [Description("")]
+        Unknown = None
     }
 }

@@ -7,6 +7,7 @@ using CommonUtils.Collections;
 using CommonUtils.Helpers;
 using D23API.Base;
 using Solrovan;
+using Sys = Solrovan.Sys;
 using FluentValidation;
 using MediaIntegration.BL;
 using MediaIntegration.BL.Models;
