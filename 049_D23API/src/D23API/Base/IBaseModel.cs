@@ -22,6 +22,15 @@ namespace D23API.Base
         Unchanged,
         Added,
         Deleted,
-        Modified
+        Modified,
+
+        // Names other parts use (BroadcastBL 057, 085)
+        Load = Unchanged,
+        InSync = Unchanged,
+        Clean = Unchanged,
+        New = Added,
+        Create = Added,
+        Delete = Deleted,
+        Updated = Modified
     }
 }
