@@ -1,0 +1,38 @@
+using System.Windows.Input;
+using WpfUtils.Notifiers;
+
+namespace WpfUtils.Windows.BaseViewModels.Dialogs
+{
+    /// <summary>
+    /// A selecting dialog: Select closes it with true while CanSelectClick allows; where the
+    /// dialog can reset (it was opened with a selection), Reset chooses "none" and closes it with
+    /// true.
+    /// </summary>
+    public abstract class BaseSelectDialogViewModel : BaseDialogViewModel
+    {
+        protected BaseSelectDialogViewModel(bool can_reset)
+        {
+            CanReset = can_reset;
+            SelectCommand = new RelayCommand(() => Close(true), CanSelectClick);
+            ResetCommand = new RelayCommand(ResetClick, () => CanReset);
+        }
+
+        public bool CanReset { get; }
+
+        public ICommand SelectCommand { get; }
+
+        public ICommand ResetCommand { get; }
+
+        protected virtual void ResetSelectedItem()
+        {
+        }
+
+        protected abstract bool CanSelectClick();
+
+        private void ResetClick()
+        {
+            ResetSelectedItem();
+            Close(true);
+        }
+    }
+}
