@@ -17,8 +17,8 @@ namespace BroadcastBL.DataModel.Caches
     }
 
     /// <summary>
-    /// First argument is the incoming item, second the stored one; the return value replaces the
-    /// stored entry.
+    /// First argument is the stored item, updated from the second, the incoming one; the return
+    /// value replaces the stored entry.
     /// </summary>
     public delegate TModel UpdateModelDelegate<TModel>(TModel model, TModel another_model);
 }

@@ -13,13 +13,9 @@ namespace BroadcastBL.DataModel.Caches
             // Keyed by the runtime type, not TModel, so a derived instance lands in its own
             // bucket. The new inner dictionary is built even when the bucket exists.
             var model_cache = _cache.GetOrAdd(item.GetType(), new ConcurrentDictionary<int, BaseModel>());
-            TModel result = default(TModel);
-            // The result stays default (null) when an entry already existed, because only the add
-            // factory assigns it; callers get the item back only on a fresh insert. Under
-            // contention the add factory can run and still lose, leaving result set although
-            // another value was stored.
-            model_cache.AddOrUpdate(item.Id, id => result = item, (id, existing) => update_model_delegate(item, (TModel)existing));
-            return (result);
+            // A stored instance is updated from the item and stays the one stored, so references
+            // held elsewhere see the new values; the stored instance is given back.
+            return (TModel)model_cache.AddOrUpdate(item.Id, item, (id, existing) => update_model_delegate((TModel)existing, item));
         }
 
         public void Remove(Type type, int id)

@@ -32,6 +32,7 @@ namespace BroadcastBL.DataModel.ModelExtensions
             Broadcast IModelConverter<BROADCASTS, Broadcast>.UpdateModel(Broadcast model, Broadcast another_model)
             {
                 model.Id = another_model.Id;
+                model.NetworkId = another_model.NetworkId;
                 model.Deleted = another_model.Deleted;
                 model.Name = another_model.Name;
                 model.Description = another_model.Description;
@@ -43,6 +44,7 @@ namespace BroadcastBL.DataModel.ModelExtensions
             Broadcast IModelConverter<BROADCASTS, Broadcast>.UpdateFromDataModel(Broadcast model, BROADCASTS data_model)
             {
                 model.Id = data_model.id;
+                model.NetworkId = data_model.network_id;
                 model.Deleted = data_model.deleted;
                 model.Name = data_model.name;
                 model.Description = data_model.description;
@@ -59,6 +61,7 @@ namespace BroadcastBL.DataModel.ModelExtensions
             BROADCASTS IModelConverter<BROADCASTS, Broadcast>.UpdateFromModel(BROADCASTS data_model, Broadcast model)
             {
                 data_model.id = model.Id;
+                data_model.network_id = model.NetworkId;
                 data_model.deleted = model.Deleted;
                 data_model.name = model.Name;
                 data_model.description = model.Description;
@@ -126,6 +129,19 @@ namespace BroadcastBL.DataModel.ModelExtensions
         public static IEnumerable<Broadcast> ToModel(this IEnumerable<BROADCASTS> data_models, IModelCache cache)
         {
             return _converter.ToModels(data_models, cache);
+        }
+
+        /// <summary>
+        /// A broadcast is deleted softly: one marked Deleted is saved as an update that sets its
+        /// deleted flag, so the row stays for the templates and releases that name it.
+        /// </summary>
+        public static Broadcast UpdateSoftDeleted(this Broadcast model)
+        {
+            if (model.ModelState != ModelStateEnum.Deleted)
+                return model;
+            model.Deleted = 1;
+            model.SetModelState(ModelStateEnum.Updated, true);
+            return model;
         }
     }
 }
