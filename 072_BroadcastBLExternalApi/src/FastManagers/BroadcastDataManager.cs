@@ -56,7 +56,7 @@ namespace BroadcastBL.ExternalApi.FastManagers {
 		public void ShowBroadcastEditor(IntPtr owner_window, int network_id) {
             try {
                 AppModel.BroadcastModelManager.ClearCache();
-                BroadcastDialogManager.ShowDialog(new BroadcastBrowserViewModel(), owner_window);
+                BroadcastDialogManager.ShowDialog(new BroadcastExtendedEditorViewModel(), owner_window);
                 _cachedDataProvider.ScheduleCheckChanges(force_timeout:true);
             }
             catch (Exception ex) {
@@ -71,7 +71,7 @@ namespace BroadcastBL.ExternalApi.FastManagers {
                 // null if the item is not a Broadcast.
                 var broadcasts = AppModel.BroadcastModelManager.GetBroadcasts(network_id, true).ToList();
                 var selected = broadcasts.FirstOrDefault(x => x.Id == selected_id) as Broadcast;
-                var vm = new BroadcastSelectorViewModel(broadcasts, selected: selected);
+                var vm = new BroadcastSelectorViewModel(broadcasts, TimeSpan.Zero, selected: selected);
                 // Returns null when the dialog is cancelled or when it fails.
                 return BroadcastDialogManager.ShowDialog(vm, owner_window) == true ? vm.SelectedBroadcast : null;
             }
