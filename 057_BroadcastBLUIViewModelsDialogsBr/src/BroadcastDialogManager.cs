@@ -1,54 +1,44 @@
 using System;
+using System.Collections.Generic;
 using System.Windows;
-using System.Windows.Interop;
-using WpfUtils.Windows.BaseViewModels.Dialogs;
+using BroadcastBL.UI.ViewModels.Dialogs.BroadcastReleases;
+using BroadcastBL.UI.ViewModels.Dialogs.Broadcasts;
+using BroadcastBL.UI.ViewModels.Dialogs.BroadcastTemplates;
+using WpfUtils.Windows.BaseViewModels;
+using WpfUtils.Windows.BaseViews;
+using WpfUtils.Windows.Utils;
 
 namespace BroadcastBL.UI.ViewModels.Dialogs
 {
     /// <summary>
-    /// Shows a BroadcastBL dialog view model in a window titled by it, owned by a host window
-    /// (by handle) or by another dialog; the view model's closing closes the window with its
-    /// result.
+    /// Shows the BroadcastBL dialogs, owned by a host window (by handle) or by another dialog.
+    /// Their layouts are not in the tree: each dialog shows a plain view with its buttons.
     /// </summary>
     public static class BroadcastDialogManager
     {
-        public static bool? ShowDialog(BaseDialogViewModel view_model, IntPtr owner_window)
+        public static bool? ShowDialog<T>(T dialog_view_model, IntPtr parent_window, bool restore_window_position = true)
+            where T : BaseWindowViewModel
         {
-            var window = CreateWindow(view_model);
-            new WindowInteropHelper(window).Owner = owner_window;
-            view_model.CloseRequest += (s, e) => window.DialogResult = view_model.DialogResult;
-            return window.ShowDialog();
+            return _instance.Value.ShowDialog(dialog_view_model, parent_window, restore_window_position);
         }
 
-        /// <summary>
-        /// A modal dialog gives its result; one that is not modal is shown and gives null.
-        /// </summary>
-        public static bool? ShowDialog(BaseDialogViewModel view_model, Window owner_window, bool modal)
+        public static bool? ShowDialog<T>(T dialog_view_model, Window parent_window, bool restore_window_position = true)
+            where T : BaseWindowViewModel
         {
-            var window = CreateWindow(view_model);
-            window.Owner = owner_window;
-            if (!modal)
-            {
-                view_model.CloseRequest += (s, e) => window.Close();
-                window.Show();
-                return null;
-            }
-            view_model.CloseRequest += (s, e) => window.DialogResult = view_model.DialogResult;
-            return window.ShowDialog();
+            return _instance.Value.ShowDialog(dialog_view_model, parent_window, restore_window_position);
         }
 
-        private static Window CreateWindow(BaseDialogViewModel view_model)
+        private static readonly Lazy<DialogManager> _instance = new Lazy<DialogManager>(() => new DialogManager());
+
+        private class DialogManager : BaseDialogManager
         {
-            var window = new Window
+            public override Dictionary<Type, DialogInfo> ViewInfoDictionary { get; } = new Dictionary<Type, DialogInfo>
             {
-                Title = view_model.WindowTitle,
-                DataContext = view_model,
-                Content = view_model,
-                SizeToContent = SizeToContent.WidthAndHeight,
-                WindowStartupLocation = WindowStartupLocation.CenterOwner
+                { typeof(BroadcastExtendedEditorViewModel), new DialogInfo(DialogType.OkCancel, () => new BaseView(null), true, true) },
+                { typeof(BroadcastSelectorViewModel), new DialogInfo(DialogType.OkCancel, () => new BaseView(null), true, true) },
+                { typeof(BroadcastTemplateEditorViewModel), new DialogInfo(DialogType.OkCancel, () => new BaseView(null), false, true) },
+                { typeof(BroadcastReleaseEditorViewModel), new DialogInfo(DialogType.OkCancel, () => new BaseView(null), true, true) }
             };
-            view_model.CurrentWindow = window;
-            return window;
         }
     }
 }

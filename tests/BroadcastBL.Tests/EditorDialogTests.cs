@@ -39,13 +39,22 @@ namespace BroadcastBL.Tests
             public void FireDataChanged() { }
         }
 
+        /// <summary>
+        /// The editor's OK as WpfUtils runs it (check, then write back), without the window that
+        /// it then closes (WPF does not run under Mono).
+        /// </summary>
+        class Editor : BroadcastExtendedEditorViewModel
+        {
+            public bool Ok() => CheckViewModel() && ViewModelToModel();
+        }
+
         [Fact]
         public void OkIsRefusedForABlankNameAndSavesNewAndDeletedBroadcasts()
         {
             var grid = new Grid();
             grid.News.SetModelState(ModelStateEnum.Unchanged, true);
             AppModel.Init(() => grid);
-            var editor = new BroadcastExtendedEditorViewModel();
+            var editor = new Editor();
             Assert.Same(grid.News, editor.SelectedBroadcast);
 
             editor.AddBroadcastCommand.Execute(null);
@@ -53,7 +62,8 @@ namespace BroadcastBL.Tests
             Assert.Equal("New broadcast", added.Name);
             Assert.Equal(1, added.NetworkId);
             added.Name = " ";
-            Assert.False(editor.OkCommand.CanExecute(null));
+            Assert.False(editor.Ok());
+            Assert.Null(grid.SavedBroadcasts);
 
             added.Name = "Morning show";
             Assert.Equal(ModelStateEnum.Added, added.ModelState);
@@ -62,9 +72,8 @@ namespace BroadcastBL.Tests
             Assert.Equal(ModelStateEnum.Deleted, grid.News.ModelState);
             Assert.Contains(grid.News, editor.Broadcasts);
 
-            editor.OkCommand.Execute(null);
+            Assert.True(editor.Ok());
             Assert.Equal(new IBroadcast[] { grid.News, added }, grid.SavedBroadcasts);
-            Assert.True(editor.DialogResult);
         }
     }
 }

@@ -4,15 +4,20 @@ using System.Windows.Input;
 namespace WpfUtils.Notifiers
 {
     /// <summary>
-    /// A command that runs an action, allowed while can_execute (if given) returns true. WPF asks
-    /// again whenever it re-queries its commands.
+    /// A command that runs a delegate, with or without the command parameter, and asks a predicate
+    /// whether it can run; WPF re-asks on its requery events.
     /// </summary>
     public class RelayCommand : ICommand
     {
-        private readonly Action _execute;
-        private readonly Func<bool> _canExecute;
+        private readonly Action<object> _execute;
+        private readonly Func<object, bool> _canExecute;
 
         public RelayCommand(Action execute, Func<bool> can_execute = null)
+            : this(_ => execute(), can_execute == null ? (Func<object, bool>)null : _ => can_execute())
+        {
+        }
+
+        public RelayCommand(Action<object> execute, Func<object, bool> can_execute = null)
         {
             _execute = execute ?? throw new ArgumentNullException(nameof(execute));
             _canExecute = can_execute;
@@ -26,13 +31,12 @@ namespace WpfUtils.Notifiers
 
         public bool CanExecute(object parameter)
         {
-            return _canExecute == null || _canExecute();
+            return _canExecute == null || _canExecute(parameter);
         }
 
         public void Execute(object parameter)
         {
-            if (CanExecute(parameter))
-                _execute();
+            _execute(parameter);
         }
     }
 }

@@ -10,7 +10,7 @@ namespace BroadcastBL.Model.Models.Positions
     /// TimeStart on the days its day rules (WeekDay, Week, MonthNum, MonthDay) match. Date is the
     /// day it was placed on when built for a day. A change of a property marks it Updated.
     /// </summary>
-    public class BroadcastTemplatePosition : BaseModel, IBroadcastPosition, ITemplateDay
+    public class BroadcastTemplatePosition : BaseModel, IBroadcastPosition
     {
         private int _networkId;
         private int _broadcastId;

@@ -4,17 +4,20 @@ using WpfUtils.Notifiers;
 namespace WpfUtils.Windows.BaseViewModels.Dialogs
 {
     /// <summary>
-    /// An editing dialog: OK is allowed while CheckViewModel passes, and closes the dialog with
-    /// true once ViewModelToModel has written the edits.
+    /// An editor dialog: the model is copied to the view model, and on OK the view model is checked
+    /// and written back; only then does the dialog close with true.
     /// </summary>
-    public abstract class BaseEditorDialogViewModel : BaseDialogViewModel
+    public abstract class BaseEditorDialogViewModel : BaseWindowViewModel
     {
         protected BaseEditorDialogViewModel()
         {
-            OkCommand = new RelayCommand(OkClick, CheckViewModel);
+            OkCommand = new RelayCommand(Ok);
+            CancelCommand = new RelayCommand(Cancel);
         }
 
         public ICommand OkCommand { get; }
+
+        public ICommand CancelCommand { get; }
 
         protected abstract void ModelToViewModel();
 
@@ -22,10 +25,19 @@ namespace WpfUtils.Windows.BaseViewModels.Dialogs
 
         protected abstract bool ViewModelToModel();
 
-        private void OkClick()
+        private void Ok()
         {
-            if (ViewModelToModel())
-                Close(true);
+            if (!CheckViewModel() || !ViewModelToModel())
+                return;
+
+            if (CurrentWindow != null)
+                CurrentWindow.DialogResult = true;
+        }
+
+        private void Cancel()
+        {
+            if (CurrentWindow != null)
+                CurrentWindow.DialogResult = false;
         }
     }
 }

@@ -8,13 +8,14 @@ namespace WpfUtils.Windows.BaseViewModels.Dialogs
     /// dialog can reset (it was opened with a selection), Reset chooses "none" and closes it with
     /// true.
     /// </summary>
-    public abstract class BaseSelectDialogViewModel : BaseDialogViewModel
+    public abstract class BaseSelectDialogViewModel : BaseWindowViewModel
     {
         protected BaseSelectDialogViewModel(bool can_reset)
         {
             CanReset = can_reset;
             SelectCommand = new RelayCommand(() => Close(true), CanSelectClick);
-            ResetCommand = new RelayCommand(ResetClick, () => CanReset);
+            ResetCommand = new RelayCommand(Reset, () => CanReset);
+            CancelCommand = new RelayCommand(() => Close(false));
         }
 
         public bool CanReset { get; }
@@ -23,16 +24,24 @@ namespace WpfUtils.Windows.BaseViewModels.Dialogs
 
         public ICommand ResetCommand { get; }
 
+        public ICommand CancelCommand { get; }
+
         protected virtual void ResetSelectedItem()
         {
         }
 
         protected abstract bool CanSelectClick();
 
-        private void ResetClick()
+        private void Reset()
         {
             ResetSelectedItem();
             Close(true);
+        }
+
+        private void Close(bool result)
+        {
+            if (CurrentWindow != null)
+                CurrentWindow.DialogResult = result;
         }
     }
 }
