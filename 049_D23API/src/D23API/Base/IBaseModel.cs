@@ -31,6 +31,10 @@ namespace D23API.Base
         New = Added,
         Create = Added,
         Delete = Deleted,
-        Updated = Modified
+        Updated = Modified,
+
+        // Names MediaIntegration (075) uses
+        None = Detached,
+        Ok = Unchanged
     }
 }
