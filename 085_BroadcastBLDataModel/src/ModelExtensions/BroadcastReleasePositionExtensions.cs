@@ -94,7 +94,7 @@ namespace BroadcastBL.DataModel.ModelExtensions
                 var result = cache.AddOrUpdate(data_model.GetModel(), BroadcastReleasePositionExtensions.UpdateModel);
 
                 // With lazy loading off, BROADCASTS is null unless it was included in the query;
-                // then Broadcast keeps whatever the cached instance had.
+                // then Broadcast stays as the update from the row left it (none).
                 if (data_model.BROADCASTS != null)
                 {
                     result.Broadcast = data_model.BROADCASTS.ToModel(cache);
