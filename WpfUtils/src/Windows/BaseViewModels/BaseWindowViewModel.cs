@@ -12,7 +12,15 @@ namespace WpfUtils.Windows.BaseViewModels
     {
         public abstract string WindowTitle { get; set; }
 
-        public virtual Window CurrentWindow { get; set; }
+        // Kept as object: a field of WPF's Window type stops the class from loading where WPF is
+        // absent (Mono), and with it every view model.
+        private object _currentWindow;
+
+        public virtual Window CurrentWindow
+        {
+            get { return (Window)_currentWindow; }
+            set { _currentWindow = value; }
+        }
 
         public IntPtr ParentWindow { get; set; }
 
