@@ -339,13 +339,13 @@ namespace Solrovan.Plugins
                                 {
                                     try
                                     {
-                                        ISchedule schedule = shedules[name];
-                                        DateTime dtSchedule = schedule.Date;
+                                        ISchedule cached = shedules[name];
+                                        DateTime dtSchedule = cached.Date;
                                         // Schedules are disposed on the UI thread, the same thread
                                         // that opened them.
                                         MethodInvoker invoker = new MethodInvoker(delegate ()
                                         {
-                                            schedule.Dispose();
+                                            cached.Dispose();
                                         });
                                         if (ParentCtrl.InvokeRequired)
                                         {
