@@ -47,5 +47,13 @@ namespace Solrovan.Events
 				{
 						Implementation.DisableLog(evt_type, sender, receiver);
 				}
+
+				/// <summary>
+				/// One-argument form: the type is not logged whoever sends or receives it.
+				/// </summary>
+				public static void DisableLog(string evt_type)
+				{
+						Implementation.DisableLog(evt_type, null, null);
+				}
 		}
 }
