@@ -4,13 +4,10 @@ using System.Collections.Generic;
 using System.Reflection;
 using System.Windows.Forms;
 
-using BasePanel;
-using CommonTypes;
 using Solrovan;
 using Solrovan.Events;
 using Solrovan.Sys;
 using Solrovan.Plugins;
-using Solrovan.Rez.Lite;
 using Solrovan.ManagedPlugins.BRIBENOR;
 
 namespace Bribenor

@@ -7,13 +7,10 @@ using System.Threading;
 using System.IO;
 using System.Linq;
 
-using BasePanel;
-using CommonTypes;
 using Solrovan;
 using Solrovan.Events;
 using Solrovan.Sys;
 using Solrovan.Plugins;
-using Solrovan.Rez.Lite;
 
 namespace Bribenor
 {

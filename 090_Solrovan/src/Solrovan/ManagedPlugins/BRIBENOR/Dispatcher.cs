@@ -7,8 +7,6 @@ namespace Solrovan.ManagedPlugins.BRIBENOR
     using Solrovan.Events;
     using Solrovan.Sys;
     using D3API.Common;
-    using D3API.Events;
-    using D23API.BRIBENOR;
     using Solrovan.ManagedPlugins.Components;
     using System.Linq;
     using Solrovan.Helpers;

@@ -1,7 +1,6 @@
 namespace Solrovan.ManagedPlugins.BRIBENOR
 {
     using Solrovan.Events;
-    using Solrovan.Events.Components;
 
     /// <summary>
     /// Holds the parsed channel state and picks display colours. The colours are static, so config
