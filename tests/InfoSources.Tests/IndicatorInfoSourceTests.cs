@@ -1,0 +1,93 @@
+using System;
+using System.Linq;
+using System.Threading;
+using Host;
+using Solrovan.Events;
+using Xunit;
+
+namespace InfoSources.Tests
+{
+    /// <summary>
+    /// The Indicator InfoSource window (080) as the host starts it, beside the real ValueServer
+    /// (063) and, for a node's meters, a TcpConnect link (011) to a node of the test's own.
+    /// </summary>
+    public class IndicatorInfoSourceTests
+    {
+        private const string ValueServer = "[ValueServer] Solrovan.Plugins.ValueServer, SolrovanPlugins063";
+        private const string Meters = "[meters] Solrovan.Plugins.IndicatorInfoSource, SolrovanPlugins080";
+
+        /// <summary>
+        /// Asks the ValueServer for the value until it is there (a value the ValueServer lacks
+        /// comes back empty).
+        /// </summary>
+        internal static IEvent StoredValue(string name)
+        {
+            var tester = new Catcher("tester");
+            var end = DateTime.Now.AddSeconds(15);
+            while (DateTime.Now < end)
+            {
+                EventManager.FireEvent(Catcher.Fire("GET_VALUE:" + name, "tester", "ValueServer"));
+                var reply = tester.Next("SET_VALUE:" + name);
+                if (reply.Values.Cast<object>().Any() || reply.Cast<object>().Any())
+                {
+                    tester.Connection.Disconnect();
+                    return reply;
+                }
+                Thread.Sleep(100);
+            }
+            throw new TimeoutException("no value " + name);
+        }
+
+        [Fact]
+        public void NodeMeterReplyReachesTheValueServer()
+        {
+            using (var node = new Peer())
+            using (var host = new PluginHost())
+            {
+                host.Start(new[]
+                {
+                    ValueServer,
+                    "[tcp1] GalroTor.Plugins.TcpConnect, GalroTor011",
+                    "Address 127.0.0.1:" + node.Port,
+                    "Terminator 0D0A",
+                    Meters,
+                    "RequestFreq 10",
+                    // meter;value name;source type (1: node);source address;value server;release;hold s;fall dB/s;rate Hz;lowest dBFS
+                    "SettingItem \"ICH.1;StudioLevel;1;tcp1;;0.5;3;13.3;10;60\"",
+                });
+                Assert.Empty(host.Errors);
+
+                // The link's loop makes its first attempt after 10 s.
+                node.Accept(20000);
+                Assert.Equal("LOGIN\r\n", node.ReadUntil("\r\n"));
+                Assert.Equal("MTR\r\n", node.ReadUntil("\r\n"));
+                node.Write("MTR ICH 2 PEEK:-10:-10 RMS:-50:-50\r\nMTR ICH 1 PEEK:-100:-120 RMS:-200:-250\r\n");
+
+                // The RMS levels of meter ICH 1, in tenths of a dB, go through the meter's ballistics.
+                var level = StoredValue("StudioLevel");
+                Assert.Equal(-20f, Convert.ToSingle(level.GetValue("BarL")));
+                Assert.Equal(-25f, Convert.ToSingle(level.GetValue("BarR")));
+                Assert.Equal(-20f, Convert.ToSingle(level.GetValue("PeakL")));
+            }
+        }
+
+        [Fact]
+        public void SavedTestSweepItemSendsFallingLevels()
+        {
+            using (var host = new PluginHost())
+            {
+                host.Settings.Node("PluginTypes\\Solrovan.Plugins.IndicatorInfoSource\\SettingItems")
+                    .SetValue("ITEM_0", "TEST.1;Sweep;3;test;;0.5;3;13.3;10;60");
+                host.Start(new[] { ValueServer, Meters });
+                Assert.Empty(host.Errors);
+
+                float first = Convert.ToSingle(StoredValue("Sweep").GetValue("BarL"));
+                Thread.Sleep(500);
+                float later = Convert.ToSingle(StoredValue("Sweep").GetValue("BarL"));
+                Assert.InRange(first, -60f, 0f);
+                Assert.InRange(later, -60f, 0f);
+                Assert.NotEqual(first, later);
+            }
+        }
+    }
+}
