@@ -19,11 +19,11 @@ namespace Solrovan.Plugins
         SettingItem[] Items;
         SettingItem Source;
 
-        private readonly TextBox txtMeterID = new TextBox();
-        private readonly TextBox txtValueName = new TextBox();
-        private readonly ComboBox cmbSourceType = new ComboBox { DropDownStyle = ComboBoxStyle.DropDownList };
-        private readonly TextBox txtSourceAddress = new TextBox();
-        private readonly TextBox txtValueServerAddress = new TextBox();
+        private readonly TextBox txtMeterID = new TextBox { Name = "txtMeterID" };
+        private readonly TextBox txtValueName = new TextBox { Name = "txtValueName" };
+        private readonly ComboBox cmbSourceType = new ComboBox { Name = "cmbSourceType", DropDownStyle = ComboBoxStyle.DropDownList };
+        private readonly TextBox txtSourceAddress = new TextBox { Name = "txtSourceAddress" };
+        private readonly TextBox txtValueServerAddress = new TextBox { Name = "txtValueServerAddress" };
         private readonly NumericUpDown numReleaseMlt = new NumericUpDown { DecimalPlaces = 2, Increment = 0.1m, Maximum = 99999.99m };
         private readonly NumericUpDown numPeakHoldTime = new NumericUpDown { Maximum = 9999 };
         private readonly NumericUpDown numPeakFallDbSec = new NumericUpDown { DecimalPlaces = 2, Increment = 0.1m, Maximum = 99999.99m };

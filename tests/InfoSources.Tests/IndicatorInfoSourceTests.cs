@@ -1,6 +1,7 @@
 using System;
 using System.Linq;
 using System.Threading;
+using System.Windows.Forms;
 using Host;
 using Solrovan.Events;
 using Xunit;
@@ -87,6 +88,44 @@ namespace InfoSources.Tests
                 Assert.InRange(first, -60f, 0f);
                 Assert.InRange(later, -60f, 0f);
                 Assert.NotEqual(first, later);
+            }
+        }
+        [Fact]
+        public void MeterAddedInTheWindowJoinsTheGridAndSendsItsLevels()
+        {
+            using (var host = new PluginHost())
+            using (var form = new Form())
+            {
+                host.Start(new[] { ValueServer, Meters });
+                Assert.Empty(host.Errors);
+                var window = (Control)host.Plugins.Single(p => p.UniqueId == "meters").Plugin;
+                form.Show();
+                Assert.True(((Solrovan.Plugins.IWindowPlugin)window).CreateChildWnd(form));
+                var grid = (DataGridView)window.Controls.Find("gridSettings", true).Single();
+
+                // The edit dialog is modal: fill it in and press OK once it shows.
+                EventHandler fill = null;
+                fill = (s, e) =>
+                {
+                    var dialog = Application.OpenForms.Cast<Form>().FirstOrDefault(f => f.GetType().Name == "EditSettingItem");
+                    if (dialog == null || !dialog.Visible)
+                        return;
+                    Application.Idle -= fill;
+                    dialog.Controls.Find("txtMeterID", true)[0].Text = "TEST.2";
+                    dialog.Controls.Find("txtValueName", true)[0].Text = "Added";
+                    dialog.Controls.Find("txtSourceAddress", true)[0].Text = "sweep";
+                    var type = (ComboBox)dialog.Controls.Find("cmbSourceType", true)[0];
+                    type.SelectedIndex = type.Items.Count - 1;
+                    ((Button)dialog.AcceptButton).PerformClick();
+                };
+                Application.Idle += fill;
+                grid.ContextMenuStrip.Items[0].PerformClick();
+
+                Assert.Equal(1, grid.Rows.Count);
+                // The row is bound to the new item (080's SettingItem, a name other parts share).
+                var added = grid.Rows[0].DataBoundItem;
+                Assert.Equal("TEST.2", added.GetType().GetProperty("MeterID").GetValue(added));
+                Assert.InRange(Convert.ToSingle(StoredValue("Added").GetValue("BarL")), -60f, 0f);
             }
         }
     }
