@@ -62,12 +62,13 @@ namespace InfoSources.Tests
                 node.Accept(20000);
                 Assert.Equal("LOGIN\r\n", node.ReadUntil("\r\n"));
                 Assert.Equal("MTR\r\n", node.ReadUntil("\r\n"));
-                node.Write("MTR ICH 2 PEEK:-10:-10 RMS:-50:-50\r\nMTR ICH 1 PEEK:-100:-120 RMS:-200:-250\r\n");
+                node.Write("MTR ICH 2 PEEK:-10:-10 RMS:-50:-50\r\nMTR ICH 1 PEEK:-100:-120 RMS:-200:-800\r\n");
 
-                // The RMS levels of meter ICH 1, in tenths of a dB, go through the meter's ballistics.
+                // The RMS levels of meter ICH 1, in tenths of a dB, go through the item's ballistics.
                 var level = StoredValue("StudioLevel");
                 Assert.Equal(-20f, Convert.ToSingle(level.GetValue("BarL")));
-                Assert.Equal(-25f, Convert.ToSingle(level.GetValue("BarR")));
+                // -80 dB is below the item's lowest level (60 dBFS, the default the line repeats).
+                Assert.Equal(-60f, Convert.ToSingle(level.GetValue("BarR")));
                 Assert.Equal(-20f, Convert.ToSingle(level.GetValue("PeakL")));
             }
         }
