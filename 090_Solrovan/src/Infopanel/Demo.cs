@@ -9,7 +9,7 @@ using Solrovan.Sys;
 
 namespace Infopanel
 {
-	public class Demo : IBasePlugin ,IEventEndPoint
+	public class Demo : IBasePlugin ,IEventEndPoint, IConfigMember, IConfigPart
 	{
 		private IPluginSite PluginSite;
 		//-------------------------------------------------------------------
