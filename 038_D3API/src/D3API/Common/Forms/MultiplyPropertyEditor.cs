@@ -43,7 +43,7 @@ namespace D3API.Common.Forms
                 if (titled != null && titled.State == SettingsObjectStates.Invisible)
                     continue;
                 TabPage page = new TabPage(titled != null ? titled.Title : item.Settings.ToString());
-                page.Controls.Add(new PropertyGrid { Dock = DockStyle.Fill, SelectedObject = item.Settings });
+                page.Controls.Add(new System.Windows.Forms.PropertyGrid { Dock = DockStyle.Fill, SelectedObject = item.Settings });
                 pages.TabPages.Add(page);
             }
         }
