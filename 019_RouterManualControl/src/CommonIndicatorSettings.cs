@@ -1,6 +1,5 @@
 using System;
 using Solrovan;
-using Solrovan.Collections;
 using Solrovan.Serialization;
 using MatrixTypes;
 using D3API.Common;

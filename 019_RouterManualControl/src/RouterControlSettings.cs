@@ -1,5 +1,4 @@
 using Solrovan.Plugins;
-using SlioProtocol.Messages;
 using Solrovan.Events;
 using MatrixTypes;
 using D3API.Common.ValueContainer;

@@ -952,8 +952,8 @@ namespace RouterManualControl {
 			this.CommutationMatrixSplitContainer.Panel2.Controls.Clear();
 
 			//Reattach
-			Panel leftPanel = (this.UISettings.ViewDirection == ViewDirectionType.AxiaToSynapse) ? this.LeftPanel : this.RightPanel;
-			Panel rightPanel = (this.UISettings.ViewDirection == ViewDirectionType.AxiaToSynapse) ? this.RightPanel : this.LeftPanel;
+			Panel leftPanel = (this.UISettings.ViewDirection == MainPanelViewDirection.AxiaToSynapse) ? this.LeftPanel : this.RightPanel;
+			Panel rightPanel = (this.UISettings.ViewDirection == MainPanelViewDirection.AxiaToSynapse) ? this.RightPanel : this.LeftPanel;
 			this.CommutationMatrixSplitContainer.Panel1.Controls.Add(leftPanel);
 			this.CommutationMatrixSplitContainer.Panel2.Controls.Add(rightPanel);
 		}

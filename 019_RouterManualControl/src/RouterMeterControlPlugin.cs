@@ -12,7 +12,6 @@ using D3API.PropertyGrid;
 using RouterManualControl.Layout;
 using RouterManualControl.CommonForms;
 using RouterManualControl.Properties;
-using MatrixTypes = D23.MatrixTypes;
 using D23API;
 using System.Xml;
 
@@ -277,7 +276,7 @@ namespace RouterManualControl
             StateQueue.AddStateToQueue(MatrixQueueState.ItemsLoaded);
         }
 
-        private void OnIndicatorLayoutNotifyValue(D23.MatrixTypes.ICustomItem item)
+        private void OnIndicatorLayoutNotifyValue(MatrixTypes.ICustomItem item)
         {
             if (currentLayout == null || item == null)
                 return;
@@ -434,7 +433,7 @@ namespace RouterManualControl
 
             ILayoutItem item =
                 matrix.IndicatorLayoutManager.Items.Find(
-                delegate(D23.MatrixTypes.ICustomItem t)
+                delegate(MatrixTypes.ICustomItem t)
                 {
                     ILayoutItem match = t as ILayoutItem;
                     if (match == null)
@@ -466,7 +465,7 @@ namespace RouterManualControl
 
                 ILayoutItem item =
                     matrix.IndicatorLayoutManager.Items.Find(
-                    delegate(D23.MatrixTypes.ICustomItem t)
+                    delegate(MatrixTypes.ICustomItem t)
                     {
                         ILayoutItem match = t as ILayoutItem;
                         if (match == null)
@@ -487,9 +486,9 @@ namespace RouterManualControl
             }
         }
 
-        private List<D23.MatrixTypes.ICustomItem> GetSubscribeItems(ILayoutItem layoutItem)
+        private List<MatrixTypes.ICustomItem> GetSubscribeItems(ILayoutItem layoutItem)
         {
-            List<D23.MatrixTypes.ICustomItem> subscribeItems = new List<D23.MatrixTypes.ICustomItem>();
+            List<MatrixTypes.ICustomItem> subscribeItems = new List<MatrixTypes.ICustomItem>();
             if (layoutItem == null)
                 return subscribeItems;
 
@@ -516,7 +515,7 @@ namespace RouterManualControl
             if (matrix == null)
                 return;
 
-            List<D23.MatrixTypes.ICustomItem> subscribeItems = GetSubscribeItems(layoutItem);
+            List<MatrixTypes.ICustomItem> subscribeItems = GetSubscribeItems(layoutItem);
             matrix.SubscribeMeter.AddToSubscribe(subscribeItems);
         }
 
@@ -528,7 +527,7 @@ namespace RouterManualControl
             if (matrix == null)
                 return;
 
-            List<D23.MatrixTypes.ICustomItem> subscribeItems = GetSubscribeItems(layoutItem);
+            List<MatrixTypes.ICustomItem> subscribeItems = GetSubscribeItems(layoutItem);
             matrix.SubscribeMeter.RemoveFromSubscribe(subscribeItems);
         }
 
@@ -777,7 +776,7 @@ namespace RouterManualControl
                 // lets that reply rebuild the panel.
                 SetConfigurationLoadedFlag(false);
 
-                editedSettings.State = ItemState.Updating;
+                editedSettings.State = MatrixTypes.ItemState.Updating;
                 matrix.IndicatorSettingsManager.TrySaveItem(editedSettings);
 
             }
@@ -931,7 +930,7 @@ namespace RouterManualControl
                 return;
 
             List<IGroup> groups = layoutItem.Groups;
-            List<D23.MatrixTypes.MatrixPin> outputs = matrix.GetOutputPins();
+            List<MatrixTypes.MatrixPin> outputs = matrix.GetOutputPins();
             foreach (IGroup g in groups)
                 foreach (IButtonData id in g.Buttons)
                 {
@@ -939,7 +938,7 @@ namespace RouterManualControl
                 }
         }
 
-        private bool CheckButtonState(IMatrixControl matrix, IButtonData item, List<D23.MatrixTypes.MatrixPin> pins)
+        private bool CheckButtonState(IMatrixControl matrix, IButtonData item, List<MatrixTypes.MatrixPin> pins)
         {
             if (matrix == null) return false;
 
@@ -964,12 +963,12 @@ namespace RouterManualControl
             return false;
         }
 
-        private bool CheckCommutation(ICommutationAction action, List<D23.MatrixTypes.MatrixPin> pins)
+        private bool CheckCommutation(ICommutationAction action, List<MatrixTypes.MatrixPin> pins)
         {
             if (action.OutputPin == null)
                 return false;
 
-            D23.MatrixTypes.MatrixPin outputPin = pins.Find(delegate(D23.MatrixTypes.MatrixPin item)
+            MatrixTypes.MatrixPin outputPin = pins.Find(delegate(MatrixTypes.MatrixPin item)
             {
                 return item.Id == action.OutputPin.Id;
             });
@@ -984,7 +983,7 @@ namespace RouterManualControl
             return outputPin.MatrixMixId == action.InputPin.Id;
         }
 
-        private bool CheckGroupCommutation(List<ICommutationAction> actions, List<D23.MatrixTypes.MatrixPin> pins)
+        private bool CheckGroupCommutation(List<ICommutationAction> actions, List<MatrixTypes.MatrixPin> pins)
         {
             // An empty preset or macro, or an empty output list, never shows as active.
             if (pins.Count == 0 || actions.Count == 0)
@@ -1020,8 +1019,8 @@ namespace RouterManualControl
             if (matrix == null || action.Preset == null)
                 return commutations;
 
-            List<D23.MatrixTypes.ICustomItem> presetItems = new List<D23.MatrixTypes.ICustomItem>(matrix.PresetManager.Items.Collections());
-            D23.MatrixTypes.ICustomItem item = presetItems.Find(delegate(D23.MatrixTypes.ICustomItem tmp)
+            List<MatrixTypes.ICustomItem> presetItems = new List<MatrixTypes.ICustomItem>(matrix.PresetManager.Items.Collections());
+            MatrixTypes.ICustomItem item = presetItems.Find(delegate(MatrixTypes.ICustomItem tmp)
             {
                 return tmp.Id == action.Preset.Id;
             });
@@ -1046,8 +1045,8 @@ namespace RouterManualControl
             if (matrix == null || action.Macros == null)
                 return commutations;
 
-            List<D23.MatrixTypes.ICustomItem> macrosItems = new List<D23.MatrixTypes.ICustomItem>(matrix.MacrosManager.Items.Collections());
-            D23.MatrixTypes.ICustomItem item = macrosItems.Find(delegate(D23.MatrixTypes.ICustomItem tmp)
+            List<MatrixTypes.ICustomItem> macrosItems = new List<MatrixTypes.ICustomItem>(matrix.MacrosManager.Items.Collections());
+            MatrixTypes.ICustomItem item = macrosItems.Find(delegate(MatrixTypes.ICustomItem tmp)
             {
                 return tmp.Id == action.Macros.Id;
             });
@@ -1058,13 +1057,13 @@ namespace RouterManualControl
             if (macros == null)
                 return commutations;
 
-            List<D23.MatrixTypes.ICustomItem> presetItems = new List<D23.MatrixTypes.ICustomItem>(matrix.PresetManager.Items.Collections());
+            List<MatrixTypes.ICustomItem> presetItems = new List<MatrixTypes.ICustomItem>(matrix.PresetManager.Items.Collections());
             // The presets of a macro are looked up again in PresetManager by Id, so their current
             // commutation lists are used. Presets that are missing or of a different type are
             // skipped.
             foreach (PresetItem preset in macros.Presets)
             {
-                D23.MatrixTypes.ICustomItem found = presetItems.Find(delegate(D23.MatrixTypes.ICustomItem tmp)
+                MatrixTypes.ICustomItem found = presetItems.Find(delegate(MatrixTypes.ICustomItem tmp)
                 {
                     return tmp.Id == preset.Id;
                 });

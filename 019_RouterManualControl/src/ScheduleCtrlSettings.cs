@@ -6,7 +6,6 @@ using Solrovan.Plugins;
 
 using D3API.Common;
 using D3API.Common.ValueContainer;
-using D3API.Common.StandartSettings;
 
 namespace RouterManualControl
 {

@@ -4,14 +4,12 @@ using System.Collections.Generic;
 using Solrovan;
 using Solrovan.Sys;
 using Solrovan.Events;
-using Solrovan.Reflection;
 
 using MatrixTypes;
 
 using D3API.Common;
 using D3API.Common.Generic;
 using D3API.Common.ValueContainer;
-using D3API.Common.StandartSettings;
 
 
 

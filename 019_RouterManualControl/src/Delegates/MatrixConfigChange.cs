@@ -1,0 +1,10 @@
+using System.Collections.Generic;
+using MatrixTypes;
+
+namespace RouterManualControl
+{
+    /// <summary>
+    /// A matrix control got a new pin configuration.
+    /// </summary>
+    public delegate void MatrixConfigChange(IMatrixControl matrixCtrl);
+}

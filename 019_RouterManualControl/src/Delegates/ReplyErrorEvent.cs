@@ -1,0 +1,10 @@
+using System.Collections.Generic;
+using MatrixTypes;
+
+namespace RouterManualControl
+{
+    /// <summary>
+    /// The matrix refused a request for an item.
+    /// </summary>
+    public delegate void ReplyErrorEvent(ICustomItem item, IReplyError error);
+}

@@ -1,0 +1,10 @@
+namespace RouterManualControl
+{
+    /// <summary>
+    /// An action that executes a preset.
+    /// </summary>
+    public interface IPresetAction
+    {
+        PresetItem Preset { get; set; }
+    }
+}

@@ -1,0 +1,9 @@
+namespace RouterManualControl
+{
+    /// <summary>
+    /// The matrix carried out the request.
+    /// </summary>
+    public class SuccessResult
+    {
+    }
+}
