@@ -20,7 +20,7 @@ using Constants = MatrixTypes.Constants;
 
 namespace RouterManualControl {
 	[DependsFrom(typeof(RouterMatrixManager))]
-	public partial class RouterManualControlPlugin : UserControl, IWindowPlugin {
+	public partial class RouterManualControlPlugin : UserControl, IBasePlugin, IWindowPlugin {
 
 		private class MatrixPinItemView {
 			private MatrixPin matrixPin;
