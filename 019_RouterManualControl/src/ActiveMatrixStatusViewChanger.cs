@@ -41,7 +41,7 @@ namespace RouterManualControl
                 text = string.Format("{0} ({1})", text, matrixTypeName);
 
             label.Text = text;
-            label.ForeColor = color;
+            label.BackColor = color;
         }
     }
 }

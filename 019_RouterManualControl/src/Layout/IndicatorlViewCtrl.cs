@@ -20,8 +20,10 @@ namespace RouterManualControl.Layout
         private readonly IIndicatorData indicatorData;
         private readonly Label titleLabel = new Label();
         private readonly PictureBox pflImage = new PictureBox();
-        private readonly PeakMeterStereoElementHost meterHost = new PeakMeterStereoElementHost();
-        private readonly PeakMeterStereoControl meter = new PeakMeterStereoControl();
+        // Typed apart from the WPF meter, so the class loads where WPF is missing (Mono) and only
+        // building a meter needs it.
+        private readonly Control meterHost;
+        private readonly object meter;
         private readonly MeterData meterData = new MeterData();
         private ICommonIndicatorSettings settings;
 
@@ -50,8 +52,8 @@ namespace RouterManualControl.Layout
             titlePanel.Controls.Add(titleLabel);
             titlePanel.Controls.Add(pflImage);
 
+            meterHost = CreateMeterHost(out meter);
             meterHost.Dock = DockStyle.Fill;
-            meterHost.Child = meter;
             Controls.Add(meterHost);
             Controls.Add(titlePanel);
 
@@ -70,7 +72,7 @@ namespace RouterManualControl.Layout
                 settings = value as ICommonIndicatorSettings;
                 if (settings == null)
                     return;
-                meterHost.TunableSettings = settings.IndicatorLayoutSettings.Settings;
+                ((ITunable)meterHost).TunableSettings = settings.IndicatorLayoutSettings.Settings;
                 meterData.SetParams((MeterDataSettings)settings.IndicatorMeterSettings.Settings);
             }
         }
@@ -92,11 +94,21 @@ namespace RouterManualControl.Layout
                 leftPeak = meterData.LeftChannel.Peak;
                 rightPeak = meterData.RightChannel.Peak;
             }
-            BeginInvoke(new Action(() =>
-            {
-                meter.SetLevel(0, left, leftPeak);
-                meter.SetLevel(1, right, rightPeak);
-            }));
+            BeginInvoke(new Action(() => SetLevels(left, leftPeak, right, rightPeak)));
+        }
+
+        private static Control CreateMeterHost(out object meterControl)
+        {
+            PeakMeterStereoControl stereoMeter = new PeakMeterStereoControl();
+            meterControl = stereoMeter;
+            return new PeakMeterStereoElementHost { Child = stereoMeter };
+        }
+
+        private void SetLevels(float left, float leftPeak, float right, float rightPeak)
+        {
+            PeakMeterStereoControl stereoMeter = (PeakMeterStereoControl)meter;
+            stereoMeter.SetLevel(0, left, leftPeak);
+            stereoMeter.SetLevel(1, right, rightPeak);
         }
 
         private void OnUpdatePfl(bool active)
