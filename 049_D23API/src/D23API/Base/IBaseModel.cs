@@ -22,6 +22,19 @@ namespace D23API.Base
         Unchanged,
         Added,
         Deleted,
-        Modified
+        Modified,
+
+        // Names other parts use (BroadcastBL 057, 085)
+        Load = Unchanged,
+        InSync = Unchanged,
+        Clean = Unchanged,
+        New = Added,
+        Create = Added,
+        Delete = Deleted,
+        Updated = Modified,
+
+        // Names MediaIntegration (075) uses
+        None = Detached,
+        Ok = Unchanged
     }
 }
