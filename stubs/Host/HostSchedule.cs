@@ -36,6 +36,7 @@ namespace Host
             uint id = 0;
             foreach (var block in Items)
             {
+                block.Schedule = this;
                 if (block.GlobalId == 0)
                     block.GlobalId = Items.Max(b => b.GlobalId) + 1;
                 block.FileName = System.IO.Path.Combine(folder.Path, Date.ToString("yyyy-MM-dd"), block.GlobalId.ToString("D4") + ".blk");
@@ -167,6 +168,15 @@ namespace Host
             block.GlobalId = Items.Count == 0 ? 1 : Items.Max(b => b.GlobalId) + 1;
             block.FileName = System.IO.Path.Combine(System.IO.Path.GetDirectoryName(Path), Date.ToString("yyyy-MM-dd"), block.GlobalId.ToString("D4") + ".blk");
             Items.Insert(Items.Count(b => b.Time <= block.Time), block);
+            block.Schedule = this;
+            _changed = true;
+        }
+
+        /// <summary>
+        /// A block's edit ended: the day file is written when the schedule is disposed.
+        /// </summary>
+        internal void MarkChanged()
+        {
             _changed = true;
         }
 

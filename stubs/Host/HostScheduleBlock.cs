@@ -1,17 +1,27 @@
 // Stand-in for the native host's schedule block (IScheduleBlock), read from a day file of the
 // host's schedule stand-in (see HostSchedule). Its properties and free values are key=value
-// pairs (ScheduleItemValues); Elements are HostMediaElem items.
+// pairs (ScheduleItemValues); Elements are HostMediaElem items. An edit (BeginEdit .. EndEdit)
+// changes the block in place; EndEdit has its schedule write the day file when disposed,
+// CancelEdit puts back the block and its elements as they were at BeginEdit.
 using System;
 using System.Collections;
 using System.Collections.Generic;
+using System.Linq;
 using Solrovan;
 using Solrovan.AirSchedule;
 
 namespace Host
 {
-    public class HostScheduleBlock : ValueNode, IScheduleBlock
+    public class HostScheduleBlock : ValueNode, IScheduleBlock, IScheduleBlockEditable
     {
+        private HostScheduleBlock _saved;
+
         public HostScheduleBlock() : base("block") { }
+
+        /// <summary>
+        /// The schedule the block belongs to, which writes it back.
+        /// </summary>
+        internal HostSchedule Schedule { get; set; }
 
         public int Type { get; set; } = (int)BlockType.Common;
         public uint Flags { get; set; }
@@ -64,6 +74,67 @@ namespace Host
             foreach (var elem in Items)
                 copy.Items.Add((HostMediaElem)elem.Clone());
             return copy;
+        }
+
+        /// <summary>
+        /// False while an edit is already open.
+        /// </summary>
+        public bool BeginEdit(FileEditInfo info)
+        {
+            if (_saved != null)
+                return false;
+            _saved = (HostScheduleBlock)Clone();
+            return true;
+        }
+
+        public bool IsEdit()
+        {
+            return _saved != null;
+        }
+
+        public void EndEdit()
+        {
+            _saved = null;
+            Schedule?.MarkChanged();
+        }
+
+        public void CancelEdit()
+        {
+            var saved = _saved;
+            _saved = null;
+            if (saved == null)
+                return;
+            foreach (var p in typeof(HostScheduleBlock).GetProperties().Where(p => p.GetSetMethod() != null && p.GetIndexParameters().Length == 0))
+                p.SetValue(this, p.GetValue(saved));
+            DeleteAllValues();
+            foreach (IValue v in saved.Values)
+                SetValue(v.Name, v.Value);
+            Items.Clear();
+            Items.AddRange(saved.Items);
+        }
+
+        /// <summary>
+        /// Puts elem (a media element of the host) before the element before_elem_id, at the end
+        /// when there is none with that id (0); in_block_id 0 gives it the next free id.
+        /// </summary>
+        public void InsertElement(IMediaElem elem, uint before_elem_id, uint in_block_id)
+        {
+            if (in_block_id != 0 && Items.Any(e => e.IdInScheduleBlock == in_block_id))
+                throw new ArgumentException($"The block already has an element with id {in_block_id}.");
+            var item = (HostMediaElem)elem;
+            item.IdInScheduleBlock = in_block_id != 0 ? in_block_id : Items.Select(e => e.IdInScheduleBlock).DefaultIfEmpty(0u).Max() + 1;
+            int at = Items.FindIndex(e => e.IdInScheduleBlock == before_elem_id);
+            Items.Insert(at < 0 ? Items.Count : at, item);
+        }
+
+        public void InsertElement(IMediaElem elem, uint before_elem_id)
+        {
+            InsertElement(elem, before_elem_id, 0);
+        }
+
+        public void RemoveElement(uint mediaElemId)
+        {
+            Items.RemoveAll(e => e.IdInScheduleBlock == mediaElemId);
         }
     }
 }
