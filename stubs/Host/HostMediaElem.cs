@@ -1,7 +1,7 @@
 // Stand-in for the native host's media element in a schedule block (IMediaElem), read from a day
-// file of the host's schedule stand-in (see HostSchedule). Its properties and free values are
-// key=value pairs (ScheduleItemValues); attributes, dynamic properties and marks are kept in
-// memory.
+// file of the host's schedule stand-in (see HostSchedule). Its properties, free values and
+// dynamic properties (GetProperty/SetProperty: values of its container) are key=value pairs
+// (ScheduleItemValues); attributes and marks are kept in memory.
 using System;
 using System.Collections.Generic;
 using System.Linq;
@@ -13,7 +13,6 @@ namespace Host
     public class HostMediaElem : ValueNode, IMediaElem, IExtPropertyContainer
     {
         private readonly Dictionary<uint, KeyValuePair<Solrovan.Attribute, List<AttributeValue>>> _attributes = new Dictionary<uint, KeyValuePair<Solrovan.Attribute, List<AttributeValue>>>();
-        private readonly Dictionary<string, object> _properties = new Dictionary<string, object>();
 
         public HostMediaElem() : base("elem") { }
 
@@ -101,13 +100,12 @@ namespace Host
 
         public object GetProperty(string index)
         {
-            object value;
-            return _properties.TryGetValue(index, out value) ? value : null;
+            return GetValue(index);
         }
 
         public void SetProperty(string index, object value)
         {
-            _properties[index] = value;
+            SetValue(index, value);
         }
 
         public bool IsInRotation(long time)
