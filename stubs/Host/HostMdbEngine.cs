@@ -1,6 +1,7 @@
 // Stand-in for the native host's media database engine: no database runs here. Connection
 // strings come from the host config ("database <DB_STR_TYPE> <connection string>"); new media
-// elements are made in memory; lookups and requests find nothing.
+// elements are made in memory, and their properties dialog takes them as they are; lookups and
+// requests find nothing.
 using System.Collections.Generic;
 using Solrovan;
 using Solrovan.Sys;
@@ -40,7 +41,7 @@ namespace Host
         }
 
         public IMediaElem CreateNewMediaElem() { return new HostMediaElem(); }
-        public bool EditMediaElemProp(int gui_owner_hwnd, IMediaElem elem) { return false; }
+        public bool EditMediaElemProp(int gui_owner_hwnd, IMediaElem elem) { return true; }
         public IMediaElem CreateMediaElemFromFile(string file_name) { return new HostMediaElem { FileName = file_name }; }
         public IMediaElem MdbGetById(uint id) { return null; }
         public IMediaElem MdbInsert(IMediaElem source) { return source; }
