@@ -21,7 +21,7 @@ namespace Solrovan.Plugins.AdjustScheduleBlockSizes
 	//     and after playback there is a void space in the commercial block (which is undesired)
 	//     or generally there are undesired CTMs being played after commercial in the same block
 	//
-	internal class AdjustBlockSizesAction : IProgressiveAction
+	internal class AdjustBlockSizesAction : IProgressiveAction, IActionDescription, IActionWithArgs
 	{
 		// there has to be only once instance of adjusting per (server's) app
 		// because of similar reasons as with scheduling

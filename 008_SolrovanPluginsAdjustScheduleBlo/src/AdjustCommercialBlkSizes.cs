@@ -8,8 +8,6 @@ using Solrovan;
 using Solrovan.Sys;
 using Solrovan.AirSchedule;
 using Solrovan.Actions;
-using Solrovan.Managers;
-using Solrovan.Logging;
 
 
 namespace Solrovan.Plugins.AdjustScheduleBlockSizes
