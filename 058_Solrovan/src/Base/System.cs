@@ -50,6 +50,11 @@ namespace Solrovan
         Fail = Error,
         [LocalizedDescription("ActionResultError", typeof(Resources))]
         Failed = Error,
+        /// <summary>
+        /// 012: the import was broken off by errors.
+        /// </summary>
+        [LocalizedDescription("ActionResultError", typeof(Resources))]
+        Cancel = Error,
         [LocalizedDescription("ActionResultWithoutEffect", typeof(Resources))]
         Unnecessary = WithoutEffect,
     }
