@@ -8,8 +8,6 @@ using Solrovan.ExtProperty;
 using TSRScheduleImportPlugin.Properties;
 using NetHelpers;
 using System.Diagnostics.CodeAnalysis;
-using NetHelpers.ExceptionWithProperties;
-using D23;
 
 namespace TSRScheduleImportPlugin
 {

@@ -12,8 +12,6 @@ using TSRScheduleImportPlugin.Properties;
 using NetHelpers;
 using System.IO;
 using System.Diagnostics.CodeAnalysis;
-using NetHelpers.ExceptionWithProperties;
-using D23;
 
 namespace TSRScheduleImportPlugin
 {
