@@ -2,7 +2,6 @@ using System;
 using System.Linq;
 using System.Windows.Forms;
 using D3API.Common.Action;
-using D3API.Common.ScheduleHelpers;
 using Solrovan;
 using Solrovan.Actions;
 using Solrovan.AirSchedule;
