@@ -22,7 +22,7 @@ namespace ScheduleHandler
 
       foreach (IActionExtender actExt in hndlExtenders)
       {
-        List<IAction> acts = actExt.GetActionsFor(null);
+        List<IAction> acts = actExt.GetActionsFor(null).ToList();
         foreach (IAction act in acts)
           actions.Add(new ActionWrapper(act));
       }

@@ -1,6 +1,7 @@
 using System;
 using System.ComponentModel;
 using Solrovan.Helpers;
+using NetHelpers.Localized;
 
 namespace ScheduleHandler
 {
