@@ -1,7 +1,7 @@
 // Stand-in for the native host's media database engine: no database runs here. Connection
 // strings come from the host config ("database <DB_STR_TYPE> <connection string>"); new media
 // elements are made in memory, and their properties dialog takes them as they are; lookups and
-// requests find nothing.
+// requests find nothing; the data tree table is kept in memory.
 using System.Collections.Generic;
 using Solrovan;
 using Solrovan.Sys;
@@ -50,7 +50,8 @@ namespace Host
         public List<uint> GetIdsByRequest(string req) { return new List<uint>(); }
         public List<IMediaElem> GetMediaElemsByRequest(string req) { return new List<IMediaElem>(); }
         public IList<DbAttributeInfo> GetAttributes() { return new List<DbAttributeInfo>(); }
-        public IDataTreeTable GetDataTreeTable() { return null; }
+        public IDataTreeTable GetDataTreeTable() { return DataTree; }
+        public HostDataTreeTable DataTree { get; } = new HostDataTreeTable();
         public IEnumerable<MdbComponentInfo> GetMdbComponents() { return new MdbComponentInfo[0]; }
         public void DoCategoryAutodelete() { }
     }

@@ -15,6 +15,8 @@ namespace Host
             Page = page;
         }
 
+        public HostPropertyPage(string id, IPropertyWnd page, object edited) : this(id, page) { Object = edited; }
+
         public string Id { get; private set; }
         public IPropertyWnd Page { get; private set; }
 

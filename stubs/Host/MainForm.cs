@@ -99,9 +99,10 @@ namespace Host
                 object target = null;
                 if (!action.CanDo(null, null))
                 {
-                    target = HostInputBox.Ask(this, action.Info.Title, "Target (e.g. a media item id):", "");
+                    target = HostInputBox.Ask(this, action.Info.Title, "Target (e.g. a media item id; a block: <folder> <yyyy-MM-dd> <h:mm:ss>):", "");
                     if (target == null)
                         return;
+                    target = HostScheduleTarget.Parse((string)target) ?? target;
                     if (!action.CanDo(target, null))
                     {
                         MessageBox.Show(this, "The action can't be run on '" + target + "'.", action.Info.Title);
@@ -109,6 +110,7 @@ namespace Host
                     }
                 }
                 action.Do(target, null);
+                (target as IDisposable)?.Dispose();
             }
             catch (Exception ex)
             {

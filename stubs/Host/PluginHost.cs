@@ -136,6 +136,7 @@ namespace Host
             foreach (var s in sections)
                 StartPlugin(s);
             CreateExtenders();
+            HostBlockHandlers.AddPages(this);
         }
 
         private void StartPlugin(Section section)
