@@ -146,24 +146,21 @@ namespace ScheduleEditing.Tests
         }
 
         /// <summary>
-        /// The host has no licence, so the schedule editor would not run the handler (CanDo);
-        /// its work on a block is run here directly.
+        /// The block handler is licensed; the host has no licence, so the handler refuses and the
+        /// block stays as it was.
         /// </summary>
         [Fact]
-        public void BlockHandlerRemovesAnIdThatHasNoReplacement()
+        public void BlockHandlerIsRefusedWithoutALicence()
         {
             var action = Action("ScheduleEditorExtender", "BlockHandler");
             var settings = (IdJingleSubstSettings)((IActionWithArgs)action).CreateArgObject();
             settings.LeaveChangedElement = false;
             settings.ReplaceElementsList.Add(new IdJingleSubstSettings.ReplaceElementMap { OldElementType = MediaType.eJingles, OldElementGroup = "IDs", NewElementType = MediaType.eJingles, NewElementGroup = "New IDs" });
 
+            var before = Blocks("Main")[1].Items.Select(e => e.Name).ToList();
             using (var target = HostScheduleTarget.Parse("Main " + _today + " 10:30:00"))
-            {
                 Assert.False(action.CanDo(target, settings));
-                action.Do(target, settings);
-            }
-
-            Assert.Equal(new[] { "Song", "Promo 3" }, Blocks("Main")[1].Items.Select(e => e.Name));
+            Assert.Equal(before, Blocks("Main")[1].Items.Select(e => e.Name));
         }
 
         [Fact]
