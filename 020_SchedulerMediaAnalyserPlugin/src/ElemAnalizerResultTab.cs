@@ -4,13 +4,11 @@ using System.Windows.Forms;
 using Solrovan;
 using Solrovan.Plugins;
 using Solrovan.Unisex;
-using Solrovan.DataGrid;
 using Solrovan.ExtProperty;
 
 using SchedulerMediaAnalyser.Plugin.Properties;
 
 using D3API.Common;
-using D3API.Common.Library;
 
 namespace SchedulerMediaAnalyser.Plugin
 {

@@ -53,7 +53,7 @@ namespace SchedulerMediaAnalyser.Plugin
         {
             get
             {
-                return EnumDescription.GetDescription(SelectedMediaType);
+                return SelectedMediaType.GetDescription();
             }
         }
     }
