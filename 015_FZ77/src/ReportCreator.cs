@@ -12,6 +12,7 @@ using Solrovan.SolrovanMedia;
 using System.Runtime.InteropServices;
 using NAudio.Lame;
 using NAudio.Wave;
+using Sys = Solrovan.Sys;
 
 namespace FZ77
 {
@@ -83,11 +84,11 @@ namespace FZ77
             {
                 using (var schedule = Schedule.ScheduleFolder.OpenSchedule(date))
                 {
-                    foreach (var block in schedule.Blocks)
+                    foreach (IScheduleBlock block in schedule.Blocks)
                     {
                         // все элементы расписанияв виде List
                         var elements = new List<IMediaElem>();
-                        foreach (var el in block.Elements)
+                        foreach (IMediaElem el in block.Elements)
                         {
                             elements.Add(el);
                         }
@@ -230,7 +231,7 @@ namespace FZ77
 
                         }
                         //обработка исключения для записанного элемента
-                        if (currentRecorded != null && block.Type == IScheduleBlockType.newsBlock && timeFrom != null)
+                        if (currentRecorded != null && block.Type == (int)BlockType.News && timeFrom != null)
                         {
                             currentRecorded.ExcludeInterval(new Interval(date + (TimeSpan)timeFrom, date + (TimeSpan)timeUntil));
                         }
