@@ -80,6 +80,11 @@ namespace Solrovan.Sys
 		ACC_NEWS_UNCHECK_PO,
 		ACC_ENABLE_UNDO,
 
+		/// <summary>
+		/// Read access to a resource, as 045 and 064 spell it.
+		/// </summary>
+		READ = ACC_RESOURCE_ACCESS,
+
         // MEDIA PLAN
         ACC_MP_MEDIAPLAN_BASE       = 10000,
         /// <summary>
