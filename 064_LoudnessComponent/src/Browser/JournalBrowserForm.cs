@@ -10,7 +10,8 @@ using D3API.Common.Helpers;
 using D3API.Common.ValueContainer;
 using D3API.Common.Window;
 using Solrovan;
-using Solrovan.SolrovanEnvironment;
+using static Solrovan.SolrovanEnvironment;
+using LoudnessComponent.Controls.Detail;
 using Solrovan.Plugins;
 using Solrovan.Serialization;
 using Solrovan.Sys;
@@ -431,7 +432,7 @@ namespace LoudnessComponent.Browser
         /// </summary>
         private bool CheckRights(bool show_msg = true)
         {
-            if (Administration.CheckPermission(RIGHTS.READ) == true)
+            if (Administration.CheckPermission(RIGHTS.READ, null, null) == true)
                 return true;
 
             if (show_msg)

@@ -4,7 +4,7 @@ using System.Runtime.Serialization;
 using Solrovan;
 using Solrovan.Plugins;
 using Solrovan.Serialization;
-using LoudnessComponent.Models.Journal;
+using static LoudnessComponent.Models.Journal;
 
 namespace LoudnessComponent.Browser
 {

@@ -5,7 +5,6 @@ using LoudnessComponent.Models;
 using CommonHandlers.EmailSender;
 using Solrovan;
 using Solrovan.Actions;
-using Solrovan.Actions.Execute.ScheduledTasks;
 using Solrovan.SolrovanMedia;
 using Solrovan.Sys;
 using LoudnessComponent.Properties;

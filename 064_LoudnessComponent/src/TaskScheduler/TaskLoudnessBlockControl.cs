@@ -340,7 +340,7 @@ namespace LoudnessComponent.TaskScheduler
 
 					foreach (var sch in schedules)
 					{
-						foreach (var block in sch.Blocks)
+						foreach (IScheduleBlock block in sch.Blocks)
 						{
 							if (progress.IsCancelled())
 								break;

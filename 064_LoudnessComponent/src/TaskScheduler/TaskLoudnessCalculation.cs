@@ -8,11 +8,8 @@ using D3API.Common.Action;
 using D3API.Common.Helpers;
 using D3API.Common.Plugin;
 using Solrovan;
-using Solrovan.Actions.Execute.ScheduledTasks;
-using Solrovan.Actions.Execute.ScheduledTasks;
 using Solrovan.SolrovanMedia;
 using Solrovan.Helpers;
-using Solrovan.Media.FileLogger;
 using Solrovan.Plugins;
 using Solrovan.Sys;
 using NetHelpers.Localized;
@@ -32,7 +29,7 @@ namespace LoudnessComponent.TaskScheduler
     [ResourceImage("document", typeof(Resources))]
     [LocalizedHelpURI("HelpUri", typeof(Resources))]
     // ReSharper disable once InconsistentNaming
-    public class TaskLoudnessCalculation : BasePlugin, IActionExtender
+    public class TaskLoudnessCalculation : BasePlugin, Solrovan.Actions.IActionExtender
     {
         /// <summary>
         /// Guards the one-time creation of the shared static provider. All instances of the task

@@ -1,5 +1,5 @@
 using System;
-using LoudnessComponent.Models.Journal;
+using static LoudnessComponent.Models.Journal;
 
 namespace LoudnessComponent.Controls.Detail
 {

@@ -5,15 +5,15 @@ namespace LoudnessComponent.Controls.Detail
 {
     public static class OpenXmlHelper
     {
-        private static XLCellValues GetXmlType(this Type field_type)
+        private static XLDataType GetXmlType(this Type field_type)
         {
             if (field_type == typeof (DateTime))
-                return XLCellValues.DateTime;
+                return XLDataType.DateTime;
 
             if (field_type == typeof(TimeSpan))
-                return XLCellValues.TimeSpan;
+                return XLDataType.TimeSpan;
 
-            return XLCellValues.Text;
+            return XLDataType.Text;
         }
 
         /// <summary>
@@ -60,7 +60,7 @@ namespace LoudnessComponent.Controls.Detail
                     var cell_add = sheet_add.Column(i + 1).Cell(row_number);
                     cell_add.Style.Font.Bold = true;
                     cell_add.Style.Font.FontSize += 2;
-                    cell_add.DataType = XLCellValues.Text;
+                    cell_add.DataType = XLDataType.Text;
                     cell_add.Value = sheet.HeadersTitle[i];
                 }
 
