@@ -91,7 +91,7 @@ namespace Host
 
         public List<AttributeValue> GetAttributeValuesByName(string name)
         {
-            return _attributes.Values.Where(a => a.Key.Name == name).Select(a => a.Value).FirstOrDefault();
+            return _attributes.Values.Where(a => a.Key.Name == name).Select(a => a.Value).FirstOrDefault() ?? HostAttributeValues.FromValue(this, name);
         }
 
         public void SetAttibuteValues(Solrovan.Attribute attribute, List<AttributeValue> attib_values)
