@@ -1,0 +1,201 @@
+using System;
+using System.IO;
+using System.Linq;
+using System.Reflection;
+using System.Threading;
+using System.Windows.Forms;
+using ClosedXML.Excel;
+using D3API.Common;
+using FZ77;
+using Host;
+using LoudnessComponent.Models;
+using LoudnessComponent.TaskScheduler;
+using NAudio.Wave;
+using SchedulerMediaAnalyser.Plugin;
+using Solrovan;
+using Solrovan.Actions;
+using Solrovan.ExtProperty;
+using Solrovan.Plugins;
+using Solrovan.SolrovanMedia;
+using Solrovan.Sys;
+using Xunit;
+
+namespace MediaAnalysis.Tests
+{
+    /// <summary>
+    /// The audio quality analyser (020), the loudness tasks (064) and the FZ-77 report (015) as the
+    /// host stand-in starts them from a config.
+    /// </summary>
+    public class MediaAnalysisTests : IDisposable
+    {
+        private readonly string _dir = Path.Combine(Path.GetTempPath(), "media-" + Guid.NewGuid().ToString("N"));
+        private readonly PluginHost _host = new PluginHost();
+
+        public MediaAnalysisTests()
+        {
+            Directory.CreateDirectory(Path.Combine(_dir, "schedules", "Main"));
+            File.WriteAllLines(Path.Combine(_dir, "media.cfg"), new[]
+            {
+                "schedules schedules",
+                "load SchedulerMediaAnalyserPlugin",
+                "load LoudnessComponent",
+                "load MediaAnalysis.Tests",
+            });
+            _host.Load(Path.Combine(_dir, "media.cfg"));
+            Assert.Empty(_host.Errors);
+        }
+
+        public void Dispose()
+        {
+            _host.Shutdown();
+            try { Directory.Delete(_dir, true); } catch (IOException) { }
+        }
+
+        [Fact]
+        public void HostOffersTheTasksAndTheJournal()
+        {
+            Assert.Equal(
+                new[] { "LoudnessComponent.TaskScheduler.TaskLoudnessBlockControl.ControlBlockAction", "LoudnessComponent.TaskScheduler.TaskLoudnessCalculation.CalculateBlockAction", "SchedulerMediaAnalyser" },
+                _host.Actions["ScheduledTasks"].Select(a => a.Info.UID).OrderBy(u => u, StringComparer.Ordinal));
+            Assert.Contains(_host.Actions["MainMenu"], a => a.Info.UID == "LoudnessJournalBrowser");
+        }
+
+        [Fact]
+        public void AnalyserArgumentsFindTheirDetectorAtTheExtensionPoint()
+        {
+            var action = (IActionWithArgs)_host.Actions["ScheduledTasks"].Single(a => a.Info.UID == "SchedulerMediaAnalyser");
+            var args = (ConfigurationArgs)action.CreateArgObject();
+            args.CategoriesList.Add(new Categories(MediaType.Music, "Rock") { IsRecursive = true });
+            args.SettingObjects.Add(new SettingsObject("Silence", new SilenceSettings { MaxSilenceMs = 500 }));
+            var node = new ValueNode("args");
+            args.SaveTo(node, null);
+
+            var loaded = (ConfigurationArgs)action.CreateArgObject();
+            loaded.LoadFrom(node);
+
+            var analyzer = loaded.SettingObjects.Single();
+            Assert.Equal("Silence", analyzer.Title);
+            Assert.Equal(500, Assert.IsType<SilenceSettings>(analyzer.Settings).MaxSilenceMs);
+            Assert.Equal("( (attr_vals.Type = 3 AND (attr_vals.Name ='Rock' OR attr_vals.Name LIKE 'Rock\\%')) )", loaded.QueryCondition);
+        }
+
+        [Fact]
+        public void DefectOfARunMarksTheItemUntilItChanges()
+        {
+            var elem = (HostMediaElem)MdbEngine.CreateNewMediaElem();
+            elem.ModifyFT = 42;
+            var result = new DmDetectResult();
+            result.DefectDetected(new Defect { Result = EDmSampleDetectResult.Fail, Description = "silence 3 s" });
+            result.SaveResult(elem);
+
+            var fields = _host.ExtenderSets["MediaElemFields"].OfType<IExtPropertyProvider>().Single();
+            var page = _host.ExtenderSets["ElemProperties"].OfType<ElemAnalizerResultTab>().Single();
+            page.ObjectToGui(elem);
+            Assert.Equal("Failed", fields.GetProperty(elem, fields.Properties.Single()));
+            Assert.Contains("silence 3 s", page.Controls[0].Text);
+
+            elem.ModifyFT = 43;
+            Assert.Null(fields.GetProperty(elem, fields.Properties.Single()));
+        }
+
+        [Fact]
+        public void BlockOutOfTheLoudnessRangeIsAWarningMailedToTheViolationsAddress()
+        {
+            var smtp = new SmtpListener();
+            var shared = SolrovanEnvironment.ConfigurationImpl.GetSharedSettings();
+            var mail = shared.GetSharedSettings().CreateNode("SMTP_SERVER_PARAMS", "");
+            mail.SetValue("SmtpServerAddress", "127.0.0.1");
+            mail.SetValue("SmtpServerPort", smtp.Port);
+            mail.SetValue("MailFrom", "host@example.org");
+            mail.SetValue("EnableNotification", true);
+            var node = shared.GetSharedSettings().CreateNode("LoudnessControl", "");
+            node.SetValue("MaxLoudnessRange", 1.5);
+            node.SetValue("Violations", true);
+            node.SetValue("ViolationsEmail", "loud@example.org");
+            node.SetValue("MailSubject", "%STREAM%");
+            node.SetValue("MailBody", "before %DIFF_BEFORE% after %DIFF_AFTER%");
+            var stream = new logger_Streams { Id = 1, Name = "FM 101" };
+            var journal = new Journal
+            {
+                Streams = stream,
+                LoudnessJournal = new logger_LoudnessJournal { LufsBefore = -23, LufsBlock = -20, LufsAfter = -23.4, logger_Streams = stream },
+            };
+            var operation = new CalculationOperation(null, new LoudnessSettings(node), shared, SolrovanEnvironment.EmailSenderImpl);
+
+            // The provider (SQL Server) gives the journal row and the host's engine the loudness
+            // of its last zone: the calculation goes on from there.
+            typeof(CalculationOperation).GetField("_processedItem", BindingFlags.NonPublic | BindingFlags.Instance).SetValue(operation, journal);
+            Invoke(operation, "ProcessCalcResult", new LoudnessCalcResult { IsSuccess = true, Result = -23.4 }, DateTime.Now, "");
+            Invoke(operation, "ProcessResult");
+
+            Assert.Equal((int)Journal.ControlState.WithWarning, journal.LoudnessJournal.ControlResult);
+            Assert.True(smtp.Done.Wait(10000));
+            Assert.Contains(smtp.Lines, l => l.Contains("loud@example.org"));
+            Assert.Contains(smtp.Lines, l => l.Contains("before 3.00 after 3.40"));
+        }
+
+        [Fact]
+        public void ReportOfADayPutsTheOnAirRecordingAsMp3OnADisk()
+        {
+            var day = DateTime.Today;
+            File.WriteAllLines(Path.Combine(_dir, "schedules", "Main", day.ToString("yyyy-MM-dd") + ".txt"), new[]
+            {
+                "block Time=10:00:00 Size=00:10:00 Type=Program Name=\"Morning talk\"",
+                "elem Cmd=c_Event StartTime=10:00:00 Name=\"Morning talk\" OnAir=start",
+                "elem Cmd=c_Event StartTime=10:00:02 Name=\"Talk end\" OnAir=stop",
+            });
+            var logs = Directory.CreateDirectory(Path.Combine(_dir, "logs", day.ToString("yyyy-MM-dd"))).FullName;
+            using (var wav = new WaveFileWriter(Path.Combine(logs, "10-00-00.wav"), new WaveFormat(22050, 16, 1)))
+                for (int i = 0; i < 22050 * 2; i++)
+                    wav.WriteSample((float)Math.Sin(i * 2 * Math.PI * 440 / 22050) / 2);
+            var template = Path.Combine(_dir, "template.xlsx");
+            using (var book = new XLWorkbook())
+            {
+                var sheet = book.AddWorksheet("Report");
+                sheet.Cell(1, 2).AddToNamed("DisksCount");
+                sheet.Cell(2, 2).AddToNamed("TotalDisksCount");
+                sheet.Range(4, 1, 4, 10).AddToNamed("Table");
+                book.SaveAs(template);
+            }
+            var settings = new ReportSettings("Main")
+            {
+                AudioLogsFolderPath = Path.Combine(_dir, "logs"),
+                TemplatePath = template,
+                OutputFolderPath = Path.Combine(_dir, "out"),
+                IntervalFrom = day,
+                IntervalUntil = day.EndOfDay(),
+                Bitrate = 64,
+            };
+            settings.Validate();
+            var creator = new ReportCreator(Schedule.GetSchedules().Single(s => s.Name == "Main"), settings);
+            var done = new ManualResetEventSlim();
+            Exception error = null;
+            creator.OnComplete += done.Set;
+            creator.OnError += e => { error = e; done.Set(); };
+
+            creator.DoProgressive(new ProgressCallbackProxy(null));
+
+            Assert.True(done.Wait(30000));
+            Assert.Null(error);
+            Assert.Empty(creator.ErrorList);
+            var mp3 = Path.Combine(creator.OutputFolderPath, "Disk_1", "01 - Morning talk.mp3");
+            var head = File.ReadAllBytes(mp3).Take(2).ToArray();
+            Assert.True(head[0] == 0xFF && (head[1] & 0xE0) == 0xE0, "MP3 frame header expected");
+            using (var report = new XLWorkbook(Path.Combine(creator.OutputFolderPath, "Report.xlsx")))
+                Assert.Contains(report.Worksheet(1).CellsUsed(), c => c.GetString() == "Morning talk");
+        }
+
+        private static void Invoke(object target, string method, params object[] args)
+        {
+            target.GetType().GetMethod(method, BindingFlags.NonPublic | BindingFlags.Instance).Invoke(target, args);
+        }
+
+        private class Defect : IDmSampleDetectDefect
+        {
+            public EDmSampleDetectResult Result { get; set; }
+            public string Description { get; set; }
+            public DmTime Position { get; set; }
+            public DmTime Duration { get; set; }
+        }
+    }
+}
