@@ -1,5 +1,3 @@
-using D23;
-
 namespace BPMIntegrationPlugin.Models
 {
     /// <summary>

@@ -1,10 +1,7 @@
 using System;
 using System.Collections.Generic;
-using D3API.Models;
-using D3APICommon;
 using System.Net.Http;
 using Newtonsoft.Json;
-using Models = D3API.Models;
 
 namespace BPMIntegrationPlugin.Models
 {
