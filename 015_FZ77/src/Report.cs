@@ -141,9 +141,9 @@ namespace FZ77 {
             // report.
             templateRange.Delete(XLShiftDeletedCells.ShiftCellsUp);
 
-            // Disk counts are written as fixed values, not taken from Disks.Count.
-            disksCountRange.FirstCell().SetValue(3);
-            totalDisksCountRange.FirstCell().SetValue(6);
+            // The number of disks, and of disks made: each disk in two copies.
+            disksCountRange.FirstCell().SetValue(Disks.Count);
+            totalDisksCountRange.FirstCell().SetValue(Disks.Count * 2);
 
             wb.SaveAs(Path.Combine(ReportFolder, "Report.xlsx"));
         }

@@ -182,7 +182,11 @@ namespace MediaAnalysis.Tests
             var head = File.ReadAllBytes(mp3).Take(2).ToArray();
             Assert.True(head[0] == 0xFF && (head[1] & 0xE0) == 0xE0, "MP3 frame header expected");
             using (var report = new XLWorkbook(Path.Combine(creator.OutputFolderPath, "Report.xlsx")))
+            {
                 Assert.Contains(report.Worksheet(1).CellsUsed(), c => c.GetString() == "Morning talk");
+                Assert.Equal(1, report.Worksheet(1).Cell(1, 2).GetValue<int>());
+                Assert.Equal(2, report.Worksheet(1).Cell(2, 2).GetValue<int>());
+            }
         }
 
         private static void Invoke(object target, string method, params object[] args)
