@@ -7,11 +7,10 @@ using Solrovan.Unisex;
 using Solrovan.Plugins;
 
 using Solrovan.SolrovanMedia;
-using Solrovan.UI_App.SkinObj_v2;
 
 namespace SolrovanApiTest
 {
-	public partial class TestWnd : UserControl, IWindowPlugin
+	public partial class TestWnd : UserControl, IWindowPlugin, IBasePlugin, IConfigMember, IConfigPart
 	{
 		IPluginSite PluginSite = null;
 
