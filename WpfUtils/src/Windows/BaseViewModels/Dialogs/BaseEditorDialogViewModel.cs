@@ -1,3 +1,8 @@
+using System;
+using System.Collections;
+using System.Collections.Generic;
+using System.ComponentModel;
+using System.Linq;
 using System.Windows.Input;
 using WpfUtils.Notifiers;
 
@@ -7,7 +12,7 @@ namespace WpfUtils.Windows.BaseViewModels.Dialogs
     /// An editor dialog: the model is copied to the view model, and on OK the view model is checked
     /// and written back; only then does the dialog close with true.
     /// </summary>
-    public abstract class BaseEditorDialogViewModel : BaseWindowViewModel
+    public abstract class BaseEditorDialogViewModel : BaseWindowViewModel, INotifyDataErrorInfo
     {
         protected BaseEditorDialogViewModel()
         {
@@ -18,6 +23,26 @@ namespace WpfUtils.Windows.BaseViewModels.Dialogs
         public ICommand OkCommand { get; }
 
         public ICommand CancelCommand { get; }
+
+        /// <summary>
+        /// The errors of each property that the editor's checks found (the view shows them).
+        /// </summary>
+        protected Dictionary<string, List<string>> PropertiesErrors { get; } = new Dictionary<string, List<string>>();
+
+        public event EventHandler<DataErrorsChangedEventArgs> ErrorsChanged;
+
+        public bool HasErrors => PropertiesErrors.Values.Any(errors => errors != null && errors.Count > 0);
+
+        public IEnumerable GetErrors(string property_name)
+        {
+            List<string> errors;
+            return property_name != null && PropertiesErrors.TryGetValue(property_name, out errors) ? errors : null;
+        }
+
+        protected void OnErrorsChanged(string property_name)
+        {
+            ErrorsChanged?.Invoke(this, new DataErrorsChangedEventArgs(property_name));
+        }
 
         protected abstract void ModelToViewModel();
 
