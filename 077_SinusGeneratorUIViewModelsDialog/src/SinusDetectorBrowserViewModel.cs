@@ -12,7 +12,6 @@ namespace SinusGenerator.UI.ViewModels.Dialogs
 	using D23API.Crud;
 	using Newtonsoft.Json;
 	using SinusGenerator.Models;
-	using WpfUtils.Highlighters;
 	using WpfUtils.Notifiers;
 	using WpfUtils.Windows.BaseViewModels.Dialogs;
 	using Properties;
