@@ -1,6 +1,7 @@
 // Stand-in for Microsoft Excel driven through COM (Microsoft.Office.Interop.Excel), which is not
-// to be had here: only the members 056 calls. A workbook is a grid of cell values in memory;
-// SaveAs writes it as text, a row a line, cells separated by tabs. The objects are no COM
+// to be had here: only the members 056 and 089 call. A workbook is a grid of cell values in
+// memory; SaveAs writes it as text, a row a line, cells separated by tabs (the sheets one after
+// another, a blank line between). The objects are no COM
 // objects, so Marshal.FinalReleaseComObject refuses them.
 namespace Microsoft.Office.Interop.Excel
 {
