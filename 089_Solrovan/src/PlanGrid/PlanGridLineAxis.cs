@@ -109,3 +109,15 @@ namespace Solrovan.PlanGrid
         }
     }
 }
+namespace Solrovan.PlanGrid
+{
+    /// <summary>
+    /// One axis of a grid line: its intervals by start time, in ascending order, and the length
+    /// of the day it spans.
+    /// </summary>
+    public class PlanGridLineAxis
+    {
+        public SortedList<TimeSpan, LineIntervalData> Intervals = new SortedList<TimeSpan, LineIntervalData>();
+        public TimeSpan Duration = new TimeSpan(23, 59, 59);
+    }
+}
