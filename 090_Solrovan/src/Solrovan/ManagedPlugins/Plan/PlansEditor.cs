@@ -9,9 +9,6 @@ using System.IO;
 using NetHelpers.Localized;
 
 using Solrovan.Sys;
-using Solrovan.Config;
-using Solrovan.Services.Config;
-using Solrovan.Services.Mirror;
 using Solrovan.Events;
 using Solrovan.Plugins;
 using Solrovan.Unisex;
@@ -127,9 +124,9 @@ namespace Solrovan.ManagedPlugins.Plan
 
 		public bool OnAcceptEvent(IEvent evt)
 		{
-			// Only types starting with "Chronos:" are accepted, so OnEvent reacts only to accepted
-			// events whose type also starts with "AXIA_COMM_CONFIG_CHANGED".
-			return evt.Type.StartsWith("Chronos:");
+			// The commutator's configuration, which OnEvent handles, is accepted beside the
+			// "Chronos:" events.
+			return evt.Type.StartsWith("Chronos:") || evt.Type.StartsWith("AXIA_COMM_CONFIG_CHANGED");
 		}
 
 		public IEvent OnEvent(IEvent evt)
