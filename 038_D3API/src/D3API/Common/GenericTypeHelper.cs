@@ -25,7 +25,7 @@ namespace D3API.Common{
 			return null;
 		}
 
-		public static bool IsTypeNestGenericInterface(Type testing_type, Type nesting_inteface_generic_type){
+		public static bool IsTypeNestGenericInterface(this Type testing_type, Type nesting_inteface_generic_type){
 			// Expects an open generic definition such as typeof(IList<>). A closed type never
 			// matches.
 			return testing_type.GetInterfaces().Any(x=> x.IsGenericType && x.GetGenericTypeDefinition() == nesting_inteface_generic_type);
