@@ -2,7 +2,6 @@ using System;
 using System.Collections.Generic;
 using D3API.Common.Action;
 using D3API.Common.Plugin;
-using D3API.Common.PluginLoader;
 using Solrovan.Actions;
 using Solrovan.Plugins;
 using D3API.Common.Helpers;
@@ -11,7 +10,6 @@ using Solrovan.Practices.Prism.Extender.ViewModel;
 using ValueXPlayer.Plugins.View;
 using ValueXPlayer.Plugins.Properties;
 using Solrovan;
-using Microsoft.Practices.Prism.Events;
 
 namespace ValueXPlayer.Plugins
 {

@@ -29,7 +29,7 @@ namespace ValueXPlayer.Plugins
         public XPlayerMode XPlayerMode
         {
             get { return _xplayerMode; }
-            set { SetProperty(ref _xplayerMode, value); }
+            set { SetProperty(ref _xplayerMode, value, () => XPlayerMode); }
         }
 
         /// <summary>
