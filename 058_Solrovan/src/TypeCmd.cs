@@ -15,5 +15,13 @@ namespace Solrovan
         PLCMD_FIX_TIME = 0x00000001,
         c_Event = PLCMD_FIX_TIME,
         PLCMD_SKIP = 0x00000002,
+        /// <summary>
+        /// The item ends its block (037 leaves such items out of a player's queue).
+        /// </summary>
+        ENDBLOCK = 0x00000004,
+        /// <summary>
+        /// No command bit set.
+        /// </summary>
+        EMPTY = 0,
     }
 }
