@@ -7,7 +7,6 @@ using Solrovan.Events;
 using Solrovan.AirSchedule;
 using System.IO;
 using Solrovan.Common;
-using Solrovan.DOM;
 using D3API.Common;
 using D3API.Common.ValueContainer;
 using System.Timers;
@@ -54,12 +53,12 @@ namespace ValueXPlayer.Plugins
 		{
 			if (ValidateValueContainer(src))
 			{
-				ValueContainerLamdaHelper.TryGetValue(src, out ID, _idProperty);
-				ValueContainerLamdaHelper.TryGetValue(src, out BlockFileName, _blockFileNameProperty);
+				ValueContainerLamdaHelper.TryGetValue(src, ref ID, _idProperty);
+				ValueContainerLamdaHelper.TryGetValue(src, ref BlockFileName, _blockFileNameProperty);
 				CalculateProgressPosition(src);
-				ValueContainerLamdaHelper.TryGetValue(src, out Name, _nameProperty.ToUpper());
-				ValueContainerLamdaHelper.TryGetValue(src, out Artist, _artistProperty.ToUpper());
-				ValueContainerLamdaHelper.TryGetValue(src, out MediaType, _mediaTypeFromEvent);
+				ValueContainerLamdaHelper.TryGetValue(src, ref Name, _nameProperty.ToUpper());
+				ValueContainerLamdaHelper.TryGetValue(src, ref Artist, _artistProperty.ToUpper());
+				ValueContainerLamdaHelper.TryGetValue(src, ref MediaType, _mediaTypeFromEvent);
 			};
 		}
 
@@ -134,7 +133,7 @@ namespace ValueXPlayer.Plugins
 		public void CalculateProgressPosition(IValueContainer valueContainer)
 		{
 			uint resultSetS10 = 0;
-			if (ValueContainerLamdaHelper.TryGetValue(valueContainer, out resultSetS10, _startPositionProperty))
+			if (ValueContainerLamdaHelper.TryGetValue(valueContainer, ref resultSetS10, _startPositionProperty))
 			{
 				// Position is reset together with StartPosition, so an item with no POS_S10 reads
 				// as not started. ProgressState is then Stopped and TryStateChanged gives
@@ -142,7 +141,7 @@ namespace ValueXPlayer.Plugins
 				Position = StartPosition = (Single)resultSetS10 / 10F;
 			};
 			uint resultPosS10 = 0;
-			if (ValueContainerLamdaHelper.TryGetValue(valueContainer, out resultPosS10, _positionProperty))
+			if (ValueContainerLamdaHelper.TryGetValue(valueContainer, ref resultPosS10, _positionProperty))
 			{
 				// The player reports the remaining time in tenths. Position becomes elapsed
 				// seconds, for example SIZE_S10 1200 and POS_S10 300 give a start of 120 and a
@@ -287,7 +286,7 @@ namespace ValueXPlayer.Plugins
 				throw new ArgumentNullException("ValueXPlayerConfiguration can not be a null");
 			};
 			PlayerChain = new List<XPlayerItemEvent>(_valueXPlayerConfiguration.RequireElementCount);
-			_eventServerConnection = EventManager.Connect(endpoint: this, nodeName: "ValueXPlayerThread");
+			_eventServerConnection = EventManager.Connect(target: this, notification_thread_name: "ValueXPlayerThread");
 			_eventServerConnection.Subscribe(
 				Constants.NotifyProperty,
 				Constants.NotifyProperty,
@@ -295,7 +294,7 @@ namespace ValueXPlayer.Plugins
 				_valueXPlayerConfiguration.EventSenderHost
 			);
 			_eventServerConnection.Subscribe(
-				eventType: _hostDisconnectedProperty
+				type: _hostDisconnectedProperty
 			);
 			if (null == (_valueXPlayerHandler = handler))
 			{
@@ -378,8 +377,8 @@ namespace ValueXPlayer.Plugins
 			// null for it.
 			if (incoming.Type.Equals(_hostDisconnectedProperty, StringComparison.CurrentCultureIgnoreCase))
 			{
-				string hostName;
-				if (ValueContainerLamdaHelper.TryGetValue(incoming, out hostName, _hostNameProperty))
+				string hostName = null;
+				if (ValueContainerLamdaHelper.TryGetValue(incoming, ref hostName, _hostNameProperty))
 				{
 					if (string.Equals(hostName, _valueXPlayerConfiguration.EventSenderHost, StringComparison.CurrentCultureIgnoreCase))
 					{
@@ -412,7 +411,7 @@ namespace ValueXPlayer.Plugins
 			uint playing = 0;
 			if (null != paramsNode)
 			{
-				paramsNode.TryGetValue(out playing, _playingProperty);
+				paramsNode.TryGetValue(ref playing, _playingProperty);
 			};
 			// A missing params node or PLAYING value leaves playing at 0, so the player reads as
 			// not playing.
@@ -421,7 +420,7 @@ namespace ValueXPlayer.Plugins
 			uint xPlayerMode = 0;
 			if (null != paramsNode)
 			{
-				paramsNode.TryGetValue(out xPlayerMode, _modeProperty);
+				paramsNode.TryGetValue(ref xPlayerMode, _modeProperty);
 			};
 			// Unknown mode numbers leave the previous mode in place. The state-changed event is
 			// still raised.
@@ -779,7 +778,7 @@ namespace ValueXPlayer.Plugins
 							if (xPlayer.PlayerChain.Count >= maxIDs)
 							{
 								break;
-							} else if ((oneMedia.Cmd & Cmd.ENDBLOCK) == Cmd.EMPTY)
+							} else if ((oneMedia.Cmd & TypeCmd.ENDBLOCK) == TypeCmd.EMPTY)
 							{
 								findedItem = new XPlayerItemEvent(oneMedia, cloneBlock);
 								xPlayer.PlayerChain.Add(findedItem);

@@ -7,5 +7,6 @@ namespace ValueXPlayer.Plugins
     {
         Loaded,
         Playing,
+        Finished,
     }
 }

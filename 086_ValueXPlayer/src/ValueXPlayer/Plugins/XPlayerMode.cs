@@ -1,4 +1,4 @@
-namespace ValueXPlayer.Plugins.Model
+namespace ValueXPlayer.Plugins
 {
     /// <summary>
     /// режим работы X-плеера: the MODE value of the player's PARAMS notification (0 no automation,
