@@ -19,7 +19,7 @@ namespace ImportFromSynadyn
             // import. Setting DataSource raises SelectedIndexChanged, which loads the genre list.
             List<KeyValuePair<Solrovan.MediaType, string>> types = new List<KeyValuePair<Solrovan.MediaType, string>>();
             // ignore undefined
-            foreach (Solrovan.MediaType val in Solrovan.MediaType.GetValues(typeof(Solrovan.MediaType)))
+            foreach (Solrovan.MediaType val in Solrovan.MediaType.GetValues(typeof(Solrovan.MediaType)).Cast<Solrovan.MediaType>().Distinct())
             {
                 switch (val)
                 {

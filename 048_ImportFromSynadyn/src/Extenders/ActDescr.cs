@@ -38,6 +38,6 @@ namespace ImportFromSynadyn.Extenders
         /// Always returns the resource text, independent of the long_text passed to the
         /// constructor.
         /// </summary>
-        public string Description { get { return ImportFromSynadyn.Properties.Resources.ActionDescription; } }
+        public string Description { get { return global::ImportFromSynadyn.Properties.Resources.ActionDescription; } }
     }
 }

@@ -13,8 +13,8 @@ namespace ImportFromSynadyn.Extenders
             // The title shown is the ActionHistory resource, and LongText reuses the same
             // ActionDescription text as Description.
             Desc = new ActDescr("ImportFromSynadyn", 
-                                    ImportFromSynadyn.Properties.Resources.ActionHistory , 
-                                    ImportFromSynadyn.Properties.Resources.ActionDescription);
+                                    global::ImportFromSynadyn.Properties.Resources.ActionHistory , 
+                                    global::ImportFromSynadyn.Properties.Resources.ActionDescription);
         }
 
         #region IAction Members
