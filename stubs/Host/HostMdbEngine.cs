@@ -1,6 +1,6 @@
 // Stand-in for the native host's media database engine: no database runs here. Connection
 // strings come from the host config ("database <DB_STR_TYPE> <connection string>"); new media
-// elements are made in memory; lookups and requests find nothing.
+// elements are made in memory and kept when inserted; lookups and requests find nothing.
 using System.Collections.Generic;
 using Solrovan;
 using Solrovan.Sys;
@@ -43,7 +43,11 @@ namespace Host
         public bool EditMediaElemProp(int gui_owner_hwnd, IMediaElem elem) { return false; }
         public IMediaElem CreateMediaElemFromFile(string file_name) { return new HostMediaElem { FileName = file_name }; }
         public IMediaElem MdbGetById(uint id) { return null; }
-        public IMediaElem MdbInsert(IMediaElem source) { return source; }
+        /// <summary>
+        /// The media elements inserted, in order (no database keeps them).
+        /// </summary>
+        public readonly List<IMediaElem> Inserted = new List<IMediaElem>();
+        public IMediaElem MdbInsert(IMediaElem source) { lock (Inserted) Inserted.Add(source); return source; }
         public IMediaElem FindElemByDbId(uint db_id) { return null; }
         public uint FindElemIdByIdNumber(string ib_number, uint? version, MediaType type) { return 0; }
         public List<uint> GetIdsByRequest(string req) { return new List<uint>(); }

@@ -259,7 +259,8 @@ namespace Host
                 .Select(e => e.ExtensionPointName).Distinct().ToList();
             foreach (var name in points)
             {
-                var set = (ExtenderSet)DefineExtensionPoint(name, typeof(object)).CreateExtenders(name);
+                // A point whose extenders a plug-in has created (FactoryFarm) keeps them: none is made twice.
+                var set = _extenderSets.FirstOrDefault(s => s.Point == name) ?? (ExtenderSet)DefineExtensionPoint(name, typeof(object)).CreateExtenders(name);
                 ExtenderSets[name] = set;
                 var actions = new List<IAction>();
                 foreach (var extender in set.OfType<IActionExtender>())
@@ -316,7 +317,7 @@ namespace Host
                 foreach (var t in candidates.Except(ordered).ToList())
                 {
                     var needs = t.GetCustomAttributes(typeof(DependsFrom), true).Cast<DependsFrom>().Select(d => d.RequiredType);
-                    if (needs.All(n => available.Any(a => n.IsAssignableFrom(a)) || candidates.Contains(n) && ordered.Contains(n) || !candidates.Contains(n) && n.IsDefined(typeof(Extender), false)))
+                    if (needs.All(n => available.Any(a => n.IsAssignableFrom(a)) || candidates.Contains(n) && ordered.Contains(n) || !candidates.Contains(n) && n.IsDefined(typeof(Extender), false) || HostComponents.IsMarker(n)))
                     {
                         ordered.Add(t);
                         available.Add(t);
@@ -445,7 +446,7 @@ namespace Host
             /// </summary>
             public IExtenderSet CreateExtenders(string uid)
             {
-                var set = new ExtenderSet();
+                var set = new ExtenderSet { Point = _name };
                 foreach (var type in _host.ExtenderTypes(_name, _extenderType))
                 {
                     try
@@ -481,6 +482,7 @@ namespace Host
         private class ExtenderSet : IExtenderSet
         {
             public readonly List<object> Items = new List<object>();
+            public string Point;
 
             public IEnumerator GetEnumerator()
             {
