@@ -98,8 +98,8 @@ namespace Host
         {
             try
             {
-                if (!c.Target.OnAcceptEvent(evt))
-                    return null;
+                // OnAcceptEvent sees the event first; false passes it on (049's IEventEndPoint), so OnEvent follows.
+                c.Target.OnAcceptEvent(evt);
                 var reply = c.Target.OnEvent(evt);
                 if (reply != null && fire)
                 {
