@@ -8,7 +8,9 @@ using Solrovan;
 using Solrovan.Events;
 using Solrovan.Plugins;
 using Solrovan.Serialization;
+using Solrovan.Practices.Prism.Extender.View;
 using ValueXPlayer.Plugins;
+using ValueXPlayer.Plugins.ViewModel;
 using Xunit;
 
 namespace PlayerImport.Tests
@@ -108,9 +110,34 @@ namespace PlayerImport.Tests
             Assert.Equal("Song A", queue.FindNode("ELEM_0").FindNode("Elem").GetValue("Name"));
             Assert.Equal("Morning", queue.FindNode("ELEM_0").FindNode("Block").GetValue("Name"));
             Assert.Equal("Song C", queue.FindNode("ELEM_2").FindNode("Elem").GetValue("Name"));
-            var progress = Stored("xp.progress.0");
+            IEvent progress = null;
+            Assert.True(SpinWait.SpinUntil(() => (progress = Stored("xp.progress.0")).GetValue("Position") != null, 5000));
             Assert.Equal(90f, progress.GetValue("Position"));
             Assert.Equal("Running", progress.GetValue("State"));
+        }
+    
+        [Fact]
+        public void ConfiguratorListsThePlayersOfTheFactoryThroughFactoryFarm()
+        {
+            Start();
+
+            var vm = new ValueXPlayerWindowViewModel(new View(), _host.Settings.Node("User"));
+
+            var player = Assert.Single(vm.Configurations);
+            Assert.Equal(_config.UID, player.UID);
+            Assert.Equal("Main", player.ScheduleName);
+            Assert.Equal("xp", player.RecieverVariable);
+            Assert.NotNull(player.ValueXPlayerState);
+            Assert.False(vm.EditConfigurationCommand.CanExecute());
+        }
+
+        private class View : IDialogWindow
+        {
+            public object DataContext { get; set; }
+            public event EventHandler Closed;
+            public void Show() { }
+            public void ShowDialog(object owner) { }
+            public void Close() { Closed?.Invoke(this, EventArgs.Empty); }
         }
     }
 }
