@@ -1,0 +1,73 @@
+using System;
+using System.IO;
+using System.Linq;
+using System.Windows.Forms;
+using Host;
+using Solrovan;
+using Xunit;
+
+namespace PlayerImport.Tests
+{
+    /// <summary>
+    /// The Synadyn import (048) from the host's main menu: its dialog imports a folder of the
+    /// test's own into the host's media database.
+    /// </summary>
+    public class ImportFromSynadynTests : IDisposable
+    {
+        private readonly PluginHost _host = new PluginHost();
+        private readonly string _dir = Path.Combine(Path.GetTempPath(), "synadyn-" + Guid.NewGuid().ToString("N"));
+
+        public void Dispose()
+        {
+            _host.Shutdown();
+            Directory.Delete(_dir, true);
+        }
+
+        private static T Find<T>(Control parent, string name) where T : Control
+        {
+            return (T)parent.Controls.Find(name, true).Single();
+        }
+
+        [Fact]
+        public void DialogImportsTheFilesOfAFolderWithTheirDigInfo()
+        {
+            Directory.CreateDirectory(Path.Combine(_dir, "Pop"));
+            File.WriteAllBytes(Path.Combine(_dir, "Pop", "a.wav"), new byte[0]);
+            File.WriteAllLines(Path.Combine(_dir, "Pop", "a.wav_dig"), new[] { "[Audio]", "Title=Song", "Artist=Singer" });
+            _host.Start(new[] { "load ImportFromSynadyn" });
+            Assert.Empty(_host.Errors);
+            var action = _host.Actions["MainMenu"].Single(a => a.Info.UID == "ImportFromSynadyn");
+
+            bool clicked = false;
+            var timer = new Timer { Interval = 50 };
+            timer.Tick += (s, e) =>
+            {
+                var form = Application.OpenForms.Cast<Form>().FirstOrDefault(f => f.Name == "ImportFromSynadynForm");
+                if (form == null)
+                    return;
+                var import = Find<Button>(form, "btnImport");
+                if (!clicked)
+                {
+                    Find<TextBox>(form, "txtDirectory").Text = _dir;
+                    Find<ComboBox>(form, "cmbMdbType").SelectedValue = MediaType.MUSIC;
+                    import.PerformClick();
+                    clicked = true;
+                }
+                else if (import.Text == "Importieren")
+                {
+                    timer.Stop();
+                    form.Close();
+                }
+            };
+            timer.Start();
+            action.Do("Extenders", null);
+            timer.Dispose();
+
+            var elem = Assert.Single(_host.MdbEngine.Inserted);
+            Assert.Equal("Song", elem.Name);
+            Assert.Equal(MediaType.MUSIC, elem.Type);
+            Assert.Equal("Pop", elem.GetAttibuteValues(new Solrovan.Attribute(1)).Single().Name);
+            Assert.Equal("Singer", elem.GetAttibuteValues(new Solrovan.Attribute(2)).Single().Name);
+        }
+    }
+}
