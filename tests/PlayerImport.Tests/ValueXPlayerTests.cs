@@ -131,6 +131,21 @@ namespace PlayerImport.Tests
             Assert.False(vm.EditConfigurationCommand.CanExecute());
         }
 
+        [Fact]
+        public void ConfigurationDialogRefusesTheReceiverValueOfAnotherPlayerAndADottedAddress()
+        {
+            var dialog = new ValueXPlayerConfigurationWindowViewModel(new View(), _host.Settings.Node("User"), null, new[] { _config });
+            dialog.RecieverVariable = "xp2";
+            Assert.True(dialog.OkCommand.CanExecute());
+
+            dialog.RecieverVariable = "xp";
+            Assert.False(dialog.OkCommand.CanExecute());
+            dialog.RecieverVariable = "xp2";
+            Assert.True(dialog.OkCommand.CanExecute());
+            dialog.EventSender = "58.08";
+            Assert.False(dialog.OkCommand.CanExecute());
+        }
+
         private class View : IDialogWindow
         {
             public object DataContext { get; set; }
