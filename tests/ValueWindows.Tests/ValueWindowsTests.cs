@@ -53,9 +53,14 @@ namespace ValueWindows.Tests
             return window;
         }
 
+        /// <summary>
+        /// The control of that name, once the window has made it.
+        /// </summary>
         private static T Find<T>(Control parent, string name) where T : Control
         {
-            return (T) parent.Controls.Find(name, true).Single();
+            Control[] found = null;
+            PumpUntil(() => (found = parent.Controls.Find(name, true)).Length > 0);
+            return (T) found.Single();
         }
 
         private static bool PumpUntil(Func<bool> condition, int timeout_ms = 5000)
