@@ -2,8 +2,6 @@ using System;
 using System.Collections.Generic;
 using System.Linq;
 using System.Reflection;
-using D23API.Common;
-using D23API.Plugins;
 using D3API.Common;
 using D3API.Common.Plugin;
 using Solrovan.Events;
@@ -197,7 +195,7 @@ namespace Solrovan.Plugins
 		/// <summary>
 		/// Есть ли IManagedFactoryAdv
 		/// </summary>
-		private bool IsAdvanced => FactoryImpl.GetType().IsTypeNestGenericInterface(typeof(IManagedFactoryAdv<,,,>));
+		private bool IsAdvanced => GenericTypeHelper.IsTypeNestGenericInterface(FactoryImpl.GetType(), typeof(IManagedFactoryAdv<,,,>));
 
 		/// <summary>
 		/// Создаёт объект-обёртку

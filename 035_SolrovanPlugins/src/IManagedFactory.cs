@@ -1,5 +1,4 @@
 using System.Collections.Generic;
-using D23API.Common;
 using D3API.Common;
 using Solrovan.Plugins;
 
