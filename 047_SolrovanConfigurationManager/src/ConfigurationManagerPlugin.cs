@@ -1,6 +1,5 @@
 using D3API.Common.Plugin;
 using Solrovan.Plugins;
-using Solrovan.Systems.Logging;
 using System;
 using System.Collections.Generic;
 using System.Data;
