@@ -2,7 +2,7 @@ using System.Collections.Generic;
 using System.ComponentModel;
 using System.Drawing;
 using System.Windows.Forms;
-using WorkstationManager.Common;
+using D3API;
 using WorkstationManager.Properties;
 
 namespace WorkstationManager.Root.Workstations

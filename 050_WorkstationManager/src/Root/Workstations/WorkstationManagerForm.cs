@@ -4,7 +4,7 @@ using System.ComponentModel;
 using System.Linq;
 using System.Windows.Forms;
 using WorkstationManager;
-using WorkstationManager.Common;
+using D3API;
 using WorkstationManager.LicenceView;
 using WorkstationManager.Properties;
 
