@@ -10,7 +10,7 @@ namespace StateTree.StateTreeSpace
     /// A table made of named typed columns. Each column keeps its own list of cells keyed by row,
     /// so a row exists only in the columns where it was set.
     /// </summary>
-    public class StateTreeMatrix : StateTreeChange, IStateTreeMatrix
+    public class StateTreeMatrix : StateTreeChange, IStateTreeMatrix, IStateTreeMatrixChange
     {
         protected class Column
         {

@@ -11,7 +11,7 @@ namespace StateTree.WMISpace
     [LocalizedDescription("txt_WmiStateTreeExtender_descr", typeof(Resources))]
     [ResourceImage("wmi_icon", typeof(Resources))]
     [LocalizedHelpURI("url_WmiStateTreeExtender_help", typeof(Resources))]
-    public class WmiStateTreeExtender : IActionExtender
+    public class WmiStateTreeExtender : IActionExtender, IBasePlugin
     {
         private IPluginSite PluginSite = null;
 

@@ -290,7 +290,7 @@ namespace StateTree.WMISpace
             {
                 case MatrixChangeEventType.CreateColumn:
                     List<KeyValuePair<string, StateTreeVariableType>> columnList = new List<KeyValuePair<string, StateTreeVariableType>>();
-                    foreach (var column in matrix.Columns)
+                    foreach (KeyValuePair<string, StateTreeVariableType> column in matrix.Columns)
                     {
                         columnList.Add(column);
                     }
@@ -401,7 +401,7 @@ namespace StateTree.WMISpace
                     // matrix.Keys lists the rows that still exist. The applied action deletes
                     // every WMI row that is not in this list, so this is a list of rows to keep,
                     // not rows to remove.
-                    foreach (var rowKey in matrix.Keys)
+                    foreach (string rowKey in matrix.Keys)
                     {
                         rowList.Add(rowKey);
                     }

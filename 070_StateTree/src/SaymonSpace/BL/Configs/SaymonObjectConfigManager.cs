@@ -44,7 +44,7 @@ namespace StateTree.SaymonSpace.BL.Configs
 			}
 			catch (Exception ex)
 			{
-				DebugLog.DoDbgLog(nameof(SaymonObjectConfigManager), nameof(Build), ex.GetExpandedException(), EVT_LOG_TYPE.EVT_LOG_TYPE_ERROR);
+				DebugLog.DoDbgLog(nameof(SaymonObjectConfigManager), nameof(Build), ExceptionToStringExpander.GetExpandedException(ex), EVT_LOG_TYPE.EVT_LOG_TYPE_ERROR);
 			}
 
 			return new SaymonObjectConfigManager(config ?? new SaymonConfig());
