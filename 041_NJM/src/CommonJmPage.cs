@@ -70,8 +70,8 @@ namespace NJM
         }
 
         [UndoRedoMember]
-        [PropertyEditor.GroupForItem("GroupCommon")]
-        [PropertyEditor.PropertyItem("Name", typeof(Properties.Resources))]
+        [CommonAttributes.PropertyEditor.GroupForItem("GroupCommon")]
+        [CommonAttributes.PropertyEditor.PropertyItem("Name", typeof(Properties.Resources))]
         public string Title
         {
             get => _title;

@@ -11,13 +11,13 @@ namespace NJM.Model
     [TypeConverter(typeof(EnumToDisplayNameConverter))]
     public enum ActivityIntervalType
     {
-        [EnumDisplayName(name: nameof(Properties.Resources.ActivityIntervalType_IntervalOfDays), type: typeof(Properties.Resources))]
+        [EnumDisplayName(nameof(Properties.Resources.ActivityIntervalType_IntervalOfDays), typeof(Properties.Resources))]
         IntervalOfDays,
-        [EnumDisplayName(name: nameof(Properties.Resources.ActivityIntervalType_RepeatingDaysOfWeek), type: typeof(Properties.Resources))]
+        [EnumDisplayName(nameof(Properties.Resources.ActivityIntervalType_RepeatingDaysOfWeek), typeof(Properties.Resources))]
         RepeatingDaysOfWeek,
-        [EnumDisplayName(name: nameof(Properties.Resources.ActivityIntervalType_FixedIntervalOfDays), type: typeof(Properties.Resources))]
+        [EnumDisplayName(nameof(Properties.Resources.ActivityIntervalType_FixedIntervalOfDays), typeof(Properties.Resources))]
         FixedIntervalOfDays,
-        [EnumDisplayName(name: nameof(Properties.Resources.ActivityIntervalType_WeeklyInterval), type: typeof(Properties.Resources))]
+        [EnumDisplayName(nameof(Properties.Resources.ActivityIntervalType_WeeklyInterval), typeof(Properties.Resources))]
         WeeklyInterval,
     }
 
@@ -26,88 +26,88 @@ namespace NJM.Model
     /// </summary>
     public enum AllowedBeatsEnum
     {
-        [EnumDisplayName(name: nameof(Properties.Resources.AllowedBeatsEnum_None), type: typeof(Properties.Resources))]
+        [EnumDisplayName(nameof(Properties.Resources.AllowedBeatsEnum_None), typeof(Properties.Resources))]
         None = 0,
-        [EnumDisplayName(name: nameof(Properties.Resources.AllowedBeatsEnum_Full), type: typeof(Properties.Resources))]
+        [EnumDisplayName(nameof(Properties.Resources.AllowedBeatsEnum_Full), typeof(Properties.Resources))]
         Full = 1,
-        [EnumDisplayName(name: nameof(Properties.Resources.AllowedBeatsEnum_Half), type: typeof(Properties.Resources))]
+        [EnumDisplayName(nameof(Properties.Resources.AllowedBeatsEnum_Half), typeof(Properties.Resources))]
         Half = 2,
-        [EnumDisplayName(name: nameof(Properties.Resources.AllowedBeatsEnum_Quarter), type: typeof(Properties.Resources))]
+        [EnumDisplayName(nameof(Properties.Resources.AllowedBeatsEnum_Quarter), typeof(Properties.Resources))]
         Quarter = 3,
-        [EnumDisplayName(name: nameof(Properties.Resources.AllowedBeatsEnum_Eighth), type: typeof(Properties.Resources))]
+        [EnumDisplayName(nameof(Properties.Resources.AllowedBeatsEnum_Eighth), typeof(Properties.Resources))]
         Eighth = 4,
-        [EnumDisplayName(name: nameof(Properties.Resources.AllowedBeatsEnum_Sixteenth), type: typeof(Properties.Resources))]
+        [EnumDisplayName(nameof(Properties.Resources.AllowedBeatsEnum_Sixteenth), typeof(Properties.Resources))]
         Sixteenth = 5,
-        [EnumDisplayName(name: nameof(Properties.Resources.AllowedBeatsEnum_ThirtySecond), type: typeof(Properties.Resources))]
+        [EnumDisplayName(nameof(Properties.Resources.AllowedBeatsEnum_ThirtySecond), typeof(Properties.Resources))]
         ThirtySecond = 6,
     }
 
     public enum BeatPlayerChannelEnum
     {
-        [EnumDisplayName(name: nameof(Properties.Resources.BeatPlayerChannelDefault), type: typeof(Properties.Resources))]
+        [EnumDisplayName(nameof(Properties.Resources.BeatPlayerChannelDefault), typeof(Properties.Resources))]
         BeatPlayerChannelDefault = 0,
-        [EnumDisplayName(name: nameof(Properties.Resources.BeatPlayerChannelA), type: typeof(Properties.Resources))]
+        [EnumDisplayName(nameof(Properties.Resources.BeatPlayerChannelA), typeof(Properties.Resources))]
         BeatPlayerChannelA = 1,
-        [EnumDisplayName(name: nameof(Properties.Resources.BeatPlayerChannelB), type: typeof(Properties.Resources))]
+        [EnumDisplayName(nameof(Properties.Resources.BeatPlayerChannelB), typeof(Properties.Resources))]
         BeatPlayerChannelB = 2,
-        [EnumDisplayName(name: nameof(Properties.Resources.BeatPlayerChannelC), type: typeof(Properties.Resources))]
+        [EnumDisplayName(nameof(Properties.Resources.BeatPlayerChannelC), typeof(Properties.Resources))]
         BeatPlayerChannelC = 3,
-        [EnumDisplayName(name: nameof(Properties.Resources.BeatPlayerChannelD), type: typeof(Properties.Resources))]
+        [EnumDisplayName(nameof(Properties.Resources.BeatPlayerChannelD), typeof(Properties.Resources))]
         BeatPlayerChannelD = 4,
     }
 
     public enum ButtonContentHorizontalAlignmentEnum
     {
-        [EnumDisplayName(name: nameof(Properties.Resources.Default),
-            type: typeof(Properties.Resources))]
+        [EnumDisplayName(nameof(Properties.Resources.Default),
+            typeof(Properties.Resources))]
         Default,
-        [EnumDisplayName(name: nameof(Properties.Resources.HorizontalAlignmentEnum_Left),
-            type: typeof(Properties.Resources))]
+        [EnumDisplayName(nameof(Properties.Resources.HorizontalAlignmentEnum_Left),
+            typeof(Properties.Resources))]
         Left,
-        [EnumDisplayName(name: nameof(Properties.Resources.HorizontalAlignmentEnum_Center),
-            type: typeof(Properties.Resources))]
+        [EnumDisplayName(nameof(Properties.Resources.HorizontalAlignmentEnum_Center),
+            typeof(Properties.Resources))]
         Center,
-        [EnumDisplayName(name: nameof(Properties.Resources.HorizontalAlignmentEnum_Right),
-            type: typeof(Properties.Resources))]
+        [EnumDisplayName(nameof(Properties.Resources.HorizontalAlignmentEnum_Right),
+            typeof(Properties.Resources))]
         Right
     }
 
     public enum ButtonContentVerticalAlignmentEnum
     {
-        [EnumDisplayName(name: nameof(Properties.Resources.Default),
-            type: typeof(Properties.Resources))]
+        [EnumDisplayName(nameof(Properties.Resources.Default),
+            typeof(Properties.Resources))]
         Default,
-        [EnumDisplayName(name: nameof(Properties.Resources.VerticalAlignmentEnum_Top),
-            type: typeof(Properties.Resources))]
+        [EnumDisplayName(nameof(Properties.Resources.VerticalAlignmentEnum_Top),
+            typeof(Properties.Resources))]
         Top,
-        [EnumDisplayName(name: nameof(Properties.Resources.VerticalAlignmentEnum_Center),
-            type: typeof(Properties.Resources))]
+        [EnumDisplayName(nameof(Properties.Resources.VerticalAlignmentEnum_Center),
+            typeof(Properties.Resources))]
         Center,
-        [EnumDisplayName(name: nameof(Properties.Resources.VerticalAlignmentEnum_Bottom),
-            type: typeof(Properties.Resources))]
+        [EnumDisplayName(nameof(Properties.Resources.VerticalAlignmentEnum_Bottom),
+            typeof(Properties.Resources))]
         Bottom
     }
 
     public enum ButtonIconTitlePositionEnum
     {
-        [EnumDisplayName(name: nameof(Properties.Resources.Default),
-            type: typeof(Properties.Resources))]
+        [EnumDisplayName(nameof(Properties.Resources.Default),
+            typeof(Properties.Resources))]
         Default,
-        [EnumDisplayName(name: nameof(Properties.Resources.ButtonIconTitlePositionEnum_TitleAboveIcon),
-            type: typeof(Properties.Resources))]
+        [EnumDisplayName(nameof(Properties.Resources.ButtonIconTitlePositionEnum_TitleAboveIcon),
+            typeof(Properties.Resources))]
         TitleAboveIcon,
-        [EnumDisplayName(name: nameof(Properties.Resources.ButtonIconTitlePositionEnum_IconAboveTitle),
-            type: typeof(Properties.Resources))]
+        [EnumDisplayName(nameof(Properties.Resources.ButtonIconTitlePositionEnum_IconAboveTitle),
+            typeof(Properties.Resources))]
         IconAboveTitle
     }
 
     public enum ButtonLoopEnum
     {
-        [EnumDisplayName(name: nameof(Properties.Resources.LoopEnum_None), type: typeof(Properties.Resources))]
+        [EnumDisplayName(nameof(Properties.Resources.LoopEnum_None), typeof(Properties.Resources))]
         None = 0,
-        [EnumDisplayName(name: nameof(Properties.Resources.LoopEnum_LoopOutro), type: typeof(Properties.Resources))]
+        [EnumDisplayName(nameof(Properties.Resources.LoopEnum_LoopOutro), typeof(Properties.Resources))]
         LoopOutro = 1,
-        [EnumDisplayName(name: nameof(Properties.Resources.LoopEnum_LoopAll), type: typeof(Properties.Resources))]
+        [EnumDisplayName(nameof(Properties.Resources.LoopEnum_LoopAll), typeof(Properties.Resources))]
         LoopAll = 2
     }
 
@@ -119,17 +119,17 @@ namespace NJM.Model
         /// <summary>
         /// Клик по кнопке ничего не делает.
         /// </summary>
-        [EnumDisplayName(name: nameof(Properties.Resources.BUTTON_SECOND_PRESS_ACTION_NONE), type: typeof(Properties.Resources))]
+        [EnumDisplayName(nameof(Properties.Resources.BUTTON_SECOND_PRESS_ACTION_NONE), typeof(Properties.Resources))]
         BUTTON_SECOND_PRESS_ACTION_NONE = 0,
         /// <summary>
         /// При каждом клике по кнопке включённый трек перезапускается.
         /// </summary>
-        [EnumDisplayName(name: nameof(Properties.Resources.BUTTON_SECOND_PRESS_ACTION_RESTART), type: typeof(Properties.Resources))]
+        [EnumDisplayName(nameof(Properties.Resources.BUTTON_SECOND_PRESS_ACTION_RESTART), typeof(Properties.Resources))]
         BUTTON_SECOND_PRESS_ACTION_RESTART = 1,
         /// <summary>
         /// По одиночному клику на кнопку трек останавливается. По двойному клику воспроизведение запускается заново.
         /// </summary>
-        [EnumDisplayName(name: nameof(Properties.Resources.BUTTON_SECOND_PRESS_ACTION_STOP), type: typeof(Properties.Resources))]
+        [EnumDisplayName(nameof(Properties.Resources.BUTTON_SECOND_PRESS_ACTION_STOP), typeof(Properties.Resources))]
         BUTTON_SECOND_PRESS_ACTION_STOP = 2
     }
 
@@ -177,11 +177,11 @@ namespace NJM.Model
 
     public enum ContentPositioningModeEnum
     {
-        [EnumDisplayName(name: nameof(Properties.Resources.ContentPositioningModeEnum_Automatic),
-            type: typeof(Properties.Resources))]
+        [EnumDisplayName(nameof(Properties.Resources.ContentPositioningModeEnum_Automatic),
+            typeof(Properties.Resources))]
         Automatic,
-        [EnumDisplayName(name: nameof(Properties.Resources.ContentPositioningModeEnum_Manual),
-            type: typeof(Properties.Resources))]
+        [EnumDisplayName(nameof(Properties.Resources.ContentPositioningModeEnum_Manual),
+            typeof(Properties.Resources))]
         Manual
     }
 
@@ -197,22 +197,22 @@ namespace NJM.Model
         /// Bit order starts at Sunday like System.DayOfWeek, but the values are powers of two, so
         /// they are not the same numbers.
         /// </summary>
-        [EnumDisplayName(name: nameof(Properties.Resources.DayOfWeekFlags_Sunday), type: typeof(Properties.Resources))]
+        [EnumDisplayName(nameof(Properties.Resources.DayOfWeekFlags_Sunday), typeof(Properties.Resources))]
         Sunday = 1,
-        [EnumDisplayName(name: nameof(Properties.Resources.DayOfWeekFlags_Monday), type: typeof(Properties.Resources))]
+        [EnumDisplayName(nameof(Properties.Resources.DayOfWeekFlags_Monday), typeof(Properties.Resources))]
         Monday = 2,
-        [EnumDisplayName(name: nameof(Properties.Resources.DayOfWeekFlags_Tuesday), type: typeof(Properties.Resources))]
+        [EnumDisplayName(nameof(Properties.Resources.DayOfWeekFlags_Tuesday), typeof(Properties.Resources))]
         Tuesday = 4,
-        [EnumDisplayName(name: nameof(Properties.Resources.DayOfWeekFlags_Wednesday),
-            type: typeof(Properties.Resources))]
+        [EnumDisplayName(nameof(Properties.Resources.DayOfWeekFlags_Wednesday),
+            typeof(Properties.Resources))]
         Wednesday = 8,
-        [EnumDisplayName(name: nameof(Properties.Resources.DayOfWeekFlags_Thursday),
-            type: typeof(Properties.Resources))]
+        [EnumDisplayName(nameof(Properties.Resources.DayOfWeekFlags_Thursday),
+            typeof(Properties.Resources))]
         Thursday = 16,
-        [EnumDisplayName(name: nameof(Properties.Resources.DayOfWeekFlags_Friday), type: typeof(Properties.Resources))]
+        [EnumDisplayName(nameof(Properties.Resources.DayOfWeekFlags_Friday), typeof(Properties.Resources))]
         Friday = 32,
-        [EnumDisplayName(name: nameof(Properties.Resources.DayOfWeekFlags_Saturday),
-            type: typeof(Properties.Resources))]
+        [EnumDisplayName(nameof(Properties.Resources.DayOfWeekFlags_Saturday),
+            typeof(Properties.Resources))]
         Saturday = 64
     }
 }

@@ -1,0 +1,10 @@
+namespace CommonAttributes.PropertyEditor
+{
+    /// <summary>
+    /// Where extracted properties are used.
+    /// </summary>
+    public enum UsageContextEnum
+    {
+        Common
+    }
+}
