@@ -98,8 +98,9 @@ namespace Host
         {
             try
             {
-                if (!c.Target.OnAcceptEvent(evt))
-                    return null;
+                // OnAcceptEvent sees the event first; false passes it on (IEventEndPoint), so the
+                // end point's OnEvent gets it either way.
+                c.Target.OnAcceptEvent(evt);
                 var reply = c.Target.OnEvent(evt);
                 if (reply != null && fire)
                 {
