@@ -490,7 +490,7 @@ namespace Host
             public void Shutdown()
             {
                 foreach (var plugin in Items.OfType<IBasePlugin>().Reverse())
-                    plugin.Shutdown();
+                    try { plugin.Shutdown(); } catch (Exception ex) { Console.Error.WriteLine("{0}: shutdown failed: {1}", plugin.GetType().FullName, ex.GetBaseException().Message); }
                 Items.Clear();
             }
         }
