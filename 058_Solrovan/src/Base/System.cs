@@ -50,6 +50,11 @@ namespace Solrovan
         Fail = Error,
         [LocalizedDescription("ActionResultError", typeof(Resources))]
         Failed = Error,
+        /// <summary>
+        /// 012: the import was broken off by errors.
+        /// </summary>
+        [LocalizedDescription("ActionResultError", typeof(Resources))]
+        Cancel = Error,
         [LocalizedDescription("ActionResultWithoutEffect", typeof(Resources))]
         Unnecessary = WithoutEffect,
     }
@@ -57,7 +62,11 @@ namespace Solrovan
     public enum AspectRatio
     {
         Ar4x3 = 0,
-        Ar16x9 = 1
+        Ar16x9 = 1,
+
+        // Names other parts use
+        Standard = Ar4x3,
+        SixteenToNine = Ar16x9,
     }
 
     public enum FileFormat
