@@ -7,6 +7,10 @@ namespace VisualRadioPlugin.Drivers
     {
         In,
         Out,
-        Stop
+        Stop,
+
+        // The emulation camera's names of zooming in and out.
+        Increment = In,
+        Decrement = Out
     }
 }

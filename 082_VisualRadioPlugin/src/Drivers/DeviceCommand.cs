@@ -31,6 +31,10 @@ namespace VisualRadioPlugin.Drivers
         RefreshCameraList,
         RefreshPresetsList,
         RedGain,
-        BlueGain
+        BlueGain,
+
+        // The names the callback and Panasonic helpers use for "no command".
+        None = Undefined,
+        NotSet = Undefined
     }
 }

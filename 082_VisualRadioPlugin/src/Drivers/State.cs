@@ -7,6 +7,9 @@ namespace VisualRadioPlugin.Drivers
     {
         None,
         On,
-        Off
+        Off,
+
+        // The Panasonic driver's name of a camera that is off (in standby).
+        Standby = Off
     }
 }

@@ -1,7 +1,6 @@
 using System;
 using System.Threading;
 using VisualRadioPlugin.BL.Models.Configs.DeviceConfigs;
-using VisualRadioPlugin.Drivers.Exceptions;
 using System.Linq;
 using Solrovan.Sys;
 

@@ -49,7 +49,7 @@ namespace VisualRadioPlugin.BL.Components.Common
                 return;
             // A vMix scene also needs the vMix driver licence; without it the current scene stays
             // unchanged.
-            if(config.MixerConfig.MixerType==Models.Configs.Mixers.MixerTypeEnum.vmix&&!VisualRadioPluginLicenseChecker.HasVmixDriverLicense)
+            if(config.MixerConfig.MixerType==Models.Types.MixerType.Vmix&&!VisualRadioPluginLicenseChecker.HasVmixDriverLicense)
             {
                 PluginLog.LogError("Vmix Driver: no license found");
                 return;

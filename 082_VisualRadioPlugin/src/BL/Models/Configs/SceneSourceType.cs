@@ -12,6 +12,9 @@ namespace VisualRadioPlugin.BL.Models.Configs
 		ClosePlan,
 
 		[LocalizedDescription(nameof(Resources.WideshotPlan), typeof(Resources))]
-		WideshotPlan
+		WideshotPlan,
+
+		// The scene brain's name for a close plan (a camera on one speaker).
+		Camera = ClosePlan
 	}
 }

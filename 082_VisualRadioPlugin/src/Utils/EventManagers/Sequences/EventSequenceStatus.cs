@@ -11,6 +11,10 @@ namespace VisualRadioPlugin.Utils.EventManagers.Sequences
         Timeout,
         Failed,
         Canceled,
-        Disposed
+        Disposed,
+
+        // The names the action sequence brain uses.
+        Created = Waiting,
+        Executing = InProgress
     }
 }

@@ -8,7 +8,6 @@ using VisualRadioPlugin.BL.Components.Specific.ExternalListeners.DjinSubscribers
 using VisualRadioPlugin.BL.Components.Specific.ExternalListeners.DjinSubscribers.NotifyPlayer.PlayerActions;
 using VisualRadioPlugin.BL.Components.Specific.ExternalListeners.DjinSubscribers.SignalDetector;
 using VisualRadioPlugin.Utils.EventManagers;
-using VisualRadioPlugin.Utils.EventManagers.Abs;
 using VisualRadioPlugin.Utils.EventManagers.Events;
 
 namespace VisualRadioPlugin.BL.Components.Specific.ExternalListeners
@@ -65,7 +64,7 @@ namespace VisualRadioPlugin.BL.Components.Specific.ExternalListeners
 
             // Connect must come before ReSubscribeEvents, which uses this connection; the
             // subscribers list must already be built, since ReSubscribeEvents walks it.
-            _eventSubscription = EventManager.Connect(this, "MAIN_THREAD");
+            _eventSubscription = Solrovan.Events.EventManager.Connect(this, "MAIN_THREAD");
 			ReSubscribeEvents();
 		}
 
@@ -112,7 +111,7 @@ namespace VisualRadioPlugin.BL.Components.Specific.ExternalListeners
 			if (string.IsNullOrEmpty(receiver))
 				return;
 
-			var evt = EventManager.CreateDigiEvent();
+			var evt = Solrovan.Events.EventManager.CreateDigiEvent();
 			evt.Sender = EventEndPointName;
 			evt.Type = "ASK_NOTIFY";
 			evt.Receiver = receiver;
@@ -121,7 +120,7 @@ namespace VisualRadioPlugin.BL.Components.Specific.ExternalListeners
 			// does not let the notices lapse.
 			evt.SetValue("NOTIFY_MS", 20000);
 			evt.SetValue("NOTIFY_DIRECT", 1);
-			EventManager.FireEvent(evt);
+			Solrovan.Events.EventManager.FireEvent(evt);
 		}
 
 		protected override void Dispose(bool disposing)

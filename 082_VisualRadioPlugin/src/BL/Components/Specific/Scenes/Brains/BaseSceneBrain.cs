@@ -129,9 +129,9 @@ namespace VisualRadioPlugin.BL.Components.Specific.Scenes.Brains
 
                 // A wideshot source's default preset wins over a camera source's. Example: a
                 // device with a Camera default of 3 and a WideshotPlan default of 1 is set to 1.
-                var default_preset_id = source_for_device.FirstOrDefault(x => x.Type == SceneSourceType.WideshotPlan && x.DefaultPresetId.HasValue)
-                                            ?.DefaultPresetId
-                                        ?? source_for_device.FirstOrDefault(x => x.Type == SceneSourceType.Camera && x.DefaultPresetId.HasValue)?.DefaultPresetId;
+                var default_preset_id = source_for_device.FirstOrDefault(x => x.Type == SceneSourceType.WideshotPlan && x.DeviceDefaultPresetId.HasValue)
+                                            ?.DeviceDefaultPresetId
+                                        ?? source_for_device.FirstOrDefault(x => x.Type == SceneSourceType.Camera && x.DeviceDefaultPresetId.HasValue)?.DeviceDefaultPresetId;
                 
                 if (default_preset_id.HasValue)
                     EventManager.FireEvent(new DeviceSetPresetEvent(this, LocalEventType.Request, Guid.NewGuid(), source_for_device.Key.Value, default_preset_id.Value));

@@ -14,7 +14,7 @@ namespace VisualRadioPlugin.BL.Components.Specific.Scenes.Brains.Builders
         {
             switch (config.MixerConfig.MixerType)
             {
-                case SceneMixersType.Vmix:
+                case Models.Types.MixerType.Vmix:
                     return new VmixSceneBrain(event_manager, config, state);
                 default:
                     return null;

@@ -54,7 +54,7 @@ namespace VisualRadioPlugin.BL.Components.Specific.ExternalListeners.DjinSubscri
                 {
                     // Overdue elements only yield actions that declare how to complete early;
                     // non-overdue ones yield every action.
-                    if (!is_overdue || action_config.EarlyCompletionType != OverdueEarlyCompletionType.None)
+                    if (!is_overdue || action_config.EarlyCompletionType != EarlyCompletionType.NotExecute)
                         yield return new PlayerActionConfig(action_config, elem, is_overdue);
                 }
             }
