@@ -469,7 +469,7 @@ namespace Solrovan.ManCamSystem.CameraManager
                                 DeviceMap dm = SwitchLogic.ActiveScene.GetVirtualDevice(SwitchLogic.CurrentCamera.ActiveCameraId);
                                 // Unassigned maps and maps without a physical device are skipped,
                                 // because there is no hardware id to send.
-                                if (dm != null && dm.PhysDevice != null && dm.SourceType != DeviceMap.SourceTypes.NotAssigned) {
+                                if (dm != null && dm.PhysDevice != null && dm.SourceType != VideoSourceType.NotAssigned) {
                                     SetActiveDevice(dm.PhysDevice.Id);
                                 }
                             }
@@ -709,7 +709,7 @@ namespace Solrovan.ManCamSystem.CameraManager
                 {
                     // Only assigned maps whose virtual device is a VideoDevice are listed for the
                     // remote panel.
-                    if (deviceMap.SourceType == DeviceMap.SourceTypes.NotAssigned)
+                    if (deviceMap.SourceType == VideoSourceType.NotAssigned)
                         continue;
                     if (deviceMap.VirtualDevice == null) 
                         continue;

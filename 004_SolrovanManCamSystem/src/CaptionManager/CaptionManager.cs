@@ -56,7 +56,7 @@ namespace Solrovan.ManCamSystem.CaptionManager
             EventSubscription.UnSubscribe();
             foreach (IModuleAddress address in CaptionSettings.ModuleAddressManager.ModuleList)
             {
-                if (address.AddressType != AddressType.Working)
+                if (address.AddressType != ModuleAddressType.Working)
                     continue;
 
                 EvtAddress addr = new EvtAddress(address.Address);

@@ -1,6 +1,5 @@
 using System;
 using System.Windows.Forms;
-using languageApi;
 using Solrovan.ManCamSystem.Properties;
 
 namespace Solrovan.ManCamSystem.CmnForms

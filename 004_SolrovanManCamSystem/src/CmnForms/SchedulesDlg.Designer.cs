@@ -1,7 +1,5 @@
 using System.Windows.Forms;
-using languageApi;
 using Solrovan.Sys;
-using Solrovan.Mol;
 
 namespace Solrovan.ManCamSystem.CmnForms
 {

@@ -1,6 +1,5 @@
 using System.Collections.Generic;
 using System.Windows.Forms;
-using languageApi;
 using Solrovan.AirSchedule;
 using Solrovan.ManCamSystem.Objects;
 

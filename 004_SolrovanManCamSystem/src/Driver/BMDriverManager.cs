@@ -2,7 +2,6 @@ using System;
 using System.Collections.Generic;
 using Solrovan.Events;
 using Solrovan.Plugins;
-using Solrovan.Services.Serialization;
 using Solrovan.Sys;
 using Solrovan.ManCamSystem.Objects;
 using Solrovan.ManCamSystem.Objects.Driver;

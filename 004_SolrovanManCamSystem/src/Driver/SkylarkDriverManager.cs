@@ -1,4 +1,3 @@
-using Solrovan.Config;
 using Solrovan.Events;
 using Solrovan.ManCamSystem.Objects;
 using Solrovan.ManCamSystem.Objects.Driver;

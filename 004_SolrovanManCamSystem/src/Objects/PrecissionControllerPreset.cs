@@ -1,5 +1,6 @@
 using System;
 using System.Runtime.Serialization;
+using Solrovan.ManCamSystem.Objects.Driver;
 
 namespace Solrovan.ManCamSystem.Objects
 {

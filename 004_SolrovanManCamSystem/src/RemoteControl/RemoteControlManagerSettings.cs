@@ -4,7 +4,6 @@ using System.Data.Common;
 using System.Windows.Forms;
 
 using Solrovan.AirSchedule;
-using Solrovan.Common;
 using Solrovan.ManCamSystem.Objects;
 using Solrovan.ManCamSystem.Properties;
 using Solrovan.Plugins;

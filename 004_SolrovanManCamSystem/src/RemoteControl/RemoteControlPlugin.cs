@@ -12,7 +12,6 @@ using Solrovan.Unisex;
 using Solrovan.Sys;
 using Solrovan.Helpers;
 
-using Solrovan.Crossing;
 using Solrovan.ManCamSystem.RemoteControl.Managers;
 using Solrovan.ManCamSystem.Objects;
 using Solrovan.ManCamSystem.CmnForms;

@@ -6,7 +6,6 @@ using System.IO.Ports;
 using System.Threading;
 using D3API.Common.Generic;
 using Solrovan.Plugins;
-using Solrovan.Setup;
 using Solrovan.ManCamSystem.Objects;
 using Solrovan.Sys;
 

@@ -1,7 +1,6 @@
 using System.IO.Ports;
 using System.Xml.Serialization;
 using System.Xml.Schema;
-using Solrovan.Setup;
 using Solrovan.Sys;
 using Solrovan.Plugins;
 

@@ -7,7 +7,6 @@ using System.Web;
 using Solrovan.Sys;
 using Solrovan.Plugins;
 
-using Solrovan.ManCamSystem.Objects.Driver.Panasonic.Commands;
 
 namespace Solrovan.ManCamSystem.Objects.Driver.Panasonic
 {

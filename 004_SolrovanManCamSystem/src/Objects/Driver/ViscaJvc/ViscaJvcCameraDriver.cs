@@ -1,9 +1,5 @@
 namespace Solrovan.ManCamSystem.Objects.Driver.ViscaJvc
 {
-    using Solrovan.Core;
-    using Solrovan.Core.Entities;
-    using Solrovan.Core.Structs;
-    using Solrovan.ManCamSystem.Misc;
     using Solrovan.Plugins;
 
     using Newtonsoft.Json.Linq;

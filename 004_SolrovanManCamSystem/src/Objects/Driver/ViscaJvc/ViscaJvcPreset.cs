@@ -1,7 +1,5 @@
 namespace Solrovan.ManCamSystem.Objects.Driver.ViscaJvc
 {
-    using Solrovan.Core;
-    using Solrovan.Core.Entities;
 
     using System.Runtime.Serialization;
 

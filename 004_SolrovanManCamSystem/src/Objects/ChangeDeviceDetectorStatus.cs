@@ -1,0 +1,7 @@
+namespace Solrovan.ManCamSystem.Objects
+{
+    /// <summary>
+    /// A detector's signal state changed.
+    /// </summary>
+    public delegate void ChangeDeviceDetectorStatus(DeviceDetector detector);
+}

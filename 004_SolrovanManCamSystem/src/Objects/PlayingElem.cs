@@ -1,0 +1,12 @@
+namespace Solrovan.ManCamSystem.Objects
+{
+    /// <summary>
+    /// What a player plays now.
+    /// </summary>
+    public enum PlayingElem
+    {
+        None,
+        Audio,
+        Video
+    }
+}

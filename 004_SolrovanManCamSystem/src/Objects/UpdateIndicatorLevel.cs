@@ -1,0 +1,7 @@
+namespace Solrovan.ManCamSystem.Objects
+{
+    /// <summary>
+    /// A detector's level for its indicator.
+    /// </summary>
+    public delegate void UpdateIndicatorLevel(DeviceDetector detector, int value);
+}
