@@ -263,9 +263,8 @@ namespace Solrovan.ManCamSystem.CaptionManager
                 if (!CurrentElemFounden && (block.FileName.ToLower() != CurrentPlayerElem.blkFileName.ToLower()))
                     continue;
 
-                // Block types above VJ are folded into Common. Common is the value that sequence
-                // matching treats as "no block type", so such blocks never add the block
-                // media-type bit.
+                // Block types above VJ are folded into Common, the plain block that a BLOCK rule
+                // matches.
                 int blockType = block.Type <= (int)BlockType.VJ ? block.Type : (int)BlockType.Common;
                 
                 foreach(IMediaElem elem in block.Elements)
@@ -279,7 +278,7 @@ namespace Solrovan.ManCamSystem.CaptionManager
                             CurrentPlayerElem.blockType = blockType;
                             CurrentPlayerElem.blockUserAttribs = GetAttributesList(block.Values);
                             CurrentPlayerElem.elemUserAttribs = GetAttributesList(elem.Values);
-                            CurrentPlayerElem.playingElem = elem.IsVideo ? (int)PlayingElem.Video : (int)PlayingElem.Audio;
+                            CurrentPlayerElem.playingElem = elem.IsVideo ? PlayingElem.Video : PlayingElem.Audio;
                         }
                     }
                     else
@@ -299,7 +298,7 @@ namespace Solrovan.ManCamSystem.CaptionManager
                         nextPlayerElem.artist = helper.GetArtist();
                         nextPlayerElem.blockUserAttribs = GetAttributesList(block.Values);
                         nextPlayerElem.elemUserAttribs = GetAttributesList(elem.Values);
-                        nextPlayerElem.playingElem = elem.IsVideo ? (int)PlayingElem.Video : (int)PlayingElem.Audio;
+                        nextPlayerElem.playingElem = elem.IsVideo ? PlayingElem.Video : PlayingElem.Audio;
                         NextPlayerElem = nextPlayerElem;
 
                         DebugLog.DoDbgLog("ManCamSystem", this.EventEndPointName, string.Format("Update next player element"), EVT_LOG_TYPE.All);
@@ -463,7 +462,7 @@ namespace Solrovan.ManCamSystem.CaptionManager
                     value |= ElemMediaType;
                 }
 
-                if (seq.BlockMediaType != BlockType.Common && (int)seq.BlockMediaType == elem.blockType)
+                if (seq.BlockMediaType != BlockMediaType.UNDEFINED && (int)seq.BlockMediaType == elem.blockType)
                 {
                     value |= BlkMediaType;
                 }
@@ -507,7 +506,7 @@ namespace Solrovan.ManCamSystem.CaptionManager
                     seqCfg |= BlkUserAttrib;
                 if (seq.ElementMediaType != MediaType.No)
                     seqCfg |= ElemMediaType;
-                if (seq.BlockMediaType != BlockType.Common)
+                if (seq.BlockMediaType != BlockMediaType.UNDEFINED)
                     seqCfg |= BlkMediaType;
 
                 if (!string.IsNullOrEmpty(seq.ElementUserAttribute))
@@ -537,7 +536,7 @@ namespace Solrovan.ManCamSystem.CaptionManager
                 if (seq.ElementMediaType != MediaType.No && (int)seq.ElementMediaType == elem.elemType)
                     founded |= ElemMediaType;
 
-                if (seq.BlockMediaType != BlockType.Common && (int)seq.BlockMediaType == elem.blockType)
+                if (seq.BlockMediaType != BlockMediaType.UNDEFINED && (int)seq.BlockMediaType == elem.blockType)
                     founded |= BlkMediaType;
 
                 if (founded != 0 && founded == seqCfg)

@@ -529,7 +529,7 @@ namespace Solrovan.ManCamSystem.Driver
 					EVT_LOG_TYPE.fatal_error);
 
 				DebugLog.DoDbgLog("ManCamSystem", "VMixDriverPlugin",
-					$"Failed to send command to VMix (Exception: {NetHelpers.ExceptionExpander.Expand(exception)})",
+					$"Failed to send command to VMix (Exception: {CommonUtils.Log.Helpers.ExceptionExpander.Expand(exception)})",
 						EVT_LOG_TYPE.exception);
 
 				return false;

@@ -29,7 +29,7 @@ namespace Solrovan.ManCamSystem.Objects
 
     public virtual List<IDevicePreset> Presets
     {
-      get { return _presets.Collections(); }
+      get { return _presets.Collections().ToList(); }
     }
 
     /// <summary>

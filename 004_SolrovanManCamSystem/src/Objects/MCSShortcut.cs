@@ -11,7 +11,7 @@ namespace Solrovan.ManCamSystem.Objects
     /// marked NonSerialized and come back unset.
     /// </summary>
     [Serializable]
-    public class MCSShortcut : IAction
+    public class MCSShortcut : IAction, IActionDescription
     {       
         string  shortCutName;
         string  objectName;

@@ -26,15 +26,15 @@ namespace Solrovan.ManCamSystem.Objects.Driver
         public static byte VISCA_FOCUS_AUTO = 0x38;
         public static byte VISCA_FOCUS_AUTO_ON = 0x02;
         public static byte VISCA_FOCUS_AUTO_OFF = 0x03;
+        public static byte VISCA_FOCUS_MODE = 0x38;
 
         public static byte VISCA_WB = 0x35;
-
-        public static byte VISCA_RGAIN = 0x03;
-        public static byte VISCA_RGAIN_VALUE = 0x43;
-        public static byte VISCA_BGAIN = 0x04;
-        public static byte VISCA_BGAIN_VALUE = 0x44;
+        public static byte VISCA_WB_AUTO = 0x00;
+        public static byte VISCA_WB_COLOR_TEMP = 0x20;
 
         public static byte VISCA_AUTO_EXP = 0x39;
+        public static byte VISCA_AUTO_EXP_FULL_AUTO = 0x00;
+        public static byte VISCA_AUTO_EXP_MANUAL = 0x03;
 
         public static byte VISCA_SHUTTER = 0x0A;
         public static byte VISCA_SHUTTER_VALUE = 0x4A;

@@ -1,0 +1,67 @@
+// Stand-in for the Blackmagic ATEM Switchers SDK COM interop (BMDSwitcherAPI), which is not in
+// the tree and not served: only the members 004's ATEM driver calls. No ATEM switcher can be
+// reached here, so discovery answers every connection with "no response".
+using System;
+
+namespace BMDSwitcherAPI
+{
+    public interface IBMDSwitcherCallback
+    {
+        void PropertyChanged(_BMDSwitcherPropertyId propId);
+        void Disconnected();
+    }
+
+    public interface IBMDSwitcherInputCallback
+    {
+        void PropertyChanged(_BMDSwitcherInputPropertyId propId);
+    }
+
+    public interface IBMDSwitcherMixEffectBlockCallback
+    {
+        void PropertyChanged(_BMDSwitcherMixEffectBlockPropertyId propId);
+    }
+
+    public interface IBMDSwitcher
+    {
+        void GetString(_BMDSwitcherPropertyId propId, ref string value);
+        void AddCallback(IBMDSwitcherCallback callback);
+        void RemoveCallback(IBMDSwitcherCallback callback);
+        /// <summary>
+        /// An iterator of the interface iid (inputs or mix effect blocks) as an IUnknown pointer.
+        /// </summary>
+        void CreateIterator(ref Guid iid, out IntPtr ppv);
+    }
+
+    public interface IBMDSwitcherInput
+    {
+        void GetInputId(out long inputId);
+        void GetString(_BMDSwitcherInputPropertyId propId, ref string value);
+        void AddCallback(IBMDSwitcherInputCallback callback);
+        void RemoveCallback(IBMDSwitcherInputCallback callback);
+    }
+
+    public interface IBMDSwitcherInputIterator
+    {
+        void Next(out IBMDSwitcherInput input);
+    }
+
+    public interface IBMDSwitcherMixEffectBlock
+    {
+        void GetInt(_BMDSwitcherMixEffectBlockPropertyId propId, out long value);
+        void SetInt(_BMDSwitcherMixEffectBlockPropertyId propId, long value);
+        void GetFloat(_BMDSwitcherMixEffectBlockPropertyId propId, out double value);
+        void GetFlag(_BMDSwitcherMixEffectBlockPropertyId propId, out int value);
+        void AddCallback(IBMDSwitcherMixEffectBlockCallback callback);
+        void RemoveCallback(IBMDSwitcherMixEffectBlockCallback callback);
+    }
+
+    public interface IBMDSwitcherMixEffectBlockIterator
+    {
+        void Next(out IBMDSwitcherMixEffectBlock block);
+    }
+
+    public interface IBMDSwitcherDiscovery
+    {
+        void ConnectTo(string deviceAddress, out IBMDSwitcher switcherDevice, out _BMDSwitcherConnectToFailure failReason);
+    }
+}
