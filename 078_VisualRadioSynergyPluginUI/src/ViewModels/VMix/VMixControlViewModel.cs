@@ -4,7 +4,6 @@ using System.Windows.Media;
 using System.Windows.Threading;
 using CommonUtils.Dynamic;
 using Solrovan.ManCamSystem;
-using Solrovan.ManCamSystem.Common;
 using Solrovan.Plugins;
 using D3API;
 using Solrovan.ManCamSystem.Objects;
