@@ -23,6 +23,7 @@ namespace Host
             SolrovanEnvironment.DigiChronosImpl = new HostChronos(host);
             SolrovanEnvironment.MdbEngineImpl = host.MdbEngine;
             SolrovanEnvironment.DmManagerImpl = new HostDmManager();
+            SolrovanEnvironment.RemoteDeviceManager = new HostRemoteDeviceManager();
             HostScheduledTasks.Install(host);
         }
     }
