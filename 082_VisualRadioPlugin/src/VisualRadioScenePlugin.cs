@@ -1,0 +1,63 @@
+using System;
+using Solrovan.Plugins;
+using VisualRadioPlugin.BL.Components.Common;
+using VisualRadioPlugin.BL.Components.Common.Events;
+using VisualRadioPlugin.BL.Components.Specific.ActionSequences;
+using VisualRadioPlugin.BL.Components.Specific.Detectors;
+using VisualRadioPlugin.BL.Components.Specific.ExternalListeners;
+using VisualRadioPlugin.BL.Components.Specific.Mixers;
+using VisualRadioPlugin.BL.Components.Specific.Scenes;
+using VisualRadioPlugin.Utils.EventManagers;
+
+namespace VisualRadioPlugin
+{
+    /// <summary>
+    /// The scene manager without its window: joins the plug-in's components on one local event
+    /// bus (config, scene switcher, scene brain, mixer, detectors, action sequences, the listener
+    /// of the host's event bus as endpoint "VisualRadioPlugin") and loads the active scene of the
+    /// config.
+    /// </summary>
+    public class VisualRadioScenePlugin : IBasePlugin
+    {
+        public ILocalEventManager EventManager { get; private set; }
+        public ConfigRepository ConfigRepository { get; private set; }
+        public ConfigComponent ConfigComponent { get; private set; }
+        public StateComponent StateComponent { get; private set; }
+        public SceneSwitcherComponent SceneSwitcher { get; private set; }
+        public ScenesComponent Scenes { get; private set; }
+        public MixerComponent Mixer { get; private set; }
+        public DetectorComponent Detectors { get; private set; }
+        public ExternalListenerComponent ExternalListener { get; private set; }
+        public ActionSequenceComponent ActionSequences { get; private set; }
+
+        public void SetSite(IPluginSite site)
+        {
+            EventManager = new LocalEventManager();
+            ConfigRepository = new ConfigRepository(EventManager);
+            ConfigComponent = new ConfigComponent();
+            StateComponent = new StateComponent();
+            SceneSwitcher = new SceneSwitcherComponent(EventManager, ConfigRepository, ConfigComponent, StateComponent);
+            Scenes = new ScenesComponent(EventManager);
+            Mixer = new MixerComponent(EventManager);
+            Detectors = new DetectorComponent(EventManager);
+            ExternalListener = new ExternalListenerComponent(EventManager, ConfigRepository);
+            ActionSequences = new ActionSequenceComponent(EventManager, ConfigRepository, ExternalListener);
+
+            var scene_id = ConfigRepository.GetActiveSceneId();
+            if (scene_id.HasValue)
+                EventManager.FireEvent(new ChangeSceneRequestCommonEvent(this, Guid.NewGuid(), scene_id.Value));
+        }
+
+        public void Shutdown()
+        {
+            ActionSequences?.Dispose();
+            ExternalListener?.Dispose();
+            (Mixer?.Brain)?.Dispose();
+            Detectors?.Dispose();
+            Scenes?.Dispose();
+            SceneSwitcher?.Dispose();
+            ConfigRepository?.Dispose();
+            EventManager?.Dispose();
+        }
+    }
+}
