@@ -3,7 +3,7 @@ using System;
 namespace CommonUtils.Annotations
 {
     /// <summary>
-    /// Marks a member whose value is never null (a code-analysis hint; nothing checks it at run time).
+    /// Marks a value that must not be null (a note for readers and analysers; nothing checks it).
     /// </summary>
     [AttributeUsage(AttributeTargets.Method | AttributeTargets.Parameter | AttributeTargets.Property |
                     AttributeTargets.Delegate | AttributeTargets.Field | AttributeTargets.Event)]
