@@ -23,6 +23,16 @@ namespace Solrovan.Practices.Prism.Extender.ICSharpCodeTreeView
         /// <summary>
         /// Статус того что Нода не отредактирована
         /// </summary>
-        NotChanged
+        NotChanged,
+
+        /// <summary>
+        /// A root left without children (076's filter tree)
+        /// </summary>
+        EmptyRoot,
+
+        // Names 076 uses for the same states
+        New = Inserted,
+        Removed = Deleted,
+        Unchanged = NotChanged,
     }
 }
