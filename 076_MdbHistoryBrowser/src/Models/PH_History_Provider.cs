@@ -260,6 +260,37 @@ namespace MdbHistoryBrowser.Models
             }
         }
 
+        /// <summary>
+        /// The attribute and value names of the attribute values with the given ids (numbers in
+        /// text; a bad id throws to the caller). An empty list when the query fails.
+        /// </summary>
+        public List<AttributeItem> GetAttributes(string[] attrValIds)
+        {
+            var ids = attrValIds.Select(int.Parse).ToArray();
+            var result = new List<AttributeItem>();
+            try
+            {
+                Monitor.Enter(_entityConnection);
+                var rows = KeyEntities.ATTRIB_VALS.Where(o => ids.Contains(o.id))
+                                      .Join(KeyEntities.ATTRIBS, av => av.attr_id, a => a.id, (av, a) => new { av.id, AttrName = a.Name, ValName = av.Name })
+                                      .ToList();
+                result.AddRange(rows.Select(o => new AttributeItem(o.id, o.AttrName, o.ValName)));
+            }
+            catch (Exception ex)
+            {
+                string exp = ExceptionToStringExpander.GetExpandedException(ex);
+                string msg = string.Format("{0}: Exception in GetAttributes {1}", Client.Title, exp);
+                DebugLog.DoDbgLog(Client.Title, MethodBase.GetCurrentMethod().Name, msg, EVT_LOG_TYPE.Error);
+            }
+            finally
+            {
+                _keyEntities?.Dispose();
+                _keyEntities = null;
+                Monitor.Exit(_entityConnection);
+            }
+            return result;
+        }
+
         public static string[] GetAttributesValues(string attrName, string searchPattern, out int count)
         {
             // A null or empty attribute name throws instead of querying.

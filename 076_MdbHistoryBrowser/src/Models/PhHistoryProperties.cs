@@ -27,7 +27,7 @@ namespace MdbHistoryBrowser.Models
                 {
                     _mediaTypesDescription =
                         Enum.GetValues(typeof(Solrovan.MediaType))
-                            .Cast<MediaType>()
+                            .Cast<MediaType>().Distinct()
                             .ToDictionary(o => o, o => o.GetDescription());
                 }
 

@@ -7,7 +7,6 @@ using Solrovan.Helpers;
 using ICSharpCode.TreeView;
 using MdbHistoryBrowser.Models;
 using Microsoft.Practices.Prism.Commands;
-using Microsoft.Practices.Prism.Regions;
 using MdbHistoryBrowser.ViewModels.Filters;
 
 namespace MdbHistoryBrowser.ViewModels

@@ -163,7 +163,7 @@ namespace MdbHistoryBrowser.ViewModels
                                   {
                                       a.LoadTitle();
                                   }
-                                  if (a.StateInDB == StateInDB.Empty)
+                                  if (a.StateInDB == PhStateInDB.Undefined)
                                   {
                                       a.CheckStateInDB();                                      
                                   }

@@ -64,7 +64,7 @@ namespace MdbHistoryBrowser.ViewModels.Filters
                 if (false == typeof(U).IsEnum)
                     return _items;
                 // Items are ordered by their displayed description, not by numeric enum value.
-                foreach (var pair in Enum.GetValues(typeof(U)).Cast<U>()
+                foreach (var pair in Enum.GetValues(typeof(U)).Cast<U>().Distinct()
                             .ToDictionary(o => o, o => EnumDescription.GetDescription((Enum)Enum.ToObject(typeof(U), o)))
                             .OrderBy(o => o.Value).ToArray())
                 {

@@ -1,0 +1,8 @@
+namespace MdbHistoryBrowser.ViewModels.Filters
+{
+    public enum ComboBoxFilterEnum
+    {
+        Equal,
+        Not,
+    }
+}

@@ -1,0 +1,10 @@
+namespace MdbHistoryBrowser.ViewModels.Filters
+{
+    public enum DataFilterEnum
+    {
+        Before,
+        After,
+        Between,
+        Not,
+    }
+}

@@ -1,0 +1,10 @@
+namespace MdbHistoryBrowser.ViewModels.Filters
+{
+    public enum IntFilterEnum
+    {
+        LessThan,
+        Equal,
+        GreaterThan,
+        Not,
+    }
+}
