@@ -6,7 +6,7 @@ using Solrovan.Helpers;
 using Solrovan.Plugins;
 using Solrovan.Unisex;
 using NetHelpers.Localized;
-using Solrovan.SolrovanEnvironment;
+using Solrovan;
 
 namespace WpfHost.Extenders
 {
@@ -125,7 +125,7 @@ namespace WpfHost.Extenders
 
             var Root = SolrovanEnvironment.ConfigurationImpl.GetSettingsNode(typeof(D3ServicesSettings));
             // Same node name that D3Services.OnCreate reads.
-            NewSettings.Serialize(Root.CreateNode("ServicesToStart", String.Empty));
+            NewSettings.Serialize(Root.FindNode("ServicesToStart") ?? Root.CreateNode("ServicesToStart", String.Empty));
 
             return true;
         }

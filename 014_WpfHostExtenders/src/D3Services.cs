@@ -4,7 +4,7 @@ using NetHelpers.Localized;
 using Solrovan.Plugins;
 using Solrovan.Helpers;
 using Solrovan.Sys;
-using Solrovan.SolrovanEnvironment;
+using Solrovan;
 using Microsoft.Practices.Unity;
 using WpfHost.Core;
 using WpfHost.Interfaces;
@@ -27,6 +27,7 @@ namespace WpfHost.Extenders
 
         private const string DebugId = "D3ServicePluginLog";
         private UnityContainer Container;
+        private MainLoader Loader;
 
         public D3Services()
         {
@@ -50,7 +51,7 @@ namespace WpfHost.Extenders
             // ErrorHandlingService.
             Container = new UnityContainer();
             Container.RegisterType<ErrorHandlingService>(Singleton());
-            var MainLoader = Container.Resolve<MainLoader>();
+            var MainLoader = Loader = Container.Resolve<MainLoader>();
             
             // Only checked entries are joined, e.g.
             // "D3Services/localhost/8000/PlayerService;D3Services/localhost/8001/ScheduleService",
@@ -77,7 +78,10 @@ namespace WpfHost.Extenders
 
         protected override void OnShutdown()
         {
-            // Container is null when OnCreate returned early.
+            // Container is null when OnCreate returned early. The loader goes first: it disposes
+            // the service before its process is ended, so the end is not reported as a crash.
+            if (Loader != null)
+                Loader.Dispose();
             if (Container != null)
                 Container.Dispose();
 

@@ -2,10 +2,8 @@ using System.Runtime.Serialization;
 using System.Collections.Generic;
 using System;
 using Solrovan;
-using Solrovan.IO;
 using Solrovan.Serialization;
 using Solrovan.Helpers;
-using Solrovan.SolrovanEnvironment;
 
 namespace WpfHost.Extenders
 {
