@@ -137,6 +137,7 @@ namespace Host
                 StartPlugin(s);
             CreateExtenders();
             HostBlockHandlers.AddPages(this);
+            HostServiceSettings.AddPages(this);
         }
 
         private void StartPlugin(Section section)
