@@ -1,0 +1,97 @@
+using System;
+using System.IO;
+using System.Linq;
+using System.Net;
+using System.Net.Sockets;
+using System.Reflection;
+using System.Windows.Forms;
+using Host;
+using WpfHost.Extenders;
+using Xunit;
+
+namespace WpfTools.Tests
+{
+    public class WpfHostExtendersTests
+    {
+        private static int FreePort()
+        {
+            var listener = new TcpListener(IPAddress.Loopback, 0);
+            listener.Start();
+            var port = ((IPEndPoint)listener.LocalEndpoint).Port;
+            listener.Stop();
+            return port;
+        }
+
+        private static object Field(object obj, string name)
+        {
+            return obj.GetType().GetField(name, BindingFlags.Instance | BindingFlags.NonPublic).GetValue(obj);
+        }
+
+        /// <summary>
+        /// A service set up and checked on the services settings page is kept in the host's
+        /// settings; at the next start the services plug-in starts the services process with it,
+        /// which serves at the service's host and port until the host shuts down.
+        /// </summary>
+        [Fact]
+        public void ServiceSetUpOnTheSettingsPageIsStartedAtTheNextStart()
+        {
+            var dir = Path.Combine(Path.GetTempPath(), "WpfTools.Tests.d3");
+            var release = Path.Combine(dir, "D3", "D3", "EXE", "Release");
+            Directory.CreateDirectory(release);
+            File.Copy(typeof(ServicesModelProcess.Program).Assembly.Location, Path.Combine(release, "ServicesModelProcess.exe"), true);
+            var work = Path.Combine(dir, "work");
+            Directory.CreateDirectory(work);
+            var cfg = Path.Combine(work, "services.cfg");
+            File.WriteAllText(cfg, "load WpfHostExtenders\n");
+            File.Delete(Path.ChangeExtension(cfg, ".settings.xml"));
+            var port = FreePort();
+            var old_dir = Environment.CurrentDirectory;
+            // D3Services starts ..\D3\D3\EXE\Release\ServicesModelProcess.exe from the current folder.
+            Environment.CurrentDirectory = work;
+            try
+            {
+                using (var host = new PluginHost())
+                {
+                    host.Load(cfg);
+                    var page = host.Pages.Single(p => p.Id == "D3ServicePropertyWnd");
+                    Assert.True(page.Page.CreateChildWnd(new Panel()));
+                    page.Page.ObjectToGui(page.Object);
+                    var list = (CheckedListBox)Field(page.Page, "checkedListBox1");
+                    var player = Enumerable.Range(0, list.Items.Count).Single(i => list.Items[i].ToString() == "Player Service");
+                    list.SelectedIndex = player;
+                    // The service dialog: the user gives host and port and presses OK.
+                    var timer = new Timer { Interval = 50 };
+                    timer.Tick += (s, e) =>
+                    {
+                        var dialog = Application.OpenForms.OfType<SetPropertyToService>().FirstOrDefault();
+                        if (dialog == null)
+                            return;
+                        timer.Stop();
+                        dialog.TextBoxHost = "127.0.0.1";
+                        dialog.TextBoxPort = port;
+                        dialog.DialogResult = DialogResult.OK;
+                    };
+                    timer.Start();
+                    page.Page.GetType().GetMethod("button1_Click", BindingFlags.Instance | BindingFlags.NonPublic)
+                        .Invoke(page.Page, new object[] { null, EventArgs.Empty });
+                    list.SetItemChecked(player, true);
+                    Assert.True(page.Apply());
+                }
+
+                using (var host = new PluginHost())
+                {
+                    host.Load(cfg);
+                    Assert.Empty(host.Errors);
+                    using (var client = new TcpClient())
+                        client.Connect(IPAddress.Loopback, port);
+                }
+                using (var client = new TcpClient())
+                    Assert.Throws<SocketException>(() => client.Connect(IPAddress.Loopback, port));
+            }
+            finally
+            {
+                Environment.CurrentDirectory = old_dir;
+            }
+        }
+    }
+}
