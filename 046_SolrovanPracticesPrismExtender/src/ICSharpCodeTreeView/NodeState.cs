@@ -30,9 +30,11 @@ namespace Solrovan.Practices.Prism.Extender.ICSharpCodeTreeView
         /// </summary>
         EmptyRoot,
 
-        // Names 076 uses for the same states
+        // Names 076 uses for the same states. Its Unchanged is the state UpdateParentState gives a
+        // node whose subtree changed (076 runs its filter tree while the root is in it, and
+        // SetChildStateNotChanged takes the tree out of it once the filter is applied).
         New = Inserted,
         Removed = Deleted,
-        Unchanged = NotChanged,
+        Unchanged = Updated,
     }
 }
