@@ -425,7 +425,7 @@ namespace MdbHistoryBrowser.ViewModels
                 if (_executeCommand == null)
                 {
                     // Enabled only with a provider, a non-empty root and the root in the Unchanged
-                    // state, so a tree with pending edits cannot run.
+                    // state, which UpdateParentState gives a tree changed since it was last run.
                     _executeCommand = new DelegateCommand(ExecuteCommandHandler,
                                                           () => ProviderIsDefined && RootTreeNode.State == NodeState.Unchanged &&
                                                                 RootTreeNode.Children.Any());
