@@ -9,7 +9,6 @@ using System.Text.RegularExpressions;
 using storm.controls.planningGrid;
 using Wintellect.PowerCollections;
 using MediaPlanner.ObjectModel;
-using storm.Boost.collections;
 using MediaPlanner.Utilities;
 using System.Windows.Forms;
 using MediaPlanner.Forms;

@@ -9,18 +9,7 @@ using System.Xml.Xsl;
 using System.ComponentModel;
 using System.Resources;
 
-using D3;
-using D2;
-using Solrovan.Interfaces;
 using D3API;
-using D3APICommon;
-using Solrovan.Core;
-using Solrovan.Core.Data.Schedule;
-using Solrovan.Core.Plugins.Schedule;
-using Solrovan.Core.Plugins.Enums;
-using Solrovan.Core.Plugins.Exceptions;
-using Solrovan.Core.Plugins.ReportClass;
-using StatisticPayment = Solrovan.Core.Plugins.Schedule.StatisticPayment;
 
 using MediaPlanner.DataAccess;
 using MediaPlanner.ObjectModel;
@@ -31,7 +20,6 @@ using storm.controls;
 using NetHelpers.Localized;
 using Solrovan.Plugins;
 using Solrovan.Events;
-using Solrovan.StormControls;
 using Solrovan.Helpers;
 using Solrovan.Sys;
 

@@ -11,15 +11,12 @@ using System.Threading;
 using System.Windows.Forms;
 using System.Drawing;
 using Solrovan.Events;
-using Solrovan.Logs;
 using Solrovan.Sys;
 using Solrovan.Plugins;
 using Solrovan.Unisex;
 using Solrovan;
 using MediaPlanner.DataAccess;
-using MediaPlanner.Extensions;
 using MediaPlanner.Forms;
-using MediaPlanner.DataAccess.Hydra;
 using MediaPlanner.ObjectModel;
 using MediaPlanner.Utilities;
 using NetHelpers.Localized;
@@ -28,8 +25,6 @@ using Timer = System.Timers.Timer;
 using DocumentFormat.OpenXml.Packaging;
 using DocumentFormat.OpenXml.Spreadsheet;
 using MediaPlanner.Properties;
-using MediaPlanner.Spots;
-using MediaPlanner.Trailers;
 
 
 namespace MediaPlanner

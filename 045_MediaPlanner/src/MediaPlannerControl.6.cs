@@ -17,7 +17,6 @@ using MediaPlanner.Reports;
 using MediaPlanner.Utilities;
 using NetHelpers.Localized;
 using storm.controls;
-using D3.API.ObjectModel;
 
 using DataGridEx=storm.controls.DataGridViewEx;
 using DataGridExCellStyle = System.Windows.Forms.DataGridViewCellStyle;
@@ -30,7 +29,6 @@ using MediaPlanner.Properties;
 using System.Runtime.CompilerServices;
 using Solrovan.Helpers;
 using Solrovan.Plugins;
-using MediaPlanner.Cube;
 using DataGridView = System.Windows.Forms.DataGridView;
 
 namespace MediaPlanner

@@ -9,7 +9,6 @@ using storm.controls;
 using MediaPlanner;
 using MediaPlanner.Reports;
 using MediaPlanner.ObjectModel;
-using Solrovan.Globalization;
 using NetHelpers.Localized;
 using Solrovan.Events;
 using Solrovan.Plugins;
@@ -20,7 +19,6 @@ using System.Linq;
 
 
 using MediaPlanner.Utilities;
-using Solrovan.Core.Settings;
 
 namespace MediaPlanner
 {

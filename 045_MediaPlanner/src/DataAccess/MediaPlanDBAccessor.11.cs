@@ -3,17 +3,13 @@ using System.Collections.Generic;
 using System.Data;
 using System.Data.SqlClient;
 using System.Windows.Forms;
-using Solrovan.SchemaDefinition.Migration;
 using MediaPlanner.Collections;
 using MediaPlanner.ObjectModel;
 using MediaPlanner.ObjectModel.GridCells;
-using MediaPlanner.Compilation;
 using Solrovan;
 using Solrovan.Sys;
-using DigiDB;
 using MediaPlanner.Forms;
 using MediaPlanner.Reports;
-using Message=DigiDB.Message;
 using MediaPlanner.ReportProcessors.Managers;
 using CommonUtils;
 

@@ -3,7 +3,6 @@ using System.Collections.Generic;
 using System.Data;
 using System.Linq;
 
-using Storm.MsSql;
 using Wintellect.PowerCollections;
 
 using MediaPlanner.ObjectModel;

@@ -2,7 +2,6 @@ using System;
 using System.Collections.Generic;
 using System.Linq;
 using MediaPlanner.ObjectModel;
-using Storm.MediaDataBase;
 using System.Windows.Forms;
 using Solrovan;
 using System.Data;

@@ -5,7 +5,6 @@ using System.Linq;
 using System.Data.SqlClient;
 using System.Data;
 using MediaPlanner.ObjectModel;
-using MediaPlanner.Services;
 using System.Windows.Forms;
 using MediaPlanner.Collections;
 using System.Runtime.Serialization;

@@ -6,10 +6,7 @@ using MediaPlanner.Collections;
 using MediaPlanner.ObjectModel;
 using System.Linq;
 using D23API.Base;
-using MediaPlanner.Filters;
-using D23API.OM;
 using D3API;
-using D3API.Transaction;
 
 namespace MediaPlanner.DataAccess
 {

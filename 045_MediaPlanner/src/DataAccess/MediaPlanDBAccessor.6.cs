@@ -1,6 +1,4 @@
-using Solrovan.Logging;
 using Solrovan.Sys;
-using Solrovan.Utils.DataBase;
 using MediaPlanner.Collections;
 using MediaPlanner.ObjectModel;
 using MediaPlanner.Properties;
@@ -10,7 +8,6 @@ using System.Data;
 using System.Drawing;
 using System.Linq;
 using System.Data.SqlClient;
-using Solrovan.ADO_NET;
 using System.Windows.Forms;
 
 namespace MediaPlanner.DataAccess

@@ -5,8 +5,6 @@ using System.Collections.Generic;
 using System.Text;
 using System.Diagnostics;
 using MediaPlanner.ObjectModel;
-using MediaPlanner.IO;
-using ManagerControlsMasterTabControl.Controls;
 using System.Linq;
 
 namespace MediaPlanner.DataAccess

@@ -7,14 +7,8 @@ using System.Linq;
 using System.Windows.Forms;
 using MediaPlanner.ObjectModel;
 using MediaPlanner.Collections;
-using MediaPlanner.ObjectModel.Integration;
-using MediaPlanner.Integration;
-using MediaPlanner.AudienceControl;
 using MediaPlanner.Properties;
 using System.Xml.Serialization;
-using MediaPlanner.ObjectModel.Automation;
-using MediaPlanner.Controls.MediaplanPositionEdit;
-using MediaPlanner.Controls.MediaplanList;
 
 namespace MediaPlanner.DataAccess
 {

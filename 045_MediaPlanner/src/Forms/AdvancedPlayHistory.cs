@@ -8,7 +8,6 @@ namespace MediaPlanner.Forms {
 
 	using MediaPlanner.ObjectModel;
 
-	using MediaPlannerLocalization;
 
 	internal partial class AdvancedPlayHistory : Form {
 		private class PlayerVsMediaplan {

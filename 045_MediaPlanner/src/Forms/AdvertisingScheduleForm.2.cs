@@ -6,24 +6,12 @@ using System.Collections;
 using System.ComponentModel;
 using System.Windows.Forms;
 
-using MediaPlanner.Forms.MPStates;
 using MediaPlanner.ObjectModel;
-using MediaPlanner.ObjectModel.CellEditors;
-using MediaPlanner.ObjectModel.Menu;
-using MediaPlanner.ObjectModel.GridEditors;
 using MediaPlanner.ObjectModel.GridCells;
-using MediaPlanner.ObjectModel.Trade;
-using ND = NewsDesigner;
 
-using MediaPlanner.Misc;
-using MediaPlanner.Channels.Provider;
 using MediaPlanner.Properties;
-using MediaPlanner.ObjectModel.Components;
-using MediaPlanner.ObjectModel.DataAccessor;
-using MediaPlanner.Objects;
 using MediaPlanner.Utilities;
 
-using NetHelper;
 
 using SourceGrid;
 using SourceGrid.Cells;
@@ -32,7 +20,6 @@ using SourceGrid.Cells.Models;
 using SourceGrid.Cells.Controllers;
 using DevAge.Drawing;
 
-using D3API.Common.Status;
 using D3API.Common.Window;
 
 namespace MediaPlanner.Forms

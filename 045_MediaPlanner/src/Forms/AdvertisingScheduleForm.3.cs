@@ -11,17 +11,12 @@ using System.Runtime.InteropServices;
 using System.Windows.Forms;
 using System.Xml.Serialization;
 
-using MediaPlanner.Drawing;
-using MediaPlanner.GridHelpers.Advertising;
-using MediaPlanner.Main;
 using MediaPlanner.ObjectModel;
-using MediaPlanner.ObjectModel.Filters;
 using MediaPlanner.ObjectModel.GridCells;
 using MediaPlanner.Properties;
 using SourceGrid;
 using SourceGrid.Cells;
 using Wintellect.PowerCollections;
-using static MediaPlanner.Forms.PropertiesForm;
 
 using CheckBox = System.Windows.Forms.CheckBox;
 using ColumnHeader = System.Windows.Forms.ColumnHeader;

@@ -17,8 +17,6 @@ using MediaPlanner.Properties;
 using MediaPlanner.Forms;
 using MediaPlanner.DataAccess;
 using Wintellect.PowerCollections;
-using storm.utils;
-using MediaPlanner.DistributorIntegration;
 
 namespace MediaPlanner.Forms
 {

@@ -6,7 +6,6 @@ using System.Windows.Forms;
 using MediaPlanner.ObjectModel;
 using MediaPlanner.Properties;
 using MediaPlanner.Utilities;
-using MediaPlanner.Utilities.Export;
 using Solrovan.Helpers;
 
 using SourceGrid;
@@ -14,10 +13,8 @@ using SourceGrid.Cells;
 
 using storm.controls;
 using storm.controls.planningGrid;
-using D3APICommon;
 using System.Linq;
 using MediaPlanner.ObjectModel.GridCells;
-using MediaPlanner.Forms.Reports;
 
 
 namespace MediaPlanner.Forms

@@ -4,10 +4,6 @@ namespace MediaPlanner.Forms {
     using System.ComponentModel;
     using System.Linq;
     using System.Windows.Forms;
-    using Solrovan.Schedules;
-    using Solrovan.Schedules.BusinessEntities;
-    using Solrovan.Storm.Module;
-    using Solrovan.Storm.Module.DocumentModule;
     using D23API.Broadcasts;
     using D23API.Broadcasts.Models;
     using Solrovan.Sys;
@@ -17,8 +13,6 @@ namespace MediaPlanner.Forms {
     using storm.controls.planningGrid;
     using Wintellect.PowerCollections;
     using MediaPlanner.Utilities;
-    using Solrovan.Utils;
-    using Storm.DataAccess;
     using System.Reflection;
     
     public partial class MediaPlanForm : System.Windows.Forms.Form, IMediaPlanEditor, IEditForm {

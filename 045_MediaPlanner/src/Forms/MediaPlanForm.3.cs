@@ -13,8 +13,6 @@ using MediaPlanner.Utilities;
 using Solrovan.Sys;
 using storm.controls;
 using MediaPlanner.Properties;
-using MediaPlanner.Controls;
-using MediaPlanner.Managers;
 using D23API.Broadcasts.Models;
 
 namespace MediaPlanner.Forms

@@ -7,16 +7,11 @@ using System.Linq;
 using Solrovan.Sys;
 
 using MediaPlanner.ObjectModel;
-using MediaPlanner.Grid;
 using MediaPlanner.Utilities;
 using MediaPlanner.Properties;
-using MediaPlanner.Tariff;
-using MediaPlanner.Grid.SpotPrinting.VerticalView;
 
-using AtviLib;
 
 using storm.controls;
-using storm.controls.CommonUtils;
 using storm.controls.planningGrid;
 
 namespace MediaPlanner.Forms

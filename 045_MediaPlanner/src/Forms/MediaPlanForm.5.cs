@@ -8,7 +8,6 @@ using System.Linq;
 using System.Text;
 using System.Windows.Forms;
 using Solrovan.Sys;
-using Solrovan.Sys.Database;
 using MediaPlanner.ObjectModel;
 using MediaPlanner.Properties;
 using MediaPlanner.Utilities;

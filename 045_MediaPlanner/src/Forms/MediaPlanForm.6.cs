@@ -6,17 +6,11 @@ using System.Resources;
 using System.Windows.Forms;
 using D3API.Common;
 using D3API.Common.Window;
-using MediaPlanner.CalendarForm;
-using MediaPlanner.Export;
-using MediaPlanner.Forms.CostSpec;
-using MediaPlanner.Forms.Tariffs;
 using MediaPlanner.ObjectModel;
 using MediaPlanner.Properties;
 using MediaPlanner.Utilities;
 using storm.controls;
-using storm.controls.olv;
 using storm.controls.planningGrid;
-using storm.controls.planningGrid.EventArgs;
 using DateTimePicker = System.Windows.Forms.DateTimePicker;
 
 namespace MediaPlanner.Forms

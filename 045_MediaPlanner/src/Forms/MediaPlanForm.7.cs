@@ -10,23 +10,8 @@ using CommonUtils.Log.Helpers;
 using Solrovan.Sys;
 using MediaPlanner.ImportExcel;
 using MediaPlanner.ObjectModel;
-using MediaPlanner.ObjectModel.BO;
-using MediaPlanner.ObjectModel.Common;
 using MediaPlanner.ObjectModel.Conflicts;
-using MediaPlanner.ObjectModel.Markers.BaseMarkers;
-using MediaPlanner.ObjectModel.Precalc;
-using MediaPlanner.Services;
-using MediaPlanner.ObjectModel.UI;
-using MediaPlanner.ObjectModel.Export;
-using MediaPlanner.SAEmulator;
-using MediaPlanner.ObjectModel.UI.Grid;
 using SourceGrid;
-using static MediaPlanner.ObjectModel.BO.Spot;
-using D23WebApi;
-using MediaPlanner.UnmanagedInteropLib.ClipboardInterop;
-using MediaPlanner.ObjectModel.UI.Forms;
-using MediaPlanner.ObjectModel.UI.MediaGroup;
-using CommonUtils.DatabaseOperations;
 using MediaPlanner.Forms;
 
 namespace MediaPlanner.Forms

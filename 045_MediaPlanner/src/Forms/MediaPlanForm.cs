@@ -1,10 +1,6 @@
 namespace MediaPlanner.Forms
 {
-    using Solrovan.Logging;
-    using Solrovan.SCommon;
     using Solrovan.Sys;
-    using MediaPlanner.MediaPlanGrid;
-    using MediaPlanner.MediaPlanGridHelper;
     using MediaPlanner.ObjectModel;
     using MediaPlanner.Properties;
     using MediaPlanner.Utilities;

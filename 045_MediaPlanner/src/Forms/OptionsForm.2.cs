@@ -10,7 +10,6 @@ using Solrovan;
 using Solrovan.Sys;
 using MediaPlanner.Utilities;
 using MediaPlanner.ObjectModel;
-using MediaPlanner.Export;
 using storm.controls;
 using Wintellect.PowerCollections;
 using regex = System.Text.RegularExpressions;

@@ -8,8 +8,6 @@ using System.Windows.Forms;
 using System.IO;
 using System.Xml.Serialization;
 using System.Xml.Schema;
-using MediaPlanner.Services;
-using ReportControl;
 using MediaPlanner.ObjectModel;
 using Solrovan;
 #if D23

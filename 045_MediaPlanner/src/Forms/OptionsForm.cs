@@ -6,7 +6,6 @@ using System.Windows.Forms;
 using System.Xml;
 using CommonUtils;
 using D3API;
-using D3APICommon;
 using Solrovan;
 using Solrovan.Sys;
 using MediaPlanner.ObjectModel;

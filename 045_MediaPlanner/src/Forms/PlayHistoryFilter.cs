@@ -5,7 +5,6 @@ namespace MediaPlanner.Forms {
 
 	using MediaPlanner.ObjectModel;
 
-	using MediaPlannerLocalization;
 	#endregion
 
 	internal partial class PlayHistoryFilter : Form {

@@ -7,7 +7,6 @@ using System.Runtime.Serialization.Formatters.Binary;
 
 using MediaPlanner.DataAccess;
 using NetHelpers;
-using NetHelpers.Storm.Fonts;
 using CommonUtils;
 
 using System.Linq;

@@ -4,10 +4,7 @@ using System.Collections.Concurrent;
 using System.Collections.Generic;
 using System.Linq;
 using D3API.Common.Generic;
-using D3API.Model;
-using Solrovan.Logger;
 using Solrovan.Sys;
-using MediaPlanner.BL;
 using MediaPlanner.Properties;
 using Wintellect.PowerCollections;
 

@@ -3,13 +3,9 @@ using MediaPlanner.DataAccess;
 using System.Windows.Forms;
 using CommonUtils;
 using D3API.Common;
-using MediaPlanner.Model;
 using MediaPlanner.ObjectModel;
-using MediaPlanner.BL;
 using Solrovan.Sys;
-using Solrovan.Logger;
 
-using MediaPlanner.Interfaces;
 
 
 namespace MediaPlanner.ObjectModel
