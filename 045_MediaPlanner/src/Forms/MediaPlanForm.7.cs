@@ -10,7 +10,6 @@ using CommonUtils.Log.Helpers;
 using Solrovan.Sys;
 using MediaPlanner.ImportExcel;
 using MediaPlanner.ObjectModel;
-using MediaPlanner.ObjectModel.Conflicts;
 using SourceGrid;
 using MediaPlanner.Forms;
 
