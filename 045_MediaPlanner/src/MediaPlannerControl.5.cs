@@ -55,8 +55,6 @@ namespace MediaPlanner
         /// <summary> Flag for disabling updating of trailer's grid data data </summary>
         private bool _canSelectPhonogram = true;
 
-        /// <summary> Timer for alert's display </summary>
-        private readonly Timer _uiTimer = new Timer( 1000 );
 
         #endregion
 
@@ -820,7 +818,7 @@ namespace MediaPlanner
 
         private void CheckUITimer( object sender, EventArgs e )
         {
-            // Runs on each tick of the one-second _uiTimer; the alert form is shown only when new
+            // Runs on each tick of _uiTimer; the alert form is shown only when new
             // alerts arrived since the last tick.
             uiEvents.Update();
             if ( ProcessAlertsQueue() )

@@ -64,7 +64,6 @@ namespace MediaPlanner
 
         private string[] _phonogramColumns = new string[] { "CovenanteeColumn", "trailerNameColumn" };
 
-        private List<Phonogram> _phonograms = new List<Phonogram>();
 
         private ExternalEngine callbackTable = new ExternalEngine();
         private ExternalSettings settingsNode = new ExternalSettings();     
@@ -77,8 +76,6 @@ namespace MediaPlanner
         
         private readonly List<SpotShowType> spotShowTypes = new List<SpotShowType>();
 
-        private readonly ConcurrentQueue<string> _alertsQueue = new ConcurrentQueue<string>();
-        private readonly List<AlertInfo> _alerts = new List<AlertInfo>();
 
         private Timer _uiTimer = new Timer();
 

@@ -32,10 +32,6 @@ namespace MediaPlanner
 		bool accountsFilter = false;
 		bool paymentsFilter = false;
 		int _currentMediaPlanId = 0;
-		bool _canSelectPhonogram = false;
-		MediaPlannerComponentSettings settings;
-		MediaPlanDBAccessor dataAccessor;
-		int userId = 0;
 
 		private IPluginSite PluginSite;
 		
@@ -244,7 +240,6 @@ namespace MediaPlanner
 		
 		private GridSettings gridSettings;
 		private System.Windows.Forms.Timer dateChangeTimer;
-		private MediaPlanner.Forms.AlertForm _alertForm;
 
 		private void removeBillButton_Click(object sender, System.EventArgs e)
 		{
