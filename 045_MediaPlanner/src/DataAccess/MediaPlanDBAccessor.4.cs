@@ -591,11 +591,6 @@ namespace MediaPlanner.DataAccess
             return null;
         }
 
-        private static string EscapeSqlString(string value)
-        {
-            return value == null ? null : value.Replace("'", "''");
-        }
-
         private static Dictionary<string, object> GetSettingParams<T>(Setting<T> setting)
         {
             var pars = new Dictionary<string, object>()

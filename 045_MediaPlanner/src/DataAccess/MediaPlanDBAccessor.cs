@@ -53,8 +53,6 @@ namespace MediaPlanner.DataAccess
 
 		IMediaPlannerComponent component;
 
-		Dictionary<int, Covenantee> covenanteeCache;
-
 		/// <summary>
 		/// Загрузка плееров расписания
 		/// </summary>
