@@ -93,11 +93,6 @@ namespace MediaPlanner.Forms {
             this.mediaGridHelper.ChangeAtSelection(this, component, version);
             this.verticalViewGrid.UpdateGrid(mediaGridView);
         }
-        public MediaPlan MediaPlan {
-            get {
-                return this.mediaPlan;
-            }
-        }
         /// <summary>
         /// Reports spots of this plan that could not be placed in a grid block, for every day of
         /// the plan period. Only spots of the version currently in use are reported: 1 when the

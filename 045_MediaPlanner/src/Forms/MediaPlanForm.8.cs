@@ -498,7 +498,7 @@ namespace MediaPlanner.Forms
         /// schedule the totals are summed over the non-federal entries only, and otherwise the
         /// current schedule's entry alone is used.
         /// </summary>
-        internal class TarifficationBySchedules
+        internal partial class TarifficationBySchedules
         {
             private readonly MediaPlan _mediaPlan;
             private readonly Dictionary<int, Tariffication> _tarifficationBySchedulesDict = new Dictionary<int, Tariffication>();
