@@ -1,53 +1,6 @@
 using System;
 namespace MediaPlanner.ObjectModel
 {
-	/// <summary>
-	/// Внутренний тип скидок расчета стоимости (частичное совпадение с DiscountApplyType)
-	/// </summary>
-    [Obsolete("Тип основанный на алгоритме расчете по паспорту")]
-    public enum BaseDiscounts
-    {
-        /// <summary>
-        /// Бесплатный ролик в блоке
-        /// </summary>
-        FreePositionDiscount = 1,
-        /// <summary>
-        /// Первая позиция
-        /// </summary>
-        FirstPositionMarkup = 2,
-        /// <summary>
-        /// Скидка на объем: Количество и цена размещения ролика
-        /// </summary>
-        AmountDiscount = 3,
-        /// <summary>
-        /// Сезонная скидка на период планирования
-        /// </summary>
-        SeasonDiscount = 4,
-        /// <summary>
-        /// Кастомная скидка на спот
-        /// </summary>
-        CustomSpotDiscount = 5,
-        /// <summary>
-        /// Вторая позиция
-        /// </summary>
-        SecondPositionMarkup = 6,
-        /// <summary>
-        /// Третья позиция
-        /// </summary>
-        ThirdPositionMarkup = 7,
-        /// <summary>
-        /// Последняя позиция
-        /// </summary>
-        LastPositionMarkup = 8,
-        /// <summary>
-        /// Бонусная скидка
-        /// </summary>
-        BonusDiscount = 9,
-        /// <summary>
-        /// Индивидуальная скидка заказчика
-        /// </summary>
-        CovenanteeDiscount = 10
-    };
     /// <summary>
     /// Класс для представления типа скидки
     /// </summary>
@@ -114,7 +67,7 @@ namespace MediaPlanner.ObjectModel
         {
             get {
                 if (BaseDiscountID == null) return Name;
-                // There is no case for custom spot discount (5), so it falls back to Name.
+                // There is no case for custom spot discount, so it falls back to Name.
                 switch (BaseDiscountID.Value)
                 {
                     case (int)BaseDiscounts.FreePositionDiscount:   return Properties.Resources.Str_FreePositionDiscount;
