@@ -8,8 +8,6 @@ using Wintellect.PowerCollections;
 
 namespace MediaPlanner
 {
-    public delegate void GridBlockUpdate(GridBlock block);
-
     public class AdvertisingGridView : GridViewBase
     {
         /// <summary>

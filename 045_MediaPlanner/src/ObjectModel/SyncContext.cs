@@ -4,16 +4,6 @@ using System.Net;
 namespace MediaPlanner.ObjectModel
 {
     /// <summary>
-    /// Событие обновления контекста
-    /// </summary>
-    public delegate void UpdateContext();
-    /// <summary>
-    /// Событие появления событий синхронизации
-    /// </summary>
-    /// <param name="syncEvents">События синхронизации</param>
-    public delegate void SyncEventsAppear(List<SyncEvent> syncEvents);
-
-    /// <summary>
     /// Контекст синхронизации
     /// </summary>
     public class SyncContext
