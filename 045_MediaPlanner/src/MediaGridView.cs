@@ -17,7 +17,7 @@ using MediaPlanner.ImportExcel;
 
 namespace MediaPlanner
 {    
-    public class MediaGridView : GridViewBase<MediaGrid, GridBlock>, IMediaPlanSource, IDisposable
+    public class MediaGridView : GridViewBase, IMediaPlanSource, IDisposable
     {        
         public enum MediaGridType
         {

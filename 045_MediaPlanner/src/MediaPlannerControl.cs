@@ -25,7 +25,7 @@ namespace MediaPlanner
 	[LocalizedDisplayNameAttribute("PluginName_Str", typeof(MediaPlanner.Properties.Resources))]
 	[LocalizedDescriptionAttribute("PluginDescription_Str", typeof(MediaPlanner.Properties.Resources))]
 	[LocalizedCategoryAttribute("PlanningCategory_Str", typeof(MediaPlanner.Properties.Resources))]
-	[LocalizedHelpURIAttribute("url_Mediaplaner_help", typeof(MediaPlanner.Properties.Resources))]
+	[LocalizedHelpURI("url_Mediaplaner_help", typeof(MediaPlanner.Properties.Resources))]
 	[ResourceImageAttribute("MediaplannerIcon", typeof(MediaPlanner.Properties.Resources))]
 	public partial class MediaPlannerControl : System.Windows.Forms.UserControl, IMediaPlannerComponent, IBasePlugin, IWindowPlugin
 	{

@@ -21,6 +21,7 @@ using Wintellect.PowerCollections;
 using CheckBox = System.Windows.Forms.CheckBox;
 using ColumnHeader = System.Windows.Forms.ColumnHeader;
 using Control = System.Windows.Forms.Control;
+using DragDropData = MediaPlanner.Forms.VerticalViewGrid.DragDropData;
 using Font = System.Drawing.Font;
 using Rectangle = System.Drawing.Rectangle;
 using Size = System.Drawing.Size;

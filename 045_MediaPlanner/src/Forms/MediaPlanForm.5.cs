@@ -16,7 +16,6 @@ using storm.controls.planningGrid;
 using D3API;
 using DocumentFormat.OpenXml.Bibliography;
 using DocumentFormat.OpenXml.EMMA;
-using Setting = MediaPlanner.ObjectModel.Setting;
 
 namespace MediaPlanner.Forms
 {

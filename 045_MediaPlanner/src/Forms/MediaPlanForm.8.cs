@@ -306,7 +306,7 @@ namespace MediaPlanner.Forms
             {
                 var multiplySpotOperations = new MultiplySpotOperations(new OperationType(Resources.Str_DiscountMultOperation), mediaGridView, mediaGridHelper.GetSelectedSpotsReferences(showVersions.SelectedIndex));
 
-                multiplySpotOperations.OnApplyCommandToSpot += (spot) =>  {  ApplyDiscountToSelectedSpots(new List<Phonogram.ReferenceItem> { spot }, schedules, discount, state);  };
+                multiplySpotOperations.OnApplyCommandToSpot += (spot) =>  {  ApplyDiscountToSelectedSpots(new List<ReferenceSet<Phonogram>.ReferenceItem> { spot }, schedules, discount, state);  };
 
                 multiplySpotOperations.ShowDialog();
                 return;
@@ -345,7 +345,7 @@ namespace MediaPlanner.Forms
                         {
                             var mi = (ToolStripMenuItem)sender;
 
-                            ApplyDiscountToSelectedSpots (new List<Phonogram.ReferenceItem>() { (Phonogram.ReferenceItem) mi.Tag}, schedules, discount, state);
+                            ApplyDiscountToSelectedSpots (new List<ReferenceSet<Phonogram>.ReferenceItem>() { (ReferenceSet<Phonogram>.ReferenceItem) mi.Tag}, schedules, discount, state);
 
                             mediaGridView.SetBlockModify(location.Row, location.Column);
 
@@ -369,7 +369,7 @@ namespace MediaPlanner.Forms
             uiEvents.PushEvent(UiEvents.UpdateCost);
         }
 
-        private void ApplyDiscountToSelectedSpots(List<Phonogram.ReferenceItem> spots, List<Schedule> schedules, UsedDiscount discount, bool state)
+        private void ApplyDiscountToSelectedSpots(List<ReferenceSet<Phonogram>.ReferenceItem> spots, List<Schedule> schedules, UsedDiscount discount, bool state)
         {
             var discountId = discount.Discount.Type.Id;
 
@@ -436,7 +436,7 @@ namespace MediaPlanner.Forms
             }
 
             var discount = discounts[rowIndex];
-            var spot = new List<Phonogram.ReferenceItem>() { discount.Spot };
+            var spot = new List<ReferenceSet<Phonogram>.ReferenceItem>() { discount.Spot };
             var schedule = new List<Schedule>() { discount.Schedule };
 
             // This toggles the discount: a used discount is removed and an unused one is added,

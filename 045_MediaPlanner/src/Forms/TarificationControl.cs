@@ -9,6 +9,7 @@ using System.ComponentModel;
 using System.Drawing;
 using System.Windows.Forms;
 using System.Linq;
+using Day = MediaPlanner.ObjectModel.Day;
 
 namespace MediaPlanner.Forms
 {

@@ -1422,7 +1422,7 @@ namespace MediaPlanner.Forms
 		/// Drag payload: the spot reference and the grid position it came from, used to refuse a
 		/// drop onto the same cell and to find the source break.
 		/// </summary>
-		private class DragDropData {
+		internal class DragDropData {
 			public object Data;
 			public Position Position;
 
