@@ -4,7 +4,6 @@ using System.Windows.Forms;
 using System.IO;
 using System.Linq;
 
-using Kind = MediaPlanner.ObjectModel.MediaPlanDayDoc.Kind;
 
 using CommonUtils.Log.Helpers;
 using Solrovan.Sys;
