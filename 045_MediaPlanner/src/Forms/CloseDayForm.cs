@@ -1,0 +1,20 @@
+using System;
+using System.Collections.Generic;
+using System.Windows.Forms;
+
+namespace MediaPlanner.Forms
+{
+    // TODO(045): skeleton written from its callers (kind, namespace, constructors); members still to add.
+    public partial class CloseDayForm : Form
+    {
+        public CloseDayForm(MediaPlannerControl component)
+        {
+            InitializeComponent();
+        }
+
+        public CloseDayForm(MediaPlannerControl component, DateTime date)
+        {
+            InitializeComponent();
+        }
+    }
+}

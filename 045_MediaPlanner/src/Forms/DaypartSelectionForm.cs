@@ -1,0 +1,16 @@
+using System;
+using System.Collections.Generic;
+using MediaPlanner.ObjectModel;
+using System.Windows.Forms;
+
+namespace MediaPlanner.Forms
+{
+    // TODO(045): skeleton written from its callers (kind, namespace, constructors); members still to add.
+    public partial class DaypartSelectionForm : Form
+    {
+        public DaypartSelectionForm(MediaPlan mediaPlan, MediaPlannerControl component, int tariffScaleId, Daypart daypart)
+        {
+            InitializeComponent();
+        }
+    }
+}

@@ -1,0 +1,16 @@
+using System;
+using System.Collections.Generic;
+using MediaPlanner.ObjectModel;
+using System.Windows.Forms;
+
+namespace MediaPlanner.Forms
+{
+    // TODO(045): skeleton written from its callers (kind, namespace, constructors); members still to add.
+    public partial class SelectScheduleForm : Form
+    {
+        public SelectScheduleForm(List<Schedule> schedules)
+        {
+            InitializeComponent();
+        }
+    }
+}

@@ -1,0 +1,19 @@
+using System;
+using System.Collections.Generic;
+
+namespace MediaPlanner.ObjectModel
+{
+    // TODO(045): skeleton written from its callers (kind, namespace, constructors); members still to add.
+    public class ConflictBlock
+    {
+        public ConflictBlock(int id, Conflicts conflict)
+        {
+            // TODO(045)
+        }
+
+        public ConflictBlock(int id, Conflicts conflict, string text)
+        {
+            // TODO(045)
+        }
+    }
+}

@@ -1,0 +1,14 @@
+using System;
+using System.Collections.Generic;
+
+namespace MediaPlanner.ObjectModel
+{
+    // TODO(045): skeleton written from its callers (kind, namespace, constructors); members still to add.
+    public class OrganizationAttribute
+    {
+        public OrganizationAttribute(int id)
+        {
+            // TODO(045)
+        }
+    }
+}

@@ -1,0 +1,24 @@
+using System;
+using System.Collections.Generic;
+
+namespace MediaPlanner.ObjectModel
+{
+    // TODO(045): skeleton written from its callers (kind, namespace, constructors); members still to add.
+    public class PositionAttribute
+    {
+        public PositionAttribute()
+        {
+            // TODO(045)
+        }
+
+        public PositionAttribute(int id)
+        {
+            // TODO(045)
+        }
+
+        public PositionAttribute(PositionAttribute source)
+        {
+            // TODO(045)
+        }
+    }
+}

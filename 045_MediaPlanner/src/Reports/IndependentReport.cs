@@ -1,0 +1,10 @@
+using System;
+using System.Collections.Generic;
+
+namespace MediaPlanner.Reports
+{
+    // TODO(045): skeleton written from its callers (kind, namespace, constructors); members still to add.
+    public class IndependentReport : Report
+    {
+    }
+}
