@@ -12,5 +12,15 @@ namespace MediaPlanner.Forms
         {
             InitializeComponent();
         }
+
+        public BillForm(MediaPlannerControl component, Account account, IWin32Window owner)
+        {
+            InitializeComponent();
+        }
+
+        public BillForm(MediaPlannerControl component, MediaPlan mediaPlan, IWin32Window owner)
+        {
+            InitializeComponent();
+        }
     }
 }

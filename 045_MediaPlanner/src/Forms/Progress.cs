@@ -7,6 +7,8 @@ namespace MediaPlanner.Forms
     // TODO(045): skeleton written from its callers (kind, namespace, constructors); members still to add.
     public partial class Progress : Form
     {
+        public delegate void UpdateStep(object sender, object userObject);
+
         public Progress(string caption, string text)
         {
             InitializeComponent();

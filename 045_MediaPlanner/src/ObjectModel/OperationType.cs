@@ -10,5 +10,10 @@ namespace MediaPlanner.ObjectModel
         {
             // TODO(045)
         }
+
+        public OperationType(MediaPlanner.Utilities.ShortCutType shortCut)
+        {
+            // TODO(045)
+        }
     }
 }

@@ -6,5 +6,9 @@ namespace MediaPlanner.ObjectModel
     // TODO(045): skeleton written from its callers (kind, namespace, constructors); members still to add.
     public class PhonogramAttribute
     {
+        public PhonogramAttribute(int id)
+        {
+            // TODO(045)
+        }
     }
 }

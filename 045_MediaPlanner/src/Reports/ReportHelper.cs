@@ -21,7 +21,6 @@ using MediaPlanner.ReportProcessors;
 using MediaPlanner.ReportProcessors.Managers;
 using storm.controls;
 using ApplicationTypes = MediaPlanner.ObjectModel.ApplicationTypes;
-using IndependentReport = MediaPlanner.Reports.IndependentReport;
 using Report = MediaPlanner.Reports.Report;
 using ReportTemplate = MediaPlanner.ObjectModel.ReportTemplate;
 using ReportTypes = MediaPlanner.ObjectModel.ReportTypes;

@@ -1,9 +1,8 @@
 using System;
 using System.Collections.Generic;
-using MediaPlanner.Reports;
 using System.Windows.Forms;
 
-namespace MediaPlanner.Forms
+namespace MediaPlanner.Reports
 {
     // TODO(045): skeleton written from its callers (kind, namespace, constructors); members still to add.
     public partial class RequestOnAccountReportForm : Form, IReportParams

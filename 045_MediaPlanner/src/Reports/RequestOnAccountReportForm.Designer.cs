@@ -1,4 +1,4 @@
-namespace MediaPlanner.Forms
+namespace MediaPlanner.Reports
 {
     partial class RequestOnAccountReportForm
     {

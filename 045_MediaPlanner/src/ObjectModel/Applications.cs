@@ -1,10 +1,10 @@
 using System;
 using System.Collections.Generic;
 
-namespace MediaPlanner.Reports
+namespace MediaPlanner.ObjectModel
 {
     // TODO(045): skeleton written from its callers (kind, namespace, constructors); members still to add.
-    public class IndependentReport : Report
+    public static class Applications
     {
     }
 }
