@@ -1,4 +1,4 @@
-// Stands in for the DevAge.Drawing library that comes with SourceGrid (not served): alignment, borders and anchors.
+// Stands in for the SourceGrid library (its DevAge.Drawing part; not served): alignment, borders and anchors.
 using System.Drawing;
 using System.Drawing.Drawing2D;
 

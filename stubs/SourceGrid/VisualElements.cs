@@ -1,4 +1,4 @@
-// Stands in for the DevAge.Drawing library that comes with SourceGrid (not served): the visual elements a cell view draws.
+// Stands in for the SourceGrid library (its DevAge.Drawing part; not served): the visual elements a cell view draws.
 using System.Drawing;
 using System.Windows.Forms;
 
