@@ -2,8 +2,17 @@
 // talks to over the host event bus, not in the tree). A host plug-in with an event end point that
 // answers "matrix_request" events: status and pin configuration from its config lines, routing
 // (set_connect, presets, macros), output protection, prelisten, stored values (layouts, filters,
-// indicator settings) and meter subscriptions, kept in memory. Changes are announced with
-// "matrix_notify" events; subscribed meters get "MTR" events with made-up levels.
+// indicator settings), schedule templates and modifiers, and meter subscriptions, kept in memory.
+// Changes are announced with "matrix_notify" events; subscribed meters get "MTR" events with
+// made-up levels.
+//
+// The schedule of a day: the actions of its active Base template (the one with the latest start
+// date not after the day) and of every active Merged template, when the day is within the
+// template's dates and on one of its week days (none given: every day), each at the day plus the
+// action's start time. A modifier of one such action on its day moves it or gives it another
+// action; a modifier without an action leaves it out (Deleted). Each action is carried out when its
+// time comes and its result is kept; "matrix_schedule_changed" then sends the schedule of the last
+// interval asked for.
 //
 // Config lines:
 //   name <end point name>                       (default: the plug-in's unique id)
@@ -27,6 +36,11 @@ namespace MatrixServer
         private readonly Dictionary<string, IValueContainer> presets = new Dictionary<string, IValueContainer>();
         private readonly Dictionary<string, IValueContainer> macros = new Dictionary<string, IValueContainer>();
         private readonly Dictionary<string, IValueContainer> values = new Dictionary<string, IValueContainer>();
+        private readonly Dictionary<string, IValueContainer> templates = new Dictionary<string, IValueContainer>();
+        private readonly Dictionary<string, IValueContainer> modifiers = new Dictionary<string, IValueContainer>();
+        private readonly Dictionary<string, int> results = new Dictionary<string, int>();
+        private static readonly long FileTimeStart = new DateTime(1601, 1, 1).Ticks;
+        private DateTime scheduleFrom, scheduleTo, lastRun = DateTime.Now;
         private readonly Dictionary<string, string> pfl = new Dictionary<string, string>();
         private readonly Dictionary<string, HashSet<string>> meterSubscribers = new Dictionary<string, HashSet<string>>();
         private IValueContainer settings;
@@ -138,6 +152,7 @@ namespace MatrixServer
             reply.SetValue("req_id", Text(request, "req_id"));
             reply.SetValue("res", "ok");
             IEvent notify = null;
+            bool scheduleChanged = false;
 
             switch (cmd)
             {
@@ -201,6 +216,33 @@ namespace MatrixServer
                     }
                     notify = ConfigChanged();
                     break;
+                case "get_templates":
+                    Copy(templates.Values, reply);
+                    break;
+                case "create_template":
+                case "update_template":
+                    notify = Store(request, "template", templates);
+                    scheduleChanged = true;
+                    break;
+                case "remove_templates":
+                    notify = Remove(request, "template", templates);
+                    scheduleChanged = true;
+                    break;
+                case "create_schedule_modifier":
+                case "update_schedule_modifier":
+                    Store(request, "schedule_modifier", modifiers);
+                    scheduleChanged = true;
+                    break;
+                case "remove_schedule_modifier":
+                    Remove(request, "schedule_modifier", modifiers);
+                    scheduleChanged = true;
+                    break;
+                case "get_schedule":
+                    var interval = Children(request, "schedule_interval").Single();
+                    scheduleFrom = FromFileTime(interval.GetValue("StartTime"));
+                    scheduleTo = FromFileTime(interval.GetValue("EndTime"));
+                    WriteSchedule(reply);
+                    break;
                 case "list_values":
                     string location = Text(request, "Id") + "\\";
                     Copy(values.Where(v => v.Key.StartsWith(location)).Select(v => v.Value), reply);
@@ -244,6 +286,8 @@ namespace MatrixServer
             EventManager.FireEvent(reply);
             if (notify != null)
                 EventManager.FireEvent(notify);
+            if (scheduleChanged)
+                EventManager.FireEvent(ScheduleChanged());
         }
 
         private static List<IValueContainer> Children(IValueContainer node, string name)
@@ -290,13 +334,124 @@ namespace MatrixServer
             return notify;
         }
 
-        private void ExecutePreset(string id)
+        private bool ExecutePreset(string id)
         {
             IValueContainer preset;
             if (!presets.TryGetValue(id, out preset))
-                return;
+                return false;
             foreach (IValueContainer commutation in Children(preset, "commutation"))
                 Connect(Text(commutation, "OutputPinId"), Text(commutation, "InputPinId"), Convert.ToInt32(commutation.GetValue("Action")));
+            return true;
+        }
+
+        private static DateTime FromFileTime(object ticks)
+        {
+            return new DateTime(Convert.ToInt64(ticks) + FileTimeStart);
+        }
+
+        /// <summary>
+        /// The items of the schedule between two times: (item node, action node) pairs; the item
+        /// node holds all but the action.
+        /// </summary>
+        private List<KeyValuePair<IValueContainer, IValueContainer>> Schedule(DateTime from, DateTime to)
+        {
+            var items = new List<KeyValuePair<IValueContainer, IValueContainer>>();
+            for (var day = from.Date; day < to; day = day.AddDays(1))
+            {
+                var active = templates.Values.Where(t => Convert.ToBoolean(t.GetValue("IsActive"))
+                    && FromFileTime(t.GetValue("StartDate")) <= day
+                    && (Convert.ToInt64(t.GetValue("EndDate")) == 0 || FromFileTime(t.GetValue("EndDate")) >= day)
+                    && (Convert.ToInt32(t.GetValue("WeekDays")) == 0 || (Convert.ToInt32(t.GetValue("WeekDays")) & (1 << ((int)day.DayOfWeek + 6) % 7)) != 0)).ToList();
+                var base_template = active.Where(t => Convert.ToInt32(t.GetValue("TemplateType")) == 0).OrderBy(t => Convert.ToInt64(t.GetValue("StartDate"))).LastOrDefault();
+                foreach (var template in active.Where(t => t == base_template || Convert.ToInt32(t.GetValue("TemplateType")) != 0))
+                    foreach (IValueContainer template_action in Children(template, "action"))
+                    {
+                        var action = template_action;
+                        var item = EventManager.CreateDigiEvent();
+                        item.SetValue("Id", string.Format("{0}/{1}/{2:yyyyMMdd}", Text(template, "Id"), Text(action, "Id"), day));
+                        item.SetValue("UserName", Text(template, "UserName"));
+                        item.SetValue("Description", Text(action, "Description"));
+                        item.SetValue("TemplateId", Text(template, "Id"));
+                        item.SetValue("TemplateActionId", Text(action, "Id"));
+                        var time = day.AddTicks(Convert.ToInt64(action.GetValue("StartTime")));
+                        var modifier = modifiers.Values.FirstOrDefault(m => Text(m, "TemplateId") == Text(template, "Id")
+                            && Text(m, "TemplateActionId") == Text(action, "Id") && FromFileTime(m.GetValue("StartTime")).Date == day);
+                        if (modifier != null)
+                        {
+                            time = FromFileTime(modifier.GetValue("StartTime"));
+                            action = Children(modifier, "action").FirstOrDefault();
+                            item.SetValue("ModifierId", Text(modifier, "Id"));
+                            item.SetValue("ExecType", 1);
+                            item.SetValue("Deleted", action == null);
+                        }
+                        if (time < from || time >= to)
+                            continue;
+                        item.SetValue("StartTime", time.Ticks - FileTimeStart);
+                        int result;
+                        item.SetValue("ExecResult", results.TryGetValue(Text(item, "Id"), out result) ? result : 0);
+                        items.Add(new KeyValuePair<IValueContainer, IValueContainer>(item, action));
+                    }
+            }
+            return items;
+        }
+
+        private void WriteSchedule(IValueContainer evt)
+        {
+            evt.SetValue("TimeFrom", scheduleFrom.Ticks - FileTimeStart);
+            evt.SetValue("TimeTo", scheduleTo.Ticks - FileTimeStart);
+            foreach (var item in Schedule(scheduleFrom, scheduleTo))
+            {
+                var node = evt.CreateNode("schedule_item", "");
+                ValueContainerHelper.CopyContainer(item.Key, node);
+                if (item.Value != null)
+                    ValueContainerHelper.CopyContainer(item.Value, node.CreateNode("action", ""));
+            }
+        }
+
+        private IEvent ScheduleChanged()
+        {
+            var notify = NewEvent("matrix_notify", null);
+            notify.SetValue("cmd_id", "matrix_schedule_changed");
+            WriteSchedule(notify);
+            return notify;
+        }
+
+        /// <summary>
+        /// Carries out the schedule's actions whose time came since the last run: 1 succeeded, 2
+        /// failed (no such preset, macro or output).
+        /// </summary>
+        private void RunSchedule()
+        {
+            var now = DateTime.Now;
+            var due = Schedule(lastRun, now).Where(item => item.Value != null).ToList();
+            lastRun = now;
+            foreach (var item in due)
+            {
+                bool done = false;
+                IValueContainer macro;
+                var commutation = Children(item.Value, "commutation_action").FirstOrDefault();
+                var preset_action = Children(item.Value, "preset_action").FirstOrDefault();
+                var macro_action = Children(item.Value, "macros_action").FirstOrDefault();
+                if (commutation != null)
+                {
+                    done = Find(Text(commutation, "OutputPinId")) != null;
+                    Connect(Text(commutation, "OutputPinId"), Text(commutation, "InputPinId"), Convert.ToInt32(commutation.GetValue("Action")));
+                }
+                else if (preset_action != null)
+                    done = ExecutePreset(Text(preset_action, "PresetId"));
+                else if (macro_action != null && macros.TryGetValue(Text(macro_action, "MacrosId"), out macro))
+                {
+                    done = true;
+                    foreach (IValueContainer preset in Children(macro, "preset"))
+                        ExecutePreset(Text(preset, "Id"));
+                }
+                results[Text(item.Key, "Id")] = done ? 1 : 2;
+            }
+            if (due.Count == 0)
+                return;
+            EventManager.FireEvent(ConfigChanged());
+            if (scheduleTo > scheduleFrom)
+                EventManager.FireEvent(ScheduleChanged());
         }
 
         /// <summary>
@@ -367,6 +522,7 @@ namespace MatrixServer
             List<KeyValuePair<string, HashSet<string>>> subscribers;
             lock (sync)
             {
+                RunSchedule();
                 subscribers = meterSubscribers.ToList();
                 phase += 0.3;
             }
