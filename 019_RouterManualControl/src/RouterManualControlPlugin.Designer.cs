@@ -52,6 +52,7 @@ namespace RouterManualControl {
 			this.MatrixConfigutarionMenuItem = new System.Windows.Forms.ToolStripMenuItem();
 			this.PresetsMenuItem = new System.Windows.Forms.ToolStripMenuItem();
 			this.MacrosMenuItem = new System.Windows.Forms.ToolStripMenuItem();
+			this.TemplatesMenuItem = new System.Windows.Forms.ToolStripMenuItem();
 			this.LayoutToolStripItem = new System.Windows.Forms.ToolStripMenuItem();
 			this.toolStripSeparator7 = new System.Windows.Forms.ToolStripSeparator();
 			this.UserInterfaceToolStripItem = new System.Windows.Forms.ToolStripMenuItem();
@@ -312,6 +313,7 @@ namespace RouterManualControl {
             this.MatrixConfigutarionMenuItem,
             this.PresetsMenuItem,
             this.MacrosMenuItem,
+            this.TemplatesMenuItem,
             this.LayoutToolStripItem,
             this.toolStripSeparator7,
             this.UserInterfaceToolStripItem,
@@ -336,6 +338,12 @@ namespace RouterManualControl {
 			resources.ApplyResources(this.MacrosMenuItem, "MacrosMenuItem");
 			this.MacrosMenuItem.Name = "MacrosMenuItem";
 			this.MacrosMenuItem.Click += new System.EventHandler(this.MasrosesMenuItem_Click);
+			// 
+			// TemplatesMenuItem
+			// 
+			resources.ApplyResources(this.TemplatesMenuItem, "TemplatesMenuItem");
+			this.TemplatesMenuItem.Name = "TemplatesMenuItem";
+			this.TemplatesMenuItem.Click += new System.EventHandler(this.TemplatesMenuItem_Click);
 			// 
 			// LayoutToolStripItem
 			// 
@@ -572,6 +580,7 @@ namespace RouterManualControl {
 		private System.Windows.Forms.ToolStripStatusLabel toolStripStatusLabel1;
 		private System.Windows.Forms.ToolStripMenuItem PresetsMenuItem;
 		private System.Windows.Forms.ToolStripMenuItem MacrosMenuItem;
+		private System.Windows.Forms.ToolStripMenuItem TemplatesMenuItem;
 		private System.Windows.Forms.ToolStripButton SelectPresetToolStripButton;
 		private System.Windows.Forms.ToolStripSeparator toolStripSeparator3;
 		private System.Windows.Forms.ToolStripButton SetMacrosToolStripButton;

@@ -837,6 +837,14 @@ namespace RouterManualControl {
 			macrosSetings.ShowDialog(this);
 		}
 
+		private void TemplatesMenuItem_Click(object sender, EventArgs e) {
+			if (!this.CheckActiveMatrix())
+				return;
+
+			ScheduleTemplates templates = new ScheduleTemplates(this, RouterMatrixManager.MatrixManager.ActiveMatrixControl);
+			templates.ShowDialog(this);
+		}
+
 		/// <summary>
 		/// Check active matrix existance.
 		/// </summary>
