@@ -27,18 +27,25 @@ namespace RouterControl.Tests
 
         /// <summary>
         /// Plays the user: every 50 ms the newest open form goes to the current step, which acts on
-        /// it and returns true to go on to the next step (or false to wait).
+        /// it and returns true to go on to the next step (or false to wait). A step that waits
+        /// 10 s in vain closes the dialogs.
         /// </summary>
         private static void Script(Action click, params Func<Form, bool>[] steps)
         {
             int step = 0;
+            var end = DateTime.Now.AddSeconds(10);
             using (var timer = new Timer { Interval = 50 })
             {
                 timer.Tick += (s, e) =>
                 {
                     var form = Application.OpenForms.Cast<Form>().LastOrDefault(f => f.Visible);
                     if (step < steps.Length && form != null && steps[step](form))
+                    {
                         step++;
+                        end = DateTime.Now.AddSeconds(10);
+                    }
+                    else if (DateTime.Now > end && form != null && form.Modal)
+                        form.Close();
                 };
                 timer.Start();
                 click();
@@ -139,6 +146,42 @@ namespace RouterControl.Tests
                 f => f is ScheduleTemplates && Templates(f).Rows.Count == 0 && Close(f));
 
             Assert.Equal(created.GetValue("Id"), _router.Next("remove_templates").Cast<IValueContainer>().Single().GetValue("Id"));
+        }
+
+        private static string Result(Form form)
+        {
+            var grid = RouterFixture.Field<DataGridView>(form, "scheduleGrid");
+            return grid.Rows.Count == 1 ? (string)grid.Rows[0].Cells[3].Value : null;
+        }
+
+        [Fact]
+        public void ScheduleOfTheDayShowsTheTemplatesActionCarriedOutAndAModifierDisablesIt()
+        {
+            _router.Start();
+            var window = _router.Show<RouterManualControlPlugin>(Manual);
+            var template = new ScheduleTemplate { Id = "T1", UserName = "Now", IsActive = true, State = ItemState.Creating };
+            template.Actions.Add(new CommutationAction { Id = "A1", StartTime = DateTime.Now.TimeOfDay.Add(TimeSpan.FromSeconds(1)), OutputPin = new MatrixPin { Id = "OUT2" }, InputPin = new MatrixPin { Id = "IN2" }, Action = MixAction.Connect });
+            using (var save = new AsyncRequestForm(_router.Matrix1.TemplateManager, AsyncEventType.SaveData, template))
+                Assert.Equal(DialogResult.OK, save.ShowDialog());
+
+            Script(() => RouterFixture.Click(window, "TemplatesMenuItem_Click"),
+                f =>
+                {
+                    if (!(f is ScheduleTemplates) || Result(f) != Resources.Succeeded)
+                        return false;
+                    RouterFixture.Field<DataGridView>(f, "scheduleGrid").Rows[0].Selected = true;
+                    return Click(f, "DisableButton_Click");
+                },
+                f => Answer(f, Resources.DisableActionQuest, "OK"),
+                f => f is ScheduleTemplates && Result(f) == "-" && Click(f, "EnableButton_Click"),
+                f => Answer(f, Resources.EnableActionQuest, "OK"),
+                f => f is ScheduleTemplates && Result(f) == Resources.Succeeded && Close(f));
+
+            Assert.Equal("IN2", _router.Matrix1.FindPin("OUT2", InputType.Output).MatrixMixId);
+            var modifier = _router.Next("create_schedule_modifier").Cast<IValueContainer>().Single();
+            Assert.Equal("A1", modifier.GetValue("TemplateActionId"));
+            Assert.Empty(modifier.Cast<IValueContainer>());
+            Assert.Equal(modifier.GetValue("Id"), _router.Next("remove_schedule_modifier").Cast<IValueContainer>().Single().GetValue("Id"));
         }
     }
 }
