@@ -43,6 +43,7 @@ namespace Host
         public ValueNode Settings { get; private set; }
         public HostMdbEngine MdbEngine { get; } = new HostMdbEngine();
         public EventBus Bus { get; private set; }
+        public HostStateTree StateTree { get; } = new HostStateTree();
         public string RootPath { get; private set; } = AppDomain.CurrentDomain.BaseDirectory;
 
         /// <summary>
@@ -136,6 +137,7 @@ namespace Host
             foreach (var s in sections)
                 StartPlugin(s);
             CreateExtenders();
+            StateTree.AttachWmi(Actions.Values.SelectMany(a => a));
             HostBlockHandlers.AddPages(this);
             HostServiceSettings.AddPages(this);
         }
@@ -346,6 +348,8 @@ namespace Host
 
         public object GetService(Type service_type)
         {
+            if (service_type == typeof(StateTree.StateTreeSpace.IStateTreeSpace))
+                return StateTree.Root;
             return CompositeImport(service_type);
         }
 
@@ -380,6 +384,7 @@ namespace Host
                 site.OnShutdownPlugin();
             }
             _plugins.Clear();
+            StateTree.Close();
             Bus.Shutdown();
             _composition.Dispose();
             SaveSettings();
