@@ -26,7 +26,7 @@ namespace Solrovan.PlanGrid.RetranslationPlanGrid
         private const int NameWidth = 150;
         private const int HeaderHeight = 20;
 
-        private readonly ToolStrip _tools = new ToolStrip { Name = "Tools" };
+        private readonly ToolStrip _tools = new ToolStrip { Name = "Tools", LayoutStyle = ToolStripLayoutStyle.Flow };
         private readonly ToolStripComboBox _plans = new ToolStripComboBox { Name = "Plans", DropDownStyle = ComboBoxStyle.DropDownList };
         private readonly ToolStripComboBox _days = new ToolStripComboBox { Name = "Days", DropDownStyle = ComboBoxStyle.DropDownList };
         private readonly ToolStripDropDownButton _colours = new ToolStripDropDownButton { Name = "Colours" };
@@ -338,7 +338,7 @@ namespace Solrovan.PlanGrid.RetranslationPlanGrid
                 _editors.Panel1Collapsed = !_viewTreeEditor;
                 _editors.Panel2Collapsed = !_viewVisualEditor;
             }
-            int rows = _day == null ? 0 : _day.Lines.Count * PlanInformation.GetAxises().Count;
+            int rows = Rows().Count();
             _grid.AutoScrollMinSize = new Size(X(TimeSpan.FromDays(1)) + 1, HeaderHeight + rows * _rowHeigth + 1);
             _grid.Invalidate();
         }
@@ -589,58 +589,57 @@ namespace Solrovan.PlanGrid.RetranslationPlanGrid
         }
 
         /// <summary>
+        /// The grid's rows: a line, one of its axes and the row's rectangle right of the names.
+        /// </summary>
+        private IEnumerable<Tuple<LineData, AxisInfo, Rectangle>> Rows()
+        {
+            if (_day == null)
+            {
+                yield break;
+            }
+            int top = HeaderHeight;
+            foreach (LineData line in _day.Lines.Values)
+            {
+                foreach (AxisInfo axis in PlanInformation.GetAxises())
+                {
+                    yield return Tuple.Create(line, axis, new Rectangle(NameWidth, top, X(_day.Duration) - NameWidth, _rowHeigth));
+                    top += _rowHeigth;
+                }
+            }
+        }
+
+        /// <summary>
         /// Selects the interval under the mouse, or makes a new one where there is none before
         /// it or on a double click, at the step before.
         /// </summary>
         private void GridClick(MouseEventArgs e, bool new_interval)
         {
-            int x = e.X - _grid.AutoScrollPosition.X;
-            int y = e.Y - _grid.AutoScrollPosition.Y - HeaderHeight;
-            if (_day == null || x < NameWidth || y < 0)
+            var at = new Point(e.X - _grid.AutoScrollPosition.X, e.Y - _grid.AutoScrollPosition.Y);
+            var place = Rows().FirstOrDefault(r => r.Item3.Contains(at));
+            if (place == null)
             {
                 return;
             }
-            List<AxisInfo> axes = PlanInformation.GetAxises();
-            int row = y / _rowHeigth;
-            if (row >= _day.Lines.Count * axes.Count)
-            {
-                return;
-            }
-            LineData line = _day.Lines.Values.ElementAt(row / axes.Count);
-            AxisInfo axis = axes[row % axes.Count];
-            var at = TimeSpan.FromMinutes((x - NameWidth) * 100.0 / _zoomValue);
+            var time = TimeSpan.FromMinutes((at.X - NameWidth) * 100.0 / _zoomValue);
             SortedList<TimeSpan, IntervalData> intervals;
-            IntervalData found = !new_interval && line.AxisData.TryGetValue(axis.Type, out intervals) ? intervals.Values.LastOrDefault(i => i.Begin <= at) : null;
-            Edit(line, axis.Type, found, found != null ? found.Begin : TimeSpan.FromTicks(at.Ticks / _stepValue.Ticks * _stepValue.Ticks));
+            IntervalData found = !new_interval && place.Item1.AxisData.TryGetValue(place.Item2.Type, out intervals) ? intervals.Values.LastOrDefault(i => i.Begin <= time) : null;
+            Edit(place.Item1, place.Item2.Type, found, found != null ? found.Begin : TimeSpan.FromTicks(time.Ticks / _stepValue.Ticks * _stepValue.Ticks));
         }
 
         private void PaintGrid(object sender, PaintEventArgs e)
         {
             Graphics g = e.Graphics;
             Point scroll = _grid.AutoScrollPosition;
-            int rows = 0;
+            var rows = Rows().ToList();
+            int bottom = HeaderHeight + rows.Count * _rowHeigth;
             g.TranslateTransform(scroll.X, scroll.Y);
-            if (_day != null)
+            foreach (var row in rows)
             {
-                foreach (LineData line in _day.Lines.Values)
+                using (var brush = new SolidBrush(row.Item2.BackgroundColor))
                 {
-                    foreach (AxisInfo axis in PlanInformation.GetAxises())
-                    {
-                        var row = new Rectangle(NameWidth, HeaderHeight + rows++ * _rowHeigth, X(_day.Duration) - NameWidth, _rowHeigth);
-                        using (var brush = new SolidBrush(axis.BackgroundColor))
-                        {
-                            g.FillRectangle(brush, row);
-                        }
-                        SortedList<TimeSpan, IntervalData> intervals;
-                        if (line.AxisData.TryGetValue(axis.Type, out intervals))
-                        {
-                            PaintIntervals(g, row, axis, intervals, NameWidth - scroll.X);
-                        }
-                        g.DrawLine(Pens.Gray, row.Left, row.Bottom - 1, row.Right, row.Bottom - 1);
-                    }
+                    g.FillRectangle(brush, row.Item3);
                 }
             }
-            int bottom = HeaderHeight + rows * _rowHeigth;
             for (TimeSpan time = TimeSpan.Zero; time < TimeSpan.FromDays(1); time += _stepValue)
             {
                 bool hour = time.Minutes == 0 && time.Seconds == 0;
@@ -650,24 +649,29 @@ namespace Solrovan.PlanGrid.RetranslationPlanGrid
                     g.DrawString(time.ToString(@"hh\:mm"), Font, Brushes.Black, X(time) + 2, 2);
                 }
             }
+            foreach (var row in rows)
+            {
+                SortedList<TimeSpan, IntervalData> intervals;
+                if (row.Item1.AxisData.TryGetValue(row.Item2.Type, out intervals))
+                {
+                    PaintIntervals(g, row.Item3, row.Item2, intervals, NameWidth - scroll.X);
+                }
+                g.DrawLine(Pens.Gray, row.Item3.Left, row.Item3.Bottom - 1, row.Item3.Right, row.Item3.Bottom - 1);
+            }
 
             // The names of the lines and their axes stay in place when the grid scrolls sideways.
             g.ResetTransform();
             g.TranslateTransform(0, scroll.Y);
             g.FillRectangle(SystemBrushes.Control, 0, -scroll.Y, NameWidth, Math.Max(bottom, _grid.ClientSize.Height - scroll.Y));
-            rows = 0;
-            if (_day != null)
+            foreach (var row in rows)
             {
-                foreach (LineData line in _day.Lines.Values)
+                var cell = new Rectangle(0, row.Item3.Top, NameWidth - 2, _rowHeigth);
+                if (row.Item2 == PlanInformation.GetAxises()[0])
                 {
-                    g.DrawString(line.UserName, _bold, Brushes.Black, 2, HeaderHeight + rows * _rowHeigth + 2);
-                    foreach (AxisInfo axis in PlanInformation.GetAxises())
-                    {
-                        var cell = new Rectangle(0, HeaderHeight + rows++ * _rowHeigth, NameWidth - 2, _rowHeigth);
-                        g.DrawString(axis.UserTypeName, Font, Brushes.DimGray, cell, new StringFormat { Alignment = StringAlignment.Far, LineAlignment = StringAlignment.Far });
-                        g.DrawLine(Pens.Gray, 0, cell.Bottom - 1, NameWidth, cell.Bottom - 1);
-                    }
+                    g.DrawString(row.Item1.UserName, _bold, Brushes.Black, 2, cell.Top + 2);
                 }
+                g.DrawString(row.Item2.UserTypeName, Font, Brushes.DimGray, cell, new StringFormat { Alignment = StringAlignment.Far, LineAlignment = StringAlignment.Far });
+                g.DrawLine(Pens.Gray, 0, cell.Bottom - 1, NameWidth, cell.Bottom - 1);
             }
             g.DrawLine(Pens.Gray, NameWidth - 1, 0, NameWidth - 1, bottom);
         }
