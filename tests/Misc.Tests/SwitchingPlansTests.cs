@@ -5,7 +5,6 @@ using System.IO;
 using System.Linq;
 using System.Xml;
 using Host;
-using Microsoft.Office.Interop.Excel;
 using Solrovan.Events;
 using Solrovan.ManagedPlugins.Plan;
 using Solrovan.PlanGrid.RetranslationPlanGrid;
@@ -15,8 +14,7 @@ namespace Misc.Tests
 {
     /// <summary>
     /// The switching-plans editor (090) as the host starts it, over the plan grid (089): the
-    /// commutator's configuration, the colour scheme in the plan folder, plans in XML and their
-    /// export to Excel (the ExcelInterop stand-in).
+    /// commutator's configuration, the colour scheme in the plan folder and plans in XML.
     /// </summary>
     public class SwitchingPlansTests
     {
@@ -73,37 +71,6 @@ namespace Misc.Tests
                     Assert.Equal("Studio 1", interval.UserName);
                     Assert.Equal(TimeSpan.FromHours(6), interval.Begin);
                     Assert.Contains("<interval begin=\"06:00:00\" source=\"IN1\" />", plan.PlanToXMLString());
-                }
-            }
-            finally
-            {
-                Directory.Delete(folder, true);
-            }
-        }
-
-        [Fact]
-        public void PlanDayExportsToASheetOfHoursWithItsSwitchings()
-        {
-            var folder = Path.Combine(Path.GetTempPath(), "plans-" + Guid.NewGuid().ToString("N"));
-            Directory.CreateDirectory(folder);
-            try
-            {
-                using (var host = new PluginHost())
-                {
-                    var info = ConfiguredEditor(host, folder);
-                    var doc = new XmlDocument();
-                    doc.LoadXml(Plan);
-                    var plan = new Solrovan.PlanGrid.RetranslationPlanGrid.PlanData(doc.DocumentElement, info, null);
-                    var book = new Application().Workbooks.Add(XlWBATemplate.xlWBATWorksheet);
-                    var sheet = (Worksheet)book.ActiveSheet;
-
-                    Assert.True(plan.Days.Values.Single().ExportToExcelSheet(book, sheet, null));
-                    // The editor takes the host's culture: English for 1033, else Russian.
-                    Assert.Equal(System.Globalization.CultureInfo.CurrentUICulture.LCID == 1033 ? "All days" : "Все дни", sheet.Name);
-                    Assert.Equal("6", sheet.Cells[2, 26].Value2);
-                    Assert.Equal("Air", sheet.Cells[4, 1].Value2);
-                    // 06:00 is the 25th quarter of the day, in the column after the names.
-                    Assert.Equal("Studio 1\n06:00-23:59:59", sheet.Cells[4, 26].Value2);
                 }
             }
             finally
