@@ -11,12 +11,45 @@ using Solrovan.Sys;
 using MediaPlanner.ObjectModel;
 using MediaPlanner.Utilities;
 using storm.controls;
+using MediaPlanner.ReportProcessors.Managers;
 using Wintellect.PowerCollections;
 
 namespace MediaPlanner.Forms
 {
 	public partial class OptionsForm : Form
 	{
+		private readonly MediaPlannerControl component;
+		private readonly MediaPlannerComponentSettings settings;
+		private MediaPlannerComponentSettings tempSettings;
+		private readonly OptionType CurrentOption;
+		private BindingList<ReportTemplate> reportTemplates;
+		private ReportTemplate curReportTemplate;
+		private DisplayItem currentDisplayItem;
+		private MouseActionItem currentMouseActionItem;
+		private MouseActionItemDetail savedClick;
+		private readonly Dictionary<Setting<int>, Pair<CheckableGroupBox, TextBox>> settingsBindings = new Dictionary<Setting<int>, Pair<CheckableGroupBox, TextBox>>();
+		private readonly Dictionary<MediaType, List<PhonogramAttributeInfo>> attributesInfo = new Dictionary<MediaType, List<PhonogramAttributeInfo>>();
+		private List<RegionItem> PresetsList = new List<RegionItem>();
+		private List<Network> Networks;
+		private List<SpotShowType> SpotShowTypesList;
+
+		/// <summary>
+		/// Edits the component's own settings; the option type chooses the pages (see ActivateTabs).
+		/// </summary>
+		public OptionsForm(MediaPlannerControl component, OptionType optionType)
+		{
+			this.component = component;
+			this.settings = component.Settings;
+			this.CurrentOption = optionType;
+			this.InitializeComponent();
+			// The saved position is read back by SelectedIndex, so the list holds every placement
+			// in the order of its values.
+			this.DefaultSpotPositionsComboBox.ValueMember = "Key";
+			this.DefaultSpotPositionsComboBox.DisplayMember = "Value";
+			this.DefaultSpotPositionsComboBox.DataSource = Enum.GetValues(typeof(TrailerPlacementMethod)).Cast<TrailerPlacementMethod>().Distinct()
+				.Select(x => new KeyValuePair<TrailerPlacementMethod, string>(x, x.ToString())).ToList();
+		}
+
 		private void OptionsForm_Load(object sender, EventArgs e)
 		{
 			// ActivateTabs must run first. It empties the tab control and leaves only the first
@@ -247,7 +280,7 @@ namespace MediaPlanner.Forms
 				// pair is declared inside the loop, so each TextChanged handler clears the error
 				// on its own text box.
 				Pair<CheckableGroupBox, TextBox> pair = this.settingsBindings[setting];
-				this.FillSettingGroupBox(setting, pair.First, pair.Second);
+				OptionsForm.FillSettingGroupBox(setting, pair.First, pair.Second);
 				pair.Second.TextChanged += delegate(object a, EventArgs b)
 				{
 					this.errorProvider.SetError(pair.Second, string.Empty);
@@ -610,6 +643,61 @@ namespace MediaPlanner.Forms
 					currentTemplateBox.Text = xmlDocument.InnerXml;
 				}
 			}
+		}
+
+		private void InitAvailableProcessors()
+		{
+			this.reportProcessorTypeComboBox.DataSource = Enum.GetValues(typeof(ReportProcessorType)).Cast<ReportProcessorType>().Distinct().ToList();
+			this.selectedExternalProcessorComboBox.DataSource = ReportProcessorManager.Instance.GetAvailableProcessors();
+			this.UpdateReportProcessorArias();
+		}
+
+		private ReportProcessorType GetCurrentReportProcessorType()
+		{
+			object selectedItem = this.reportProcessorTypeComboBox.SelectedItem;
+			return (selectedItem == null) ? ReportProcessorType.Xslt : (ReportProcessorType)selectedItem;
+		}
+
+		/// <summary>
+		/// Shows the processor of the template being edited, with the XSLT editor or the choice of
+		/// an external processor beneath it.
+		/// </summary>
+		private void UpdateReportProcessorArias()
+		{
+			ReportApplication application = (this.curReportTemplate == null) ? null : this.curReportTemplate.ActiveApplication;
+			if (application != null)
+			{
+				this.reportProcessorTypeComboBox.SelectedItem = application.ProcessorType;
+				this.selectedExternalProcessorComboBox.SelectedItem = application.ExternalReportProcessor;
+			}
+			bool external = this.GetCurrentReportProcessorType() == ReportProcessorType.External;
+			this.xsltTemplatePanel.Visible = !external;
+			this.externalProcessorPanel.Visible = external;
+		}
+
+		private void reportProcessorTypeComboBox_SelectionChangeCommitted(object sender, EventArgs e)
+		{
+			if (this.curReportTemplate == null || this.curReportTemplate.ActiveApplication == null)
+			{
+				return;
+			}
+			this.curReportTemplate.ActiveApplication.ProcessorType = this.GetCurrentReportProcessorType();
+			this.UpdateReportProcessorArias();
+		}
+
+		private void selectedExternalProcessorComboBox_SelectionChangeCommitted(object sender, EventArgs e)
+		{
+			if (this.curReportTemplate == null || this.curReportTemplate.ActiveApplication == null)
+			{
+				return;
+			}
+			this.curReportTemplate.ActiveApplication.ExternalReportProcessor = (string)this.selectedExternalProcessorComboBox.SelectedItem;
+		}
+
+		private void MpNameTemplateMenuItem_Click(object sender, EventArgs e)
+		{
+			// Each item carries its placeholder (MediaPlan.*_TEMPLATE) and puts it at the caret.
+			this.MpNameTemplateTextBox.SelectedText = (string)((ToolStripItem)sender).Tag;
 		}
 
 		private void reportTemplatesGrid_CurrentCellChanged(object sender, EventArgs e)
