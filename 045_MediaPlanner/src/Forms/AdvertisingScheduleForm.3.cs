@@ -25,6 +25,7 @@ using DragDropData = MediaPlanner.Forms.VerticalViewGrid.DragDropData;
 using Font = System.Drawing.Font;
 using Rectangle = System.Drawing.Rectangle;
 using Size = System.Drawing.Size;
+using Position = SourceGrid.Position;
 
 namespace MediaPlanner.Forms
 {

@@ -14,6 +14,7 @@ using System.Runtime.InteropServices;
 using System.ComponentModel;
 using System.Collections.Generic;
 using System.Linq;
+using Position = SourceGrid.Position;
 
 namespace MediaPlanner.Forms
 {

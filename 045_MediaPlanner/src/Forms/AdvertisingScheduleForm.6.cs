@@ -17,6 +17,7 @@ using MediaPlanner.Properties;
 using MediaPlanner.Forms;
 using MediaPlanner.DataAccess;
 using Wintellect.PowerCollections;
+using Position = SourceGrid.Position;
 
 namespace MediaPlanner.Forms
 {

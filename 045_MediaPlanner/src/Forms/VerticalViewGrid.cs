@@ -22,6 +22,7 @@ using Image=System.Drawing.Image;
 using PropertyGrid=System.Windows.Forms.PropertyGrid;
 using ListBox=System.Windows.Forms.ListBox;
 using MediaPlanner.ObjectModel;
+using Position = SourceGrid.Position;
 
 namespace MediaPlanner.Forms
 {
