@@ -1,10 +1,18 @@
 using System;
-using System.Collections.Generic;
 
 namespace MediaPlanner.Forms
 {
-    // TODO(045): skeleton written from its callers (kind, namespace, constructors); members still to add.
+    /// <summary>
+    /// One step of a ProgressControl: a media plan status that is either reached or not.
+    /// </summary>
     public interface IProgressButton
     {
+        string Text { get; set; }
+
+        bool Enabled { get; set; }
+
+        ProgressStatus Status { get; set; }
+
+        event EventHandler Click;
     }
 }

@@ -43,6 +43,10 @@ namespace MediaPlanner.Forms
         private DateTime _defaultMediaplanPeriaodEndDate;
         private bool _ignoreBlockTypeCheckBoxes;
         private ToolTip CommentTooltip = new ToolTip();
+        private TarifficationBySchedules tariffication;
+        private int OldBonusedSpotsCount;
+        private bool TariffScaleValuesContains;
+        private bool objectsDisposed;
 
         private Guid ShortcutId = Guid.NewGuid();
 
