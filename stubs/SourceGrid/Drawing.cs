@@ -49,7 +49,7 @@ namespace DevAge.Drawing
         }
     }
 
-    /// <summary>The same line on the four sides of a cell.</summary>
+    /// <summary>The same line on the four sides of a cell, unless the top has a line of its own.</summary>
     public class RectangleBorder
     {
         private readonly BorderLine line;
@@ -59,10 +59,16 @@ namespace DevAge.Drawing
             this.line = line;
         }
 
+        /// <summary>The line on the top side; null: the same line as on the others.</summary>
+        public BorderLine Top { get; set; }
+
         internal void Draw(Graphics graphics, Rectangle rect)
         {
             using (Pen pen = new Pen(line.Color, line.Width) { DashStyle = line.DashStyle })
                 graphics.DrawRectangle(pen, rect.X + line.Padding, rect.Y + line.Padding, rect.Width - 1 - 2 * line.Padding, rect.Height - 1 - 2 * line.Padding);
+            if (Top != null)
+                using (Pen pen = new Pen(Top.Color, Top.Width) { DashStyle = Top.DashStyle })
+                    graphics.DrawLine(pen, rect.Left, rect.Top + Top.Padding, rect.Right - 1, rect.Top + Top.Padding);
         }
     }
 
