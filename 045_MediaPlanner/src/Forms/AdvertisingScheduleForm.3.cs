@@ -253,7 +253,7 @@ namespace MediaPlanner.Forms
                 e.Effect = DragDropEffects.None;
                 OnVerticalGridDragLeave(sender, e);
                 
-                AutoScrollEnable(VerticalGrid, false);
+                VerticalViewGrid.AutoScrollEnable(VerticalGrid, false);
             }
         }
 

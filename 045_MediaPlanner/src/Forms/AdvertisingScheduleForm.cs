@@ -285,7 +285,7 @@ namespace MediaPlanner.Forms
         private storm.controls.DataGridViewTextBoxColumnEx trailerLengthColumn;
         private storm.controls.DataGridViewTextBoxColumnEx trailerTypeColumn;
         private System.Windows.Forms.DataGridViewTextBoxColumn PlaceWay;
-        private System.Windows.Forms.DataGridViewTextBoxColumn SpotLinkType;
+        private System.Windows.Forms.DataGridViewComboBoxColumn SpotLinkType;
         private System.Windows.Forms.DataGridViewTextBoxColumn userAttrActivity;
         private System.Windows.Forms.DataGridViewTextBoxColumn userAttrVoice;
         private System.Windows.Forms.DataGridViewTextBoxColumn spotsCount;

@@ -1,9 +1,9 @@
-using System;
-using System.Collections.Generic;
-
 namespace MediaPlanner.Forms
 {
-    // TODO(045): skeleton written from its callers (kind, namespace, constructors); members still to add.
+    /// <summary>
+    /// What the cell under a grid menu allows: adding to an empty cell, reading, writing one spot,
+    /// or writing the spots of a block.
+    /// </summary>
     public enum MenuItemsAvailableState
     {
         Addition,

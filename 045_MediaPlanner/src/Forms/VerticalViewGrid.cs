@@ -771,7 +771,7 @@ namespace MediaPlanner.Forms
 		private void playBtn_Click(object sender, EventArgs e) {
 			var spotRef = GetActiveCellSpotRef();
 			if (spotRef == null) { return; }
-			List<IPhonogramItem> phonograms = spotRef.Value.GetExternalPhomograms();
+			IEnumerable<ExternalPhonogram> phonograms = spotRef.Value.GetExternalPhomograms();
 			foreach (var spot in phonograms) {
 				ExternalPhonogram phonogram = (ExternalPhonogram)spot;
 				if (phonogram == null) { continue; }
@@ -891,7 +891,7 @@ namespace MediaPlanner.Forms
 		#endregion
 		#region Drag&Drop
 		
-		private void AutoScrollEnable(Grid grid, bool enable) {
+		internal static void AutoScrollEnable(Grid grid, bool enable) {
 			if (grid == null) { return; }
 			if (grid.Controller == null) { return; }
 			MouseSelection ms = (MouseSelection)grid.Controller.FindController(typeof(MouseSelection));

@@ -592,7 +592,7 @@ namespace MediaPlanner.ObjectModel
             return result;
         }
 
-        public System.Collections.IEnumerable GetExternalPhomograms()
+        public IEnumerable<ExternalPhonogram> GetExternalPhomograms()
         {
             // Copies the items to an array first, so the set can change during enumeration without
             // breaking it.
