@@ -87,6 +87,9 @@ namespace WpfUtils.Windows.Utils
         private bool? ShowWindow(BaseWindowViewModel view_model, Window window, bool restore_window_position)
         {
             var info = ViewInfoDictionary[view_model.GetType()];
+            var editor = view_model as BaseEditorDialogViewModel;
+            if (editor != null)
+                window.Closing += (s, e) => e.Cancel = !editor.CanCloseWindow;
             if (info.SavePosition)
                 window.Closing += (s, e) => _positions[view_model.GetType()] = new Rect(window.Left, window.Top, window.Width, window.Height);
             return window.ShowDialog();

@@ -44,6 +44,11 @@ namespace WpfUtils.Windows.BaseViewModels.Dialogs
             ErrorsChanged?.Invoke(this, new DataErrorsChangedEventArgs(property_name));
         }
 
+        /// <summary>
+        /// Whether the window may close now; an editor with unsaved changes asks the user.
+        /// </summary>
+        public virtual bool CanCloseWindow => true;
+
         protected abstract void ModelToViewModel();
 
         protected abstract bool CheckViewModel();
