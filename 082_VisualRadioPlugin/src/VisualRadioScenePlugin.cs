@@ -4,6 +4,7 @@ using VisualRadioPlugin.BL.Components.Common;
 using VisualRadioPlugin.BL.Components.Common.Events;
 using VisualRadioPlugin.BL.Components.Specific.ActionSequences;
 using VisualRadioPlugin.BL.Components.Specific.Detectors;
+using VisualRadioPlugin.BL.Components.Specific.Devices;
 using VisualRadioPlugin.BL.Components.Specific.ExternalListeners;
 using VisualRadioPlugin.BL.Components.Specific.Mixers;
 using VisualRadioPlugin.BL.Components.Specific.Scenes;
@@ -13,7 +14,7 @@ namespace VisualRadioPlugin
 {
     /// <summary>
     /// The scene manager without its window: joins the plug-in's components on one local event
-    /// bus (config, scene switcher, scene brain, mixer, detectors, action sequences, the listener
+    /// bus (config, scene switcher, scene brain, mixer, detectors, devices, action sequences, the listener
     /// of the host's event bus as endpoint "VisualRadioPlugin") and loads the active scene of the
     /// config.
     /// </summary>
@@ -27,6 +28,7 @@ namespace VisualRadioPlugin
         public ScenesComponent Scenes { get; private set; }
         public MixerComponent Mixer { get; private set; }
         public DetectorComponent Detectors { get; private set; }
+        public DevicesComponent Devices { get; private set; }
         public ExternalListenerComponent ExternalListener { get; private set; }
         public ActionSequenceComponent ActionSequences { get; private set; }
 
@@ -40,6 +42,7 @@ namespace VisualRadioPlugin
             Scenes = new ScenesComponent(EventManager);
             Mixer = new MixerComponent(EventManager);
             Detectors = new DetectorComponent(EventManager);
+            Devices = new DevicesComponent(EventManager, ConfigRepository);
             ExternalListener = new ExternalListenerComponent(EventManager, ConfigRepository);
             ActionSequences = new ActionSequenceComponent(EventManager, ConfigRepository, ExternalListener);
 
@@ -54,6 +57,7 @@ namespace VisualRadioPlugin
             ExternalListener?.Dispose();
             (Mixer?.Brain)?.Dispose();
             Detectors?.Dispose();
+            Devices?.Dispose();
             Scenes?.Dispose();
             SceneSwitcher?.Dispose();
             ConfigRepository?.Dispose();

@@ -34,6 +34,18 @@ namespace VisualRadioPlugin.Drivers
         Manual,
 
         [LocalizedDescription("ColorTemperature", typeof(Resources))]
-        ColorTemperature
+        ColorTemperature,
+
+        [Description("R Gain Up")]
+        RGainUp,
+
+        [Description("R Gain Down")]
+        RGainDown,
+
+        [Description("B Gain Up")]
+        BGainUp,
+
+        [Description("B Gain Down")]
+        BGainDown
     }
 }

@@ -1,8 +1,8 @@
 namespace VisualRadioPlugin.Drivers.Visca
 {
     /// <summary>
-    /// Static fields, not const, so these values can be changed at run time and cannot be used as
-    /// switch labels. Several share a value, for example ZOOM_VALUE and ZOOM_FOCUS_VALUE, and
+    /// Static fields, except the white balance and exposure modes that the driver switches on,
+    /// which are constants. Several share a value, for example ZOOM_VALUE and ZOOM_FOCUS_VALUE, and
     /// FOCUS_AUTO and FOCUS_MODE; they are told apart by category and position in the packet.
     /// </summary>
     public class VISCA_COMMANDS
@@ -60,15 +60,17 @@ namespace VisualRadioPlugin.Drivers.Visca
         public static byte VISCA_FOCUS_NEAR_LIMIT = 0x28;
 
         public static byte VISCA_WB = 0x35;
-        public static byte VISCA_WB_AUTO = 0x00;
-        public static byte VISCA_WB_INDOOR = 0x01;
-        public static byte VISCA_WB_OUTDOOR = 0x02;
+        public const byte VISCA_WB_AUTO = 0x00;
+        public const byte VISCA_WB_INDOOR = 0x01;
+        public const byte VISCA_WB_OUTDOOR = 0x02;
         public static byte VISCA_WB_ONE_PUSH = 0x03;
-        public static byte VISCA_WB_ATW = 0x04;
-        public static byte VISCA_WB_MANUAL = 0x05;
+        public const byte VISCA_WB_ATW = 0x04;
+        public const byte VISCA_WB_AUTO_TRACE = VISCA_WB_ATW;
+        public const byte VISCA_WB_MANUAL = 0x05;
         public static byte VISCA_WB_TRIGGER = 0x10;
         public static byte VISCA_WB_ONE_PUSH_TRIG = 0x05;
-        public static byte VISCA_WB_COLOR_TEMP = 0x20;
+        public const byte VISCA_WB_COLOR_TEMP = 0x20;
+        public const byte VISCA_WB_COLOR_TEMPERATURE = VISCA_WB_COLOR_TEMP;
 
         public static byte VISCA_RGAIN = 0x03;
         public static byte VISCA_RGAIN_VALUE = 0x43;
@@ -77,10 +79,11 @@ namespace VisualRadioPlugin.Drivers.Visca
         public static byte VISCA_BGAIN_VALUE = 0x44;
 
         public static byte VISCA_AUTO_EXP = 0x39;
-        public static byte VISCA_AUTO_EXP_FULL_AUTO = 0x00;
-        public static byte VISCA_AUTO_EXP_MANUAL = 0x03;
-        public static byte VISCA_AUTO_EXP_SHUTTER_PRIORITY = 0x0A;
-        public static byte VISCA_AUTO_EXP_IRIS_PRIORITY = 0x0B;
+        public const byte VISCA_AUTO_EXP_FULL_AUTO = 0x00;
+        public const byte VISCA_AUTO_EXP_FULL = VISCA_AUTO_EXP_FULL_AUTO;
+        public const byte VISCA_AUTO_EXP_MANUAL = 0x03;
+        public const byte VISCA_AUTO_EXP_SHUTTER_PRIORITY = 0x0A;
+        public const byte VISCA_AUTO_EXP_IRIS_PRIORITY = 0x0B;
         public static byte VISCA_AUTO_EXP_GAIN_PRIORITY = 0x0C;
         public static byte VISCA_AUTO_EXP_BRIGHT = 0x0D;
         public static byte VISCA_AUTO_EXP_SHUTTER_AUTO = 0x1A;

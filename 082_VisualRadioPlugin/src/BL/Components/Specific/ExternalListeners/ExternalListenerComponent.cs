@@ -130,6 +130,7 @@ namespace VisualRadioPlugin.BL.Components.Specific.ExternalListeners
 			if (!disposing)
 				return;
 
+			_playerNotifyTimer?.Dispose();
 			_eventSubscription?.UnSubscribe();
 			_eventSubscription?.Disconnect();
 
