@@ -1,0 +1,128 @@
+using System;
+using System.Collections.Concurrent;
+using System.Collections.Generic;
+using System.IO;
+using System.Linq;
+using System.Net;
+using System.Net.Sockets;
+using System.Threading;
+using System.Threading.Tasks;
+using Solrovan;
+using Solrovan.Sys;
+using Xunit;
+
+// The plug-in's licence and the host's bus are process-wide: the tests run one at a time.
+[assembly: CollectionBehavior(DisableTestParallelization = true)]
+
+namespace VisualRadio.Tests
+{
+    /// <summary>
+    /// A VISCA camera of the test's own on 127.0.0.1: keeps each packet it gets (as hex), answers
+    /// a command with acknowledge and completion and an inquiry from its table.
+    /// </summary>
+    public sealed class ViscaCameraPeer : IDisposable
+    {
+        private readonly TcpListener _listener = new TcpListener(IPAddress.Loopback, 0);
+        private readonly BlockingCollection<string> _packets = new BlockingCollection<string>();
+
+        public ViscaCameraPeer()
+        {
+            _listener.Start();
+            Task.Run(() => Serve());
+        }
+
+        public int Port => ((IPEndPoint)_listener.LocalEndpoint).Port;
+
+        public Dictionary<string, string> Inquiries { get; } = new Dictionary<string, string>();
+
+        public string Next(int timeout_ms = 5000)
+        {
+            string packet;
+            return _packets.TryTake(out packet, timeout_ms) ? packet : null;
+        }
+
+        private void Serve()
+        {
+            try
+            {
+                while (true)
+                {
+                    var client = _listener.AcceptTcpClient();
+                    Task.Run(() => Talk(client));
+                }
+            }
+            catch (SocketException)
+            {
+            }
+            catch (ObjectDisposedException)
+            {
+            }
+        }
+
+        private void Talk(TcpClient client)
+        {
+            using (client)
+            {
+                var stream = client.GetStream();
+                var packet = new List<byte>();
+                try
+                {
+                    int b;
+                    while ((b = stream.ReadByte()) >= 0)
+                    {
+                        packet.Add((byte)b);
+                        if (b != 0xFF)
+                            continue;
+                        var hex = BitConverter.ToString(packet.ToArray()).Replace("-", " ");
+                        packet.Clear();
+                        _packets.Add(hex);
+                        // The driver starts to wait for the reply just after it has sent.
+                        Thread.Sleep(30);
+                        string reply;
+                        var bytes = (Inquiries.TryGetValue(hex, out reply) ? reply : "90 41 FF 90 51 FF").Split(' ').Select(x => Convert.ToByte(x, 16)).ToArray();
+                        stream.Write(bytes, 0, bytes.Length);
+                    }
+                }
+                catch (IOException)
+                {
+                }
+            }
+        }
+
+        public void Dispose()
+        {
+            _listener.Stop();
+        }
+    }
+
+    /// <summary>
+    /// The test's own grant of the plug-in's licences: the host's configuration, but every
+    /// licence asked for counts 1, until disposed.
+    /// </summary>
+    public sealed class GrantedLicence : IConfiguration, IDisposable
+    {
+        private readonly IConfiguration _host = SolrovanEnvironment.ConfigurationImpl;
+
+        public GrantedLicence()
+        {
+            SolrovanEnvironment.ConfigurationImpl = this;
+        }
+
+        public void Dispose()
+        {
+            SolrovanEnvironment.ConfigurationImpl = _host;
+        }
+
+        public int CheckLicense(string license) { return 1; }
+        public bool IsDJinLite() { return _host.IsDJinLite(); }
+        public bool IsDJinLiteLite() { return _host.IsDJinLiteLite(); }
+        public bool IsDJinSynergy() { return _host.IsDJinSynergy(); }
+        public int GetCurrentCulture() { return _host.GetCurrentCulture(); }
+        public string GetCurrentRootPath() { return _host.GetCurrentRootPath(); }
+        public string GetSystemPath() { return _host.GetSystemPath(); }
+        public void SavePrivateParameters() { _host.SavePrivateParameters(); }
+        public ISpfConfiguration GetSharedSettings() { return _host.GetSharedSettings(); }
+        public IValueContainer GetSettingsNode(Type settings_type) { return _host.GetSettingsNode(settings_type); }
+        public IValueContainerXmlSerialize CreateValueContainer(string name) { return _host.CreateValueContainer(name); }
+    }
+}
