@@ -12,6 +12,18 @@ namespace WpfUtils.Windows.BaseViewModels
     {
         public abstract string WindowTitle { get; set; }
 
+        // Declared before CurrentWindow: Mono finds the base method of an override by reading the
+        // base's methods in order, and reading CurrentWindow's fails where WPF is absent.
+        public void Dispose()
+        {
+            Dispose(true);
+            GC.SuppressFinalize(this);
+        }
+
+        protected virtual void Dispose(bool disposing)
+        {
+        }
+
         // Kept as object: a field of WPF's Window type stops the class from loading where WPF is
         // absent (Mono), and with it every view model.
         private object _currentWindow;
@@ -23,15 +35,5 @@ namespace WpfUtils.Windows.BaseViewModels
         }
 
         public IntPtr ParentWindow { get; set; }
-
-        public void Dispose()
-        {
-            Dispose(true);
-            GC.SuppressFinalize(this);
-        }
-
-        protected virtual void Dispose(bool disposing)
-        {
-        }
     }
 }
