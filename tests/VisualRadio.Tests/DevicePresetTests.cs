@@ -1,8 +1,6 @@
 using System;
-using System.IO;
 using System.Linq;
 using Host;
-using Newtonsoft.Json;
 using VisualRadioPlugin;
 using VisualRadioPlugin.BL.Components.Common.Events;
 using VisualRadioPlugin.BL.Components.Specific.Scenes.Events;
@@ -23,8 +21,6 @@ namespace VisualRadio.Tests
     /// </summary>
     public class DevicePresetTests
     {
-        private static readonly string SampleConfig = Path.Combine(AppDomain.CurrentDomain.BaseDirectory, "..", "..", "..", "..", "..", "samples", "visualradio.cfg");
-
         private static DevicePresetConfig Preset(int id, int pan)
         {
             return new DevicePresetConfig { Id = id, Preset = new ViscaPreset { PanSpeed = 24, TiltSpeed = 20, PanPosition = pan, FocusAuto = true, WhiteBalanceType = CameraWhiteBalanceType.Auto } };
@@ -46,11 +42,6 @@ namespace VisualRadio.Tests
         [Fact]
         public void SceneChangeSendsTheDefaultPresetAndEachSwitchToTheSourceAPresetOtherThanItsLast()
         {
-            var dir = Path.Combine(Path.GetTempPath(), "visualradio-" + Guid.NewGuid().ToString("N"));
-            var config_dir = Path.Combine(dir, "PluginConfigs", "VisualRadioConfig");
-            Directory.CreateDirectory(config_dir);
-            Directory.CreateDirectory(Path.Combine(dir, "SYSTEM"));
-            File.Copy(SampleConfig, Path.Combine(dir, "visualradio.cfg"));
             using (var camera = new ViscaCameraPeer())
             {
                 var device = new DeviceConfig
@@ -62,44 +53,37 @@ namespace VisualRadio.Tests
                 var source = new SceneSourceConfig { Id = 10, Name = "Host", Type = SceneSourceType.Camera, VideoSourceId = 5, DeviceId = 1, DeviceDefaultPresetId = 1 };
                 source.DevicePresets.Add(new DevicePreset { PresetId = 2, ActivateLogicType = DevicePresetActivateLogicType.WithCurrentSceneSource });
                 source.DevicePresets.Add(new DevicePreset { PresetId = 3, ActivateLogicType = DevicePresetActivateLogicType.WithCurrentSceneSource });
-                File.WriteAllText(Path.Combine(config_dir, "PluginConfig.json"), JsonConvert.SerializeObject(new PluginConfig
+                using (var folder = new SampleFolder(new PluginConfig
                 {
                     ConfigVersion = "1",
                     Mixers = { new MixerConfig { Id = 1, Name = "vMix", MixerType = MixerType.Vmix, IpAddress = "127.0.0.1", Sources = { new VideoSourceConfig { Id = 5, Name = "Camera 1" } } } },
                     Devices = { device },
                     Scenes = { new SceneConfig { Id = 7, Name = "Studio", MixerId = 1, Sources = { source } } }
-                }));
-                try
+                }))
+                using (var host = new PluginHost())
                 {
-                    using (var host = new PluginHost())
+                    host.Load(folder.HostConfig);
+                    Assert.Empty(host.Errors);
+                    var plugin = (VisualRadioScenePlugin)host.Plugins.Single().Plugin;
+
+                    // The host's "not licensed": the scene isn't loaded and the camera hears nothing.
+                    plugin.EventManager.FireEvent(new ChangeSceneRequestCommonEvent(this, Guid.NewGuid(), 7));
+                    Assert.Null(camera.Next(500));
+
+                    using (new GrantedLicence())
                     {
-                        host.Load(Path.Combine(dir, "visualradio.cfg"));
-                        Assert.Empty(host.Errors);
-                        var plugin = (VisualRadioScenePlugin)host.Plugins.Single().Plugin;
-
-                        // The host's "not licensed": the scene isn't loaded and the camera hears nothing.
                         plugin.EventManager.FireEvent(new ChangeSceneRequestCommonEvent(this, Guid.NewGuid(), 7));
-                        Assert.Null(camera.Next(500));
+                        Assert.Equal("81 01 06 02 18 14 00 01 00 00 00 00 00 00 FF", NextPanTilt(camera));
 
-                        using (new GrantedLicence())
-                        {
-                            plugin.EventManager.FireEvent(new ChangeSceneRequestCommonEvent(this, Guid.NewGuid(), 7));
-                            Assert.Equal("81 01 06 02 18 14 00 01 00 00 00 00 00 00 FF", NextPanTilt(camera));
-
-                            // The new scene starts in auto mode, which puts its one source on air: one
-                            // of the source's presets. Switched to by hand, the source takes the other.
-                            var first = NextPanTilt(camera);
-                            plugin.EventManager.FireEvent(new SceneStateChangeEvent(this, LocalEventType.Request, Guid.NewGuid(), "AutoMode", false));
-                            plugin.EventManager.FireEvent(new SceneActionEvent(this, LocalEventType.Request, Guid.NewGuid(), SceneRequestActionType.ChangeActiveSource, 10));
-                            var second = NextPanTilt(camera);
-                            Assert.Equal(new[] { "81 01 06 02 18 14 00 02 00 00 00 00 00 00 FF", "81 01 06 02 18 14 00 03 00 00 00 00 00 00 FF" },
-                                new[] { first, second }.OrderBy(x => x));
-                        }
+                        // The new scene starts in auto mode, which puts its one source on air: one
+                        // of the source's presets. Switched to by hand, the source takes the other.
+                        var first = NextPanTilt(camera);
+                        plugin.EventManager.FireEvent(new SceneStateChangeEvent(this, LocalEventType.Request, Guid.NewGuid(), "AutoMode", false));
+                        plugin.EventManager.FireEvent(new SceneActionEvent(this, LocalEventType.Request, Guid.NewGuid(), SceneRequestActionType.ChangeActiveSource, 10));
+                        var second = NextPanTilt(camera);
+                        Assert.Equal(new[] { "81 01 06 02 18 14 00 02 00 00 00 00 00 00 FF", "81 01 06 02 18 14 00 03 00 00 00 00 00 00 FF" },
+                            new[] { first, second }.OrderBy(x => x));
                     }
-                }
-                finally
-                {
-                    Directory.Delete(dir, true);
                 }
             }
         }

@@ -7,8 +7,10 @@ using System.Net;
 using System.Net.Sockets;
 using System.Threading;
 using System.Threading.Tasks;
+using Newtonsoft.Json;
 using Solrovan;
 using Solrovan.Sys;
+using VisualRadioPlugin.BL.Models;
 using Xunit;
 
 // The plug-in's licence and the host's bus are process-wide: the tests run one at a time.
@@ -124,5 +126,32 @@ namespace VisualRadio.Tests
         public ISpfConfiguration GetSharedSettings() { return _host.GetSharedSettings(); }
         public IValueContainer GetSettingsNode(Type settings_type) { return _host.GetSettingsNode(settings_type); }
         public IValueContainerXmlSerialize CreateValueContainer(string name) { return _host.CreateValueContainer(name); }
+    }
+
+    /// <summary>
+    /// samples/visualradio.cfg in a folder of the test's own, with the plug-in's config file
+    /// (PluginConfigs/VisualRadioConfig/PluginConfig.json) beside its SYSTEM folder; deleted when
+    /// disposed.
+    /// </summary>
+    public sealed class SampleFolder : IDisposable
+    {
+        private static readonly string SampleConfig = Path.Combine(AppDomain.CurrentDomain.BaseDirectory, "..", "..", "..", "..", "..", "samples", "visualradio.cfg");
+        private readonly string _dir = Path.Combine(Path.GetTempPath(), "visualradio-" + Guid.NewGuid().ToString("N"));
+
+        public SampleFolder(PluginConfig config)
+        {
+            var config_dir = Path.Combine(_dir, "PluginConfigs", "VisualRadioConfig");
+            Directory.CreateDirectory(config_dir);
+            Directory.CreateDirectory(Path.Combine(_dir, "SYSTEM"));
+            File.Copy(SampleConfig, HostConfig);
+            File.WriteAllText(Path.Combine(config_dir, "PluginConfig.json"), JsonConvert.SerializeObject(config));
+        }
+
+        public string HostConfig => Path.Combine(_dir, "visualradio.cfg");
+
+        public void Dispose()
+        {
+            Directory.Delete(_dir, true);
+        }
     }
 }

@@ -162,11 +162,29 @@ namespace VisualRadioPlugin.Properties {
         }
 
         /// <summary>
+        ///   Looks up a localized string similar to Delete mixer?.
+        /// </summary>
+        public static string DeleteMixerQuestion {
+            get {
+                return ResourceManager.GetString("DeleteMixerQuestion", resourceCulture);
+            }
+        }
+
+        /// <summary>
         ///   Looks up a localized string similar to Delete preset?.
         /// </summary>
         public static string DeletePresetQuestion {
             get {
                 return ResourceManager.GetString("DeletePresetQuestion", resourceCulture);
+            }
+        }
+
+        /// <summary>
+        ///   Looks up a localized string similar to Delete scene?.
+        /// </summary>
+        public static string DeleteSceneQuestion {
+            get {
+                return ResourceManager.GetString("DeleteSceneQuestion", resourceCulture);
             }
         }
 
@@ -315,11 +333,38 @@ namespace VisualRadioPlugin.Properties {
         }
 
         /// <summary>
+        ///   Looks up a localized string similar to New condition.
+        /// </summary>
+        public static string NewCondition {
+            get {
+                return ResourceManager.GetString("NewCondition", resourceCulture);
+            }
+        }
+
+        /// <summary>
         ///   Looks up a localized string similar to New detector.
         /// </summary>
         public static string NewDetector {
             get {
                 return ResourceManager.GetString("NewDetector", resourceCulture);
+            }
+        }
+
+        /// <summary>
+        ///   Looks up a localized string similar to New mixer.
+        /// </summary>
+        public static string NewMixer {
+            get {
+                return ResourceManager.GetString("NewMixer", resourceCulture);
+            }
+        }
+
+        /// <summary>
+        ///   Looks up a localized string similar to New scene.
+        /// </summary>
+        public static string NewScene {
+            get {
+                return ResourceManager.GetString("NewScene", resourceCulture);
             }
         }
 
@@ -752,6 +797,15 @@ namespace VisualRadioPlugin.Properties {
         public static string VideoMixers {
             get {
                 return ResourceManager.GetString("VideoMixers", resourceCulture);
+            }
+        }
+
+        /// <summary>
+        ///   Looks up a localized string similar to VisualRadio settings.
+        /// </summary>
+        public static string VisualRadioSettings {
+            get {
+                return ResourceManager.GetString("VisualRadioSettings", resourceCulture);
             }
         }
 

@@ -55,6 +55,33 @@ namespace VisualRadioPlugin.BL.Models.Configs.DeviceConfigs
         }
 
         /// <summary>
+        /// A copy to edit the connection on: the same presets, no subscribers.
+        /// </summary>
+        public DeviceConfig CloneConfig()
+        {
+            return new DeviceConfig
+            {
+                Id = Id,
+                Name = Name,
+                ProtocolType = ProtocolType,
+                IpAddress = IpAddress,
+                Port = Port,
+                CameraId = CameraId,
+                ErrorLog = ErrorLog,
+                Presets = Presets
+            };
+        }
+
+        /// <summary>
+        /// True when the name and the connection are the same.
+        /// </summary>
+        public bool EqualConfig(DeviceConfig config)
+        {
+            return Name == config.Name && ProtocolType == config.ProtocolType && IpAddress == config.IpAddress &&
+                   Port == config.Port && CameraId == config.CameraId && ErrorLog == config.ErrorLog;
+        }
+
+        /// <summary>
         /// Equal for configs that reach the same camera the same way.
         /// </summary>
         public int GetConnectionHashCode()

@@ -13,5 +13,15 @@ namespace VisualRadioPlugin.BL.Models.Configs.DeviceConfigs
         public string PresetJson { get; set; }
 
         public BaseDevicePreset Preset { get; set; }
+
+        /// <summary>
+        /// The name lists show: the driver preset's, else the config's.
+        /// </summary>
+        public string NameView => Preset?.Name ?? Name;
+
+        public void ManualFirePropertyChanged(string property_name)
+        {
+            OnPropertyChanged(property_name);
+        }
     }
 }

@@ -2,6 +2,7 @@ using System;
 using System.Collections.ObjectModel;
 using System.Linq;
 using VisualRadioPlugin.BL.Models;
+using VisualRadioPlugin.BL.Models.Configs.ExternalCommands.Actions;
 using VisualRadioPlugin.BL.Models.Configs.ExternalCommands.Conditions;
 using VisualRadioPlugin.ViewModels.Dialogs.CommonDialogs.Tabs.ExternalViewModels.Dialogs;
 using WpfUtils.Windows.BaseViewModels.Dialogs;

@@ -1,0 +1,12 @@
+using WpfUtils.Windows.BaseViews;
+
+namespace VisualRadioPlugin.Views
+{
+    public partial class DeviceConnectionEditDialogView : BaseView
+    {
+        public DeviceConnectionEditDialogView() : base(null)
+        {
+            InitializeComponent();
+        }
+    }
+}
