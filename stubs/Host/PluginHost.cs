@@ -37,11 +37,12 @@ namespace Host
             EventManager.Implementation = Bus;
             DebugLog.Implementation = D23Environment.DebugLogImpl;
             MainThreadContext = SynchronizationContext.Current ?? new SynchronizationContext();
+            MdbEngine = new HostMdbEngine(this);
             HostFacades.Install(this);
         }
 
         public ValueNode Settings { get; private set; }
-        public HostMdbEngine MdbEngine { get; } = new HostMdbEngine();
+        public HostMdbEngine MdbEngine { get; }
         public EventBus Bus { get; private set; }
         public string RootPath { get; private set; } = AppDomain.CurrentDomain.BaseDirectory;
 
@@ -61,6 +62,12 @@ namespace Host
         /// Actions offered at each extension point, by point name.
         /// </summary>
         public Dictionary<string, List<IAction>> Actions { get; } = new Dictionary<string, List<IAction>>();
+
+        /// <summary>
+        /// The menus of the main window and their actions, by title: each extension point's, and
+        /// the main menu's sub-menus ("Service", "Extenders").
+        /// </summary>
+        public Dictionary<string, List<IAction>> Menus { get; } = new Dictionary<string, List<IAction>>();
 
         /// <summary>
         /// The extenders created for each extension point, by point name.
@@ -269,7 +276,14 @@ namespace Host
                 {
                     try
                     {
-                        actions.AddRange(HostMenus.ActionsOf(extender, name));
+                        var menus = HostMenus.ActionsOf(extender, name);
+                        actions.AddRange(menus.Select(m => m.Value).GroupBy(a => a.Info.UID).Select(g => g.First()));
+                        foreach (var menu in menus)
+                        {
+                            if (!Menus.ContainsKey(menu.Key))
+                                Menus[menu.Key] = new List<IAction>();
+                            Menus[menu.Key].Add(menu.Value);
+                        }
                     }
                     catch (Exception ex)
                     {
