@@ -1,8 +1,13 @@
 // Stand-in for the native host's media database engine: no database runs here. Connection
 // strings come from the host config ("database <DB_STR_TYPE> <connection string>"); new media
-// elements are made in memory and kept when inserted, and their properties dialog takes them as
-// they are; lookups and requests find nothing; the data tree table is kept in memory.
+// elements are made in memory and kept when inserted (an element without an id gets the next
+// one), and found by id; their properties dialog is HostItemProperties; other lookups and
+// requests find nothing; the data tree table is kept in memory. The category browser asks the
+// user for a media type and categories.
+using System;
 using System.Collections.Generic;
+using System.Linq;
+using System.Windows.Forms;
 using Solrovan;
 using Solrovan.Sys;
 
@@ -10,13 +15,24 @@ namespace Host
 {
     public class HostMdbEngine : IMdbEngine
     {
+        private readonly PluginHost _host;
+
+        public HostMdbEngine(PluginHost host)
+        {
+            _host = host;
+        }
+
         public readonly Dictionary<DB_STR_TYPE, string> ConnectionStrings = new Dictionary<DB_STR_TYPE, string>();
 
         public bool TurnedOn => false;
         public bool IsConnected => false;
 
         public bool PlayDbItem(int gui_owner_hwnd, int db_id) { return false; }
-        public bool EditDbItem(int gui_owner_hwnd, int db_id) { return false; }
+        public bool EditDbItem(int gui_owner_hwnd, int db_id)
+        {
+            var elem = MdbGetById((uint)db_id);
+            return elem != null && EditMediaElemProp(gui_owner_hwnd, elem);
+        }
 
         public bool BrowseForDbItems(int gui_owner_hwnd, MediaType type, out int[] dst_array)
         {
@@ -26,12 +42,26 @@ namespace Host
 
         public bool BrowseForDbCategories(int gui_owner_hwnd, MediaType default_type, ref MediaType selected_type, ref string[] dst_array)
         {
-            return false;
+            return BrowseForDbCategories(gui_owner_hwnd, BrowseDbFlags.BrUnknown, default_type, ref selected_type, dst_array, ref dst_array);
         }
 
+        /// <summary>
+        /// The native browser showed the database's category tree; here the user types the media
+        /// type (a name or number) and the categories, separated by ';'. The given type and
+        /// categories are offered; an unknown type counts as a cancel.
+        /// </summary>
         public bool BrowseForDbCategories(int gui_owner_hwnd, BrowseDbFlags flags, MediaType default_type, ref MediaType selected_type, string[] default_array, ref string[] dst_array)
         {
-            return false;
+            var type = selected_type != MediaType.eUndefined ? selected_type : default_type;
+            var text = HostInputBox.Ask(Control.FromHandle(new IntPtr(gui_owner_hwnd)), "Categories", "Media type and categories (e.g. eMusic Rock;Pop):",
+                (type != MediaType.eUndefined ? type + " " : "") + string.Join(";", default_array ?? new string[0]));
+            var words = text?.Trim().Split(new[] { ' ' }, 2);
+            MediaType typed;
+            if (words == null || !Enum.TryParse(words[0], true, out typed))
+                return false;
+            selected_type = typed;
+            dst_array = words.Length < 2 ? new string[0] : words[1].Split(';').Select(c => c.Trim()).Where(c => c.Length > 0).ToArray();
+            return true;
         }
 
         public string GetDbConnectionString(DB_STR_TYPE db_str_type)
@@ -41,14 +71,23 @@ namespace Host
         }
 
         public IMediaElem CreateNewMediaElem() { return new HostMediaElem(); }
-        public bool EditMediaElemProp(int gui_owner_hwnd, IMediaElem elem) { return true; }
+        public bool EditMediaElemProp(int gui_owner_hwnd, IMediaElem elem) { return HostItemProperties.Show(_host, Control.FromHandle(new IntPtr(gui_owner_hwnd)), elem); }
         public IMediaElem CreateMediaElemFromFile(string file_name) { return new HostMediaElem { FileName = file_name }; }
-        public IMediaElem MdbGetById(uint id) { return null; }
+        public IMediaElem MdbGetById(uint id) { lock (Inserted) return Inserted.LastOrDefault(e => e.DbId == id); }
         /// <summary>
         /// The media elements inserted, in order (no database keeps them).
         /// </summary>
         public readonly List<IMediaElem> Inserted = new List<IMediaElem>();
-        public IMediaElem MdbInsert(IMediaElem source) { lock (Inserted) Inserted.Add(source); return source; }
+        public IMediaElem MdbInsert(IMediaElem source)
+        {
+            lock (Inserted)
+            {
+                if (source.DbId == 0)
+                    source.DbId = Inserted.Select(e => e.DbId).DefaultIfEmpty(0u).Max() + 1;
+                Inserted.Add(source);
+            }
+            return source;
+        }
         public IMediaElem FindElemByDbId(uint db_id) { return null; }
         public uint FindElemIdByIdNumber(string ib_number, uint? version, MediaType type) { return 0; }
         public List<uint> GetIdsByRequest(string req) { return new List<uint>(); }

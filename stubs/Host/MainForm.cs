@@ -1,6 +1,6 @@
-// Stand-in for the native host's main window: a menu of the extension points' actions and a
+// Stand-in for the native host's main window: menus of the extension points' actions and a
 // tab for each window plug-in and each settings page; a text file import through the media
-// database import's preprocessors.
+// database import's preprocessors; a media item's properties dialog.
 using System;
 using System.IO;
 using System.Linq;
@@ -23,7 +23,7 @@ namespace Host
             Width = 1024;
             Height = 700;
             var menu = new MenuStrip();
-            foreach (var point in host.Actions)
+            foreach (var point in host.Menus)
             {
                 var item = new ToolStripMenuItem(point.Key);
                 foreach (var action in point.Value)
@@ -35,6 +35,8 @@ namespace Host
                 import.DropDownItems.Add(new ToolStripMenuItem(point + "...", null, (s, e) => ImportFile(point)));
             if (import.DropDownItems.Count > 0)
                 menu.Items.Add(import);
+            if (host.ExtenderSets.ContainsKey("ElemProperties") || host.ExtenderSets.ContainsKey("MediaElemFields"))
+                menu.Items.Add(new ToolStripMenuItem("Media item", null, new ToolStripMenuItem("Properties...", null, (s, e) => ShowItem())));
             MainMenuStrip = menu;
             Controls.Add(_tabs);
             Controls.Add(menu);
@@ -116,6 +118,21 @@ namespace Host
             {
                 MessageBox.Show(this, ex.GetBaseException().Message, action.Info.Title);
             }
+        }
+
+        /// <summary>
+        /// The properties dialog of the media item whose id the user types.
+        /// </summary>
+        private void ShowItem()
+        {
+            var id = HostInputBox.Ask(this, "Media item", "Media item id:", "");
+            uint db_id;
+            if (id == null)
+                return;
+            if (!uint.TryParse(id, out db_id) || _host.MdbEngine.MdbGetById(db_id) == null)
+                MessageBox.Show(this, "No media item '" + id + "'.", "Media item");
+            else
+                _host.MdbEngine.EditDbItem((int)Handle, (int)db_id);
         }
 
         /// <summary>
