@@ -15,13 +15,6 @@ namespace Host
 {
     public class HostMdbEngine : IMdbEngine
     {
-        private readonly PluginHost _host;
-
-        public HostMdbEngine(PluginHost host)
-        {
-            _host = host;
-        }
-
         public readonly Dictionary<DB_STR_TYPE, string> ConnectionStrings = new Dictionary<DB_STR_TYPE, string>();
 
         public bool TurnedOn => false;
@@ -71,7 +64,7 @@ namespace Host
         }
 
         public IMediaElem CreateNewMediaElem() { return new HostMediaElem(); }
-        public bool EditMediaElemProp(int gui_owner_hwnd, IMediaElem elem) { return HostItemProperties.Show(_host, Control.FromHandle(new IntPtr(gui_owner_hwnd)), elem); }
+        public bool EditMediaElemProp(int gui_owner_hwnd, IMediaElem elem) { return HostItemProperties.Show((PluginHost)SolrovanEnvironment.PluginManagerImpl, Control.FromHandle(new IntPtr(gui_owner_hwnd)), elem); }
         public IMediaElem CreateMediaElemFromFile(string file_name) { return new HostMediaElem { FileName = file_name }; }
         public IMediaElem MdbGetById(uint id) { lock (Inserted) return Inserted.LastOrDefault(e => e.DbId == id); }
         /// <summary>

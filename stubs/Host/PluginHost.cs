@@ -37,12 +37,11 @@ namespace Host
             EventManager.Implementation = Bus;
             DebugLog.Implementation = D23Environment.DebugLogImpl;
             MainThreadContext = SynchronizationContext.Current ?? new SynchronizationContext();
-            MdbEngine = new HostMdbEngine(this);
             HostFacades.Install(this);
         }
 
         public ValueNode Settings { get; private set; }
-        public HostMdbEngine MdbEngine { get; }
+        public HostMdbEngine MdbEngine { get; } = new HostMdbEngine();
         public EventBus Bus { get; private set; }
         public string RootPath { get; private set; } = AppDomain.CurrentDomain.BaseDirectory;
 
