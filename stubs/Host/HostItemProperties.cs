@@ -1,6 +1,7 @@
 // Stand-in for the native host's media item properties dialog: a tab for each "ElemProperties"
 // page, created for the dialog and given the item, and a tab of the item's values from the
 // "MediaElemFields" providers. OK checks and takes each page's values, then the providers save.
+using System;
 using System.Collections.Generic;
 using System.Linq;
 using System.Windows.Forms;
@@ -40,8 +41,19 @@ namespace Host
                 {
                     var tab = new TabPage(page.PageName ?? page.PageId);
                     tabs.TabPages.Add(tab);
-                    // The native dialog gave its pages a window handle.
-                    if (!page.CreateChildWnd((int)tab.Handle))
+                    // The native dialog gave its pages a window handle. A page that can't be
+                    // created (e.g. WPF under Mono) stays an empty tab.
+                    bool created;
+                    try
+                    {
+                        created = page.CreateChildWnd((int)tab.Handle);
+                    }
+                    catch (Exception ex)
+                    {
+                        host.Errors.Add($"ElemProperties: {page.GetType().FullName}: {ex.GetBaseException().Message}");
+                        created = false;
+                    }
+                    if (!created)
                     {
                         tab.Text += " (failed)";
                         pages.Remove(page);
