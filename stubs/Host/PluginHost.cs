@@ -64,6 +64,12 @@ namespace Host
         public Dictionary<string, List<IAction>> Actions { get; } = new Dictionary<string, List<IAction>>();
 
         /// <summary>
+        /// The menus of the main window and their actions, by title: each extension point's, and
+        /// the main menu's sub-menus ("Service", "Extenders").
+        /// </summary>
+        public Dictionary<string, List<IAction>> Menus { get; } = new Dictionary<string, List<IAction>>();
+
+        /// <summary>
         /// The extenders created for each extension point, by point name.
         /// </summary>
         public Dictionary<string, IExtenderSet> ExtenderSets { get; } = new Dictionary<string, IExtenderSet>();
@@ -271,7 +277,14 @@ namespace Host
                 {
                     try
                     {
-                        actions.AddRange(HostMenus.ActionsOf(extender, name));
+                        var menus = HostMenus.ActionsOf(extender, name);
+                        actions.AddRange(menus.Select(m => m.Value).GroupBy(a => a.Info.UID).Select(g => g.First()));
+                        foreach (var menu in menus)
+                        {
+                            if (!Menus.ContainsKey(menu.Key))
+                                Menus[menu.Key] = new List<IAction>();
+                            Menus[menu.Key].Add(menu.Value);
+                        }
                     }
                     catch (Exception ex)
                     {
