@@ -37,6 +37,12 @@ namespace Wintellect.PowerCollections
 
         public void CopyTo(T[] array, int arrayIndex) => items.CopyTo(array, arrayIndex);
 
+        public void ForEach(Action<T> action)
+        {
+            foreach (T item in items)
+                action(item);
+        }
+
         public IEnumerator<T> GetEnumerator() => items.GetEnumerator();
 
         IEnumerator IEnumerable.GetEnumerator() => GetEnumerator();
