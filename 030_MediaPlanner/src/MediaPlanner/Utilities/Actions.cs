@@ -90,10 +90,42 @@ namespace MediaPlanner.Utilities
 
         EditTariffScale = 59,
 
-        /// <summary>
-        /// Highest value in use; the next new action would take 61.
-        /// </summary>
-        Settings = 60
+        Settings = 60,
 
+        MediaplanChange = 61,
+        Delete = 62,
+
+        /// <summary>
+        /// Highest value in use; the next new action would take 64.
+        /// </summary>
+        Posting = 63,
+
+        // The names the media planner's windows log under for the actions above.
+        Login = LoginUser,
+        ChangeUser = ChangeLoggedUser,
+        DeleteCovenantee = DeleteContractor,
+        MediaplanDelete = DeleteMediaplan,
+        MediaplanChangeStatus = ChangeStatus,
+        MEDIAPLAN_CHANGE_STATUS = ChangeStatus,
+        MEDIAPLAN_UPDATE = MediaplanChange,
+        Update = MediaplanChange,
+        ChangeTotalCostWithoutDiscounts = ChangeCost,
+        PaymentDelete = DeletePayment,
+        Add = AddSpot,
+        AddSpotToGrid = AddSpot,
+        ADD_SPOT_TO_ADVERTISING_SCHEDULE = AddSpot,
+        RemoveSpotFromGrid = DeleteSpot,
+        REMOVE_SPOT_FROM_ADVERTISING_SCHEDULE = DeleteSpot,
+        ReplaceTrailers = SpotsReplaced,
+        ChangesSpots = SpotsReplaced,
+        MoveSpotOnGrid = MoveSpot,
+        MOVE_SPOT_IN_ADVERTISING_SCHEDULE = MoveSpot,
+        MediaPlanMakeVersion = MakeVersion,
+        MediaPlanChangeVersion = DeleteVersion,
+        CopyMediaplan = CopyMediaPlan,
+        TransformMediaplan = TransformMediaPlan,
+        ExtractMediaPlanSchedules = ExtractScheduleFromMediaPlan,
+        EditMediaPlanSchedules = EditSchedulesInMediaplan,
+        Change_settings = Settings
     }
 }
