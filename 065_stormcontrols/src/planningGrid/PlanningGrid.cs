@@ -114,6 +114,13 @@ namespace storm.controls.planningGrid
 			return new CellLocation(rowMapping[location.Row], columnMapping[location.Column]);
 		}
 
+		/// <summary>True where a shown cell (counted as ActiveCell counts) is a block the plan shows.</summary>
+		public bool IsVisibleExternalLocation(CellLocation location)
+		{
+			CellLocation real = GetRealLocation(location);
+			return real != CellLocation.Empty && mediaPlan.IsVisible(real.Row, real.Column);
+		}
+
 		/// <summary>
 		/// Reads the plan's shown rows and columns and its cells again. The active cell and the
 		/// selection stay on the same blocks where these are still shown; ActiveCellChanged is not
