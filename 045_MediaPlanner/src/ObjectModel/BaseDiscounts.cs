@@ -59,6 +59,11 @@ namespace MediaPlanner.ObjectModel
         /// <summary>
         /// Пользовательская скидка, не зависит от учета объема
         /// </summary>
-        CustomSpotDiscount = 1001
+        CustomSpotDiscount = 1001,
+
+        /// <summary>
+        /// The custom discounts a spot lists by id, as the cost calculation names them.
+        /// </summary>
+        AutoCompilationDiscount = CustomSpotDiscount
     }
 }

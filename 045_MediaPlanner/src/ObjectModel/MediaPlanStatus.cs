@@ -38,7 +38,18 @@ namespace MediaPlanner.ObjectModel
         /// <summary>
         /// Закрытый (отменен)
         /// </summary>
-        Closed
+        Closed,
+
+        /// <summary>
+        /// The names callers give the status from which a plan has its second version (the
+        /// version selector shows from Reserved on).
+        /// </summary>
+        Confirmed = Reserved,
+        StateSigned = Reserved,
+        Frozen_Released = Reserved,
+        Worked = Reserved,
+
+        OnAir = ToAir
     }
 
     /// <summary>
@@ -54,7 +65,27 @@ namespace MediaPlanner.ObjectModel
         /// <summary>
         /// Мультилокальный
         /// </summary>
-        MultiLocal
+        MultiLocal,
+
+        /// <summary>
+        /// A plan of federal spots.
+        /// </summary>
+        Federal,
+
+        /// <summary>
+        /// A plan whose spots cannot be replaced.
+        /// </summary>
+        Metronew,
+
+        Fed = Federal,
+
+        /// <summary>
+        /// The names callers give a plan on one schedule; its players and profiles are linked
+        /// (the card shows that page for Local only).
+        /// </summary>
+        SingleLocal = Local,
+        OneSchedule = Local,
+        Network = Local
     }
 
     /// <summary>

@@ -10,6 +10,19 @@ namespace MediaPlanner.ObjectModel
         FirstInBlock,
         SecondInBlock,
         ThirdInBlock,
-        LastInBlock
+        LastInBlock,
+
+        /// <summary>
+        /// No placement, the value read where the database gives none.
+        /// </summary>
+        Undefined = Unbound,
+        Withinbreak = Unbound,
+        BeforeFirstProductAfterLastProduct = Unbound,
+
+        /// <summary>
+        /// The first of the fixed positions in a block (first to last), which may clash.
+        /// </summary>
+        Static = FirstInBlock,
+        AnotherBlock = FirstInBlock
     }
 }
