@@ -288,7 +288,7 @@ namespace MediaPlanner
                 {
                     // Errors are reported and swallowed. The task then yields null, not an
                     // exception.
-                    component.SendMessage(TError.TR_MSG_ERROR, e.Message);
+                    component.SendMessage((int)Solrovan.Sys.EVT_LOG_TYPE.EVT_ERROR, e.Message);
                 }
 
                 return null;
@@ -533,7 +533,7 @@ namespace MediaPlanner
 					}
 					catch(Exception in_ex)
 					{
-						Component.SendMessage(TError.TR_MSG_ERROR, $"Can`t create temporary block. Message: {in_ex.Message}");
+						Component.SendMessage((int)Solrovan.Sys.EVT_LOG_TYPE.EVT_ERROR, $"Can`t create temporary block. Message: {in_ex.Message}");
 					}
 				}
 
@@ -1003,7 +1003,7 @@ namespace MediaPlanner
                 // day's list.
                 if (block.DayOffset.Days >= 1)
                 {
-                    component.CallbackTable.SendMessage(TError.TR_MSG_ERROR, string.Format("Clock {0} crosses day boundary at {1}", block.Clock.Name, date.ToShortDateString()));
+                    component.CallbackTable.SendMessage(Solrovan.Sys.EVT_LOG_TYPE.EVT_ERROR, string.Format("Clock {0} crosses day boundary at {1}", block.Clock.Name, date.ToShortDateString()));
                 }
                 else list.Add(block);
             }
@@ -1378,7 +1378,7 @@ namespace MediaPlanner
             }
             catch (Exception e)
             {
-                this.component.SendMessage(TError.TR_MSG_ERROR, e.Message);
+                this.component.SendMessage((int)Solrovan.Sys.EVT_LOG_TYPE.EVT_ERROR, e.Message);
                 // On any failure while mapping ids, the attribute save and AcceptChanges are both
                 // skipped, so the blocks keep their pending changes.
                 return;
@@ -1455,7 +1455,7 @@ namespace MediaPlanner
                 }
                 catch (Exception e)
                 {
-                    this.component.SendMessage(TError.TR_MSG_ERROR, e.Message);
+                    this.component.SendMessage((int)Solrovan.Sys.EVT_LOG_TYPE.EVT_ERROR, e.Message);
                 }
             }
             // Runs only after both batches have been sent, so RemovedItems and other pending

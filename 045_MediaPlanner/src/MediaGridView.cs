@@ -1885,7 +1885,7 @@ namespace MediaPlanner
                 return false;
             }
 
-            if (settings.PhonogramBroadcastNotEqualsToBlockBroadcast == CheckAction.Prohibit)
+            if (settings.PhonogramBroadcastNotEqualsToBlockBroadcast == ConflictWorkType.Disallow)
             {
                 if (SpotConflicts.GetBroadcastEqualsConflict(block, settings, new List<Phonogram>() { spot }).Any())
                 {
@@ -1894,7 +1894,7 @@ namespace MediaPlanner
                 }
             }
 
-            if (settings.PhWithBroadcastInBlockWithoutBroadcast == CheckAction.Prohibit)
+            if (settings.PhWithBroadcastInBlockWithoutBroadcast == ConflictWorkType.Disallow)
             {
                 if (SpotConflicts.GetPhWithBroadcastInBlockWithoutBroadcastConflict(block, settings, new List<Phonogram>() { spot }).Any())
                 {
@@ -1903,7 +1903,7 @@ namespace MediaPlanner
                 }
             }
 
-            if (settings.PhWithoutBroadcastInBlockWithBroadcast == CheckAction.Prohibit)
+            if (settings.PhWithoutBroadcastInBlockWithBroadcast == ConflictWorkType.Disallow)
             {
                 if (SpotConflicts.GetPhWithoutBroadcastInBlockWithBroadcastConflict(block, settings, new List<Phonogram>() { spot }).Any())
                 {
@@ -1913,7 +1913,7 @@ namespace MediaPlanner
             }
 
             // With several identical spots prohibited, a spot already in the new list is refused.
-            if (settings.SeveralSpotsInBlock == CheckAction.Prohibit && spotsChanging.Contains(spot))
+            if (settings.SeveralSpotsInBlock == ConflictWorkType.Disallow && spotsChanging.Contains(spot))
             {
                 mediaGrid.Component.SendAlert(string.Format(
                     Resources.AlertSpotDuplicateError, existingSpot.DDB_ID, existingSpot.Text));
@@ -1921,7 +1921,7 @@ namespace MediaPlanner
             }
 
             // только для клокбаунд и фиксированного места
-            if (settings.SpotsWithSamePositions == CheckAction.Prohibit && spot.PlacementMethod >= TrailerPlacementMethod.Static)
+            if (settings.SpotsWithSamePositions == ConflictWorkType.Disallow && spot.PlacementMethod >= TrailerPlacementMethod.Static)
             {
                 List<Schedule> schedules = new List<Schedule>();
                 if (mediaPlan.PlanType == MediaPlanType.Local)
@@ -2811,7 +2811,7 @@ namespace MediaPlanner
                     GridBlock block = GetBlock(i, j);
                     if (block == null)
                         continue;
-                    if (mediaPlan.Mode == VersionMode.Extended)
+                    if (mediaPlan.Mode == MediaPlanMode.Extended)
                         MakeExtendedVersion(block, version);
                     else
                         MakeSimpleVersion(block, version);
@@ -2844,7 +2844,7 @@ namespace MediaPlanner
                     GridBlock block = GetBlock(i, j);
                     if (block == null)
                         continue;
-                    if (mediaPlan.Mode == VersionMode.Extended)
+                    if (mediaPlan.Mode == MediaPlanMode.Extended)
                         DeleteExtendedVersion(block, version);
                     else
                         MakeSimpleVersion(block, version - 1);
@@ -3363,7 +3363,7 @@ namespace MediaPlanner
             //если в блоке запрещено несколько одинаковых спотов, номер ссылки не учитывается
             var settings = this.MediaGrid.Component.Settings;
             refItem = references.FindReference(phRef =>
-                settings.SeveralSpotsInBlock == CheckAction.Prohibit ?
+                settings.SeveralSpotsInBlock == ConflictWorkType.Disallow ?
                     ReferenceEquals(phRef.Value, release.Phonogram) && phRef.Version == release.Version
                     : phRef.Number == release.ReferenceItemNumber && ReferenceEquals(phRef.Value, release.Phonogram) && phRef.Version == release.Version
                 );

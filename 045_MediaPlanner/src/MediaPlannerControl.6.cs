@@ -696,7 +696,7 @@ namespace MediaPlanner
 
         private void UpdateAttributes()
         {
-            component.DataAccessor.CreateAttribute("Activity", "ACTIVITY", (int)AttributePropertyType.apText);
+            component.DataAccessor.CreateAttribute("Activity", "ACTIVITY", (int)Solrovan.MediaType.Television);
         }
 
         private void CreateReportsIfNotExists()

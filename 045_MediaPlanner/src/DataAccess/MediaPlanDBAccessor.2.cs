@@ -681,7 +681,7 @@ namespace MediaPlanner.DataAccess
                     // updated after the loop.
                     if (ph.Type.IsShowSpot() && row.IsNull("ph_id"))
                     {
-                        component.CallbackTable.SendMessage(MessageBase.LogLevel.Error,
+                        component.CallbackTable.SendMessage(Solrovan.Sys.EVT_LOG_TYPE.EVT_ERROR,
                             string.Format("Ошибка в БД: ролику {0}, имеющему тип 'Прокат ролика', не назначен физический ролик." +
                                 "Преобразован в тип 'Спонсорский прокат'", ph.Id));
                         sponsoring_spot_fixes.Add(ph.Id);
@@ -711,7 +711,7 @@ namespace MediaPlanner.DataAccess
                     {
                         Phonogram first = phs[ph_id_number];
                         ids_to_remove.Add((int)row["id"]);
-                        component.CallbackTable.SendMessage(MessageBase.LogLevel.Error,
+                        component.CallbackTable.SendMessage(Solrovan.Sys.EVT_LOG_TYPE.EVT_ERROR,
                             string.Format("Ошибка в БД: найдены ролики с дублирующимися номерами. Id исходного ролика - {0}", first.Id));
                     }
                 }

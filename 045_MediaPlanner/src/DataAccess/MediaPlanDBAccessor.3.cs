@@ -61,7 +61,7 @@ namespace MediaPlanner.DataAccess
 						// after the loop.
 						if ((phonogram.Type.IsShowSpot() && r["ph_id"] == DBNull.Value))
 						{
-							component.CallbackTable.SendMessage(MediaPlanner.CallbackMessageType.Error,
+							component.CallbackTable.SendMessage(Solrovan.Sys.EVT_LOG_TYPE.EVT_ERROR,
 								string.Format("Ошибка в БД: ролику {0}, имеющему тип 'Прокат ролика', не назначен физический ролик." +
 										  "Преобразован в тип 'Спонсорский прокат'", phonogram.Id));
 							broadcastPlanFixedSet.Add(phonogram.Id);
@@ -75,9 +75,9 @@ namespace MediaPlanner.DataAccess
 										(String)r["text"] : String.Empty;
 
 						// A spot with no media plan is counted under plan id 0. The last argument
-						// is 1 only when the plan status is Coordinated or higher.
+						// is 1 only when the plan status is Reserved or higher.
 						phonogram.SpotsCount = GetSpotsCount(phonogram.MediaPlan != null ? phonogram.MediaPlan.Id : 0,
-							phonogram.PlanNumber, (phonogram.MediaPlan != null ? phonogram.MediaPlan.Status >= MediaCampaignStatus.Coordinated : false) ? 1 : 0);
+							phonogram.PlanNumber, (phonogram.MediaPlan != null ? phonogram.MediaPlan.Status >= MediaPlanStatus.Reserved : false) ? 1 : 0);
 
 						phonogram.SubstSpots = GetReplacementSpots(phonogram);
 

@@ -369,7 +369,7 @@ namespace MediaPlanner.DataAccess
             {
                 if (item.Value != null && item.Value.MediaPlan != null)
                 {
-                    if (item.Value.MediaPlan.PlanType == PlanType.Single)
+                    if (item.Value.MediaPlan.PlanType == MediaPlanType.Local)
                     {
                         if (item.Value.MediaPlan.Schedule != null && item.Value.MediaPlan.Schedule.Id != scheduleId )
                         {

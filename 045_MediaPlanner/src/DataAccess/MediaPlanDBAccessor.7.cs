@@ -602,7 +602,7 @@ namespace MediaPlanner.DataAccess
 
                     string errorMsg = String.Format("An error with the database (ExecuteMultiInsertQuery): {0}\n{1}\n",
                         ex.Message, ex.StackTrace);
-                    component.CallbackTable.SendMessage(MessageType.Error, errorMsg);
+                    component.CallbackTable.SendMessage(Solrovan.Sys.EVT_LOG_TYPE.EVT_ERROR, errorMsg);
                     return 0;
                 }
                 finally
@@ -664,7 +664,7 @@ namespace MediaPlanner.DataAccess
                     string errorMsg = String.Format("An error with the database: {0}\n{1}\n{2}\n{3}",
                         ex.Message, ex.StackTrace,
                         query, parser);
-                    component.CallbackTable.SendMessage(MessageType.Error, errorMsg);
+                    component.CallbackTable.SendMessage(Solrovan.Sys.EVT_LOG_TYPE.EVT_ERROR, errorMsg);
                     return 0;
                 }
                 finally

@@ -755,7 +755,7 @@ namespace MediaPlanner.DataAccess
                 }
                 catch (Exception exp)
                 {
-                    component.SendMessage(MsgType.Error, exp.Message);
+                    component.SendMessage((int)Solrovan.Sys.EVT_LOG_TYPE.EVT_ERROR, exp.Message);
                     return data;
                 }
                 finally

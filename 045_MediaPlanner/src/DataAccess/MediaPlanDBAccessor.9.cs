@@ -191,7 +191,7 @@ namespace MediaPlanner.DataAccess
 
       // Schedule moves apply only to plans of type Mediaplan. For other types the schedule block
       // stays off even if another schedule is passed.
-      if (mediaPlan.PlanType == MediaplanType.Mediaplan && schedule.Id != mediaPlan.Schedule.Id)
+      if (mediaPlan.PlanType == MediaPlanType.Local && schedule.Id != mediaPlan.Schedule.Id)
       {
         args["change_schedule"] = 1;
         mediaPlan.Schedule = schedule;

@@ -296,7 +296,7 @@ namespace MediaPlanner.Forms
             }
             catch (Exception ex)
             {
-                CurrentComponent.SendMessage(MsgSeverity.Error, string.Format("Grid:{0}, exception:{1}", grid.ToString(), ex.Message));
+                CurrentComponent.SendMessage((int)Solrovan.Sys.EVT_LOG_TYPE.EVT_ERROR, string.Format("Grid:{0}, exception:{1}", grid.ToString(), ex.Message));
             }
         }
 

@@ -190,7 +190,7 @@ namespace MediaPlanner.Forms
                 // On any failure, the error is reported and the method returns before
                 // IndicateChanges(false). The form still shows unsaved changes, so the user can
                 // retry.
-                CurrentComponent.SendMessage(MessageStatus.Error, e.Message);
+                CurrentComponent.SendMessage((int)Solrovan.Sys.EVT_LOG_TYPE.EVT_ERROR, e.Message);
                 return;
             }
             IndicateChanges(false);
@@ -379,7 +379,7 @@ namespace MediaPlanner.Forms
         {
             if (ph == null)
             {
-                CurrentComponent.CallbackTable.SendMessage(MessageStatus.Error, Resources.Str_SpotDoesNotExist);
+                CurrentComponent.CallbackTable.SendMessage(Solrovan.Sys.EVT_LOG_TYPE.EVT_ERROR, Resources.Str_SpotDoesNotExist);
                 return;
             }
 
@@ -388,7 +388,7 @@ namespace MediaPlanner.Forms
             ph = ph.IsFederalSpot ? ph : ph.AvailableLocalSpot ?? ph;
             if (ph == null)
             {
-                CurrentComponent.CallbackTable.SendMessage(MessageStatus.Error, Resources.Str_MultilocalSpotDoesNotExist);
+                CurrentComponent.CallbackTable.SendMessage(Solrovan.Sys.EVT_LOG_TYPE.EVT_ERROR, Resources.Str_MultilocalSpotDoesNotExist);
                 return;
             }
             
@@ -511,7 +511,7 @@ namespace MediaPlanner.Forms
             Phonogram phonogram = (Phonogram) SpotsGrid.SelectedRows[0].DataBoundItem;
             if (phonogram == null)
             {
-                CurrentComponent.CallbackTable.SendMessage(MessageStatus.Error, Resources.Str_SpotDoesNotExist);
+                CurrentComponent.CallbackTable.SendMessage(Solrovan.Sys.EVT_LOG_TYPE.EVT_ERROR, Resources.Str_SpotDoesNotExist);
                 return;
             }
             PlayPhonogram(phonogram);
@@ -523,7 +523,7 @@ namespace MediaPlanner.Forms
             Phonogram ph = (Phonogram)SpotsGrid.SelectedRows[0].DataBoundItem;
             if (ph == null)
             {
-                CurrentComponent.CallbackTable.SendMessage(MessageStatus.Error, Resources.Str_SpotDoesNotExist);
+                CurrentComponent.CallbackTable.SendMessage(Solrovan.Sys.EVT_LOG_TYPE.EVT_ERROR, Resources.Str_SpotDoesNotExist);
                 return;
             }
             // A spot in a locked media plan cannot be removed.
@@ -627,7 +627,7 @@ namespace MediaPlanner.Forms
             var selectedPhonogram = (Phonogram) SpotsGrid.SelectedRows[0].DataBoundItem;
             if (selectedPhonogram == null)
             {
-                CurrentComponent.CallbackTable.SendMessage(MessageStatus.Error, Resources.Str_SpotDoesNotExist);
+                CurrentComponent.CallbackTable.SendMessage(Solrovan.Sys.EVT_LOG_TYPE.EVT_ERROR, Resources.Str_SpotDoesNotExist);
                 return;
             }
             // When a local spot is available, its properties are edited instead of the selected
@@ -648,7 +648,7 @@ namespace MediaPlanner.Forms
             var selectedPhonogram = (Phonogram) SpotsGrid.SelectedRows[0].DataBoundItem;
             if (selectedPhonogram == null)
             {
-                CurrentComponent.CallbackTable.SendMessage(MessageStatus.Error, Resources.Str_SpotDoesNotExist);
+                CurrentComponent.CallbackTable.SendMessage(Solrovan.Sys.EVT_LOG_TYPE.EVT_ERROR, Resources.Str_SpotDoesNotExist);
                 return;
             }
 

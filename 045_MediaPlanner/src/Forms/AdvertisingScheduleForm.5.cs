@@ -318,7 +318,7 @@ public partial class AdvertisingScheduleForm : Form, IAdvertisingScheduleEditor
   {
     if (spot == null)
     {
-        CurrentComponent.CallbackTable.SendMessage (MsgServiceTypes.Warning, Resources.Str_MultilocalSpotDoesNotExist);
+        CurrentComponent.CallbackTable.SendMessage (Solrovan.Sys.EVT_LOG_TYPE.EVT_WARNING, Resources.Str_MultilocalSpotDoesNotExist);
         return;
     }
     
@@ -703,7 +703,7 @@ public partial class AdvertisingScheduleForm : Form, IAdvertisingScheduleEditor
             Phonogram ph = (Phonogram)SpotsGrid.SelectedRows[0].DataBoundItem;
             if (ph == null)
             {
-                CurrentComponent.CallbackTable.SendMessage(MsgServiceTypes.Warning, Resources.Str_SpotDoesNotExist);
+                CurrentComponent.CallbackTable.SendMessage(Solrovan.Sys.EVT_LOG_TYPE.EVT_WARNING, Resources.Str_SpotDoesNotExist);
                 return;
             }
     AddSpot (grid, ph);

@@ -715,7 +715,7 @@ namespace MediaPlanner.Forms
             }
             catch (Exception exception)
             {
-                CurrentComponent.SendMessage(MessageType.Error, exception.Message);
+                CurrentComponent.SendMessage((int)Solrovan.Sys.EVT_LOG_TYPE.EVT_ERROR, exception.Message);
             }
         }
 

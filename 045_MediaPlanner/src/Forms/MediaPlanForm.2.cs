@@ -18,7 +18,7 @@ namespace MediaPlanner.Forms {
     public partial class MediaPlanForm : System.Windows.Forms.Form, IMediaPlanEditor, IEditForm {
         
         /// <summary>
-        /// Syncs the form with a status the plan already has: crossing the Done threshold upward
+        /// Syncs the form with a status the plan already has: crossing the Reserved threshold upward
         /// creates version 1, crossing it downward deletes it. currentStatus holds the previous
         /// status and is only updated once every check has passed. Returns false when the user
         /// cancels or an overflow alert blocks the change, leaving the UI and currentStatus as they
@@ -26,17 +26,17 @@ namespace MediaPlanner.Forms {
         /// </summary>
         private bool ApplyNewStatus() {
             // Status values are compared by their short underlying value, so the order of the enum
-            // members decides which statuses count as at or past Done.
-            if (((short)(this.mediaPlan.Status) >= (short)(Solrovan.Storm.Module.DocumentModule.DocumentStatus.Done)) 
-                        && ((short)(this.currentStatus) < (short)(Solrovan.Storm.Module.DocumentModule.DocumentStatus.Done))) {
+            // members decides which statuses count as at or past Reserved.
+            if (((short)(this.mediaPlan.Status) >= (short)(MediaPlanStatus.Reserved)) 
+                        && ((short)(this.currentStatus) < (short)(MediaPlanStatus.Reserved))) {
                 this.mediaGridView.MakeVersion(1);
                 this.component.WriteLog(string.Format("@ Change mediaplan version @ Mediaplan={0}({1}), Version=1", 
                                 /*0*/ this.mediaPlan.Id, 
                                 /*1*/ this.mediaPlan.Name), Actions.MediaPlanMakeVersion);
             }
-            else if (((short)(this.mediaPlan.Status) < (short)(Solrovan.Storm.Module.DocumentModule.DocumentStatus.Done)) 
-                        && ((short)(this.currentStatus) >= (short)(Solrovan.Storm.Module.DocumentModule.DocumentStatus.Done))) {
-                // Dropping below Done throws away version 1, so the user must confirm with OK; any
+            else if (((short)(this.mediaPlan.Status) < (short)(MediaPlanStatus.Reserved)) 
+                        && ((short)(this.currentStatus) >= (short)(MediaPlanStatus.Reserved))) {
+                // Dropping below Reserved throws away version 1, so the user must confirm with OK; any
                 // other answer cancels the whole status change.
                 if ((MessageBox.Show(Resources.Str_VersionDeleteWarning, "", MessageBoxButtons.OKCancel, MessageBoxIcon.Warning) != DialogResult.OK)) {
                     return false;
@@ -108,7 +108,7 @@ namespace MediaPlanner.Forms {
                     {
                         if ((info.Spot.Version == ((visible) ? 1 : 0)) && (info.Spot.Value.MediaPlan == this.mediaPlan))
                         {
-                            this.component.CallbackTable.SendMessage(LogWindow.MessageType.Error, String.Format ("Cannot find grid block for phonogram \"{2}\" beginning at {0} on channel {1} mediaplan {3}", info.SpotDate, info.Spot.Value.MediaPlan.Network.Name, info.Spot.Value.Text, info.Spot.Value.MediaPlanName ));
+                            this.component.CallbackTable.SendMessage(EVT_LOG_TYPE.EVT_ERROR, String.Format ("Cannot find grid block for phonogram \"{2}\" beginning at {0} on channel {1} mediaplan {3}", info.SpotDate, info.Spot.Value.MediaPlan.Network.Name, info.Spot.Value.Text, info.Spot.Value.MediaPlanName ));
                         }
                     }
                 }
@@ -456,7 +456,7 @@ namespace MediaPlanner.Forms {
 
             short planNumber = (short)(Math.Max(MinNumber, MaxNumber) + 1);
 
-            if (type.Item1.Template == Solrovan.Storm.Module.DocumentModule.DocumentType.External2) { // external phonogram
+            if (type.Item1.Template == SpotType.ShowSpot) { // external phonogram
 
                 List<ExternalPhonogram> epList = component.DataAccessor.GetExternalPhonograms(this);
 
@@ -508,7 +508,7 @@ namespace MediaPlanner.Forms {
             Phonogram sourcePhonogram = (Phonogram)trailersGrid.SelectedRows[0].DataBoundItem;
             if (sourcePhonogram == null)
             {
-                component.CallbackTable.SendMessage(LogWindow.MessageType.Error, "Spot not exists");
+                component.CallbackTable.SendMessage(EVT_LOG_TYPE.EVT_ERROR, "Spot not exists");
                 return;
             }
             // Edits go to AvailableLocalSpot when it is set, but the props refresh below still
@@ -516,7 +516,7 @@ namespace MediaPlanner.Forms {
             Phonogram phonogram = sourcePhonogram.AvailableLocalSpot == null ? sourcePhonogram : sourcePhonogram.AvailableLocalSpot;
             if (phonogram == null)
             {
-                component.CallbackTable.SendMessage(LogWindow.MessageType.Error, "Multilocal spot not exists");
+                component.CallbackTable.SendMessage(EVT_LOG_TYPE.EVT_ERROR, "Multilocal spot not exists");
                 return;
             }
       

@@ -207,9 +207,9 @@ namespace MediaPlanner.Forms
         {
             if (IsMediaPlanLoading)
                 return;
-            // Hourly plans ignore schedule changes. Choosing the same schedule again also does
+            // Multi-local plans ignore schedule changes. Choosing the same schedule again also does
             // nothing.
-            if (mediaPlan.PlanType == ScheduleType.Hourly)
+            if (mediaPlan.PlanType == MediaPlanType.MultiLocal)
                 return;
             
             var schedule = (Schedule)schedulesComboBox.SelectedItem;

@@ -750,7 +750,7 @@ namespace MediaPlanner.Forms
             {
                    // This returns null when the current schedule has no volume-range discount, and
                    // callers must check for that.
-                   return Discounts.FirstOrDefault(d => d.Discount.Type.Id == (int)DiscountTypeId.VolumeRange);
+                   return Discounts.FirstOrDefault(d => d.Discount.Type.Id == (int)BaseDiscounts.AmountDiscount);
             }
         }
     }

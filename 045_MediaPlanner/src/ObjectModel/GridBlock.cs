@@ -329,7 +329,7 @@ namespace MediaPlanner.ObjectModel
                 return false;
             }
 
-            if (settings.PhonogramBroadcastNotEqualsToBlockBroadcast == Timings.Deny)
+            if (settings.PhonogramBroadcastNotEqualsToBlockBroadcast == ConflictWorkType.Disallow)
             {
                 List<Phonogram> l = new List<Phonogram>();
                 l.Add(newPhonogram.Value);
@@ -340,7 +340,7 @@ namespace MediaPlanner.ObjectModel
                 }
             }
 
-            if (settings.PhWithBroadcastInBlockWithoutBroadcast == Timings.Deny)
+            if (settings.PhWithBroadcastInBlockWithoutBroadcast == ConflictWorkType.Disallow)
             {
                 List<Phonogram> l = new List<Phonogram>();
                 l.Add(newPhonogram.Value);
@@ -351,7 +351,7 @@ namespace MediaPlanner.ObjectModel
                 }
             }
 
-            if (settings.PhWithoutBroadcastInBlockWithBroadcast == Timings.Deny)
+            if (settings.PhWithoutBroadcastInBlockWithBroadcast == ConflictWorkType.Disallow)
             {
                 List<Phonogram> l = new List<Phonogram>();
                 l.Add(newPhonogram.Value);
@@ -370,7 +370,7 @@ namespace MediaPlanner.ObjectModel
             }
 
             //не добавляет два повторяющихся ролика в одном блоке
-            if (settings.SeveralSpotsInBlock == Timings.Deny)
+            if (settings.SeveralSpotsInBlock == ConflictWorkType.Disallow)
             {
                 // Only references in the filtered set are compared, so a duplicate from another
                 // schedule or version is not reported.
@@ -446,7 +446,7 @@ namespace MediaPlanner.ObjectModel
                         spot.Value.MediaPlan.ScheduleItems.FirstOrDefault(x => x.Id == schedule_id) : spot.Value.MediaPlan.Schedule;
                     msg = String.Format(Properties.Resources.Str_SpotsWithSamePositions2, DayOffset.ToString(),
                         sched != null ? sched.Name : schedule_id.ToString());
-                    if (settings.SpotsWithSamePositions == Timings.Deny)
+                    if (settings.SpotsWithSamePositions == ConflictWorkType.Disallow)
                     {
                         return false;
                     }

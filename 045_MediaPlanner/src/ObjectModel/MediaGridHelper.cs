@@ -68,7 +68,7 @@ namespace MediaPlanner.ObjectModel
         {
             if (ph == null)
             {
-                _component.CallbackTable.SendMessage(MessageType.Error, "Spot not exists");
+                _component.CallbackTable.SendMessage(Solrovan.Sys.EVT_LOG_TYPE.EVT_ERROR, "Spot not exists");
                 return;
             }
 
@@ -78,7 +78,7 @@ namespace MediaPlanner.ObjectModel
 
             if (localPhonogram == null)
             {
-                _component.CallbackTable.SendMessage(MessageType.Error, "Multilocal spot not exists");
+                _component.CallbackTable.SendMessage(Solrovan.Sys.EVT_LOG_TYPE.EVT_ERROR, "Multilocal spot not exists");
                 return;
             }
 

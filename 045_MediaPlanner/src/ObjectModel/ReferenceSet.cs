@@ -605,9 +605,9 @@ namespace MediaPlanner.ObjectModel
                 var phonogram = Value as Phonogram;
                 if (phonogram == null) return false;
 
-                if (phonogram.MediaPlan.PlanType == PlanType.LongTerm)
+                if (phonogram.MediaPlan.PlanType == MediaPlanType.Local)
                 {
-                    // A long-term plan may only take data for the schedule it is bound to. If the
+                    // A local plan may only take data for the schedule it is bound to. If the
                     // plan has no schedule, anything is accepted.
                     if (phonogram.MediaPlan.Schedule != null && phonogram.MediaPlan.Schedule.Id != schedule)
                     {

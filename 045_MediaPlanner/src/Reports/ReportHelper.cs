@@ -263,7 +263,7 @@ namespace MediaPlanner.Reports
 
             if (template == null)
             {
-                report_settings.Component.CallbackTable.SendMessage(CallBackMessageType.Error, "Report can`t find in DB");
+                report_settings.Component.CallbackTable.SendMessage(Solrovan.Sys.EVT_LOG_TYPE.EVT_ERROR, "Report can`t find in DB");
                 return String.Empty;
             }
             return TryGenerateReport(report_settings, template, show_progress);
@@ -294,7 +294,7 @@ namespace MediaPlanner.Reports
                 string.IsNullOrEmpty(template.ActiveApplication.XmlTemplate) &&
                 string.IsNullOrEmpty(template.ActiveApplication.XsltTemplate))
             {
-                reportSettings.Component.CallbackTable.SendMessage(CallBackMessageType.Error,
+                reportSettings.Component.CallbackTable.SendMessage(Solrovan.Sys.EVT_LOG_TYPE.EVT_ERROR,
                                                                    string.Format(
                                                                        "Generate report error. Can`t find Xslt or Xml handler for application: '{0}', report: '{1}'",
                                                                        template.ActiveApplication.ApplicationName,
@@ -319,8 +319,8 @@ namespace MediaPlanner.Reports
             }
             catch (Exception ex)
             {
-                reportSettings.Component.CallbackTable.SendMessage(CallBackMessageType.Error, Resources.Str_ReportCreateError);
-                reportSettings.Component.CallbackTable.SendMessage(CallBackMessageType.Error, ex.StackTrace);
+                reportSettings.Component.CallbackTable.SendMessage(Solrovan.Sys.EVT_LOG_TYPE.EVT_ERROR, Resources.Str_ReportCreateError);
+                reportSettings.Component.CallbackTable.SendMessage(Solrovan.Sys.EVT_LOG_TYPE.EVT_ERROR, ex.StackTrace);
                 return string.Empty;
             }
             var reportPath = string.Empty;
@@ -399,14 +399,14 @@ namespace MediaPlanner.Reports
                 // Failures from the background task arrive wrapped in an AggregateException, so
                 // each inner stack trace is reported. Synchronous failures go to the next catch.
                 // In both cases the method returns whatever reportPath holds, usually empty.
-                reportSettings.Component.CallbackTable.SendMessage(CallBackMessageType.Error, Resources.Str_ReportCreateError);
+                reportSettings.Component.CallbackTable.SendMessage(Solrovan.Sys.EVT_LOG_TYPE.EVT_ERROR, Resources.Str_ReportCreateError);
                 foreach (var inner in e.InnerExceptions)
-                    reportSettings.Component.CallbackTable.SendMessage(CallBackMessageType.Error, inner.StackTrace);
+                    reportSettings.Component.CallbackTable.SendMessage(Solrovan.Sys.EVT_LOG_TYPE.EVT_ERROR, inner.StackTrace);
             }
             catch (Exception e)
             {
-                reportSettings.Component.CallbackTable.SendMessage(CallBackMessageType.Error, Resources.Str_ReportCreateError);
-                reportSettings.Component.CallbackTable.SendMessage(CallBackMessageType.Error, e.StackTrace);
+                reportSettings.Component.CallbackTable.SendMessage(Solrovan.Sys.EVT_LOG_TYPE.EVT_ERROR, Resources.Str_ReportCreateError);
+                reportSettings.Component.CallbackTable.SendMessage(Solrovan.Sys.EVT_LOG_TYPE.EVT_ERROR, e.StackTrace);
             }
             return reportPath;
 
@@ -448,7 +448,7 @@ namespace MediaPlanner.Reports
             var extension = GetApplicationTypeFileExtension(template.ActiveApplication.ApplicationType);
             if (string.IsNullOrEmpty(reportSettings.Component.Settings.ReportCatalog))
             {
-                reportSettings.Component.CallbackTable.SendMessage(CallBackMessageType.Error, "You can set the report save catalog");
+                reportSettings.Component.CallbackTable.SendMessage(Solrovan.Sys.EVT_LOG_TYPE.EVT_ERROR, "You can set the report save catalog");
                 return String.Empty;
             }
             // The report catalog is created on demand. An empty catalog setting aborts generation
@@ -622,7 +622,7 @@ namespace MediaPlanner.Reports
             }
             catch (Exception)
             {
-                reportSettings.Component.CallbackTable.SendMessage(CallBackMessageType.Error,
+                reportSettings.Component.CallbackTable.SendMessage(Solrovan.Sys.EVT_LOG_TYPE.EVT_ERROR,
                                                        "Application start error " + template.ActiveApplication.ExeApplication + ".");
             }
         }
@@ -735,8 +735,8 @@ namespace MediaPlanner.Reports
             }
             catch (Exception ex)
             {
-                report_settings.Component.CallbackTable.SendMessage(CallBackMessageType.Error, Resources.Str_ReportCreateError);
-                report_settings.Component.CallbackTable.SendMessage(CallBackMessageType.Error, ex.StackTrace);
+                report_settings.Component.CallbackTable.SendMessage(Solrovan.Sys.EVT_LOG_TYPE.EVT_ERROR, Resources.Str_ReportCreateError);
+                report_settings.Component.CallbackTable.SendMessage(Solrovan.Sys.EVT_LOG_TYPE.EVT_ERROR, ex.StackTrace);
             }
 
             // An open is attempted even when writing the workbook failed.
@@ -749,7 +749,7 @@ namespace MediaPlanner.Reports
             }
             catch (Exception)
             {
-                report_settings.Component.CallbackTable.SendMessage(CallBackMessageType.Error,
+                report_settings.Component.CallbackTable.SendMessage(Solrovan.Sys.EVT_LOG_TYPE.EVT_ERROR,
                                                        "Application start error: default application for *.xlsx not specified");
             }
         }
