@@ -8,6 +8,11 @@ namespace MediaPlanner
         DoNothig,
         Delete,
         MoveNearest,
-        MoveForward
+        MoveForward,
+
+        /// <summary>
+        /// No way chosen: nothing is relocated.
+        /// </summary>
+        unknown
     }
 }

@@ -13,6 +13,11 @@ namespace MediaPlanner
         /// <summary>
         /// Банковская
         /// </summary>
-        BankingPrecission
+        BankingPrecission,
+
+        /// <summary>
+        /// Arithmetic rounding, halves away from zero, as the tariff rounding names it.
+        /// </summary>
+        ARM = MathPrecission
     }
 }

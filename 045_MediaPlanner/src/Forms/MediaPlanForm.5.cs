@@ -286,7 +286,7 @@ namespace MediaPlanner.Forms
 				return;
 			}
 
-			if (phonogramArrangeForm.ArrangeType == ArrangePhonogramsType.NotArrange)
+			if (phonogramArrangeForm.ArrangeType == PhonogramArrangeType.unknown)
 			{
 				return;
 			}

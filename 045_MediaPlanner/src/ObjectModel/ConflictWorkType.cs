@@ -7,6 +7,8 @@ namespace MediaPlanner.ObjectModel
     {
         Disallow,
         AllowWithConflict,
-        AllowWithoutConflict
+        AllowWithoutConflict,
+
+        DisallowAction = Disallow
     }
 }

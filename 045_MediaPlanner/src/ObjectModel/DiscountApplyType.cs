@@ -18,6 +18,11 @@ namespace MediaPlanner.ObjectModel
         /// <summary>
         /// Скидка не указано
         /// </summary>
-        None
+        None,
+
+        /// <summary>
+        /// The discount, subtracted, as the cost calculation names it.
+        /// </summary>
+        Rebate = Discount
     }
 }

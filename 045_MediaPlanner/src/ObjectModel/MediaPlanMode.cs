@@ -13,6 +13,12 @@ namespace MediaPlanner.ObjectModel
         /// <summary>
         /// Простой режим
         /// </summary>
-        Simple
+        Simple,
+
+        /// <summary>
+        /// The names a new plan's mode is given under (the simplified check gives Sb).
+        /// </summary>
+        LbAndSb = Extended,
+        Sb = Simple
     }
 }

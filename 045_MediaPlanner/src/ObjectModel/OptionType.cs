@@ -13,6 +13,11 @@ namespace MediaPlanner.ObjectModel
         /// <summary>
         /// Общая
         /// </summary>
-        Common
+        Common,
+
+        /// <summary>
+        /// The local pages only, as the options list names that mode.
+        /// </summary>
+        BillComponent = Local
     }
 }

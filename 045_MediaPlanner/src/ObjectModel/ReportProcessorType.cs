@@ -6,6 +6,12 @@ namespace MediaPlanner.ObjectModel
     public enum ReportProcessorType
     {
         Xslt,
-        External
+        External,
+
+        /// <summary>
+        /// The built-in XSLT spreadsheet processor, also the one a stored unknown type is read as.
+        /// </summary>
+        XSLT_SPREADSHEET = Xslt,
+        Default = Xslt
     }
 }

@@ -55,6 +55,11 @@ namespace MediaPlanner.ObjectModel
         /// <summary>
         /// Пользовательский отчет
         /// </summary>
-        CustomReport
+        CustomReport,
+
+        /// <summary>
+        /// A stored type the planner does not know; such templates stay out of the reports menu.
+        /// </summary>
+        UnknownReportType
     }
 }

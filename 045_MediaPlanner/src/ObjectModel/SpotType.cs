@@ -23,6 +23,12 @@ namespace MediaPlanner.ObjectModel
         /// <summary>
         /// Пользоватейский
         /// </summary>
-        CustomSpot = 3
+        CustomSpot = 3,
+
+        /// <summary>
+        /// The plain spot, as callers name the show spot.
+        /// </summary>
+        Spot = ShowSpot,
+        Normal = ShowSpot
     }
 }
