@@ -28,7 +28,22 @@ namespace Host
         public string Path { get; private set; }
         public string FullPath { get; private set; }
         public uint DbId { get; private set; }
-        public IValueContainer AdvancedNode => null;
+        /// <summary>
+        /// The folder's advanced settings (e.g. its "video_channel" devices): the file
+        /// "advanced.xml" beside the day files, in the settings file's form; null without it.
+        /// </summary>
+        public IValueContainer AdvancedNode
+        {
+            get
+            {
+                var file = System.IO.Path.Combine(FullPath, "advanced.xml");
+                if (!File.Exists(file))
+                    return null;
+                var node = new ValueNode("advanced");
+                node.LoadFromXmlStr(File.ReadAllText(file));
+                return node;
+            }
+        }
 
         public ISchedule OpenSchedule(DateTime date)
         {
