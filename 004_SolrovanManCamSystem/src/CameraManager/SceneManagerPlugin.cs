@@ -24,7 +24,7 @@ namespace Solrovan.ManCamSystem.CameraManager
     [LocalizedDescription("Str_SceneManagerPluginDescription", typeof(Properties.Resources))]
     [LocalizedHelpURI("Str_SceneManagerPluginUrlHelp", typeof(Properties.Resources))]
     [LocalizedCategory("txt_Cameras_Management_System", typeof(D3API.Common.Properties.Resources))]
-    public partial class SceneManagerPlugin : UserControl, IBasePlugin, IWindowPlugin, IConfigMember
+    public partial class SceneManagerPlugin : UserControl, IBasePlugin, IWindowPlugin, IConfigMember, IConfigPart
     {
         private enum UpdateEvent
         {

@@ -22,7 +22,7 @@ namespace Solrovan.ManCamSystem.RemoteControl
 	[LocalizedDescription("Str_RemoteControlDescription", typeof(Solrovan.ManCamSystem.Properties.Resources))]
 	[LocalizedHelpURI("Str_RemoteControlUrlHelp", typeof(Solrovan.ManCamSystem.Properties.Resources))]
 	[LocalizedCategory("txt_Cameras_Management_System", typeof(D3API.Common.Properties.Resources))]
-	public class RemoteControlPlugin : UserControl, IBasePlugin, IWindowPlugin, IConfigMember, IRemoteControl
+	public class RemoteControlPlugin : UserControl, IBasePlugin, IWindowPlugin, IConfigMember, IConfigPart, IRemoteControl
 	{
 		private IPluginSite						PluginSite;
 
