@@ -66,6 +66,14 @@ namespace Solrovan.ManCamSystem.Driver
             EventSubscription = EventManager.Connect(this, "SkylarkDriverThread");
             EventSubscription.Subscribe(StatusEventName,
                 null, TitrationModuleAddr.Module, TitrationModuleAddr.Host);
+            // As the camera switcher, it answers the camera-control module as the vMix and ATEM
+            // drivers do.
+            if (CameraControlModuleAddr != null)
+            {
+                EventSubscription.Subscribe(GetDeviceEventName, null, CameraControlModuleAddr.Module, CameraControlModuleAddr.Host);
+                EventSubscription.Subscribe(SetActiveCameraEventName, null, CameraControlModuleAddr.Module, CameraControlModuleAddr.Host);
+                EventSubscription.Subscribe(GetActiveCameraEventName, null, CameraControlModuleAddr.Module, CameraControlModuleAddr.Host);
+            }
         }
 
         public void Deactivate()
@@ -93,13 +101,31 @@ namespace Solrovan.ManCamSystem.Driver
                 return null;
             }
 
-            // Only status events from the configured module are handled; everything else is
-            // accepted and ignored.
+            // Status events of the titration module carry captions; the camera-control module
+            // asks for the devices and the active one and switches; everything else is accepted
+            // and ignored.
             if (evt.Sender == TitrationModuleAddr.Address)
             {
                 if (evt.Type == SkylarkDriverManager.StatusEventName)
                 {
                     ApplyData(evt);
+                }
+            }
+
+            if (CameraControlModuleAddr != null && evt.Sender == CameraControlModuleAddr.Address)
+            {
+                if (evt.Type == GetDeviceEventName)
+                {
+                    SendDevicesListEvent();
+                }
+                else if (evt.Type == GetActiveCameraEventName)
+                {
+                    SendActiveDeviceEvent();
+                }
+                else if (evt.Type == SetActiveCameraEventName)
+                {
+                    SetActiveDevice(evt);
+                    SendActiveDeviceEvent();
                 }
             }
 
