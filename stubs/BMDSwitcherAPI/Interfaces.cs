@@ -1,6 +1,6 @@
 // Stand-in for the Blackmagic ATEM Switchers SDK COM interop (BMDSwitcherAPI), which is not in
-// the tree and not served: only the members 004's ATEM driver calls. No ATEM switcher can be
-// reached here, so discovery answers every connection with "no response".
+// the tree and not served: only the members 004's ATEM driver calls (see CBMDSwitcherDiscovery
+// for the switcher it talks to).
 using System;
 
 namespace BMDSwitcherAPI

@@ -59,6 +59,7 @@ namespace Solrovan.ManCamSystem.Driver
 		{
 			this.DriverThread = new Thread(DriverThreadMain);
 			this.DriverThread.Name = "DriverThreadMain";
+			this.DriverThread.SetApartmentState(ApartmentState.MTA);
 			this.DriverThread.Start();
 		}
 		

@@ -27,11 +27,8 @@ namespace Solrovan.ManCamSystem.Objects.Driver
 
         public BlackMagicATEM()
         {
-            // Asks for a multithreaded apartment before the SDK COM objects are created. The
-            // result is ignored, so construction goes on whatever apartment the thread already
-            // has.
-            Thread.CurrentThread.TrySetApartmentState(ApartmentState.MTA);
-
+            // The SDK COM objects need a multithreaded apartment: the driver thread that creates
+            // them gets it before it starts (Mono refuses to change a running thread's apartment).
             SwitcherDiscovery = new CBMDSwitcherDiscovery();
             SwitcherMon = new SwitcherMonitor();
             MixEffectMonitor = new MixEffectBlockMonitor();
