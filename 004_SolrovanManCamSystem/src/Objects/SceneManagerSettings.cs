@@ -72,8 +72,13 @@ namespace Solrovan.ManCamSystem.Objects
             }
         }
 
+        /// <summary>
+        /// Writes the settings in place of the stored ones (the lists are written as new nodes).
+        /// </summary>
         public void Save()
         {
+            IValueContainer settings = sitePersist == null ? null : sitePersist.GetSettingsNode(SettingsScope.User);
+            (settings as IValueContainerEditable)?.DeleteNode(RootNodeName);
             IValueContainer root = RootNode(true);
             if (root == null)
                 return;
