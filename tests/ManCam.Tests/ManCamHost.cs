@@ -1,0 +1,101 @@
+using System;
+using System.Collections.Generic;
+using System.IO;
+using System.Linq;
+using System.Reflection;
+using System.Threading;
+using System.Windows.Forms;
+using Host;
+using Solrovan.Events;
+using Solrovan.Plugins;
+using Xunit;
+
+namespace ManCam.Tests
+{
+    /// <summary>
+    /// The host stand-in with the settings and the schedule folder of samples/mancam.cfg, the
+    /// test's listeners and a form for the windows.
+    /// </summary>
+    public class ManCamHost : IDisposable
+    {
+        public static readonly string Samples = Path.GetFullPath(Path.Combine(AppDomain.CurrentDomain.BaseDirectory, "..", "..", "..", "..", "..", "samples"));
+
+        public readonly PluginHost Host = new PluginHost();
+        public readonly Form Form = new Form { Width = 800, Height = 500 };
+        private readonly List<IDisposable> _peers = new List<IDisposable>();
+
+        public ManCamHost()
+        {
+            Host.Settings.LoadFromXmlStr(File.ReadAllText(Path.Combine(Samples, "mancam.settings.xml")));
+        }
+
+        public void Dispose()
+        {
+            Host.Shutdown();
+            Form.Dispose();
+            foreach (var peer in _peers)
+                peer.Dispose();
+        }
+
+        public T Peer<T>(T peer) where T : IDisposable
+        {
+            _peers.Add(peer);
+            return peer;
+        }
+
+        /// <summary>
+        /// Starts the sections of a config, as samples/mancam.cfg gives them, on the sample's
+        /// schedule folders.
+        /// </summary>
+        public void Start(params string[] lines)
+        {
+            Host.Start(new[] { "schedules \"" + Path.Combine(Samples, "mancam") + "\"" }.Concat(lines));
+        }
+
+        public T Plugin<T>()
+        {
+            return Host.Plugins.Select(p => p.Plugin).OfType<T>().Single();
+        }
+
+        /// <summary>
+        /// Shows a window plug-in in the test's form.
+        /// </summary>
+        public T Show<T>() where T : Control
+        {
+            var window = Plugin<T>();
+            Form.Show();
+            Assert.True(((IWindowPlugin)window).CreateChildWnd(Form));
+            window.Dock = DockStyle.Fill;
+            return window;
+        }
+
+        public static void Fire(string type, string sender, string receiver, params object[] names_and_values)
+        {
+            var evt = EventManager.CreateDigiEvent();
+            evt.Type = type;
+            evt.Sender = sender;
+            evt.Receiver = receiver;
+            for (int i = 0; i < names_and_values.Length; i += 2)
+                evt.SetValue((string)names_and_values[i], names_and_values[i + 1]);
+            EventManager.FireEvent(evt);
+        }
+
+        public static bool PumpUntil(Func<bool> condition, int timeout_ms = 5000)
+        {
+            var end = DateTime.Now.AddMilliseconds(timeout_ms);
+            while (!condition())
+            {
+                if (DateTime.Now > end)
+                    return false;
+                Application.DoEvents();
+                Thread.Sleep(10);
+            }
+            return true;
+        }
+
+        public static T Field<T>(object obj, string name)
+        {
+            return (T)obj.GetType().GetField(name, BindingFlags.Instance | BindingFlags.NonPublic).GetValue(obj);
+        }
+    }
+}
