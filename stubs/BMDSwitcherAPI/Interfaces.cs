@@ -2,6 +2,7 @@
 // the tree and not served: only the members 004's ATEM driver calls (see CBMDSwitcherDiscovery
 // for the switcher it talks to).
 using System;
+using System.Runtime.InteropServices;
 
 namespace BMDSwitcherAPI
 {
@@ -40,6 +41,8 @@ namespace BMDSwitcherAPI
         void RemoveCallback(IBMDSwitcherInputCallback callback);
     }
 
+    // The iterators are asked for by interface id (CreateIterator).
+    [Guid("716a17d4-3c2e-4ef5-b174-3c029085310b")]
     public interface IBMDSwitcherInputIterator
     {
         void Next(out IBMDSwitcherInput input);
@@ -55,6 +58,7 @@ namespace BMDSwitcherAPI
         void RemoveCallback(IBMDSwitcherMixEffectBlockCallback callback);
     }
 
+    [Guid("b2deaeae-31bb-4cb1-9b42-8b0bced7da10")]
     public interface IBMDSwitcherMixEffectBlockIterator
     {
         void Next(out IBMDSwitcherMixEffectBlock block);
