@@ -1,6 +1,5 @@
 using System;
 using System.Linq;
-using Solrovan.Events;
 using Xunit;
 
 namespace ManCam.Tests
@@ -21,21 +20,6 @@ namespace ManCam.Tests
             return vmix;
         }
 
-        /// <summary>
-        /// As the signal detector sends it: a "channel" node a detector.
-        /// </summary>
-        private static void MicrophoneActive(string detector_id)
-        {
-            var evt = EventManager.CreateDigiEvent();
-            evt.Type = "status";
-            evt.Sender = "SignalDetectorManagerPlugin";
-            evt.Receiver = "VisualRadioPlugin";
-            var channel = evt.CreateNode("channel", "");
-            channel.SetValue("id", detector_id);
-            channel.SetValue("status", true);
-            EventManager.FireEvent(evt);
-        }
-
         [Fact]
         public void ActiveMicrophoneSwitchesToItsCameraAfterTheScenesDelay()
         {
@@ -45,7 +29,7 @@ namespace ManCam.Tests
                 Assert.Contains("input=Wideshot", vmix.Next("CutDirect"));
 
                 var spoke = DateTime.Now;
-                MicrophoneActive("host_mic");
+                ManCamHost.MicrophoneActive("host_mic");
                 Assert.Contains("input=Host", vmix.Next("CutDirect"));
                 // The scene's ChangeToActiveMic is 1000 ms.
                 Assert.True(DateTime.Now - spoke >= TimeSpan.FromMilliseconds(900));
@@ -58,7 +42,7 @@ namespace ManCam.Tests
             using (var host = new ManCamHost())
             {
                 var vmix = Start(host, "0");
-                MicrophoneActive("host_mic");
+                ManCamHost.MicrophoneActive("host_mic");
                 ManCamHost.PumpUntil(() => false, 2500);
                 Assert.DoesNotContain(vmix.Requests, r => r.Contains("CutDirect"));
             }

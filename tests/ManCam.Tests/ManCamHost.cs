@@ -80,6 +80,22 @@ namespace ManCam.Tests
             EventManager.FireEvent(evt);
         }
 
+        /// <summary>
+        /// The signal detector's status of a microphone with signal, as it sends it: a "channel"
+        /// node a detector.
+        /// </summary>
+        public static void MicrophoneActive(string detector_id)
+        {
+            var evt = EventManager.CreateDigiEvent();
+            evt.Type = "status";
+            evt.Sender = "SignalDetectorManagerPlugin";
+            evt.Receiver = "VisualRadioPlugin";
+            var channel = evt.CreateNode("channel", "");
+            channel.SetValue("id", detector_id);
+            channel.SetValue("status", true);
+            EventManager.FireEvent(evt);
+        }
+
         public static bool PumpUntil(Func<bool> condition, int timeout_ms = 5000)
         {
             var end = DateTime.Now.AddMilliseconds(timeout_ms);

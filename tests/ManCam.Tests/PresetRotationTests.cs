@@ -32,14 +32,7 @@ namespace ManCam.Tests
                 presets[2].SwitchCount = 1;
                 Assert.Contains("input=Wideshot", vmix.Next("CutDirect"));
 
-                var evt = Solrovan.Events.EventManager.CreateDigiEvent();
-                evt.Type = "status";
-                evt.Sender = "SignalDetectorManagerPlugin";
-                evt.Receiver = "VisualRadioPlugin";
-                var channel = evt.CreateNode("channel", "");
-                channel.SetValue("id", "guest_mic");
-                channel.SetValue("status", true);
-                Solrovan.Events.EventManager.FireEvent(evt);
+                ManCamHost.MicrophoneActive("guest_mic");
                 Assert.Contains("input=Guest1", vmix.Next("CutDirect"));
 
                 Assert.True(ManCamHost.PumpUntil(() => presets[1].SwitchCount == 1));

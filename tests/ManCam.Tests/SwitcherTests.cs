@@ -30,17 +30,20 @@ namespace ManCam.Tests
             _host.Dispose();
         }
 
-        private IEvent Next(string type)
+        /// <summary>
+        /// The next event of the type the panel got, skipping others; null when none comes.
+        /// </summary>
+        private IEvent Next(string type, int timeout_ms = 5000)
         {
             IEvent found = null;
-            Assert.True(ManCamHost.PumpUntil(() =>
+            ManCamHost.PumpUntil(() =>
             {
                 IEvent evt;
                 while (found == null && _events.TryTake(out evt))
                     if (evt.Type == type)
                         found = evt;
                 return found != null;
-            }), "no " + type);
+            }, timeout_ms);
             return found;
         }
 
@@ -76,14 +79,16 @@ namespace ManCam.Tests
                 "ip 127.0.0.1:" + atem.Port, "cameracontrolmoduleaddr SwitcherPanel");
             _panel.Subscribe("devices_list", "SwitcherPanel", null, null);
 
-            // The driver connects on a thread of its own; until then its list is empty.
+            // The driver joins the bus and connects on a thread of its own; until then nobody
+            // answers or its list is empty.
             string[] devices = null;
             Assert.True(ManCamHost.PumpUntil(() =>
             {
                 ManCamHost.Fire("get_device_list", "SwitcherPanel", "BMDriverManagerPlugin");
-                devices = Devices(Next("devices_list"));
+                var list = Next("devices_list", 200);
+                devices = list == null ? new string[0] : Devices(list);
                 return devices.Length > 0;
-            }));
+            }, 10000));
             Assert.Equal(new[] { "1 Camera 1", "2 Camera 2" }, devices);
 
             ManCamHost.Fire("set_status", "SwitcherPanel", "BMDriverManagerPlugin", "active_camera", "2");
