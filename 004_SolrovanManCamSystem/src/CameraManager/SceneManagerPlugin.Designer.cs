@@ -49,6 +49,7 @@ namespace Solrovan.ManCamSystem.CameraManager
             this.DetectorsMenuItem = new System.Windows.Forms.ToolStripMenuItem();
             this.PhysDevicesMenuItem = new System.Windows.Forms.ToolStripMenuItem();
             this.ModuleAddressMenuItem = new System.Windows.Forms.ToolStripMenuItem();
+            this.CameraPresetsMenuItem = new System.Windows.Forms.ToolStripMenuItem();
             this.statusStrip1 = new System.Windows.Forms.StatusStrip();
             this.ModeTypeLabel = new System.Windows.Forms.ToolStripStatusLabel();
             this.dataGridViewImageColumn1 = new System.Windows.Forms.DataGridViewImageColumn();
@@ -223,7 +224,8 @@ namespace Solrovan.ManCamSystem.CameraManager
             this.AdditionSettingsDropDownButton.DropDownItems.AddRange(new System.Windows.Forms.ToolStripItem[] {
             this.DetectorsMenuItem,
             this.PhysDevicesMenuItem,
-            this.ModuleAddressMenuItem});
+            this.ModuleAddressMenuItem,
+            this.CameraPresetsMenuItem});
             this.AdditionSettingsDropDownButton.Image = global::Solrovan.ManCamSystem.Properties.Resources.report_mp;
             resources.ApplyResources(this.AdditionSettingsDropDownButton, "AdditionSettingsDropDownButton");
             this.AdditionSettingsDropDownButton.Name = "AdditionSettingsDropDownButton";
@@ -245,6 +247,12 @@ namespace Solrovan.ManCamSystem.CameraManager
             this.ModuleAddressMenuItem.Name = "ModuleAddressMenuItem";
             resources.ApplyResources(this.ModuleAddressMenuItem, "ModuleAddressMenuItem");
             this.ModuleAddressMenuItem.Click += new System.EventHandler(this.ModuleAddressMenuItem_Click);
+            // 
+            // CameraPresetsMenuItem
+            // 
+            this.CameraPresetsMenuItem.Name = "CameraPresetsMenuItem";
+            resources.ApplyResources(this.CameraPresetsMenuItem, "CameraPresetsMenuItem");
+            this.CameraPresetsMenuItem.Click += new System.EventHandler(this.CameraPresetsMenuItem_Click);
             // 
             // statusStrip1
             // 
@@ -310,6 +318,7 @@ namespace Solrovan.ManCamSystem.CameraManager
         private System.Windows.Forms.ToolStripMenuItem DetectorsMenuItem;
         private System.Windows.Forms.ToolStripMenuItem PhysDevicesMenuItem;
         private System.Windows.Forms.ToolStripMenuItem ModuleAddressMenuItem;
+        private System.Windows.Forms.ToolStripMenuItem CameraPresetsMenuItem;
         private System.Windows.Forms.ToolStripSeparator toolStripSeparator2;
         private System.Windows.Forms.ToolStripMenuItem ActivateToolStripMenuItem;
         private System.Windows.Forms.StatusStrip statusStrip1;

@@ -17,6 +17,7 @@ using Solrovan.ManCamSystem.Objects.Driver;
 using System.Linq;
 using System.Threading.Tasks;
 using Solrovan.ManCamSystem.Properties;
+using Solrovan.ManCamSystem.CameraControl.Presets;
 
 namespace Solrovan.ManCamSystem.CameraManager
 {
@@ -24,7 +25,7 @@ namespace Solrovan.ManCamSystem.CameraManager
     [LocalizedDescription("Str_SceneManagerPluginDescription", typeof(Properties.Resources))]
     [LocalizedHelpURI("Str_SceneManagerPluginUrlHelp", typeof(Properties.Resources))]
     [LocalizedCategory("txt_Cameras_Management_System", typeof(D3API.Common.Properties.Resources))]
-    public partial class SceneManagerPlugin : UserControl, IBasePlugin, IWindowPlugin, IConfigMember, IConfigPart
+    public partial class SceneManagerPlugin : UserControl, IBasePlugin, IWindowPlugin, IConfigMember, IConfigPart, IPresetsRefresh
     {
         private enum UpdateEvent
         {
@@ -40,6 +41,13 @@ namespace Solrovan.ManCamSystem.CameraManager
         private UIEventManager<UpdateEvent> EventManager = new UIEventManager<UpdateEvent>(UpdateEvent.None);
         
         private DeviceDriverProxy cameraDriverProxy;
+
+        /// <summary>
+        /// What the open preset editor shows, refilled when the presets are read again.
+        /// </summary>
+        private DeviceValues presetEditorValues;
+
+        public event Action OnPresetsRefresh;
 
         public SceneManagerPlugin()
         {
@@ -304,6 +312,30 @@ namespace Solrovan.ManCamSystem.CameraManager
             // proxy are rebuilt against the new hosts.
             CamManager.ReSubscribeEvents();
             RestartDeviceDriverProxy();
+        }
+
+        /// <summary>
+        /// The camera presets of the camera-control module, with its cameras, in the preset
+        /// editor; without a connection the editor opens empty and says so on each command.
+        /// </summary>
+        private void CameraPresetsMenuItem_Click(object sender, EventArgs e)
+        {
+            var driver = cameraDriverProxy == null ? null : cameraDriverProxy.DeviceDriver;
+            presetEditorValues = new DeviceValues();
+            if (driver != null)
+            {
+                presetEditorValues.Devices.AddRange(driver.GetDevices());
+                presetEditorValues.ActiveDevice = driver.GetActiveCamera();
+                presetEditorValues.MaxPresetsCount = driver.GetMaxAvailablePresets();
+            }
+            presetEditorValues.Presets.AddRange(Settings.DevicePresets);
+
+            using (var editor = new PresetsEditor(driver, this, presetEditorValues))
+            {
+                editor.ShowDialog();
+            }
+            OnPresetsRefresh = null;
+            presetEditorValues = null;
         }
 
         #endregion //Button Events
@@ -617,6 +649,14 @@ namespace Solrovan.ManCamSystem.CameraManager
                     var presets = new List<IDevicePreset>(cameraDriverProxy.DeviceDriver.GetAllDevicePresets());
                     Settings.DevicePresets.Clear();
                     Settings.DevicePresets.AddRange(presets);
+
+                    var editorValues = presetEditorValues;
+                    if (editorValues != null)
+                    {
+                        editorValues.Presets.Clear();
+                        editorValues.Presets.AddRange(presets);
+                        BeginInvoke((Action)(() => OnPresetsRefresh?.Invoke()));
+                    }
                 }
             }
             catch { }
