@@ -1,14 +1,31 @@
 using System;
+using System.Collections;
 using System.Collections.Generic;
 
 namespace MediaPlanner
 {
-    // TODO(045): skeleton written from its callers (kind, namespace, constructors); members still to add.
-    public class ImmutableList<T>
+    /// <summary>
+    /// A read-only copy of a list, kept as a setting value (binary-serialized); a changed value is
+    /// a new list.
+    /// </summary>
+    [Serializable]
+    public class ImmutableList<T> : IEnumerable<T>
     {
+        private readonly List<T> items;
+
         public ImmutableList(IEnumerable<T> items)
         {
-            // TODO(045)
+            this.items = new List<T>(items);
+        }
+
+        public IEnumerator<T> GetEnumerator()
+        {
+            return items.GetEnumerator();
+        }
+
+        IEnumerator IEnumerable.GetEnumerator()
+        {
+            return GetEnumerator();
         }
     }
 }

@@ -4,12 +4,26 @@ using MediaPlanner.ObjectModel;
 
 namespace MediaPlanner.Forms
 {
-    // TODO(045): skeleton written from its callers (kind, namespace, constructors); members still to add.
+    /// <summary>
+    /// A row of the attributes grid in the options: an attribute with the user's flags for it,
+    /// which the options store as UserAttributeSettings.
+    /// </summary>
     public class PhonogramAttributeInfo
     {
         public PhonogramAttributeInfo(PhonogramAttribute attribute)
         {
-            // TODO(045)
+            Id = attribute.Id;
+            Name = attribute.Name;
         }
+
+        public int Id { get; private set; }
+
+        public string Name { get; private set; }
+
+        public bool CheckConflicts { get; set; }
+
+        public bool DisallowConflicts { get; set; }
+
+        public bool AdvertisingGridShowing { get; set; }
     }
 }

@@ -1,14 +1,31 @@
 using System;
 using System.Collections.Generic;
+using MediaPlanner.Utilities;
 
 namespace MediaPlanner.ObjectModel
 {
-    // TODO(045): skeleton written from its callers (kind, namespace, constructors); members still to add.
+    /// <summary>
+    /// Whether an action is written to the logbook (an entry of the logbook settings).
+    /// </summary>
+    [Serializable]
     public class LogbookAction
     {
-        public LogbookAction(MediaPlanner.Utilities.Actions action, bool enabled)
+        public LogbookAction(Actions action, bool enabled)
         {
-            // TODO(045)
+            Action = action;
+            Enabled = enabled;
+        }
+
+        public Actions Action { get; set; }
+
+        public bool Enabled { get; set; }
+
+        /// <summary>
+        /// Matches an entry of the same action and the same state.
+        /// </summary>
+        public bool ActionPredicate(LogbookAction other)
+        {
+            return other.Action == Action && other.Enabled == Enabled;
         }
     }
 }

@@ -3,12 +3,20 @@ using System.Collections.Generic;
 
 namespace MediaPlanner.ObjectModel
 {
-    // TODO(045): skeleton written from its callers (kind, namespace, constructors); members still to add.
-    public class OrganizationAttribute
+    /// <summary>
+    /// A named value kept for an organization (a row of the organization attributes table).
+    /// </summary>
+    public class OrganizationAttribute : BusinessEntity
     {
         public OrganizationAttribute(int id)
+            : base(id)
         {
-            // TODO(045)
         }
+
+        public Organization Organization { get; set; }
+
+        public string Name { get; set; }
+
+        public string Value { get; set; }
     }
 }

@@ -3,12 +3,24 @@ using System.Collections.Generic;
 
 namespace MediaPlanner.ObjectModel
 {
-    // TODO(045): skeleton written from its callers (kind, namespace, constructors); members still to add.
-    public class Payment
+    /// <summary>
+    /// A payment against an account (a row of the payments table).
+    /// </summary>
+    public class Payment : BusinessEntity
     {
         public Payment(int id)
+            : base(id)
         {
-            // TODO(045)
         }
+
+        public Account Account { get; set; }
+
+        public DateTime PaymentDate { get; set; }
+
+        public decimal Price { get; set; }
+
+        public string OrderNumber { get; set; }
+
+        public bool Barter { get; set; }
     }
 }

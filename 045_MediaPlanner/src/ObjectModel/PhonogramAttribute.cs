@@ -1,14 +1,24 @@
 using System;
 using System.Collections.Generic;
+using Solrovan;
 
 namespace MediaPlanner.ObjectModel
 {
-    // TODO(045): skeleton written from its callers (kind, namespace, constructors); members still to add.
-    public class PhonogramAttribute
+    /// <summary>
+    /// A spot attribute (a row of attribs) with the values spots take from it.
+    /// </summary>
+    public class PhonogramAttribute : BusinessEntity
     {
         public PhonogramAttribute(int id)
+            : base(id)
         {
-            // TODO(045)
+            Values = new List<PhonogramAttributeValue>();
         }
+
+        public string Name { get; set; }
+
+        public MediaType AttributeType { get; set; }
+
+        public List<PhonogramAttributeValue> Values { get; private set; }
     }
 }

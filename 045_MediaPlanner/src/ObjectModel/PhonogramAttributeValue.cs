@@ -3,12 +3,21 @@ using System.Collections.Generic;
 
 namespace MediaPlanner.ObjectModel
 {
-    // TODO(045): skeleton written from its callers (kind, namespace, constructors); members still to add.
-    public class PhonogramAttributeValue
+    /// <summary>
+    /// One value of a spot attribute (a row of ATTRIB_VALS), with its colour as an RGB integer.
+    /// </summary>
+    public class PhonogramAttributeValue : BusinessEntity
     {
         public PhonogramAttributeValue(int id, PhonogramAttribute attribute)
+            : base(id)
         {
-            // TODO(045)
+            Attribute = attribute;
         }
+
+        public PhonogramAttribute Attribute { get; private set; }
+
+        public string Text { get; set; }
+
+        public int Color { get; set; }
     }
 }

@@ -3,12 +3,24 @@ using System.Collections.Generic;
 
 namespace MediaPlanner.ObjectModel
 {
-    // TODO(045): skeleton written from its callers (kind, namespace, constructors); members still to add.
-    public class Player
+    /// <summary>
+    /// A player that plays a schedule out (a row of dmdb_Players).
+    /// </summary>
+    public class Player : BusinessEntity
     {
         public Player(int id)
+            : base(id)
         {
-            // TODO(045)
         }
+
+        public int? ScheduleId { get; set; }
+
+        public string Name { get; set; }
+
+        public string NameExt { get; set; }
+
+        public string RemoteName { get; set; }
+
+        public string Description { get; set; }
     }
 }

@@ -3,17 +3,22 @@ using System.Collections.Generic;
 
 namespace MediaPlanner.ObjectModel
 {
-    // TODO(045): skeleton written from its callers (kind, namespace, constructors); members still to add.
-    public class PlayerProfile
+    /// <summary>
+    /// A profile of players (a row of dmdb_PlayerProfiles).
+    /// </summary>
+    public class PlayerProfile : BusinessEntity
     {
-        public PlayerProfile()
+        public PlayerProfile(int id)
+            : base(id)
         {
-            // TODO(045)
         }
 
-        public PlayerProfile(int id)
-        {
-            // TODO(045)
-        }
+        public int? ApiUserId { get; set; }
+
+        public string Name { get; set; }
+
+        public string Address { get; set; }
+
+        public string PathToRootId { get; set; }
     }
 }

@@ -3,8 +3,34 @@ using System.Collections.Generic;
 
 namespace MediaPlanner.ObjectModel
 {
-    // TODO(045): skeleton written from its callers (kind, namespace, constructors); members still to add.
-    public class ReplacementSpot
+    /// <summary>
+    /// A local spot that replaces a spot in one schedule (a row of the replacement table: spot,
+    /// schedule, the new spot and whether it is used). Id 0 means not saved yet.
+    /// </summary>
+    public class ReplacementSpot : ICloneable
     {
+        public int Id { get; set; }
+
+        public int ScheduleId { get; set; }
+
+        /// <summary>
+        /// Id of the spot being replaced.
+        /// </summary>
+        public int SpotId { get; set; }
+
+        /// <summary>
+        /// The spot played instead.
+        /// </summary>
+        public Phonogram Spot { get; set; }
+
+        public bool LocalSpotUsed { get; set; }
+
+        /// <summary>
+        /// A copy of the entry; the replacing spot itself is shared.
+        /// </summary>
+        public object Clone()
+        {
+            return MemberwiseClone();
+        }
     }
 }
