@@ -6,6 +6,16 @@ namespace MediaPlanner.ObjectModel
     public enum ReportProcessorType
     {
         Xslt,
-        External
+        External,
+
+        /// <summary>
+        /// The processor a stored template with an unknown processor number gets: the built-in one.
+        /// </summary>
+        Default = Xslt,
+
+        /// <summary>
+        /// The built-in XSLT processor, whose template the options edit as text.
+        /// </summary>
+        XSLT_SPREADSHEET = Xslt
     }
 }
