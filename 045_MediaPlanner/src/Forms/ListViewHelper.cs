@@ -1,10 +1,26 @@
 using System;
 using System.Collections.Generic;
+using System.Windows.Forms;
 
 namespace MediaPlanner.Forms
 {
-    // TODO(045): skeleton written from its callers (kind, namespace, constructors); members still to add.
+    /// <summary>
+    /// Reads the objects behind the items of a list view with check boxes.
+    /// </summary>
     public static class ListViewHelper<T>
     {
+        /// <summary>
+        /// The Tag objects of the checked items, in list order.
+        /// </summary>
+        public static List<T> GetSelectedItems(ListView.ListViewItemCollection items)
+        {
+            List<T> result = new List<T>();
+            foreach (ListViewItem item in items)
+            {
+                if (item.Checked)
+                    result.Add((T)item.Tag);
+            }
+            return result;
+        }
     }
 }

@@ -3,12 +3,19 @@ using System.Collections.Generic;
 
 namespace MediaPlanner.ImportExcel
 {
-    // TODO(045): skeleton written from its callers (kind, namespace, constructors); members still to add.
+    /// <summary>
+    /// A cell of the imported sheet with the reason it was not imported (empty when it was).
+    /// </summary>
     public class ErrorInfo
     {
         public ErrorInfo(string cell, string error)
         {
-            // TODO(045)
+            Cell = cell;
+            Error = error;
         }
+
+        public string Cell { get; private set; }
+
+        public string Error { get; private set; }
     }
 }

@@ -1,19 +1,31 @@
 using System;
 using System.Collections.Generic;
+using MediaPlanner.Utilities;
 
 namespace MediaPlanner.ObjectModel
 {
-    // TODO(045): skeleton written from its callers (kind, namespace, constructors); members still to add.
+    /// <summary>
+    /// An operation applied to several selected spots at once: a grid command (a shortcut
+    /// type) or another operation named by its text.
+    /// </summary>
     public class OperationType
     {
         public OperationType(string name)
         {
-            // TODO(045)
+            Name = name;
         }
 
-        public OperationType(MediaPlanner.Utilities.ShortCutType shortCut)
+        public OperationType(ShortCutType shortCut)
         {
-            // TODO(045)
+            Name = DefaultShortcut.GetName(shortCut);
+            ShortCut = shortCut;
         }
+
+        public string Name { get; private set; }
+
+        /// <summary>
+        /// The grid command, or null for a named operation.
+        /// </summary>
+        public ShortCutType? ShortCut { get; private set; }
     }
 }

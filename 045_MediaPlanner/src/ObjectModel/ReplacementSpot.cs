@@ -23,6 +23,14 @@ namespace MediaPlanner.ObjectModel
         /// </summary>
         public Phonogram Spot { get; set; }
 
+        /// <summary>
+        /// Id of the replacing spot (new_spot_id), 0 while there is none.
+        /// </summary>
+        public int NewSpotId
+        {
+            get { return Spot != null ? Spot.Id : 0; }
+        }
+
         public bool LocalSpotUsed { get; set; }
 
         /// <summary>
