@@ -8,6 +8,7 @@ namespace MediaPlanner
         DoNothig,
         Delete,
         MoveNearest,
-        MoveForward
+        MoveForward,
+        unknown = -1
     }
 }

@@ -13,6 +13,11 @@ namespace MediaPlanner
         /// <summary>
         /// Банковская
         /// </summary>
-        BankingPrecission
+        BankingPrecission,
+
+        /// <summary>
+        /// Ordinary rounding, halves away from zero.
+        /// </summary>
+        ARM = MathPrecission
     }
 }

@@ -7,6 +7,7 @@ namespace MediaPlanner.ObjectModel
     {
         Disallow,
         AllowWithConflict,
-        AllowWithoutConflict
+        AllowWithoutConflict,
+        DisallowAction = Disallow
     }
 }

@@ -18,6 +18,11 @@ namespace MediaPlanner.ObjectModel
         /// <summary>
         /// Скидка не указано
         /// </summary>
-        None
+        None,
+
+        /// <summary>
+        /// Скидка
+        /// </summary>
+        Rebate = Discount
     }
 }

@@ -13,6 +13,16 @@ namespace MediaPlanner.ObjectModel
         /// <summary>
         /// Простой режим
         /// </summary>
-        Simple
+        Simple,
+
+        /// <summary>
+        /// The simple mode (the plan's spots only).
+        /// </summary>
+        Sb = Simple,
+
+        /// <summary>
+        /// The extended mode (the plan's spots and the grid's blocks).
+        /// </summary>
+        LbAndSb = Extended
     }
 }

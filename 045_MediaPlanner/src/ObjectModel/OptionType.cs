@@ -13,6 +13,11 @@ namespace MediaPlanner.ObjectModel
         /// <summary>
         /// Общая
         /// </summary>
-        Common
+        Common,
+
+        /// <summary>
+        /// Only the pages of the bill component: colours, mouse, keyboard, report saving.
+        /// </summary>
+        BillComponent
     }
 }

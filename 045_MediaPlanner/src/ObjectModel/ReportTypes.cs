@@ -55,6 +55,11 @@ namespace MediaPlanner.ObjectModel
         /// <summary>
         /// Пользовательский отчет
         /// </summary>
-        CustomReport
+        CustomReport,
+
+        /// <summary>
+        /// A stored report of a type this version does not know; it is left out of the menu.
+        /// </summary>
+        UnknownReportType = -1
     }
 }

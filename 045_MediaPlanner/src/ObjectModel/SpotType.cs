@@ -23,6 +23,16 @@ namespace MediaPlanner.ObjectModel
         /// <summary>
         /// Пользоватейский
         /// </summary>
-        CustomSpot = 3
+        CustomSpot = 3,
+
+        /// <summary>
+        /// Показ сюжета
+        /// </summary>
+        Spot = ShowSpot,
+
+        /// <summary>
+        /// Показ сюжета
+        /// </summary>
+        Normal = ShowSpot
     }
 }
