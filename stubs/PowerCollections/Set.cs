@@ -25,7 +25,12 @@ namespace Wintellect.PowerCollections
 
         public bool IsReadOnly => false;
 
-        public void Add(T item) => items.Add(item);
+        /// <summary>
+        /// Adds the item; false when it was already in the set.
+        /// </summary>
+        public bool Add(T item) => items.Add(item);
+
+        void ICollection<T>.Add(T item) => items.Add(item);
 
         public void AddMany(IEnumerable<T> collection) => items.UnionWith(collection);
 
