@@ -1,5 +1,6 @@
 using System;
 using System.Collections.Generic;
+using System.Linq;
 using System.Xml;
 using System.Windows.Forms;
 using System.Drawing;
@@ -367,6 +368,145 @@ namespace MediaPlanner
             new Setting<int>(-1, VoiceRepeatCheckStr),
             new Setting<int>(-1, LengthOverflowCheckStr),
             new Setting<int>(-1, NotEmptyBlockOverflowLenghtCheckStr)) { }
+
+        /// <summary>
+        /// Creates every setting under its name with its default value (none where
+        /// defaultSettingsValues has none); Load then takes the stored values in their place.
+        /// </summary>
+        private MediaPlannerComponentSettings(Setting<int> minNonRepeatableInterval, Setting<int> voiceRepeatCheck,
+            Setting<int> lengthOverflowCheck, Setting<int> notEmptyBlockOverflowLenghtCheck)
+        {
+            this.minNonRepeatableInterval = minNonRepeatableInterval;
+            this.voiceRepeatCheck = voiceRepeatCheck;
+            this.lengthOverflowCheck = lengthOverflowCheck;
+            this.notEmptyBlockOverflowLenghtCheck = notEmptyBlockOverflowLenghtCheck;
+
+            supportedConflicts = Enum.GetValues(typeof(Conflicts)).Cast<Conflicts>().Select(x => new ConflictValue(x, false)).ToList();
+
+            currencyName = WithDefault(new Setting<string>(-1, CurrencyNameStr));
+            mpNameTemplate = WithDefault(new Setting<string>(-1, MpNameTemplateStr));
+            severalSpotsInBlockState = WithDefault(new Setting<ConflictWorkType>(-1, SeveralSpotsInBlockStateStr));
+            phLabelsExists = WithDefault(new Setting<bool>(-1, PhLabelsExistsStr));
+            useStaticSpotsInBlockCheck = WithDefault(new Setting<bool>(-1, UseStaticSpotsInBlockCheckStr));
+            activityCategoryCheck = WithDefault(new Setting<bool>(-1, ActivityCategoryCheckStr));
+            simplifiedMediaPlanStateCheck = WithDefault(new Setting<bool>(-1, SimplifiedMediaPlanStateControlStr));
+            simplifiedMediaPlanModeCheck = WithDefault(new Setting<bool>(-1, SimplifiedMediaPlanModeControlStr));
+            hideIgnoredMediaPlans = WithDefault(new Setting<bool>(-1, HideIgnoredMediaPlansStr));
+            disableEqualsMediaPlanNameCheck = WithDefault(new Setting<bool>(-1, DisableEqualsMediaPlanNameCheckStr));
+            lastClosedDay = WithDefault(new Setting<DateTime>(-1, LastClosedDayStr));
+            defaultPhonogramDuration = WithDefault(new Setting<int>(-1, DefaultPhonogramDurationStr));
+            defaultDirectInclusionDuration = WithDefault(new Setting<int>(-1, DefaultDirectInclusionDurationStr));
+            defaultInnerPhonogramDuration = WithDefault(new Setting<int>(-1, DefaultInnerPhonogramDurationStr));
+            defaultPeridDelayForBill = WithDefault(new Setting<int>(-1, DefaultPeridDelayForBillStr));
+            logbookEnableCheck = WithDefault(new Setting<bool>(-1, LogbookEnableStr));
+            phonogramBroadcastNotEqualsToBlockBroadcast = WithDefault(new Setting<ConflictWorkType>(-1, PhonogramBroadcastNotEqualsToBlockBroadcastStr));
+            phWithBroadcastInBlockWithoutBroadcast = WithDefault(new Setting<ConflictWorkType>(-1, PhWithBroadcastInBlockWithoutBroadcastStr));
+            phWithoutBroadcastInBlockWithBroadcast = WithDefault(new Setting<ConflictWorkType>(-1, PhWithoutBroadcastInBlockWithBroadcastStr));
+            spotsWithSamePositions = WithDefault(new Setting<ConflictWorkType>(-1, SpotsWithSamePositionsStr));
+            logbookPath = WithDefault(new Setting<string>(-1, LogbookPathStr));
+            alphaIdentifierCheck = WithDefault(new Setting<bool>(-1, AlphaIdentifierStr));
+            oneClientConflictCheck = WithDefault(new Setting<bool>(-1, OneClientConflictCheckStr));
+            horizontalGridScaleValue = new Setting<float>(-1, HorizontalGridScaleIdentifierStr) { Value = 1f };
+            fillingProgressScale = new Setting<float>(-1, FillingProgressScaleStr) { Value = 1f };
+            fillingProgressEnabled = WithDefault(new Setting<bool>(-1, FillingProgressEnabledStr));
+            mediaplanPeriodBySpotsPositions = WithDefault(new Setting<bool>(-1, MediaplanPeriodBySpotsPositionsStr));
+            mediaplanNameAutoGenerate = WithDefault(new Setting<bool>(-1, MediaplanNameAutoGenerateStr));
+            billNameAutoGenerate = WithDefault(new Setting<bool>(-1, BillNameAutoGenerateStr));
+            occupationTimeExtendedInfo = WithDefault(new Setting<bool>(-1, OccupationTimeExtendedInfoStr));
+            cascadeMediaplanSelection = WithDefault(new Setting<bool>(-1, CascadeMediaplanSelectionStr));
+            backgroundColorFromAttribute = WithDefault(new Setting<bool>(-1, BackgroundColorFromAttributeStr));
+            splitGridByHour = WithDefault(new Setting<bool>(-1, SplitGridByHourStr));
+            disallowAddSpotToOverflowBlock = WithDefault(new Setting<bool>(-1, DisallowAddSpotToOverflowBlockStr));
+            disallowChangeStateToReservedWithOverflowBlock = WithDefault(new Setting<bool>(-1, DisallowChangeStateToReservedWithOverflowBlockStr));
+            mediaPlanReadOnlyStatuses = new Setting<Dictionary<MediaPlanStatus, bool>>(-1, MediaPlanReadOnlyStatusesSettingStr)
+                { Value = Enum.GetValues(typeof(MediaPlanStatus)).Cast<MediaPlanStatus>().Distinct().ToDictionary(x => x, x => false) };
+            mediaPlanCalculateBalanceStatuses = new Setting<Dictionary<MediaPlanStatus, bool>>(-1, MediaPlanCalculateBalanceStatusesStr)
+                { Value = Enum.GetValues(typeof(MediaPlanStatus)).Cast<MediaPlanStatus>().Distinct().ToDictionary(x => x, x => true) };
+            vatValue = WithDefault(new Setting<float>(-1, MediaPlanVATValuesStr));
+            roundPrecission = WithDefault(new Setting<int>(-1, MediaPlanRoundPrecissionStr));
+            precissionType = WithDefault(new Setting<PrecissionType>(-1, MediaPlanPrecissionTypeStr));
+            reportCatalog = WithDefault(new Setting<string>(-1, ReportCatalogStr));
+            autoOpenReport = WithDefault(new Setting<bool>(-1, AutoOpenReportStr));
+            reportSaveType = WithDefault(new Setting<ReportSaveType>(-1, ReportSaveTypeStr));
+            checkedAttributesConflictsSetting = WithDefault(new Setting<ImmutableList<int>>(-1, CheckedAttributesConflictsStr));
+            userAttributeSettings = WithDefault(new Setting<ImmutableList<UserAttributeSetting>>(-1, UserAttributeSettingsStr));
+            closedDayPossibleConflicts = new Setting<ImmutableList<ConflictValue>>(-1, ClosedDayPossibleConflictsStr)
+                { Value = new ImmutableList<ConflictValue>(supportedConflicts) };
+            logbookActions = new Setting<ImmutableList<LogbookAction>>(-1, LogbookActionsStr)
+                { Value = new ImmutableList<LogbookAction>(new List<LogbookAction>()) };
+            staticSpotsInBlock = new Setting<ImmutableList<StaticBlock>>(-1, StaticSpotsInBlockStr)
+                { Value = new ImmutableList<StaticBlock>(new List<StaticBlock>()) };
+            regionItems = WithDefault(new Setting<ImmutableList<RegionItem>>(-1, RegionItemsStr));
+            visibleConflicts = new Setting<ImmutableList<ConflictValue>>(-1, VisibleConflictsStr)
+                { Value = new ImmutableList<ConflictValue>(supportedConflicts.Select(x => new ConflictValue(x.Conflict, true))) };
+            advertisingVerticalGridCellWidth = new Setting<int>(-1, VGCellWidthStr) { Value = 100 };
+            importExcelStartCellAddress = WithDefault(new Setting<string>(-1, ImportExcelStartCellAddressStr));
+            importExcelSelectSheet = WithDefault(new Setting<bool>(-1, ImportExcelSelectSheetStr));
+            defaultSpotPosition = WithDefault(new Setting<TrailerPlacementMethod>(-1, DefaultSpotPositionStr));
+
+            colorSettings = new SettingGroup<Color>(this);
+            foreach (string name in new[] { FullCellColorStr, FullCellOutlineColorStr, EmptyCellColorStr, PartialCellColorStr,
+                DisabledCellColorStr, ConflictColorStr, ConflictVerticalSectionColorStr, ConflictVerticalSectionBackColorStr,
+                CommaColorStr, ManagerVersionColorStr, TrafficManagerVersionColorStr, WeekendCellColorStr, ClosedDayColorStr,
+                HGFullCellColorStr, HGPartialCellColorStr, HGOverflowCellColorStr, FirstInBlockCellColorStr,
+                SecondInBlockCellColorStr, ThirdInBlockkCellColorStr, LastInBlockCellColorStr })
+                colorSettings.Add(WithDefault(new Setting<Color>(-1, name)));
+
+            mouseSettings = new SettingGroup<ImmutableList<MouseButtonInfo>>(this);
+            foreach (string name in new[] { NewSelectionButtonStr, AddSelectionButtonStr, BeginDragDropButtonStr })
+                mouseSettings.Add(WithDefault(MakeButtonSetting(name)));
+
+            clickSettings = new SettingGroup<ImmutableList<MouseClickInfo>>(this);
+            foreach (string name in new[] { ContextMenuClickStr, AddTrailerClickStr, SetPhonogramReleasedClickStr, SetPhonogramNotReleasedClickStr })
+                clickSettings.Add(WithDefault(MakeClickSetting(name)));
+
+            trailerStyleSettings = new SettingGroup<PlanningGridTrailerStyle>(this);
+            foreach (string name in new[] { DefaultTrailerStyleStr, ReleasedTrailerStyleStr, NotReleasedTrailerStyleStr,
+                BonusReleaseStyleStr, MediaPlanSpotsInTimeStateStr, ApprovedMpStyleStr, ReservedMpStyleStr, BlockedMpStyleStr,
+                OnAirMpStyleStr, MpReadOnlyStyleStr })
+                trailerStyleSettings.Add(WithDefault(new Setting<PlanningGridTrailerStyle>(-1, name)));
+
+            shortCuts = new SettingGroup<ImmutableList<MpShortcut>>(this);
+            shortCuts.Add(new Setting<ImmutableList<MpShortcut>>(-1, ShortCutsStr) { Value = new ImmutableList<MpShortcut>(new List<MpShortcut>()) });
+
+            advertisingGridColumn = new SettingGroup<ImmutableList<IAdvertisingGridColumn>>(this);
+            advertisingGridColumn.Add(new Setting<ImmutableList<IAdvertisingGridColumn>>(-1, AGColumnSettingsStr)
+            {
+                Value = MakeGridColumnList(
+                    new AdvertisingHorizontalGridColumn(HorizontalGridColumn.TimeColumn, true) { SortOrder = 0 },
+                    new AdvertisingHorizontalGridColumn(HorizontalGridColumn.TypeColumn, true) { SortOrder = 1 },
+                    new AdvertisingHorizontalGridColumn(HorizontalGridColumn.DurationColumn, true) { SortOrder = 2 },
+                    new AdvertisingHorizontalGridColumn(HorizontalGridColumn.FreeTimeColumn, true) { SortOrder = 3 },
+                    new AdvertisingHorizontalGridColumn(HorizontalGridColumn.BroadcastColumn, true) { SortOrder = 4 },
+                    new AdvertisingVerticalGridColumn(VerticalGridColumn.FreeTimeColumn, true) { SortOrder = 0 },
+                    new AdvertisingVerticalGridColumn(VerticalGridColumn.OccupationTimeColumn, true) { SortOrder = 1 })
+            });
+
+            commitedOperationGroup = new SettingGroup<ImmutableList<CommitedOperation>>(this);
+            commitedOperationGroup.Add(new Setting<ImmutableList<CommitedOperation>>(-1, CommitedOperationSettingsStr)
+            {
+                Value = MakeCommitedOperationList(Enum.GetValues(typeof(CommitedOperations)).Cast<CommitedOperations>().Distinct()
+                    .Select(x => new CommitedOperation(x, true)).ToArray())
+            });
+
+            doubleClickActionList = new SettingGroup<ImmutableList<DoubleClickAction>>(this);
+            doubleClickActionList.Add(new Setting<ImmutableList<DoubleClickAction>>(-1, DoubleClickActionsStr)
+            {
+                Value = MakeDoubleClickActionList(Enum.GetValues(typeof(DoubleClickActions)).Cast<DoubleClickActions>()
+                    .Select(x => new DoubleClickAction(x, x == DoubleClickActions.NoneAction)).ToArray())
+            });
+        }
+
+        /// <summary>
+        /// Gives the setting the default value kept under its name, where there is one.
+        /// </summary>
+        private static Setting<T> WithDefault<T>(Setting<T> setting)
+        {
+            object defaultValue;
+            if (defaultSettingsValues.TryGetValue(setting.Name, out defaultValue))
+                setting.Value = (T)defaultValue;
+            return setting;
+        }
 
         private Setting<ImmutableList<MouseButtonInfo>> MakeButtonSetting(string name)
         {
