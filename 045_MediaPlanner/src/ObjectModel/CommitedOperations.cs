@@ -7,6 +7,11 @@ namespace MediaPlanner.ObjectModel
         FirstOperation = 0,
         SecondOperation = 1,
         ThirdOperation = 2,
-        FourthOperation = 3
+        FourthOperation = 3,
+
+        /// <summary>
+        /// Switching the tab of the advertising schedule, the first operation.
+        /// </summary>
+        TabSwitch = FirstOperation
     }
 }

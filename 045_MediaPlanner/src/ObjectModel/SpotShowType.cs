@@ -39,6 +39,11 @@ namespace MediaPlanner.ObjectModel
             Template = SpotType == SpotType.CustomSpot ? spot_type : SpotType;
         }
 
+        /// <summary>
+        /// The code of the built-in sponsorship show type, which maps to the sponsoring spot type.
+        /// </summary>
+        public const SpotType SponsorShip = SpotType.SponsoringSpot;
+
         public string Name { get; set; }
 
         [Browsable(false)]

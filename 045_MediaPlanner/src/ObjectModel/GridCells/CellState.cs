@@ -13,6 +13,11 @@ namespace MediaPlanner.ObjectModel.GridCells
         /// <summary>
         /// Доступно к внесению сюжетов
         /// </summary>
-        Empty
+        Empty,
+
+        /// <summary>
+        /// Закрыт для внесения сюжетов
+        /// </summary>
+        Closed = Disabled
     }
 }
