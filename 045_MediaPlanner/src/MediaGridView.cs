@@ -674,9 +674,8 @@ namespace MediaPlanner
                 // The cast assumes Bonus is never null at this point. A null Bonus throws here.
                 var presult = new PhonogramRelease(phonogram, (bool)pp.Bonus, settings.AlphaIdentifierCheck);  
                 var released = pp.Released;
-                // A Released value of DBNull becomes null, meaning not marked either way, as
-                // distinct from false.
-                presult.Released = released != DBNull.Value ? (bool?)released : null;
+                // A null Released means not marked either way, as distinct from false.
+                presult.Released = released;
                 presult.ReleasedDate = pp.ReleaseDate;
                 presult.PlacementMethod = pp.Placement;
                 presult.Version = item.Version;
@@ -715,7 +714,7 @@ namespace MediaPlanner
             PositionAttribute pp = reference.ContainsPrivateParam(mediaPlan.Schedule.Id) ? reference[mediaPlan.Schedule.Id] : reference.PublicParams;            
             PhonogramRelease phonogram_release = new PhonogramRelease(phonogram, (bool)pp.Bonus, settings.AlphaIdentifierCheck);
             var released = pp.Released;
-            phonogram_release.Released = released != DBNull.Value ? (bool?)released : null;
+            phonogram_release.Released = released;
             phonogram_release.ReleasedDate = pp.ReleaseDate;
             phonogram_release.PlacementMethod = pp.Placement;
             phonogram_release.Version = reference.Version;

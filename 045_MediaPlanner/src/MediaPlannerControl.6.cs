@@ -74,7 +74,7 @@ namespace MediaPlanner
 
         private readonly List<MpShortcut> ShortCutsEvent = new List<MpShortcut>();
         
-        private readonly List<SpotShowType> spotShowTypes = new List<SpotShowType>();
+        private List<SpotShowType> spotShowTypes = new List<SpotShowType>();
 
 
         private Timer _uiTimer = new Timer();

@@ -38,7 +38,7 @@ namespace MediaPlanner
 		private IEventServerConnection EventSubscription;
 		private int _currentCovenanteeId = -1;
 		int selectedMediaplanId = 0;
-		ContentChecker contentChecker = new ContentChecker();
+		ContentChecker contentChecker;
 		SyncContext syncContext;
 		
 		bool phonogramsFilter = false;

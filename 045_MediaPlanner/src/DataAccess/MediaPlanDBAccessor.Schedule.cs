@@ -17,7 +17,7 @@ namespace MediaPlanner.DataAccess
         {
             if (id < 0)
             {
-                return MediaPlannerEntityHelper.CreateRootSchedule();
+                return MediaPlannerEntityHelper.CreateRootSchedule(0);
             }
             DataTable table = Select(@"SELECT * FROM schedules WHERE id = " + id);
             return RowToSchedule(table.Rows[0]);

@@ -336,7 +336,7 @@ namespace MediaPlanner.Forms
 				if (isError)
 				{
 				    DialogResult = DialogResult.Abort;
-				    Close(makeCheck: false);
+				    Close(saveData: false);
 				    return;
 				}
 				if (!result)

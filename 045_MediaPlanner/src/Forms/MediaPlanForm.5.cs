@@ -418,7 +418,7 @@ namespace MediaPlanner.Forms
 			var blocks = mediaGridHelper.GetSelectionOrActiveBlocks();
 			foreach (var block in blocks)
 			{
-				var phonogramReleases = mediaGridView.GetPhonogramReleases(block);
+				var phonogramReleases = mediaGridView.GetPhonogramReleases(block, false);
 				foreach (var release in phonogramReleases)
 				{
 					if (release.Released.HasValue == false)
@@ -447,7 +447,7 @@ namespace MediaPlanner.Forms
 			var blocks = mediaGridHelper.GetSelectionOrActiveBlocks();
 			foreach (var block in blocks)
 			{
-				var phonogramReleases = mediaGridView.GetPhonogramReleases(block);
+				var phonogramReleases = mediaGridView.GetPhonogramReleases(block, false);
 				foreach (var release in phonogramReleases)
 				{
 					if (release.Released.HasValue == false)

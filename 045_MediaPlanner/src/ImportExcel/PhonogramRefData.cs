@@ -76,7 +76,7 @@ namespace MediaPlanner.ImportExcel
 
         public PhonogramRefData(
             [NotNull] string column_name, int row_index, DateTime date, int column,
-            TimeSpan time_of_day, int row, [CanBeNull] GridBlock grid_block, [NotNull] string symbol, [CanBeNull] Phonogram phonogram)
+            TimeSpan time_of_day, int row = -1, [CanBeNull] GridBlock grid_block = null, [NotNull] string symbol = "", [CanBeNull] Phonogram phonogram = null)
         {
             _columnName = column_name;
             _rowIndex = row_index;
