@@ -9,6 +9,10 @@ namespace MediaPlanner
         Delete,
         MoveNearest,
         MoveForward,
-        unknown = -1
+
+        /// <summary>
+        /// No way chosen: nothing is relocated.
+        /// </summary>
+        unknown
     }
 }

@@ -16,7 +16,7 @@ namespace MediaPlanner
         BankingPrecission,
 
         /// <summary>
-        /// Ordinary rounding, halves away from zero.
+        /// Arithmetic rounding, halves away from zero, as the tariff rounding names it.
         /// </summary>
         ARM = MathPrecission
     }

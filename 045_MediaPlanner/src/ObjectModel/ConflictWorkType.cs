@@ -8,6 +8,7 @@ namespace MediaPlanner.ObjectModel
         Disallow,
         AllowWithConflict,
         AllowWithoutConflict,
+
         DisallowAction = Disallow
     }
 }

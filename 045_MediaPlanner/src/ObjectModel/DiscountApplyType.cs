@@ -21,7 +21,7 @@ namespace MediaPlanner.ObjectModel
         None,
 
         /// <summary>
-        /// Скидка
+        /// The discount, subtracted, as the cost calculation names it.
         /// </summary>
         Rebate = Discount
     }

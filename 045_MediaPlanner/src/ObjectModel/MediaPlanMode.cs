@@ -16,13 +16,9 @@ namespace MediaPlanner.ObjectModel
         Simple,
 
         /// <summary>
-        /// The simple mode (the plan's spots only).
+        /// The names a new plan's mode is given under (the simplified check gives Sb).
         /// </summary>
-        Sb = Simple,
-
-        /// <summary>
-        /// The extended mode (the plan's spots and the grid's blocks).
-        /// </summary>
-        LbAndSb = Extended
+        LbAndSb = Extended,
+        Sb = Simple
     }
 }

@@ -16,8 +16,8 @@ namespace MediaPlanner.ObjectModel
         Common,
 
         /// <summary>
-        /// Only the pages of the bill component: colours, mouse, keyboard, report saving.
+        /// The local pages only, as the options list names that mode.
         /// </summary>
-        BillComponent
+        BillComponent = Local
     }
 }

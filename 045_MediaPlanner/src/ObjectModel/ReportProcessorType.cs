@@ -9,13 +9,9 @@ namespace MediaPlanner.ObjectModel
         External,
 
         /// <summary>
-        /// The processor a stored template with an unknown processor number gets: the built-in one.
+        /// The built-in XSLT spreadsheet processor, also the one a stored unknown type is read as.
         /// </summary>
-        Default = Xslt,
-
-        /// <summary>
-        /// The built-in XSLT processor, whose template the options edit as text.
-        /// </summary>
-        XSLT_SPREADSHEET = Xslt
+        XSLT_SPREADSHEET = Xslt,
+        Default = Xslt
     }
 }

@@ -58,8 +58,8 @@ namespace MediaPlanner.ObjectModel
         CustomReport,
 
         /// <summary>
-        /// A stored report of a type this version does not know; it is left out of the menu.
+        /// A stored type the planner does not know; such templates stay out of the reports menu.
         /// </summary>
-        UnknownReportType = -1
+        UnknownReportType
     }
 }

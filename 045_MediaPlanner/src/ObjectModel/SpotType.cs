@@ -26,13 +26,9 @@ namespace MediaPlanner.ObjectModel
         CustomSpot = 3,
 
         /// <summary>
-        /// Показ сюжета
+        /// The plain spot, as callers name the show spot.
         /// </summary>
         Spot = ShowSpot,
-
-        /// <summary>
-        /// Показ сюжета
-        /// </summary>
         Normal = ShowSpot
     }
 }
