@@ -375,11 +375,11 @@ namespace MediaPlanner.Forms
 		private void ManagersButton_Click(object sender, EventArgs e)
 		{
 			//проверим, есть ли право на работу с медиапланом
-			if (!component.CheckPermission(RIGHTS.MP_READ))
+			if (!component.CheckPermission(RIGHTS.MP_READ, false))
 				return;
 
 			//если есть вообще право на работу с медиапланами, проверим, есть ли права на редактирование конкретного медиаплана
-			if (component.CheckPermission((MediaPlan.ContainsOwner(component.GetCurrentUser().Id) ? RIGHTS.MP_CHANGE : RIGHTS.MP_CREATE)))
+			if (component.CheckPermission((MediaPlan.ContainsOwner(component.GetCurrentUser().Id) ? RIGHTS.MP_CHANGE : RIGHTS.MP_CREATE), false))
 			{
 				var editedOwners = MediaPlannerEntityHelper.EditMediaplanOwners(component.DataAccessor.GetUsers(), MediaPlan.GetOwners().ToList(), this);
 				MediaPlan.SetOwners(editedOwners);

@@ -71,6 +71,11 @@ namespace MediaPlanner.ObjectModel
 		/// </summary>
 	    public bool UseInMaxDiscountCalculation { get; set; }
 
+        /// <summary>
+        /// Whether the value is collectable; a new value is not.
+        /// </summary>
+        public bool IsCollectable { get; set; }
+
         #region ICloneable Members
         /// <summary>
         /// Создает копию данного значения скидки
