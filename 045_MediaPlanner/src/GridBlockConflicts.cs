@@ -38,11 +38,13 @@ namespace MediaPlanner
             MediaPlannerControl component = editor.GetMediaPlannerControl();
             AdvertisingGridView gridView = editor.GetAdvertisingGridView();
             Schedule schedule = editor.GetCurrentSchedule();
+            // With no schedule shown, the spots' public attributes count, as the cells read them.
+            int scheduleId = schedule != null ? schedule.Id : -1;
 
             var references = block.Phonograms.Where(x => x.Version != 0).ToList();
             List<Phonogram> spots = references.Select(x => x.Value.GetLocalSpot(schedule)).ToList();
             Dictionary<TrailerPlacementMethod, int> placements = references
-                .GroupBy(x => x[schedule.Id].Placement)
+                .GroupBy(x => x[scheduleId].Placement)
                 .ToDictionary(x => x.Key, x => x.Count());
 
             conflicts.AddRange(SpotConflicts.GetConflicts(
