@@ -172,13 +172,13 @@ namespace Scheduler
 					}
 					else if (Settings.EveryCount > 0)
 					{
-						// Seconds need no scaling; the value is then turned from milliseconds into
-						// ticks, so 2 hours give 72,000,000,000 ticks.
-						long ms = Settings.EveryCount;
+						// The value is turned into milliseconds, then into ticks, so 2 hours give
+						// 72,000,000,000 ticks.
+						long ms = Settings.EveryCount * 1000L;
 						if (Settings.EveryUnits == TimeUnits.Hours)
-							ms *= 3600 * 1000;
+							ms *= 3600;
 						if (Settings.EveryUnits == TimeUnits.Minutes)
-							ms *= 60 * 1000;
+							ms *= 60;
 
 						// Convert to ticks.
 						ms *= 10000;
