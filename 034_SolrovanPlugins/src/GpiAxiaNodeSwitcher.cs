@@ -33,7 +33,7 @@ namespace Solrovan.Plugins
         private volatile Dictionary<int, Group> Groups = new Dictionary<int, Group>();
         private volatile Dictionary<string, Group> GroupsByIndID = new Dictionary<string, Group>();
 
-        private Regex parseDstItem = new Regex(@"DST ([0-9]*).*ADDR:\""(.*)\"".*");
+        private Regex parseDstItem = new Regex(@"DST ([0-9]*).*ADDR:\""([^\""]*)\"".*");
 
         #region IBasePlugin Members
 
