@@ -44,15 +44,17 @@ namespace GalroTor.Connection
                 return;
             }
 
-            // A BEGIN chunk that already ends with END still waits for a later END chunk.
+            // A BEGIN chunk that already ends with END is handed on at once.
             if (str.StartsWith("BEGIN"))
             {
-                begining = true;
+                begining = !items.Last().StartsWith("END");
                 lock (container)
                 {
                     container.Clear();
                     container.AddRange(items);
                 }
+                if (!begining)
+                    getContainer(items);
                 return;
             }
 

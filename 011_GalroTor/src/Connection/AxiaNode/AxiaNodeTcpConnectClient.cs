@@ -75,11 +75,17 @@ namespace GalroTor.Connection.AxiaNode
                     return;
                 }
 
-                begining = true;
+                // A BEGIN chunk that already ends with END is handed on at once.
+                begining = !items.Last().StartsWith("END");
                 lock (container)
                 {
                     container.Clear();
                     container.AddRange(items);
+                }
+                if (!begining)
+                {
+                    _WaitEvent.Set();
+                    OnReceiveContainer(items);
                 }
                 return;
             }

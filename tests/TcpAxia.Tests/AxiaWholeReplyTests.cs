@@ -1,0 +1,57 @@
+using System.Collections.Concurrent;
+using System.Text;
+using GalroTor.Connection.AxiaNode;
+using Host;
+using Solrovan.Events;
+using Xunit;
+
+namespace TcpAxia.Tests
+{
+    /// <summary>
+    /// A BEGIN ... END reply that arrives in one chunk.
+    /// </summary>
+    public class AxiaWholeReplyTests
+    {
+        [Fact]
+        public void SwitcherHandsOnAWholeReply()
+        {
+            using (var node = new Peer())
+            using (var host = new PluginHost())
+            {
+                var du_man = new Catcher("DU_MAN");
+                host.Start(new[] { "[axia1] Solrovan.Plugins.GpiAxiaNodeSwitcher, SolrovanPlugins034", "ip 127.0.0.1:" + node.Port, "ch_info 1 IND_1 STR_1 12 13" });
+                node.Accept(10000);
+                node.ReadUntil("DST\n");
+
+                node.Write("BEGIN\r\nDST 1 ADDR:\"239.192.0.13\"\r\nEND\r\n");
+
+                Assert.Equal(1, du_man.Next("SWITCH_IND").GetValue("ON"));
+            }
+        }
+
+        [Fact]
+        public void ClientHandsOnAWholeReply()
+        {
+            using (var host = new PluginHost())
+            {
+                host.Start(new string[0]);
+                new Catcher("rawtcp");
+                using (var client = new AxiaNodeTcpConnectClient("axia_client", "MAIN", "rawtcp"))
+                {
+                    var got = new BlockingCollection<string[]>();
+                    client.ReceiveContainer += items => got.Add(items);
+
+                    var evt = EventManager.CreateDigiEvent();
+                    evt.Type = "ON_DATA_RECEIVE";
+                    evt.Sender = "rawtcp";
+                    evt.SetValue("Data", Encoding.ASCII.GetBytes("BEGIN\r\nDST 1 ADDR:\"239.192.0.12\"\r\nEND\r\n"));
+                    Assert.True(EventManager.FireEvent(evt));
+
+                    Assert.True(got.TryTake(out var container, 5000));
+                    Assert.Equal(new[] { "BEGIN", "DST 1 ADDR:\"239.192.0.12\"", "END" }, container);
+                    Assert.True(client.CmdDST());
+                }
+            }
+        }
+    }
+}
