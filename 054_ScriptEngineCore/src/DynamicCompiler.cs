@@ -49,7 +49,7 @@ namespace ScriptEngineCore
                 throw new ArgumentNullException("args is null");
 
             // Формирование параметров метода
-            string al = string.Join(", ", args.Select(v => string.Format("{0} {1}", v.Type.FullName, v.Name)));
+            string al = string.Join(", ", args.Select(v => string.Format("{0} {1}", new CSharpCodeProvider().GetTypeOutput(new System.CodeDom.CodeTypeReference(v.Type)), v.Name)));
 
             // место вставки скрипта в компилируемый класс
             int n2 = template.IndexOf(ExpressionTemplate);
