@@ -216,6 +216,7 @@ namespace Solrovan
 				}
 					
 				// Send metadata
+				CmdDuElementTitle = title;
 				DataStream.UpdateMetadata(artist, title);
 			}
 
