@@ -22,9 +22,9 @@ namespace PodCasts.Settings.ViewModels.Templates
             AddCommand = new RelayCommand(Add);
             DeleteCommand = new RelayCommand(Delete, () => SelectedItem != null);
             Items = templates ?? new ObservableCollection<VideoEncodingTemplate>();
-            Resolutions = Enum.GetValues(typeof(VideoResolution)).Cast<VideoResolution>().ToList();
+            Resolutions = Enum.GetValues(typeof(VideoResolution)).Cast<VideoResolution>().Distinct().ToList();
             // AudioBitRate.Copy is left out of the choices offered here.
-            AudioBitRates = Enum.GetValues(typeof(AudioBitRate)).Cast<AudioBitRate>().Where(x => x != AudioBitRate.Copy).ToList();
+            AudioBitRates = Enum.GetValues(typeof(AudioBitRate)).Cast<AudioBitRate>().Where(x => x != AudioBitRate.Copy).Distinct().ToList();
         }
         public ObservableCollection<VideoEncodingTemplate> Items { get; set; }
         public VideoEncodingTemplate SelectedItem
