@@ -1,7 +1,7 @@
 namespace Solrovan.Plugins
 {
     /// <summary>
-    /// Whether an export is created once (Singleton) or on each import.
+    /// Whether an export is created once (Shared, Singleton) or on each import (Any).
     /// </summary>
     public enum CreationPolicy
     {

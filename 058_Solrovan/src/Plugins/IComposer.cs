@@ -22,7 +22,7 @@ namespace Solrovan.Plugins
         public Exporting(Type type_to_export, CreationPolicy policy)
         {
             ExportType = type_to_export;
-            Singleton = policy == CreationPolicy.Singleton;
+            Singleton = policy == CreationPolicy.Singleton || policy == CreationPolicy.Shared;
         }
     }
 
