@@ -1,3 +1,5 @@
+using System.ComponentModel;
+
 namespace Solrovan
 {
     /// <summary>
@@ -5,10 +7,12 @@ namespace Solrovan
     /// value, the attribs.type column). Parts spell the members differently, so each value carries
     /// every spelling in use: 0 undefined, 1 commercials, 2 jingles, 3 music, 4 program, 5 news
     /// (the order of 059's metadata_elems names and 082's own MediaType; 015 keeps one slot per
-    /// type as Type - 1 for five types; 056 uses 4 for announcements).
+    /// type as Type - 1 for five types; 056 uses 4 for announcements). The first spelling of each
+    /// value carries the description that is shown for it.
     /// </summary>
     public enum MediaType
     {
+        [Description("Undefined")]
         eUndefined = 0,
         UNDEFINED = eUndefined,
         Undefined = eUndefined,
@@ -24,6 +28,7 @@ namespace Solrovan
         /// </summary>
         mtAnySpot = eUndefined,
 
+        [Description("Commercials")]
         eCommercials = 1,
         COMMERCIALS = eCommercials,
         Commercials = eCommercials,
@@ -43,6 +48,7 @@ namespace Solrovan
         RADIO = eCommercials,
         Television = eCommercials,
 
+        [Description("Jingles")]
         eJingles = 2,
         JINGLES = eJingles,
         Jingles = eJingles,
@@ -50,18 +56,21 @@ namespace Solrovan
         TYPE_JINGLE = eJingles,
         MJingle = eJingles,
 
+        [Description("Music")]
         eMusic = 3,
         MUSIC = eMusic,
         Music = eMusic,
         TYPE_MUSIC = eMusic,
         MMusic = eMusic,
 
+        [Description("Program")]
         eProgram = 4,
         Program = eProgram,
         BROADCASTS = eProgram,
         TYPE_PROGRAM = eProgram,
         MProgram = eProgram,
 
+        [Description("News")]
         eNews = 5,
         NEWS = eNews,
         News = eNews,

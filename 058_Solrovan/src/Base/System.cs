@@ -1,4 +1,5 @@
 using System.ComponentModel;
+using System.Linq;
 using System.Reflection;
 using Solrovan.Helpers;
 using D3API.Properties;
@@ -9,13 +10,15 @@ namespace Solrovan.Base
     {
         /// <summary>
         /// Returns the first attribute only when it is a DescriptionAttribute, else the enum name;
-        /// any failure returns "Unknown".
+        /// of the names a value has, one with a description gives it. Any failure returns
+        /// "Unknown".
         /// </summary>
         public static string GetEnumDescription(object obj)
         {
             try
             {
-                object[] attrs = obj.GetType().GetField(obj.ToString()).GetCustomAttributes(false);
+                var field = obj.GetType().GetFields().FirstOrDefault(f => f.IsLiteral && f.GetValue(null).Equals(obj) && f.GetCustomAttributes(false).FirstOrDefault() is DescriptionAttribute);
+                object[] attrs = (field ?? obj.GetType().GetField(obj.ToString())).GetCustomAttributes(false);
                 if (attrs.Length != 0)
                 {
                     var description = attrs[0] as DescriptionAttribute;
