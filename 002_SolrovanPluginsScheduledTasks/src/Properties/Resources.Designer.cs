@@ -157,7 +157,7 @@ namespace Solrovan.Plugins.ScheduledTasks.Properties {
         }
         
         /// <summary>
-        ///   Looks up a localized string similar to SQL запрос.
+        ///   Looks up a localized string similar to SQL запрос из файла.
         /// </summary>
         internal static string SQLFromFile {
             get {
