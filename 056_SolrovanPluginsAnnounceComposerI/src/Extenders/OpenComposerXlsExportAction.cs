@@ -81,7 +81,7 @@ namespace Solrovan.Plugins.AnnounceComposerIntegration.Extenders
 					excelCells[4, 1] = schedule.Date;
 					Range drange = excelCells[4, 1];
 					drange.NumberFormat = " DD\\/MM\\/YYYY";
-					Marshal.FinalReleaseComObject(drange);
+					Release(drange);
 
 					int row = 5;
 					foreach (IScheduleBlock block in schedule.Blocks)
@@ -94,7 +94,7 @@ namespace Solrovan.Plugins.AnnounceComposerIntegration.Extenders
 								// Start times are milliseconds added to a fixed base date, e.g. 3
 								// 600 000 ms gives 01:00 on that day.
 								range.Value2 = new DateTime(1999, 11, 30) + TimeSpan.FromMilliseconds(element.StartTime);
-								Marshal.FinalReleaseComObject(range);
+								Release(range);
 
 								excelCells[row, 3] = element.Name;
 								// Column 4 always gets 1.
@@ -118,12 +118,12 @@ namespace Solrovan.Plugins.AnnounceComposerIntegration.Extenders
 					// Every COM object taken above is released and the references dropped,
 					// followed by a forced collection, so the Excel process does not stay open
 					// after Quit.
-					Marshal.FinalReleaseComObject(excelCells);
-					Marshal.FinalReleaseComObject(excelSheet);
-					Marshal.FinalReleaseComObject(excelBook);
-					Marshal.FinalReleaseComObject(excelSheets);
-					Marshal.FinalReleaseComObject(workbooks);
-					Marshal.FinalReleaseComObject(excelApp);
+					Release(excelCells);
+					Release(excelSheet);
+					Release(excelBook);
+					Release(excelSheets);
+					Release(workbooks);
+					Release(excelApp);
 					excelCells = null;
 					excelSheets = null;
 					excelSheet = null;
@@ -143,6 +143,15 @@ namespace Solrovan.Plugins.AnnounceComposerIntegration.Extenders
 					MessageBoxDefaultButton.Button1, MessageBoxOptions.DefaultDesktopOnly);
 				DebugLog.DoDbgLog("MAIN", "OpenComposerXlsExportAction", e.ToString(), ErrorLogType);
 			}
+		}
+
+		/// <summary>
+		/// Excel's objects are COM objects; those of a stand-in are not and need no release.
+		/// </summary>
+		private static void Release(object excel_object)
+		{
+			if (Marshal.IsComObject(excel_object))
+				Marshal.FinalReleaseComObject(excel_object);
 		}
 
 		private void PrepareTemplate(string template_path)
