@@ -349,11 +349,23 @@ namespace FZ77
                                 mp3Writer = new LameMP3FileWriter(fileInfo.FullName, waveFormat, Settings.Bitrate, null);
                             }
 
-                            // The whole recording file is copied, not just the part inside the
-                            // interval, so the output can run past the interval's bounds.
-                            waveReader.CopyTo(mp3Writer);
+                            // Only the part of the file inside the interval is copied: from the
+                            // interval's start (or the file's) to its end (or the file's).
+                            var fileBegin = audioLogRecords[0].Time;
+                            var from = timeBegin > fileBegin ? timeBegin : fileBegin;
+                            waveReader.CurrentTime = from - fileBegin;
+                            var bytes = (long)((timeOnAir.Until - from).TotalSeconds * waveFormat.AverageBytesPerSecond);
+                            bytes -= bytes % waveFormat.BlockAlign;
+                            var buffer = new byte[waveFormat.AverageBytesPerSecond];
+                            int read;
+                            while (bytes > 0 && (read = waveReader.Read(buffer, 0, (int)Math.Min(buffer.Length, bytes))) > 0)
+                            {
+                                mp3Writer.Write(buffer, 0, read);
+                                bytes -= read;
+                            }
 
-                            if (audioLogRecords.Count > 1)
+                            // The next file is opened only when the interval runs into it.
+                            if (audioLogRecords.Count > 1 && audioLogRecords[1].Time < timeOnAir.Until)
                             {
                                 audioLogRecords.RemoveAt(0);
                                 timeBegin = audioLogRecords[0].Time;
