@@ -14,9 +14,9 @@ namespace FZ77
     public class ReportSettings
     {
         /// <summary>
-        /// The schedule name keys the settings node and is not serialized.
+        /// The schedule name keys the settings node and is not serialized; Load sets it.
         /// </summary>
-        public readonly string ScheduleName;
+        public string ScheduleName;
 
         [DataMember]
         public ReportType ReportType;
@@ -77,6 +77,7 @@ namespace FZ77
             if (node == null)
                 return null;
             settings = new VCSerializer().Deserialize<ReportSettings>(node);
+            settings.ScheduleName = scheduleName;
             try
             {
                 settings.Validate();
