@@ -1,15 +1,21 @@
 using System;
-using System.Collections.Generic;
 using System.Windows.Forms;
 
 namespace MediaPlanner.Forms
 {
-    // TODO(045): skeleton written from its callers (kind, namespace, constructors); members still to add.
+    /// <summary>
+    /// Asks for the base cost that the selected cells of a tariff scale take.
+    /// </summary>
     public partial class BaseCostEnterForm : Form
     {
         public BaseCostEnterForm()
         {
             InitializeComponent();
+        }
+
+        public decimal Value
+        {
+            get { return valueNumericUpDown.Value; }
         }
     }
 }

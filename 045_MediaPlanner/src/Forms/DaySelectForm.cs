@@ -1,15 +1,22 @@
 using System;
-using System.Collections.Generic;
 using System.Windows.Forms;
 
 namespace MediaPlanner.Forms
 {
-    // TODO(045): skeleton written from its callers (kind, namespace, constructors); members still to add.
+    /// <summary>
+    /// Asks for one day.
+    /// </summary>
     public partial class DaySelectForm : Form
     {
         public DaySelectForm()
         {
             InitializeComponent();
+            dayDateTimePicker.Value = DateTime.Today;
+        }
+
+        public DateTime Day
+        {
+            get { return dayDateTimePicker.Value.Date; }
         }
     }
 }

@@ -1,15 +1,22 @@
 using System;
-using System.Collections.Generic;
 using System.Windows.Forms;
 
 namespace MediaPlanner.Forms
 {
-    // TODO(045): skeleton written from its callers (kind, namespace, constructors); members still to add.
+    /// <summary>
+    /// Edits the comment of a media plan.
+    /// </summary>
     public partial class EditCommentForm : Form
     {
         public EditCommentForm()
         {
             InitializeComponent();
+        }
+
+        public string CommentText
+        {
+            get { return commentTextBox.Text; }
+            set { commentTextBox.Text = value; }
         }
     }
 }

@@ -1,12 +1,16 @@
 using System;
-using System.Collections.Generic;
 using System.Windows.Forms;
 
 namespace MediaPlanner.Forms
 {
-    // TODO(045): skeleton written from its callers (kind, namespace, constructors); members still to add.
+    /// <summary>
+    /// Asks for a name; the caller's OnCheckString handler may refuse it, and the dialog then
+    /// stays open.
+    /// </summary>
     public partial class EditStringItemForm : Form
     {
+        public event CheckString OnCheckString;
+
         public EditStringItemForm()
         {
             InitializeComponent();
@@ -15,6 +19,25 @@ namespace MediaPlanner.Forms
         public EditStringItemForm(string name)
         {
             InitializeComponent();
+            nameTextBox.Text = name;
+        }
+
+        /// <summary>
+        /// The object the name belongs to, handed to the check.
+        /// </summary>
+        public object ParentObject { get; set; }
+
+        public string StringName
+        {
+            get { return nameTextBox.Text.Trim(); }
+            set { nameTextBox.Text = value; }
+        }
+
+        private void okButton_Click(object sender, EventArgs e)
+        {
+            if (OnCheckString != null && !OnCheckString(ParentObject, StringName))
+                return;
+            DialogResult = DialogResult.OK;
         }
     }
 }

@@ -4,12 +4,17 @@ using System.Windows.Forms;
 
 namespace MediaPlanner.Forms
 {
-    // TODO(045): skeleton written from its callers (kind, namespace, constructors); members still to add.
+    /// <summary>
+    /// Lists the cells of an Excel import that could not be read; Import goes on with the rest,
+    /// and is offered only when something can be imported.
+    /// </summary>
     public partial class ImportExcelErrorsForm : Form
     {
         public ImportExcelErrorsForm(List<MediaPlanner.ImportExcel.ErrorInfo> errors, bool canImport)
         {
             InitializeComponent();
+            errorsGrid.DataSource = errors;
+            okButton.Enabled = canImport;
         }
     }
 }

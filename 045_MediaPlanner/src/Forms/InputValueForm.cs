@@ -1,15 +1,32 @@
 using System;
-using System.Collections.Generic;
 using System.Windows.Forms;
 
 namespace MediaPlanner.Forms
 {
-    // TODO(045): skeleton written from its callers (kind, namespace, constructors); members still to add.
+    /// <summary>
+    /// Asks the user for the value of a report variable that its parameters do not supply.
+    /// </summary>
     public partial class InputValueForm : Form
     {
         public InputValueForm()
         {
             InitializeComponent();
+        }
+
+        /// <summary>
+        /// The title of the variable asked for.
+        /// </summary>
+        public string SetCaption
+        {
+            set { captionLabel.Text = value; }
+        }
+
+        /// <summary>
+        /// Shows the dialog and gives the value typed; cancelled, the value is empty.
+        /// </summary>
+        public string GetValue
+        {
+            get { return ShowDialog() == DialogResult.OK ? valueTextBox.Text : string.Empty; }
         }
     }
 }

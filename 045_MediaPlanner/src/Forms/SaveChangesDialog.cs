@@ -1,15 +1,34 @@
 using System;
-using System.Collections.Generic;
 using System.Windows.Forms;
 
 namespace MediaPlanner.Forms
 {
-    // TODO(045): skeleton written from its callers (kind, namespace, constructors); members still to add.
+    /// <summary>
+    /// Lists the windows with unsaved changes and asks whether to save them: Yes, No or Cancel.
+    /// </summary>
     public partial class SaveChangesDialog : Form
     {
         public SaveChangesDialog()
         {
             InitializeComponent();
+        }
+
+        public string Question
+        {
+            get { return questionLabel.Text; }
+            set { questionLabel.Text = value; }
+        }
+
+        public object DataSource
+        {
+            get { return itemsListBox.DataSource; }
+            set { itemsListBox.DataSource = value; }
+        }
+
+        public string ItemDisplayMember
+        {
+            get { return itemsListBox.DisplayMember; }
+            set { itemsListBox.DisplayMember = value; }
         }
     }
 }

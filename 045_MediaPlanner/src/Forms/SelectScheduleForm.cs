@@ -1,16 +1,32 @@
 using System;
 using System.Collections.Generic;
-using MediaPlanner.ObjectModel;
 using System.Windows.Forms;
+using MediaPlanner.ObjectModel;
 
 namespace MediaPlanner.Forms
 {
-    // TODO(045): skeleton written from its callers (kind, namespace, constructors); members still to add.
+    /// <summary>
+    /// Picks one schedule.
+    /// </summary>
     public partial class SelectScheduleForm : Form
     {
         public SelectScheduleForm(List<Schedule> schedules)
         {
             InitializeComponent();
+            schedulesListBox.Items.AddRange(schedules.ToArray());
+            if (schedulesListBox.Items.Count > 0)
+                schedulesListBox.SelectedIndex = 0;
+        }
+
+        public Schedule GetSelectedSchedule()
+        {
+            return (Schedule)schedulesListBox.SelectedItem;
+        }
+
+        private void schedulesListBox_DoubleClick(object sender, EventArgs e)
+        {
+            if (schedulesListBox.SelectedItem != null)
+                DialogResult = DialogResult.OK;
         }
     }
 }

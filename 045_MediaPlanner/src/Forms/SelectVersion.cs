@@ -1,15 +1,21 @@
 using System;
-using System.Collections.Generic;
 using System.Windows.Forms;
 
 namespace MediaPlanner.Forms
 {
-    // TODO(045): skeleton written from its callers (kind, namespace, constructors); members still to add.
+    /// <summary>
+    /// Asks which version of a media plan to take: the manager's (0) or the traffic manager's (1).
+    /// </summary>
     public partial class SelectVersion : Form
     {
         public SelectVersion()
         {
             InitializeComponent();
+        }
+
+        public int GetVersion()
+        {
+            return trafficManagerVersionRadioButton.Checked ? 1 : 0;
         }
     }
 }
