@@ -1,15 +1,48 @@
 using System;
 using System.Collections.Generic;
-using System.Windows.Forms;
+using System.Xml;
+using MediaPlanner.Reports;
 
 namespace MediaPlanner.Forms
 {
-    // TODO(045): skeleton written from its callers (kind, namespace, constructors); members still to add.
-    public partial class CovenanteeGridReport : Form
+    /// <summary>
+    /// The parameters of the contractors grid exported to a spreadsheet: the grid itself is the
+    /// data, so only its title is given.
+    /// </summary>
+    public class CovenanteeGridReport : IReportParams
     {
+        private readonly string covenanteeName;
+
         public CovenanteeGridReport(string covenanteeName)
         {
-            InitializeComponent();
+            this.covenanteeName = covenanteeName;
+        }
+
+        /// <summary>
+        /// The export has no template variables.
+        /// </summary>
+        public string GetValue(string key)
+        {
+            return null;
+        }
+
+        public Dictionary<string, XmlDocument> GetTable()
+        {
+            return new Dictionary<string, XmlDocument>();
+        }
+
+        public void UpdateWindowParams(Report report)
+        {
+        }
+
+        public bool IsDevided
+        {
+            get { return false; }
+        }
+
+        public string ReportName
+        {
+            get { return covenanteeName; }
         }
     }
 }
