@@ -17,11 +17,58 @@ namespace MediaPlanner.Forms
 
         private void InitializeComponent()
         {
-            // TODO(045): the controls that the form's own members need
-            this.components = new System.ComponentModel.Container();
-            this.Text = "ExtractSchedule";
+            this.schedulesListBox = new System.Windows.Forms.CheckedListBox();
+            this.okButton = new System.Windows.Forms.Button();
+            this.cancelButton = new System.Windows.Forms.Button();
+            this.SuspendLayout();
+            // 
+            // schedulesListBox
+            // 
+            this.schedulesListBox.CheckOnClick = true;
+            this.schedulesListBox.Anchor = (System.Windows.Forms.AnchorStyles)(System.Windows.Forms.AnchorStyles.Top | System.Windows.Forms.AnchorStyles.Bottom | System.Windows.Forms.AnchorStyles.Left | System.Windows.Forms.AnchorStyles.Right);
+            this.schedulesListBox.Location = new System.Drawing.Point(12, 12);
+            this.schedulesListBox.Name = "schedulesListBox";
+            this.schedulesListBox.Size = new System.Drawing.Size(288, 248);
+            this.schedulesListBox.ItemCheck += new System.Windows.Forms.ItemCheckEventHandler(this.schedulesListBox_ItemCheck);
+            // 
+            // okButton
+            // 
+            this.okButton.Anchor = (System.Windows.Forms.AnchorStyles)(System.Windows.Forms.AnchorStyles.Bottom | System.Windows.Forms.AnchorStyles.Right);
+            this.okButton.Location = new System.Drawing.Point(144, 266);
+            this.okButton.Name = "okButton";
+            this.okButton.Size = new System.Drawing.Size(75, 23);
+            this.okButton.Text = "OK";
+            this.okButton.Click += new System.EventHandler(this.okButton_Click);
+            // 
+            // cancelButton
+            // 
+            this.cancelButton.DialogResult = System.Windows.Forms.DialogResult.Cancel;
+            this.cancelButton.Anchor = (System.Windows.Forms.AnchorStyles)(System.Windows.Forms.AnchorStyles.Bottom | System.Windows.Forms.AnchorStyles.Right);
+            this.cancelButton.Location = new System.Drawing.Point(225, 266);
+            this.cancelButton.Name = "cancelButton";
+            this.cancelButton.Size = new System.Drawing.Size(75, 23);
+            this.cancelButton.Text = "Cancel";
+            // 
+            // ExtractSchedule
+            // 
+            this.AcceptButton = this.okButton;
+            this.CancelButton = this.cancelButton;
+            this.ClientSize = new System.Drawing.Size(312, 301);
+            this.Controls.Add(this.schedulesListBox);
+            this.Controls.Add(this.okButton);
+            this.Controls.Add(this.cancelButton);
+            this.Name = "ExtractSchedule";
+            this.ShowInTaskbar = false;
+            this.StartPosition = System.Windows.Forms.FormStartPosition.CenterParent;
+            this.Text = "Schedules";
+            this.ResumeLayout(false);
+            this.PerformLayout();
         }
 
         #endregion
+
+        private System.Windows.Forms.CheckedListBox schedulesListBox;
+        private System.Windows.Forms.Button okButton;
+        private System.Windows.Forms.Button cancelButton;
     }
 }
