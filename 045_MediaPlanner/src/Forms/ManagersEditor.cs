@@ -1,10 +1,12 @@
 using System;
-using System.Collections.Generic;
 using System.Windows.Forms;
 
 namespace MediaPlanner.Forms
 {
-    // TODO(045): skeleton written from its callers (kind, namespace, constructors); members still to add.
+    /// <summary>
+    /// Checks the owners of a media plan among the managers; MediaPlannerEntityHelper fills and
+    /// reads the list.
+    /// </summary>
     public partial class ManagersEditor : Form
     {
         public ManagersEditor()
