@@ -17,11 +17,88 @@ namespace MediaPlanner.Reports
 
         private void InitializeComponent()
         {
-            // TODO(045): the controls that the form's own members need
-            this.components = new System.ComponentModel.Container();
-            this.Text = "RequestOnAccountReportForm";
+            this.covenanteeLabel = new System.Windows.Forms.Label();
+            this.covenanteeComboBox = new System.Windows.Forms.ComboBox();
+            this.accountLabel = new System.Windows.Forms.Label();
+            this.accountComboBox = new System.Windows.Forms.ComboBox();
+            this.okButton = new System.Windows.Forms.Button();
+            this.cancelButton = new System.Windows.Forms.Button();
+            this.SuspendLayout();
+            // 
+            // covenanteeLabel
+            // 
+            this.covenanteeLabel.AutoSize = true;
+            this.covenanteeLabel.Location = new System.Drawing.Point(12, 15);
+            this.covenanteeLabel.Name = "covenanteeLabel";
+            this.covenanteeLabel.Text = "Contractor:";
+            // 
+            // covenanteeComboBox
+            // 
+            this.covenanteeComboBox.DropDownStyle = System.Windows.Forms.ComboBoxStyle.DropDownList;
+            this.covenanteeComboBox.Location = new System.Drawing.Point(110, 12);
+            this.covenanteeComboBox.Name = "covenanteeComboBox";
+            this.covenanteeComboBox.Size = new System.Drawing.Size(270, 21);
+            this.covenanteeComboBox.SelectedIndexChanged += new System.EventHandler(this.covenanteeComboBox_SelectedIndexChanged);
+            // 
+            // accountLabel
+            // 
+            this.accountLabel.AutoSize = true;
+            this.accountLabel.Location = new System.Drawing.Point(12, 42);
+            this.accountLabel.Name = "accountLabel";
+            this.accountLabel.Text = "Bill:";
+            // 
+            // accountComboBox
+            // 
+            this.accountComboBox.DropDownStyle = System.Windows.Forms.ComboBoxStyle.DropDownList;
+            this.accountComboBox.Location = new System.Drawing.Point(110, 39);
+            this.accountComboBox.Name = "accountComboBox";
+            this.accountComboBox.Size = new System.Drawing.Size(270, 21);
+            // 
+            // okButton
+            // 
+            this.okButton.Location = new System.Drawing.Point(224, 72);
+            this.okButton.Name = "okButton";
+            this.okButton.Size = new System.Drawing.Size(75, 23);
+            this.okButton.Text = "OK";
+            this.okButton.Click += new System.EventHandler(this.okButton_Click);
+            // 
+            // cancelButton
+            // 
+            this.cancelButton.DialogResult = System.Windows.Forms.DialogResult.Cancel;
+            this.cancelButton.Location = new System.Drawing.Point(305, 72);
+            this.cancelButton.Name = "cancelButton";
+            this.cancelButton.Size = new System.Drawing.Size(75, 23);
+            this.cancelButton.Text = "Cancel";
+            // 
+            // RequestOnAccountReportForm
+            // 
+            this.AcceptButton = this.okButton;
+            this.CancelButton = this.cancelButton;
+            this.ClientSize = new System.Drawing.Size(392, 107);
+            this.Controls.Add(this.covenanteeLabel);
+            this.Controls.Add(this.covenanteeComboBox);
+            this.Controls.Add(this.accountLabel);
+            this.Controls.Add(this.accountComboBox);
+            this.Controls.Add(this.okButton);
+            this.Controls.Add(this.cancelButton);
+            this.FormBorderStyle = System.Windows.Forms.FormBorderStyle.FixedDialog;
+            this.MaximizeBox = false;
+            this.MinimizeBox = false;
+            this.Name = "RequestOnAccountReportForm";
+            this.ShowInTaskbar = false;
+            this.StartPosition = System.Windows.Forms.FormStartPosition.CenterParent;
+            this.Text = "Request on a bill";
+            this.ResumeLayout(false);
+            this.PerformLayout();
         }
 
         #endregion
+
+        private System.Windows.Forms.Label covenanteeLabel;
+        private System.Windows.Forms.ComboBox covenanteeComboBox;
+        private System.Windows.Forms.Label accountLabel;
+        private System.Windows.Forms.ComboBox accountComboBox;
+        private System.Windows.Forms.Button okButton;
+        private System.Windows.Forms.Button cancelButton;
     }
 }
