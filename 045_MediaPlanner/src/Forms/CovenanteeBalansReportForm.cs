@@ -25,24 +25,21 @@ namespace MediaPlanner.Forms
             InitializeComponent();
             this.component = component;
             Text = AvailableReports.GetReportByType(ReportTypes.CovenanteeBalance).Name;
-            beginDatePicker.Value = new DateTime(DateTime.Today.Year, DateTime.Today.Month, 1);
-            endDatePicker.Value = DateTime.Today;
+            BeginDate = new DateTime(DateTime.Today.Year, DateTime.Today.Month, 1);
+            EndDate = DateTime.Today;
         }
 
-        private DateTime BeginDate
-        {
-            get { return beginDatePicker.Value.Date; }
-        }
+        // The period chosen, kept apart from the pickers: the report reads it on its own thread.
+        private DateTime BeginDate { get; set; }
 
-        private DateTime EndDate
-        {
-            get { return endDatePicker.Value.Date; }
-        }
+        private DateTime EndDate { get; set; }
 
         private void okButton_Click(object sender, EventArgs e)
         {
             if (covenanteeComboBox.SelectedItem == null)
                 return;
+            BeginDate = beginDatePicker.Value.Date;
+            EndDate = endDatePicker.Value.Date;
             covenantee = (Covenantee)covenanteeComboBox.SelectedItem;
             accounts = component.DataAccessor.GetAccounts(covenantee)
                 .Where(x => x.Date.HasValue && x.Date.Value.Date >= BeginDate && x.Date.Value.Date <= EndDate)
@@ -107,6 +104,8 @@ namespace MediaPlanner.Forms
         /// </summary>
         public void UpdateWindowParams(Report report)
         {
+            beginDatePicker.Value = BeginDate;
+            endDatePicker.Value = EndDate;
             var covenantees = component.DataAccessor.GetCovenantees();
             covenanteeComboBox.DataSource = covenantees;
             covenanteeComboBox.SelectedItem = covenantee != null ? covenantees.FirstOrDefault(x => x.Id == covenantee.Id) : null;

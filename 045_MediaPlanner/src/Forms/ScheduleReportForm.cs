@@ -24,27 +24,24 @@ namespace MediaPlanner.Forms
             this.component = component;
             Text = AvailableReports.GetReportByType(ReportTypes.Schedule).Name;
             scheduleComboBox.DisplayMember = "Name";
-            beginDatePicker.Value = DateTime.Today;
-            endDatePicker.Value = DateTime.Today;
+            BeginDate = DateTime.Today;
+            EndDate = DateTime.Today;
         }
 
         public Schedule SelectedSchedule { get; set; }
 
-        private DateTime BeginDate
-        {
-            get { return beginDatePicker.Value.Date; }
-        }
+        // The period chosen, kept apart from the pickers: the report reads it on its own thread.
+        private DateTime BeginDate { get; set; }
 
-        private DateTime EndDate
-        {
-            get { return endDatePicker.Value.Date; }
-        }
+        private DateTime EndDate { get; set; }
 
         private void okButton_Click(object sender, EventArgs e)
         {
             if (scheduleComboBox.SelectedItem == null)
                 return;
             SelectedSchedule = (Schedule)scheduleComboBox.SelectedItem;
+            BeginDate = beginDatePicker.Value.Date;
+            EndDate = endDatePicker.Value.Date;
             DialogResult = DialogResult.OK;
         }
 
@@ -99,6 +96,8 @@ namespace MediaPlanner.Forms
         /// </summary>
         public void UpdateWindowParams(Report report)
         {
+            beginDatePicker.Value = BeginDate;
+            endDatePicker.Value = EndDate;
             var schedules = component.DataAccessor.GetSchedules();
             scheduleComboBox.DataSource = schedules;
             scheduleComboBox.SelectedItem = SelectedSchedule != null ? schedules.FirstOrDefault(x => x.Id == SelectedSchedule.Id) : null;

@@ -23,19 +23,14 @@ namespace MediaPlanner.Forms
             InitializeComponent();
             this.component = component;
             Text = AvailableReports.GetReportByType(ReportTypes.Technical).Name;
-            beginDatePicker.Value = DateTime.Today;
-            endDatePicker.Value = DateTime.Today;
+            BeginDate = DateTime.Today;
+            EndDate = DateTime.Today;
         }
 
-        private DateTime BeginDate
-        {
-            get { return beginDatePicker.Value.Date; }
-        }
+        // The period chosen, kept apart from the pickers: the report reads it on its own thread.
+        private DateTime BeginDate { get; set; }
 
-        private DateTime EndDate
-        {
-            get { return endDatePicker.Value.Date; }
-        }
+        private DateTime EndDate { get; set; }
 
         public string GetValue(string key)
         {
@@ -76,11 +71,20 @@ namespace MediaPlanner.Forms
             return docs;
         }
 
+        private void okButton_Click(object sender, EventArgs e)
+        {
+            BeginDate = beginDatePicker.Value.Date;
+            EndDate = endDatePicker.Value.Date;
+            DialogResult = DialogResult.OK;
+        }
+
         /// <summary>
-        /// The period is the window's own; the template sets nothing here.
+        /// The window shows the period last chosen; the template sets nothing here.
         /// </summary>
         public void UpdateWindowParams(Report report)
         {
+            beginDatePicker.Value = BeginDate;
+            endDatePicker.Value = EndDate;
         }
 
         public bool IsDevided
