@@ -1,9 +1,9 @@
 // Stand-in for the native host's media database engine: no database runs here. Connection
 // strings come from the host config ("database <DB_STR_TYPE> <connection string>"); new media
 // elements are made in memory and kept when inserted (an element without an id gets the next
-// one), and found by id; their properties dialog is HostItemProperties; other lookups and
-// requests find nothing; the data tree table is kept in memory. The category browser asks the
-// user for a media type and categories.
+// one), and found by id; their properties dialog is HostItemProperties; the database's attributes
+// are those its kept elements hold; other lookups and requests find nothing; the data tree table
+// is kept in memory. The category browser asks the user for a media type and categories.
 using System;
 using System.Collections.Generic;
 using System.Linq;
@@ -81,11 +81,11 @@ namespace Host
             }
             return source;
         }
-        public IMediaElem FindElemByDbId(uint db_id) { return null; }
+        public IMediaElem FindElemByDbId(uint db_id) { return MdbGetById(db_id); }
         public uint FindElemIdByIdNumber(string ib_number, uint? version, MediaType type) { return 0; }
         public List<uint> GetIdsByRequest(string req) { return new List<uint>(); }
         public List<IMediaElem> GetMediaElemsByRequest(string req) { return new List<IMediaElem>(); }
-        public IList<DbAttributeInfo> GetAttributes() { return new List<DbAttributeInfo>(); }
+        public IList<DbAttributeInfo> GetAttributes() { lock (Inserted) return Inserted.SelectMany(e => e.GetAttibutes()).OfType<DbAttributeInfo>().Distinct().ToList(); }
         public IDataTreeTable GetDataTreeTable() { return DataTree; }
         public HostDataTreeTable DataTree { get; } = new HostDataTreeTable();
         public IEnumerable<MdbComponentInfo> GetMdbComponents() { return new MdbComponentInfo[0]; }
