@@ -169,9 +169,9 @@ namespace Solrovan.Plugins.ScheduledTasks
         {
             FolderCleaner.FolderParams edit_folder = (FolderCleaner.FolderParams)lstPathsToFolders.FocusedItem.Tag;
 
-            // The object being edited is excluded, so re-saving it under the same path, or a case
-            // change of it, is allowed.
-            if (tunable.Folders.Where(n => (string.Compare(n.Path, path, true) == 0) && !ReferenceEquals(n, edit_folder)).SingleOrDefault() != null)
+            // The folder being edited (the item's Tag is a clone of a loaded one, equal by path) is
+            // excluded, so re-saving it under the same path, or a case change of it, is allowed.
+            if (tunable.Folders.Where(n => (string.Compare(n.Path, path, true) == 0) && !n.Equals(edit_folder)).SingleOrDefault() != null)
             {
                 MessageBox.Show(Properties.Resources.txt_FolderWasAddedPreviously, Properties.Resources.Warning, MessageBoxButtons.OK, MessageBoxIcon.Warning);
                 return;
