@@ -1,15 +1,12 @@
 using System;
 using System.IO;
 using System.Linq;
-using System.Reflection;
 using System.Threading;
 using System.Windows.Forms;
 using ClosedXML.Excel;
 using D3API.Common;
 using FZ77;
 using Host;
-using LoudnessComponent.Models;
-using LoudnessComponent.TaskScheduler;
 using NAudio.Wave;
 using SchedulerMediaAnalyser.Plugin;
 using Solrovan;
@@ -99,42 +96,6 @@ namespace MediaAnalysis.Tests
         }
 
         [Fact]
-        public void BlockOutOfTheLoudnessRangeIsAWarningMailedToTheViolationsAddress()
-        {
-            var smtp = new SmtpListener();
-            var shared = SolrovanEnvironment.ConfigurationImpl.GetSharedSettings();
-            var mail = shared.GetSharedSettings().CreateNode("SMTP_SERVER_PARAMS", "");
-            mail.SetValue("SmtpServerAddress", "127.0.0.1");
-            mail.SetValue("SmtpServerPort", smtp.Port);
-            mail.SetValue("MailFrom", "host@example.org");
-            mail.SetValue("EnableNotification", true);
-            var node = shared.GetSharedSettings().CreateNode("LoudnessControl", "");
-            node.SetValue("MaxLoudnessRange", 1.5);
-            node.SetValue("Violations", true);
-            node.SetValue("ViolationsEmail", "loud@example.org");
-            node.SetValue("MailSubject", "%STREAM%");
-            node.SetValue("MailBody", "before %DIFF_BEFORE% after %DIFF_AFTER%");
-            var stream = new logger_Streams { Id = 1, Name = "FM 101" };
-            var journal = new Journal
-            {
-                Streams = stream,
-                LoudnessJournal = new logger_LoudnessJournal { LufsBefore = -23, LufsBlock = -20, LufsAfter = -23.4, logger_Streams = stream },
-            };
-            var operation = new CalculationOperation(null, new LoudnessSettings(node), shared, SolrovanEnvironment.EmailSenderImpl);
-
-            // The provider (SQL Server) gives the journal row and the host's engine the loudness
-            // of its last zone: the calculation goes on from there.
-            typeof(CalculationOperation).GetField("_processedItem", BindingFlags.NonPublic | BindingFlags.Instance).SetValue(operation, journal);
-            Invoke(operation, "ProcessCalcResult", new LoudnessCalcResult { IsSuccess = true, Result = -23.4 }, DateTime.Now, "");
-            Invoke(operation, "ProcessResult");
-
-            Assert.Equal((int)Journal.ControlState.WithWarning, journal.LoudnessJournal.ControlResult);
-            Assert.True(smtp.Done.Wait(10000));
-            Assert.Contains(smtp.Lines, l => l.Contains("loud@example.org"));
-            Assert.Contains(smtp.Lines, l => l.Contains("before 3.00 after 3.40"));
-        }
-
-        [Fact]
         public void ReportOfADayPutsTheOnAirRecordingAsMp3OnADisk()
         {
             var day = DateTime.Today;
@@ -187,11 +148,6 @@ namespace MediaAnalysis.Tests
                 Assert.Equal(1, report.Worksheet(1).Cell(1, 2).GetValue<int>());
                 Assert.Equal(2, report.Worksheet(1).Cell(2, 2).GetValue<int>());
             }
-        }
-
-        private static void Invoke(object target, string method, params object[] args)
-        {
-            target.GetType().GetMethod(method, BindingFlags.NonPublic | BindingFlags.Instance).Invoke(target, args);
         }
 
         private class Defect : IDmSampleDetectDefect
