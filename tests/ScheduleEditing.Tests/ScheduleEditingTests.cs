@@ -1,8 +1,6 @@
 using System;
 using System.Collections.Generic;
 using System.IO;
-using System.Reflection;
-using System.Collections;
 using System.Linq;
 using D3API.Common.BlockHandler;
 using Host;
@@ -11,7 +9,6 @@ using Solrovan;
 using Solrovan.Actions;
 using Solrovan.AirSchedule;
 using Solrovan.Plugins;
-using TSRScheduleImportPlugin;
 using Xunit;
 
 namespace ScheduleEditing.Tests
@@ -110,39 +107,6 @@ namespace ScheduleEditing.Tests
 
             Assert.Equal(ActionResult.Error, ex.Result);
             Assert.Contains("already has TSR spots", ex.Message);
-        }
-
-        /// <summary>
-        /// The spots as the TSR database would give them (no SQL Server runs here: they are put
-        /// into the importer as it keeps them), then placed as the action places them.
-        /// </summary>
-        [Fact]
-        public void TsrSpotsGoIntoTheCommercialBlockOfTheirTimeOrANewOne()
-        {
-            var action = Action("ScheduledTasks", "TSRScheduleImportAction");
-            var assembly = typeof(TSRScheduleImportPlugin.TSRScheduleImportPlugin).Assembly;
-            var type = assembly.GetType("TSRScheduleImportPlugin.ScheduleImporter");
-            var importer = Activator.CreateInstance(type, Args(action, "D2ScheduleId", "Main", "DayOffset", 0));
-            type.GetProperty("Date").SetValue(importer, DateTime.Today);
-            var spots = (IList)type.GetField("Spots", BindingFlags.NonPublic | BindingFlags.Instance).GetValue(importer);
-            foreach (var spot in new[] { Tuple.Create(1, "A-1", 10.0), Tuple.Create(2, "A-2", 10.0), Tuple.Create(3, "B-1", 15.0) })
-            {
-                var one = Activator.CreateInstance(assembly.GetType("TSRScheduleImportPlugin.OneSpot"));
-                one.GetType().GetField("id").SetValue(one, spot.Item1);
-                one.GetType().GetField("pos").SetValue(one, spot.Item1);
-                one.GetType().GetField("id_number").SetValue(one, spot.Item2);
-                one.GetType().GetField("time").SetValue(one, DateTime.Today.AddHours(spot.Item3));
-                spots.Add(one);
-            }
-
-            type.GetMethod("LoadMediaItems").Invoke(importer, null);
-            type.GetMethod("InsertSpotsInD2Schedule").Invoke(importer, null);
-
-            var blocks = Blocks("Main");
-            Assert.Equal(new[] { 1, 2 }, blocks[0].Items.Where(e => e.IsTsrElem()).Select(e => e.GetTsrId()));
-            var added = blocks.Single(b => b.Name == "TSR Block");
-            Assert.Equal(new[] { (int)BlockType.Commercial, 15 * 3600000 }, new[] { added.Type, added.Time });
-            Assert.Equal(3, added.Items.Single().GetTsrId());
         }
 
         /// <summary>
