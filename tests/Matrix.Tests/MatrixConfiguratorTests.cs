@@ -73,8 +73,9 @@ namespace Matrix.Tests
                 + "Air out_node1_01 mx_out_out_node1_01 True|Line 1 L1.Out L1.Out False|Group 1 G1.Group G1.Group False / "
                 + "VirtualLine L1 Line 1 |VirtualInputGroup G1 Group 1 mx_in_in_node1_03", Describe(vm));
 
-            // OK saves, then closing stores the window position on a WPF Window, which Mono lacks.
-            Record.Exception(() => vm.OkCommand.Execute());
+            // OK saves, then closing stores the window position on a WPF Window, which Mono lacks:
+            // that, and nothing else, may fail.
+            Assert.Contains("PresentationFramework", Assert.Throws<System.IO.FileNotFoundException>(() => vm.OkCommand.Execute()).Message);
 
             var again = new MatrixConfigViewModel(new FakeView(), output, new ValueNode("output2"), new ValueNode("conf"), MatrixTypes.MatrixTypes.Axia);
             Assert.Equal(Describe(vm), Describe(again));
@@ -142,7 +143,7 @@ namespace Matrix.Tests
             vm.MoveFromToTargetCommand.Execute(true);
             Assert.True(vm.OkCommand.CanExecute());
             // OK hands the pins to the group, then closing needs a WPF Window (not under Mono).
-            Record.Exception(() => vm.OkCommand.Execute());
+            Assert.Contains("PresentationFramework", Assert.Throws<System.IO.FileNotFoundException>(() => vm.OkCommand.Execute()).Message);
 
             Assert.Equal(new[] { "mx_in_in_node1_03" }, group.Inputs.Select(p => p.MatrixId));
             Assert.Equal("G2", group.MatrixId);
