@@ -126,6 +126,7 @@ namespace MediaPlanner.Utilities
         TransformMediaplan = TransformMediaPlan,
         ExtractMediaPlanSchedules = ExtractScheduleFromMediaPlan,
         EditMediaPlanSchedules = EditSchedulesInMediaplan,
+        SaveChanges = SaveAdvertising,
         Change_settings = Settings
     }
 }
