@@ -49,6 +49,11 @@ namespace MediaPlanner.ObjectModel
         Frozen_Released = Reserved,
         Worked = Reserved,
 
+        /// <summary>
+        /// The viewing grid lists other plans' spots above it.
+        /// </summary>
+        MPStatusLocked = Reserved,
+
         OnAir = ToAir
     }
 
@@ -85,7 +90,8 @@ namespace MediaPlanner.ObjectModel
         /// </summary>
         SingleLocal = Local,
         OneSchedule = Local,
-        Network = Local
+        Network = Local,
+        OneLocal = Local
     }
 
     /// <summary>

@@ -291,8 +291,8 @@ namespace MediaPlanner.ObjectModel.GridCells
                 if (spot == null)
                     continue;
 
-                // With no current schedule, spots from Deviation plans are left out.
-                if (scheduleId == -1 && spot.Value != null && spot.Value.MediaPlan != null && spot.Value.MediaPlan.PlanType == AdvertisingPlanType.Deviation)
+                // With no current schedule, spots from multi-local plans are left out.
+                if (scheduleId == -1 && spot.Value != null && spot.Value.MediaPlan != null && spot.Value.MediaPlan.PlanType == MediaPlanType.MultiLocal)
                     continue;
 
                 // Only placements with a non-negative value are collected; duplicates are kept.
@@ -323,9 +323,9 @@ namespace MediaPlanner.ObjectModel.GridCells
             ReferenceSet<Phonogram>.ReferenceItem spot = gridBlock.Phonograms.FindReference(
                 delegate(ReferenceSet<Phonogram>.ReferenceItem spot1)
                 {
-                    // Applies the same Deviation-plan exclusion as GetPlacementMethods, so icon
+                    // Applies the same multi-local plan exclusion as GetPlacementMethods, so icon
                     // and bold text agree.
-                    if (scheduleId == -1 && spot1.Value != null && spot1.Value.MediaPlan != null && spot1.Value.MediaPlan.PlanType == AdvertisingPlanType.Deviation)
+                    if (scheduleId == -1 && spot1.Value != null && spot1.Value.MediaPlan != null && spot1.Value.MediaPlan.PlanType == MediaPlanType.MultiLocal)
                         return false;
 
                     bool? bonus = spot1[scheduleId].Bonus;
