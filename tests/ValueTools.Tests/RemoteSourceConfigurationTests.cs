@@ -43,7 +43,7 @@ namespace ValueTools.Tests
             listener.Stop();
             _host.Settings.CreateNode("Global\\ValueRemoteSource", "").SetValue("Port", (long)port);
             // A source the service keeps from an earlier apply.
-            var weather = new DataSourcePropertyTreeNode("Weather", null, "/nowhere/weather.xml") { FrequencyRequest = 600, Module = "ValueServer", State = NodeState.NotChanged };
+            var weather = new DataSourcePropertyTreeNode("Forecast", null, "/nowhere/weather.xml") { FrequencyRequest = 600, Module = "ValueServer", State = NodeState.NotChanged };
             var stored = new PropertyTreeNodeContract(weather);
             foreach (var name in new[] { "TEMP", "WIND" })
                 stored.Childrens.Add(new PropertyTreeNodeContract(new VariablePropertyTreeNode(name, weather)));
@@ -52,7 +52,8 @@ namespace ValueTools.Tests
             Assert.Empty(_host.Errors);
 
             var dialog = new ConfigurationViewModel(new View(), port, new ValueNode("conf"));
-            var source = (SharpTreeNodeAdapter)dialog.RootNode.Children.Single();
+            // The service keeps its sources in a static list, so another test's source may stand beside it.
+            var source = dialog.RootNode.Children.Cast<SharpTreeNodeAdapter>().Single(n => n.Node.Name == "Forecast");
             var variables = source.Children.Cast<SharpTreeNodeAdapter>().ToList();
             Assert.Equal(new[] { "TEMP", "WIND" }, variables.Select(v => v.Node.Name));
             Assert.False(dialog.ApplyCommand.CanExecute());
@@ -64,7 +65,7 @@ namespace ValueTools.Tests
             Assert.False(dialog.ApplyCommand.CanExecute());
 
             var factory = new ChannelFactory<IValueRemoteSourceContract>(new NetTcpBinding(), new EndpointAddress($"net.tcp://127.0.0.1:{port}/"));
-            Assert.Equal("TEMP", factory.CreateChannel().GetNodes().Single().Childrens.Single().Current.Name);
+            Assert.Equal("TEMP", factory.CreateChannel().GetNodes().Single(n => n.Current.Name == "Forecast").Childrens.Single().Current.Name);
             factory.Close();
         }
 
