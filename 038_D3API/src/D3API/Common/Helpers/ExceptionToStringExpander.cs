@@ -8,7 +8,7 @@ namespace D3API.Common.Helpers
         /// <summary>
         /// The exception with its inner exceptions as text, as DigiException.ExceptionToString gives it.
         /// </summary>
-        public static string GetExpandedException(Exception ex)
+        public static string GetExpandedException(this Exception ex)
         {
             return DigiException.ExceptionToString(ex);
         }
