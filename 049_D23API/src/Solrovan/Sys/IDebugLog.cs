@@ -67,7 +67,7 @@ namespace Solrovan.Sys
 						Write(EVT_LOG_TYPE.DL_NONE, subj, body_fmt, args);
 				}
 
-				public void Info(string subj, string body_fmt, params object[] args)
+				public void Info(string subj, string body_fmt = "", params object[] args)
 				{
 						Write(EVT_LOG_TYPE.DL_TEXT, subj, body_fmt, args);
 				}
