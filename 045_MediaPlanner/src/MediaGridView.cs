@@ -22,7 +22,8 @@ namespace MediaPlanner
         public enum MediaGridType
         {
            MediaplanGrid = 0,
-           ScheduleGrid = 1
+           ScheduleGrid = 1,
+           MediaGridViewTypeResult = 2
         };
 
         private MediaPlan mediaPlan;

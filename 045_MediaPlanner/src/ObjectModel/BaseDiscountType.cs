@@ -13,6 +13,9 @@ namespace MediaPlanner.ObjectModel
         /// <summary>
         /// Скидка не зависит от учет объема заказа
         /// </summary>
-        SpotDiscount
+        SpotDiscount,
+
+        // The names 052's report gives the two: common (volume) and bonus (spot) discounts.
+        Cmn = VolumeDiscount, Bonus = SpotDiscount
     }
 }

@@ -51,6 +51,11 @@ namespace MediaPlanner.ObjectModel
         /// </summary>
         CovenanteeDiscount = 10,
 
+        // The names 073's BPM export gives the discounts of the placements (Undefined: of no fixed
+        // position) and the bonus spots' discount.
+        Undefined = FreePositionDiscount, JingleTop = FirstPositionMarkup, JingleLastInProgramTop = SecondPositionMarkup,
+        JingleOnlyInTV = ThirdPositionMarkup, JingleOnlyInBrightHous = LastPositionMarkup, ExceptAllTrailerDiscounts = BonusDiscount,
+
         /// <summary>
         /// Пользовательская скидка, зависит от учета объема
         /// </summary>

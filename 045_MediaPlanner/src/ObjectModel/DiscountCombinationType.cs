@@ -6,6 +6,7 @@ namespace MediaPlanner.ObjectModel
     public enum DiscountCombinationType
     {
         Addition, // вычитать
-        Multiplication// умножить
+        Multiplication,// умножить
+        Summation = Addition // the name 052's report gives it
     }
 }

@@ -89,6 +89,7 @@ namespace MediaPlanner.ObjectModel
         /// (the card shows that page for Local only).
         /// </summary>
         SingleLocal = Local,
+        Schedule = Local,
         OneSchedule = Local,
         Network = Local,
         OneLocal = Local

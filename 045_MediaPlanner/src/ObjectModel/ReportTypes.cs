@@ -60,6 +60,9 @@ namespace MediaPlanner.ObjectModel
         /// <summary>
         /// A stored type the planner does not know; such templates stay out of the reports menu.
         /// </summary>
-        UnknownReportType
+        UnknownReportType,
+
+        // The media plan report as 073's BPM export names it (its template makes it a workbook).
+        MediaPlanExcel = MediaPlan
     }
 }

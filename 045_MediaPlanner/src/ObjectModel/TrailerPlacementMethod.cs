@@ -12,6 +12,11 @@ namespace MediaPlanner.ObjectModel
         ThirdInBlock,
         LastInBlock,
 
+        // The names 073's BPM export and 052's report give the placements.
+        Default = Unbound, One = ClockBound, TwoSpliceInBlockEverywhere = FirstInBlock, TwoSpliceInProgram = SecondInBlock,
+        TwoSpliceInProgramEverywhere = ThirdInBlock, TwoSpliceOnlyInNYC = LastInBlock,
+        Upfront = FirstInBlock, UpfrontBetween = SecondInBlock, TrailerBetween = ThirdInBlock, Payback = LastInBlock,
+
         /// <summary>
         /// No placement, the value read where the database gives none.
         /// </summary>
