@@ -234,6 +234,18 @@ namespace MediaPlanner.DataAccess
             return mp;
         }
         /// <summary>
+        /// The plan as GetMediaPlan gives it; includeBlocksAndSpots drops the spots it holds, so
+        /// they are read anew (its blocks are read by the grid built on it).
+        /// </summary>
+        public MediaPlan GetMediaPlan(int id, bool includeBlocksAndSpots, bool check_was_modify = true)
+        {
+            var mp = GetMediaPlan(id, check_was_modify);
+            if (includeBlocksAndSpots && mp != null)
+                mp.ReloadPhonograms();
+            return mp;
+        }
+
+        /// <summary>
         /// With MediaplanPeriodBySpotsPositions on, the period becomes exactly the span of the
         /// position dates, or today..today when there are none. With it off, the period only widens
         /// to cover the positions and never shrinks.
