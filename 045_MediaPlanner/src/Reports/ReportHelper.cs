@@ -233,6 +233,11 @@ namespace MediaPlanner.Reports
             return TryGenerateReport(report_settings, false);
         }
 
+        public static void GenerateReport(ReportSettings report_settings, out string report_path)
+        {
+            report_path = TryGenerateWithoutProgressReport(report_settings);
+        }
+
         private static string TryGenerateReport(ReportSettings report_settings, bool show_progress)
         {
             // The request-form check comes first, so such reports need CanGenerateAdvRequest
