@@ -1,5 +1,5 @@
 // Stand-in for Microsoft Excel driven through COM (Microsoft.Office.Interop.Excel), which is not
-// to be had here: only the members 056 and 089 call. A workbook is a grid of cell values in
+// to be had here: only the members 056, 089 and 052 call. A workbook is a grid of cell values in
 // memory; SaveAs writes it as text, a row a line, cells separated by tabs (the sheets one after
 // another, a blank line between). The objects are no COM
 // objects, so Marshal.FinalReleaseComObject refuses them.
@@ -23,6 +23,7 @@ namespace Microsoft.Office.Interop.Excel
         }
 
         public Sheets Sheets { get; }
+        public Sheets Worksheets => Sheets;
 
         public object ActiveSheet => Sheets[1];
 
@@ -36,7 +37,7 @@ namespace Microsoft.Office.Interop.Excel
         }
 
         public void SaveAs(object filename, object fileFormat, object password, object write_res_password, object read_only_recommended, object create_backup,
-            XlSaveAsAccessMode access_mode, object conflict_resolution, object add_to_mru, object text_codepage, object text_visual_layout, object local)
+            XlSaveAsAccessMode access_mode, object conflict_resolution, object add_to_mru, object text_codepage = null, object text_visual_layout = null, object local = null)
         {
             SaveAs(filename, fileFormat);
         }

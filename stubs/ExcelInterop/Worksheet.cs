@@ -1,5 +1,5 @@
 // Stand-in for Microsoft Excel driven through COM (Microsoft.Office.Interop.Excel), which is not
-// to be had here: only the members 056 and 089 call. A workbook is a grid of cell values in
+// to be had here: only the members 056, 089 and 052 call. A workbook is a grid of cell values in
 // memory; SaveAs writes it as text, a row a line, cells separated by tabs (the sheets one after
 // another, a blank line between). The objects are no COM
 // objects, so Marshal.FinalReleaseComObject refuses them.
@@ -20,6 +20,7 @@ namespace Microsoft.Office.Interop.Excel
         public Application Application { get; }
         public string Name { get; set; }
         public Range Cells { get; } = new Range();
+        public Shapes Shapes { get; } = new Shapes();
 
         /// <summary>
         /// The block between two cells: Range[cell, cell].
