@@ -4,7 +4,6 @@ using MediaPlanner.ObjectModel;
 using Microsoft.Office.Interop.Excel;
 using ReportService;
 using ReportService.Interfaces;
-using XmlTraceSection = MediaPlanner.XmlTraceSection;
 
 namespace EltaLix
 {

@@ -10,8 +10,6 @@ using Microsoft.Office.Core;
 using Microsoft.Office.Interop.Excel;
 using ReportService.Extentions;
 using ReportService.Interfaces;
-using Storm.Epf;
-using Storm.Epf.Controls;
 using TypeFormat = ReportService.Interfaces.TypeFormat;
 
 namespace EltaLix
