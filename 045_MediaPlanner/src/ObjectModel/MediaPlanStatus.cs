@@ -82,7 +82,7 @@ namespace MediaPlanner.ObjectModel
         /// </summary>
         Metronew,
 
-        Fed = Federal,
+        Fed = Local,
 
         /// <summary>
         /// The names callers give a plan on one schedule; its players and profiles are linked
