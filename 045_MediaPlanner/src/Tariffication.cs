@@ -1213,16 +1213,16 @@ namespace MediaPlanner
 				return;
 			}
 
-			// Statistics are merged by discount id, one entry per discount, with a usage count and
-			// the summed impact.
-			var temp_info = discounts.FirstOrDefault(x => x.Id == discount.Id);
+			// Statistics are merged by the scale's discount, one entry per discount, with a usage
+			// count and the summed impact (used discounts not yet saved all have the id -1).
+			var temp_info = discounts.FirstOrDefault(x => x.Id == discount.Discount.Id);
 			if (temp_info == null)
 			{
 				discounts.Add(new DiscountStatistics()
 				{
 					ItemsCount = 1,
 					CostImpact = cost_impact,
-					Id = discount.Id,
+					Id = discount.Discount.Id,
 					Name = discount.Name,
 					ValuePercent = discount.Value,
 					Type = discount.Discount.Type,
