@@ -1560,11 +1560,11 @@ namespace MediaPlanner
 
                 value = settingsNode.GetValue(string.Format("{0}\\{1}", SettingsPath, HorizontalGridScaleIdentifierStr));
                 if (value != null)
-                    settings.HorizontalGridScaleValue = (float)((double)value);
+                    settings.HorizontalGridScaleValue = Convert.ToSingle(value);
 
                 value = settingsNode.GetValue(string.Format("{0}\\{1}", SettingsPath, FillingProgressScaleStr));
                 if (value != null)
-                    settings.FillingProgressScale = (float)((double)value);
+                    settings.FillingProgressScale = Convert.ToSingle(value);
 
                 value = settingsNode.GetValue(string.Format("{0}\\{1}", SettingsPath, FillingProgressEnabledStr));
                 if (value != null)
