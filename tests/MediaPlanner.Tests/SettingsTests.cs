@@ -1,0 +1,57 @@
+using System.Drawing;
+using System.Linq;
+using System.Windows.Forms;
+using MediaPlanner.ObjectModel;
+using storm.controls.planningGrid;
+using Xunit;
+
+namespace MediaPlanner.Tests
+{
+    /// <summary>
+    /// The planner's settings: the defaults a new installation starts with, and the machine
+    /// settings kept binary-serialized (Base64) in the host's site settings, written by the
+    /// options' OK and read back when the planner loads its settings.
+    /// </summary>
+    public class SettingsTests
+    {
+        [Fact]
+        public void DefaultsAreSetAndTheBinarySettingsAreReadBackFromTheHostsSiteSettings()
+        {
+            var defaults = new MediaPlannerComponentSettings();
+            Assert.Equal(defaults.DefaultFullCellColor, defaults.FullCellColor);
+            Assert.Equal(Color.FromArgb(64, Color.Blue), defaults.FullCellColor);
+            Assert.Equal(30000, defaults.DefaultPhonogramDuration);
+            Assert.Equal("A1", defaults.ImportExcelStartCellAddress);
+            Assert.Equal(100, defaults.AdvertisingVerticalGridCellWidth);
+            Assert.Equal(new MouseButtonInfo(MouseButtons.Left, Keys.Control), defaults.AddSelectionButtons.Single());
+            Assert.True(defaults.VisibleConflicts.All(x => x.Checked));
+            Assert.True(defaults.MediaPlanCalculateBalanceStatuses.Values.All(x => x));
+
+            using (var world = new PlannerWithoutServer())
+            {
+                // The planner loaded its settings when it got its data accessor; without the
+                // server they are the defaults.
+                var settings = world.Planner.Settings;
+                Assert.Equal(defaults.FullCellColor, settings.FullCellColor);
+
+                settings.FullCellColor = Color.Orange;
+                settings.OnAirMpStyle = new PlanningGridTrailerStyle(Color.Navy, true, null, true);
+                settings.AddSelectionButtons = new ImmutableList<MouseButtonInfo>(new[] { new MouseButtonInfo(MouseButtons.Middle, Keys.Shift) });
+                settings.SetActiveDoubleClickAction(DoubleClickActions.OpenMediaplanAction);
+                settings.AdvertisingVerticalGridCellWidth = 140;
+                settings.Save(world.Planner.DataAccessor, world.Planner.SettingsNode);
+                Assert.IsType<string>(world.Planner.SettingsNode.GetValue(@"MediaPlanLocalSettings\fullCellColor"));
+
+                var loaded = MediaPlannerComponentSettings.Load(world.Planner.DataAccessor, world.Planner.SettingsNode);
+                Assert.Equal(Color.Orange.ToArgb(), loaded.FullCellColor.ToArgb());
+                Assert.Equal(Color.Navy.ToArgb(), loaded.OnAirMpStyle.Color.ToArgb());
+                Assert.Equal(true, loaded.OnAirMpStyle.Bold);
+                Assert.Equal(true, loaded.OnAirMpStyle.Underline);
+                Assert.Equal(new MouseButtonInfo(MouseButtons.Middle, Keys.Shift), loaded.AddSelectionButtons.Single());
+                Assert.Equal(DoubleClickActions.OpenMediaplanAction, loaded.GetActiveDoubleClickAction());
+                Assert.Equal(140, loaded.AdvertisingVerticalGridCellWidth);
+                Assert.Equal(defaults.NewSelectionButtons.Single(), loaded.NewSelectionButtons.Single());
+            }
+        }
+    }
+}
