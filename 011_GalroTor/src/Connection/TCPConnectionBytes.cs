@@ -233,6 +233,14 @@ namespace GalroTor.Connection
             if (e.SocketError != SocketError.Success)
                 return;
 
+            // No bytes: the peer has closed the link, which the ProcessError call that follows
+            // tears down.
+            if (e.BytesTransferred == 0)
+            {
+                e.SocketError = SocketError.ConnectionReset;
+                return;
+            }
+
             Socket s = (Socket)e.UserToken;
 
             try

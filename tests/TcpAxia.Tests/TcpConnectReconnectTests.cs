@@ -1,0 +1,35 @@
+using Host;
+using Xunit;
+
+namespace TcpAxia.Tests
+{
+    public class TcpConnectReconnectTests
+    {
+        /// <summary>
+        /// The device closes the link: the TcpConnect plug-in reports it down and calls again.
+        /// </summary>
+        [Fact]
+        public void LinkThatTheDeviceDropsIsReportedAndConnectedAgain()
+        {
+            using (var device = new Peer())
+            using (var host = new PluginHost())
+            {
+                var tester = new Catcher("tester");
+                tester.Connection.Subscribe("CONNECTION_STATE", null, "tcp2");
+                host.Start(new[] { "[tcp2] GalroTor.Plugins.TcpConnect, GalroTor011", "Address 127.0.0.1:" + device.Port });
+                Assert.Empty(host.Errors);
+                var link = device.Accept(20000);
+                Assert.Equal(1, tester.Next("CONNECTION_STATE").GetValue("Connected"));
+
+                link.Close();
+                Assert.Equal(0, tester.Next("CONNECTION_STATE").GetValue("Connected"));
+                device.Accept(25000);
+                // The drop's error comes as another state with Connected 0 before the new link's.
+                while (!Equals(tester.Next("CONNECTION_STATE").GetValue("Connected"), 1))
+                {
+                }
+                tester.Connection.Disconnect();
+            }
+        }
+    }
+}
