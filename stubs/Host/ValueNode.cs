@@ -142,8 +142,20 @@ namespace Host
 
         public string SaveToXmlStr()
         {
+            XElement xml;
             lock (_sync)
-                return ToXml().ToString();
+                xml = ToXml();
+            // The host writes a container under its own name, as 031's presets ("<ActionList>")
+            // expect; a name that is no XML name stays an attribute.
+            try
+            {
+                xml.Name = System.Xml.XmlConvert.VerifyNCName(ContainerName);
+                xml.Attribute("name").Remove();
+            }
+            catch (Exception)
+            {
+            }
+            return xml.ToString();
         }
 
         public bool LoadFromXmlStr(string str)
