@@ -272,7 +272,7 @@ namespace ScheduleHandler
         action.Save(actionNode);
       }
       IValueContainerXmlSerialize serEngine = handlerSettingsNodes as IValueContainerXmlSerialize;
-      MdbEngine.GetDataTreeTable().SetNode(String.Format("{0}\\{1}", NewRootDataTableNode, presetName), serEngine.SaveToXmlStr());
+      MdbEngine.GetDataTreeTable().SetNode(String.Format("{0}\\{1}", RootDataTableNode, presetName), serEngine.SaveToXmlStr());
     }
 
     bool OnCheckPresetName(string sString, EditStringItemForm.EditType editType)

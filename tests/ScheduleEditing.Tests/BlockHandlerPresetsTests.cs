@@ -1,0 +1,78 @@
+using System;
+using System.Linq;
+using System.Reflection;
+using System.Windows.Forms;
+using D3API.Common.BlockHandler;
+using D3API.Common.Forms;
+using Host;
+using ScheduleHandler;
+using Xunit;
+
+namespace ScheduleEditing.Tests
+{
+    public class BlockHandlerPresetsTests
+    {
+        private static T Field<T>(object obj, string name)
+        {
+            return (T)obj.GetType().GetField(name, BindingFlags.Instance | BindingFlags.NonPublic).GetValue(obj);
+        }
+
+        /// <summary>
+        /// Runs the click while the user fills in the dialog it opens and presses OK.
+        /// </summary>
+        private static void Dialog<T>(Action click, Action<T> fill) where T : Form
+        {
+            bool done = false;
+            using (var timer = new Timer { Interval = 50 })
+            {
+                timer.Tick += (s, e) =>
+                {
+                    var dialog = Application.OpenForms.OfType<T>().FirstOrDefault(f => f.Visible);
+                    if (dialog == null || done)
+                        return;
+                    done = true;
+                    fill(dialog);
+                    dialog.BeginInvoke(new Action(((Button)dialog.AcceptButton).PerformClick));
+                };
+                timer.Start();
+                click();
+            }
+            Assert.True(done);
+        }
+
+        /// <summary>
+        /// The block handler list page (031): its list saved as a preset in the media database
+        /// comes back when the preset is picked.
+        /// </summary>
+        [Fact]
+        public void HandlerListSavedAsAPresetIsLoadedBackFromIt()
+        {
+            using (var host = new PluginHost())
+            using (var form = new Form())
+            {
+                host.Start(new[] { "load ScheduleHandler" });
+                Assert.Empty(host.Errors);
+                var page = host.Pages.Single(p => p.Id == "BlockHandlersList");
+                Assert.True(page.Page.CreateChildWnd(form));
+                form.Show();
+                var handlers = (BlockHandlers)page.Object;
+                var handler = new ActionArgumentFactory(handlers.AvailableExtenders).CreateActionArgument("BlockHandler");
+                handler.UserName = "Morning IDs";
+                handlers.ExtenderActions.Add(handler);
+                page.Page.ObjectToGui(handlers);
+
+                Dialog<EditStringItemForm>(() => Field<ToolStripItem>(page.Page, "SaveAsPresetToolStripButton").PerformClick(), d => d.StringName = "Morning");
+                var list = Field<ListView>(page.Page, "HandlersListView");
+                list.Items[0].Selected = true;
+                Field<ToolStripItem>(page.Page, "RemoveHandlerToolStripButton").PerformClick();
+                Assert.Empty(list.Items);
+
+                Dialog<PresetItemsForm>(() => Field<ToolStripItem>(page.Page, "SelectPresetToolStripButton").PerformClick(), d => Field<ListBox>(d, "_list").SelectedIndex = 0);
+                var loaded = new BlockHandlers();
+                Assert.True(page.Page.GuiToObject(loaded));
+                Assert.Equal("Morning IDs", loaded.ExtenderActions.Single().UserName);
+                Assert.IsType<IdJingleSubstSettings>(loaded.ExtenderActions.Single().ActionArgument);
+            }
+        }
+    }
+}
