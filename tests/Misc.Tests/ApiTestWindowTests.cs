@@ -102,6 +102,10 @@ namespace Misc.Tests
             {
                 Started = true;
                 if (_sends)
+                {
+                    // The first sample comes at once: the window waits only a second for one.
+                    lock (_processors)
+                        _processors.ForEach(p => p.SetMediaSample(this));
                     new Thread(() =>
                     {
                         while (IsStarted)
@@ -111,6 +115,7 @@ namespace Misc.Tests
                             Thread.Sleep(10);
                         }
                     }).Start();
+                }
                 return true;
             }
 
