@@ -44,12 +44,12 @@ namespace MediaPlanner.Tests
                 Assert.Equal(new object[] { "Spot 1", "20", "Spot 2", "25", "Spot 2" },
                     new[] { cells[2, 3].Value, cells[2, 4].Value, cells[3, 3].Value, cells[3, 4].Value, cells[6, 3].Value });
 
-                // On screen the rows are drawn below the headers, and the grid is empty below them.
+                // The rows are drawn below the headers, and the grid is empty below them.
                 int rowsBottom = Enumerable.Range(0, cells.RowsCount).Sum(r => cells.Rows[r].Height);
                 using (var shot = new Bitmap(cells.Width, cells.Height))
                 {
-                    using (var g = Graphics.FromImage(shot))
-                        g.CopyFromScreen(cells.PointToScreen(Point.Empty), Point.Empty, shot.Size);
+                    // Drawn into a bitmap, not read off the screen, where other tests' windows may lie over it.
+                    cells.DrawToBitmap(shot, new Rectangle(Point.Empty, shot.Size));
                     Assert.True(Colours(shot, cells.Rows[0].Height, rowsBottom) > 3);
                     Assert.Equal(1, Colours(shot, rowsBottom + 2, cells.Height - 20));
                 }
