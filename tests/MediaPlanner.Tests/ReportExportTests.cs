@@ -4,6 +4,7 @@ using System.Linq;
 using System.Windows.Forms;
 using DocumentFormat.OpenXml.Packaging;
 using DocumentFormat.OpenXml.Spreadsheet;
+using Host;
 using MediaPlanner.Excel;
 using MediaPlanner.Forms;
 using MediaPlanner.Reports;
@@ -26,50 +27,54 @@ namespace MediaPlanner.Tests
             // Reports fall back to TEMP, which the path code reads whether or not a catalog is set.
             if (Environment.GetEnvironmentVariable("TEMP") == null)
                 Environment.SetEnvironmentVariable("TEMP", Path.GetTempPath());
-            var component = new BaseMediaPlannerComponent(false)
+            // The component logs through the host's facades, as it does when the host loads it.
+            using (new PluginHost())
             {
-                Settings = new MediaPlannerComponentSettings { ReportCatalog = catalog, AutoOpenReport = false }
-            };
-            try
-            {
-                using (var grid = new DataGridViewEx())
-                using (var form = new Form())
+                var component = new BaseMediaPlannerComponent(false)
                 {
-                    form.Controls.Add(grid);
-                    grid.Columns.Add("name", "Contractor");
-                    grid.Columns.Add("id", "Id");
-                    grid.Columns.Add("balance", "Balance");
-                    grid.Columns["id"].Visible = false;
-                    grid.Columns["balance"].DefaultCellStyle.Format = "N2";
-                    grid.Rows.Add("Bakery", 1, 1500.5m);
-                    grid.Rows.Add("Hidden", 2, 0m);
-                    grid.Rows.Add("Garage", 3, -20m);
-                    grid.Rows[1].Visible = false;
-                    grid.AllowUserToAddRows = false;
-
-                    ReportHelper.ExportXlsxDataGridView(new ReportSettings
+                    Settings = new MediaPlannerComponentSettings { ReportCatalog = catalog, AutoOpenReport = false }
+                };
+                try
+                {
+                    using (var grid = new DataGridViewEx())
+                    using (var form = new Form())
                     {
-                        Component = component,
-                        ReportName = "Contractors",
-                        ReportParams = new CovenanteeGridReport("Contractors")
-                    }, grid);
-                }
+                        form.Controls.Add(grid);
+                        grid.Columns.Add("name", "Contractor");
+                        grid.Columns.Add("id", "Id");
+                        grid.Columns.Add("balance", "Balance");
+                        grid.Columns["id"].Visible = false;
+                        grid.Columns["balance"].DefaultCellStyle.Format = "N2";
+                        grid.Rows.Add("Bakery", 1, 1500.5m);
+                        grid.Rows.Add("Hidden", 2, 0m);
+                        grid.Rows.Add("Garage", 3, -20m);
+                        grid.Rows[1].Visible = false;
+                        grid.AllowUserToAddRows = false;
 
-                var file = Path.Combine(catalog, "Contractors.xlsx");
-                using (var document = SpreadsheetDocument.Open(file, false))
-                {
-                    var workbook = document.WorkbookPart;
-                    Assert.Equal("Contractors", workbook.Workbook.Sheets.Elements<Sheet>().Single().Name.Value);
-                    var strings = workbook.GetPartsOfType<SharedStringTablePart>().Single();
-                    var rows = workbook.WorksheetParts.Single().Worksheet.Descendants<Row>()
-                        .Select(r => r.Elements<Cell>().Select(c => strings.GetInnerText(c)).ToArray()).ToArray();
-                    var n2 = 1500.5m.ToString("N2");
-                    Assert.Equal(new[] { new[] { "Contractor", "Balance" }, new[] { "Bakery", n2 }, new[] { "Garage", (-20m).ToString("N2") } }, rows);
+                        ReportHelper.ExportXlsxDataGridView(new ReportSettings
+                        {
+                            Component = component,
+                            ReportName = "Contractors",
+                            ReportParams = new CovenanteeGridReport("Contractors")
+                        }, grid);
+                    }
+
+                    var file = Path.Combine(catalog, "Contractors.xlsx");
+                    using (var document = SpreadsheetDocument.Open(file, false))
+                    {
+                        var workbook = document.WorkbookPart;
+                        Assert.Equal("Contractors", workbook.Workbook.Sheets.Elements<Sheet>().Single().Name.Value);
+                        var strings = workbook.GetPartsOfType<SharedStringTablePart>().Single();
+                        var rows = workbook.WorksheetParts.Single().Worksheet.Descendants<Row>()
+                            .Select(r => r.Elements<Cell>().Select(c => strings.GetInnerText(c)).ToArray()).ToArray();
+                        var n2 = 1500.5m.ToString("N2");
+                        Assert.Equal(new[] { new[] { "Contractor", "Balance" }, new[] { "Bakery", n2 }, new[] { "Garage", (-20m).ToString("N2") } }, rows);
+                    }
                 }
-            }
-            finally
-            {
-                Directory.Delete(catalog, true);
+                finally
+                {
+                    Directory.Delete(catalog, true);
+                }
             }
         }
     }
