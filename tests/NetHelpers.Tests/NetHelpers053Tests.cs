@@ -57,10 +57,9 @@ namespace NetHelpers.Tests
             }))
             {
                 timer.Start(0, 5);
-                Thread.Sleep(200);
+                Assert.True(SpinWait.SpinUntil(() => Volatile.Read(ref runs) >= 3, 10000));
                 timer.Stop();
             }
-            Assert.True(runs >= 2);
             Assert.Equal(0, overlaps);
         }
 

@@ -1,0 +1,4 @@
+using Xunit;
+
+// WinForms controls under Mono: one test at a time.
+[assembly: CollectionBehavior(DisableTestParallelization = true)]
