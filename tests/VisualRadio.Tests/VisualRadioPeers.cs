@@ -11,6 +11,8 @@ using Newtonsoft.Json;
 using Solrovan;
 using Solrovan.Sys;
 using VisualRadioPlugin.BL.Models;
+using VisualRadioPlugin.Utils.EventManagers;
+using VisualRadioPlugin.Utils.EventManagers.Events;
 using Xunit;
 
 // The plug-in's licence and the host's bus are process-wide: the tests run one at a time.
@@ -152,6 +154,39 @@ namespace VisualRadio.Tests
         public void Dispose()
         {
             Directory.Delete(_dir, true);
+        }
+    }
+
+    /// <summary>
+    /// Collects the events of a local bus.
+    /// </summary>
+    public sealed class LocalCatcher : ILocalEventSubscriber
+    {
+        private readonly BlockingCollection<ILocalEvent> _events = new BlockingCollection<ILocalEvent>();
+
+        public LocalCatcher(ILocalEventManager manager)
+        {
+            manager.Subscribe(this);
+        }
+
+        public string LocalSubscriberName => nameof(LocalCatcher);
+
+        public void OnLocalEvent(ILocalEvent incoming)
+        {
+            _events.Add(incoming);
+        }
+
+        public T Next<T>(int timeout_ms = 5000, Func<T, bool> fits = null) where T : class, ILocalEvent
+        {
+            var end = DateTime.Now.AddMilliseconds(timeout_ms);
+            while (_events.TryTake(out var evt, Math.Max(0, (int)(end - DateTime.Now).TotalMilliseconds)))
+                if (evt is T found && (fits == null || fits(found)))
+                    return found;
+            return null;
+        }
+
+        public void Dispose()
+        {
         }
     }
 }

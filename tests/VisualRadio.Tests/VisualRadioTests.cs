@@ -1,5 +1,4 @@
 using System;
-using System.Collections.Concurrent;
 using System.Collections.Generic;
 using System.IO;
 using System.Linq;
@@ -174,39 +173,6 @@ namespace VisualRadio.Tests
                 var reply = Encoding.ASCII.GetBytes("HTTP/1.1 200 OK\r\nContent-Length: 0\r\nConnection: close\r\n\r\n");
                 stream.Write(reply, 0, reply.Length);
                 return request_line;
-            }
-        }
-
-        /// <summary>
-        /// Collects the events of a local bus.
-        /// </summary>
-        private sealed class LocalCatcher : ILocalEventSubscriber
-        {
-            private readonly BlockingCollection<ILocalEvent> _events = new BlockingCollection<ILocalEvent>();
-
-            public LocalCatcher(ILocalEventManager manager)
-            {
-                manager.Subscribe(this);
-            }
-
-            public string LocalSubscriberName => nameof(LocalCatcher);
-
-            public void OnLocalEvent(ILocalEvent incoming)
-            {
-                _events.Add(incoming);
-            }
-
-            public T Next<T>(int timeout_ms = 5000, Func<T, bool> fits = null) where T : class, ILocalEvent
-            {
-                var end = DateTime.Now.AddMilliseconds(timeout_ms);
-                while (_events.TryTake(out var evt, Math.Max(0, (int)(end - DateTime.Now).TotalMilliseconds)))
-                    if (evt is T found && (fits == null || fits(found)))
-                        return found;
-                return null;
-            }
-
-            public void Dispose()
-            {
             }
         }
     }

@@ -49,7 +49,7 @@ namespace VisualRadioPlugin.BL.Components.Specific.Devices.Brains
             var device = GetOrBuildDevice(evt.DeviceId);
             var preset = device?.Config.Presets.FirstOrDefault(x => x.Id == evt.PresetId);
             var status = LocalEventType.Failed;
-            if (device != null && preset?.Preset != null)
+            if (device?.Driver != null && preset?.Preset != null)
             {
                 device.Driver.ApplyPreset(preset.Preset);
                 status = LocalEventType.Done;
@@ -89,7 +89,7 @@ namespace VisualRadioPlugin.BL.Components.Specific.Devices.Brains
                                      i => device,
                                      (i, old_device) =>
                                      {
-                                         old_device.Driver.Dispose();
+                                         old_device.Driver?.Dispose();
                                          return device;
                                      });
             }
@@ -117,7 +117,7 @@ namespace VisualRadioPlugin.BL.Components.Specific.Devices.Brains
             // other threads change it.
             foreach (var device in _devices.Values.ToList())
             {
-                device.Driver.Dispose();
+                device.Driver?.Dispose();
             }
         }
     }
