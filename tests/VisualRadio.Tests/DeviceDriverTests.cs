@@ -1,12 +1,16 @@
 using System;
 using System.Linq;
+using System.Text.RegularExpressions;
 using Host;
 using VisualRadioPlugin;
 using VisualRadioPlugin.BL.Components.Specific.Devices.Events;
 using VisualRadioPlugin.BL.Models;
 using VisualRadioPlugin.BL.Models.Configs.DeviceConfigs;
 using VisualRadioPlugin.Drivers;
+using VisualRadioPlugin.Drivers.Emulation;
+using VisualRadioPlugin.Drivers.Panasonic;
 using VisualRadioPlugin.Drivers.Visca;
+using VisualRadioPlugin.Drivers.ViscaJvc;
 using VisualRadioPlugin.Utils.EventManagers.Events;
 using Xunit;
 
@@ -14,7 +18,8 @@ namespace VisualRadio.Tests
 {
     /// <summary>
     /// A camera's preset applied through the devices component of the scene manager, started from
-    /// samples/visualradio.cfg over a config with the camera, as a scene or an action asks for it.
+    /// samples/visualradio.cfg over a config with the camera, as a scene or an action asks for it;
+    /// each driver talks to a camera of the test's own.
     /// </summary>
     public class DeviceDriverTests
     {
@@ -48,6 +53,49 @@ namespace VisualRadio.Tests
             // VISCA addresses go from 1 to 7.
             var device = new DeviceConfig { Id = 1, Name = "Cam 8", ProtocolType = CameraProtocolType.Visca, IpAddress = "127.0.0.1", Port = "5678", CameraId = 8 };
             Assert.Equal(LocalEventType.Failed, ApplyPreset(device, new ViscaPreset()));
+        }
+
+        [Fact]
+        public void PanasonicCameraIsAskedItsPowerAndMovedToThePresetOverHttp()
+        {
+            // A query of model or power is answered with its value, any other command echoed.
+            using (var camera = new HttpCameraPeer(request =>
+            {
+                var cmd = Uri.UnescapeDataString(Regex.Match(request, "cmd=([^&]*)").Groups[1].Value);
+                return cmd == "QID" ? "OID:AW-HE130" : cmd == "QSV" ? "QSV:1.00" : cmd == "#O" ? "p1" : cmd.TrimStart('#');
+            }))
+            {
+                var device = new DeviceConfig { Id = 1, Name = "Pana", ProtocolType = CameraProtocolType.Panasonic, IpAddress = "127.0.0.1", Port = camera.Port.ToString() };
+                var preset = new PanasonicCameraPreset { PanPosition = 0x8000, TiltPosition = 0x7000, PlaybackSpeed = 30, ZoomPosition = 0x555, FocusAuto = true, AutoMode = true };
+                Assert.Equal(LocalEventType.Done, ApplyPreset(device, preset));
+                Assert.Equal(new[]
+                {
+                    "GET /cgi-bin/aw_cam?cmd=QID&res=1", "GET /cgi-bin/aw_cam?cmd=QSV&res=1",
+                    "GET /cgi-bin/aw_ptz?cmd=%23O&res=1", "GET /cgi-bin/aw_ptz?cmd=%23APS800070001D2&res=1", "GET /cgi-bin/aw_ptz?cmd=%23AXZ555&res=1",
+                    "GET /cgi-bin/aw_ptz?cmd=%23D11&res=1", "GET /cgi-bin/aw_cam?cmd=XSF:4&res=1"
+                }, Enumerable.Range(0, 7).Select(i => camera.Next()));
+            }
+        }
+
+        [Fact]
+        public void JvcCameraRecallsItsPresetByJsonOverHttpInItsSession()
+        {
+            using (var camera = new HttpCameraPeer(request => request.StartsWith("POST") ? "{\"Response\":{\"Requested\":\"SetPTZPreset\",\"Result\":\"Success\"}}" : ""))
+            {
+                // A camera that asks no login: Mono's HttpClient fails on a Digest challenge.
+                camera.Headers = "Set-Cookie: SessionID=s1\r\n";
+                var device = new DeviceConfig { Id = 1, Name = "JVC", ProtocolType = CameraProtocolType.ViscaJvc, IpAddress = "127.0.0.1", Port = camera.Port.ToString() };
+                Assert.Equal(LocalEventType.Done, ApplyPreset(device, new ViscaJvcPreset { CameraPresetId = 3 }));
+                Assert.Equal("GET /api.php", camera.Next());
+                Assert.Equal("POST /cgi-bin/api.cgi {\"Request\":{\"Command\":\"SetPTZPreset\",\"SessionID\":\"s1\",\"Params\":{\"No\":3,\"Operation\":\"Move\"}}}", camera.Next());
+            }
+        }
+
+        [Fact]
+        public void EmulationCameraTakesThePresetWithoutHardware()
+        {
+            var device = new DeviceConfig { Id = 1, Name = "Emulation", ProtocolType = CameraProtocolType.Emulation };
+            Assert.Equal(LocalEventType.Done, ApplyPreset(device, new EmulationCameraPreset { PanPosition = 7000, ZoomPosition = 300, FocusAuto = false, FocusPosition = 200 }));
         }
     }
 }

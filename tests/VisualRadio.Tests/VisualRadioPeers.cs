@@ -5,6 +5,7 @@ using System.IO;
 using System.Linq;
 using System.Net;
 using System.Net.Sockets;
+using System.Text;
 using System.Threading;
 using System.Threading.Tasks;
 using Newtonsoft.Json;
@@ -154,6 +155,83 @@ namespace VisualRadio.Tests
         public void Dispose()
         {
             Directory.Delete(_dir, true);
+        }
+    }
+
+    /// <summary>
+    /// An HTTP camera of the test's own on 127.0.0.1: keeps each request it gets ("GET /path" or
+    /// "POST /path body") and answers it 200 with the body its answer gives and its Headers.
+    /// </summary>
+    public sealed class HttpCameraPeer : IDisposable
+    {
+        private readonly TcpListener _listener = new TcpListener(IPAddress.Loopback, 0);
+        private readonly BlockingCollection<string> _requests = new BlockingCollection<string>();
+        private readonly Func<string, string> _answer;
+
+        public HttpCameraPeer(Func<string, string> answer)
+        {
+            _answer = answer;
+            _listener.Start();
+            Task.Run(() => Serve());
+        }
+
+        public int Port => ((IPEndPoint)_listener.LocalEndpoint).Port;
+
+        public string Headers { get; set; } = "";
+
+        public string Next(int timeout_ms = 5000)
+        {
+            string request;
+            return _requests.TryTake(out request, timeout_ms) ? request : null;
+        }
+
+        private void Serve()
+        {
+            try
+            {
+                while (true)
+                {
+                    var client = _listener.AcceptTcpClient();
+                    Task.Run(() => Talk(client));
+                }
+            }
+            catch (SocketException)
+            {
+            }
+            catch (ObjectDisposedException)
+            {
+            }
+        }
+
+        private void Talk(TcpClient client)
+        {
+            using (client)
+            {
+                var stream = client.GetStream();
+                var reader = new StreamReader(stream, Encoding.ASCII);
+                var request = string.Join(" ", reader.ReadLine().Split(' ').Take(2));
+                string line;
+                var length = 0;
+                while (!string.IsNullOrEmpty(line = reader.ReadLine()))
+                {
+                    if (line.StartsWith("Content-Length:", StringComparison.OrdinalIgnoreCase))
+                        length = int.Parse(line.Substring(15).Trim());
+                }
+                var body = new char[length];
+                reader.ReadBlock(body, 0, length);
+                if (length > 0)
+                    request += " " + new string(body);
+
+                _requests.Add(request);
+                var content = _answer(request);
+                var bytes = Encoding.ASCII.GetBytes($"HTTP/1.1 200 OK\r\n{Headers}Content-Type: text/plain\r\nContent-Length: {content.Length}\r\nConnection: close\r\n\r\n{content}");
+                stream.Write(bytes, 0, bytes.Length);
+            }
+        }
+
+        public void Dispose()
+        {
+            _listener.Stop();
         }
     }
 
