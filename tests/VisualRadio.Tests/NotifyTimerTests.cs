@@ -33,16 +33,19 @@ namespace VisualRadio.Tests
             {
                 var player = new Player();
                 host.Bus.Connect(player, player.EventEndPointName);
-                var started = DateTime.Now;
                 host.Start(File.ReadAllLines(SampleConfig));
                 Assert.Empty(host.Errors);
 
-                // As the host shuts the plug-in down; its bus stays up.
-                host.Plugins.Single().Plugin.Shutdown();
-
-                // Past the timer's first tick.
+                // The timer's first tick asks the player for its progress.
                 IEvent evt;
-                Assert.False(player.Got.TryTake(out evt, started.AddSeconds(11) - DateTime.Now), "ASK_NOTIFY after Shutdown");
+                Assert.True(player.Got.TryTake(out evt, 15000), "no ASK_NOTIFY");
+                Assert.Equal("ASK_NOTIFY PROGRESS", evt.Type + " " + evt.GetValue("NOTIFY_NAME"));
+                var asked = DateTime.Now;
+
+                // As the host shuts the plug-in down; its bus stays up. The next tick would come
+                // 10 s after the first.
+                host.Plugins.Single().Plugin.Shutdown();
+                Assert.False(player.Got.TryTake(out evt, asked.AddSeconds(11) - DateTime.Now), "ASK_NOTIFY after Shutdown");
             }
         }
     }
