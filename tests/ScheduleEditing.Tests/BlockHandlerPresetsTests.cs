@@ -1,6 +1,6 @@
 using System;
 using System.Linq;
-using System.Reflection;
+using System.Drawing;
 using System.Windows.Forms;
 using D3API.Common.BlockHandler;
 using D3API.Common.Forms;
@@ -12,9 +12,13 @@ namespace ScheduleEditing.Tests
 {
     public class BlockHandlerPresetsTests
     {
-        private static T Field<T>(object obj, string name)
+        /// <summary>
+        /// True when the button's image has a pixel that is not transparent.
+        /// </summary>
+        private static bool Drawn(ToolStripItem button)
         {
-            return (T)obj.GetType().GetField(name, BindingFlags.Instance | BindingFlags.NonPublic).GetValue(obj);
+            var image = (Bitmap)button.Image;
+            return image != null && Enumerable.Range(0, image.Width * image.Height).Any(i => image.GetPixel(i % image.Width, i / image.Width).A > 0);
         }
 
         /// <summary>
@@ -42,7 +46,8 @@ namespace ScheduleEditing.Tests
 
         /// <summary>
         /// The block handler list page (031): its list saved as a preset in the media database
-        /// comes back when the preset is picked.
+        /// comes back when the preset is picked. The add, edit and remove buttons show only an
+        /// image, so each must have one.
         /// </summary>
         [Fact]
         public void HandlerListSavedAsAPresetIsLoadedBackFromIt()
@@ -60,14 +65,16 @@ namespace ScheduleEditing.Tests
                 handler.UserName = "Morning IDs";
                 handlers.ExtenderActions.Add(handler);
                 page.Page.ObjectToGui(handlers);
+                var buttons = ((ToolStrip)form.Controls.Find("toolStrip1", true).Single()).Items;
+                Assert.All(new[] { "CreateHandlerToolStripButton", "EditHandlerToolStripButton", "RemoveHandlerToolStripButton" }, name => Assert.True(Drawn(buttons[name])));
 
-                Dialog<EditStringItemForm>(() => Field<ToolStripItem>(page.Page, "SaveAsPresetToolStripButton").PerformClick(), d => d.StringName = "Morning");
-                var list = Field<ListView>(page.Page, "HandlersListView");
+                Dialog<EditStringItemForm>(() => buttons["SaveAsPresetToolStripButton"].PerformClick(), d => d.StringName = "Morning");
+                var list = (ListView)form.Controls.Find("HandlersListView", true).Single();
                 list.Items[0].Selected = true;
-                Field<ToolStripItem>(page.Page, "RemoveHandlerToolStripButton").PerformClick();
+                buttons["RemoveHandlerToolStripButton"].PerformClick();
                 Assert.Empty(list.Items);
 
-                Dialog<PresetItemsForm>(() => Field<ToolStripItem>(page.Page, "SelectPresetToolStripButton").PerformClick(), d => Field<ListBox>(d, "_list").SelectedIndex = 0);
+                Dialog<PresetItemsForm>(() => buttons["SelectPresetToolStripButton"].PerformClick(), d => d.Controls.OfType<ListBox>().Single().SelectedIndex = 0);
                 var loaded = new BlockHandlers();
                 Assert.True(page.Page.GuiToObject(loaded));
                 Assert.Equal("Morning IDs", loaded.ExtenderActions.Single().UserName);

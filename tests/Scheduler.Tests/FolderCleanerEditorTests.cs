@@ -1,7 +1,8 @@
 using System;
+using System.Drawing;
 using System.IO;
 using System.Linq;
-using D3API.Common.Tunable;
+using System.Windows.Forms;
 using Host;
 using Scheduler;
 using Solrovan.Actions;
@@ -21,8 +22,22 @@ namespace Scheduler.Tests
             try { Directory.Delete(_dir, true); } catch (IOException) { }
         }
 
+        /// <summary>
+        /// True when the button's image has a pixel that is not transparent.
+        /// </summary>
+        private static bool Drawn(ToolStripItem button)
+        {
+            var image = (Bitmap)button.Image;
+            return image != null && Enumerable.Range(0, image.Width * image.Height).Any(i => image.GetPixel(i % image.Width, i / image.Width).A > 0);
+        }
+
+        /// <summary>
+        /// The folder cleaner's step settings in the scheduler's dialog: its editor (071) shows
+        /// them, with the image-only add and delete folder buttons drawn, and OK gives back the
+        /// mask the user typed.
+        /// </summary>
         [Fact]
-        public void FolderCleanerStepOpensItsEditor()
+        public void FolderCleanerStepOpensItsEditorWithItsSettings()
         {
             Directory.CreateDirectory(_dir);
             File.WriteAllLines(Path.Combine(_dir, "tasks.cfg"), new[] { "load SolrovanPluginsScheduledTasks071", "[TaskScheduler] Scheduler.TaskSchedulerManager, Scheduler" });
@@ -30,12 +45,37 @@ namespace Scheduler.Tests
             var action = TaskSchedulerManager.Manager.GetActionByUid("FolderCleaner.DoCleaner");
             var args = (FolderCleaner.FolderCleanerArgs)((IActionWithArgs)action.Action).CreateArgObject();
             args.FilesMask = "*.log";
+            args.LimitByDays = 7;
+            args.Folders.Add(new FolderCleaner.FolderParams { Path = "/data/logs" });
 
-            var editor = TunableHelpers.CreateEditorForDataObject(args);
-            editor.TunableSettings = args;
+            Form shown = null;
+            string mask = null, folder = null;
+            decimal days = 0;
+            bool drawn = false;
+            object edited;
+            using (var timer = new Timer { Interval = 50 })
+            {
+                timer.Tick += (s, e) =>
+                {
+                    var form = Application.OpenForms.OfType<TunableEditForm>().FirstOrDefault(f => f.Visible);
+                    if (form == null || shown != null)
+                        return;
+                    shown = form;
+                    var text = form.Controls.Find("txtFilesMask", true).Single();
+                    mask = text.Text;
+                    days = ((NumericUpDown)form.Controls.Find("numStorageTime", true).Single()).Value;
+                    folder = ((ListView)form.Controls.Find("lstPathsToFolders", true).Single()).Items.Cast<ListViewItem>().Single().Text;
+                    var buttons = ((ToolStrip)form.Controls.Find("tlsEditFolders", true).Single()).Items;
+                    drawn = Drawn(buttons["btnAddFolder"]) && Drawn(buttons["btnDeleteFolder"]);
+                    text.Text = "*.tmp";
+                    form.BeginInvoke(new Action(((Button)form.AcceptButton).PerformClick));
+                };
+                timer.Start();
+                edited = TunableEditForm.Edit(null, action.Title, args);
+            }
 
-            Assert.IsType<FolderCleanerEditor>(editor);
-            Assert.Equal("*.log", ((FolderCleaner.FolderCleanerArgs)editor.TunableSettings).FilesMask);
+            Assert.Equal(new object[] { "*.log", 7m, "/data/logs", true }, new object[] { mask, days, folder, drawn });
+            Assert.Equal("*.tmp", ((FolderCleaner.FolderCleanerArgs)edited).FilesMask);
         }
     }
 }
