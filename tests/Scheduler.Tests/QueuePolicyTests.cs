@@ -78,14 +78,12 @@ namespace Scheduler.Tests
         public void SequentialTaskRejectsATriggerWhileItRuns()
         {
             var task = SlowTask(false, QueuePolicy.Reject);
-            var triggered = DateTime.Now;
-            Trigger(task, 2);
+            Trigger(task, 1);
             WaitForStatus(task, 1);
+            Trigger(task, 1);
+            // A run taken would be counted at once, as waiting or performed.
+            Assert.Equal(string.Format(Properties.Scheduler.txt_PerformedFormat, 1) + "; ", task.Status);
             WaitForStatus(task, 0);
-            Thread.Sleep(300);
-            Assert.Equal("", task.Status);
-            // The last start is the first run's: the second trigger never ran.
-            Assert.True(DateTime.Parse(task.LastStartTime) < triggered.AddSeconds(1));
         }
     }
 }

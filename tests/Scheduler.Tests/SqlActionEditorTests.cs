@@ -3,9 +3,8 @@ using System.Collections.Generic;
 using System.IO;
 using System.Linq;
 using System.Windows.Forms;
-using D3API.Common.Tunable;
 using Host;
-using Scheduler;
+using Solrovan;
 using Solrovan.Actions;
 using Xunit;
 
@@ -27,6 +26,10 @@ namespace Scheduler.Tests
             return new[] { item }.Concat(item.GridItems.Cast<GridItem>().SelectMany(Items));
         }
 
+        /// <summary>
+        /// The SQL step's settings in the scheduler's dialog (002): its SQL text and script file
+        /// are shown with the values the step holds.
+        /// </summary>
         [Fact]
         public void SqlActionEditorShowsTheSqlTextAndTheScriptFile()
         {
@@ -35,22 +38,31 @@ namespace Scheduler.Tests
             _host.Load(Path.Combine(_dir, "tasks.cfg"));
             var action = TaskSchedulerManager.Manager.GetActionByUid("SQLAction.DoSQL");
             var args = ((IActionWithArgs)action.Action).CreateArgObject();
-            using (var form = new Form())
+            var node = new ValueNode("args");
+            node.SetValue("SQL", "delete from log");
+            node.SetValue("SQLFromFile", "/data/cleanup.sql");
+            ((IVCDeserializable)args).LoadFrom(node);
+
+            Dictionary<string, object> shown = null;
+            using (var timer = new Timer { Interval = 50 })
             {
-                var editor = TunableHelpers.CreateEditorForDataObject(args) ?? new TunableGrid();
-                form.Controls.Add((Control)editor);
-                editor.TunableSettings = args;
-                form.Show();
-                var grid = (PropertyGrid)editor;
-                var root = grid.SelectedGridItem;
-                while (root.Parent != null)
-                    root = root.Parent;
-
-                var labels = Items(root).Where(i => i.GridItemType == GridItemType.Property).Select(i => i.PropertyDescriptor.Name).ToList();
-
-                Assert.Contains("SQL", labels);
-                Assert.Contains("SQLFromFile", labels);
+                timer.Tick += (s, e) =>
+                {
+                    var form = Application.OpenForms.OfType<TunableEditForm>().FirstOrDefault(f => f.Visible);
+                    if (form == null || shown != null)
+                        return;
+                    var root = form.Controls.OfType<PropertyGrid>().Single().SelectedGridItem;
+                    while (root.Parent != null)
+                        root = root.Parent;
+                    shown = Items(root).Where(i => i.GridItemType == GridItemType.Property).ToDictionary(i => i.PropertyDescriptor.Name, i => i.Value);
+                    form.BeginInvoke(new Action(((Button)form.CancelButton).PerformClick));
+                };
+                timer.Start();
+                TunableEditForm.Edit(null, action.Title, args);
             }
+
+            Assert.Equal("delete from log", shown["SQL"]);
+            Assert.Equal("/data/cleanup.sql", shown["SQLFromFile"]);
         }
     }
 }
