@@ -44,6 +44,9 @@ namespace Solrovan.Plugins
 			chkAutoreset.Text = "Autoreset";
 			chkDuGPIBitVal.Text = "GPI bit value is 1";
 			chkStopTimerByPassive.Text = "Stop timer by passive";
+			txtTimerID.Name = "txtTimerID";
+			txtDescription.Name = "txtDescription";
+			txtValueName.Name = "txtValueName";
 
 			tableLayoutPanel.Dock = DockStyle.Fill;
 			tableLayoutPanel.ColumnCount = 2;

@@ -1,6 +1,5 @@
 using System;
 using System.Linq;
-using System.Reflection;
 using System.Threading;
 using System.Windows.Forms;
 using Host;
@@ -13,11 +12,6 @@ namespace ValueWindows.Tests
 {
     public class ValueTextEditorSettingsTests
     {
-        private static T Field<T>(object obj, string name)
-        {
-            return (T)obj.GetType().GetField(name, BindingFlags.Instance | BindingFlags.NonPublic).GetValue(obj);
-        }
-
         private static bool PumpUntil(Func<bool> condition)
         {
             for (int i = 0; i < 500 && !condition(); i++)
@@ -56,7 +50,7 @@ namespace ValueWindows.Tests
                 var editor = host.Plugins.Select(p => p.Plugin).OfType<Solrovan.Plugins.ValueTextEditor>().Single();
                 form.Show();
                 Assert.True(((IWindowPlugin)editor).CreateChildWnd(form));
-                var list = Field<Panel>(editor, "listPanel");
+                var list = editor.Controls.Find("listPanel", true).Single();
                 Assert.True(PumpUntil(() => list.Enabled));
 
                 bool added = false;
@@ -68,13 +62,13 @@ namespace ValueWindows.Tests
                         if (settings == null || added)
                             return;
                         added = true;
-                        Field<TextBox>(settings, "txtName").Text = "Headline";
-                        Field<TextBox>(settings, "txtValueName").Text = "Headline";
-                        Field<Button>(settings, "btnAdd").PerformClick();
-                        settings.BeginInvoke(new Action(Field<Button>(settings, "btnOK").PerformClick));
+                        settings.Controls.Find("txtName", true).Single().Text = "Headline";
+                        settings.Controls.Find("txtValueName", true).Single().Text = "Headline";
+                        ((Button)settings.Controls.Find("btnAdd", true).Single()).PerformClick();
+                        settings.BeginInvoke(new Action(((Button)settings.Controls.Find("btnOK", true).Single()).PerformClick));
                     };
                     timer.Start();
-                    Field<ToolStripItem>(editor, "tlsSetting").PerformClick();
+                    ((ToolStrip)editor.Controls.Find("toolStrip1", true).Single()).Items["tlsSetting"].PerformClick();
                 }
 
                 Assert.Equal(2, list.Controls.Count);

@@ -1,7 +1,6 @@
 using System;
 using System.Collections.Concurrent;
 using System.Linq;
-using System.Reflection;
 using System.Windows.Forms;
 using Host;
 using Solrovan;
@@ -35,11 +34,6 @@ namespace ValueWindows.Tests
             _form.Dispose();
         }
 
-        private static T Field<T>(object obj, string name)
-        {
-            return (T)obj.GetType().GetField(name, BindingFlags.Instance | BindingFlags.NonPublic).GetValue(obj);
-        }
-
         /// <summary>
         /// Runs the click while the user acts on the dialogs it opens: each step gets the newest
         /// open form and returns true once it has acted on it.
@@ -71,11 +65,11 @@ namespace ValueWindows.Tests
                 if (!(form is EditTimerInfo))
                     return false;
                 if (id != null)
-                    Field<TextBox>(form, "txtTimerID").Text = id;
+                    form.Controls.Find("txtTimerID", true).Single().Text = id;
                 if (value_name != null)
-                    Field<TextBox>(form, "txtValueName").Text = value_name;
+                    form.Controls.Find("txtValueName", true).Single().Text = value_name;
                 if (description != null)
-                    Field<TextBox>(form, "txtDescription").Text = description;
+                    form.Controls.Find("txtDescription", true).Single().Text = description;
                 form.BeginInvoke(new Action(((Button)form.AcceptButton).PerformClick));
                 return true;
             };
@@ -100,7 +94,7 @@ namespace ValueWindows.Tests
             var window = _host.Plugins.Select(p => p.Plugin).OfType<ValueTimer>().Single();
             _form.Show();
             Assert.True(((IWindowPlugin)window).CreateChildWnd(_form));
-            var list = Field<ListView>(window, "lstSettings");
+            var list = (ListView)window.Controls.Find("lstSettings", true).Single();
             ToolStripItem Menu(string name) => list.ContextMenuStrip.Items[name];
             ListViewItem Row(string id) => list.Items.Cast<ListViewItem>().Single(i => i.Text == id);
             void Pick(string id)

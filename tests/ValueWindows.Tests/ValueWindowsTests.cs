@@ -180,8 +180,10 @@ namespace ValueWindows.Tests
 
             text.Text = "Hello";
             Find<Button>(editor, "btnSend").PerformClick();
-            Assert.True(PumpUntil(() => (string) Stored("Title").GetValue("value") == "Hello"));
-            PumpUntil(() => false, 300);
+            // The editor follows the writes to the ValueServer, its own too: it shows it once sent.
+            text.Text = "typing";
+            Assert.True(PumpUntil(() => text.Text == "Hello"));
+            Assert.Equal("Hello", Stored("Title").GetValue("value"));
 
             text.Text = "not sent";
             Find<Button>(editor, "btnCancel").PerformClick();

@@ -107,12 +107,12 @@ namespace Solrovan.Plugins {
 			lstItems.Columns.Add( "Name", 150 );
 			lstItems.Columns.Add( "Value name", 150 );
 			lstItems.Columns.Add( "Format", 70 );
-			txtName = new TextBox { Width = 130 };
-			txtValueName = new TextBox { Width = 130 };
+			txtName = new TextBox { Name = "txtName", Width = 130 };
+			txtValueName = new TextBox { Name = "txtValueName", Width = 130 };
 			cmbFormat = new ComboBox { DropDownStyle = ComboBoxStyle.DropDownList, Width = 70 };
-			btnAdd = new Button { Text = "Add" };
+			btnAdd = new Button { Name = "btnAdd", Text = "Add" };
 			btnDelete = new Button { Text = "Delete" };
-			btnOK = new Button { Text = "OK", DialogResult = DialogResult.OK };
+			btnOK = new Button { Name = "btnOK", Text = "OK", DialogResult = DialogResult.OK };
 			btnCancel = new Button { Text = "Cancel", DialogResult = DialogResult.Cancel };
 			btnAdd.Click += btnAdd_Click;
 			btnDelete.Click += btnDelete_Click;
