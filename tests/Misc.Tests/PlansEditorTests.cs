@@ -123,6 +123,35 @@ namespace Misc.Tests
         }
 
         [Fact]
+        public void ReserveIntervalOffersNoSourceAndIsSavedAsAReserve()
+        {
+            var folder = TempFolder();
+            try
+            {
+                using (var host = new PluginHost())
+                using (var form = new Form())
+                {
+                    var editor = OpenEditor(host, form, folder);
+                    var tree = Find<TreeView>(editor, "TreeEditor");
+                    // Air's reserve axis: its interval is a reserve flag, with no source to choose.
+                    tree.SelectedNode = tree.Nodes[0].Nodes[1];
+                    Assert.Empty(Find<ComboBox>(editor, "Sources").Items);
+                    Find<TextBox>(editor, "Begin").Text = "08:30:00";
+                    Find<Button>(editor, "Apply").PerformClick();
+                    Find<ToolStrip>(editor, "Tools").Items["Save"].PerformClick();
+
+                    var doc = new XmlDocument();
+                    doc.Load(Path.Combine(folder, "Main.xml"));
+                    Assert.Equal("<interval begin=\"08:30:00\" reserve=\"1\" />", doc.SelectSingleNode("//line[@id='OUT1']/axis[@type='reserve']").InnerXml);
+                }
+            }
+            finally
+            {
+                Directory.Delete(folder, true);
+            }
+        }
+
+        [Fact]
         public void ClosingAChangedPlanIsCancelledWhenTheUserCancelsTheQuestionToSave()
         {
             var folder = TempFolder();

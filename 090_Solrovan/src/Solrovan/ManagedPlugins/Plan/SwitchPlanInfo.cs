@@ -10,8 +10,8 @@ namespace Solrovan.ManagedPlugins.Plan
 	/// <summary>
 	/// What the switching plans are made of, from the commutator's configuration (the event
 	/// AXIA_COMM_CONFIG_CHANGED): the folder that keeps the plans, one line type "output" (a line
-	/// is an output channel) with the axes "input" (the source the output is switched to) and
-	/// "reserve" (the reserve source), each offering the commutator's inputs. The event carries
+	/// is an output channel) with the axes "input" (the source the output is switched to, one of
+	/// the commutator's inputs) and "reserve" (a reserve flag, with no source). The event carries
 	/// "PlanStoreFolder" and nodes "output" and "input" with "id" and "name".
 	/// </summary>
 	public class SwitchPlanInfo : IPlanInformation
@@ -44,10 +44,7 @@ namespace Solrovan.ManagedPlugins.Plan
 				}
 				else if (node.ContainerName == "input")
 				{
-					foreach (AxisInfo axis in pi.LineType.AxisInfo)
-					{
-						axis.Sources.Add(new SwitchInterval(null, axis) { SourceId = id, SourceUserName = name });
-					}
+					input_axis.Sources.Add(new SwitchInterval(null, input_axis) { SourceId = id, SourceUserName = name });
 				}
 			}
 			return pi;
