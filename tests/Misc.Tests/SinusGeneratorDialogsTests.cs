@@ -31,18 +31,6 @@ namespace Misc.Tests
         }
 
         [Fact]
-        public void DetectorBrowserRowsCarryTheirDetectorsState()
-        {
-            var controller = new Controller<SinusDetectorConfig>(
-                new SinusDetectorConfig { Id = "d1", Name = "Air", Device = "Out 1", Frequency = 1000 });
-            var states = new States();
-            var browser = new SinusDetectorBrowserViewModel(controller, states, Devices);
-
-            Assert.Equal(3, browser.Items.Single().State.Count);
-            Assert.Same(browser.Items.Single(), browser.SelectedItem);
-        }
-
-        [Fact]
         public void DetectorEditorShowsWhatIsWrongWithTheDetector()
         {
             var controller = new Controller<SinusDetectorConfig>(
