@@ -3,13 +3,13 @@ namespace SinusGenerator.UI.Utils
 	using System;
 	using System.Collections.Generic;
 	using WpfUtils.Windows.BaseViewModels;
-	using WpfUtils.Windows.BaseViews;
 	using WpfUtils.Windows.Utils;
 	using SinusGenerator.UI.ViewModels.Dialogs;
+	using SinusGenerator.UI.Views;
 
 	/// <summary>
-	/// Shows the generator and detector dialogs modally, owned by a native window. No dialog
-	/// layouts exist, so each view is a plain view: the window shows the dialog's buttons.
+	/// Shows the generator and detector dialogs modally, owned by a native window, each view model
+	/// in its view (Views/).
 	/// </summary>
 	public static class SinusGeneratorDialogManager
 	{
@@ -17,10 +17,10 @@ namespace SinusGenerator.UI.Utils
 		{
 			private readonly Dictionary<Type, DialogInfo> _views = new Dictionary<Type, DialogInfo>
 			{
-				{ typeof(SinusGeneratorBrowserViewModel), new DialogInfo(DialogType.Ok, () => new BaseView(null), true, true) },
-				{ typeof(SinusDetectorBrowserViewModel), new DialogInfo(DialogType.Ok, () => new BaseView(null), true, true) },
-				{ typeof(SinusGeneratorEditorViewModel), new DialogInfo(DialogType.OkCancel, () => new BaseView(null), false, true) },
-				{ typeof(SinusDetectorEditorViewModel), new DialogInfo(DialogType.OkCancel, () => new BaseView(null), false, true) },
+				{ typeof(SinusGeneratorBrowserViewModel), new DialogInfo(DialogType.Ok, () => new SinusGeneratorBrowserView(), true, true) },
+				{ typeof(SinusDetectorBrowserViewModel), new DialogInfo(DialogType.Ok, () => new SinusDetectorBrowserView(), true, true) },
+				{ typeof(SinusGeneratorEditorViewModel), new DialogInfo(DialogType.OkCancel, () => new SinusGeneratorEditorView(), false, true) },
+				{ typeof(SinusDetectorEditorViewModel), new DialogInfo(DialogType.OkCancel, () => new SinusDetectorEditorView(), false, true) },
 			};
 
 			public override Dictionary<Type, DialogInfo> ViewInfoDictionary => _views;

@@ -1,0 +1,12 @@
+namespace SinusGenerator.UI.Views
+{
+	using WpfUtils.Windows.BaseViews;
+
+	public partial class SinusDetectorEditorView : BaseView
+	{
+		public SinusDetectorEditorView() : base(null)
+		{
+			InitializeComponent();
+		}
+	}
+}
