@@ -1,5 +1,6 @@
 using System;
 using System.Collections.Concurrent;
+using System.Collections.Generic;
 using System.IO;
 using System.Linq;
 using System.Net;
@@ -8,8 +9,11 @@ using System.Text;
 using System.Threading;
 using System.Windows.Forms;
 using Host;
+using Newtonsoft.Json;
 using Newtonsoft.Json.Linq;
 using StateTree.SaymonSpace;
+using StateTree.SaymonSpace.BL.Configs;
+using StateTree.SaymonSpace.BL.States;
 using StateTree.StateTreeSpace;
 using Xunit;
 
@@ -137,6 +141,69 @@ namespace KernelServices.Tests
                 Assert.Equal("token1", host.Settings.Node(SettingsNode).GetValue("AuthToken"));
                 Assert.Equal("token1", action.AuthToken);
             }
+        }
+
+        [Fact]
+        public void SettingsAcceptedInTheDialogAreKeptAndTheConnectorSendsWithThem()
+        {
+            var requests = new BlockingCollection<string>();
+            string root_url;
+            using (var listener = Server(requests, out root_url))
+            using (var host = StartHost(root_url))
+            {
+                var action = host.Actions["MainMenu"].OfType<SaymonSettingsAction>().Single();
+                using (var timer = new System.Windows.Forms.Timer { Interval = 50 })
+                {
+                    timer.Tick += (s, e) =>
+                    {
+                        var form = Application.OpenForms.Cast<Form>().LastOrDefault(f => f.Visible && f.Text == action.Info.Title);
+                        if (form == null)
+                            return;
+                        timer.Stop();
+                        action.AuthToken = "token2";
+                        form.Controls.Cast<Control>().SelectMany(c => c.Controls.Cast<Control>()).OfType<Button>().Single(b => b.Text == "OK").PerformClick();
+                    };
+                    timer.Start();
+                    action.Do(null, null);
+                }
+
+                Assert.Equal("token2", host.Settings.Node(SettingsNode).GetValue("AuthToken"));
+                host.StateTree.Root.CreateSpace("Studio").CreateObject("Player").CreateProperty("Level", StateTreeVariableType.Int).Value = 5;
+                string request;
+                bool sent = false;
+                while (!sent && requests.TryTake(out request, 10000))
+                    sent = request.Contains("auth-token=token2");
+                Assert.True(sent);
+            }
+        }
+
+        /// <summary>
+        /// The map of IntegrationConfig.json, given by the test.
+        /// </summary>
+        private class Map : SaymonObjectConfigManager
+        {
+            public Map(string json) : base(JsonConvert.DeserializeObject<SaymonConfig>(json))
+            {
+            }
+        }
+
+        private static IEnumerable<string> WithData(SaymonObject parent, string path)
+        {
+            return parent.Children.Values.OrderBy(o => o.Name).SelectMany(o => (o.Data == null ? new string[0] : new[] { path + "\\" + o.Name + "=" + o.Data.ToString(Formatting.None) })
+                .Concat(WithData(o, path + "\\" + o.Name)));
+        }
+
+        [Theory]
+        [InlineData("MapToProps", @"\Meters\L=[{""Channel"":""L"",""Level"":5,""Peak"":9}] \Meters\R=[{""Channel"":""R"",""Level"":7}]")]
+        [InlineData("MapToItems", @"\Meters\L\Rows=[{""Channel"":""L"",""Level"":5},{""Channel"":""L"",""Peak"":9}] \Meters\R\Rows=[{""Channel"":""R"",""Level"":7}]")]
+        [InlineData("Skip", "")]
+        public void TableRowsBecomeTheObjectsThatTheirMapSays(string type, string objects)
+        {
+            var manager = new SaymonObjectStateManager(new Map(@"{ ""Maps"": { ""\\Studio\\Meters"": { ""Type"": """ + type + @""", ""DstPath"": ""\\Meters"", ""PropName"": ""Channel"", ""ChildClassName"": ""Rows"" } } }"));
+            manager.Init("root1", "class7");
+            manager.UpdateData(@"\Studio\Meters", JArray.Parse(@"[{""Channel"":""L"",""Level"":5},{""Channel"":""R"",""Level"":7},{""Channel"":""L"",""Peak"":9}]"));
+
+            Assert.Equal(objects, string.Join(" ", WithData(manager.RootObject, "")));
         }
     }
 }
