@@ -28,7 +28,7 @@ namespace PlayerImport.Tests
         private readonly DelegateEventReceiver _test;
         private readonly DelegateEventReceiver _xplayer;
         private readonly ValueXPlayerConfiguration _config =
-            new ValueXPlayerConfiguration(new EvtAddress(null, "5807"), "Main", new EvtAddress(null, "ValueServer"), "xp", 3);
+            new ValueXPlayerConfiguration(new EvtAddress("PLAYOUT", "5807"), "Main", new EvtAddress(null, "ValueServer"), "xp", 3);
 
         public ValueXPlayerTests()
         {
@@ -114,6 +114,23 @@ namespace PlayerImport.Tests
             Assert.True(SpinWait.SpinUntil(() => (progress = Stored("xp.progress.0")).GetValue("Position") != null, 5000));
             Assert.Equal(90f, progress.GetValue("Position"));
             Assert.Equal("Running", progress.GetValue("State"));
+        }
+
+        [Fact]
+        public void PlayerEmptiesItsQueueAndProgressWhenThePlayersHostGoesAway()
+        {
+            Start();
+            Assert.True(SpinWait.SpinUntil(() => Stored("xp.queue").FindNode("ELEM_0")?.FindNode("Elem") != null, 10000));
+
+            var gone = EventManager.CreateDigiEvent();
+            gone.Type = "HOST_DISCONNECTED";
+            gone.Sender = "TEST";
+            gone.SetValue("HOST_NAME", "PLAYOUT");
+            Assert.True(EventManager.FireEvent(gone));
+
+            Assert.True(SpinWait.SpinUntil(() => Stored("xp.queue").FindNode("ELEM_0").FindNode("Elem") == null, 5000));
+            Assert.Equal("Paused", Stored("xp.progress.0").GetValue("State"));
+            Assert.Equal(0f, Stored("xp.progress.0").GetValue("Position"));
         }
     
         [Fact]
