@@ -69,5 +69,54 @@ namespace PlayerImport.Tests
             Assert.Equal("Pop", elem.GetAttibuteValues(new Solrovan.Attribute(1)).Single().Name);
             Assert.Equal("Singer", elem.GetAttibuteValues(new Solrovan.Attribute(2)).Single().Name);
         }
+
+        [Fact]
+        public void AbortedImportStopsAtTheFileItIsOnAndTheDialogIsReadyAgain()
+        {
+            Directory.CreateDirectory(_dir);
+            for (int i = 0; i < 20; i++)
+            {
+                File.WriteAllBytes(Path.Combine(_dir, i + ".wav"), new byte[0]);
+                File.WriteAllLines(Path.Combine(_dir, i + ".wav_dig"), new[] { "[Audio]", "Title=Song " + i });
+            }
+            _host.Start(new[] { "load ImportFromSynadyn" });
+            Assert.Empty(_host.Errors);
+            var action = _host.Actions["MainMenu"].Single(a => a.Info.UID == "ImportFromSynadyn");
+
+            bool clicked = false;
+            var timer = new Timer { Interval = 50 };
+            timer.Tick += (s, e) =>
+            {
+                var form = Application.OpenForms.Cast<Form>().FirstOrDefault(f => f.Name == "ImportFromSynadynForm");
+                if (form == null)
+                    return;
+                var import = Find<Button>(form, "btnImport");
+                if (!clicked)
+                {
+                    // The media database is held until the user presses Abort, so the import
+                    // waits at its first file.
+                    System.Threading.Monitor.Enter(_host.MdbEngine.Inserted);
+                    Find<TextBox>(form, "txtDirectory").Text = _dir;
+                    import.PerformClick();
+                    import.TextChanged += (s2, e2) =>
+                    {
+                        if (System.Threading.Monitor.IsEntered(_host.MdbEngine.Inserted))
+                            System.Threading.Monitor.Exit(_host.MdbEngine.Inserted);
+                    };
+                    import.PerformClick();
+                    clicked = true;
+                }
+                else if (Find<TableLayoutPanel>(form, "tlpData").Enabled)
+                {
+                    timer.Stop();
+                    form.Close();
+                }
+            };
+            timer.Start();
+            action.Do("Extenders", null);
+            timer.Dispose();
+
+            Assert.InRange(_host.MdbEngine.Inserted.Count, 0, 2);
+        }
     }
 }
