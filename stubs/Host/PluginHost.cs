@@ -399,7 +399,14 @@ namespace Host
             _plugins.Clear();
             StateTree.Close();
             Bus.Shutdown();
-            _composition.Dispose();
+            try
+            {
+                _composition.Dispose();
+            }
+            catch (Exception ex)
+            {
+                Errors.Add($"exports: dispose failed: {ex.GetBaseException().Message}");
+            }
             SaveSettings();
         }
 

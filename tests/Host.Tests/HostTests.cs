@@ -47,6 +47,18 @@ namespace Host.Tests
     {
     }
 
+    public interface IReleases { }
+
+    /// <summary>
+    /// A shared export whose dispose throws, as 072's release tracker does after its database
+    /// cycle failed.
+    /// </summary>
+    [Exporting(typeof(IReleases), CreationPolicy.Shared)]
+    public class FailedReleases : IReleases, IDisposable
+    {
+        public void Dispose() { throw new AggregateException(new InvalidOperationException("database cycle failed")); }
+    }
+
     public class HostTests : IDisposable
     {
         private readonly PluginHost _host = new PluginHost();
@@ -155,6 +167,19 @@ namespace Host.Tests
             answer = asker.Next();
             Assert.Equal(("SET_VALUE:TITLE", null), (answer.Type, answer.GetValue("TEXT")));
             connection.Disconnect();
+        }
+
+        [Fact]
+        public void SettingsAreSavedWhenASharedExportFailsToDispose()
+        {
+            var file = Path.Combine(Path.GetTempPath(), "Host.Tests." + Guid.NewGuid() + ".settings.xml");
+            using (var host = new PluginHost())
+            {
+                host.Start(new[] { "settings " + file, "load Host.Tests" });
+                host.CompositeImport(typeof(IReleases));
+            }
+            Assert.True(File.Exists(file));
+            File.Delete(file);
         }
 
         private static void PlayerPlays(string artist, string title, MediaType type)
