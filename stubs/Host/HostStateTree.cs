@@ -1,9 +1,6 @@
 // Stand-in for the native host's state tree: the host holds the root namespace of the program's
 // state tree, gives it to whoever asks the host's service provider for IStateTreeSpace, and
 // attaches the WMI mirror (070) to it when the WMI settings say IsActive, as the native host did.
-using System.Collections.Generic;
-using System.Linq;
-using Solrovan.Actions;
 using StateTree.StateTreeSpace;
 using StateTree.WMISpace;
 
@@ -16,14 +13,19 @@ namespace Host
         public StateTreeSpace Root { get; } = new StateTreeSpace("Root");
 
         /// <summary>
-        /// The WMI settings are those of the WMI extender's menu entry among the host's actions.
+        /// Where the mirror writes: WMI itself, which runs only on Windows.
         /// </summary>
-        public void AttachWmi(IEnumerable<IAction> actions)
+        public IWmiHelper WmiHelper { get; set; } = new WmiHelperSync();
+
+        /// <summary>
+        /// The WMI settings are those of the WMI extender's menu entry; the host attaches the
+        /// mirror before the plug-ins start, so the nodes they make reach it.
+        /// </summary>
+        public void AttachWmi(IWmiSettings settings)
         {
-            var settings = actions.OfType<IWmiSettings>().FirstOrDefault();
-            if (_wmi != null || settings == null || !WmiStateTreeExtender.IsWmiEnable)
+            if (_wmi != null || !settings.IsActive)
                 return;
-            _wmi = new WmiStateTreeSubscriberAsync(settings, new WmiHelperSync());
+            _wmi = new WmiStateTreeSubscriberAsync(settings, WmiHelper);
             Root.Attach(_wmi);
         }
 

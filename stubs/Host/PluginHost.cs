@@ -15,6 +15,7 @@ using Solrovan.DbImport;
 using Solrovan.Events;
 using Solrovan.Plugins;
 using Solrovan.Sys;
+using StateTree.WMISpace;
 
 namespace Host
 {
@@ -140,10 +141,12 @@ namespace Host
             if (_settingsFile != null && File.Exists(_settingsFile))
                 Settings.LoadFromXmlStr(File.ReadAllText(_settingsFile));
 
+            // The WMI extender's settings, under the site that CreateExtenders gives it.
+            if (_assemblies.Contains(typeof(WmiSettingsAction).Assembly))
+                StateTree.AttachWmi(new WmiSettingsAction(new PluginSite(this, "MainMenu." + nameof(WmiStateTreeExtender), typeof(WmiStateTreeExtender).FullName)));
             foreach (var s in sections)
                 StartPlugin(s);
             CreateExtenders();
-            StateTree.AttachWmi(Actions.Values.SelectMany(a => a));
             HostBlockHandlers.AddPages(this);
             HostServiceSettings.AddPages(this);
         }

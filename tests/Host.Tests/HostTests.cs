@@ -13,6 +13,8 @@ using Solrovan;
 using Solrovan.Actions;
 using Solrovan.Events;
 using Solrovan.Plugins;
+using StateTree.StateTreeSpace;
+using StateTree.WMISpace;
 using Xunit;
 
 namespace Host.Tests
@@ -45,6 +47,19 @@ namespace Host.Tests
     [DependsFrom(typeof(HostTests))]
     public class OrphanMenu : TestMenu
     {
+    }
+
+    /// <summary>
+    /// A plug-in that puts a node into the host's state tree as it starts.
+    /// </summary>
+    public class TreePlugin : IBasePlugin
+    {
+        public void SetSite(IPluginSite site)
+        {
+            var root = (IStateTreeSpace)SolrovanEnvironment.PluginManagerImpl.ServiceProviderInstance.GetService(typeof(IStateTreeSpace));
+            root.CreateSpace("Studio").CreateObject("Mic");
+        }
+        public void Shutdown() { }
     }
 
     public interface IReleases { }
@@ -167,6 +182,44 @@ namespace Host.Tests
             answer = asker.Next();
             Assert.Equal(("SET_VALUE:TITLE", null), (answer.Type, answer.GetValue("TEXT")));
             connection.Disconnect();
+        }
+
+        /// <summary>
+        /// WMI as the mirror meets it: every call succeeds and the classes made are heard.
+        /// </summary>
+        private class WmiRecorder : IWmiHelper
+        {
+            public readonly BlockingCollection<string> Classes = new BlockingCollection<string>();
+            public bool AddClass(string scope, string className) { Classes.Add(className); return true; }
+            public bool NamespaceExists(string rootNamespace, string nameSpace) => false;
+            public bool ClassExists(string scope, string className) => false;
+            public bool VariableExists(string scope, string className, string variable) => false;
+            public bool AddNamespace(string rootNamespace, string nameSpace) => true;
+            public bool DeleteNamespace(string rootNamespace, string nameSpace) => true;
+            public bool DeleteClass(string scope, string className) => true;
+            public bool AddVariable(string scope, string className, string variable, System.Management.CimType cimType) => true;
+            public bool RenameVariable(string scope, string className, string oldName, string newName) => true;
+            public bool DeleteVariable(string scope, string className, string variable) => true;
+            public bool UpdateVariableValue(string scope, string className, WmiVariable wmiVariable) => true;
+            public bool InsertRow(string scope, string className, List<WmiVariable> row) => true;
+            public bool UpdateRow(string scope, string className, List<WmiVariable> row) => true;
+            public List<string> GetAllQualifiers(string scope, string className) => new List<string>();
+            public bool DeleteRowsByCondition(string scope, string className, WmiCondition condition) => true;
+            public bool DeleteRowOfValues(string scope, string className, string rowKey) => true;
+            public bool ClearAllRows(string scope, string className) => true;
+            public bool ClearAllVariables(string scope, string className) => true;
+        }
+
+        [Fact]
+        public void StateTreeNodeMadeAsAPluginStartsReachesTheWmiMirror()
+        {
+            var wmi = new WmiRecorder();
+            _host.StateTree.WmiHelper = wmi;
+            _host.Settings.Node("Plugins\\MainMenu.WmiStateTreeExtender").SetValue("IsActive", true);
+            _host.Start(new[] { "load StateTree", "[Tree] Host.Tests.TreePlugin, Host.Tests" });
+
+            Assert.True(wmi.Classes.TryTake(out var made, 5000), "no WMI class made");
+            Assert.EndsWith("Mic", made);
         }
 
         [Fact]
