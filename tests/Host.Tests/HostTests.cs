@@ -184,6 +184,22 @@ namespace Host.Tests
             connection.Disconnect();
         }
 
+        [Fact]
+        public void ValueServerListsOnlyTheValuesThatHoldTheInfoCondition()
+        {
+            _host.Start(new[] { "[ValueServer] Solrovan.Plugins.ValueServer, SolrovanPlugins063" });
+            var asker = new Asker();
+            var connection = EventManager.Connect(asker, "Asker");
+
+            Send("SET_VALUE:ROUTE", "ValueServer", e => e.CreateNode("NODE1").CreateNode("TTNODE12").SetValue("TEST", "HELLO_12!"));
+            Send("SET_VALUE:TITLE", "ValueServer", e => e.SetValue("TEXT", "News at 9"));
+            Send("GET_INFO", "ValueServer", e => e.SetValue("Condition", "NODE1\\TTNODE12"));
+
+            var info = asker.Next();
+            Assert.Equal(new object[] { "ROUTE" }, info.OfType<IValueContainer>().Select(v => v.GetValue("ValueId")));
+            connection.Disconnect();
+        }
+
         /// <summary>
         /// WMI as the mirror meets it: every call succeeds and the classes made are heard.
         /// </summary>
