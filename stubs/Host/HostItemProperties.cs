@@ -37,6 +37,9 @@ namespace Host
                     if (pages.All(p => p.ValidateObject(elem)))
                         form.DialogResult = DialogResult.OK;
                 };
+                // The pages are created inside the dialog: its and the tab control's handles come first.
+                _ = form.Handle;
+                _ = tabs.Handle;
                 foreach (var page in pages.ToList())
                 {
                     var tab = new TabPage(page.PageName ?? page.PageId);

@@ -1,0 +1,72 @@
+using System;
+using System.Linq;
+using System.Windows.Forms;
+using Solrovan;
+using Solrovan.Sys;
+using Xunit;
+
+namespace Host.Tests
+{
+    /// <summary>
+    /// The host's own dialogs as a user meets them from its menu and from a plug-in's window.
+    /// </summary>
+    public class HostDialogTests : IDisposable
+    {
+        private readonly PluginHost _host = new PluginHost();
+
+        public void Dispose()
+        {
+            _host.Shutdown();
+        }
+
+        /// <summary>
+        /// Runs the command while a timer plays the user on each modal dialog that opens.
+        /// </summary>
+        private static void Run(Action command, Action<Form> user)
+        {
+            using (var timer = new Timer { Interval = 100 })
+            {
+                timer.Tick += (s, e) =>
+                {
+                    var dialog = Application.OpenForms.Cast<Form>().LastOrDefault(f => f.Modal);
+                    if (dialog != null)
+                        user(dialog);
+                };
+                timer.Start();
+                command();
+            }
+        }
+
+        [Fact]
+        public void ItemPropertiesShowTheAnalysersPageInsideItsTab()
+        {
+            _host.Start(new[] { "load SchedulerMediaAnalyserPlugin" });
+            var elem = MdbEngine.CreateNewMediaElem();
+            elem.Name = "Song";
+            MdbEngine.MdbInsert(elem);
+
+            Control page = null;
+            TabPage tab = null;
+            Run(() =>
+            {
+                using (var main = new MainForm(_host))
+                    ((ToolStripMenuItem)main.MainMenuStrip.Items.Cast<ToolStripItem>().Single(i => i.Text == "Media item")).DropDownItems[0].PerformClick();
+            }, dialog =>
+            {
+                if (dialog.Text == "Media item")
+                {
+                    dialog.Controls.OfType<TextBox>().Single().Text = elem.DbId.ToString();
+                    dialog.AcceptButton.PerformClick();
+                    return;
+                }
+                tab = dialog.Controls.OfType<TabControl>().Single().TabPages[0];
+                page = tab.Controls.Cast<Control>().Single();
+                dialog.Close();
+            });
+
+            Assert.Equal("Audio quality", tab.Text);
+            Assert.Equal(tab.ClientSize, page.Size);
+            Assert.True(page.Width > 200, "the page kept its size before the dialog's layout");
+        }
+    }
+}
