@@ -40,17 +40,18 @@ namespace Host
 
         /// <summary>
         /// The native browser showed the database's category tree; here the user types the media
-        /// type (a name or number) and the categories, separated by ';'. The given type and
-        /// categories are offered; an unknown type counts as a cancel.
+        /// type (a name or number) and the categories, separated by ';'. The given type, under its
+        /// e... name, and categories are offered; an unknown or undefined type counts as a cancel.
         /// </summary>
         public bool BrowseForDbCategories(int gui_owner_hwnd, BrowseDbFlags flags, MediaType default_type, ref MediaType selected_type, string[] default_array, ref string[] dst_array)
         {
             var type = selected_type != MediaType.eUndefined ? selected_type : default_type;
+            var name = Enum.GetNames(typeof(MediaType)).FirstOrDefault(n => n[0] == 'e' && n != "eUndefined" && Enum.Parse(typeof(MediaType), n).Equals(type));
             var text = HostInputBox.Ask(Control.FromHandle(new IntPtr(gui_owner_hwnd)), "Categories", "Media type and categories (e.g. eMusic Rock;Pop):",
-                (type != MediaType.eUndefined ? type + " " : "") + string.Join(";", default_array ?? new string[0]));
+                (name != null ? name + " " : "") + string.Join(";", default_array ?? new string[0]));
             var words = text?.Trim().Split(new[] { ' ' }, 2);
             MediaType typed;
-            if (words == null || !Enum.TryParse(words[0], true, out typed))
+            if (words == null || !Enum.TryParse(words[0], true, out typed) || typed == MediaType.eUndefined || !Enum.IsDefined(typeof(MediaType), typed))
                 return false;
             selected_type = typed;
             dst_array = words.Length < 2 ? new string[0] : words[1].Split(';').Select(c => c.Trim()).Where(c => c.Length > 0).ToArray();

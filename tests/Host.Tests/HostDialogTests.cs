@@ -1,4 +1,5 @@
 using System;
+using System.Collections.Generic;
 using System.Linq;
 using System.Windows.Forms;
 using Solrovan;
@@ -67,6 +68,32 @@ namespace Host.Tests
             Assert.Equal("Audio quality", tab.Text);
             Assert.Equal(tab.ClientSize, page.Size);
             Assert.True(page.Width > 200, "the page kept its size before the dialog's layout");
+        }
+
+        [Fact]
+        public void CategoryBrowserOffersTheTypeByItsNameAndTakesOnlyDefinedTypes()
+        {
+            _host.Start(new[] { "load ImportFromSynadyn" });
+            using (var form = new ImportFromSynadyn.ImportFromSynadynForm())
+            {
+                form.Show();
+                var type = (ComboBox)form.Controls.Find("cmbMdbType", true).Single();
+                var category = form.Controls.Find("txtCategory", true).Single();
+                var browse = (Button)form.Controls.Find("btnSelectCategory", true).Single();
+                type.SelectedValue = MediaType.eMusic;
+                var offered = new List<string>();
+                foreach (var typed in new[] { "Undefined Idents", "7 Idents", "eNews Idents" })
+                    Run(browse.PerformClick, dialog =>
+                    {
+                        var box = dialog.Controls.OfType<TextBox>().Single();
+                        offered.Add(box.Text);
+                        box.Text = typed;
+                        dialog.AcceptButton.PerformClick();
+                    });
+
+                Assert.Equal(new[] { "eMusic ", "eMusic ", "eMusic " }, offered);
+                Assert.Equal((MediaType.eNews, "Idents"), ((MediaType)type.SelectedValue, category.Text));
+            }
         }
     }
 }
