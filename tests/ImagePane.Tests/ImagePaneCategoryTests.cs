@@ -71,8 +71,8 @@ namespace ImagePane.Tests
             Run(pane.AddFileCommand.Execute, file, "eMusic Covers;Art");
             Run(pane.AddFileCommand.Execute, file, "eMusic Covers");
 
-            Assert.Equal(MediaType.eMusic + " ", _offered[1]);
-            Assert.Equal(MediaType.eMusic + " Covers", _offered[3]);
+            Assert.Equal("eMusic ", _offered[1]);
+            Assert.Equal("eMusic Covers", _offered[3]);
             Assert.Equal(2, pane.MediaItemCollection.Count);
         }
     }
