@@ -24,9 +24,6 @@ namespace MediaPlanner.Tests
         {
             var catalog = Path.Combine(Path.GetTempPath(), "w17t-reports-" + Guid.NewGuid());
             Directory.CreateDirectory(catalog);
-            // Reports fall back to TEMP, which the path code reads whether or not a catalog is set.
-            if (Environment.GetEnvironmentVariable("TEMP") == null)
-                Environment.SetEnvironmentVariable("TEMP", Path.GetTempPath());
             // The component logs through the host's facades, as it does when the host loads it.
             using (new PluginHost())
             {

@@ -277,7 +277,7 @@ namespace MediaPlanner.Reports
 
         private static string TryGenerateReport(ReportSettings reportSettings, ReportTemplate template, bool show_progress)
         {
-            string outputDir = Environment.GetEnvironmentVariable("TEMP");
+            string outputDir = Environment.GetEnvironmentVariable("TEMP") ?? Path.GetTempPath();
             // TEMP is trimmed of a trailing backslash because "\\temp.xml" is appended later. For
             // example, C:\Temp\ becomes C:\Temp.
             var lastChar = outputDir[outputDir.Length - 1];
@@ -647,14 +647,12 @@ namespace MediaPlanner.Reports
 
         static bool TryGenerateReportFilePath(ReportSettings reportSettings, string fileExt, out string outputFileName)
         {
-            var tempDir = Environment.GetEnvironmentVariable("TEMP");
+            var tempDir = Environment.GetEnvironmentVariable("TEMP") ?? Path.GetTempPath();
             var lastChar = tempDir[tempDir.Length - 1];
             if (lastChar == '\\') tempDir = tempDir.Substring(0, tempDir.Length - 1);
     
             //Создаем файл с именем отчета
             var reportName = PathSanitizer.SanitizeFilename(reportSettings.ReportParams.ReportName, '_');
-            // By this point tempDir has already been indexed, so the null check only guards the
-            // code after it.
             if (tempDir == null)
                 throw new ArgumentNullException("outputDir");
             // With no catalog configured, reports go to TEMP.
