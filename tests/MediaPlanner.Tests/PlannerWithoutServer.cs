@@ -39,9 +39,10 @@ namespace MediaPlanner.Tests
         }
 
         /// <summary>
-        /// Runs the action while a timer reads and answers (first button) each message box shown.
+        /// Runs the action while a timer reads and answers (first button) each message box shown,
+        /// then waits (up to 30 s) until at least the given number of boxes have been answered.
         /// </summary>
-        public static List<string> AnswerMessageBoxes(Action action)
+        public static List<string> AnswerMessageBoxes(Action action, int count = 0)
         {
             var told = new List<string>();
             using (var timer = new Timer { Interval = 50 })
@@ -56,6 +57,9 @@ namespace MediaPlanner.Tests
                 };
                 timer.Start();
                 action();
+                var until = DateTime.Now.AddSeconds(30);
+                while (told.Count < count && DateTime.Now < until)
+                    Application.DoEvents();
             }
             return told;
         }

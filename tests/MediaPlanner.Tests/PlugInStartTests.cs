@@ -1,7 +1,7 @@
 using System;
 using System.IO;
 using System.Linq;
-using System.Reflection;
+using System.Drawing;
 using System.Windows.Forms;
 using Host;
 using MediaPlanner;
@@ -20,7 +20,7 @@ namespace MediaPlanner.Tests
         private static readonly string Samples = Path.GetFullPath(Path.Combine(AppDomain.CurrentDomain.BaseDirectory, "..", "..", "..", "..", "..", "samples"));
 
         [Fact]
-        public void ThePlannerFromTheSampleListensForUserChangesAndRefusesAWindowWithoutAnMdbString()
+        public void ThePlannerFromTheSampleRefusesAWindowWithoutAnMdbString()
         {
             using (var host = new PluginHost())
             using (var page = new Form())
@@ -31,31 +31,39 @@ namespace MediaPlanner.Tests
 
                 // The sample has no MDB string: the planner tells the user in a message box,
                 // which the test reads and answers.
-                string told = null;
-                bool created;
-                using (var timer = new Timer { Interval = 50 })
-                {
-                    timer.Tick += (s, e) =>
-                    {
-                        var box = Application.OpenForms.Cast<Form>().LastOrDefault(f => f.Visible && f.GetType().Name == "MessageBoxForm");
-                        if (box == null)
-                            return;
-                        told = (string)box.GetType().GetField("msgbox_text", BindingFlags.Instance | BindingFlags.NonPublic).GetValue(box);
-                        box.Controls.OfType<Button>().Single(b => b.Text == "OK").PerformClick();
-                    };
-                    timer.Start();
-                    created = planner.CreateChildWnd(page);
-                }
+                bool created = false;
+                var told = PlannerWithoutServer.AnswerMessageBoxes(() => created = planner.CreateChildWnd(page));
                 Assert.False(created);
-                Assert.Equal(Resources.Str_EmptyDbConnection, told);
+                Assert.Equal(new[] { Resources.Str_EmptyDbConnection }, told);
+            }
+        }
 
-                // SetSite subscribed the planner to USER_CHANGED: the bus has a receiver for it
-                // until the planner shuts down. The host's user is the planner's user before a
-                // login (-1), so the event changes nothing.
-                ((HostUser)Administration.CurrentUser).DbId = -1;
-                Assert.True(EventManager.FireEvent(UserChanged()));
-                planner.Shutdown();
-                Assert.False(EventManager.FireEvent(UserChanged()));
+        [Fact]
+        public void AUserChangedOnTheBusSwitchesThePlannerToTheHostsNewUser()
+        {
+            using (var planner = new PlannerWithoutServer())
+            {
+                // The planner took the host's user (0, none) when its window was created.
+                ((HostUser)Administration.CurrentUser).DbId = 7;
+
+                // The bus delivers on the planner's own thread, which tells the user in a message box.
+                var told = PlannerWithoutServer.AnswerMessageBoxes(() => Assert.True(EventManager.FireEvent(UserChanged())), 1);
+                Assert.Equal(new[] { "User changed!" }, told);
+                Assert.Equal(7, planner.Planner.LogginUserId);
+                Assert.True(planner.Planner.Enabled);
+            }
+        }
+
+        [Fact]
+        public void TheImageOnlyButtonsOfThePlannerShowTheirPlaceholder()
+        {
+            using (var planner = new PlannerWithoutServer())
+            {
+                var button = ((ToolStrip)planner.Planner.Controls.Find("mediaplanToolStrip", true).Single()).Items["unselectContractorBtn"];
+                var image = (Bitmap)button.Image;
+
+                Assert.Equal(ToolStripItemDisplayStyle.Image, button.DisplayStyle);
+                Assert.Contains(Enumerable.Range(0, image.Width * image.Height), i => image.GetPixel(i % image.Width, i / image.Width).A > 0);
             }
         }
 
