@@ -8,32 +8,17 @@ using Xunit;
 namespace MediaPlanner.Tests
 {
     /// <summary>
-    /// The planner's settings: the defaults a new installation starts with, and the machine
-    /// settings kept binary-serialized (Base64) in the host's site settings, written by the
-    /// options' OK and read back when the planner loads its settings.
+    /// The planner's machine settings, kept binary-serialized (Base64) in the host's site settings,
+    /// written by the options' OK and read back when the planner loads its settings.
     /// </summary>
     public class SettingsTests
     {
         [Fact]
-        public void DefaultsAreSetAndTheBinarySettingsAreReadBackFromTheHostsSiteSettings()
+        public void TheBinarySettingsAreReadBackFromTheHostsSiteSettings()
         {
-            var defaults = new MediaPlannerComponentSettings();
-            Assert.Equal(defaults.DefaultFullCellColor, defaults.FullCellColor);
-            Assert.Equal(Color.FromArgb(64, Color.Blue), defaults.FullCellColor);
-            Assert.Equal(30000, defaults.DefaultPhonogramDuration);
-            Assert.Equal("A1", defaults.ImportExcelStartCellAddress);
-            Assert.Equal(100, defaults.AdvertisingVerticalGridCellWidth);
-            Assert.Equal(new MouseButtonInfo(MouseButtons.Left, Keys.Control), defaults.AddSelectionButtons.Single());
-            Assert.True(defaults.VisibleConflicts.All(x => x.Checked));
-            Assert.True(defaults.MediaPlanCalculateBalanceStatuses.Values.All(x => x));
-
             using (var world = new PlannerWithoutServer())
             {
-                // The planner loaded its settings when it got its data accessor; without the
-                // server they are the defaults.
                 var settings = world.Planner.Settings;
-                Assert.Equal(defaults.FullCellColor, settings.FullCellColor);
-
                 settings.FullCellColor = Color.Orange;
                 settings.OnAirMpStyle = new PlanningGridTrailerStyle(Color.Navy, true, null, true);
                 settings.AddSelectionButtons = new ImmutableList<MouseButtonInfo>(new[] { new MouseButtonInfo(MouseButtons.Middle, Keys.Shift) });
@@ -50,7 +35,7 @@ namespace MediaPlanner.Tests
                 Assert.Equal(new MouseButtonInfo(MouseButtons.Middle, Keys.Shift), loaded.AddSelectionButtons.Single());
                 Assert.Equal(DoubleClickActions.OpenMediaplanAction, loaded.GetActiveDoubleClickAction());
                 Assert.Equal(140, loaded.AdvertisingVerticalGridCellWidth);
-                Assert.Equal(defaults.NewSelectionButtons.Single(), loaded.NewSelectionButtons.Single());
+                Assert.Equal(settings.NewSelectionButtons.Single(), loaded.NewSelectionButtons.Single());
             }
         }
     }

@@ -48,9 +48,11 @@ namespace MediaPlannerAddOns.Tests
                 AdditionalColumns = new List<AdditionalInfoColumn> { cost }, BottomTableInfo = new BottomTableInfo { TotalCostWithVat = 360 },
             };
 
-            // The sheet is written, then Excel (through COM, not here) is to turn it into the workbook.
+            // The sheet is written beside the report, then Excel is to turn it into the workbook
+            // through COM, which Mono refuses: the report itself is not written.
             var report = Path.Combine(_dir, "plan.xlsx");
-            Assert.ThrowsAny<Exception>(() => new FennovikXDocumentBuilder().PrintReport(new List<IReportModel> { page }, templates, report, CancellationToken.None));
+            Assert.Throws<PlatformNotSupportedException>(() => new FennovikXDocumentBuilder().PrintReport(new List<IReportModel> { page }, templates, report, CancellationToken.None));
+            Assert.False(File.Exists(report));
 
             var sheet = XDocument.Load(Path.Combine(_dir, "plan_tmp.xlsx")).Root.Element(Ss + "Worksheet");
             Assert.Equal("Отчет медиаплана", (string)sheet.Attribute(Ss + "Name"));
