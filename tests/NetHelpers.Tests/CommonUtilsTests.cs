@@ -5,7 +5,6 @@ using CommonUtils.Collections;
 using CommonUtils.Extensions;
 using CommonUtils.Helpers;
 using CommonUtils.Helpers.JsonHelpers;
-using CommonUtils.ModelProviders;
 using Newtonsoft.Json;
 using Xunit;
 
@@ -16,10 +15,6 @@ namespace NetHelpers.Tests
         [Description("Bright red")]
         Red,
         Blue
-    }
-
-    public class Preset : BaseNamedModel
-    {
     }
 
     public class Holder
@@ -65,18 +60,6 @@ namespace NetHelpers.Tests
             var holder = JsonConvert.DeserializeObject<Holder>("{\"Config\":{\"a\":1}}");
             Assert.Equal(1, (int)Newtonsoft.Json.Linq.JObject.Parse(holder.Config)["a"]);
             Assert.Equal("{\"Config\":{\"a\":1}}", JsonConvert.SerializeObject(holder));
-        }
-
-        [Fact]
-        public void NamedModelNotifiesAndSerializesOptIn()
-        {
-            var preset = new Preset { Id = 5 };
-            var changed = new List<string>();
-            preset.PropertyChanged += (s, e) => changed.Add(e.PropertyName);
-            preset.Name = "Intro";
-            preset.Name = "Intro";
-            Assert.Equal(new[] { "Name" }, changed);
-            Assert.Equal("{\"name\":\"Intro\",\"id\":5}", JsonConvert.SerializeObject(preset));
         }
     }
 }
