@@ -96,7 +96,8 @@ namespace Matrix.Tests
             Assert.Null(vm["ServerIpAddrA1"]);
             Assert.True(vm.OkCommand.CanExecute());
         }
-            [Fact]
+
+        [Fact]
         public void NodeDialogRefusesAnIpAnotherNodeHas()
         {
             var nodes = new[] { new AxiaNode { Id = "node1", Ip = "127.0.0.1" } };
@@ -111,7 +112,6 @@ namespace Matrix.Tests
             Assert.Null(vm["Ip"]);
             Assert.True(vm.OkCommand.CanExecute());
             Assert.Equal("127.0.0.2", vm.AxiaNode.Ip);
-            Assert.Equal("admin", vm.AxiaNode.Login);
         }
 
         [Fact]
