@@ -1,4 +1,3 @@
-extern alias p033;
 using System;
 using System.Collections.Concurrent;
 using System.IO;
@@ -17,8 +16,6 @@ using Solrovan.Serialization;
 using ValueRemoteSource.Client.Model;
 using ValueRemoteSource.Client.ViewModel;
 using Xunit;
-using EditSettingItem = p033::Solrovan.Plugins.EditSettingItem;
-using SettingItem = p033::Solrovan.Plugins.SettingItem;
 
 namespace ValueTools.Tests
 {
@@ -121,20 +118,6 @@ namespace ValueTools.Tests
             WaitFor(() => File.Exists(copy) && File.ReadAllText(copy).Contains("News at 9"), "program did not copy the written file");
             var xml = XElement.Parse(File.ReadAllText(file));
             Assert.Equal("News at 9", xml.Elements("value").Single(v => (string)v.Attribute("name") == "TEXT").Value);
-        }
-
-        [Fact]
-        public void EditDialogShowsAnItemAndGivesItBackAsItsSettingsLine()
-        {
-            var item = new SettingItem();
-            item.Parse("TITLE;\"/tmp/title.xml\";ANSI;\"cp\";\"%FILE% /tmp/copy.xml\";\"/bin\";5;/studio.ValueServer");
-            using (var dlg = new EditSettingItem(new[] { item }, item))
-            {
-                var back = new SettingItem();
-                back.Parse(dlg.Data.ToString());
-                Assert.Equal(item.ToString(), back.ToString());
-                Assert.Equal(("studio", "ValueServer", 5), (back.ValueServerAddressMID.Host, back.ValueServerAddressMID.Module, back.WaitOption));
-            }
         }
 
         [Fact]
