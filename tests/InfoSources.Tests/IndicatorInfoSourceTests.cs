@@ -80,17 +80,22 @@ namespace InfoSources.Tests
             {
                 host.Settings.Node("PluginTypes\\Solrovan.Plugins.IndicatorInfoSource\\SettingItems")
                     .SetValue("ITEM_0", "TEST.1;Sweep;3;test;;0.5;3;13.3;10;60");
+                var watcher = new Catcher("watcher");
+                watcher.Connection.Subscribe("SET_VALUE:Sweep");
                 host.Start(new[] { ValueServer, Meters });
                 Assert.Empty(host.Errors);
 
-                float first = Convert.ToSingle(StoredValue("Sweep").GetValue("BarL"));
-                Thread.Sleep(500);
-                float later = Convert.ToSingle(StoredValue("Sweep").GetValue("BarL"));
-                Assert.InRange(first, -60f, 0f);
-                Assert.InRange(later, -60f, 0f);
-                Assert.NotEqual(first, later);
+                // The sweep falls from 0 dB by 1 dB each 40 ms for 2.4 s; the item sends 10 times a second.
+                var levels = Enumerable.Range(0, 5).Select(i => watcher.Next("SET_VALUE:Sweep")).ToList();
+                Assert.All(levels, e => Assert.Equal("ValueServer", e.Receiver));
+                var bars = levels.Select(e => Convert.ToSingle(e.GetValue("BarL"))).ToList();
+                Assert.Equal(bars, levels.Select(e => Convert.ToSingle(e.GetValue("PeakR"))));
+                Assert.InRange(bars[0], -60f, -1f);
+                for (int i = 1; i < bars.Count; i++)
+                    Assert.InRange(bars[i - 1] - bars[i], 1f, 5f);
             }
         }
+
         [Fact]
         public void MeterAddedInTheWindowJoinsTheGridAndSendsItsLevels()
         {

@@ -1,3 +1,4 @@
+using System.Linq;
 using Host;
 using Solrovan.Events;
 using Xunit;
@@ -60,8 +61,13 @@ namespace InfoSources.Tests
                 var connected = Catcher.Fire("HOST_CONNECTED", "host", "demo");
                 connected.SetValue("HOST_NAME", "PanelDemo");
                 Assert.True(EventManager.FireEvent(connected));
-                var draw = panel.Next(e => e.Type == "FLASH_METHOD" && e.Sender == "demo");
-                Assert.NotNull(draw.FindNode("s03").FindNode("DrawIndicator").GetValue("a0"));
+                // The level walks up from -40 dB by 0.5 dB a step; the texts change on the first step.
+                var first = panel.Next(e => e.Type == "FLASH_METHOD" && e.Sender == "demo").FindNode("s03").FindNode("DrawIndicator");
+                Assert.Equal(new[] { "-39.5", "-20.5", "-33.5", "-14.5" }, Enumerable.Range(0, 4).Select(i => (string)first.GetValue("a" + i)));
+                var texts = panel.Next(e => e.Type == "FLASH_PROPERTY" && e.Sender == "demo");
+                Assert.StartsWith("<p align='left'>", (string)texts.FindNode("Text1").GetValue("htmlText"));
+                var next = panel.Next(e => e.Type == "FLASH_METHOD" && e.Sender == "demo").FindNode("s03").FindNode("DrawIndicator");
+                Assert.Equal("-39", next.GetValue("a0"));
             }
         }
     }
