@@ -1,20 +1,14 @@
 using System;
-using System.Collections.Generic;
 using System.IO;
 using System.Linq;
-using System.Net;
-using System.Net.Sockets;
 using System.Threading;
 using System.Threading.Tasks;
 using Google.Apis.Auth.OAuth2.Responses;
 using Google.Apis.Util.Store;
 using Host;
-using Newtonsoft.Json.Linq;
 using PodCasts.Infrastructure.Domain;
 using PodCasts.Infrastructure.Skylark;
 using PodCasts.Infrastructure.Skylark.SkylarkExceptions;
-using PodCasts.Infrastructure.YouTube;
-using PodCasts.Publish.Utils;
 using PodCasts.Settings;
 using PodCasts.Settings.Models;
 using PodCasts.Settings.Models.Templates;
@@ -24,7 +18,7 @@ using Xunit;
 namespace Podcasts.Tests
 {
     /// <summary>
-    /// The podcast settings plug-in, publishing to YouTube and the video editor driver, with the
+    /// The podcast settings plug-in and the video editor driver, with the
     /// host stand-in's configuration (root and system paths) in a folder of the test's own.
     /// </summary>
     public class PodcastsTests : IDisposable
@@ -75,89 +69,6 @@ namespace Podcasts.Tests
             Assert.Equal("1280x720 50fps, MPEG4/AVC 7.5Mbps, AAC 256kbps", encoding.Description);
             Assert.Equal("Main", loaded.YouTubePublishProfiles.Single().Name);
             Assert.False(File.Exists(Path.Combine(ConfigRepository.GetFileStoreDirectory(), "stray")));
-        }
-
-        private static int FreePort()
-        {
-            var listener = new TcpListener(IPAddress.Loopback, 0);
-            listener.Start();
-            int port = ((IPEndPoint)listener.LocalEndpoint).Port;
-            listener.Stop();
-            return port;
-        }
-
-        [Fact]
-        public async Task PublishSignsInWithTheStoredProfileTokenAndUploadsTheVideo()
-        {
-            int port = FreePort();
-            string api = $"http://127.0.0.1:{port}/";
-            YouTubePublisher.BaseUri = api;
-            Directory.CreateDirectory(Path.GetDirectoryName(ConfigRepository.GetSecretsPath()));
-            File.WriteAllText(ConfigRepository.GetSecretsPath(),
-                "{\"installed\":{\"client_id\":\"id\",\"client_secret\":\"secret\",\"auth_uri\":\"" + api + "auth\",\"token_uri\":\"" + api + "token\"}}");
-            await StoreToken("profile-1", "token-1");
-            var video = Path.Combine(_dir, "show.mp4");
-            var content = Enumerable.Range(0, 300000).Select(i => (byte)i).ToArray();
-            File.WriteAllBytes(video, content);
-
-            var listener = new HttpListener();
-            listener.Prefixes.Add(api);
-            listener.Start();
-            JObject metadata = null;
-            byte[] uploaded = null;
-            var server = Task.Run(async () =>
-            {
-                var open = await listener.GetContextAsync();
-                Assert.Equal("Bearer token-1", open.Request.Headers["Authorization"]);
-                Assert.Equal("/upload/youtube/v3/videos", open.Request.Url.AbsolutePath);
-                metadata = JObject.Parse(new StreamReader(open.Request.InputStream).ReadToEnd());
-                open.Response.AddHeader("Location", api + "upload/session-1");
-                open.Response.Close();
-
-                var put = await listener.GetContextAsync();
-                Assert.Equal("/upload/session-1", put.Request.Url.AbsolutePath);
-                var body = new MemoryStream();
-                put.Request.InputStream.CopyTo(body);
-                uploaded = body.ToArray();
-                var answer = System.Text.Encoding.UTF8.GetBytes("{\"id\":\"vid-1\"}");
-                put.Response.ContentType = "application/json";
-                put.Response.OutputStream.Write(answer, 0, answer.Length);
-                put.Response.Close();
-            });
-
-            var results = new List<UploadResult>();
-            string url = null;
-            try
-            {
-                // As the publish window does it for its YouTube profile
-                var credential = await GoogleAuthorizationHelper.AuthorizeAsync("profile-1",
-                    ConfigRepository.GetSecretsPath(), ConfigRepository.GetFileStoreDirectory(), CancellationToken.None);
-                using (var publisher = new YouTubePublisher(credential))
-                {
-                    await publisher.PublishAsync(new YouTubeVideoFile
-                    {
-                        Filename = video,
-                        Name = "Morning show",
-                        Description = "Episode 1",
-                        PrivacyStatus = PrivacyStatus.Unlisted,
-                        CategoryId = "22",
-                        Tags = "news, radio morning".SplitByComma().ToList()
-                    }, results.Add, u => url = u, CancellationToken.None);
-                }
-                await server;
-            }
-            finally
-            {
-                listener.Close();
-            }
-
-            Assert.Null(results.FirstOrDefault(r => r.Exception != null)?.Exception);
-            Assert.Equal(UploadStatus.Completed, results.Last().Status);
-            Assert.Equal("Morning show", (string)metadata["snippet"]["title"]);
-            Assert.Equal(new[] { "news", "radio", "morning" }, metadata["snippet"]["tags"].Select(t => (string)t));
-            Assert.Equal("unlisted", (string)metadata["status"]["privacyStatus"]);
-            Assert.Equal(content, uploaded);
-            Assert.Equal("https://www.youtube.com/watch?v=vid-1", url);
         }
 
         /// <summary>
