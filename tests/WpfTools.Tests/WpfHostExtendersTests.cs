@@ -3,7 +3,6 @@ using System.IO;
 using System.Linq;
 using System.Net;
 using System.Net.Sockets;
-using System.Reflection;
 using System.Windows.Forms;
 using Host;
 using WpfHost.Extenders;
@@ -20,11 +19,6 @@ namespace WpfTools.Tests
             var port = ((IPEndPoint)listener.LocalEndpoint).Port;
             listener.Stop();
             return port;
-        }
-
-        private static object Field(object obj, string name)
-        {
-            return obj.GetType().GetField(name, BindingFlags.Instance | BindingFlags.NonPublic).GetValue(obj);
         }
 
         /// <summary>
@@ -54,28 +48,32 @@ namespace WpfTools.Tests
                 {
                     host.Load(cfg);
                     var page = host.Pages.Single(p => p.Id == "D3ServicePropertyWnd");
-                    Assert.True(page.Page.CreateChildWnd(new Panel()));
-                    page.Page.ObjectToGui(page.Object);
-                    var list = (CheckedListBox)Field(page.Page, "checkedListBox1");
-                    var player = Enumerable.Range(0, list.Items.Count).Single(i => list.Items[i].ToString() == "Player Service");
-                    list.SelectedIndex = player;
-                    // The service dialog: the user gives host and port and presses OK.
-                    var timer = new Timer { Interval = 50 };
-                    timer.Tick += (s, e) =>
+                    using (var form = new Form())
                     {
-                        var dialog = Application.OpenForms.OfType<SetPropertyToService>().FirstOrDefault();
-                        if (dialog == null)
-                            return;
-                        timer.Stop();
-                        dialog.TextBoxHost = "127.0.0.1";
-                        dialog.TextBoxPort = port;
-                        dialog.DialogResult = DialogResult.OK;
-                    };
-                    timer.Start();
-                    page.Page.GetType().GetMethod("button1_Click", BindingFlags.Instance | BindingFlags.NonPublic)
-                        .Invoke(page.Page, new object[] { null, EventArgs.Empty });
-                    list.SetItemChecked(player, true);
-                    Assert.True(page.Apply());
+                        Assert.True(page.Page.CreateChildWnd(form));
+                        form.Show();
+                        page.Page.ObjectToGui(page.Object);
+                        var settings = (Control)page.Page;
+                        var list = (CheckedListBox)settings.Controls.Find("checkedListBox1", true).Single();
+                        var player = Enumerable.Range(0, list.Items.Count).Single(i => list.Items[i].ToString() == "Player Service");
+                        list.SelectedIndex = player;
+                        // The service dialog: the user gives host and port and presses OK.
+                        var timer = new Timer { Interval = 50 };
+                        timer.Tick += (s, e) =>
+                        {
+                            var dialog = Application.OpenForms.OfType<SetPropertyToService>().FirstOrDefault();
+                            if (dialog == null)
+                                return;
+                            timer.Stop();
+                            dialog.TextBoxHost = "127.0.0.1";
+                            dialog.TextBoxPort = port;
+                            dialog.DialogResult = DialogResult.OK;
+                        };
+                        timer.Start();
+                        ((Button)settings.Controls.Find("button1", true).Single()).PerformClick();
+                        list.SetItemChecked(player, true);
+                        Assert.True(page.Apply());
+                    }
                 }
 
                 using (var host = new PluginHost())
