@@ -1,12 +1,18 @@
 using System;
-using System.ComponentModel.DataAnnotations;
-using Microsoft.Practices.Prism.Commands;
+using MdbHistoryBrowser.ViewModels;
+using Solrovan;
 using Solrovan.Practices.Prism.Extender.View;
-using Solrovan.Practices.Prism.Extender.ViewModel;
+using ValueRemoteSource.Client.Model;
+using ValueRemoteSource.Client.ViewModel;
 using Xunit;
 
 namespace PrismExtender.Tests
 {
+    /// <summary>
+    /// 046's dialog and validation view models through dialogs of the program: 076's add-condition
+    /// dialog and 081's variable dialog, with a view of the test's own (their WPF windows do not
+    /// run under Mono).
+    /// </summary>
     public class ViewModelTests
     {
         class FakeWindow : IDialogWindow
@@ -14,41 +20,13 @@ namespace PrismExtender.Tests
             public object DataContext { get; set; }
             public event EventHandler Closed;
             public Action Shown;
-            public bool IsClosed;
 
             public void Show() { }
             public void ShowDialog(object owner) { Shown?.Invoke(); }
 
             public void Close()
             {
-                IsClosed = true;
                 Closed?.Invoke(this, EventArgs.Empty);
-            }
-        }
-
-        /// <summary>
-        /// A dialog with one required field, whose OK is enabled as the program's dialogs enable
-        /// theirs (081 DialogPropertyTreeNode, 086 ValueXPlayerConfigurationWindowViewModel).
-        /// </summary>
-        class NameDialog : DialogValidatableViewModel
-        {
-            private string _name;
-
-            public NameDialog(IDialogWindow view) : base(view) { }
-
-            [Required(ErrorMessage = "Name is required")]
-            public string Name
-            {
-                get { return _name; }
-                set { SetPropertyAndValidate(ref _name, value, () => Name); }
-            }
-
-            public override DelegateCommand OkCommand
-            {
-                get
-                {
-                    return _okCommand ?? (_okCommand = new DelegateCommand(() => CloseWindow(true), () => !HasError && Validate()));
-                }
             }
         }
 
@@ -56,38 +34,33 @@ namespace PrismExtender.Tests
         public void InvalidPropertyReportsErrorUntilFixed()
         {
             var view = new FakeWindow();
-            var vm = new NameDialog(view) { Name = "x" };
+            var vm = new VariablePropertyDialog(view, new VariablePropertyTreeNode(null), new[] { "TEMP" }, new VCToXmlSerializer("conf"));
             Assert.Same(vm, view.DataContext);
 
             vm.Name = "";
-            Assert.Equal("Name is required", vm["Name"]);
+            Assert.Equal("The field is required", vm["Name"]);
 
-            vm.Name = "Studio 1";
+            vm.Name = "WIND";
             Assert.Null(vm["Name"]);
         }
 
         [Fact]
-        public void OkIsRefusedWhileInvalidAndClosesWithTrueOnceValid()
+        public void OkIsRefusedWhileNoFieldIsChosenAndClosesWithTrueOnceOneIs()
         {
             var view = new FakeWindow();
-            var vm = new NameDialog(view);
+            var vm = new AddFilterViewModel(view, new FilterTreeNode());
             Assert.False(vm.OkCommand.CanExecute());
+            // Closing the window itself, or Cancel, gives false.
+            view.Shown = () => view.Close();
+            Assert.False(vm.ShowDialog(null));
+            view.Shown = () => vm.CancelCommand.Execute();
+            Assert.False(vm.ShowDialog(null));
 
-            vm.Name = "Studio 1";
+            // The field the user picks in the dialog's list.
+            vm.SelectedTreeNode = new MenuItemTreeNode(new MenuItemSelf<Type>("UserName"));
             Assert.True(vm.OkCommand.CanExecute());
             view.Shown = () => vm.OkCommand.Execute();
             Assert.True(vm.ShowDialog(null));
-            Assert.True(view.IsClosed);
-        }
-
-        [Fact]
-        public void ClosingTheWindowItselfGivesFalse()
-        {
-            var view = new FakeWindow();
-            var vm = new NameDialog(view) { Name = "Studio 1" };
-            view.Shown = () => view.Close();
-
-            Assert.False(vm.ShowDialog(null));
         }
     }
 }

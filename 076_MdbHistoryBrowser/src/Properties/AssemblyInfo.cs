@@ -1,4 +1,4 @@
 using System.Runtime.CompilerServices;
 
-// The tests build and save filter trees with the browser's internal node and filter classes.
-[assembly: InternalsVisibleTo("WpfTools.Tests")]
+// The tests run the browser's internal dialog view models over views of their own.
+[assembly: InternalsVisibleTo("PrismExtender.Tests")]
