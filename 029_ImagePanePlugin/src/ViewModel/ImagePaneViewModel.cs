@@ -251,7 +251,9 @@ namespace ImagePane.Plugin.ViewModel
                                 // Only the first chosen category is remembered for next time,
                                 // while all chosen categories go onto the new items.
                                 _selectedCategory = categories.FirstOrDefault();
-                                _configurationNode.SetValue(_selectedCategory, () => SelectedCategory);
+                                // A static call: as an extension call, the container's own
+                                // SetValue(string, object) would take the lambda as the value.
+                                ValueContainerLamdaHelper.SetValue(_configurationNode, _selectedCategory, () => SelectedCategory);
 
                                 var attributes = categories.Select(o=>new AttributeValue(o)).ToList();
                                 
