@@ -69,11 +69,16 @@ namespace ImagePane.Tests
             var pane = new ImagePaneViewModel(new PaneView(), 0, node) { CurrentMediaElem = new HostMediaElem { DbId = 7, Type = MediaType.eMusic } };
 
             Run(pane.AddFileCommand.Execute, file, "eMusic Covers;Art");
-            Run(pane.AddFileCommand.Execute, file, "eMusic Covers");
+            Assert.Equal(new[] { "Covers", "Art" }, pane.MediaItemCollection.Single().Categories.Select(c => c.Name));
+            Assert.Equal("Covers", node.GetValue("SelectedCategory"));
+
+            // The pane of the next item, over the same node.
+            var next = new ImagePaneViewModel(new PaneView(), 0, node) { CurrentMediaElem = new HostMediaElem { DbId = 8, Type = MediaType.eMusic } };
+            Run(next.AddFileCommand.Execute, file, "eMusic Art");
 
             Assert.Equal(MediaType.eMusic + " ", _offered[1]);
             Assert.Equal(MediaType.eMusic + " Covers", _offered[3]);
-            Assert.Equal(2, pane.MediaItemCollection.Count);
+            Assert.Equal("Art", node.GetValue("SelectedCategory"));
         }
     }
 }
