@@ -1,49 +1,80 @@
-using System.Net;
-using System.Net.Sockets;
+using System.Collections.Generic;
 using BroadcastBL.ExternalApi.FastManagers;
 using BroadcastBL.ExternalApi.FastManagers.BroadcastReleases;
 using D23API.Broadcasts.Managers;
 using D23API.Broadcasts.Managers.BroadcastReleases;
 using Host;
+using MdbTasks.Tests;
 using Xunit;
 
 namespace BroadcastBL.Tests
 {
     public class ExternalApiTests
     {
-        [Fact]
-        public void HostServesTheBroadcastManagerWhichAsksTheHostsBroadcastDatabase()
+        /// <summary>
+        /// The BROADCASTS table of the host's broadcast database (a TDS server of the test's own):
+        /// its highest row stamp and the rows that a query's filter takes.
+        /// </summary>
+        private class Broadcasts
         {
-            var listener = new TcpListener(IPAddress.Loopback, 0);
-            listener.Start();
-            var port = ((IPEndPoint)listener.LocalEndpoint).Port;
-            try
-            {
-                using (var host = new PluginHost())
-                {
-                    host.Start(new[]
-                    {
-                        "database BROADCASTBL \"Data Source=127.0.0.1," + port + ";Initial Catalog=BROADCASTBL;User ID=t;Password=t;Connect Timeout=3\"",
-                        "load BroadcastBLExternalApi",
-                    });
-                    Assert.Empty(host.Errors);
-                    var manager = host.CompositeImport(typeof(IBroadcastDataManager));
-                    Assert.IsType<BroadcastDataManagerProxy>(manager);
-                    using (var tracker = (IBroadcastReleaseTracker)host.CompositeImport(typeof(IBroadcastReleaseTracker)))
-                        Assert.IsType<BroadcastReleaseTracker>(tracker);
+            public byte Stamp = 9;
+            public readonly List<object[]> Rows = new List<object[]>();
 
-                    // The database answers nothing: the refresh connects, fails, logs it and
-                    // leaves the cache empty.
-                    var accepted = listener.AcceptTcpClientAsync();
-                    accepted.ContinueWith(t => t.Result.Close());
-                    Assert.True(((IBroadcastDataManager)manager).RefreshBroadcastCache());
-                    Assert.True(accepted.IsCompleted);
-                    Assert.Null(((IBroadcastDataManager)manager).GetBroadcastCached(1));
-                }
-            }
-            finally
+            public TdsPeer.Result Answer(string sql)
             {
-                listener.Stop();
+                if (sql.Contains("MAX(stamp)"))
+                {
+                    var max = new TdsPeer.Result { Names = new[] { "stamp" }, Types = new[] { typeof(byte[]) } };
+                    max.Rows.Add(new object[] { new byte[] { 0, 0, 0, 0, 0, 0, 0, Stamp } });
+                    return max;
+                }
+                var result = new TdsPeer.Result
+                {
+                    // duration (a time) is left NULL in every row
+                    Names = new[] { "id", "network_id", "deleted", "name", "description", "color_rgb", "duration" },
+                    Types = new[] { typeof(int), typeof(int), typeof(int), typeof(string), typeof(string), typeof(int), typeof(string) },
+                };
+                foreach (var row in Rows)
+                    if (sql.Contains("deleted = 0") ? (int)row[2] == 0 : sql.Contains("stamp > " + (Stamp - 1)))
+                        result.Rows.Add(row);
+                return result;
+            }
+        }
+
+        [Fact]
+        public void HostServesTheBroadcastManagerWhichCachesTheBroadcastsOfTheHostsBroadcastDatabase()
+        {
+            var table = new Broadcasts();
+            table.Rows.Add(new object[] { 1, 10, 0, "Morning show", "News and music", 0xFF8000, null });
+            table.Rows.Add(new object[] { 2, 10, 0, "Drive time", null, null, null });
+            table.Rows.Add(new object[] { 3, 10, 1, "Old show", null, null, null });
+            using (var db = new TdsPeer(table.Answer))
+            using (var host = new PluginHost())
+            {
+                host.Start(new[]
+                {
+                    "database BROADCASTBL \"Data Source=127.0.0.1," + db.Port + ";Initial Catalog=BROADCASTBL;User ID=t;Password=t;Pooling=false;Connect Timeout=5\"",
+                    "load BroadcastBLExternalApi",
+                });
+                Assert.Empty(host.Errors);
+                var manager = host.CompositeImport(typeof(IBroadcastDataManager));
+                Assert.IsType<BroadcastDataManagerProxy>(manager);
+                using (var tracker = (IBroadcastReleaseTracker)host.CompositeImport(typeof(IBroadcastReleaseTracker)))
+                    Assert.IsType<BroadcastReleaseTracker>(tracker);
+                var broadcasts = (IBroadcastDataManager)manager;
+
+                Assert.True(broadcasts.RefreshBroadcastCache());
+                var morning = broadcasts.GetBroadcastCached(1);
+                Assert.Equal(("Morning show", 10, 0xFF8000), (morning.Name, morning.NetworkId, morning.Color));
+                Assert.Equal("Drive time", broadcasts.GetBroadcastCached(2).Name);
+                Assert.Null(broadcasts.GetBroadcastCached(3));
+
+                // Broadcast 2 is deleted: its row gets a newer stamp, which the next refresh reads.
+                table.Rows[1] = new object[] { 2, 10, 1, "Drive time", null, null, null };
+                table.Stamp = 10;
+                Assert.True(broadcasts.RefreshBroadcastCache());
+                Assert.Null(broadcasts.GetBroadcastCached(2));
+                Assert.Equal("Morning show", broadcasts.GetBroadcastCached(1).Name);
             }
         }
     }

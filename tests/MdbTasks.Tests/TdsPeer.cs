@@ -12,7 +12,7 @@ namespace MdbTasks.Tests
     /// <summary>
     /// A database server of the test's own on 127.0.0.1: it speaks as much TDS as SqlClient needs
     /// to sign in and read rows (no encryption), and answers each query with the rows that the
-    /// test's function gives for its text (columns of int, string and DateTime values).
+    /// test's function gives for its text (columns of int, string, DateTime and byte[] values).
     /// </summary>
     public sealed class TdsPeer : IDisposable
     {
@@ -172,6 +172,8 @@ namespace MdbTasks.Tests
                     w.Write(new byte[] { 0x26, 4 });
                 else if (result.Types[i] == typeof(DateTime))
                     w.Write(new byte[] { 0x6F, 8 });
+                else if (result.Types[i] == typeof(byte[]))
+                    w.Write(new byte[] { 0xA5, 0x40, 0x1F });
                 else
                     // nvarchar(4000), Latin1_General_CI_AS
                     w.Write(new byte[] { 0xE7, 0x40, 0x1F, 0x09, 0x04, 0xD0, 0x00, 0x34 });
@@ -183,13 +185,13 @@ namespace MdbTasks.Tests
                 for (int i = 0; i < row.Length; i++)
                 {
                     var value = row[i];
-                    if (result.Types[i] == typeof(string))
+                    if (result.Types[i] == typeof(string) || result.Types[i] == typeof(byte[]))
                     {
                         if (value == null)
                             w.Write((ushort)0xFFFF);
                         else
                         {
-                            var bytes = Encoding.Unicode.GetBytes((string)value);
+                            var bytes = value as byte[] ?? Encoding.Unicode.GetBytes((string)value);
                             w.Write((ushort)bytes.Length);
                             w.Write(bytes);
                         }
