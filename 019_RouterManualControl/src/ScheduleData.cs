@@ -948,6 +948,8 @@ namespace RouterManualControl
             template.UserName = userName;
             template.Description = description;
             template.StartDate = startDate;
+            template.EndDate = endDate;
+            template.TemplateType = templateType;
             template.IsActive = isActive;
             template.State = itemState;
             template.ActiveWeekDays = activeWeekDays;

@@ -1,6 +1,7 @@
 using System;
 using System.Collections.Generic;
 using System.Drawing;
+using System.Globalization;
 using System.Linq;
 using System.Windows.Forms;
 using MatrixTypes;
@@ -10,9 +11,9 @@ using RouterManualControl.Properties;
 namespace RouterManualControl.CustomForms
 {
     /// <summary>
-    /// The matrix's schedule templates: add (TemplateEdit), remove and execute them; below, the
-    /// schedule they make for a day, where an action of that day can be disabled or enabled again
-    /// (a schedule modifier). Each change is sent to the matrix, and the lists are shown again once
+    /// The matrix's schedule templates: add and edit (TemplateEdit), remove and execute them; below,
+    /// the schedule they make for a day, where an action of that day can be disabled or enabled
+    /// again, or moved to another time by editing its time (a schedule modifier). Each change is sent to the matrix, and the lists are shown again once
     /// the matrix has it.
     /// </summary>
     public class ScheduleTemplates : Form
@@ -35,6 +36,7 @@ namespace RouterManualControl.CustomForms
 
             ToolStrip toolStrip = new ToolStrip();
             toolStrip.Items.Add(new ToolStripButton("Add", Resources.add_mp, AddButton_Click) { Name = "AddTemplateButton" });
+            toolStrip.Items.Add(new ToolStripButton("Edit", Resources.edit_mp, EditButton_Click) { Name = "EditTemplateButton" });
             toolStrip.Items.Add(new ToolStripButton("Remove", Resources.delete_mp, RemoveButton_Click) { Name = "RemoveTemplateButton" });
             toolStrip.Items.Add(new ToolStripButton("Execute", Resources.check_img, ExecuteButton_Click) { Name = "ExecuteTemplateButton" });
             toolStrip.Items.Add(new ToolStripSeparator());
@@ -42,6 +44,7 @@ namespace RouterManualControl.CustomForms
             toolStrip.Items.Add(new ToolStripButton(Resources.Disable, null, DisableButton_Click) { Name = "DisableActionButton" });
             toolStrip.Items.Add(new ToolStripButton(Resources.Enable, null, EnableButton_Click) { Name = "EnableActionButton" });
 
+            dayPicker.Name = "DayPicker";
             dayPicker.Format = DateTimePickerFormat.Short;
             dayPicker.Value = DateTime.Today;
             dayPicker.ValueChanged += (s, e) => LoadSchedule();
@@ -49,8 +52,15 @@ namespace RouterManualControl.CustomForms
             SetupGrid(templatesGrid, new Point(0, 28), 190, "Name", "Start date", "Type", "Active");
             SetupGrid(scheduleGrid, new Point(0, 222), 220, "Time", "Template", "Action", "Result");
             templatesGrid.Anchor = AnchorStyles.Top | AnchorStyles.Left | AnchorStyles.Right;
+            templatesGrid.Name = "TemplatesGrid";
+            templatesGrid.CellDoubleClick += (s, e) => { if (e.RowIndex >= 0) EditButton_Click(s, e); };
+            scheduleGrid.Name = "ScheduleGrid";
+            scheduleGrid.ReadOnly = false;
+            for (int i = 1; i < scheduleGrid.Columns.Count; i++)
+                scheduleGrid.Columns[i].ReadOnly = true;
+            scheduleGrid.CellEndEdit += ScheduleGrid_CellEndEdit;
 
-            Button close = new Button { Text = "OK", DialogResult = DialogResult.Cancel, Location = new Point(473, 450), Size = new Size(75, 23), Anchor = AnchorStyles.Bottom | AnchorStyles.Right };
+            Button close = new Button { Name = "CloseButton", Text = "OK", DialogResult = DialogResult.Cancel, Location = new Point(473, 450), Size = new Size(75, 23), Anchor = AnchorStyles.Bottom | AnchorStyles.Right };
             Controls.AddRange(new Control[] { toolStrip, templatesGrid, scheduleGrid, close });
             CancelButton = close;
 
@@ -201,6 +211,24 @@ namespace RouterManualControl.CustomForms
             LoadSchedule();
         }
 
+        /// <summary>
+        /// Edits a copy of the chosen template; OK sends it to the matrix as an update, Cancel
+        /// leaves the template as it was.
+        /// </summary>
+        private void EditButton_Click(object sender, EventArgs e)
+        {
+            ScheduleTemplate selected = SelectedTemplate();
+            if (selected == null)
+                return;
+            ScheduleTemplate template = (ScheduleTemplate)selected.Clone();
+            template.State = ItemState.Updating;
+            TemplateEdit edit = new TemplateEdit(matrixCtrl, template);
+            if (edit.ShowDialog(this) == DialogResult.Cancel)
+                return;
+            UpdateTemplatesList();
+            LoadSchedule();
+        }
+
         private void RemoveButton_Click(object sender, EventArgs e)
         {
             List<ICustomItem> removeItems = new List<ICustomItem>();
@@ -277,10 +305,43 @@ namespace RouterManualControl.CustomForms
 
             ScheduleModifierItem modifier = new ScheduleModifierItem(item);
             modifier.Action = null;
+            SaveModifier(modifier);
+        }
+
+        /// <summary>
+        /// Sends a modifier of an action of the day: a new one, or the action's own if it has one.
+        /// </summary>
+        private void SaveModifier(ScheduleModifierItem modifier)
+        {
             modifier.State = string.IsNullOrEmpty(modifier.Id) ? ItemState.Creating : ItemState.Updating;
             if (modifier.State == ItemState.Creating)
                 modifier.Id = Guid.NewGuid().ToString();
             matrixCtrl.ScheduleManager.TrySaveItem(modifier);
+        }
+
+        /// <summary>
+        /// A time typed into the Time column moves the action to that time of its day: a modifier
+        /// of it with the new start time. A time that is not one of that day is refused.
+        /// </summary>
+        private void ScheduleGrid_CellEndEdit(object sender, DataGridViewCellEventArgs e)
+        {
+            DataGridViewCell cell = scheduleGrid.Rows[e.RowIndex].Cells[e.ColumnIndex];
+            ScheduleItem item = (ScheduleItem)scheduleGrid.Rows[e.RowIndex].Tag;
+            if (Convert.ToString(cell.Value) == item.StartTime.ToLongTimeString())
+                return;
+            DateTime time;
+            bool parsed = DateTime.TryParse(Convert.ToString(cell.Value), CultureInfo.CurrentCulture, DateTimeStyles.NoCurrentDateDefault, out time);
+            if (parsed && time.Date == DateTime.MinValue.Date)
+                time = item.StartTime.Date.Add(time.TimeOfDay);
+            if (!parsed || time.Date != item.StartTime.Date)
+            {
+                cell.Value = item.StartTime.ToLongTimeString();
+                MessageBox.Show(this, Resources.BadScheduleElemTime, Resources.Warning, MessageBoxButtons.OK, MessageBoxIcon.Warning);
+                return;
+            }
+            ScheduleModifierItem modifier = new ScheduleModifierItem(item);
+            modifier.StartTime = time;
+            SaveModifier(modifier);
         }
 
         /// <summary>

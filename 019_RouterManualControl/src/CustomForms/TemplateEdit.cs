@@ -1,6 +1,7 @@
 using System;
 using System.Collections.Generic;
 using System.Drawing;
+using System.Globalization;
 using System.Linq;
 using System.Windows.Forms;
 using MatrixTypes;
@@ -10,9 +11,9 @@ using RouterManualControl.Properties;
 namespace RouterManualControl.CustomForms
 {
     /// <summary>
-    /// Edits a schedule template: its name, start date, type, whether it is active, and its actions
-    /// (a routing, a preset or a macro at a time of the day). OK checks the name and the start date
-    /// and asks the matrix to save it; the dialog closes once the matrix has it.
+    /// Edits a schedule template: its name, start and end date, type, whether it is active, the week
+    /// days it is active on (none: every day), and its actions (a routing, a preset or a macro at a
+    /// time of the day). OK checks the name and the dates and asks the matrix to save it; the dialog closes once the matrix has it.
     /// </summary>
     public class TemplateEdit : Form
     {
@@ -22,6 +23,8 @@ namespace RouterManualControl.CustomForms
         private readonly IAcyncResult acyncResult = new AcyncResult();
         private readonly TextBox nameBox = new TextBox();
         private readonly DateTimePicker startDatePicker = new DateTimePicker();
+        private readonly DateTimePicker endDatePicker = new DateTimePicker();
+        private readonly List<CheckBox> weekDayBoxes = new List<CheckBox>();
         private readonly ComboBox typeBox = new ComboBox();
         private readonly CheckBox activeBox = new CheckBox();
         private readonly DateTimePicker timePicker = new DateTimePicker();
@@ -41,30 +44,56 @@ namespace RouterManualControl.CustomForms
             MinimizeBox = false;
             ClientSize = new Size(460, 400);
 
+            nameBox.Name = "NameBox";
             nameBox.Location = new Point(12, 12);
             nameBox.Size = new Size(436, 20);
             nameBox.Text = item.UserName;
 
+            startDatePicker.Name = "StartDatePicker";
             startDatePicker.Location = new Point(12, 42);
             startDatePicker.Size = new Size(140, 20);
             startDatePicker.Format = DateTimePickerFormat.Short;
             startDatePicker.Value = item.StartDate;
+            typeBox.Name = "TypeBox";
             typeBox.Location = new Point(160, 42);
             typeBox.Size = new Size(140, 21);
             typeBox.DropDownStyle = ComboBoxStyle.DropDownList;
             typeBox.Items.AddRange(new object[] { Resources.BaseTemplateType, Resources.MergedTemplateType });
             typeBox.SelectedIndex = (int)item.TemplateType;
+            activeBox.Name = "ActiveBox";
             activeBox.Location = new Point(310, 42);
             activeBox.Text = "Active";
             activeBox.Checked = item.IsActive;
 
-            timePicker.Location = new Point(12, 74);
+            // No end date while its box is unchecked; no week day checked: every day.
+            endDatePicker.Name = "EndDatePicker";
+            endDatePicker.Location = new Point(12, 72);
+            endDatePicker.Size = new Size(140, 20);
+            endDatePicker.Format = DateTimePickerFormat.Short;
+            endDatePicker.ShowCheckBox = true;
+            endDatePicker.Value = item.EndDate ?? item.StartDate;
+            endDatePicker.Checked = item.EndDate.HasValue;
+            for (int i = 0; i < 7; i++)
+            {
+                DayType day = (DayType)(1 << i);
+                weekDayBoxes.Add(new CheckBox
+                {
+                    Name = day.ToString(), Tag = day, Location = new Point(160 + i * 41, 72), Size = new Size(41, 20),
+                    Text = CultureInfo.CurrentCulture.DateTimeFormat.AbbreviatedDayNames[(i + 1) % 7],
+                    Checked = (item.ActiveWeekDays & day) != 0,
+                });
+            }
+
+            timePicker.Name = "TimePicker";
+            timePicker.Location = new Point(12, 104);
             timePicker.Size = new Size(90, 20);
             timePicker.Format = DateTimePickerFormat.Time;
             timePicker.ShowUpDown = true;
             timePicker.Value = DateTime.Today;
-            outputBox.Location = new Point(108, 74);
-            inputBox.Location = new Point(204, 74);
+            outputBox.Name = "OutputBox";
+            outputBox.Location = new Point(108, 104);
+            inputBox.Name = "InputBox";
+            inputBox.Location = new Point(204, 104);
             foreach (ComboBox box in new[] { outputBox, inputBox })
             {
                 box.Size = new Size(90, 21);
@@ -74,23 +103,26 @@ namespace RouterManualControl.CustomForms
             outputBox.Items.AddRange(matrix.GetOutputPins().ToArray());
             inputBox.Items.AddRange(matrix.GetInputPins().ToArray());
 
-            Button routing = new Button { Text = Resources.Commutation, Location = new Point(300, 73), Size = new Size(70, 23) };
+            Button routing = new Button { Name = "AddRoutingButton", Text = Resources.Commutation, Location = new Point(300, 103), Size = new Size(70, 23) };
             routing.Click += AddRoutingButton_Click;
-            Button preset = new Button { Text = Resources.Preset, Location = new Point(300, 102), Size = new Size(70, 23) };
+            Button preset = new Button { Name = "AddPresetButton", Text = Resources.Preset, Location = new Point(300, 132), Size = new Size(70, 23) };
             preset.Click += AddPresetButton_Click;
-            Button macro = new Button { Text = Resources.Macro, Location = new Point(376, 102), Size = new Size(72, 23) };
+            Button macro = new Button { Name = "AddMacroButton", Text = Resources.Macro, Location = new Point(376, 132), Size = new Size(72, 23) };
             macro.Click += AddMacroButton_Click;
-            Button remove = new Button { Text = "-", Location = new Point(376, 73), Size = new Size(72, 23) };
+            Button remove = new Button { Name = "RemoveActionButton", Text = "-", Location = new Point(376, 103), Size = new Size(72, 23) };
             remove.Click += RemoveActionButton_Click;
 
-            actionsList.Location = new Point(12, 132);
-            actionsList.Size = new Size(436, 226);
+            actionsList.Name = "ActionsList";
+            actionsList.Location = new Point(12, 162);
+            actionsList.Size = new Size(436, 196);
             actionsList.Anchor = AnchorStyles.Top | AnchorStyles.Bottom | AnchorStyles.Left | AnchorStyles.Right;
 
-            Button apply = new Button { Text = "OK", Location = new Point(292, 367), Size = new Size(75, 23), Anchor = AnchorStyles.Bottom | AnchorStyles.Right };
+            Button apply = new Button { Name = "OKButton", Text = "OK", Location = new Point(292, 367), Size = new Size(75, 23), Anchor = AnchorStyles.Bottom | AnchorStyles.Right };
             apply.Click += ApplyButton_Click;
-            Button cancel = new Button { Text = "Cancel", DialogResult = DialogResult.Cancel, Location = new Point(373, 367), Size = new Size(75, 23), Anchor = AnchorStyles.Bottom | AnchorStyles.Right };
-            Controls.AddRange(new Control[] { nameBox, startDatePicker, typeBox, activeBox, timePicker, outputBox, inputBox, routing, preset, macro, remove, actionsList, apply, cancel });
+            Button cancel = new Button { Name = "CancelBtn", Text = "Cancel", DialogResult = DialogResult.Cancel, Location = new Point(373, 367), Size = new Size(75, 23), Anchor = AnchorStyles.Bottom | AnchorStyles.Right };
+            Controls.AddRange(new Control[] { nameBox, startDatePicker, typeBox, activeBox, endDatePicker });
+            Controls.AddRange(weekDayBoxes.ToArray());
+            Controls.AddRange(new Control[] { timePicker, outputBox, inputBox, routing, preset, macro, remove, actionsList, apply, cancel });
             AcceptButton = apply;
             CancelButton = cancel;
 
@@ -173,6 +205,7 @@ namespace RouterManualControl.CustomForms
             string name = nameBox.Text.Trim();
             TemplateType type = (TemplateType)typeBox.SelectedIndex;
             DateTime startDate = startDatePicker.Value.Date;
+            DateTime? endDate = endDatePicker.Checked ? endDatePicker.Value.Date : (DateTime?)null;
             string warning = null;
             if (string.IsNullOrEmpty(name))
                 warning = Resources.RequestToSpecifyTemplateName;
@@ -181,6 +214,8 @@ namespace RouterManualControl.CustomForms
             else if (type == TemplateType.Base && matrixCtrl.TemplateManager.Exists(item => item.Id != template.Id
                 && ((ScheduleTemplate)item).TemplateType == TemplateType.Base && ((ScheduleTemplate)item).StartDate.Date == startDate))
                 warning = Resources.TemplateStartDateExists;
+            else if (endDate < startDate)
+                warning = Resources.EndDateWrong;
             if (warning != null)
             {
                 MessageBox.Show(warning, Resources.Warning, MessageBoxButtons.OK, MessageBoxIcon.Warning);
@@ -189,7 +224,9 @@ namespace RouterManualControl.CustomForms
 
             template.UserName = name;
             template.StartDate = startDate;
+            template.EndDate = endDate;
             template.TemplateType = type;
+            template.ActiveWeekDays = weekDayBoxes.Where(box => box.Checked).Aggregate(DayType.None, (days, box) => days | (DayType)box.Tag);
             template.IsActive = activeBox.Checked;
             template.Actions = new List<ITaskAction>(actions);
             AsyncRequestForm asyncForm = new AsyncRequestForm(matrixCtrl.TemplateManager, AsyncEventType.SaveData, template);
