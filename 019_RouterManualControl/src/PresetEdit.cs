@@ -39,12 +39,15 @@ namespace RouterManualControl
             MinimizeBox = false;
             ClientSize = new Size(420, 380);
 
+            nameBox.Name = "NameBox";
             nameBox.Location = new Point(12, 12);
             nameBox.Size = new Size(396, 20);
             nameBox.Text = item.UserName;
 
+            outputBox.Name = "OutputBox";
             outputBox.Location = new Point(12, 44);
             outputBox.Size = new Size(160, 21);
+            inputBox.Name = "InputBox";
             inputBox.Location = new Point(178, 44);
             inputBox.Size = new Size(160, 21);
             foreach (ComboBox box in new[] { outputBox, inputBox })
@@ -58,18 +61,19 @@ namespace RouterManualControl
             foreach (MatrixPin pin in matrix.GetInputPins())
                 inputBox.Items.Add(pin);
 
-            Button add = new Button { Text = "+", Location = new Point(344, 43), Size = new Size(30, 23) };
+            Button add = new Button { Name = "AddCommutationButton", Text = "+", Location = new Point(344, 43), Size = new Size(30, 23) };
             add.Click += AddButton_Click;
-            Button remove = new Button { Text = "-", Location = new Point(378, 43), Size = new Size(30, 23) };
+            Button remove = new Button { Name = "RemoveCommutationButton", Text = "-", Location = new Point(378, 43), Size = new Size(30, 23) };
             remove.Click += RemoveButton_Click;
 
+            commutationList.Name = "CommutationList";
             commutationList.Location = new Point(12, 74);
             commutationList.Size = new Size(396, 264);
             commutationList.Anchor = AnchorStyles.Top | AnchorStyles.Bottom | AnchorStyles.Left | AnchorStyles.Right;
 
-            Button apply = new Button { Text = "OK", Location = new Point(252, 347), Size = new Size(75, 23), Anchor = AnchorStyles.Bottom | AnchorStyles.Right };
+            Button apply = new Button { Name = "OKButton", Text = "OK", Location = new Point(252, 347), Size = new Size(75, 23), Anchor = AnchorStyles.Bottom | AnchorStyles.Right };
             apply.Click += ApplyButton_Click;
-            Button cancel = new Button { Text = "Cancel", DialogResult = DialogResult.Cancel, Location = new Point(333, 347), Size = new Size(75, 23), Anchor = AnchorStyles.Bottom | AnchorStyles.Right };
+            Button cancel = new Button { Name = "CancelBtn", Text = "Cancel", DialogResult = DialogResult.Cancel, Location = new Point(333, 347), Size = new Size(75, 23), Anchor = AnchorStyles.Bottom | AnchorStyles.Right };
             Controls.AddRange(new Control[] { nameBox, outputBox, inputBox, add, remove, commutationList, apply, cancel });
             CancelButton = cancel;
 

@@ -38,8 +38,8 @@ namespace RouterControl.Tests
         {
             _router.Start();
             var window = _router.Show<RouterManualControlPlugin>(Manual);
-            var left = RouterFixture.Field<DataGridViewEx>(window, "MatrixGridViewLeft");
-            var right = RouterFixture.Field<DataGridViewEx>(window, "MatrixGridViewRight");
+            var left = RouterFixture.Find<DataGridViewEx>(window, "MatrixGridViewLeft");
+            var right = RouterFixture.Find<DataGridViewEx>(window, "MatrixGridViewRight");
             Assert.True(RouterFixture.PumpUntil(() => left.Rows.Count == 2 && right.Rows.Count == 3));
             inputs = left;
             outputs = right;
@@ -57,9 +57,9 @@ namespace RouterControl.Tests
             Row(inputs, "Mic 2").Selected = true;
             outputs.ClearSelection();
             Row(outputs, "REC").Selected = true;
-            RouterFixture.Click(window, "CommutateWithInputMenuItem_Click");
+            RouterFixture.Click(window, "CommutateWithInputMenuItem");
             Assert.Equal("Mic 2", Cell(outputs, "REC", "CommunicatePin"));
-            RouterFixture.Click(window, "CommutationButton_Click");
+            RouterFixture.Click(window, "CommutationButton");
 
             var mix = _router.Next("set_connect").Cast<IValueContainer>().Single(n => n.ContainerName == "mix_args");
             Assert.Equal("OUT2", mix.GetValue("OutputPinId"));
@@ -78,7 +78,7 @@ namespace RouterControl.Tests
 
             inputs.ClearSelection();
             Row(inputs, "Mic 2").Selected = true;
-            RouterFixture.Click(window, "SetPflLeftMenuItem_Click");
+            RouterFixture.Click(window, "SetPflLeftMenuItem");
 
             var pfl = _router.Next("set_pfl").Cast<IValueContainer>().Single(n => n.ContainerName == "pfl");
             Assert.Equal("PFL", pfl.GetValue("DstPinId"));
@@ -101,8 +101,8 @@ namespace RouterControl.Tests
             Assert.Equal(@"matrix_layout\L1", _router.Next("set_value").Cast<IValueContainer>().Single().GetValue("Id"));
 
             var window = _router.Show<RouterManualControlPlugin>(Manual);
-            var left = RouterFixture.Field<DataGridViewEx>(window, "MatrixGridViewLeft");
-            var right = RouterFixture.Field<DataGridViewEx>(window, "MatrixGridViewRight");
+            var left = RouterFixture.Find<DataGridViewEx>(window, "MatrixGridViewLeft");
+            var right = RouterFixture.Find<DataGridViewEx>(window, "MatrixGridViewRight");
             Assert.True(RouterFixture.PumpUntil(() => right.Rows.Count == 1 && left.Rows.Count == 1));
             Assert.NotNull(Row(right, "PGM"));
             Assert.NotNull(Row(left, "Mic 2"));

@@ -63,7 +63,7 @@ namespace RouterControl.Tests
         {
             _router.Start();
             var window = _router.Show<RouterMeterControlPlugin>(Meter);
-            RouterFixture.Click(window, "StatusBarToolStripMenuItem_Click");
+            RouterFixture.Click(window, "StatusBarToolStripMenuItem");
             ((Solrovan.Plugins.IWindowPlugin)window).DestroyWindow();
 
             using (var next = new PluginHost())
@@ -72,7 +72,7 @@ namespace RouterControl.Tests
                 next.Start(RouterFixture.Matrix.Concat(new[] { Meter }));
                 Assert.Empty(next.Errors);
                 var restored = next.Plugins.Select(p => p.Plugin).OfType<RouterMeterControlPlugin>().Single();
-                Assert.False(RouterFixture.Field<ToolStripMenuItem>(restored, "StatusBarToolStripMenuItem").Checked);
+                Assert.False(((ToolStripMenuItem)RouterFixture.Item(restored, "StatusBarToolStripMenuItem")).Checked);
             }
         }
     }

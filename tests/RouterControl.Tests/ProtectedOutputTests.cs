@@ -49,14 +49,14 @@ namespace RouterControl.Tests
         {
             _router.Start();
             var window = _router.Show<RouterManualControlPlugin>("[RouterManual] RouterManualControl.RouterManualControlPlugin, RouterManualControl");
-            var inputs = RouterFixture.Field<DataGridViewEx>(window, "MatrixGridViewLeft");
-            var outputs = RouterFixture.Field<DataGridViewEx>(window, "MatrixGridViewRight");
+            var inputs = RouterFixture.Find<DataGridViewEx>(window, "MatrixGridViewLeft");
+            var outputs = RouterFixture.Find<DataGridViewEx>(window, "MatrixGridViewRight");
             Assert.True(RouterFixture.PumpUntil(() => inputs.Rows.Count == 2 && outputs.Rows.Count == 3));
             DataGridViewRow Row(DataGridView grid, string name) => grid.Rows.Cast<DataGridViewRow>().Single(r => Equals(r.Cells[grid.Columns.Cast<DataGridViewColumn>().First(c => c.DataPropertyName == "UserName").Index].Value, name));
 
             outputs.ClearSelection();
             Row(outputs, "REC").Selected = true;
-            Answering(string.Format(Resources.SetBlocking, "REC"), "OK", () => RouterFixture.Click(window, "SetPinProtectedRightMenuItem_Click"));
+            Answering(string.Format(Resources.SetBlocking, "REC"), "OK", () => RouterFixture.Click(window, "SetPinProtectedRightMenuItem"));
             _router.Next("set_pin_state");
             // The window's row takes the protection once the matrix reports it.
             Assert.True(RouterFixture.PumpUntil(() =>
@@ -69,12 +69,12 @@ namespace RouterControl.Tests
             Row(inputs, "Mic 2").Selected = true;
             outputs.ClearSelection();
             Row(outputs, "REC").Selected = true;
-            RouterFixture.Click(window, "CommutateWithInputMenuItem_Click");
+            RouterFixture.Click(window, "CommutateWithInputMenuItem");
             var question = string.Format(Resources.BlockedPinExists, "\r\n\r\nREC\r\n\r\n");
-            Answering(question, "Cancel", () => RouterFixture.Click(window, "CommutationButton_Click"));
+            Answering(question, "Cancel", () => RouterFixture.Click(window, "CommutationButton"));
             Assert.Throws<TimeoutException>(() => _router.Next("set_connect"));
 
-            Answering(question, "OK", () => RouterFixture.Click(window, "CommutationButton_Click"));
+            Answering(question, "OK", () => RouterFixture.Click(window, "CommutationButton"));
             var mix = _router.Next("set_connect").Cast<IValueContainer>().Single(n => n.ContainerName == "mix_args");
             Assert.Equal("OUT2", mix.GetValue("OutputPinId"));
             Assert.True(RouterFixture.PumpUntil(() => _router.Matrix1.FindPin("OUT2", InputType.Output).MatrixMixId == "IN2"));

@@ -113,17 +113,113 @@ namespace RouterControl.Tests
             return true;
         }
 
-        public static T Field<T>(object obj, string name)
+        /// <summary>
+        /// A control of the window, found by its name.
+        /// </summary>
+        public static T Find<T>(Control window, string name) where T : Control
         {
-            return (T)obj.GetType().GetField(name, BindingFlags.Instance | BindingFlags.NonPublic).GetValue(obj);
+            return (T)window.Controls.Find(name, true).Single();
+        }
+
+        private static Control[] All(Control parent)
+        {
+            return parent.Controls.Cast<Control>().SelectMany(c => new[] { c }.Concat(All(c))).ToArray();
         }
 
         /// <summary>
-        /// Runs a window's own click handler, as its button or menu item does.
+        /// A tool strip button or menu item of the window: on its tool strips, their drop-downs
+        /// and the context menus of its controls.
         /// </summary>
-        public static void Click(object obj, string handler)
+        public static ToolStripItem Item(Control window, string name)
         {
-            obj.GetType().GetMethod(handler, BindingFlags.Instance | BindingFlags.NonPublic).Invoke(obj, new object[] { null, EventArgs.Empty });
+            return All(window).SelectMany(c => new[] { c as ToolStrip, c.ContextMenuStrip }).Where(strip => strip != null).Distinct()
+                .SelectMany(strip => All(strip.Items)).Where(item => item.Name == name).Distinct().Single();
+        }
+
+        private static ToolStripItem[] All(ToolStripItemCollection items)
+        {
+            return items.Cast<ToolStripItem>().SelectMany(i => new[] { i }.Concat(i is ToolStripDropDownItem ? All(((ToolStripDropDownItem)i).DropDownItems) : new ToolStripItem[0])).ToArray();
+        }
+
+        /// <summary>
+        /// Clicks the window's button or tool strip item of this name, as the user does.
+        /// </summary>
+        public static void Click(Control window, string name)
+        {
+            var button = window.Controls.Find(name, true).OfType<IButtonControl>().SingleOrDefault();
+            if (button != null)
+                button.PerformClick();
+            else
+                Item(window, name).PerformClick();
+        }
+
+        /// <summary>
+        /// Plays the user: every 50 ms the newest open form goes to the current step, which acts on
+        /// it and returns true to go on to the next step (or false to wait). A step that waits
+        /// 10 s in vain, or fails, closes the dialogs.
+        /// </summary>
+        public static void Script(Action click, params Func<Form, bool>[] steps)
+        {
+            int step = 0;
+            Exception failure = null;
+            var end = DateTime.Now.AddSeconds(10);
+            using (var timer = new System.Windows.Forms.Timer { Interval = 50 })
+            {
+                timer.Tick += (s, e) =>
+                {
+                    var form = Application.OpenForms.Cast<Form>().LastOrDefault(f => f.Visible);
+                    try
+                    {
+                        if (failure == null && step < steps.Length && form != null && steps[step](form))
+                        {
+                            step++;
+                            end = DateTime.Now.AddSeconds(10);
+                            return;
+                        }
+                    }
+                    catch (Exception ex)
+                    {
+                        failure = ex;
+                        end = DateTime.MinValue;
+                    }
+                    if (DateTime.Now > end && form != null && form.Modal)
+                        form.Close();
+                };
+                timer.Start();
+                click();
+                timer.Stop();
+            }
+            if (failure != null)
+                throw new Exception("step " + step + " failed", failure);
+            Assert.Equal(steps.Length, step);
+        }
+
+        /// <summary>
+        /// A step that clicks the form's button or tool strip item, once the step's timer tick is over.
+        /// </summary>
+        public static bool Press(Form form, string name)
+        {
+            form.BeginInvoke(new Action(() => Click(form, name)));
+            return true;
+        }
+
+        public static bool Close(Form form)
+        {
+            form.BeginInvoke(new Action(form.Close));
+            return true;
+        }
+
+        /// <summary>
+        /// A step that answers the message box showing this text with its button (the text is
+        /// what Mono's message box form keeps).
+        /// </summary>
+        public static bool Answer(Form form, string text, string button)
+        {
+            if (form.GetType().Name != "MessageBoxForm"
+                || (string)form.GetType().GetField("msgbox_text", BindingFlags.Instance | BindingFlags.NonPublic).GetValue(form) != text)
+                return false;
+            form.Controls.OfType<Button>().Single(b => b.Text == button).PerformClick();
+            return true;
         }
     }
 }

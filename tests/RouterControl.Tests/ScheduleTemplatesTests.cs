@@ -8,6 +8,7 @@ using RouterManualControl.CustomForms;
 using RouterManualControl.Properties;
 using Solrovan;
 using Xunit;
+using static RouterControl.Tests.RouterFixture;
 
 namespace RouterControl.Tests
 {
@@ -25,64 +26,46 @@ namespace RouterControl.Tests
             _router.Dispose();
         }
 
-        /// <summary>
-        /// Plays the user: every 50 ms the newest open form goes to the current step, which acts on
-        /// it and returns true to go on to the next step (or false to wait). A step that waits
-        /// 10 s in vain closes the dialogs.
-        /// </summary>
-        private static void Script(Action click, params Func<Form, bool>[] steps)
-        {
-            int step = 0;
-            var end = DateTime.Now.AddSeconds(10);
-            using (var timer = new Timer { Interval = 50 })
-            {
-                timer.Tick += (s, e) =>
-                {
-                    var form = Application.OpenForms.Cast<Form>().LastOrDefault(f => f.Visible);
-                    if (step < steps.Length && form != null && steps[step](form))
-                    {
-                        step++;
-                        end = DateTime.Now.AddSeconds(10);
-                    }
-                    else if (DateTime.Now > end && form != null && form.Modal)
-                        form.Close();
-                };
-                timer.Start();
-                click();
-                timer.Stop();
-            }
-            Assert.Equal(steps.Length, step);
-        }
-
-        private static bool IsMessage(Form form, string text)
-        {
-            return form.GetType().Name == "MessageBoxForm"
-                && (string)form.GetType().GetField("msgbox_text", System.Reflection.BindingFlags.Instance | System.Reflection.BindingFlags.NonPublic).GetValue(form) == text;
-        }
-
-        private static bool Answer(Form form, string text, string button)
-        {
-            if (!IsMessage(form, text))
-                return false;
-            form.Controls.OfType<Button>().Single(b => b.Text == button).PerformClick();
-            return true;
-        }
-
-        private static bool Click(Form form, string handler)
-        {
-            form.BeginInvoke(new Action(() => RouterFixture.Click(form, handler)));
-            return true;
-        }
-
-        private static bool Close(Form form)
-        {
-            form.BeginInvoke(new Action(form.Close));
-            return true;
-        }
-
         private static DataGridView Templates(Form form)
         {
-            return RouterFixture.Field<DataGridView>(form, "templatesGrid");
+            return Find<DataGridView>(form, "TemplatesGrid");
+        }
+
+        private static DataGridView Schedule(Form form)
+        {
+            return Find<DataGridView>(form, "ScheduleGrid");
+        }
+
+        private static bool Select(ComboBox box, string name)
+        {
+            box.SelectedItem = box.Items.Cast<MatrixPin>().Single(p => p.UserName == name);
+            return true;
+        }
+
+        /// <summary>
+        /// The manual control window, once it has the matrix's pins.
+        /// </summary>
+        private RouterManualControlPlugin ShowManual()
+        {
+            _router.Start();
+            var window = _router.Show<RouterManualControlPlugin>(Manual);
+            Assert.True(PumpUntil(() => _router.Matrix1.GetOutputPins().Count() == 3));
+            return window;
+        }
+
+        /// <summary>
+        /// The manual control window, with the template "Morning" routing REC from Mic 2 at this
+        /// time from now.
+        /// </summary>
+        private RouterManualControlPlugin ShowWithTemplate(TimeSpan fromNow, out DateTime time)
+        {
+            var window = ShowManual();
+            time = DateTime.Now.Add(fromNow);
+            var template = new ScheduleTemplate { Id = "T1", UserName = "Morning", IsActive = true, State = ItemState.Creating };
+            template.Actions.Add(new CommutationAction { Id = "A1", StartTime = time.TimeOfDay, OutputPin = new MatrixPin { Id = "OUT2" }, InputPin = new MatrixPin { Id = "IN2" }, Action = MixAction.Connect });
+            using (var save = new AsyncRequestForm(_router.Matrix1.TemplateManager, AsyncEventType.SaveData, template))
+                Assert.Equal(DialogResult.OK, save.ShowDialog());
+            return window;
         }
 
         [Fact]
@@ -95,17 +78,17 @@ namespace RouterControl.Tests
             using (var save = new AsyncRequestForm(_router.Matrix1.PresetManager, AsyncEventType.SaveData, preset))
                 Assert.Equal(DialogResult.OK, save.ShowDialog());
 
-            Script(() => RouterFixture.Click(window, "TemplatesMenuItem_Click"),
-                f => f is ScheduleTemplates && Click(f, "AddButton_Click"),
-                f => f is TemplateEdit && Click(f, "ApplyButton_Click"),
+            Script(() => Click(window, "TemplatesMenuItem"),
+                f => f is ScheduleTemplates && Press(f, "AddTemplateButton"),
+                f => f is TemplateEdit && Press(f, "OKButton"),
                 f => Answer(f, Resources.RequestToSpecifyTemplateName, "OK"),
                 f =>
                 {
                     if (!(f is TemplateEdit))
                         return false;
-                    RouterFixture.Field<TextBox>(f, "nameBox").Text = "Morning";
-                    RouterFixture.Field<CheckBox>(f, "activeBox").Checked = true;
-                    return Click(f, "AddPresetButton_Click");
+                    Find<TextBox>(f, "NameBox").Text = "Morning";
+                    Find<CheckBox>(f, "ActiveBox").Checked = true;
+                    return Press(f, "AddPresetButton");
                 },
                 f =>
                 {
@@ -113,67 +96,196 @@ namespace RouterControl.Tests
                     if (select == null)
                         return false;
                     select.SelectedObject = _router.Matrix1.PresetManager.Find("P1");
-                    select.DialogResult = DialogResult.OK;
+                    select.AcceptButton.PerformClick();
                     return true;
                 },
-                f => f is TemplateEdit && Click(f, "ApplyButton_Click"),
+                f => f is TemplateEdit && Press(f, "OKButton"),
                 f =>
                 {
                     if (!(f is ScheduleTemplates) || Templates(f).Rows.Count != 1)
                         return false;
                     Templates(f).Rows[0].Selected = true;
-                    return Click(f, "ExecuteButton_Click");
+                    return Press(f, "ExecuteTemplateButton");
                 },
                 f => f is ScheduleTemplates && Close(f));
 
             var created = _router.Next("create_template").Cast<IValueContainer>().Single(n => n.ContainerName == "template");
             Assert.Equal("Morning", created.GetValue("UserName"));
             Assert.Equal("P1", _router.Next("exec_preset").Cast<IValueContainer>().Single().GetValue("Id"));
-            Assert.True(RouterFixture.PumpUntil(() => _router.Matrix1.FindPin("OUT2", InputType.Output).MatrixMixId == "IN2"));
+            Assert.True(PumpUntil(() => _router.Matrix1.FindPin("OUT2", InputType.Output).MatrixMixId == "IN2"));
 
             // Opened again, the window shows the matrix's list: removing asks first, and Cancel keeps it.
-            Script(() => RouterFixture.Click(window, "TemplatesMenuItem_Click"),
+            Script(() => Click(window, "TemplatesMenuItem"),
                 f =>
                 {
                     if (!(f is ScheduleTemplates) || Templates(f).Rows.Count != 1 || (string)Templates(f).Rows[0].Cells[0].Value != "Morning")
                         return false;
                     Templates(f).Rows[0].Selected = true;
-                    return Click(f, "RemoveButton_Click");
+                    return Press(f, "RemoveTemplateButton");
                 },
                 f => Answer(f, string.Format(Resources.RemoveTemplateQuest, "Morning"), "Cancel"),
-                f => f is ScheduleTemplates && Templates(f).Rows.Count == 1 && Click(f, "RemoveButton_Click"),
+                f => f is ScheduleTemplates && Templates(f).Rows.Count == 1 && Press(f, "RemoveTemplateButton"),
                 f => Answer(f, string.Format(Resources.RemoveTemplateQuest, "Morning"), "OK"),
                 f => f is ScheduleTemplates && Templates(f).Rows.Count == 0 && Close(f));
 
             Assert.Equal(created.GetValue("Id"), _router.Next("remove_templates").Cast<IValueContainer>().Single().GetValue("Id"));
         }
 
+        [Fact]
+        public void TemplateEditedInItsWindowIsSentAsAnUpdateAndCancelLeavesItAsItWas()
+        {
+            DateTime time;
+            var window = ShowWithTemplate(TimeSpan.FromHours(1), out time);
+
+            Script(() => Click(window, "TemplatesMenuItem"),
+                f =>
+                {
+                    if (!(f is ScheduleTemplates) || Templates(f).Rows.Count != 1)
+                        return false;
+                    Templates(f).Rows[0].Selected = true;
+                    return Press(f, "EditTemplateButton");
+                },
+                f =>
+                {
+                    if (!(f is TemplateEdit))
+                        return false;
+                    Find<TextBox>(f, "NameBox").Text = "Cancelled";
+                    return Press(f, "CancelBtn");
+                },
+                f => f is ScheduleTemplates && (string)Templates(f).Rows[0].Cells[0].Value == "Morning" && Press(f, "EditTemplateButton"),
+                f =>
+                {
+                    if (!(f is TemplateEdit))
+                        return false;
+                    Find<TextBox>(f, "NameBox").Text = "Evening";
+                    Find<ListBox>(f, "ActionsList").SelectedIndex = 0;
+                    return Press(f, "RemoveActionButton");
+                },
+                f => Answer(f, Resources.RemoveActionQuest, "OK"),
+                f =>
+                {
+                    if (!(f is TemplateEdit) || Find<ListBox>(f, "ActionsList").Items.Count != 0)
+                        return false;
+                    Select(Find<ComboBox>(f, "OutputBox"), "PGM");
+                    Select(Find<ComboBox>(f, "InputBox"), "Mic 2");
+                    Press(f, "AddRoutingButton");
+                    return Press(f, "OKButton");
+                },
+                f => f is ScheduleTemplates && (string)Templates(f).Rows[0].Cells[0].Value == "Evening" && Close(f));
+
+            var updated = _router.Next("update_template").Cast<IValueContainer>().Single(n => n.ContainerName == "template");
+            Assert.Equal("T1", updated.GetValue("Id"));
+            Assert.Equal("Evening", updated.GetValue("UserName"));
+            var action = (CommutationAction)((ScheduleTemplate)_router.Matrix1.TemplateManager.Find("T1")).Actions.Single();
+            Assert.Equal("OUT1", action.OutputPin.Id);
+            Assert.Equal("IN2", action.InputPin.Id);
+        }
+
+        [Fact]
+        public void TemplateLimitedToOneWeekDayIsInTheScheduleOfThatDayAndNotOfTheNext()
+        {
+            var window = ShowManual();
+            var day = DateTime.Today.AddDays(1);
+            var end = day.AddDays(14);
+
+            Script(() => Click(window, "TemplatesMenuItem"),
+                f => f is ScheduleTemplates && Press(f, "AddTemplateButton"),
+                f =>
+                {
+                    if (!(f is TemplateEdit))
+                        return false;
+                    Find<TextBox>(f, "NameBox").Text = "Weekly";
+                    Find<CheckBox>(f, "ActiveBox").Checked = true;
+                    Find<CheckBox>(f, ((DayType)(1 << ((int)day.DayOfWeek + 6) % 7)).ToString()).Checked = true;
+                    var endDate = Find<DateTimePicker>(f, "EndDatePicker");
+                    endDate.Checked = true;
+                    endDate.Value = end;
+                    Select(Find<ComboBox>(f, "OutputBox"), "REC");
+                    Select(Find<ComboBox>(f, "InputBox"), "Mic 2");
+                    Press(f, "AddRoutingButton");
+                    return Press(f, "OKButton");
+                },
+                f =>
+                {
+                    if (!(f is ScheduleTemplates) || Templates(f).Rows.Count != 1)
+                        return false;
+                    Find<DateTimePicker>(f, "DayPicker").Value = day;
+                    return true;
+                },
+                f =>
+                {
+                    if (!(f is ScheduleTemplates) || Schedule(f).Rows.Count != 1 || (string)Schedule(f).Rows[0].Cells[1].Value != "Weekly")
+                        return false;
+                    Find<DateTimePicker>(f, "DayPicker").Value = day.AddDays(1);
+                    return true;
+                },
+                f => f is ScheduleTemplates && Schedule(f).Rows.Count == 0 && Close(f));
+
+            var created = _router.Next("create_template").Cast<IValueContainer>().Single(n => n.ContainerName == "template");
+            Assert.Equal(end, new DateTime(Converter.FromFileTimeTicksToTicks(Convert.ToInt64(created.GetValue("EndDate")))));
+        }
+
+        /// <summary>
+        /// Types a time into the Time cell of the schedule's first row, as the user does.
+        /// </summary>
+        private static bool TypeTime(Form form, string text)
+        {
+            form.BeginInvoke(new Action(() =>
+            {
+                var grid = Schedule(form);
+                grid.CurrentCell = grid.Rows[0].Cells[0];
+                grid.BeginEdit(true);
+                grid.EditingControl.Text = text;
+                grid.EndEdit();
+            }));
+            return true;
+        }
+
+        [Fact]
+        public void ActionMovedToALaterTimeShowsThereAndRunsThenAndATimeOutsideTheDayIsRefused()
+        {
+            DateTime earlier;
+            var window = ShowWithTemplate(TimeSpan.FromMinutes(-1), out earlier);
+            var later = DateTime.Now.AddSeconds(3);
+            later = later.AddTicks(-(later.Ticks % TimeSpan.TicksPerSecond));
+            string shown = earlier.ToLongTimeString();
+
+            Script(() => Click(window, "TemplatesMenuItem"),
+                f => f is ScheduleTemplates && Schedule(f).Rows.Count == 1 && TypeTime(f, "25:00:00"),
+                f => Answer(f, Resources.BadScheduleElemTime, "OK"),
+                f => f is ScheduleTemplates && (string)Schedule(f).Rows[0].Cells[0].Value == shown && TypeTime(f, later.ToLongTimeString()),
+                f => f is ScheduleTemplates && (string)Schedule(f).Rows[0].Cells[0].Value == later.ToLongTimeString()
+                    && (string)Schedule(f).Rows[0].Cells[3].Value == Resources.Succeeded && Close(f));
+
+            var modifier = _router.Next("create_schedule_modifier").Cast<IValueContainer>().Single();
+            Assert.Equal("A1", modifier.GetValue("TemplateActionId"));
+            Assert.Equal(later, new DateTime(Converter.FromFileTimeTicksToTicks(Convert.ToInt64(modifier.GetValue("StartTime")))));
+            Assert.Equal("IN2", _router.Matrix1.FindPin("OUT2", InputType.Output).MatrixMixId);
+            Assert.True(DateTime.Now >= later);
+        }
+
         private static string Result(Form form)
         {
-            var grid = RouterFixture.Field<DataGridView>(form, "scheduleGrid");
+            var grid = Schedule(form);
             return grid.Rows.Count == 1 ? (string)grid.Rows[0].Cells[3].Value : null;
         }
 
         [Fact]
         public void ScheduleOfTheDayShowsTheTemplatesActionCarriedOutAndAModifierDisablesIt()
         {
-            _router.Start();
-            var window = _router.Show<RouterManualControlPlugin>(Manual);
-            var template = new ScheduleTemplate { Id = "T1", UserName = "Now", IsActive = true, State = ItemState.Creating };
-            template.Actions.Add(new CommutationAction { Id = "A1", StartTime = DateTime.Now.TimeOfDay.Add(TimeSpan.FromSeconds(1)), OutputPin = new MatrixPin { Id = "OUT2" }, InputPin = new MatrixPin { Id = "IN2" }, Action = MixAction.Connect });
-            using (var save = new AsyncRequestForm(_router.Matrix1.TemplateManager, AsyncEventType.SaveData, template))
-                Assert.Equal(DialogResult.OK, save.ShowDialog());
+            DateTime time;
+            var window = ShowWithTemplate(TimeSpan.FromSeconds(1), out time);
 
-            Script(() => RouterFixture.Click(window, "TemplatesMenuItem_Click"),
+            Script(() => Click(window, "TemplatesMenuItem"),
                 f =>
                 {
                     if (!(f is ScheduleTemplates) || Result(f) != Resources.Succeeded)
                         return false;
-                    RouterFixture.Field<DataGridView>(f, "scheduleGrid").Rows[0].Selected = true;
-                    return Click(f, "DisableButton_Click");
+                    Schedule(f).Rows[0].Selected = true;
+                    return Press(f, "DisableActionButton");
                 },
                 f => Answer(f, Resources.DisableActionQuest, "OK"),
-                f => f is ScheduleTemplates && Result(f) == "-" && Click(f, "EnableButton_Click"),
+                f => f is ScheduleTemplates && Result(f) == "-" && Press(f, "EnableActionButton"),
                 f => Answer(f, Resources.EnableActionQuest, "OK"),
                 f => f is ScheduleTemplates && Result(f) == Resources.Succeeded && Close(f));
 

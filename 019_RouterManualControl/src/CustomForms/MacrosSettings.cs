@@ -33,6 +33,7 @@ namespace RouterManualControl.CustomForms
             toolStrip.Items.Add(new ToolStripButton(null, Resources.edit_mp, EditButton_Click) { Name = "EditMacrosButton" });
             toolStrip.Items.Add(new ToolStripButton(null, Resources.delete_mp, RemoveButton_Click) { Name = "RemoveMacrosButton" });
 
+            macrosGrid.Name = "MacrosGrid";
             macrosGrid.Location = new Point(0, 28);
             macrosGrid.Size = new Size(400, 266);
             macrosGrid.Anchor = AnchorStyles.Top | AnchorStyles.Bottom | AnchorStyles.Left | AnchorStyles.Right;
@@ -46,7 +47,7 @@ namespace RouterManualControl.CustomForms
             macrosGrid.Columns.Add(new DataGridViewTextBoxColumn { DataPropertyName = "State", HeaderText = "", Width = 80 });
             macrosGrid.DoubleClick += EditButton_Click;
 
-            Button close = new Button { Text = "OK", DialogResult = DialogResult.Cancel, Location = new Point(313, 300), Size = new Size(75, 23), Anchor = AnchorStyles.Bottom | AnchorStyles.Right };
+            Button close = new Button { Name = "CloseButton", Text = "OK", DialogResult = DialogResult.Cancel, Location = new Point(313, 300), Size = new Size(75, 23), Anchor = AnchorStyles.Bottom | AnchorStyles.Right };
             Controls.AddRange(new Control[] { toolStrip, macrosGrid, close });
             CancelButton = close;
 
