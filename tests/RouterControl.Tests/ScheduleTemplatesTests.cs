@@ -251,7 +251,7 @@ namespace RouterControl.Tests
             string shown = earlier.ToLongTimeString();
 
             Script(() => Click(window, "TemplatesMenuItem"),
-                f => f is ScheduleTemplates && Schedule(f).Rows.Count == 1 && TypeTime(f, "25:00:00"),
+                f => f is ScheduleTemplates && Schedule(f).Rows.Count == 1 && TypeTime(f, earlier.AddDays(1).ToString()),
                 f => Answer(f, Resources.BadScheduleElemTime, "OK"),
                 f => f is ScheduleTemplates && (string)Schedule(f).Rows[0].Cells[0].Value == shown && TypeTime(f, later.ToLongTimeString()),
                 f => f is ScheduleTemplates && (string)Schedule(f).Rows[0].Cells[0].Value == later.ToLongTimeString()
