@@ -81,10 +81,10 @@ namespace ManCam.Tests
         }
 
         /// <summary>
-        /// The signal detector's status of a microphone with signal, as it sends it: a "channel"
-        /// node a detector.
+        /// The signal detector's status of a microphone with signal (or without), as it sends it:
+        /// a "channel" node a detector.
         /// </summary>
-        public static void MicrophoneActive(string detector_id)
+        public static void MicrophoneActive(string detector_id, bool signal = true)
         {
             var evt = EventManager.CreateDigiEvent();
             evt.Type = "status";
@@ -92,7 +92,7 @@ namespace ManCam.Tests
             evt.Receiver = "VisualRadioPlugin";
             var channel = evt.CreateNode("channel", "");
             channel.SetValue("id", detector_id);
-            channel.SetValue("status", true);
+            channel.SetValue("status", signal);
             EventManager.FireEvent(evt);
         }
 
@@ -107,6 +107,49 @@ namespace ManCam.Tests
                 Thread.Sleep(10);
             }
             return true;
+        }
+
+        public static T Find<T>(Control parent, string name) where T : Control
+        {
+            return (T)parent.Controls.Find(name, true).Single();
+        }
+
+        /// <summary>
+        /// An item of a tool strip or of a control's context menu, by name.
+        /// </summary>
+        public static ToolStripItem Item(ToolStrip strip, string name)
+        {
+            return strip.Items.Find(name, true).Single();
+        }
+
+        /// <summary>
+        /// Runs the click while the user works the modal dialog it opens and closes it with the
+        /// button named (its accept button when none is).
+        /// </summary>
+        public static void Dialog<T>(Action click, Action<T> fill, string ok_button = null) where T : Form
+        {
+            bool done = false;
+            var end = DateTime.Now.AddSeconds(10);
+            using (var timer = new System.Windows.Forms.Timer { Interval = 50 })
+            {
+                timer.Tick += (s, e) =>
+                {
+                    var dialog = Application.OpenForms.OfType<T>().LastOrDefault(f => f.Visible);
+                    // Another window in its place (a message box) is closed, so the test fails
+                    // instead of waiting for ever.
+                    if (dialog == null && !done && DateTime.Now > end)
+                        Application.OpenForms.Cast<Form>().Last().Close();
+                    if (dialog == null || done)
+                        return;
+                    done = true;
+                    fill(dialog);
+                    var ok = ok_button == null ? (Button)dialog.AcceptButton : Find<Button>(dialog, ok_button);
+                    dialog.BeginInvoke(new Action(ok.PerformClick));
+                };
+                timer.Start();
+                click();
+            }
+            Assert.True(done);
         }
 
         public static T Field<T>(object obj, string name)

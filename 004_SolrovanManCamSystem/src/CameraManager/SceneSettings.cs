@@ -3,25 +3,31 @@ using System.Collections.Generic;
 using System.Linq;
 using System.Windows.Forms;
 using Solrovan.AirSchedule;
+using Solrovan.ManCamSystem.CmnForms;
 using Solrovan.ManCamSystem.Objects;
+using Solrovan.ManCamSystem.Properties;
 
 namespace Solrovan.ManCamSystem.CameraManager
 {
     /// <summary>
     /// Edits a scene in place on OK: its name (refused while another scene has it), description,
     /// the schedule whose video devices it maps, and per video device the source type, the
-    /// physical device, the detector and the priority; plus the caption action.
+    /// physical device, the detector and the priority, the camera's presets with the default one
+    /// and its caption text; plus the caption action.
     /// </summary>
     public class SceneSettings : Form
     {
         private readonly SceneManagerSettings settings;
         private readonly ISceneItem scene;
-        private readonly TextBox nameBox = new TextBox { Dock = DockStyle.Fill };
+        private readonly TextBox nameBox = new TextBox { Name = "NameTextBox", Dock = DockStyle.Fill };
         private readonly TextBox descriptionBox = new TextBox { Dock = DockStyle.Fill };
         private readonly ComboBox scheduleBox = new ComboBox { Dock = DockStyle.Fill, DropDownStyle = ComboBoxStyle.DropDownList };
         private readonly TextBox titrationActionBox = new TextBox { Dock = DockStyle.Fill };
-        private readonly DataGridView mapsGrid = new DataGridView { Dock = DockStyle.Fill, AllowUserToAddRows = false, AllowUserToDeleteRows = false, RowHeadersVisible = false, AutoSizeColumnsMode = DataGridViewAutoSizeColumnsMode.Fill };
+        private readonly DataGridView mapsGrid = new DataGridView { Name = "MapsGridView", Dock = DockStyle.Fill, AllowUserToAddRows = false, AllowUserToDeleteRows = false, RowHeadersVisible = false, AutoSizeColumnsMode = DataGridViewAutoSizeColumnsMode.Fill };
+        private readonly Button presetsButton = new Button { Name = "PresetsButton", Text = "Camera presets...", AutoSize = true };
+        private readonly Button captionButton = new Button { Name = "CaptionButton", Text = "Caption text...", AutoSize = true };
         private readonly List<IScheduleFolder> folders = new List<IScheduleFolder>();
+        private readonly List<TitrationItem> titrationItems;
         private List<DeviceMap> maps;
 
         public event SceneNameExists OnSceneNameExists;
@@ -42,12 +48,19 @@ namespace Solrovan.ManCamSystem.CameraManager
             for (int i = 0; i < 4; i++)
                 table.RowStyles.Add(new RowStyle(SizeType.AutoSize));
             table.RowStyles.Add(new RowStyle(SizeType.Percent, 100));
+            table.RowStyles.Add(new RowStyle(SizeType.AutoSize));
             AddRow(table, 0, "Name", nameBox);
             AddRow(table, 1, "Description", descriptionBox);
             AddRow(table, 2, "Schedule", scheduleBox);
             AddRow(table, 3, "Caption action", titrationActionBox);
             table.Controls.Add(mapsGrid, 0, 4);
             table.SetColumnSpan(mapsGrid, 2);
+            var rowButtons = new FlowLayoutPanel { Dock = DockStyle.Fill, AutoSize = true };
+            rowButtons.Controls.AddRange(new Control[] { presetsButton, captionButton });
+            table.Controls.Add(rowButtons, 0, 5);
+            table.SetColumnSpan(rowButtons, 2);
+            presetsButton.Click += OnPresets;
+            captionButton.Click += OnCaption;
 
             var okButton = new Button { Text = "OK" };
             okButton.Click += OnOk;
@@ -68,6 +81,7 @@ namespace Solrovan.ManCamSystem.CameraManager
             nameBox.Text = scene.Name;
             descriptionBox.Text = scene.Description;
             titrationActionBox.Text = scene.ViewLogicParam.TitrationAction;
+            titrationItems = scene.TitrationItems.Select(t => new TitrationItem { DeviceId = t.DeviceId, CaptionItems = new List<string>(t.CaptionItems) }).ToList();
 
             try
             {
@@ -143,6 +157,60 @@ namespace Solrovan.ManCamSystem.CameraManager
             return choices.Any(c => c.Id == id) ? id : string.Empty;
         }
 
+        private DeviceMap CurrentMap()
+        {
+            return mapsGrid.CurrentRow == null ? null : maps[mapsGrid.CurrentRow.Index];
+        }
+
+        /// <summary>
+        /// The presets of the current row's camera and its default one, among the presets of the
+        /// camera-control module; without it there are none, which is said as the preset editor
+        /// says it.
+        /// </summary>
+        private void OnPresets(object sender, EventArgs e)
+        {
+            var map = CurrentMap();
+            if (map == null)
+                return;
+            if (settings.DevicePresets.Count == 0)
+            {
+                MessageBox.Show(Resources.Str_ConnectionBroken, Resources.Str_Error, MessageBoxButtons.OK, MessageBoxIcon.Error);
+                return;
+            }
+
+            var available = settings.DevicePresets.Select(p => (ICustomItem)new DevicePresetProxyDynamic(p)).ToList();
+            using (var dlg = new ItemSelectedWithDefaultDlg(available, map.CameraPresets, true, map.DefaultCameraPreset))
+            {
+                if (map.VirtualDevice != null)
+                    dlg.Title = map.VirtualDevice.Name;
+                if (dlg.ShowDialog(this) != DialogResult.OK)
+                    return;
+                map.CameraPresets = dlg.SelectedItems;
+                map.DefaultCameraPreset = dlg.DefaultItem;
+            }
+        }
+
+        /// <summary>
+        /// The caption text of the current row's camera, its items split by ';' as a caption
+        /// sends them; an empty text removes it.
+        /// </summary>
+        private void OnCaption(object sender, EventArgs e)
+        {
+            var map = CurrentMap();
+            if (map == null || map.VirtualDevice == null)
+                return;
+
+            var item = titrationItems.Find(t => t.DeviceId == map.VirtualDevice.Id);
+            using (var form = new EditStringItemForm(item == null ? string.Empty : item.ToString()) { LabelText = map.VirtualDevice.Name })
+            {
+                if (form.ShowDialog(this) != DialogResult.OK)
+                    return;
+                titrationItems.Remove(item);
+                if (form.StringValue.Length > 0)
+                    titrationItems.Add(new TitrationItem { DeviceId = map.VirtualDevice.Id, CaptionItems = form.StringValue.Split(';').ToList() });
+            }
+        }
+
         private void OnOk(object sender, EventArgs e)
         {
             string oldName = scene.Name;
@@ -169,13 +237,20 @@ namespace Solrovan.ManCamSystem.CameraManager
                 string physId = Convert.ToString(row.Cells[2].Value);
                 map.PhysDevice = settings.PhysDeviceManager.PhysDevices.Find(d => d.Id == physId);
 
+                // The row shows the first detector; the others stay.
                 string detectorId = Convert.ToString(row.Cells[3].Value);
-                map.DeviceDetectors.Clear();
-                var detector = settings.DetectorManager.Detectors.Find(d => d.Id == detectorId);
-                if (detector != null)
-                    map.DeviceDetectors.Add(detector);
+                var shown = map.DeviceDetectors.FirstOrDefault();
+                if (Known(3, shown == null ? string.Empty : shown.Id) != detectorId)
+                {
+                    if (shown != null)
+                        map.DeviceDetectors.RemoveAt(0);
+                    var detector = settings.DetectorManager.Detectors.Find(d => d.Id == detectorId);
+                    if (detector != null)
+                        map.DeviceDetectors.Insert(0, detector);
+                }
             }
             scene.DeviceMapItems = maps;
+            scene.TitrationItems = titrationItems.FindAll(t => maps.Exists(m => m.VirtualDevice != null && m.VirtualDevice.Id == t.DeviceId));
             DialogResult = DialogResult.OK;
         }
     }

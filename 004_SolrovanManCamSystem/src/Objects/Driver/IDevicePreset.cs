@@ -14,6 +14,10 @@ namespace Solrovan.ManCamSystem.Objects.Driver
     }
 
     [DataContract(Namespace = "solrovan.ru/camera_device_preset")]
+    [KnownType(typeof(PrecissionControllerPreset))]
+    [KnownType(typeof(ViscaPreset))]
+    [KnownType(typeof(Panasonic.PanasonicPreset))]
+    [KnownType(typeof(ViscaJvc.ViscaJvcPreset))]
     public abstract class IDevicePreset
     {
         [DataMember]
