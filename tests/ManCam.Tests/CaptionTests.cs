@@ -1,3 +1,8 @@
+using System.Linq;
+using System.Reflection;
+using System.Windows.Forms;
+using Solrovan.ManCamSystem.CaptionManager;
+using Solrovan.ManCamSystem.Objects;
 using Xunit;
 
 namespace ManCam.Tests
@@ -8,6 +13,80 @@ namespace ManCam.Tests
     /// </summary>
     public class CaptionTests
     {
+        private static void Start(ManCamHost host, TcpPeer orad, TcpPeer magicSoftCommands, TcpPeer magicSoftReplies)
+        {
+            host.Start("[Captions] Solrovan.ManCamSystem.CaptionManager.CaptionManagerPlugin, SolrovanManCamSystem",
+                "device Orad OradDriverManagerPlugin", "device MagicSoft MagicSoftManagerDriverPlugin",
+                "[Orad] Solrovan.ManCamSystem.Driver.OradDriverPlugin, SolrovanManCamSystem",
+                "ip 127.0.0.1", "port " + orad.Port, "titrationmoduleaddr CaptionManagerPlugin",
+                "[MagicSoft] Solrovan.ManCamSystem.Driver.MagicSoftCGPlugin, SolrovanManCamSystem",
+                "ip 127.0.0.1", "inpport " + magicSoftCommands.Port, "outport " + magicSoftReplies.Port, "titrationmoduleaddr CaptionManagerPlugin");
+        }
+
+        /// <summary>
+        /// The player's progress as it notifies it: a music element (ELEM_TYPE 3) of a block of
+        /// the schedule folder Studio, playing.
+        /// </summary>
+        private static void PlayerPlaysMusic()
+        {
+            var evt = Solrovan.Events.EventManager.CreateDigiEvent();
+            evt.Type = "NOTIFY";
+            evt.Sender = "NotifyPlayer";
+            evt.Receiver = "CaptionManagerPlugin";
+            var progress = evt.CreateNode("PROGRESS", "");
+            progress.SetValue("ELEMS", 1);
+            var elem = progress.CreateNode("ELEM_0", "");
+            elem.SetValue("ID", 1);
+            elem.SetValue("BLK_FILE_NAME", "Studio\\2030-01-01\\0001.blk");
+            elem.SetValue("ELEM_TYPE", 3);
+            elem.SetValue("NAME", "First song");
+            elem.SetValue("POS_S10", 100);
+            Solrovan.Events.EventManager.FireEvent(evt);
+        }
+
+        [Fact]
+        public void MusicThePlayerStartsPlaysItsRulesCaption()
+        {
+            using (var host = new ManCamHost())
+            {
+                var orad = host.Peer(new TcpPeer());
+                Start(host, orad, host.Peer(new TcpPeer()), host.Peer(new TcpPeer()));
+                // The sample's rule for music: LowerThird, on Orad, 5 s before the element ends
+                // (at once: the element's length is not known).
+                PlayerPlaysMusic();
+                Assert.True(orad.WaitFor("\r\n"));
+                Assert.Contains("<Name>CtrlPlay</Name>", orad.Received);
+            }
+        }
+
+        [Fact]
+        public void CaptionActionDroppedOnARuleIsPlayedByIt()
+        {
+            using (var host = new ManCamHost())
+            {
+                var magicSoftCommands = host.Peer(new TcpPeer());
+                Start(host, host.Peer(new TcpPeer()), magicSoftCommands, host.Peer(new TcpPeer()));
+                var window = host.Show<CaptionManagerPlugin>();
+                var actions = ManCamHost.Find<ListView>(window, "ActionsListView");
+                Assert.Equal(new[] { "LowerThird Orad Text=%text_0%", "NameStrap MagicSoft Name=%text_0%", "Clip Skylark Video=%text_0%" },
+                    actions.Items.Cast<ListViewItem>().Select(i => string.Join(" ", i.SubItems.Cast<ListViewItem.ListViewSubItem>().Select(s => s.Text))));
+                var rules = ManCamHost.Find<DataGridView>(window, "sequenceDataGridView");
+                rules.ClearSelection();
+                rules.Rows[0].Selected = true;
+
+                // As the drag of NameStrap from the list ends on the rule's actions.
+                var ruleActions = ManCamHost.Find<DataGridView>(window, "actionsDataGridView");
+                var drop = new DragEventArgs(new DataObject(actions.Items[1].Tag), 0, 0, 0, DragDropEffects.Move, DragDropEffects.Move);
+                typeof(Control).GetMethod("OnDragDrop", BindingFlags.Instance | BindingFlags.NonPublic).Invoke(ruleActions, new object[] { drop });
+                Assert.Equal(2, ruleActions.Rows.Count);
+
+                // The dropped action plays 5 s after LowerThird (its offset from the element's end,
+                // 0 s, less LowerThird's -5 s).
+                PlayerPlaysMusic();
+                Assert.True(ManCamHost.PumpUntil(() => magicSoftCommands.Received.Contains("*PROJECT_PLAY*Lower\r\n"), 10000));
+            }
+        }
+
         [Fact]
         public void CaptionActionReachesOradMagicSoftAndSkylarkInTheirFormats()
         {

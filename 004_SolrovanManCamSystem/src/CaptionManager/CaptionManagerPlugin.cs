@@ -1,4 +1,5 @@
 using System;
+using System.Linq;
 using System.Windows.Forms;
 using Solrovan.ManCamSystem.Objects;
 using Solrovan.Plugins;
@@ -10,7 +11,7 @@ namespace Solrovan.ManCamSystem.CaptionManager
     /// <summary>
     /// The captions plug-in: runs the caption manager (bus end point "CaptionManagerPlugin") over
     /// its caption settings, kept in the host, once the config is read, and shows the sequence
-    /// rules for editing. Config lines "device &lt;device name&gt; &lt;module name&gt;" name the CG
+    /// rules for editing beside the caption actions, which are dragged from there onto a rule. Config lines "device &lt;device name&gt; &lt;module name&gt;" name the CG
     /// driver module that plays the actions of each device.
     /// </summary>
     public class CaptionManagerPlugin : UserControl, IBasePlugin, IWindowPlugin, IConfigMember, IConfigPart
@@ -31,7 +32,19 @@ namespace Solrovan.ManCamSystem.CaptionManager
             Settings.SetSitePersist((IPluginSitePersist)environment);
             Settings.Load();
 
+            var actions = new ListView { Name = "ActionsListView", Dock = DockStyle.Right, Width = 330, View = View.Details, FullRowSelect = true };
+            actions.Columns.Add("Caption action", 110);
+            actions.Columns.Add("Device", 80);
+            actions.Columns.Add("Text", 130);
+            foreach (var action in Settings.ActionManager.Actions)
+            {
+                var text = string.Join("; ", action.SimpleActions.SelectMany(a => a.Params).Select(p => p.Key + "=" + p.Value));
+                actions.Items.Add(new ListViewItem(new[] { action.Name, action.DeviceName, text }) { Tag = action });
+            }
+            actions.ItemDrag += (s, e) => actions.DoDragDrop(((ListViewItem)e.Item).Tag, DragDropEffects.Move);
+
             Controls.Add(new SequenceSettingsDlg(Settings) { Dock = DockStyle.Fill });
+            Controls.Add(actions);
         }
 
         public void Shutdown()
