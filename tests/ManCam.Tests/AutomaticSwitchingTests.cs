@@ -1,5 +1,7 @@
 using System;
 using System.Linq;
+using Solrovan.AirSchedule;
+using Solrovan.Events;
 using Xunit;
 
 namespace ManCam.Tests
@@ -33,6 +35,42 @@ namespace ManCam.Tests
                 Assert.Contains("input=Host", vmix.Next("CutDirect"));
                 // The scene's ChangeToActiveMic is 1000 ms.
                 Assert.True(DateTime.Now - spoke >= TimeSpan.FromMilliseconds(900));
+            }
+        }
+
+        [Fact]
+        public void VideoThePlayerPlaysSwitchesToTheCameraOfItsDetector()
+        {
+            using (var host = new ManCamHost())
+            {
+                // The player's detector (its module's address), on the guest camera beside the
+                // guest microphone.
+                var root = "User\\SceneManagerSettings\\";
+                host.Host.Settings.SetValue(root + "DetectorList\\DetectorsCount", 3);
+                host.Host.Settings.SetValue(root + "DetectorList\\Detector_2\\Id", "det-player");
+                host.Host.Settings.SetValue(root + "DetectorList\\Detector_2\\Name", "Player");
+                host.Host.Settings.SetValue(root + "DetectorList\\Detector_2\\DetectorId", "NotifyPlayer");
+                host.Host.Settings.SetValue(root + "DetectorList\\Detector_2\\DetectorType", 1);
+                host.Host.Settings.SetValue(root + "Rule_0\\DeviceMap_1\\DetectorsCount", "2");
+                host.Host.Settings.SetValue(root + "Rule_0\\DeviceMap_1\\Detector_1\\DetectorId", "det-player");
+                var vmix = Start(host, "1");
+                Assert.Contains("input=Wideshot", vmix.Next("CutDirect"));
+
+                // The player notifies its progress in the studio clip (mancam/Studio/2030-01-01.txt).
+                var block = ScheduleManager.GetScheduleFolder("Studio").OpenSchedule(new DateTime(2030, 1, 1)).Blocks.Cast<IScheduleBlock>().First();
+                var evt = EventManager.CreateDigiEvent();
+                evt.Type = "NOTIFY";
+                evt.Sender = "NotifyPlayer";
+                evt.Receiver = "VisualRadioPlugin";
+                var progress = evt.CreateNode("PROGRESS", "");
+                progress.SetValue("ELEMS", 1);
+                var elem = progress.CreateNode("ELEM_0", "");
+                elem.SetValue("ID", 2);
+                elem.SetValue("BLK_FILE_NAME", block.FileName);
+                elem.SetValue("NAME", "Studio clip");
+                elem.SetValue("POS_S10", 100);
+                EventManager.FireEvent(evt);
+                Assert.Contains("input=Guest1", vmix.Next("CutDirect"));
             }
         }
 

@@ -1,8 +1,12 @@
+using System;
+using System.Collections.Concurrent;
+using System.Collections.Generic;
 using System.Linq;
 using System.Windows.Forms;
-using Solrovan.Actions;
+using Solrovan;
+using Solrovan.Events;
+using Solrovan.Plugins;
 using Solrovan.ManCamSystem.CameraManager;
-using Solrovan.ManCamSystem.Objects;
 using Solrovan.ManCamSystem.RemoteControl;
 using Xunit;
 
@@ -14,6 +18,23 @@ namespace ManCam.Tests
     /// </summary>
     public class RemotePanelTests
     {
+        /// <summary>
+        /// A caption manager's command to the camera manager to change its mode.
+        /// </summary>
+        private static void CaptionCommandsMode(string mode)
+        {
+            var evt = EventManager.CreateDigiEvent();
+            evt.Type = "status";
+            evt.Sender = "CaptionManagerPlugin";
+            evt.Receiver = "VisualRadioPlugin";
+            var action = evt.CreateNode("simple_action", "");
+            action.SetValue("cmd", "ChangeMode");
+            var param = action.CreateNode("param", "");
+            param.SetValue("id", "Mode");
+            param.SetValue("value", mode);
+            EventManager.FireEvent(evt);
+        }
+
         [Fact]
         public void ModeHotKeysReachTheCameraManager()
         {
@@ -26,22 +47,42 @@ namespace ManCam.Tests
                 var scenes = host.Show<SceneManagerPlugin>();
                 var panel = host.Plugin<RemoteControlPlugin>();
                 // The panel shows the active scene's cameras once the camera manager told it.
-                Assert.True(ManCamHost.PumpUntil(() => ManCamHost.Field<GroupBox>(panel, "ControlButtonsPanel").Controls.Count == 3));
-                var camera = ManCamHost.Field<object>(ManCamHost.Field<CameraManager>(scenes, "CamManager"), "SwitchLogic");
-                var state = (UsingCamera)camera.GetType().GetProperty("CurrentCamera").GetValue(camera);
-                var label = ManCamHost.Field<ToolStripStatusLabel>(scenes, "ModeTypeLabel");
+                Assert.True(ManCamHost.PumpUntil(() => ManCamHost.Find<GroupBox>(panel, "ControlButtonsPanel").Controls.Count == 3));
+                var label = ManCamHost.Item(ManCamHost.Find<StatusStrip>(scenes, "statusStrip1"), "ModeTypeLabel");
                 var keys = host.Host.Actions["MainHotKeys"];
-                System.Action<string> press = uid => keys.Single(a => a.Info.UID == uid).Do(null, null);
+                Action<string> press = uid => keys.Single(a => a.Info.UID == uid).Do(null, null);
 
                 press("ManualMode");
                 Assert.True(ManCamHost.PumpUntil(() => label.Text == "Manual mode"));
-                Assert.False(state.AutomaticMode);
                 press("AutomaticMode");
                 Assert.True(ManCamHost.PumpUntil(() => label.Text == "Automatic mode"));
+
+                // The camera manager obeys the caption manager only in remote mode, and tells the
+                // panel its mode (1: automatic) on each change from the panel or when asked.
+                var states = new BlockingCollection<IEvent>();
+                var watcher = new DelegateEventReceiver(e => { states.Add(e); return null; }, "ModeWatcher");
+                watcher.Subscribe("status", "RemoteManagerPlugin", "VisualRadioPlugin", null);
+                Func<string[]> twoModes = () =>
+                {
+                    var modes = new List<string>();
+                    IEvent state;
+                    Assert.True(ManCamHost.PumpUntil(() =>
+                    {
+                        while (modes.Count < 2 && states.TryTake(out state))
+                            modes.Add(Convert.ToString(state.GetValue("mode")));
+                        return modes.Count == 2;
+                    }));
+                    return modes.ToArray();
+                };
                 press("RemoteOff");
-                Assert.True(ManCamHost.PumpUntil(() => !state.RemoteMode));
+                CaptionCommandsMode("manual");
+                ManCamHost.Fire("get_status", "RemoteManagerPlugin", "VisualRadioPlugin");
+                Assert.Equal(new[] { "1", "1" }, twoModes());
                 press("RemoteOn");
-                Assert.True(ManCamHost.PumpUntil(() => state.RemoteMode));
+                CaptionCommandsMode("manual");
+                Assert.Equal(new[] { "1", "0" }, twoModes());
+                Assert.True(ManCamHost.PumpUntil(() => label.Text == "Manual mode"));
+                watcher.Disconnect();
             }
         }
     }

@@ -1,3 +1,4 @@
+using System;
 using System.Linq;
 using System.Windows.Forms;
 using Solrovan.ManCamSystem.CameraManager;
@@ -10,6 +11,17 @@ namespace ManCam.Tests
     /// </summary>
     public class SceneManagerTests
     {
+        private static string[] Names(DataGridView grid)
+        {
+            return grid.Rows.Cast<DataGridViewRow>().Select(r => (string)r.Cells["SceneName"].Value).ToArray();
+        }
+
+        private static void Select(DataGridView grid, int row)
+        {
+            grid.ClearSelection();
+            grid.Rows[row].Selected = true;
+        }
+
         [Fact]
         public void WindowShowsTheScenesAndAnActivatedSceneIsCutToOnVmix()
         {
@@ -23,16 +35,48 @@ namespace ManCam.Tests
                     "[VMix] Solrovan.ManCamSystem.Driver.VMixDriverPlugin, SolrovanManCamSystem",
                     "ip 127.0.0.1", "port " + vmix.Port, "cameracontrolmoduleaddr VisualRadioPlugin", "titrationmoduleaddr VisualRadioPlugin");
                 var window = host.Show<SceneManagerPlugin>();
-                var grid = ManCamHost.Field<DataGridView>(window, "ScenesDataGridView");
-                Assert.Equal(new[] { "Talk", "Wide only" }, grid.Rows.Cast<DataGridViewRow>().Select(r => (string)r.Cells["SceneName"].Value));
+                var grid = ManCamHost.Find<DataGridView>(window, "ScenesDataGridView");
+                Assert.Equal(new[] { "Talk", "Wide only" }, Names(grid));
 
-                grid.ClearSelection();
-                grid.Rows[0].Selected = true;
-                ManCamHost.Field<ToolStripMenuItem>(window, "ActivateToolStripMenuItem").PerformClick();
+                Select(grid, 0);
+                ManCamHost.Item(grid.ContextMenuStrip, "ActivateToolStripMenuItem").PerformClick();
 
                 Assert.Equal(true, grid.Rows[0].Cells["Active"].Value);
                 // The wide shot is the scene's view before anyone speaks.
                 Assert.StartsWith("GET /api/?function=CutDirect&input=Wideshot", vmix.Next("CutDirect"));
+            }
+        }
+
+        [Fact]
+        public void SceneIsAddedEditedAndDeletedInTheWindow()
+        {
+            using (var host = new ManCamHost())
+            {
+                host.Start("[SceneManager] Solrovan.ManCamSystem.CameraManager.SceneManagerPlugin, SolrovanManCamSystem", "automaticmode 1");
+                var window = host.Show<SceneManagerPlugin>();
+                var grid = ManCamHost.Find<DataGridView>(window, "ScenesDataGridView");
+                var strip = ManCamHost.Find<ToolStrip>(window, "PresetsEditToolStrip");
+                Action<string, string> dialog = (button, name) => ManCamHost.Dialog<SceneSettings>(ManCamHost.Item(strip, button).PerformClick,
+                    scene => ManCamHost.Find<TextBox>(scene, "NameTextBox").Text = name);
+
+                dialog("AddPresetButton", "Interview");
+                Assert.Equal(new[] { "Talk", "Wide only", "Interview" }, Names(grid));
+                Select(grid, 2);
+                dialog("EditPresetButton", "Interview 2");
+                Assert.Equal(new[] { "Talk", "Wide only", "Interview 2" }, Names(grid));
+
+                Select(grid, 1);
+                using (var timer = new Timer { Interval = 50 })
+                {
+                    // The confirmation the window asks for.
+                    timer.Tick += (s, e) => Application.OpenForms.Cast<Form>().LastOrDefault(f => f.GetType().Name == "MessageBoxForm")?
+                        .Controls.OfType<Button>().Single(b => b.Text == "OK").PerformClick();
+                    timer.Start();
+                    ManCamHost.Item(strip, "DeletePresetButton").PerformClick();
+                }
+                Assert.Equal(new[] { "Talk", "Interview 2" }, Names(grid));
+                host.Host.Shutdown();
+                Assert.Equal("Interview 2", host.Host.Settings.GetValue("User\\SceneManagerSettings\\Rule_1\\Name"));
             }
         }
     }

@@ -925,18 +925,19 @@ namespace Solrovan.ManCamSystem.CameraManager
                     return currentElement;
                 }
             }
-            // The block path is expected to look like folder\date\file. The parent directory name
-            // is parsed as the schedule date and the folder above it selects the schedule. For
-            // example, "D:\Sched\2020-01-05\b1.blk" gives the date 2020-01-05 and the folder
-            // "D:\Sched".
-            int dateBegIndex = retVal.blkFileName.LastIndexOf('\\');
+            // The block path is expected to look like folder\date\file (or folder/date/file, as
+            // the host names it under Mono). The parent directory name is parsed as the schedule
+            // date and the folder above it selects the schedule. For example,
+            // "D:\Sched\2020-01-05\b1.blk" gives the date 2020-01-05 and the folder "D:\Sched".
+            char[] separators = { '\\', '/' };
+            int dateBegIndex = retVal.blkFileName.LastIndexOfAny(separators);
             if (dateBegIndex == -1)
             {
                 DebugLog.DoDbgLog("ManCamSystem", EventEndPointName, "ExtractPlayerData. Bad blkFileName", EVT_LOG_TYPE.EVT_INFO_WARNING);
                 return retVal;
             }
             string tmpFileName = retVal.blkFileName.Substring(0, dateBegIndex);
-            dateBegIndex = tmpFileName.LastIndexOf('\\');
+            dateBegIndex = tmpFileName.LastIndexOfAny(separators);
             if (dateBegIndex == -1)
             {
                 DebugLog.DoDbgLog("ManCamSystem", EventEndPointName, "ExtractPlayerData. Bad dateBegIndex.", EVT_LOG_TYPE.EVT_INFO_WARNING);
