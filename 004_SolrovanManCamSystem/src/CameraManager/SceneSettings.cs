@@ -157,6 +157,16 @@ namespace Solrovan.ManCamSystem.CameraManager
             return choices.Any(c => c.Id == id) ? id : string.Empty;
         }
 
+        /// <summary>
+        /// The item a cell holds: by its id, or by its name, which is what a cell picked from its
+        /// list holds under Mono.
+        /// </summary>
+        private static ICustomItem Chosen(List<ICustomItem> items, object value)
+        {
+            string text = Convert.ToString(value);
+            return items.Find(i => i.Id == text) ?? items.Find(i => !string.IsNullOrEmpty(text) && i.Name == text);
+        }
+
         private DeviceMap CurrentMap()
         {
             return mapsGrid.CurrentRow == null ? null : maps[mapsGrid.CurrentRow.Index];
@@ -213,6 +223,8 @@ namespace Solrovan.ManCamSystem.CameraManager
 
         private void OnOk(object sender, EventArgs e)
         {
+            // A cell still being edited (a device picked in its list) keeps its value.
+            mapsGrid.EndEdit();
             string oldName = scene.Name;
             scene.Name = nameBox.Text.Trim();
             if (string.IsNullOrEmpty(scene.Name) || (OnSceneNameExists != null && OnSceneNameExists(scene)))
@@ -234,17 +246,15 @@ namespace Solrovan.ManCamSystem.CameraManager
                 map.SourceType = (VideoSourceType)row.Cells[1].Value;
                 map.Priority = (DetectorPriority)row.Cells[4].Value;
 
-                string physId = Convert.ToString(row.Cells[2].Value);
-                map.PhysDevice = settings.PhysDeviceManager.PhysDevices.Find(d => d.Id == physId);
+                map.PhysDevice = Chosen(settings.PhysDeviceManager.PhysDevices, row.Cells[2].Value);
 
                 // The row shows the first detector; the others stay.
-                string detectorId = Convert.ToString(row.Cells[3].Value);
+                var detector = Chosen(settings.DetectorManager.Detectors, row.Cells[3].Value);
                 var shown = map.DeviceDetectors.FirstOrDefault();
-                if (Known(3, shown == null ? string.Empty : shown.Id) != detectorId)
+                if (Known(3, shown == null ? string.Empty : shown.Id) != (detector == null ? string.Empty : detector.Id))
                 {
                     if (shown != null)
                         map.DeviceDetectors.RemoveAt(0);
-                    var detector = settings.DetectorManager.Detectors.Find(d => d.Id == detectorId);
                     if (detector != null)
                         map.DeviceDetectors.Insert(0, detector);
                 }
