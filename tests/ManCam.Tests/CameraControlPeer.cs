@@ -50,12 +50,12 @@ namespace ManCam.Tests
         }
 
         /// <summary>
-        /// The next preset recalled; null when none is within 5 s.
+        /// The next preset recalled; null when none is within 10 s.
         /// </summary>
         public string NextRecalled()
         {
             string id = null;
-            ManCamHost.PumpUntil(() => Recalled.TryTake(out id));
+            ManCamHost.PumpUntil(() => Recalled.TryTake(out id), 10000);
             return id;
         }
 

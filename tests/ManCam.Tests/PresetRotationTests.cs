@@ -26,7 +26,7 @@ namespace ManCam.Tests
                     "ip 127.0.0.1", "port " + vmix.Port, "cameracontrolmoduleaddr VisualRadioPlugin", "titrationmoduleaddr VisualRadioPlugin");
                 Assert.Contains("input=Wideshot", vmix.Next("CutDirect"));
                 // The scene manager has joined the service.
-                Assert.True(ManCamHost.PumpUntil(() => peer.ListsServed == 1));
+                Assert.True(ManCamHost.PumpUntil(() => peer.ListsServed == 1, 20000));
 
                 ManCamHost.MicrophoneActive("guest_mic");
                 Assert.Contains("input=Guest1", vmix.Next("CutDirect"));

@@ -58,7 +58,8 @@ namespace ManCam.Tests
                 {
                     peer.SetAddressIn(host);
                     var window = StartScenes(host);
-                    Assert.True(ManCamHost.PumpUntil(() => peer.ListsServed == 1));
+                    // The first net.tcp connection under Mono takes seconds.
+                    Assert.True(ManCamHost.PumpUntil(() => peer.ListsServed == 1, 20000));
                     EditScene(window, 0, scene => Presets(scene, (list, defaults) =>
                     {
                         list.SetItemChecked(0, true);
@@ -77,7 +78,7 @@ namespace ManCam.Tests
                     host.Host.Settings.LoadFromXmlStr(saved);
                     peer.SetAddressIn(host);
                     var window = StartScenes(host);
-                    Assert.True(ManCamHost.PumpUntil(() => peer.ListsServed == 2));
+                    Assert.True(ManCamHost.PumpUntil(() => peer.ListsServed == 2, 20000));
                     string[] chosen = null;
                     string fallback = null;
                     EditScene(window, 0, scene => Presets(scene, (list, defaults) =>
@@ -89,6 +90,39 @@ namespace ManCam.Tests
                     Assert.Equal("Host wide", fallback);
                     Assert.Equal("p2", peer.NextRecalled());
                 }
+            }
+        }
+
+        [Fact]
+        public void SwitcherDevicePickedForACameraIsWhatTheSwitchGoesTo()
+        {
+            using (var host = new ManCamHost())
+            {
+                Func<string, string> answer = r => "<?xml version=\"1.0\"?><methodResponse><params><param><value><int>0</int></value></param></params></methodResponse>";
+                var skylark = host.Peer(new HttpPeer(answer));
+                var layer1 = host.Peer(new HttpPeer(answer));
+                var layer2 = host.Peer(new HttpPeer(answer));
+                // Skylark's layers, as Settings > Switcher devices... receives them.
+                var root = "User\\SceneManagerSettings\\";
+                host.Host.Settings.SetValue(root + "CameraControlPlugin", "SkylarkManagerDriverPlugin");
+                host.Host.Settings.SetValue(root + "PhysDeviceList\\DevicesCount", 2);
+                host.Host.Settings.SetValue(root + "PhysDeviceList\\PhysDevice_0\\Id", layer1.Port.ToString());
+                host.Host.Settings.SetValue(root + "PhysDeviceList\\PhysDevice_0\\Name", "Camera 1");
+                host.Host.Settings.SetValue(root + "PhysDeviceList\\PhysDevice_1\\Id", layer2.Port.ToString());
+                host.Host.Settings.SetValue(root + "PhysDeviceList\\PhysDevice_1\\Name", "Camera 2");
+                var window = StartScenes(host, "[Skylark] Solrovan.ManCamSystem.Driver.SkylarkDriverPlugin, SolrovanManCamSystem",
+                    "ip 127.0.0.1", "port " + skylark.Port, "layers " + layer1.Port + "," + layer2.Port,
+                    "titrationmoduleaddr CaptionManagerPlugin", "cameracontrolmoduleaddr VisualRadioPlugin");
+
+                // The wide shot's physical device picked in its list.
+                EditScene(window, 2, scene =>
+                {
+                    var maps = ManCamHost.Find<DataGridView>(scene, "MapsGridView");
+                    maps.CurrentCell = maps.Rows[2].Cells[2];
+                    Assert.True(maps.BeginEdit(true));
+                    ((ComboBox)maps.EditingControl).SelectedIndex = 2;
+                });
+                Assert.StartsWith("POST /RPC2 <methodCall><methodName>start</methodName>", layer2.Next("start"));
             }
         }
 
