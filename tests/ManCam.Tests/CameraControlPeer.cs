@@ -34,6 +34,18 @@ namespace ManCam.Tests
             _host = new ServiceHost(this, new Uri(Address));
             _host.AddServiceEndpoint(typeof(IDeviceDriver), new NetTcpBinding(SecurityMode.None), "");
             _host.Open();
+
+            // One list is served here first: the first one under Mono takes seconds to cross the
+            // wire, and a test waits for the scene manager's only by its call.
+            var factory = new DuplexChannelFactory<IDeviceDriver>(new InstanceContext(new Silent()), new NetTcpBinding(SecurityMode.None));
+            factory.CreateChannel(new EndpointAddress(Address)).GetAllDevicePresets();
+            factory.Abort();
+            ListsServed = 0;
+        }
+
+        private class Silent : IDeviceDriverCallback
+        {
+            public void Receive(DeviceCommand devCmd, DeviceCommandResult cmdResult) { }
         }
 
         /// <summary>

@@ -56,9 +56,12 @@ namespace ManCam.Tests
                 Assert.True(ManCamHost.PumpUntil(() => label.Text == "Manual mode"));
                 press("AutomaticMode");
                 Assert.True(ManCamHost.PumpUntil(() => label.Text == "Automatic mode"));
+                press("ManualMode");
+                Assert.True(ManCamHost.PumpUntil(() => label.Text == "Manual mode"));
 
                 // The camera manager obeys the caption manager only in remote mode, and tells the
-                // panel its mode (1: automatic) on each change from the panel or when asked.
+                // panel its mode (1: automatic) on each change from the panel or when asked (in
+                // manual mode, where it switches nothing on its own).
                 var states = new BlockingCollection<IEvent>();
                 var watcher = new DelegateEventReceiver(e => { states.Add(e); return null; }, "ModeWatcher");
                 watcher.Subscribe("status", "RemoteManagerPlugin", "VisualRadioPlugin", null);
@@ -75,13 +78,13 @@ namespace ManCam.Tests
                     return modes.ToArray();
                 };
                 press("RemoteOff");
-                CaptionCommandsMode("manual");
+                CaptionCommandsMode("auto");
                 ManCamHost.Fire("get_status", "RemoteManagerPlugin", "VisualRadioPlugin");
-                Assert.Equal(new[] { "1", "1" }, twoModes());
+                Assert.Equal(new[] { "0", "0" }, twoModes());
                 press("RemoteOn");
-                CaptionCommandsMode("manual");
-                Assert.Equal(new[] { "1", "0" }, twoModes());
-                Assert.True(ManCamHost.PumpUntil(() => label.Text == "Manual mode"));
+                CaptionCommandsMode("auto");
+                Assert.Equal(new[] { "0", "1" }, twoModes());
+                Assert.True(ManCamHost.PumpUntil(() => label.Text == "Automatic mode"));
                 watcher.Disconnect();
             }
         }
