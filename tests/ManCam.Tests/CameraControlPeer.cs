@@ -36,10 +36,13 @@ namespace ManCam.Tests
             _host.Open();
 
             // One list is served here first: the first one under Mono takes seconds to cross the
-            // wire, and a test waits for the scene manager's only by its call.
+            // wire, and a test waits for the scene manager's only by its call. Its session is closed,
+            // not aborted: under load, the session opened after an aborted one was seen to wait for good.
             var factory = new DuplexChannelFactory<IDeviceDriver>(new InstanceContext(new Silent()), new NetTcpBinding(SecurityMode.None));
-            factory.CreateChannel(new EndpointAddress(Address)).GetAllDevicePresets();
-            factory.Abort();
+            var channel = factory.CreateChannel(new EndpointAddress(Address));
+            channel.GetAllDevicePresets();
+            ((IClientChannel)channel).Close();
+            factory.Close();
             ListsServed = 0;
         }
 
