@@ -27,23 +27,35 @@ namespace ManCam.Tests
         public CameraControlPeer(params IDevicePreset[] presets)
         {
             _presets = presets;
+            // One list is served first, by a host of its own: the first one under Mono takes seconds
+            // to cross the wire, and a test waits for the scene manager's only by its call. The
+            // service's host gets no aborted session: under load, the session opened after one was
+            // seen to wait for good.
+            var warmUp = Open(FreeAddress());
+            var factory = new DuplexChannelFactory<IDeviceDriver>(new InstanceContext(new Silent()), new NetTcpBinding(SecurityMode.None));
+            factory.CreateChannel(new EndpointAddress(warmUp.BaseAddresses[0])).GetAllDevicePresets();
+            factory.Abort();
+            warmUp.Abort();
+            Address = FreeAddress();
+            _host = Open(Address);
+            ListsServed = 0;
+        }
+
+        private static string FreeAddress()
+        {
             var free = new TcpListener(IPAddress.Loopback, 0);
             free.Start();
-            Address = "net.tcp://127.0.0.1:" + ((IPEndPoint)free.LocalEndpoint).Port + "/DeviceDriverService";
+            var address = "net.tcp://127.0.0.1:" + ((IPEndPoint)free.LocalEndpoint).Port + "/DeviceDriverService";
             free.Stop();
-            _host = new ServiceHost(this, new Uri(Address));
-            _host.AddServiceEndpoint(typeof(IDeviceDriver), new NetTcpBinding(SecurityMode.None), "");
-            _host.Open();
+            return address;
+        }
 
-            // One list is served here first: the first one under Mono takes seconds to cross the
-            // wire, and a test waits for the scene manager's only by its call. Its session is closed,
-            // not aborted: under load, the session opened after an aborted one was seen to wait for good.
-            var factory = new DuplexChannelFactory<IDeviceDriver>(new InstanceContext(new Silent()), new NetTcpBinding(SecurityMode.None));
-            var channel = factory.CreateChannel(new EndpointAddress(Address));
-            channel.GetAllDevicePresets();
-            ((IClientChannel)channel).Close();
-            factory.Close();
-            ListsServed = 0;
+        private ServiceHost Open(string address)
+        {
+            var host = new ServiceHost(this, new Uri(address));
+            host.AddServiceEndpoint(typeof(IDeviceDriver), new NetTcpBinding(SecurityMode.None), "");
+            host.Open();
+            return host;
         }
 
         private class Silent : IDeviceDriverCallback
