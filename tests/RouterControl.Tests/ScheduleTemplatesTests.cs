@@ -55,14 +55,16 @@ namespace RouterControl.Tests
 
         /// <summary>
         /// The manual control window, with the template "Morning" routing REC from Mic 2 at this
-        /// time from now.
+        /// time from now (and PGM from Mic 2 at the other time, if given).
         /// </summary>
-        private RouterManualControlPlugin ShowWithTemplate(TimeSpan fromNow, out DateTime time)
+        private RouterManualControlPlugin ShowWithTemplate(TimeSpan fromNow, out DateTime time, TimeSpan? otherFromNow = null)
         {
             var window = ShowManual();
             time = DateTime.Now.Add(fromNow);
             var template = new ScheduleTemplate { Id = "T1", UserName = "Morning", IsActive = true, State = ItemState.Creating };
             template.Actions.Add(new CommutationAction { Id = "A1", StartTime = time.TimeOfDay, OutputPin = new MatrixPin { Id = "OUT2" }, InputPin = new MatrixPin { Id = "IN2" }, Action = MixAction.Connect });
+            if (otherFromNow.HasValue)
+                template.Actions.Add(new CommutationAction { Id = "A2", StartTime = DateTime.Now.Add(otherFromNow.Value).TimeOfDay, OutputPin = new MatrixPin { Id = "OUT1" }, InputPin = new MatrixPin { Id = "IN2" }, Action = MixAction.Connect });
             using (var save = new AsyncRequestForm(_router.Matrix1.TemplateManager, AsyncEventType.SaveData, template))
                 Assert.Equal(DialogResult.OK, save.ShowDialog());
             return window;
@@ -262,6 +264,42 @@ namespace RouterControl.Tests
             Assert.Equal(later, new DateTime(Converter.FromFileTimeTicksToTicks(Convert.ToInt64(modifier.GetValue("StartTime")))));
             Assert.Equal("IN2", _router.Matrix1.FindPin("OUT2", InputType.Output).MatrixMixId);
             Assert.True(DateTime.Now >= later);
+        }
+
+        [Fact]
+        public void ScheduleUpdateWhileATimeIsTypedSendsNothingAndTheRowStaysCurrent()
+        {
+            DateTime later;
+            var window = ShowWithTemplate(TimeSpan.FromMinutes(10), out later, TimeSpan.FromSeconds(3));
+            DataGridView grid = null;
+
+            // The user types "10:3" into the later action's time; the other action runs meanwhile,
+            // and the matrix sends the day's schedule again.
+            Script(() => Click(window, "TemplatesMenuItem"),
+                f =>
+                {
+                    if (!(f is ScheduleTemplates) || Schedule(f).Rows.Count != 2 || (string)Schedule(f).Rows[0].Cells[3].Value != Resources.Waiting)
+                        return false;
+                    grid = Schedule(f);
+                    grid.CurrentCell = grid.Rows[1].Cells[0];
+                    grid.BeginEdit(true);
+                    grid.EditingControl.Text = "10:3";
+                    return true;
+                },
+                f => _router.Matrix1.ScheduleManager.Items.Collections().OfType<ScheduleItem>().Any(i => i.ExecResult == ExecResult.Succeeded),
+                f =>
+                {
+                    Assert.True(grid.IsCurrentCellInEditMode);
+                    Assert.Equal(1, grid.CurrentCell.RowIndex);
+                    grid.EditingControl.Text = "10:30:00";
+                    grid.EndEdit();
+                    return true;
+                },
+                f => f is ScheduleTemplates && Close(f));
+
+            var modifier = _router.Next("create_schedule_modifier").Cast<IValueContainer>().Single();
+            Assert.Equal("A1", modifier.GetValue("TemplateActionId"));
+            Assert.Equal(later.Date.AddHours(10.5), new DateTime(Converter.FromFileTimeTicksToTicks(Convert.ToInt64(modifier.GetValue("StartTime")))));
         }
 
         private static string Result(Form form)

@@ -23,6 +23,7 @@ namespace RouterManualControl.CustomForms
         private readonly DataGridView templatesGrid = new DataGridView();
         private readonly DataGridView scheduleGrid = new DataGridView();
         private readonly DateTimePicker dayPicker = new DateTimePicker();
+        private bool reloadWhenEdited;
 
         public ScheduleTemplates(UserControl parent, IMatrixControl matrix)
         {
@@ -172,8 +173,15 @@ namespace RouterManualControl.CustomForms
                 BeginInvoke(new Action(() => MessageBox.Show(this, Resources.ScheduleLoadWarning, Resources.Warning, MessageBoxButtons.OK, MessageBoxIcon.Warning)));
         }
 
+        /// <summary>
+        /// While a time is being typed the schedule is shown again only once its cell is left; the
+        /// chosen action stays the current row.
+        /// </summary>
         private void UpdateSchedule()
         {
+            if (reloadWhenEdited = scheduleGrid.IsCurrentCellInEditMode)
+                return;
+            ScheduleItem current = SelectedScheduleItem();
             scheduleGrid.Rows.Clear();
             foreach (ScheduleItem item in matrixCtrl.ScheduleManager.Items.Collections().OfType<ScheduleItem>().OrderBy(x => x.StartTime))
             {
@@ -182,6 +190,8 @@ namespace RouterManualControl.CustomForms
                 int index = scheduleGrid.Rows.Add(item.StartTime.ToLongTimeString(), item.UserName,
                     item.Action == null ? "" : ActionText(matrixCtrl, item.Action), result);
                 scheduleGrid.Rows[index].Tag = item;
+                if (current != null && current.Id == item.Id)
+                    scheduleGrid.CurrentCell = scheduleGrid.Rows[index].Cells[0];
             }
         }
 
@@ -325,6 +335,8 @@ namespace RouterManualControl.CustomForms
         /// </summary>
         private void ScheduleGrid_CellEndEdit(object sender, DataGridViewCellEventArgs e)
         {
+            if (reloadWhenEdited)
+                BeginInvoke(new Action(UpdateSchedule));
             DataGridViewCell cell = scheduleGrid.Rows[e.RowIndex].Cells[e.ColumnIndex];
             ScheduleItem item = (ScheduleItem)scheduleGrid.Rows[e.RowIndex].Tag;
             if (Convert.ToString(cell.Value) == item.StartTime.ToLongTimeString())
