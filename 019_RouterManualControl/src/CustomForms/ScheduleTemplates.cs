@@ -33,7 +33,7 @@ namespace RouterManualControl.CustomForms
             StartPosition = FormStartPosition.CenterParent;
             ShowInTaskbar = false;
             MinimizeBox = false;
-            ClientSize = new Size(560, 480);
+            ClientSize = new Size(680, 480);
 
             ToolStrip toolStrip = new ToolStrip();
             toolStrip.Items.Add(new ToolStripButton("Add", Resources.add_mp, AddButton_Click) { Name = "AddTemplateButton" });
@@ -61,7 +61,7 @@ namespace RouterManualControl.CustomForms
                 scheduleGrid.Columns[i].ReadOnly = true;
             scheduleGrid.CellEndEdit += ScheduleGrid_CellEndEdit;
 
-            Button close = new Button { Name = "CloseButton", Text = "OK", DialogResult = DialogResult.Cancel, Location = new Point(473, 450), Size = new Size(75, 23), Anchor = AnchorStyles.Bottom | AnchorStyles.Right };
+            Button close = new Button { Name = "CloseButton", Text = "OK", DialogResult = DialogResult.Cancel, Location = new Point(593, 450), Size = new Size(75, 23), Anchor = AnchorStyles.Bottom | AnchorStyles.Right };
             Controls.AddRange(new Control[] { toolStrip, templatesGrid, scheduleGrid, close });
             CancelButton = close;
 
@@ -74,7 +74,7 @@ namespace RouterManualControl.CustomForms
         private static void SetupGrid(DataGridView grid, Point location, int height, params string[] columns)
         {
             grid.Location = location;
-            grid.Size = new Size(560, height);
+            grid.Size = new Size(680, height);
             grid.Anchor = AnchorStyles.Top | AnchorStyles.Bottom | AnchorStyles.Left | AnchorStyles.Right;
             grid.AllowUserToAddRows = false;
             grid.AllowUserToDeleteRows = false;

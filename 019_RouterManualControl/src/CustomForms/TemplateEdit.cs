@@ -42,32 +42,32 @@ namespace RouterManualControl.CustomForms
             StartPosition = FormStartPosition.CenterParent;
             ShowInTaskbar = false;
             MinimizeBox = false;
-            ClientSize = new Size(460, 400);
+            ClientSize = new Size(540, 464);
 
             nameBox.Name = "NameBox";
-            nameBox.Location = new Point(12, 12);
-            nameBox.Size = new Size(436, 20);
+            nameBox.Location = new Point(12, 28);
+            nameBox.Size = new Size(516, 20);
             nameBox.Text = item.UserName;
 
             startDatePicker.Name = "StartDatePicker";
-            startDatePicker.Location = new Point(12, 42);
+            startDatePicker.Location = new Point(12, 74);
             startDatePicker.Size = new Size(140, 20);
             startDatePicker.Format = DateTimePickerFormat.Short;
             startDatePicker.Value = item.StartDate;
             typeBox.Name = "TypeBox";
-            typeBox.Location = new Point(160, 42);
+            typeBox.Location = new Point(160, 74);
             typeBox.Size = new Size(140, 21);
             typeBox.DropDownStyle = ComboBoxStyle.DropDownList;
             typeBox.Items.AddRange(new object[] { Resources.BaseTemplateType, Resources.MergedTemplateType });
             typeBox.SelectedIndex = (int)item.TemplateType;
             activeBox.Name = "ActiveBox";
-            activeBox.Location = new Point(310, 42);
+            activeBox.Location = new Point(310, 74);
             activeBox.Text = "Active";
             activeBox.Checked = item.IsActive;
 
             // No end date while its box is unchecked; no week day checked: every day.
             endDatePicker.Name = "EndDatePicker";
-            endDatePicker.Location = new Point(12, 72);
+            endDatePicker.Location = new Point(12, 120);
             endDatePicker.Size = new Size(140, 20);
             endDatePicker.Format = DateTimePickerFormat.Short;
             endDatePicker.ShowCheckBox = true;
@@ -78,22 +78,22 @@ namespace RouterManualControl.CustomForms
                 DayType day = (DayType)(1 << i);
                 weekDayBoxes.Add(new CheckBox
                 {
-                    Name = day.ToString(), Tag = day, Location = new Point(160 + i * 41, 72), Size = new Size(41, 20),
+                    Name = day.ToString(), Tag = day, Location = new Point(160 + i * 52, 120), Size = new Size(52, 20),
                     Text = CultureInfo.CurrentCulture.DateTimeFormat.AbbreviatedDayNames[(i + 1) % 7],
                     Checked = (item.ActiveWeekDays & day) != 0,
                 });
             }
 
             timePicker.Name = "TimePicker";
-            timePicker.Location = new Point(12, 104);
+            timePicker.Location = new Point(12, 166);
             timePicker.Size = new Size(90, 20);
             timePicker.Format = DateTimePickerFormat.Time;
             timePicker.ShowUpDown = true;
             timePicker.Value = DateTime.Today;
             outputBox.Name = "OutputBox";
-            outputBox.Location = new Point(108, 104);
+            outputBox.Location = new Point(108, 166);
             inputBox.Name = "InputBox";
-            inputBox.Location = new Point(204, 104);
+            inputBox.Location = new Point(204, 166);
             foreach (ComboBox box in new[] { outputBox, inputBox })
             {
                 box.Size = new Size(90, 21);
@@ -103,26 +103,28 @@ namespace RouterManualControl.CustomForms
             outputBox.Items.AddRange(matrix.GetOutputPins().ToArray());
             inputBox.Items.AddRange(matrix.GetInputPins().ToArray());
 
-            Button routing = new Button { Name = "AddRoutingButton", Text = Resources.Commutation, Location = new Point(300, 103), Size = new Size(70, 23) };
+            Button routing = new Button { Name = "AddRoutingButton", Text = Resources.Commutation, Location = new Point(300, 165), Size = new Size(70, 23) };
             routing.Click += AddRoutingButton_Click;
-            Button preset = new Button { Name = "AddPresetButton", Text = Resources.Preset, Location = new Point(300, 132), Size = new Size(70, 23) };
+            Button preset = new Button { Name = "AddPresetButton", Text = Resources.Preset, Location = new Point(300, 194), Size = new Size(70, 23) };
             preset.Click += AddPresetButton_Click;
-            Button macro = new Button { Name = "AddMacroButton", Text = Resources.Macro, Location = new Point(376, 132), Size = new Size(72, 23) };
+            Button macro = new Button { Name = "AddMacroButton", Text = Resources.Macro, Location = new Point(376, 194), Size = new Size(72, 23) };
             macro.Click += AddMacroButton_Click;
-            Button remove = new Button { Name = "RemoveActionButton", Text = "-", Location = new Point(376, 103), Size = new Size(72, 23) };
+            Button remove = new Button { Name = "RemoveActionButton", Text = "-", Location = new Point(376, 165), Size = new Size(72, 23) };
             remove.Click += RemoveActionButton_Click;
 
             actionsList.Name = "ActionsList";
-            actionsList.Location = new Point(12, 162);
-            actionsList.Size = new Size(436, 196);
+            actionsList.Location = new Point(12, 224);
+            actionsList.Size = new Size(516, 196);
             actionsList.Anchor = AnchorStyles.Top | AnchorStyles.Bottom | AnchorStyles.Left | AnchorStyles.Right;
 
-            Button apply = new Button { Name = "OKButton", Text = "OK", Location = new Point(292, 367), Size = new Size(75, 23), Anchor = AnchorStyles.Bottom | AnchorStyles.Right };
+            Button apply = new Button { Name = "OKButton", Text = "OK", Location = new Point(372, 431), Size = new Size(75, 23), Anchor = AnchorStyles.Bottom | AnchorStyles.Right };
             apply.Click += ApplyButton_Click;
-            Button cancel = new Button { Name = "CancelBtn", Text = "Cancel", DialogResult = DialogResult.Cancel, Location = new Point(373, 367), Size = new Size(75, 23), Anchor = AnchorStyles.Bottom | AnchorStyles.Right };
+            Button cancel = new Button { Name = "CancelBtn", Text = "Cancel", DialogResult = DialogResult.Cancel, Location = new Point(453, 431), Size = new Size(75, 23), Anchor = AnchorStyles.Bottom | AnchorStyles.Right };
             Controls.AddRange(new Control[] { nameBox, startDatePicker, typeBox, activeBox, endDatePicker });
             Controls.AddRange(weekDayBoxes.ToArray());
             Controls.AddRange(new Control[] { timePicker, outputBox, inputBox, routing, preset, macro, remove, actionsList, apply, cancel });
+            foreach (KeyValuePair<string, Control> caption in new Dictionary<string, Control> { { "Name", nameBox }, { "Start date", startDatePicker }, { "Type", typeBox }, { "End date", endDatePicker }, { "Time", timePicker }, { "Output", outputBox }, { "Input", inputBox } })
+                Controls.Add(new Label { Text = caption.Key, Location = new Point(caption.Value.Left, caption.Value.Top - 17), AutoSize = true });
             AcceptButton = apply;
             CancelButton = cancel;
 
