@@ -7,6 +7,7 @@ using RouterManualControl.CommonForms;
 using RouterManualControl.CustomForms;
 using RouterManualControl.Properties;
 using Solrovan;
+using Solrovan.Plugins;
 using Xunit;
 using static RouterControl.Tests.RouterFixture;
 
@@ -136,6 +137,7 @@ namespace RouterControl.Tests
         [Fact]
         public void TemplateEditedInItsWindowIsSentAsAnUpdateAndCancelLeavesItAsItWas()
         {
+            _router.Host.Settings.SetValue("Machine\\RouterControlSettings\\Timeout", 1);
             DateTime time;
             var window = ShowWithTemplate(TimeSpan.FromHours(1), out time);
 
@@ -147,14 +149,6 @@ namespace RouterControl.Tests
                     Templates(f).Rows[0].Selected = true;
                     return Press(f, "EditTemplateButton");
                 },
-                f =>
-                {
-                    if (!(f is TemplateEdit))
-                        return false;
-                    Find<TextBox>(f, "NameBox").Text = "Cancelled";
-                    return Press(f, "CancelBtn");
-                },
-                f => f is ScheduleTemplates && (string)Templates(f).Rows[0].Cells[0].Value == "Morning" && Press(f, "EditTemplateButton"),
                 f =>
                 {
                     if (!(f is TemplateEdit))
@@ -173,14 +167,43 @@ namespace RouterControl.Tests
                     Press(f, "AddRoutingButton");
                     return Press(f, "OKButton");
                 },
-                f => f is ScheduleTemplates && (string)Templates(f).Rows[0].Cells[0].Value == "Evening" && Close(f));
+                f =>
+                {
+                    if (!(f is ScheduleTemplates) || (string)Templates(f).Rows[0].Cells[0].Value != "Evening")
+                        return false;
+                    var action = (CommutationAction)((ScheduleTemplate)Templates(f).Rows[0].Tag).Actions.Single();
+                    Assert.Equal("OUT1", action.OutputPin.Id);
+                    Assert.Equal("IN2", action.InputPin.Id);
+                    // The matrix stops answering: the next change is not saved, and Cancel leaves the
+                    // window's template as it was.
+                    _router.Host.Plugins.Select(p => p.Plugin).OfType<IBasePlugin>().Single(p => p.GetType().Name == "MatrixServerPlugin").Shutdown();
+                    return Press(f, "EditTemplateButton");
+                },
+                f =>
+                {
+                    if (!(f is TemplateEdit))
+                        return false;
+                    Find<CheckBox>(f, DayType.Monday.ToString()).Checked = true;
+                    Find<ComboBox>(f, "TypeBox").SelectedIndex = (int)TemplateType.Merged;
+                    Find<DateTimePicker>(f, "EndDatePicker").Checked = true;
+                    return Press(f, "OKButton");
+                },
+                f => Answer(f, string.Format(Resources.TimeoutWhen, Resources.ErrorWhenDataSaving), "OK"),
+                f => f is TemplateEdit && Press(f, "CancelBtn"),
+                f =>
+                {
+                    if (!(f is ScheduleTemplates))
+                        return false;
+                    var template = (ScheduleTemplate)Templates(f).Rows[0].Tag;
+                    Assert.Equal(DayType.None, template.ActiveWeekDays);
+                    Assert.Equal(TemplateType.Base, template.TemplateType);
+                    Assert.Null(template.EndDate);
+                    return Close(f);
+                });
 
             var updated = _router.Next("update_template").Cast<IValueContainer>().Single(n => n.ContainerName == "template");
             Assert.Equal("T1", updated.GetValue("Id"));
             Assert.Equal("Evening", updated.GetValue("UserName"));
-            var action = (CommutationAction)((ScheduleTemplate)_router.Matrix1.TemplateManager.Find("T1")).Actions.Single();
-            Assert.Equal("OUT1", action.OutputPin.Id);
-            Assert.Equal("IN2", action.InputPin.Id);
         }
 
         [Fact]
