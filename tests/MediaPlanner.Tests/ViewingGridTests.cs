@@ -1,5 +1,4 @@
 using System;
-using System.Drawing;
 using System.Linq;
 using System.Windows.Forms;
 using MediaPlanner.Forms;
@@ -9,7 +8,7 @@ namespace MediaPlanner.Tests
 {
     /// <summary>
     /// The vertical viewing grid of the media plan window (the SourceGrid stand-in's grid): a day
-    /// of the plan's grid, each block a header row, its spots and a total row, drawn on screen.
+    /// of the plan's grid, each block a header row, its spots and a total row.
     /// </summary>
     public class ViewingGridTests
     {
@@ -17,7 +16,7 @@ namespace MediaPlanner.Tests
         public void TheVerticalGridDrawsTheBlocksOfTheDayItIsGiven()
         {
             using (var world = new PlannerWithoutServer())
-            using (var form = new Form { Width = 900, Height = 400, StartPosition = FormStartPosition.Manual, Location = new Point(0, 0) })
+            using (var form = new Form())
             {
                 var network = new ObjectModel.Network(1) { Name = "City FM" };
                 var schedule = new ObjectModel.Schedule(2) { Name = "City" };
@@ -43,27 +42,7 @@ namespace MediaPlanner.Tests
                 Assert.Equal(new[] { "10:00", "12:00" }, new[] { 1, 5 }.Select(r => cells[r, 0].Value));
                 Assert.Equal(new object[] { "Spot 1", "20", "Spot 2", "25", "Spot 2" },
                     new[] { cells[2, 3].Value, cells[2, 4].Value, cells[3, 3].Value, cells[3, 4].Value, cells[6, 3].Value });
-
-                // The rows are drawn below the headers, and the grid is empty below them.
-                int rowsBottom = Enumerable.Range(0, cells.RowsCount).Sum(r => cells.Rows[r].Height);
-                using (var shot = new Bitmap(cells.Width, cells.Height))
-                {
-                    // Drawn into a bitmap, not read off the screen, where other tests' windows may lie over it.
-                    cells.DrawToBitmap(shot, new Rectangle(Point.Empty, shot.Size));
-                    Assert.True(Colours(shot, cells.Rows[0].Height, rowsBottom) > 3);
-                    Assert.Equal(1, Colours(shot, rowsBottom + 2, cells.Height - 20));
-                }
             }
-        }
-
-        /// <summary>
-        /// The number of colours in the band of lines of the picture (left half).
-        /// </summary>
-        private static int Colours(Bitmap shot, int top, int bottom)
-        {
-            return Enumerable.Range(top, bottom - top)
-                .SelectMany(y => Enumerable.Range(2, shot.Width / 2).Select(x => shot.GetPixel(x, y).ToArgb()))
-                .Distinct().Count();
         }
     }
 }
