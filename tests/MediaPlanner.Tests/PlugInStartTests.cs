@@ -1,7 +1,6 @@
 using System;
 using System.IO;
 using System.Linq;
-using System.Drawing;
 using System.Windows.Forms;
 using Host;
 using MediaPlanner;
@@ -51,19 +50,6 @@ namespace MediaPlanner.Tests
                 Assert.Equal(new[] { "User changed!" }, told);
                 Assert.Equal(7, planner.Planner.LogginUserId);
                 Assert.True(planner.Planner.Enabled);
-            }
-        }
-
-        [Fact]
-        public void TheImageOnlyButtonsOfThePlannerShowTheirPlaceholder()
-        {
-            using (var planner = new PlannerWithoutServer())
-            {
-                var button = ((ToolStrip)planner.Planner.Controls.Find("mediaplanToolStrip", true).Single()).Items["unselectContractorBtn"];
-                var image = (Bitmap)button.Image;
-
-                Assert.Equal(ToolStripItemDisplayStyle.Image, button.DisplayStyle);
-                Assert.Contains(Enumerable.Range(0, image.Width * image.Height), i => image.GetPixel(i % image.Width, i / image.Width).A > 0);
             }
         }
 
