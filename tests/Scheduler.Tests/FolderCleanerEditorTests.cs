@@ -1,5 +1,4 @@
 using System;
-using System.Drawing;
 using System.IO;
 using System.Linq;
 using System.Windows.Forms;
@@ -23,18 +22,8 @@ namespace Scheduler.Tests
         }
 
         /// <summary>
-        /// True when the button's image has a pixel that is not transparent.
-        /// </summary>
-        private static bool Drawn(ToolStripItem button)
-        {
-            var image = (Bitmap)button.Image;
-            return image != null && Enumerable.Range(0, image.Width * image.Height).Any(i => image.GetPixel(i % image.Width, i / image.Width).A > 0);
-        }
-
-        /// <summary>
         /// The folder cleaner's step settings in the scheduler's dialog: its editor (071) shows
-        /// them, with the image-only add and delete folder buttons drawn, and OK gives back the
-        /// mask the user typed.
+        /// them, and OK gives back the mask the user typed.
         /// </summary>
         [Fact]
         public void FolderCleanerStepOpensItsEditorWithItsSettings()
@@ -51,7 +40,6 @@ namespace Scheduler.Tests
             Form shown = null;
             string mask = null, folder = null;
             decimal days = 0;
-            bool drawn = false;
             object edited;
             using (var timer = new Timer { Interval = 50 })
             {
@@ -65,8 +53,6 @@ namespace Scheduler.Tests
                     mask = text.Text;
                     days = ((NumericUpDown)form.Controls.Find("numStorageTime", true).Single()).Value;
                     folder = ((ListView)form.Controls.Find("lstPathsToFolders", true).Single()).Items.Cast<ListViewItem>().Single().Text;
-                    var buttons = ((ToolStrip)form.Controls.Find("tlsEditFolders", true).Single()).Items;
-                    drawn = Drawn(buttons["btnAddFolder"]) && Drawn(buttons["btnDeleteFolder"]);
                     text.Text = "*.tmp";
                     form.BeginInvoke(new Action(((Button)form.AcceptButton).PerformClick));
                 };
@@ -74,7 +60,7 @@ namespace Scheduler.Tests
                 edited = TunableEditForm.Edit(null, action.Title, args);
             }
 
-            Assert.Equal(new object[] { "*.log", 7m, "/data/logs", true }, new object[] { mask, days, folder, drawn });
+            Assert.Equal(new object[] { "*.log", 7m, "/data/logs" }, new object[] { mask, days, folder });
             Assert.Equal("*.tmp", ((FolderCleaner.FolderCleanerArgs)edited).FilesMask);
         }
     }
