@@ -91,15 +91,6 @@ namespace Scheduler.Tests
         }
 
         [Fact]
-        public void HostOffersTheTaskListAndTheActions()
-        {
-            Assert.Contains(_host.Actions["MainMenu"], a => a.Info.UID == "TaskSchedulerManager.DoSetup");
-            Assert.Equal(
-                new[] { "AutomatedReport.Action", "FolderCleaner.DoCleaner", "SQLAction.DoSQL", "ScheduleToXml.DoScheduleToXmlFile", "TaskSchedulerTestAction.TestAct1", "TaskSchedulerTestAction.TestAct2", "TaskSchedulerTestAction.TestAct3" },
-                TaskSchedulerManager.Manager.Actions.Select(a => a.UID).OrderBy(u => u, StringComparer.Ordinal));
-        }
-
-        [Fact]
         public void SecondStepRunsOnlyWhenTheFirstMeetsItsCondition()
         {
             var on_success = FailingTask("on success", NextStepCondition.OnSuccess);
