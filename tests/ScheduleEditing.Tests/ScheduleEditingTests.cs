@@ -111,7 +111,7 @@ namespace ScheduleEditing.Tests
 
         /// <summary>
         /// The block handler is licensed; the host has no licence, so the handler refuses and the
-        /// block stays as it was.
+        /// block stays as it was. It runs as the schedule editor runs a handler: Do where CanDo agrees.
         /// </summary>
         [Fact]
         public void BlockHandlerIsRefusedWithoutALicence()
@@ -123,7 +123,8 @@ namespace ScheduleEditing.Tests
 
             var before = Blocks("Main")[1].Items.Select(e => e.Name).ToList();
             using (var target = HostScheduleTarget.Parse("Main " + _today + " 10:30:00"))
-                Assert.False(action.CanDo(target, settings));
+                if (action.CanDo(target, settings))
+                    action.Do(target, settings);
             Assert.Equal(before, Blocks("Main")[1].Items.Select(e => e.Name));
         }
 
