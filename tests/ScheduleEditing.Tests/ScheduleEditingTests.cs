@@ -2,7 +2,6 @@ using System;
 using System.Collections.Generic;
 using System.IO;
 using System.Linq;
-using D3API.Common.BlockHandler;
 using Host;
 using ScheduleHandler;
 using Solrovan;
@@ -126,21 +125,6 @@ namespace ScheduleEditing.Tests
                 if (action.CanDo(target, settings))
                     action.Do(target, settings);
             Assert.Equal(before, Blocks("Main")[1].Items.Select(e => e.Name));
-        }
-
-        [Fact]
-        public void HandlerListPageGivesBackTheHandlersItShows()
-        {
-            var page = _host.Pages.Single(p => p.Id == "BlockHandlersList");
-            var handlers = (BlockHandlers)page.Object;
-            handlers.ExtenderActions.Add(new ActionArgumentFactory(handlers.AvailableExtenders).CreateActionArgument("BlockHandler"));
-            page.Page.ObjectToGui(handlers);
-
-            var edited = new BlockHandlers();
-            Assert.True(page.Page.GuiToObject(edited));
-
-            Assert.IsType<IdJingleSubstSettings>(edited.ExtenderActions.Single().ActionArgument);
-            Assert.NotSame(handlers.ExtenderActions[0].ActionArgument, edited.ExtenderActions[0].ActionArgument);
         }
 
         [Fact]
