@@ -1,6 +1,6 @@
 using System;
-using System.Collections.Generic;
 using System.Linq;
+using MediaPlanner.Forms;
 using MediaPlanner.ObjectModel;
 using storm.controls.planningGrid;
 using Xunit;
@@ -30,50 +30,25 @@ namespace MediaPlanner.Tests
                 source.Phonograms[0].AddPrivateParam(schedule.Id, new PositionAttribute { ScheduleId = schedule.Id, Placement = TrailerPlacementMethod.FirstInBlock, SortPosition = 1 });
                 source.Phonograms[1].AddPrivateParam(schedule.Id, new PositionAttribute { ScheduleId = schedule.Id, Bonus = true, SortPosition = 2 });
                 var grid = world.NewGrid(network, schedule, source, PlannerWithoutServer.NewBlock(6, day.AddDays(1), 10, 60));
-                var view = world.NewView(grid, plan, new PlanSpots(plan));
+                // The plan's spots reach the view from the planner's own editor window of the plan.
+                using (var editor = new SimpleMediaplanEditor(world.Planner, plan, day, day.AddDays(1)))
+                {
+                    var view = world.NewView(grid, plan, editor);
 
-                GridBlocksBuffer.CopyCells(view, new[] { new CellLocationTwice(new CellLocation(0, 0), new CellLocation(0, 0)) });
-                Assert.True(GridBlocksBuffer.IsContainsSpots());
-                GridBlocksBuffer.PasteCells(view, new CellLocation(0, 1), GridBlocksXmlFormat.AppendType.Rewrite);
+                    GridBlocksBuffer.CopyCells(view, new[] { new CellLocationTwice(new CellLocation(0, 0), new CellLocation(0, 0)) });
+                    Assert.True(GridBlocksBuffer.IsContainsSpots());
+                    GridBlocksBuffer.PasteCells(view, new CellLocation(0, 1), GridBlocksXmlFormat.AppendType.Rewrite);
 
-                var pasted = view.GetBlock(1, 0).Phonograms.ToList();
-                Assert.Equal(new short[] { 1, 2 }, pasted.Select(x => x.Value.PlanNumber));
-                Assert.Same(first, pasted[0].Value);
-                Assert.All(pasted, x => Assert.Equal(1, x.Version));
-                Assert.Equal(TrailerPlacementMethod.FirstInBlock, pasted[0][schedule.Id].Placement);
-                Assert.Equal(false, pasted[0][schedule.Id].Bonus);
-                Assert.Equal(TrailerPlacementMethod.Unbound, pasted[1][schedule.Id].Placement);
-                Assert.Equal(true, pasted[1][schedule.Id].Bonus);
-                Assert.Equal(2, source.Phonograms.Count);
-            }
-        }
-
-        /// <summary>
-        /// The plan's spots by number, as the media plan window serves them to its grid (that
-        /// window needs SQL Server to open: its lock editor reads the user from the database).
-        /// </summary>
-        private class PlanSpots : IMediaPlanEditor
-        {
-            private readonly MediaPlan plan;
-
-            public PlanSpots(MediaPlan plan)
-            {
-                this.plan = plan;
-            }
-
-            public Phonogram GetPhonogram(int plan_number)
-            {
-                return plan.Phonograms.FirstOrDefault(x => x.PlanNumber == plan_number);
-            }
-
-            public decimal GetBlockPureCost(GridBlock block)
-            {
-                return 0;
-            }
-
-            public List<Phonogram> GetPhonograms()
-            {
-                return plan.Phonograms.ToList();
+                    var pasted = view.GetBlock(1, 0).Phonograms.ToList();
+                    Assert.Equal(new short[] { 1, 2 }, pasted.Select(x => x.Value.PlanNumber));
+                    Assert.Same(first, pasted[0].Value);
+                    Assert.All(pasted, x => Assert.Equal(1, x.Version));
+                    Assert.Equal(TrailerPlacementMethod.FirstInBlock, pasted[0][schedule.Id].Placement);
+                    Assert.Equal(false, pasted[0][schedule.Id].Bonus);
+                    Assert.Equal(TrailerPlacementMethod.Unbound, pasted[1][schedule.Id].Placement);
+                    Assert.Equal(true, pasted[1][schedule.Id].Bonus);
+                    Assert.Equal(2, source.Phonograms.Count);
+                }
             }
         }
     }
