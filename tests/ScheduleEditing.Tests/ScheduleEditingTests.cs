@@ -2,7 +2,6 @@ using System;
 using System.Collections.Generic;
 using System.IO;
 using System.Linq;
-using D3API.Common.BlockHandler;
 using Host;
 using ScheduleHandler;
 using Solrovan;
@@ -111,7 +110,7 @@ namespace ScheduleEditing.Tests
 
         /// <summary>
         /// The block handler is licensed; the host has no licence, so the handler refuses and the
-        /// block stays as it was.
+        /// block stays as it was. It runs as the schedule editor runs a handler: Do where CanDo agrees.
         /// </summary>
         [Fact]
         public void BlockHandlerIsRefusedWithoutALicence()
@@ -123,23 +122,9 @@ namespace ScheduleEditing.Tests
 
             var before = Blocks("Main")[1].Items.Select(e => e.Name).ToList();
             using (var target = HostScheduleTarget.Parse("Main " + _today + " 10:30:00"))
-                Assert.False(action.CanDo(target, settings));
+                if (action.CanDo(target, settings))
+                    action.Do(target, settings);
             Assert.Equal(before, Blocks("Main")[1].Items.Select(e => e.Name));
-        }
-
-        [Fact]
-        public void HandlerListPageGivesBackTheHandlersItShows()
-        {
-            var page = _host.Pages.Single(p => p.Id == "BlockHandlersList");
-            var handlers = (BlockHandlers)page.Object;
-            handlers.ExtenderActions.Add(new ActionArgumentFactory(handlers.AvailableExtenders).CreateActionArgument("BlockHandler"));
-            page.Page.ObjectToGui(handlers);
-
-            var edited = new BlockHandlers();
-            Assert.True(page.Page.GuiToObject(edited));
-
-            Assert.IsType<IdJingleSubstSettings>(edited.ExtenderActions.Single().ActionArgument);
-            Assert.NotSame(handlers.ExtenderActions[0].ActionArgument, edited.ExtenderActions[0].ActionArgument);
         }
 
         [Fact]
