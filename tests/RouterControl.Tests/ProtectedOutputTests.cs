@@ -58,11 +58,13 @@ namespace RouterControl.Tests
             Row(outputs, "REC").Selected = true;
             Answering(string.Format(Resources.SetBlocking, "REC"), "OK", () => RouterFixture.Click(window, "SetPinProtectedRightMenuItem"));
             _router.Next("set_pin_state");
-            // The window's row takes the protection once the matrix reports it.
+            // Once the matrix reports the protection, a right click on the row offers to lift it.
             Assert.True(RouterFixture.PumpUntil(() =>
             {
-                var view = Row(outputs, "REC").DataBoundItem;
-                return ((MatrixPin)view.GetType().GetMethod("GetPin").Invoke(view, null)).PinProtected;
+                var cell = outputs.GetRowDisplayRectangle(Row(outputs, "REC").Index, false);
+                typeof(Control).GetMethod("OnMouseDown", System.Reflection.BindingFlags.Instance | System.Reflection.BindingFlags.NonPublic)
+                    .Invoke(outputs, new object[] { new MouseEventArgs(MouseButtons.Right, 1, cell.X + cell.Width / 2, cell.Y + cell.Height / 2, 0) });
+                return RouterFixture.Item(window, "SetPinProtectedRightMenuItem").Text == Resources.Reset_PinProtected;
             }));
 
             inputs.ClearSelection();
