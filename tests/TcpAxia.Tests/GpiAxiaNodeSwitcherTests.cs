@@ -27,10 +27,15 @@ namespace TcpAxia.Tests
                 Assert.True(EventManager.FireEvent(evt));
                 Assert.Equal("DST 1 ADDR:\"239.192.0.13\"\n", node.ReadUntil("\n"));
 
-                node.Write("DST 1 ADDR:\"239.192.0.13\"\r\n");
+                // The node's reply may name the stream after its address.
+                node.Write("DST 1 ADDR:\"239.192.0.13\" NAME:\"Studio A\"\r\n");
                 var sw = du_man.Next("SWITCH_IND");
                 Assert.Equal(1, sw.GetValue("ON"));
                 Assert.Equal("STR_1", sw.GetValue("STR_ID"));
+
+                // A BEGIN ... END reply that arrives in one chunk: back on the main stream.
+                node.Write("BEGIN\r\nDST 1 ADDR:\"239.192.0.12\"\r\nEND\r\n");
+                Assert.Equal(0, du_man.Next("SWITCH_IND").GetValue("ON"));
             }
         }
 
