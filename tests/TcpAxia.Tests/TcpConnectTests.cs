@@ -88,11 +88,21 @@ namespace TcpAxia.Tests
                 var got = new BlockingCollection<string[]>();
                 client.ReceiveContainer += items => got.Add(items);
 
+                // A link without a terminator hands on the node's reply in one chunk ...
+                var evt = EventManager.CreateDigiEvent();
+                evt.Type = "ON_DATA_RECEIVE";
+                evt.Sender = "tcp1";
+                evt.SetValue("Data", Encoding.ASCII.GetBytes("BEGIN\r\nDST 2 ADDR:\"239.192.0.13\"\r\nEND\r\n"));
+                Assert.True(EventManager.FireEvent(evt));
+                Assert.True(got.TryTake(out var container, 10000));
+                Assert.Equal(new[] { "BEGIN", "DST 2 ADDR:\"239.192.0.13\"", "END" }, container);
+
+                // ... this one line by line.
                 Assert.True(client.CmdDST());
                 Assert.Equal("DST\r\n", f.Device.ReadUntil("\r\n"));
                 f.Device.Write("BEGIN\r\nDST 1 ADDR:\"239.192.0.12\"\r\nEND\r\n");
 
-                Assert.True(got.TryTake(out var container, 10000));
+                Assert.True(got.TryTake(out container, 10000));
                 Assert.Equal(new[] { "BEGIN", "DST 1 ADDR:\"239.192.0.12\"", "END" }, container);
             }
         }
