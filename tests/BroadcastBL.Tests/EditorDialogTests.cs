@@ -1,47 +1,23 @@
 using System;
 using System.Collections.Generic;
-using System.Linq;
+using BroadcastBL.DataModel.Caches;
+using BroadcastBL.DataModel.Contexts;
+using BroadcastBL.DataModel.ModelProviders;
 using BroadcastBL.Model;
-using BroadcastBL.Model.Managers;
 using BroadcastBL.Model.Models;
-using BroadcastBL.Model.Models.Days;
-using BroadcastBL.Model.Models.Positions;
 using BroadcastBL.UI.ViewModels.Dialogs.Broadcasts;
 using D23API.Base;
-using D23API.Broadcasts.Models;
+using Host;
+using MdbTasks.Tests;
 using Xunit;
 
 namespace BroadcastBL.Tests
 {
     public class EditorDialogTests
     {
-        /// <summary>The broadcast grid of one network with one broadcast; saves are recorded.</summary>
-        class Grid : IBroadcastModelManager
-        {
-            public readonly Broadcast News = new Broadcast(5) { Name = "News", NetworkId = 1 };
-            public List<IBroadcast> SavedBroadcasts;
-
-            public Dictionary<int, string> GetNetworks() => new Dictionary<int, string> { { 1, "Radio 1" } };
-            public IEnumerable<IBroadcast> GetBroadcasts(int? network_id, bool include_deleted = false) => new IBroadcast[] { News };
-            public IEnumerable<BroadcastTemplatePosition> GetTemplatePositions(int network_id) => new BroadcastTemplatePosition[0];
-            public bool UpdateBroadcasts(ICollection<IBroadcast> broadcasts) { SavedBroadcasts = broadcasts.ToList(); return true; }
-            public bool UpdateTemplatePositions(ICollection<BroadcastTemplatePosition> templates) => true;
-
-            public IBroadcast GetBroadcast(int broadcast_id) => throw new NotSupportedException();
-            public bool CheckBroadcastIsUsing(int broadcast_id) => throw new NotSupportedException();
-            public bool UpdateReleasePositions(IEnumerable<BroadcastReleasePosition> releases) => throw new NotSupportedException();
-            public IEnumerable<IBroadcastDay> GetBroadcastDays(int network_id, DateTime start_date, int day_count) => throw new NotSupportedException();
-            public IBroadcastDay SignDay(BroadcastUnsignedDay unsigned_day) => throw new NotSupportedException();
-            public IBroadcastDay UnsignDay(int network_id, DateTime date) => throw new NotSupportedException();
-            public List<IBroadcastPosition> GetBroadcastPositions(int network_id, IBroadcast broadcast, DateTime start_date, int day_count) => throw new NotSupportedException();
-            public void ClearCache() { }
-            public event EventHandler DataChanged { add { } remove { } }
-            public void FireDataChanged() { }
-        }
-
         /// <summary>
         /// The editor's OK as WpfUtils runs it (check, then write back), without the window that
-        /// it then closes (WPF does not run under Mono).
+        /// it then closes: WpfUtils' own OK reads that window, whose WPF type Mono can't load.
         /// </summary>
         class Editor : BroadcastExtendedEditorViewModel
         {
@@ -51,29 +27,58 @@ namespace BroadcastBL.Tests
         [Fact]
         public void OkIsRefusedForABlankNameAndSavesNewAndDeletedBroadcasts()
         {
-            var grid = new Grid();
-            grid.News.SetModelState(ModelStateEnum.Unchanged, true);
-            AppModel.Init(() => grid);
-            var editor = new Editor();
-            Assert.Same(grid.News, editor.SelectedBroadcast);
+            // The host's broadcast database (a TDS server of the test's own): one network and no
+            // broadcasts; a row that 085's manager writes gets id 5.
+            var batches = new List<string>();
+            TdsPeer.Result Answer(string sql)
+            {
+                lock (batches)
+                    batches.Add(sql);
+                var result = new TdsPeer.Result { Names = new string[0], Types = new Type[0] };
+                if (sql.Contains("FROM [dbo].[NETWORKS]"))
+                {
+                    result = new TdsPeer.Result { Names = new[] { "id", "name" }, Types = new[] { typeof(int), typeof(string) } };
+                    result.Rows.Add(new object[] { 1, "Radio 1" });
+                }
+                else if (sql.Contains("INSERT [dbo].[BROADCASTS]"))
+                {
+                    result = new TdsPeer.Result { Names = new[] { "id", "stamp" }, Types = new[] { typeof(int), typeof(byte[]) } };
+                    result.Rows.Add(new object[] { 5, new byte[8] });
+                }
+                else if (sql.Contains("UPDATE [dbo].[BROADCASTS]"))
+                {
+                    result = new TdsPeer.Result { Names = new[] { "stamp" }, Types = new[] { typeof(byte[]) } };
+                    result.Rows.Add(new object[] { new byte[8] });
+                }
+                return result;
+            }
+            using (var db = new TdsPeer(Answer))
+            using (var host = new PluginHost())
+            {
+                host.Start(new[] { "database BROADCASTBL \"Data Source=127.0.0.1," + db.Port + ";Initial Catalog=BROADCASTBL;User ID=t;Password=t;Pooling=false;Connect Timeout=5\"" });
+                // As 072's broadcast manager sets up the editor's model manager.
+                AppModel.Init(() => new BroadcastModelManager(BroadcastDbContextFactory.Build, new UniqueModelCache()));
+                var editor = new Editor();
 
-            editor.AddBroadcastCommand.Execute(null);
-            var added = (Broadcast)editor.SelectedBroadcast;
-            Assert.Equal("New broadcast", added.Name);
-            Assert.Equal(1, added.NetworkId);
-            added.Name = " ";
-            Assert.False(editor.Ok());
-            Assert.Null(grid.SavedBroadcasts);
+                editor.AddBroadcastCommand.Execute(null);
+                var added = (Broadcast)editor.SelectedBroadcast;
+                Assert.Equal(("New broadcast", 1), (added.Name, added.NetworkId));
+                added.Name = " ";
+                Assert.False(editor.Ok());
+                Assert.DoesNotContain(batches, sql => sql.Contains("INSERT"));
 
-            added.Name = "Morning show";
-            Assert.Equal(ModelStateEnum.Added, added.ModelState);
-            editor.SelectedBroadcast = grid.News;
-            editor.DeleteBroadcastCommand.Execute(null);
-            Assert.Equal(ModelStateEnum.Deleted, grid.News.ModelState);
-            Assert.Contains(grid.News, editor.Broadcasts);
+                added.Name = "Morning show";
+                Assert.True(editor.Ok());
+                Assert.Contains(batches, sql => sql.Contains("INSERT [dbo].[BROADCASTS]") && sql.Contains("Morning show"));
+                Assert.Equal((5, ModelStateEnum.Unchanged), (added.Id, added.ModelState));
 
-            Assert.True(editor.Ok());
-            Assert.Equal(new IBroadcast[] { grid.News, added }, grid.SavedBroadcasts);
+                // A stored broadcast that is deleted stays listed and is saved with its deleted flag.
+                editor.DeleteBroadcastCommand.Execute(null);
+                Assert.Contains(added, editor.Broadcasts);
+                Assert.True(editor.Ok());
+                Assert.Contains(batches, sql => sql.Contains("UPDATE [dbo].[BROADCASTS]"));
+                Assert.Equal((1, ModelStateEnum.Unchanged), (added.Deleted, added.ModelState));
+            }
         }
     }
 }
