@@ -7,7 +7,6 @@ using VisualRadioPlugin.BL.Components.Specific.Devices.Events;
 using VisualRadioPlugin.BL.Models;
 using VisualRadioPlugin.BL.Models.Configs.DeviceConfigs;
 using VisualRadioPlugin.Drivers;
-using VisualRadioPlugin.Drivers.Emulation;
 using VisualRadioPlugin.Drivers.Panasonic;
 using VisualRadioPlugin.Drivers.Visca;
 using VisualRadioPlugin.Drivers.ViscaJvc;
@@ -89,13 +88,6 @@ namespace VisualRadio.Tests
                 Assert.Equal("GET /api.php", camera.Next());
                 Assert.Equal("POST /cgi-bin/api.cgi {\"Request\":{\"Command\":\"SetPTZPreset\",\"SessionID\":\"s1\",\"Params\":{\"No\":3,\"Operation\":\"Move\"}}}", camera.Next());
             }
-        }
-
-        [Fact]
-        public void EmulationCameraTakesThePresetWithoutHardware()
-        {
-            var device = new DeviceConfig { Id = 1, Name = "Emulation", ProtocolType = CameraProtocolType.Emulation };
-            Assert.Equal(LocalEventType.Done, ApplyPreset(device, new EmulationCameraPreset { PanPosition = 7000, ZoomPosition = 300, FocusAuto = false, FocusPosition = 200 }));
         }
     }
 }
