@@ -69,6 +69,7 @@ namespace VisualRadio.Tests
                     // The host's "not licensed": the scene isn't loaded and the camera hears nothing.
                     plugin.EventManager.FireEvent(new ChangeSceneRequestCommonEvent(this, Guid.NewGuid(), 7));
                     Assert.Null(camera.Next(500));
+                    Assert.Null(plugin.StateComponent.SceneState);
 
                     using (new GrantedLicence())
                     {

@@ -7,10 +7,8 @@ using System.Net.Sockets;
 using System.Text;
 using System.Threading.Tasks;
 using Host;
-using Newtonsoft.Json;
 using Solrovan.Events;
 using VisualRadioPlugin;
-using VisualRadioPlugin.BL.Components.Common.Events;
 using VisualRadioPlugin.BL.Components.Specific.Detectors.Events;
 using VisualRadioPlugin.BL.Components.Specific.Mixers.Brains;
 using VisualRadioPlugin.BL.Components.Specific.Mixers.Events;
@@ -60,46 +58,6 @@ namespace VisualRadio.Tests
                 var states = local.Next<ExternalDetectorsStateChangedEvent>().DetectorStates;
                 Assert.True(states["MIC1"]);
                 Assert.False(states["PLAYER1"]);
-            }
-        }
-
-        [Fact]
-        public void TheConfigsSceneIsNotLoadedWithoutTheSceneManagerLicence()
-        {
-            var dir = Path.Combine(Path.GetTempPath(), "visualradio-" + Guid.NewGuid().ToString("N"));
-            var config_dir = Path.Combine(dir, "PluginConfigs", "VisualRadioConfig");
-            Directory.CreateDirectory(config_dir);
-            Directory.CreateDirectory(Path.Combine(dir, "SYSTEM"));
-            File.WriteAllText(Path.Combine(config_dir, "PluginConfig.json"), JsonConvert.SerializeObject(new PluginConfig
-            {
-                ConfigVersion = "1",
-                Scenes = { new SceneConfig { Id = 7, Name = "Studio", MixerId = 1 } },
-                Mixers = { new MixerConfig { Id = 1, Name = "vMix", IpAddress = "127.0.0.1", Port = 8088 } }
-            }));
-            File.Copy(SampleConfig, Path.Combine(dir, "visualradio.cfg"));
-            try
-            {
-                using (var host = new PluginHost())
-                {
-                    host.Load(Path.Combine(dir, "visualradio.cfg"));
-                    Assert.Empty(host.Errors);
-                    var plugin = (VisualRadioScenePlugin)host.Plugins.Single().Plugin;
-
-                    // The config was read and its scene made the active one ...
-                    Assert.Equal(7, plugin.ConfigRepository.GetActiveSceneId());
-                    Assert.Equal("Studio", plugin.ConfigRepository.GetSceneFullConfig(7).Name);
-
-                    // ... but the host grants no licence, so the switcher refuses it.
-                    var local = new LocalCatcher(plugin.EventManager);
-                    plugin.EventManager.FireEvent(new ChangeSceneRequestCommonEvent(this, Guid.NewGuid(), 7));
-                    Assert.Null(local.Next<SceneChangedCommonEvent>(300));
-                    Assert.Null(plugin.StateComponent.SceneState);
-                    Assert.Null(plugin.Mixer.Brain);
-                }
-            }
-            finally
-            {
-                Directory.Delete(dir, true);
             }
         }
 
