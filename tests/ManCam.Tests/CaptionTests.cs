@@ -51,11 +51,10 @@ namespace ManCam.Tests
             {
                 var orad = host.Peer(new TcpPeer());
                 Start(host, orad, host.Peer(new TcpPeer()), host.Peer(new TcpPeer()));
-                // The sample's rule for music: LowerThird, on Orad, 5 s before the element ends
-                // (at once: the element's length is not known).
+                // The sample's rule for music: SongTitle, on Orad, with the element's title, 5 s
+                // before the element ends (at once: the element's length is not known).
                 PlayerPlaysMusic();
-                Assert.True(orad.WaitFor("\r\n"));
-                Assert.Contains("<Name>CtrlPlay</Name>", orad.Received);
+                Assert.True(orad.WaitFor("<Name>CtrlPlay</Name><Arguments><Arg><Value>First song</Value>"));
             }
         }
 
@@ -68,7 +67,7 @@ namespace ManCam.Tests
                 Start(host, host.Peer(new TcpPeer()), magicSoftCommands, host.Peer(new TcpPeer()));
                 var window = host.Show<CaptionManagerPlugin>();
                 var actions = ManCamHost.Find<ListView>(window, "ActionsListView");
-                Assert.Equal(new[] { "LowerThird Orad Text=%text_0%", "NameStrap MagicSoft Name=%text_0%", "Clip Skylark Video=%text_0%" },
+                Assert.Equal(new[] { "LowerThird Orad Text=%text_0%", "NameStrap MagicSoft Name=%text_0%", "Clip Skylark Video=%text_0%", "SongTitle Orad Text=%c.title%" },
                     actions.Items.Cast<ListViewItem>().Select(i => string.Join(" ", i.SubItems.Cast<ListViewItem.ListViewSubItem>().Select(s => s.Text))));
                 var rules = ManCamHost.Find<DataGridView>(window, "sequenceDataGridView");
                 rules.ClearSelection();
@@ -80,8 +79,8 @@ namespace ManCam.Tests
                 typeof(Control).GetMethod("OnDragDrop", BindingFlags.Instance | BindingFlags.NonPublic).Invoke(ruleActions, new object[] { drop });
                 Assert.Equal(2, ruleActions.Rows.Count);
 
-                // The dropped action plays 5 s after LowerThird (its offset from the element's end,
-                // 0 s, less LowerThird's -5 s).
+                // The dropped action plays 5 s after SongTitle (its offset from the element's end,
+                // 0 s, less SongTitle's -5 s).
                 PlayerPlaysMusic();
                 Assert.True(ManCamHost.PumpUntil(() => magicSoftCommands.Received.Contains("*PROJECT_PLAY*Lower\r\n"), 10000));
             }
