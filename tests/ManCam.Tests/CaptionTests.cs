@@ -45,26 +45,13 @@ namespace ManCam.Tests
         }
 
         [Fact]
-        public void MusicThePlayerStartsPlaysItsRulesCaption()
+        public void MusicThePlayerStartsPlaysItsRulesCaptionAndAnActionDroppedOnTheRule()
         {
             using (var host = new ManCamHost())
             {
                 var orad = host.Peer(new TcpPeer());
-                Start(host, orad, host.Peer(new TcpPeer()), host.Peer(new TcpPeer()));
-                // The sample's rule for music: SongTitle, on Orad, with the element's title, 5 s
-                // before the element ends (at once: the element's length is not known).
-                PlayerPlaysMusic();
-                Assert.True(orad.WaitFor("<Name>CtrlPlay</Name><Arguments><Arg><Value>First song</Value>"));
-            }
-        }
-
-        [Fact]
-        public void CaptionActionDroppedOnARuleIsPlayedByIt()
-        {
-            using (var host = new ManCamHost())
-            {
                 var magicSoftCommands = host.Peer(new TcpPeer());
-                Start(host, host.Peer(new TcpPeer()), magicSoftCommands, host.Peer(new TcpPeer()));
+                Start(host, orad, magicSoftCommands, host.Peer(new TcpPeer()));
                 var window = host.Show<CaptionManagerPlugin>();
                 var actions = ManCamHost.Find<ListView>(window, "ActionsListView");
                 Assert.Equal(new[] { "LowerThird Orad Text=%text_0%", "NameStrap MagicSoft Name=%text_0%", "Clip Skylark Video=%text_0%", "SongTitle Orad Text=%c.title%" },
@@ -79,9 +66,11 @@ namespace ManCam.Tests
                 typeof(Control).GetMethod("OnDragDrop", BindingFlags.Instance | BindingFlags.NonPublic).Invoke(ruleActions, new object[] { drop });
                 Assert.Equal(2, ruleActions.Rows.Count);
 
-                // The dropped action plays 5 s after SongTitle (its offset from the element's end,
-                // 0 s, less SongTitle's -5 s).
+                // The sample's rule for music: SongTitle, on Orad, with the element's title, 5 s
+                // before the element ends (at once: its length is not known); the dropped action 5 s
+                // after it (its offset from the element's end, 0 s, less SongTitle's -5 s).
                 PlayerPlaysMusic();
+                Assert.True(orad.WaitFor("<Name>CtrlPlay</Name><Arguments><Arg><Value>First song</Value>"));
                 Assert.True(ManCamHost.PumpUntil(() => magicSoftCommands.Received.Contains("*PROJECT_PLAY*Lower\r\n"), 10000));
             }
         }
