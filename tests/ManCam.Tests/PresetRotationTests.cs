@@ -1,3 +1,7 @@
+using System.Linq;
+using System.Reflection;
+using Solrovan.ManCamSystem.CameraManager;
+using Solrovan.ManCamSystem.Objects;
 using Xunit;
 
 namespace ManCam.Tests
@@ -28,17 +32,24 @@ namespace ManCam.Tests
                 // The scene manager has joined the service.
                 Assert.True(ManCamHost.PumpUntil(() => peer.ListsServed == 1, 20000));
 
+                // The wide shot's presets as the scene manager counts them: wide-0 recalled more
+                // often than wide-1, but longer ago.
+                var settings = (SceneManagerSettings)typeof(SceneManagerPlugin).GetField("Settings", BindingFlags.Instance | BindingFlags.NonPublic).GetValue(host.Plugin<SceneManagerPlugin>());
+                var presets = settings.SceneManager.GetActiveScene().GetVirtualDevice("cam_wide").CameraPresets.Cast<DevicePresetProxyDynamic>().ToList();
+                presets[0].SwitchCount = 2;
+                presets[1].SwitchCount = 1;
+
                 ManCamHost.MicrophoneActive("guest_mic");
                 Assert.Contains("input=Guest1", vmix.Next("CutDirect"));
-                Assert.Equal("wide-0", peer.NextRecalled());
+                Assert.Equal("wide-1", peer.NextRecalled());
 
-                // Back on the wide shot when nobody speaks, then away from it again: the other
-                // preset, used less, is recalled.
+                // Back on the wide shot when nobody speaks, then away from it again: both used as
+                // often now, the one recalled longer ago.
                 ManCamHost.MicrophoneActive("guest_mic", false);
                 Assert.Contains("input=Wideshot", vmix.Next("CutDirect"));
                 ManCamHost.MicrophoneActive("guest_mic");
                 Assert.Contains("input=Guest1", vmix.Next("CutDirect"));
-                Assert.Equal("wide-1", peer.NextRecalled());
+                Assert.Equal("wide-0", peer.NextRecalled());
             }
         }
     }
