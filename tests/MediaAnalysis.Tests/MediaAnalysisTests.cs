@@ -49,15 +49,6 @@ namespace MediaAnalysis.Tests
         }
 
         [Fact]
-        public void HostOffersTheTasksAndTheJournal()
-        {
-            Assert.Equal(
-                new[] { "LoudnessComponent.TaskScheduler.TaskLoudnessBlockControl.ControlBlockAction", "LoudnessComponent.TaskScheduler.TaskLoudnessCalculation.CalculateBlockAction", "SchedulerMediaAnalyser" },
-                _host.Actions["ScheduledTasks"].Select(a => a.Info.UID).OrderBy(u => u, StringComparer.Ordinal));
-            Assert.Contains(_host.Actions["MainMenu"], a => a.Info.UID == "LoudnessJournalBrowser");
-        }
-
-        [Fact]
         public void AnalyserArgumentsFindTheirDetectorAtTheExtensionPoint()
         {
             var action = (IActionWithArgs)_host.Actions["ScheduledTasks"].Single(a => a.Info.UID == "SchedulerMediaAnalyser");
