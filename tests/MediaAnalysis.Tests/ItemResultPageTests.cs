@@ -3,6 +3,7 @@ using System.Linq;
 using System.Windows.Forms;
 using Host;
 using SchedulerMediaAnalyser.Plugin;
+using Solrovan.ExtProperty;
 using Solrovan.SolrovanMedia;
 using Solrovan.Sys;
 using Xunit;
@@ -57,6 +58,11 @@ namespace MediaAnalysis.Tests
                 Assert.Contains("defects found", log);
                 Assert.Contains("silence 3 s", log);
                 Assert.Equal(new[] { "Audio quality control", "Failed" }, field);
+
+                // A change of the item's audio voids the result.
+                elem.ModifyFT = 43;
+                var fields = host.ExtenderSets["MediaElemFields"].OfType<IExtPropertyProvider>().Single();
+                Assert.Null(fields.GetProperty(elem, fields.Properties.Single()));
             }
         }
 

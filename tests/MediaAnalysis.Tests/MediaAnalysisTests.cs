@@ -2,7 +2,6 @@ using System;
 using System.IO;
 using System.Linq;
 using System.Threading;
-using System.Windows.Forms;
 using ClosedXML.Excel;
 using D3API.Common;
 using FZ77;
@@ -11,16 +10,12 @@ using NAudio.Wave;
 using SchedulerMediaAnalyser.Plugin;
 using Solrovan;
 using Solrovan.Actions;
-using Solrovan.ExtProperty;
-using Solrovan.Plugins;
-using Solrovan.SolrovanMedia;
-using Solrovan.Sys;
 using Xunit;
 
 namespace MediaAnalysis.Tests
 {
     /// <summary>
-    /// The audio quality analyser (020), the loudness tasks (064) and the FZ-77 report (015) as the
+    /// The audio quality analyser (020) and the FZ-77 report (015) as the
     /// host stand-in starts them from a config.
     /// </summary>
     public class MediaAnalysisTests : IDisposable
@@ -35,7 +30,6 @@ namespace MediaAnalysis.Tests
             {
                 "schedules schedules",
                 "load SchedulerMediaAnalyserPlugin",
-                "load LoudnessComponent",
                 "load MediaAnalysis.Tests",
             });
             _host.Load(Path.Combine(_dir, "media.cfg"));
@@ -68,37 +62,18 @@ namespace MediaAnalysis.Tests
         }
 
         [Fact]
-        public void DefectOfARunMarksTheItemUntilItChanges()
-        {
-            var elem = (HostMediaElem)MdbEngine.CreateNewMediaElem();
-            elem.ModifyFT = 42;
-            var result = new DmDetectResult();
-            result.DefectDetected(new Defect { Result = EDmSampleDetectResult.Fail, Description = "silence 3 s" });
-            result.SaveResult(elem);
-
-            var fields = _host.ExtenderSets["MediaElemFields"].OfType<IExtPropertyProvider>().Single();
-            var page = _host.ExtenderSets["ElemProperties"].OfType<ElemAnalizerResultTab>().Single();
-            page.ObjectToGui(elem);
-            Assert.Equal("Failed", fields.GetProperty(elem, fields.Properties.Single()));
-            Assert.Contains("silence 3 s", page.Controls[0].Text);
-
-            elem.ModifyFT = 43;
-            Assert.Null(fields.GetProperty(elem, fields.Properties.Single()));
-        }
-
-        [Fact]
         public void ReportOfADayPutsTheOnAirRecordingAsMp3OnADisk()
         {
             var day = DateTime.Today;
             File.WriteAllLines(Path.Combine(_dir, "schedules", "Main", day.ToString("yyyy-MM-dd") + ".txt"), new[]
             {
                 "block Time=10:00:00 Size=00:10:00 Type=Program Name=\"Morning talk\"",
-                "elem Cmd=c_Event StartTime=10:00:00 Name=\"Morning talk\" OnAir=start",
-                "elem Cmd=c_Event StartTime=10:00:02 Name=\"Talk end\" OnAir=stop",
+                "elem Cmd=c_Event StartTime=10:00:02 Name=\"Morning talk\" OnAir=start",
+                "elem Cmd=c_Event StartTime=10:00:04 Name=\"Talk end\" OnAir=stop",
             });
             var logs = Directory.CreateDirectory(Path.Combine(_dir, "logs", day.ToString("yyyy-MM-dd"))).FullName;
             using (var wav = new WaveFileWriter(Path.Combine(logs, "10-00-00.wav"), new WaveFormat(22050, 16, 1)))
-                for (int i = 0; i < 22050 * 2; i++)
+                for (int i = 0; i < 22050 * 6; i++)
                     wav.WriteSample((float)Math.Sin(i * 2 * Math.PI * 440 / 22050) / 2);
             var template = Path.Combine(_dir, "template.xlsx");
             using (var book = new XLWorkbook())
@@ -130,23 +105,17 @@ namespace MediaAnalysis.Tests
             Assert.True(done.Wait(30000));
             Assert.Null(error);
             Assert.Empty(creator.ErrorList);
-            var mp3 = Path.Combine(creator.OutputFolderPath, "Disk_1", "01 - Morning talk.mp3");
-            var head = File.ReadAllBytes(mp3).Take(2).ToArray();
-            Assert.True(head[0] == 0xFF && (head[1] & 0xE0) == 0xE0, "MP3 frame header expected");
+            double seconds = 0;
+            using (var mp3 = File.OpenRead(Path.Combine(creator.OutputFolderPath, "Disk_1", "01 - Morning talk.mp3")))
+                for (Mp3Frame frame; (frame = Mp3Frame.LoadFromStream(mp3)) != null; )
+                    seconds += (double)frame.SampleCount / frame.SampleRate;
+            Assert.InRange(seconds, 1.9, 2.2);
             using (var report = new XLWorkbook(Path.Combine(creator.OutputFolderPath, "Report.xlsx")))
             {
                 Assert.Contains(report.Worksheet(1).CellsUsed(), c => c.GetString() == "Morning talk");
                 Assert.Equal(1, report.Worksheet(1).Cell(1, 2).GetValue<int>());
                 Assert.Equal(2, report.Worksheet(1).Cell(2, 2).GetValue<int>());
             }
-        }
-
-        private class Defect : IDmSampleDetectDefect
-        {
-            public EDmSampleDetectResult Result { get; set; }
-            public string Description { get; set; }
-            public DmTime Position { get; set; }
-            public DmTime Duration { get; set; }
         }
     }
 }
