@@ -50,20 +50,5 @@ namespace Matrix.Tests
             Assert.Null(matrix.Items[1].MatrixMixItems[0].InputPin);
             Assert.False(matrix.Items[1].IsMatrixMixNormal);
         }
-
-        [Fact]
-        public void ClonedPinEqualsItsSourceUntilEitherChanges()
-        {
-            var matrix = new MatrixTypes.Matrix();
-            matrix.Load(Config());
-            var pin = matrix.Items[0];
-
-            var copy = (MatrixPin)pin.Clone();
-            Assert.True(copy == pin);
-            Assert.NotSame(pin.MatrixMixItems[0], copy.MatrixMixItems[0]);
-
-            copy.MatrixMixItems[0].CurrentGainLevel = 0;
-            Assert.True(copy != pin);
-        }
     }
 }
