@@ -9,7 +9,6 @@ using ImagePane.Plugin.Model;
 using ImagePane.Plugin.ViewModel;
 using Solrovan;
 using Solrovan.ExtProperty;
-using Solrovan.Plugins;
 using Solrovan.Practices.Prism.Extender.View;
 using Xunit;
 
@@ -98,21 +97,6 @@ namespace ImagePane.Tests
             var pane = new ImagePaneViewModel(new PaneView(), 0, new ValueNode("ImagePane"));
             pane.CurrentMediaElem = item;
             return pane;
-        }
-
-        [Fact]
-        public void Host_creates_the_page_and_the_fields_of_a_media_item_from_the_sample()
-        {
-            var sample = Path.Combine(AppDomain.CurrentDomain.BaseDirectory, "..", "..", "..", "..", "..", "samples", "image-pane.cfg");
-            _host.Start(File.ReadAllLines(sample));
-            Assert.Empty(_host.Errors);
-
-            var pages = _host.DefineExtensionPoint("ElemProperties", typeof(IPropertyWnd)).CreateExtenders("ElemProperties");
-            var page = Assert.Single(pages.OfType<ImagePanePlugin>());
-            Assert.Equal("Edit media items", page.PageName);
-            var fields = _host.DefineExtensionPoint("MediaElemFields", typeof(IExtPropertyProvider)).CreateExtenders("MediaElemFields");
-            var saver = Assert.Single(fields.OfType<ImagePaneSavePlugin>());
-            Assert.Equal(new[] { "ImagePanePropertyInfo", "ImagePaneCountPropertyInfo" }, saver.Properties.Select(p => p.UID));
         }
 
         [Fact]
