@@ -45,20 +45,9 @@ namespace ImagePane.Tests
         }
 
         /// <summary>
-        /// The host's media database, whose category browser the user answers with "Covers".
-        /// </summary>
-        private class CategoryBrowser : HostMdbEngine, Solrovan.Sys.IMdbEngine
-        {
-            bool Solrovan.Sys.IMdbEngine.BrowseForDbCategories(int gui_owner_hwnd, MediaType default_type, ref MediaType selected_type, ref string[] dst_array)
-            {
-                dst_array = new[] { "Covers" };
-                return true;
-            }
-        }
-
-        /// <summary>
-        /// Answers the modal dialogs that a command opens (the file dialog) as a person would: types
-        /// the next text into the dialog's text box and presses its OK button.
+        /// Answers the modal dialogs that a command opens (the file dialog, then the host's category
+        /// browser) as a person would: types the next text into the dialog's text box and presses
+        /// its OK button.
         /// </summary>
         private sealed class DialogAnswers : IDisposable
         {
@@ -93,7 +82,6 @@ namespace ImagePane.Tests
 
         private ImagePaneViewModel Pane(IMediaElem item)
         {
-            SolrovanEnvironment.MdbEngineImpl = new CategoryBrowser();
             var pane = new ImagePaneViewModel(new PaneView(), 0, new ValueNode("ImagePane"));
             pane.CurrentMediaElem = item;
             return pane;
@@ -109,7 +97,7 @@ namespace ImagePane.Tests
             Assert.True(pane.AddFileCommand.CanExecute());
             Assert.False(pane.DeleteCommand.CanExecute());
 
-            using (new DialogAnswers(file))
+            using (new DialogAnswers(file, "eMusic Covers"))
                 pane.AddFileCommand.Execute();
 
             var added = Assert.Single(pane.MediaItemCollection);
@@ -139,7 +127,7 @@ namespace ImagePane.Tests
             var file = Path.Combine(_dir, "cover.png");
             File.WriteAllBytes(file, new byte[0]);
             var pane = Pane(item);
-            using (new DialogAnswers(file))
+            using (new DialogAnswers(file, "eMusic Covers"))
                 pane.AddFileCommand.Execute();
             pane.SaveChangesAndClose();
 
