@@ -1,10 +1,12 @@
 using System;
 using System.IO;
 using System.Linq;
+using System.Threading;
 using System.Windows.Forms;
 using Host;
 using Solrovan;
 using Xunit;
+using Timer = System.Windows.Forms.Timer;
 
 namespace PlayerImport.Tests
 {
@@ -83,39 +85,54 @@ namespace PlayerImport.Tests
             Assert.Empty(_host.Errors);
             var action = _host.Actions["MainMenu"].Single(a => a.Info.UID == "ImportFromSynadyn");
 
-            bool clicked = false;
+            // A thread of the test holds the media database until the user presses Abort, or for
+            // 10 s at most, so the import waits at its first file.
+            var held = new ManualResetEventSlim();
+            var pressed = new ManualResetEventSlim();
+            new Thread(() => { lock (_host.MdbEngine.Inserted) { held.Set(); pressed.Wait(10000); } }).Start();
+            Assert.True(held.Wait(10000));
+            bool clicked = false, ready = false;
+            var until = DateTime.Now.AddSeconds(20);
             var timer = new Timer { Interval = 50 };
             timer.Tick += (s, e) =>
             {
-                var form = Application.OpenForms.Cast<Form>().FirstOrDefault(f => f.Name == "ImportFromSynadynForm");
+                var forms = Application.OpenForms.Cast<Form>().ToList();
+                var form = forms.FirstOrDefault(f => f.Name == "ImportFromSynadynForm");
                 if (form == null)
                     return;
                 var import = Find<Button>(form, "btnImport");
-                if (!clicked)
+                if (forms.Last() != form)
                 {
-                    // The media database is held until the user presses Abort, so the import
-                    // waits at its first file.
-                    System.Threading.Monitor.Enter(_host.MdbEngine.Inserted);
+                    // Closed while an import runs, the dialog asks whether to abort it: yes.
+                    forms.Last().AcceptButton.PerformClick();
+                }
+                else if (!clicked)
+                {
                     Find<TextBox>(form, "txtDirectory").Text = _dir;
                     import.PerformClick();
-                    import.TextChanged += (s2, e2) =>
-                    {
-                        if (System.Threading.Monitor.IsEntered(_host.MdbEngine.Inserted))
-                            System.Threading.Monitor.Exit(_host.MdbEngine.Inserted);
-                    };
+                    import.TextChanged += (s2, e2) => pressed.Set();
                     import.PerformClick();
                     clicked = true;
                 }
                 else if (Find<TableLayoutPanel>(form, "tlpData").Enabled)
                 {
+                    ready = true;
                     timer.Stop();
                     form.Close();
+                }
+                else if (DateTime.Now > until)
+                {
+                    // Not ready again in time: the dialog is closed, outside this tick so that
+                    // the next one can answer the question.
+                    until = DateTime.MaxValue;
+                    form.BeginInvoke(new Action(form.Close));
                 }
             };
             timer.Start();
             action.Do("Extenders", null);
             timer.Dispose();
 
+            Assert.True(ready);
             Assert.InRange(_host.MdbEngine.Inserted.Count, 0, 2);
         }
     }
