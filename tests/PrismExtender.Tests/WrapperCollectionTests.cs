@@ -1,10 +1,12 @@
 using System;
 using System.Collections.Concurrent;
-using System.Collections.Generic;
 using System.ComponentModel;
 using System.Diagnostics;
 using System.Linq;
+using System.Text.RegularExpressions;
 using System.Threading;
+using MdbHistoryBrowser.Models;
+using MdbTasks.Tests;
 using WrapperCollection;
 using Xunit;
 
@@ -12,33 +14,6 @@ namespace PrismExtender.Tests
 {
     public class WrapperCollectionTests
     {
-        public class Item
-        {
-            public string Name { get; set; }
-        }
-
-        /// <summary>
-        /// The caller's side, as 076's PhHistoryProvider: keys sorted by a property, data by key.
-        /// </summary>
-        class Provider : IItemsProvider<int, Item>
-        {
-            public readonly Dictionary<int, Item> Items = new Dictionary<int, Item>();
-            public readonly ConcurrentQueue<int[]> Requests = new ConcurrentQueue<int[]>();
-
-            public IEnumerable<int> GetKeys(string propName, ListSortDirection order)
-            {
-                var prop = typeof(Item).GetProperty(propName);
-                var keys = Items.Keys.OrderBy(k => prop.GetValue(Items[k]));
-                return order == ListSortDirection.Ascending ? keys : keys.Reverse();
-            }
-
-            public Item[] GetData(int[] keys)
-            {
-                Requests.Enqueue(keys);
-                return keys.Select(k => Items[k]).ToArray();
-            }
-        }
-
         /// <summary>
         /// The GUI thread: continuations posted here run when the test pumps them.
         /// </summary>
@@ -64,35 +39,59 @@ namespace PrismExtender.Tests
             }
         }
 
+        /// <summary>
+        /// 076's history provider over a database of the test's own: group k of PH_HISTORY is
+        /// by user N((k * 7) % 95). Asked for the groups in user order, the paged collection
+        /// loads only the page of the row it is asked for.
+        /// </summary>
         [Fact]
         public void LoadsOnlyTheAskedPageInPropertyOrder()
         {
+            Func<int, string> user = k => "N" + ((k * 7) % 95).ToString("00");
+            var asked = new ConcurrentQueue<int[]>();
+            Func<string, TdsPeer.Result> answer = sql =>
+            {
+                var result = new TdsPeer.Result { Names = new[] { "GroupID", "UserName" }, Types = new[] { typeof(int), typeof(string) } };
+                if (sql.Contains("SELECT GroupID FROM PH_HISTORY") && sql.Contains("ORDER BY UserName DESC"))
+                    foreach (var k in Enumerable.Range(0, 95).OrderByDescending(user))
+                        result.Rows.Add(new object[] { k, null });
+                if (sql.Contains("WHERE GroupID IN"))
+                {
+                    // The keys are the call's int parameters @keys1, @keys2...: status 0, type INTN(4), length 4.
+                    var keys = Regex.Matches(sql, "(?s)@keys(\\d+)\u2600\u0404(.)").Cast<Match>()
+                        .OrderBy(m => int.Parse(m.Groups[1].Value)).Select(m => (int)m.Groups[2].Value[0]).ToArray();
+                    asked.Enqueue(keys);
+                    foreach (var k in keys)
+                        result.Rows.Add(new object[] { k, user(k) });
+                }
+                return result;
+            };
             var old = SynchronizationContext.Current;
             var gui = new PumpContext();
             SynchronizationContext.SetSynchronizationContext(gui);
             try
             {
-                var provider = new Provider();
-                // keys 0..94 with names in another order: key k is named N((k * 7) % 95)
-                for (int k = 0; k < 95; k++)
-                    provider.Items[k] = new Item { Name = "N" + ((k * 7) % 95).ToString("00") };
-                var coll = new ASyncWrapperCollection<int, Item>(provider, 10, 4);
+                using (var db = new TdsPeer(answer))
+                {
+                    var provider = new PhHistoryProvider("Data Source=127.0.0.1," + db.Port + ";Initial Catalog=MDB;User ID=t;Password=t;Pooling=false;Connect Timeout=5");
+                    var coll = new ASyncWrapperCollection<int, PH_HISTORY_GROUP>(provider, 10, 4);
 
-                var sorted = coll.Sort("Name", ListSortDirection.Descending);
-                gui.PumpUntil(() => sorted.IsCompleted);
-                Assert.Equal(95, coll.Count);
+                    var sorted = coll.Sort("UserName", ListSortDirection.Descending);
+                    gui.PumpUntil(() => sorted.IsCompleted);
+                    Assert.Equal(95, coll.Count);
 
-                // index 25 is in the middle of page 2, so no neighbour page is asked for
-                DataWrapper<int, Item> item = null;
-                gui.PumpUntil(() => (item = coll[25]) != null);
-                item.PropertyChanged += (s, e) => { };
-                gui.PumpUntil(() => item.Data != null);
+                    // index 25 is in the middle of page 2, so no neighbour page is asked for
+                    DataWrapper<int, PH_HISTORY_GROUP> item = null;
+                    gui.PumpUntil(() => (item = coll[25]) != null);
+                    item.PropertyChanged += (s, e) => { };
+                    gui.PumpUntil(() => item.Data != null);
 
-                Assert.Equal("N69", item.Data.Name);
-                int[] asked;
-                Assert.True(provider.Requests.TryDequeue(out asked));
-                Assert.Equal(Enumerable.Range(20, 10).Select(i => coll.FindKeyFromIndex(i)), asked);
-                Assert.True(provider.Requests.IsEmpty);
+                    Assert.Equal("N69", item.Data.PhItems["UserName"].SystemValue);
+                    int[] keys;
+                    Assert.True(asked.TryDequeue(out keys));
+                    Assert.Equal(Enumerable.Range(20, 10).Select(i => coll.FindKeyFromIndex(i)), keys);
+                    Assert.True(asked.IsEmpty);
+                }
             }
             finally
             {
