@@ -1,17 +1,13 @@
 using System;
 using MdbHistoryBrowser.ViewModels;
-using Solrovan;
 using Solrovan.Practices.Prism.Extender.View;
-using ValueRemoteSource.Client.Model;
-using ValueRemoteSource.Client.ViewModel;
 using Xunit;
 
 namespace PrismExtender.Tests
 {
     /// <summary>
-    /// 046's dialog and validation view models through dialogs of the program: 076's add-condition
-    /// dialog and 081's variable dialog, with a view of the test's own (their WPF windows do not
-    /// run under Mono).
+    /// 046's dialog view model through a dialog of the program, 076's add-condition dialog, with a
+    /// view of the test's own (its WPF window does not run under Mono).
     /// </summary>
     public class ViewModelTests
     {
@@ -28,20 +24,6 @@ namespace PrismExtender.Tests
             {
                 Closed?.Invoke(this, EventArgs.Empty);
             }
-        }
-
-        [Fact]
-        public void InvalidPropertyReportsErrorUntilFixed()
-        {
-            var view = new FakeWindow();
-            var vm = new VariablePropertyDialog(view, new VariablePropertyTreeNode(null), new[] { "TEMP" }, new VCToXmlSerializer("conf"));
-            Assert.Same(vm, view.DataContext);
-
-            vm.Name = "";
-            Assert.Equal("The field is required", vm["Name"]);
-
-            vm.Name = "WIND";
-            Assert.Null(vm["Name"]);
         }
 
         [Fact]

@@ -74,10 +74,17 @@ namespace ValueTools.Tests
         {
             var conf = new ValueNode("conf");
             var variable = new VariablePropertyTreeNode(null);
-            var naming = new VariablePropertyDialog(new View(), variable, new[] { "TEMP" }, conf) { Name = "temp" };
+            var view = new View();
+            var naming = new VariablePropertyDialog(view, variable, new[] { "TEMP" }, conf) { Name = "temp" };
+            // 046's view model base: the view's DataContext, and the first error of a property.
+            Assert.Same(naming, view.DataContext);
+            Assert.Equal("Variable with current name is allready register", naming["Name"]);
             Assert.False(naming.OkCommand.CanExecute());
             Assert.Equal("Variable", variable.Name);
+            naming.Name = "";
+            Assert.Equal("The field is required", naming["Name"]);
             naming.Name = "WIND";
+            Assert.Null(naming["Name"]);
             Assert.True(naming.OkCommand.CanExecute());
             Assert.Equal("WIND", variable.Name);
 
