@@ -67,6 +67,11 @@ namespace ValueTools.Tests
             var factory = new ChannelFactory<IValueRemoteSourceContract>(new NetTcpBinding(), new EndpointAddress($"net.tcp://127.0.0.1:{port}/"));
             Assert.Equal("TEMP", factory.CreateChannel().GetNodes().Single(n => n.Current.Name == "Forecast").Childrens.Single().Current.Name);
             factory.Close();
+
+            // The service keeps its sources in the host's settings when it shuts down.
+            _host.Shutdown();
+            var saved = new VCSerializer().Deserialize<PropertyTreeNodeContract[]>(_host.Settings.FindNode("Plugins\\KernelPlugins.VRCServicePlugin"));
+            Assert.Equal("TEMP", saved.Single(n => n.Current.Name == "Forecast").Childrens.Single().Current.Name);
         }
 
         [Fact]

@@ -4,7 +4,6 @@ using System.IO;
 using System.Linq;
 using System.Net;
 using System.Net.Sockets;
-using System.ServiceModel;
 using System.Threading;
 using System.Windows.Forms;
 using System.Xml.Linq;
@@ -178,13 +177,20 @@ namespace ValueTools.Tests
             return root;
         }
 
+        /// <summary>
+        /// The service polls its stored sources: an XML file read by XPath, a text file by a
+        /// regular expression whose matches are the value's lines.
+        /// </summary>
         [Fact]
-        public void RemoteSourcePollsConfiguredXmlFileAndSetsValue()
+        public void RemoteSourcePollsConfiguredFilesAndSetsTheirValues()
         {
             var file = Path.Combine(_dir, "weather.xml");
             File.WriteAllText(file, "<weather><city name=\"Oslo\"><temp>12</temp></city></weather>");
+            var text = Path.Combine(_dir, "wind.txt");
+            File.WriteAllText(text, "Wind: 12 km/h, gusts 20 km/h");
             KernelSettings(FreePort());
-            new VCSerializer().Serialize(new[] { DataSource("Weather", file, DocumentTypeEnum.XML, "TEMP", SelectorTypeEnum.XPath, "/weather/city/temp") },
+            new VCSerializer().Serialize(new[] { DataSource("Weather", file, DocumentTypeEnum.XML, "TEMP", SelectorTypeEnum.XPath, "/weather/city/temp"),
+                DataSource("Wind", text, DocumentTypeEnum.PlainText, "WIND", SelectorTypeEnum.RegExp, @"\d+ km/h") },
                 _host.Settings.CreateNode("Plugins\\KernelPlugins.VRCServicePlugin", ""));
             _host.Start(new[]
             {
@@ -195,38 +201,9 @@ namespace ValueTools.Tests
             Assert.Empty(_host.Errors);
 
             Assert.Equal("12", ValueAtValueServer("TEMP", v => true).Trim());
+            Assert.Equal(new[] { "12 km/h", "20 km/h" }, ValueAtValueServer("WIND", v => true).Split(new[] { '\r', '\n' }, StringSplitOptions.RemoveEmptyEntries));
             File.WriteAllText(file, "<weather><city name=\"Oslo\"><temp>14</temp></city></weather>");
             ValueAtValueServer("TEMP", v => v.Trim() == "14");
-        }
-
-        [Fact]
-        public void SettingsDialogAddsTextSourceOverWcfAndItIsSaved()
-        {
-            int port = FreePort();
-            var file = Path.Combine(_dir, "wind.txt");
-            File.WriteAllText(file, "Wind: 12 km/h, gusts 20 km/h");
-            KernelSettings(port);
-            _host.Start(new[]
-            {
-                "load ValueRemoteSourceClient",
-                "load ValueRemoteSourceService",
-                "[ValueServer] Solrovan.Plugins.ValueServer, SolrovanPlugins063",
-            });
-            Assert.Empty(_host.Errors);
-
-            var source = DataSource("Wind", file, DocumentTypeEnum.PlainText, "WIND", SelectorTypeEnum.RegExp, @"\d+ km/h");
-            var factory = new ChannelFactory<IValueRemoteSourceContract>(new NetTcpBinding(), new EndpointAddress($"net.tcp://127.0.0.1:{port}/"));
-            var proxy = factory.CreateChannel();
-            proxy.ReceivedChanges(new[] { source });
-
-            Assert.Equal(new[] { "12 km/h", "20 km/h" }, ValueAtValueServer("WIND", v => true).Split(new[] { '\r', '\n' }, StringSplitOptions.RemoveEmptyEntries));
-            var wind = proxy.GetNodes().Single(n => n.Current.ID == source.Current.ID);
-            Assert.Equal("WIND", wind.Childrens.Single().Current.Name);
-            factory.Close();
-
-            _host.Shutdown();
-            var saved = new VCSerializer().Deserialize<PropertyTreeNodeContract[]>(_host.Settings.FindNode("Plugins\\KernelPlugins.VRCServicePlugin"));
-            Assert.Equal(file, saved.Single(n => n.Current.ID == source.Current.ID).Current.Value);
         }
     }
 }
