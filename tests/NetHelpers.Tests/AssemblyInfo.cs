@@ -1,4 +1,4 @@
 using Xunit;
 
-// Process-wide statics (resource managers, the events proxy, the executor pool) and timers: one test at a time.
+// Process-wide statics (the events proxy, the executor pool) and timers: one test at a time.
 [assembly: CollectionBehavior(DisableTestParallelization = true)]

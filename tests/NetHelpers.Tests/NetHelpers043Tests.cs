@@ -1,12 +1,12 @@
 using System.Collections.Generic;
-using System.ComponentModel;
-using System.Resources;
 using System.Runtime.InteropServices;
 using System.Runtime.Serialization;
 using System.Threading;
 using NetHelpers.Compile;
-using NetHelpers.Localized;
 using NetHelpers.Serialization;
+using NJM.Model;
+using Solrovan.Plugins;
+using Solrovan.Plugins.ScheduledTasks;
 using Xunit;
 
 namespace NetHelpers.Tests
@@ -14,19 +14,6 @@ namespace NetHelpers.Tests
     public interface ICalc
     {
         int Add(int a, int b);
-    }
-
-    public enum Speed
-    {
-        [EnumDisplayName("Mode_Fast", typeof(TestResources))]
-        Fast,
-        Slow
-    }
-
-    public class MeterSettings
-    {
-        [LocalizedDisplayName("Prop_Name", "Tests")]
-        public int Level { get; set; }
     }
 
     [StructLayout(LayoutKind.Sequential, Pack = 1)]
@@ -44,19 +31,25 @@ namespace NetHelpers.Tests
 
     public class NetHelpers043Tests
     {
+        /// <summary>
+        /// The title the host gives the SQL action is its LocalizedDisplayName's text in 002's
+        /// resources.
+        /// </summary>
         [Fact]
-        public void LocalizedDisplayNameReadsRegisteredResourceManager()
+        public void LocalizedDisplayNameReadsItsResources()
         {
-            LocalizedDisplayNameAttribute.SetResourceManager("Tests", new ResourceManager(typeof(TestResources)));
-
-            Assert.Equal("Level name", TypeDescriptor.GetProperties(typeof(MeterSettings))["Level"].DisplayName);
+            Assert.Equal("SQL", new SolrovanComponentInfo(typeof(SQLAction), true, 1).Title);
         }
 
+        /// <summary>
+        /// An enum member's display name is its EnumDisplayName text in 041's resources, or its
+        /// name where it has none.
+        /// </summary>
         [Fact]
         public void EnumDisplayNameGivesResourceText()
         {
-            Assert.Equal("Fast mode", Speed.Fast.GetDisplayName());
-            Assert.Equal("Slow", Speed.Slow.GetDisplayName());
+            Assert.Equal("Weekly interval", ActivityIntervalType.WeeklyInterval.GetDisplayName());
+            Assert.Equal("None", DayOfWeekFlags.None.GetDisplayName());
         }
 
         [Fact]

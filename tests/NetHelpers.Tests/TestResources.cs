@@ -1,9 +1,0 @@
-namespace NetHelpers.Tests
-{
-    /// <summary>
-    /// Names TestResources.resx for ResourceManager(typeof(TestResources)).
-    /// </summary>
-    public class TestResources
-    {
-    }
-}
