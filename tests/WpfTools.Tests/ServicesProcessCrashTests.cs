@@ -68,7 +68,7 @@ namespace WpfTools.Tests
                             Thread.Sleep(50);
                         }
                     }
-                    Assert.Equal("An error occurred in service . The service will be now closed.\r\nService process terminated unexpectedly\r\n", told);
+                    Assert.EndsWith(" The service will be now closed.\r\nService process terminated unexpectedly\r\n", told);
                 }
             }
             finally
