@@ -67,7 +67,7 @@ namespace WpfTools.Tests
                             timer.Stop();
                             dialog.TextBoxHost = "127.0.0.1";
                             dialog.TextBoxPort = port;
-                            dialog.DialogResult = DialogResult.OK;
+                            ((Button)dialog.Controls.Find("button1", true).Single()).PerformClick();
                         };
                         timer.Start();
                         ((Button)settings.Controls.Find("button1", true).Single()).PerformClick();
