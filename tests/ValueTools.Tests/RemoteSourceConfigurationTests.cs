@@ -67,6 +67,11 @@ namespace ValueTools.Tests
             var factory = new ChannelFactory<IValueRemoteSourceContract>(new NetTcpBinding(), new EndpointAddress($"net.tcp://127.0.0.1:{port}/"));
             Assert.Equal("TEMP", factory.CreateChannel().GetNodes().Single(n => n.Current.Name == "Forecast").Childrens.Single().Current.Name);
             factory.Close();
+
+            // The service keeps its sources in the host's settings when it shuts down.
+            _host.Shutdown();
+            var saved = new VCSerializer().Deserialize<PropertyTreeNodeContract[]>(_host.Settings.FindNode("Plugins\\KernelPlugins.VRCServicePlugin"));
+            Assert.Equal("TEMP", saved.Single(n => n.Current.Name == "Forecast").Childrens.Single().Current.Name);
         }
 
         [Fact]
@@ -74,10 +79,17 @@ namespace ValueTools.Tests
         {
             var conf = new ValueNode("conf");
             var variable = new VariablePropertyTreeNode(null);
-            var naming = new VariablePropertyDialog(new View(), variable, new[] { "TEMP" }, conf) { Name = "temp" };
+            var view = new View();
+            var naming = new VariablePropertyDialog(view, variable, new[] { "TEMP" }, conf) { Name = "temp" };
+            // 046's view model base: the view's DataContext, and the first error of a property.
+            Assert.Same(naming, view.DataContext);
+            Assert.Equal("Variable with current name is allready register", naming["Name"]);
             Assert.False(naming.OkCommand.CanExecute());
             Assert.Equal("Variable", variable.Name);
+            naming.Name = "";
+            Assert.Equal("The field is required", naming["Name"]);
             naming.Name = "WIND";
+            Assert.Null(naming["Name"]);
             Assert.True(naming.OkCommand.CanExecute());
             Assert.Equal("WIND", variable.Name);
 
