@@ -13,19 +13,14 @@ namespace Host
         public StateTreeSpace Root { get; } = new StateTreeSpace("Root");
 
         /// <summary>
-        /// Where the mirror writes: WMI itself, which runs only on Windows.
-        /// </summary>
-        public IWmiHelper WmiHelper { get; set; } = new WmiHelperSync();
-
-        /// <summary>
-        /// The WMI settings are those of the WMI extender's menu entry; the host attaches the
-        /// mirror before the plug-ins start, so the nodes they make reach it.
+        /// The WMI settings are the WMI extender's menu entry, the one the user edits; the mirror
+        /// writes to WMI itself, which runs only on Windows.
         /// </summary>
         public void AttachWmi(IWmiSettings settings)
         {
-            if (_wmi != null || !settings.IsActive)
+            if (_wmi != null || settings?.IsActive != true)
                 return;
-            _wmi = new WmiStateTreeSubscriberAsync(settings, WmiHelper);
+            _wmi = new WmiStateTreeSubscriberAsync(settings, new WmiHelperSync());
             Root.Attach(_wmi);
         }
 

@@ -141,12 +141,11 @@ namespace Host
             if (_settingsFile != null && File.Exists(_settingsFile))
                 Settings.LoadFromXmlStr(File.ReadAllText(_settingsFile));
 
-            // The WMI extender's settings, under the site that CreateExtenders gives it.
-            if (_assemblies.Contains(typeof(WmiSettingsAction).Assembly))
-                StateTree.AttachWmi(new WmiSettingsAction(new PluginSite(this, "MainMenu." + nameof(WmiStateTreeExtender), typeof(WmiStateTreeExtender).FullName)));
             foreach (var s in sections)
                 StartPlugin(s);
             CreateExtenders();
+            // The WMI settings that the Extenders menu shows and edits.
+            StateTree.AttachWmi(Menus.Values.SelectMany(m => m).OfType<WmiSettingsAction>().FirstOrDefault());
             HostBlockHandlers.AddPages(this);
             HostServiceSettings.AddPages(this);
         }
