@@ -1,8 +1,9 @@
 using System;
 using System.Collections.Generic;
+using System.Linq;
 using System.Windows.Forms;
+using Host;
 using Solrovan;
-using Solrovan.Sys;
 using Xunit;
 
 namespace MdbTasks.Tests
@@ -14,9 +15,8 @@ namespace MdbTasks.Tests
         {
             var pop = new ContractCategoryDeleteSettings { Type = MediaType.eMusic, Category = "Pop", SecondsToExpire = 86400, SecondsToDelete = 172800 };
             var rock = new ContractCategoryDeleteSettings { Type = MediaType.eMusic, Category = "Rock", SecondsToExpire = 3600, SecondsToDelete = 7200, ActionType = ContractCategoryDeleteSettings.ActionTypes.MoveToArchive };
-            // The browser's first pick is the other task's category, then the user cancels it.
-            var browser = new BrowserAnswers(Tuple.Create(MediaType.eMusic, "Pop"));
-            SolrovanEnvironment.MdbEngineImpl = browser;
+            // In the host's browser the user first picks the other task's category, then cancels.
+            using (new PluginHost())
             using (var owner = new Form())
             {
                 var page = new CategoryDeleteTasksChildControl();
@@ -35,7 +35,13 @@ namespace MdbTasks.Tests
                         stage = 1;
                         form.BeginInvoke((Action)(() => FormScript.Find<Button>(form, "button1").PerformClick()));
                     }
-                    else if (form is CategoryDeleteSettingsForm && browser.Calls == 2)
+                    else if (form.Text == "Categories")
+                    {
+                        stage = 2;
+                        form.Controls.OfType<TextBox>().Single().Text = "eMusic Pop";
+                        (message == null ? form.AcceptButton : form.CancelButton).PerformClick();
+                    }
+                    else if (form is CategoryDeleteSettingsForm && stage == 2)
                     {
                         FormScript.Find<NumericUpDown>(form, "expireDays").Value = 3;
                         FormScript.Find<Button>(form, "okButton").PerformClick();
@@ -59,53 +65,6 @@ namespace MdbTasks.Tests
                 Assert.Equal(ContractCategoryDeleteSettings.ActionTypes.MoveToArchive, edited.ActionType);
                 Assert.Equal(3600UL, rock.SecondsToExpire);
             }
-        }
-
-        /// <summary>
-        /// The host's category browser giving the picks a user makes, then a cancel.
-        /// </summary>
-        private class BrowserAnswers : IMdbEngine
-        {
-            private readonly Queue<Tuple<MediaType, string>> _picks;
-
-            public BrowserAnswers(params Tuple<MediaType, string>[] picks)
-            {
-                _picks = new Queue<Tuple<MediaType, string>>(picks);
-            }
-
-            public int Calls { get; private set; }
-
-            public bool BrowseForDbCategories(int gui_owner_hwnd, BrowseDbFlags flags, MediaType default_type, ref MediaType selected_type, string[] default_array, ref string[] dst_array)
-            {
-                Calls++;
-                if (_picks.Count == 0)
-                    return false;
-                var pick = _picks.Dequeue();
-                selected_type = pick.Item1;
-                dst_array = new[] { pick.Item2 };
-                return true;
-            }
-
-            public bool BrowseForDbCategories(int gui_owner_hwnd, MediaType default_type, ref MediaType selected_type, ref string[] dst_array) { throw new NotSupportedException(); }
-            public bool TurnedOn => true;
-            public bool IsConnected => false;
-            public bool PlayDbItem(int gui_owner_hwnd, int db_id) { throw new NotSupportedException(); }
-            public bool EditDbItem(int gui_owner_hwnd, int db_id) { throw new NotSupportedException(); }
-            public bool BrowseForDbItems(int gui_owner_hwnd, MediaType type, out int[] dst_array) { throw new NotSupportedException(); }
-            public string GetDbConnectionString(DB_STR_TYPE db_str_type) { throw new NotSupportedException(); }
-            public IMediaElem CreateNewMediaElem() { throw new NotSupportedException(); }
-            public bool EditMediaElemProp(int gui_owner_hwnd, IMediaElem elem) { throw new NotSupportedException(); }
-            public IMediaElem CreateMediaElemFromFile(string file_name) { throw new NotSupportedException(); }
-            public IMediaElem MdbGetById(uint id) { throw new NotSupportedException(); }
-            public IMediaElem MdbInsert(IMediaElem source) { throw new NotSupportedException(); }
-            public IMediaElem FindElemByDbId(uint db_id) { throw new NotSupportedException(); }
-            public uint FindElemIdByIdNumber(string ib_number, uint? version, MediaType type) { throw new NotSupportedException(); }
-            public List<uint> GetIdsByRequest(string req) { throw new NotSupportedException(); }
-            public List<IMediaElem> GetMediaElemsByRequest(string req) { throw new NotSupportedException(); }
-            public IList<DbAttributeInfo> GetAttributes() { throw new NotSupportedException(); }
-            public IDataTreeTable GetDataTreeTable() { throw new NotSupportedException(); }
-            public IEnumerable<MdbComponentInfo> GetMdbComponents() { throw new NotSupportedException(); }
-            public void DoCategoryAutodelete() { throw new NotSupportedException(); }
         }
     }
 }
