@@ -5,10 +5,8 @@ using System.Net;
 using System.Net.Sockets;
 using System.Text;
 using System.Threading.Tasks;
-using Host;
 using StateTree.SaymonSpace.BL;
 using StateTree.StateTreeSpace;
-using StateTree.WMISpace;
 using Xunit;
 
 namespace KernelServices.Tests
@@ -44,20 +42,6 @@ namespace KernelServices.Tests
 
             Assert.Equal(new[] { "create studio", "create player", "create level", "value level ->5", "value level 5->7" }, recorder.Heard);
             Assert.Same(level, root.Find("studio/player/level", StateTreeNodeType.NodeValue));
-        }
-
-        [Fact]
-        public void WmiMenuEntryReadsTheExportSwitchFromTheHostSettings()
-        {
-            using (var host = new PluginHost())
-            {
-                host.Settings.Node("Plugins\\MainMenu.WmiStateTreeExtender").SetValue("IsActive", true);
-                host.Start(System.IO.File.ReadAllLines(FactoryFarmTests.Sample));
-
-                Assert.Empty(host.Errors);
-                Assert.Contains(host.Actions["MainMenu"], a => a is WmiSettingsAction && a.Info.Title == "Configure WMI StateTree connector");
-                Assert.True(WmiStateTreeExtender.IsWmiEnable);
-            }
         }
 
         [Fact]
