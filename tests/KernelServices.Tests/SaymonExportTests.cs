@@ -9,11 +9,8 @@ using System.Text;
 using System.Threading;
 using System.Windows.Forms;
 using Host;
-using Newtonsoft.Json;
 using Newtonsoft.Json.Linq;
 using StateTree.SaymonSpace;
-using StateTree.SaymonSpace.BL.Configs;
-using StateTree.SaymonSpace.BL.States;
 using StateTree.StateTreeSpace;
 using Xunit;
 
@@ -27,9 +24,10 @@ namespace KernelServices.Tests
     {
         private const string SettingsNode = "Plugins\\MainMenu.SaymonStateTreeExtender";
 
-        private static PluginHost StartHost(string root_url)
+        private static PluginHost StartHost(string root_url, Action<StateTreeSpace> tree = null)
         {
             var host = new PluginHost();
+            tree?.Invoke(host.StateTree.Root);
             var settings = host.Settings.Node(SettingsNode);
             settings.SetValue("RootUrl", root_url);
             settings.SetValue("AuthToken", "token1");
@@ -41,8 +39,8 @@ namespace KernelServices.Tests
         }
 
         /// <summary>
-        /// A SAYMON server: no object has children yet, a new object gets the id "id-" + its name,
-        /// and each request is written down as "METHOD path-and-query body".
+        /// A SAYMON server: no object has children yet, a new object gets its parent's id and its
+        /// name as id ("root1.Studio"), and each request is written down as "METHOD path-and-query body".
         /// </summary>
         private static HttpListener Server(BlockingCollection<string> requests, out string root_url)
         {
@@ -62,7 +60,7 @@ namespace KernelServices.Tests
                     string body = new StreamReader(context.Request.InputStream).ReadToEnd();
                     requests.Add(context.Request.HttpMethod + " " + context.Request.Url.PathAndQuery + " " + body);
                     string answer = context.Request.HttpMethod == "GET" ? "[]"
-                        : context.Request.Url.AbsolutePath == "/node/api/objects" ? new JObject(new JProperty("id", "id-" + JObject.Parse(body)["name"]), new JProperty("name", JObject.Parse(body)["name"])).ToString() : "{}";
+                        : context.Request.Url.AbsolutePath == "/node/api/objects" ? new JObject(new JProperty("id", JObject.Parse(body)["parent_id"] + "." + JObject.Parse(body)["name"]), new JProperty("name", JObject.Parse(body)["name"])).ToString() : "{}";
                     var bytes = Encoding.UTF8.GetBytes(answer);
                     context.Response.ContentType = "application/json";
                     context.Response.OutputStream.Write(bytes, 0, bytes.Length);
@@ -78,24 +76,24 @@ namespace KernelServices.Tests
             var requests = new BlockingCollection<string>();
             string root_url;
             using (var listener = Server(requests, out root_url))
-            using (var host = StartHost(root_url))
+            // In the tree before the connector's first round, which could read the Level before its value is set.
+            using (var host = StartHost(root_url, root => root.CreateSpace("Studio").CreateObject("Player").CreateProperty("Level", StateTreeVariableType.Int).Value = 5))
             {
-                host.StateTree.Root.CreateSpace("Studio").CreateObject("Player").CreateProperty("Level", StateTreeVariableType.Int).Value = 5;
 
                 string stat = null, request;
                 var seen = new StringBuilder();
                 while (stat == null && requests.TryTake(out request, 10000))
                 {
                     seen.AppendLine(request);
-                    if (request.StartsWith("POST /node/api/objects/id-OnAir/stat"))
+                    if (request.StartsWith("POST /node/api/objects/root1.Studio.OnAir/stat"))
                         stat = request;
                 }
 
                 // IntegrationConfig.json maps \Studio\Player to \Studio\OnAir.
                 Assert.True(stat != null, seen.ToString());
                 Assert.Contains("GET /node/api/objects/root1/children?auth-token=token1", seen.ToString());
-                Assert.Contains("\"parent_id\": \"id-Studio\"", seen.ToString());
-                Assert.Equal("POST /node/api/objects/id-OnAir/stat?auth-token=token1 [{\"Level\":5}]", stat);
+                Assert.Contains("\"parent_id\": \"root1.Studio\"", seen.ToString());
+                Assert.Equal("POST /node/api/objects/root1.Studio.OnAir/stat?auth-token=token1 [{\"Level\":5}]", stat);
             }
         }
 
@@ -178,32 +176,57 @@ namespace KernelServices.Tests
         }
 
         /// <summary>
-        /// The map of IntegrationConfig.json, given by the test.
+        /// IntegrationConfig.json beside StateTree.dll, where the connector reads it, with maps added
+        /// that take a table of the host's tree each way: an object a channel with its rows merged
+        /// (MapToProps), a Rows object under each channel with its rows (MapToItems), nothing (Skip).
         /// </summary>
-        private class Map : SaymonObjectConfigManager
+        [Fact]
+        public void TableRowsBecomeTheObjectsThatTheirMapSays()
         {
-            public Map(string json) : base(JsonConvert.DeserializeObject<SaymonConfig>(json))
+            var config = Path.Combine(Path.GetDirectoryName(typeof(SaymonStateTreeExtender).Assembly.Location), "PluginConfigs", "SaymonConfig", "IntegrationConfig.json");
+            var shipped = File.ReadAllText(config);
+            var maps = JObject.Parse(shipped);
+            ((JObject)maps["Maps"]).Merge(JObject.Parse(@"{
+                ""\\Studio\\Meters"": { ""Type"": ""MapToProps"", ""DstPath"": ""\\Meters"", ""PropName"": ""Channel"" },
+                ""\\Studio\\Peaks"": { ""Type"": ""MapToItems"", ""DstPath"": ""\\Peaks"", ""PropName"": ""Channel"", ""ChildClassName"": ""Rows"" },
+                ""\\Studio\\Hidden"": { ""Type"": ""Skip"" } }"));
+            File.WriteAllText(config, maps.ToString());
+            var requests = new BlockingCollection<string>();
+            var stats = new List<string>();
+            string root_url, request;
+            try
             {
+                using (var listener = Server(requests, out root_url))
+                using (var host = StartHost(root_url, root =>
+                {
+                    foreach (var name in new[] { "Meters", "Peaks", "Hidden" })
+                    {
+                        var table = root.CreateSpace("Studio").CreateMatrix(name);
+                        table.AddColumn("Channel", StateTreeVariableType.String);
+                        table.AddColumn("Level", StateTreeVariableType.Int);
+                        table.AddColumn("Peak", StateTreeVariableType.Int);
+                        table.SetValue("1", new Dictionary<string, object> { { "Channel", "L" }, { "Level", 5 } });
+                        table.SetValue("2", new Dictionary<string, object> { { "Channel", "R" }, { "Level", 7 } });
+                        table.SetValue("3", new Dictionary<string, object> { { "Channel", "L" }, { "Peak", 9 } });
+                    }
+                }))
+                    // The connector's first round posts all four; the next ones send nothing new (a fifth ends the wait).
+                    while (stats.Count < 5 && requests.TryTake(out request, stats.Count == 0 ? 10000 : 3000))
+                        if (request.Contains("/stat?"))
+                            stats.Add(request);
             }
-        }
+            finally
+            {
+                File.WriteAllText(config, shipped);
+            }
 
-        private static IEnumerable<string> WithData(SaymonObject parent, string path)
-        {
-            return parent.Children.Values.OrderBy(o => o.Name).SelectMany(o => (o.Data == null ? new string[0] : new[] { path + "\\" + o.Name + "=" + o.Data.ToString(Formatting.None) })
-                .Concat(WithData(o, path + "\\" + o.Name)));
-        }
-
-        [Theory]
-        [InlineData("MapToProps", @"\Meters\L=[{""Channel"":""L"",""Level"":5,""Peak"":9}] \Meters\R=[{""Channel"":""R"",""Level"":7}]")]
-        [InlineData("MapToItems", @"\Meters\L\Rows=[{""Channel"":""L"",""Level"":5},{""Channel"":""L"",""Peak"":9}] \Meters\R\Rows=[{""Channel"":""R"",""Level"":7}]")]
-        [InlineData("Skip", "")]
-        public void TableRowsBecomeTheObjectsThatTheirMapSays(string type, string objects)
-        {
-            var manager = new SaymonObjectStateManager(new Map(@"{ ""Maps"": { ""\\Studio\\Meters"": { ""Type"": """ + type + @""", ""DstPath"": ""\\Meters"", ""PropName"": ""Channel"", ""ChildClassName"": ""Rows"" } } }"));
-            manager.Init("root1", "class7");
-            manager.UpdateData(@"\Studio\Meters", JArray.Parse(@"[{""Channel"":""L"",""Level"":5},{""Channel"":""R"",""Level"":7},{""Channel"":""L"",""Peak"":9}]"));
-
-            Assert.Equal(objects, string.Join(" ", WithData(manager.RootObject, "")));
+            Assert.Equal(new[]
+            {
+                @"POST /node/api/objects/root1.Meters.L/stat?auth-token=token1 [{""Channel"":""L"",""Level"":5,""Peak"":9}]",
+                @"POST /node/api/objects/root1.Meters.R/stat?auth-token=token1 [{""Channel"":""R"",""Level"":7,""Peak"":null}]",
+                @"POST /node/api/objects/root1.Peaks.L.Rows/stat?auth-token=token1 [{""Channel"":""L"",""Level"":5,""Peak"":null},{""Channel"":""L"",""Level"":null,""Peak"":9}]",
+                @"POST /node/api/objects/root1.Peaks.R.Rows/stat?auth-token=token1 [{""Channel"":""R"",""Level"":7,""Peak"":null}]",
+            }, stats.OrderBy(r => r));
         }
     }
 }
