@@ -192,22 +192,23 @@ namespace MatrixConfigurator.Model
         }
 
         /// <summary>
-        /// MemberwiseClone shares the same Pins collection, so each slot is replaced with a pin
-        /// clone; that also changes the pins seen by the source node.
+        /// MemberwiseClone shares the same Pins collection, so the clone gets its own collection
+        /// filled with pin clones.
         /// </summary>
         public object Clone()
         {
             var clone = (AxiaNode)this.MemberwiseClone();
+            clone._pins = new ObservableCollection<DevicePin>();
             // Pins
-            for (int i = 0; i < clone.Pins.Count; i++)
+            for (int i = 0; i < this.Pins.Count; i++)
             {
-                clone.Pins[i] = (DevicePin)this.Pins[i].Clone();
+                clone.Pins.Add((DevicePin)this.Pins[i].Clone());
             }
             return clone;
         }
 
         /// <summary>
-        /// The Pins pass needs an AxiaNode with the same pin count, and UseBeginEnd is not copied.
+        /// The Pins pass needs an AxiaNode with the same pin count.
         /// </summary>
         public void SetValues(IAxiaNode values)
         {
@@ -226,6 +227,7 @@ namespace MatrixConfigurator.Model
             this.RestPortB = values.RestPortB;
 
             AxiaNode axValues = (AxiaNode)values;
+            this.UseBeginEnd = axValues.UseBeginEnd;
 
             if (axValues.Pins.Count != Pins.Count)
                 throw new IndexOutOfRangeException("Index выйдет за границы массива");
