@@ -105,7 +105,7 @@ namespace MatrixConfigurator.ViewModel
             // A null value throws here, because Trim is called before the emptiness check.
             if (string.IsNullOrEmpty(value.Trim()))
                 DataErrors[ConstantLibrary.AbonentIdProperty] = Resources.EmptyValue;
-            else if (Parent.Pins.Any(o => (o.Type == Type) && (o.AbonentId == value)))
+            else if (Parent.Pins.Any(o => (o.Type == Type) && (o.AbonentId == value.Trim())))
                 DataErrors[ConstantLibrary.AbonentIdProperty] =
                     string.Format(Resources.AllreadyExistsErrorFormat, EnumDescription.GetDescription<LocalizedDescriptionAttribute>(Type));
             else
