@@ -693,6 +693,7 @@ namespace MatrixConfigurator.ViewModel
 								RemoveMatrixPin(pin);
 							AxiaNodes.Remove(anNode);
 						}
+						SelectedNodeItem = null;
 					}, () => SelectedNodeItem != null);
 
 				return _removeNodeCommand;
