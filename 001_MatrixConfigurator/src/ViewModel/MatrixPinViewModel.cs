@@ -109,7 +109,17 @@ namespace MatrixConfigurator.ViewModel
         public InputType Type
         {
             get { return _matrixPin.Type; }
-            set { _matrixPin.Type = value; }
+            set
+            {
+                if (_matrixPin.Type == value) return;
+                _matrixPin.Type = value;
+
+                RaisePropertyChanged(ConstantLibrary.TypeProperty);
+                RaisePropertyChanged("Title");
+                RaisePropertyChanged("CueIsVisible");
+                // Отслеживаем изменения
+                OkCommand.RaiseCanExecuteChanged();
+            }
         }
 
         /// <summary>
