@@ -81,9 +81,11 @@ namespace MatrixConfigurator.ViewModel
                         foreach (var item in sMatrixPins)
                         {
                             // Pins that already have a Parent are used as they are, and all others
-                            // are cloned. Either way IVirtualLine is then pointed at this group.
+                            // are cloned. Clones are pointed at this group at once; shared pins only
+                            // when OK adds them to the group.
                             var value = item.Parent != null ? item : (MatrixPin)item.Clone();
-                            value.IVirtualLine = _virtualInputGroup;
+                            if (!ReferenceEquals(value, item))
+                                value.IVirtualLine = _virtualInputGroup;
                             _sourcePinsCollection.Add(value);
                         }
                         return _sourcePinsCollection;
@@ -222,6 +224,8 @@ namespace MatrixConfigurator.ViewModel
                         // Отписываемся
                         TargetPinsCollection.CollectionChanged -= CollectionChangedHandler;
 
+                        foreach (var pin in TargetPinsCollection)
+                            pin.IVirtualLine = _virtualInputGroup;
                         // The model takes this very collection instance, not a copy.
                         _virtualInputGroup.Inputs = TargetPinsCollection;
                         CloseWindow(true);
