@@ -5,6 +5,7 @@ using System.ComponentModel;
 using System.Data.SqlClient;
 using System.Drawing.Design;
 using System.IO;
+using System.Text.RegularExpressions;
 using System.Windows.Forms;
 using D3API;
 using D3API.Common.Action;
@@ -239,10 +240,10 @@ namespace Solrovan.Plugins.ScheduledTasks
                         // The separator only matches when a line break follows it, so a trailing
                         // "GO" with no final newline stays inside the last command. Example:
                         // "A\r\nGO\r\nB" splits into "A\r\n" and "B".
-                        var separator = new string[] { a.SeparatorToScript.Trim() + "\r\n" };
-                        // RemoveEmptyEntries drops the empty piece left by a separator at the very
+                        var separator = @"^[ \t]*" + Regex.Escape(a.SeparatorToScript.Trim()) + @"[ \t]*\r?\n";
+                        // Dropping empty pieces removes the one left by a separator at the very
                         // start or end of the script.
-                        separatedCommand = sqlCommand.Split(separator, StringSplitOptions.RemoveEmptyEntries);
+                        separatedCommand = Array.FindAll(Regex.Split(sqlCommand, separator, RegexOptions.Multiline | RegexOptions.IgnoreCase), s => s.Length > 0);
                     }
                     else
                     {
@@ -263,9 +264,9 @@ namespace Solrovan.Plugins.ScheduledTasks
                         // failing command stops the rest.
                         foreach (string commandToExecute in separatedCommand)
                         {
-                            // Each line break inside a command becomes a space before it is sent,
-                            // so "SELECT 1\r\nFROM t" runs as "SELECT 1 FROM t".
-                            cmd.CommandText = commandToExecute.Replace("\r\n", " ");
+                            // Each command is sent with its line breaks kept, so line comments
+                            // end at their own line.
+                            cmd.CommandText = commandToExecute;
                             cmd.ExecuteNonQuery();
                         }
                     }
