@@ -79,9 +79,16 @@ namespace Solrovan.ManCamSystem.CameraControl.Presets
                 CamerasFilterToolStripDropDownButton.DropDownItems.Add(item);
             }
 
-            // The grid is filled by OnPresetsRefresh, not here. The handler is never removed, so
-            // the source keeps a reference to this form.
+            // The grid is filled by OnPresetsRefresh, not here. The handler is removed when the
+            // form closes and attached again when it is shown.
             presetRefresh.OnPresetsRefresh += OnPresetsRefresh;
+            this.FormClosed += (s, e) => presetRefresh.OnPresetsRefresh -= OnPresetsRefresh;
+            this.VisibleChanged += (s, e) =>
+            {
+                if (!Visible) return;
+                presetRefresh.OnPresetsRefresh -= OnPresetsRefresh;
+                presetRefresh.OnPresetsRefresh += OnPresetsRefresh;
+            };
 
             // A failure while asking for the preset list is ignored, so the dialog still opens,
             // with an empty list.
@@ -204,6 +211,12 @@ namespace Solrovan.ManCamSystem.CameraControl.Presets
 
         private void AddGroupPresetToolStripButton_Click(object sender, EventArgs e)
         {
+            if (deviceDriver == null)
+            {
+                MessageBox.Show(Resources.Str_ConnectionBroken, Resources.Str_Error, MessageBoxButtons.OK, MessageBoxIcon.Error);
+                return;
+            }
+
             EditGroupPreset(new GroupPreset());
         }
 
