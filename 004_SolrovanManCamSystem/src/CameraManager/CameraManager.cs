@@ -945,9 +945,14 @@ namespace Solrovan.ManCamSystem.CameraManager
             }
             string dateStr = tmpFileName.Substring(dateBegIndex + 1, tmpFileName.Length - dateBegIndex - 1);
             string folderPath = tmpFileName.Substring(0, dateBegIndex);
-            // DateTime.Parse uses the current culture and throws on an unparsable folder name. The
-            // exception reaches the caller.
-            DateTime date = DateTime.Parse(dateStr);
+            // The date is parsed with the current culture. An unparsable folder name is logged and
+            // the element is returned without a playing type.
+            DateTime date;
+            if (!DateTime.TryParse(dateStr, out date))
+            {
+                DebugLog.DoDbgLog("ManCamSystem", EventEndPointName, String.Format("ExtractPlayerData. Bad date folder name: {0}.", dateStr), EVT_LOG_TYPE.EVT_INFO_WARNING);
+                return retVal;
+            }
             IScheduleFolder iScheduleFolder = ScheduleManager.GetScheduleFolder(folderPath);
             if (iScheduleFolder == null)
             {
@@ -1076,8 +1081,9 @@ namespace Solrovan.ManCamSystem.CameraManager
                 if (dm == null)
                     break;
                 SwitchLogic.CurrentCamera.ActiveCameraId = param.Value;
-                // dm.PhysDevice is used without a null check.
-                SetActiveDevice(dm.PhysDevice.Id);
+                // A map without a physical device has no hardware id to send.
+                if (dm.PhysDevice != null)
+                    SetActiveDevice(dm.PhysDevice.Id);
                 return;
             }
         }
