@@ -2,6 +2,7 @@ using System;
 using System.Threading;
 using System.Collections;
 using System.Xml.Serialization;
+using System.Text.RegularExpressions;
 using System.ServiceModel;
 using System.Windows.Forms;
 
@@ -29,7 +30,7 @@ namespace Solrovan.ManCamSystem.CaptionManager
 
         public event ExecutedResultList OnExecutedCommandResultList;
         List<Thread> TitrationEventThreads = new List<Thread>();
-        bool StopThreads = false;
+        volatile bool StopThreads = false;
 
         public CaptionManager(CaptionSettings titrationSettings)
         {
@@ -330,26 +331,28 @@ namespace Solrovan.ManCamSystem.CaptionManager
         /// <summary>
         /// This is called both from the event thread and from each checker thread. It raises
         /// StopThreads so running action threads leave their wait loops, polls every 50 ms until
-        /// none is Running, then clears the list and lowers the flag. A thread that is asleep
-        /// reports WaitSleepJoin rather than Running, so the poll can end while it is still alive.
+        /// none is alive, then clears the list and lowers the flag.
         /// </summary>
         private void CheckTitrationEventThreads()
         {
-            if (TitrationEventThreads.Count == 0)
+            lock (TitrationEventThreads)
             {
-                StopThreads = false;
-                return;
-            }
+                if (TitrationEventThreads.Count == 0)
+                {
+                    StopThreads = false;
+                    return;
+                }
 
-            StopThreads = true;
-            bool noActiveThreads = false;
-            while (!noActiveThreads)
-            {
-                System.Threading.Thread.Sleep(50);
-                noActiveThreads = !TitrationEventThreads.Exists((th) => th.ThreadState == ThreadState.Running);
+                StopThreads = true;
+                bool noActiveThreads = false;
+                while (!noActiveThreads)
+                {
+                    System.Threading.Thread.Sleep(50);
+                    noActiveThreads = !TitrationEventThreads.Exists((th) => th.IsAlive);
+                }
+                TitrationEventThreads.Clear();
+                StopThreads = false;
             }
-            TitrationEventThreads.Clear();
-            StopThreads = false;
         }
 
         private void TitrationActionSequenceChecker(object arg)
@@ -364,31 +367,34 @@ namespace Solrovan.ManCamSystem.CaptionManager
                     return;
 
                 DateTime question = (DateTime)args[0];
-                // Earlier action threads are stopped before new ones start, so sequences for the
-                // previous element don't keep firing into the new one.
-                CheckTitrationEventThreads();
-
-                List<TitrationActionSequence> foundenSequences = FindAvailableSequences(CurrentPlayerElem);
-
-                if (foundenSequences.Count == 0)
-                    DebugLog.DoDbgLog("ManCamSystem", this.EventEndPointName, string.Format("Can not find actionSequences on PlayerDataChanged for element: {0}", CurrentPlayerElem.ToString()), EVT_LOG_TYPE.All);
-
-                foreach (TitrationActionSequence actionSequence in foundenSequences)
+                lock (TitrationEventThreads)
                 {
-                    List<object> threadArgs = new List<object>();
-                    // The elapsed time since the player data changed is passed on. Second-based
-                    // offsets are measured from that change, not from when this thread starts.
-                    threadArgs.Add(DateTime.Now - question);
-                    threadArgs.Add(new List<string>());
-                    // Clones are passed because CurrentPlayerElem and NextPlayerElem are replaced
-                    // when the next progress event arrives.
-                    threadArgs.Add(CurrentPlayerElem.Clone());
-                    threadArgs.Add(NextPlayerElem != null ? NextPlayerElem.Clone() : null);
-                    threadArgs.Add(actionSequence);
+                    // Earlier action threads are stopped before new ones start, so sequences for the
+                    // previous element don't keep firing into the new one.
+                    CheckTitrationEventThreads();
 
-                    Thread t = new Thread(OnGenerateTitrationEvents);
-                    TitrationEventThreads.Add(t);
-                    t.Start(threadArgs);
+                    List<TitrationActionSequence> foundenSequences = FindAvailableSequences(CurrentPlayerElem);
+
+                    if (foundenSequences.Count == 0)
+                        DebugLog.DoDbgLog("ManCamSystem", this.EventEndPointName, string.Format("Can not find actionSequences on PlayerDataChanged for element: {0}", CurrentPlayerElem.ToString()), EVT_LOG_TYPE.All);
+
+                    foreach (TitrationActionSequence actionSequence in foundenSequences)
+                    {
+                        List<object> threadArgs = new List<object>();
+                        // The elapsed time since the player data changed is passed on. Second-based
+                        // offsets are measured from that change, not from when this thread starts.
+                        threadArgs.Add(DateTime.Now - question);
+                        threadArgs.Add(new List<string>());
+                        // Clones are passed because CurrentPlayerElem and NextPlayerElem are replaced
+                        // when the next progress event arrives.
+                        threadArgs.Add(CurrentPlayerElem.Clone());
+                        threadArgs.Add(NextPlayerElem != null ? NextPlayerElem.Clone() : null);
+                        threadArgs.Add(actionSequence);
+
+                        Thread t = new Thread(OnGenerateTitrationEvents);
+                        TitrationEventThreads.Add(t);
+                        t.Start(threadArgs);
+                    }
                 }
             }
             catch (Exception ex)
@@ -560,9 +566,9 @@ namespace Solrovan.ManCamSystem.CaptionManager
             {
                 Comparison<TitrationActionSequence> comparer = delegate(TitrationActionSequence item1, TitrationActionSequence item2)
                 {
-                    // Like the comparison above, this one never returns -1. The last item after
-                    // sorting is then not guaranteed to hold the highest priority.
-                    return item1.Priority < item2.Priority ? 1 : 0;
+                    // Sequences are ordered by ascending priority, so the last item after
+                    // sorting holds the highest priority.
+                    return item1.Priority.CompareTo(item2.Priority);
                 };
 
                 group.Value.Sort(comparer);
@@ -642,10 +648,10 @@ namespace Solrovan.ManCamSystem.CaptionManager
                     else
                     {
                         // For percent offsets, OffsetValue is a percentage of the runtime, and
-                        // secText is not subtracted. For example 25% of 80 s is 20 s, or 60 s for
-                        // EndElement.
+                        // secText is subtracted as for second offsets. For example 25% of 80 s is
+                        // 20 s, or 60 s for EndElement.
                         double secTextOffset = action.OffsetValue * currentElemRuntime / 100;
-                        actionOccurrence = action.ExecuteElementType == ExecuteElementType.EndElement ? (currentElemRuntime - secTextOffset) : (secTextOffset);
+                        actionOccurrence = action.ExecuteElementType == ExecuteElementType.EndElement ? (currentElemRuntime - secTextOffset - secText) : (secTextOffset - secText);
                     }
 
                     DateTime waitTime = DateTime.Now + TimeSpan.FromSeconds(actionOccurrence);
@@ -704,40 +710,45 @@ namespace Solrovan.ManCamSystem.CaptionManager
                     parameter.SetValue("id", param.Key);
 
                     //Replace all symbols from cfg
-                    string value = param.Value.ToLower();
+                    string value = param.Value;
 
-                    value = value.Replace("%c.artist%", currentElem.artist);
-                    value = value.Replace("%c.title%", currentElem.title);
+                    value = ReplaceIgnoreCase(value, "%c.artist%", currentElem.artist);
+                    value = ReplaceIgnoreCase(value, "%c.title%", currentElem.title);
 
                     if (currentElem.elemUserAttribs.ContainsKey("Video"))
-                        value = value.Replace("%video%", currentElem.elemUserAttribs["Video"]);
+                        value = ReplaceIgnoreCase(value, "%video%", currentElem.elemUserAttribs["Video"]);
 
                     foreach (var attrib in currentElem.elemUserAttribs)
-                        value = value.Replace(string.Format("%c.elem.{0}%", attrib.Key.ToLower()), attrib.Value);
+                        value = ReplaceIgnoreCase(value, string.Format("%c.elem.{0}%", attrib.Key.ToLower()), attrib.Value);
 
                     foreach (var attrib in currentElem.blockUserAttribs)
-                        value = value.Replace(string.Format("%c.block.{0}%", attrib.Key.ToLower()), attrib.Value);
+                        value = ReplaceIgnoreCase(value, string.Format("%c.block.{0}%", attrib.Key.ToLower()), attrib.Value);
 
                     if (nextElem != null)
                     {
-                        value = value.Replace("%n.artist%", nextElem.artist);
-                        value = value.Replace("%n.title%", nextElem.title);
+                        value = ReplaceIgnoreCase(value, "%n.artist%", nextElem.artist);
+                        value = ReplaceIgnoreCase(value, "%n.title%", nextElem.title);
 
                         foreach (var attrib in nextElem.elemUserAttribs)
-                            value = value.Replace(string.Format("%n.elem.{0}%", attrib.Key.ToLower()), attrib.Value);
+                            value = ReplaceIgnoreCase(value, string.Format("%n.elem.{0}%", attrib.Key.ToLower()), attrib.Value);
 
                         foreach (var attrib in nextElem.blockUserAttribs)
-                            value = value.Replace(string.Format("%n.block.{0}%", attrib.Key.ToLower()), attrib.Value);
+                            value = ReplaceIgnoreCase(value, string.Format("%n.block.{0}%", attrib.Key.ToLower()), attrib.Value);
                     }
 
-                    // When nothing was replaced, the original value is sent, so the lowercasing
-                    // only affects values that actually held a placeholder.
+                    // When nothing was replaced, the original value is sent. Placeholders are
+                    // matched regardless of case, and other text keeps its original case.
                     value = value == param.Value.ToLower() ? param.Value : value;
                     parameter.SetValue("value", value);
                 }
             }
 
             EventManager.FireEvent(evt);
+        }
+
+        private static string ReplaceIgnoreCase(string input, string pattern, string replacement)
+        {
+            return Regex.Replace(input, Regex.Escape(pattern), m => replacement ?? string.Empty, RegexOptions.IgnoreCase);
         }
 
         private void SendInternalActionMessage(TitrationAction action, List<KeyValuePair<string, string>> pars)
