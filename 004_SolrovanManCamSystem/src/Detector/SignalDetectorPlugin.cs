@@ -269,6 +269,13 @@ namespace Solrovan.ManCamSystem.Detector
 
         private void OnUpdateIndicatorLevel(DeviceDetector detector, int value)
         {
+            // Level updates may arrive from the checker thread, so the whole row update runs on
+            // the grid's UI thread.
+            if (deviceDetectorsGridView.InvokeRequired)
+            {
+                deviceDetectorsGridView.BeginInvoke(new Action<DeviceDetector, int>(OnUpdateIndicatorLevel), detector, value);
+                return;
+            }
             // Rows are matched by reference to the detector stored in Tag, so only the row built
             // for this exact instance is updated.
             foreach (DataGridViewRow row in deviceDetectorsGridView.Rows)
