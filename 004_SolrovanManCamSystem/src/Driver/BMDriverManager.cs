@@ -60,12 +60,14 @@ namespace Solrovan.ManCamSystem.Driver
             EventSubscription.Subscribe(SetActiveCameraEventName, null, CameraControlModuleAddr.Module, CameraControlModuleAddr.Host);
             EventSubscription.Subscribe(GetActiveCameraEventName, null, CameraControlModuleAddr.Module, CameraControlModuleAddr.Host);
 
+            isActive = true;
             connectingThread = new Thread(ConnectWithDevice);
             connectingThread.Start();
         }
 
         public void Deactivate()
         {
+            isActive = false;
             if ((connectingThread != null) && (connectingThread.ThreadState == ThreadState.Running))
             {
                 connectingThread.Join(5000);
@@ -78,14 +80,17 @@ namespace Solrovan.ManCamSystem.Driver
         }
 
         private Thread connectingThread;
+        private volatile bool isActive;
 
         [MTAThread]
         private void ConnectWithDevice()
         {
-            while (!DeviceDriver.Connect(this.Address))
+            while (isActive && !DeviceDriver.Connect(this.Address))
             {
                 Thread.Sleep(5000);
             }
+            if (!isActive)
+                return;
             Devices = DeviceDriver.GetDevicesList();
         }
 
