@@ -83,7 +83,14 @@ namespace Solrovan.ManCamSystem.Driver.Objects
         {
             if (ConnSocket != null)
             {
-                ConnSocket.Shutdown(SocketShutdown.Both);
+                try
+                {
+                    ConnSocket.Shutdown(SocketShutdown.Both);
+                }
+                catch (ObjectDisposedException)
+                {
+                    // the receive loop already closed this socket
+                }
                 ConnSocket.Close();
                 ConnSocket = null;
             }
