@@ -63,6 +63,7 @@ namespace Solrovan.ManCamSystem.Driver
                 ConnectingThread.Join(5000);
             }
             Orad3dPlayDriver.OnOradExecutedResultList -= new ExecutedResultList(OnOradExecutedResultList);
+            Orad3dPlayDriver.Disconnect();
 
             EventSubscription.UnSubscribe();
             EventSubscription.Disconnect();
