@@ -364,7 +364,11 @@ namespace Solrovan.ManCamSystem.Driver
 							await Task.Delay(10);
 						}
 
-						await SendActiveCamera(VMIX_EMERGENCY_INPUT_NAME);
+						if (!await SendActiveCamera(VMIX_EMERGENCY_INPUT_NAME))
+						{
+							_emergencyMode = false;
+							return;
+						}
 						// Records the CG state before graphics are turned off, so it can be
 						// restored afterwards.
 						_cgModeBeforeEmergency = _cgMode;
