@@ -124,12 +124,23 @@ namespace Solrovan.ManCamSystem.Driver
             var _deviceDriver = list[2] as IDeviceDriver;
             if (_deviceDriver == null)
                 return;
-            ServiceHost m_svcHost = new ServiceHost(_deviceDriver, new Uri(string.Format("net.tcp://{0}:{1}/DeviceDriverService", address, port)));
-            NetTcpBinding netTcp = new NetTcpBinding(SecurityMode.None);
-            m_svcHost.AddServiceEndpoint(typeof(IDeviceDriver), netTcp, "");
-            m_svcHost.Description.Behaviors.Add(new System.ServiceModel.Description.ServiceMetadataBehavior());
-            m_svcHost.AddServiceEndpoint(typeof(System.ServiceModel.Description.IMetadataExchange), System.ServiceModel.Description.MetadataExchangeBindings.CreateMexTcpBinding(), "mex");
-            m_svcHost.Open();
+            ServiceHost m_svcHost = null;
+            try
+            {
+                m_svcHost = new ServiceHost(_deviceDriver, new Uri(string.Format("net.tcp://{0}:{1}/DeviceDriverService", address, port)));
+                NetTcpBinding netTcp = new NetTcpBinding(SecurityMode.None);
+                m_svcHost.AddServiceEndpoint(typeof(IDeviceDriver), netTcp, "");
+                m_svcHost.Description.Behaviors.Add(new System.ServiceModel.Description.ServiceMetadataBehavior());
+                m_svcHost.AddServiceEndpoint(typeof(System.ServiceModel.Description.IMetadataExchange), System.ServiceModel.Description.MetadataExchangeBindings.CreateMexTcpBinding(), "mex");
+                m_svcHost.Open();
+            }
+            catch (Exception ex)
+            {
+                DebugLog.DoDbgLog("VaddioDriverPlugin", "ServiceHost", "Can`t open Device Driver service. " + ex.Message, EVT_LOG_TYPE.DBGSTR_ERR);
+                if (m_svcHost != null)
+                    m_svcHost.Abort();
+                return;
+            }
             while (ServiceHostRunning)
             {
                 Thread.Sleep(1000);
