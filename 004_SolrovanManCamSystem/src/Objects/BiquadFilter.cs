@@ -173,8 +173,8 @@ namespace Solrovan.ManCamSystem.Objects
                         a0;
                     alpha = s / (2.0f * q);
                     a0 = 1 + alpha/A;
-                    a1 = amp * (-2.0 * c) / a0;
-                    a2 = amp * (1.0f - alpha/A) / a0;
+                    a1 = (-2.0 * c) / a0;
+                    a2 = (1.0f - alpha/A) / a0;
                     b0 = amp * (1 + alpha*A) / a0 ;
                     b1 = amp * (-2.0f * c ) / a0;
                     b2 = amp * (1 - alpha*A) / a0 ;
