@@ -280,9 +280,8 @@ namespace Solrovan.ManCamSystem.Objects
 
         private int GetLastIdentity(string tableName, SqlTransaction transaction, SqlConnection dbConnection)
         {
-            // IDENT_CURRENT gives the last identity for the table in any session, not only this
-            // one.
-            using (SqlCommand sqlCommand = new SqlCommand(string.Format("select IDENT_CURRENT('{0}')", tableName), dbConnection))
+            // @@IDENTITY gives the last identity generated in this session only.
+            using (SqlCommand sqlCommand = new SqlCommand("select @@IDENTITY", dbConnection))
             {
                 sqlCommand.Transaction = transaction;
                 return int.Parse(sqlCommand.ExecuteScalar().ToString());
