@@ -77,13 +77,14 @@ namespace Solrovan.ManCamSystem.Objects
         }
 
         /// <summary>
-        /// The ResDeviceId argument is not stored; the field keeps its default.
+        /// The ResDeviceId argument is stored in the field of the same name.
         /// </summary>
         public DeviceDetector(string name, string detectorId, string ResDeviceId, DetectorType type)
         {
             this.id = Guid.NewGuid().ToString();
             this.name = name;
             this.DetectorId = detectorId;
+            this.ResDeviceId = ResDeviceId;
             this.DetectorType = type;
         }
 
