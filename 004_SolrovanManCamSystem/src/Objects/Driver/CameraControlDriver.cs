@@ -348,6 +348,7 @@ namespace Solrovan.ManCamSystem.Objects.Driver
         public void CallbackSubscribe()
         {
             var callback = OperationContext.Current.GetCallbackChannel<IDeviceDriverCallback>();
+            lock (callbackSubscribers)
             if (!callbackSubscribers.Contains(callback))
             {
                 callbackSubscribers.Add(callback);
@@ -357,6 +358,7 @@ namespace Solrovan.ManCamSystem.Objects.Driver
         public void CallbackUnsubscribe()
         {
             var callback = OperationContext.Current.GetCallbackChannel<IDeviceDriverCallback>();
+            lock (callbackSubscribers)
             if (callbackSubscribers.Contains(callback))
             {
                 callbackSubscribers.Remove(callback);
@@ -381,14 +383,26 @@ namespace Solrovan.ManCamSystem.Objects.Driver
 
         public void CallbackReceivedData(CmdResult cmdResult)
         {
-            callbackSubscribers.ForEach((callback) =>
+            List<IDeviceDriverCallback> subscribers;
+            lock (callbackSubscribers)
+                subscribers = callbackSubscribers.ToList();
+
+            subscribers.ForEach((callback) =>
             {
                 if (((ICommunicationObject) callback).State != CommunicationState.Opened)
                     return;
 
-                callback.Receive(cmdResult.DeviceCommand, cmdResult.DeviceCommandResult);
+                try
+                {
+                    callback.Receive(cmdResult.DeviceCommand, cmdResult.DeviceCommandResult);
+                }
+                catch (Exception e)
+                {
+                    DebugLog.DoDbgLog("CameraControlDriver", "CallbackReceivedData", e.Message, EVT_LOG_TYPE.EL_WARNING);
+                }
             });
 
+            lock (callbackSubscribers)
             callbackSubscribers.RemoveAll(
                 (callback) => !(((ICommunicationObject) callback).State == CommunicationState.Opened));
         }
