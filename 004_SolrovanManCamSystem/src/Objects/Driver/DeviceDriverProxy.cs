@@ -178,7 +178,14 @@ namespace Solrovan.ManCamSystem.Objects.Driver
                 var isClose = deviceDriver as ICommunicationObject;
                 if (deviceDriver != null && isClose != null && isClose.State != CommunicationState.Faulted && curInterval.TotalSeconds >= checkTimeSec)
                 {
-                    deviceDriver.CheckState();
+                    try
+                    {
+                        deviceDriver.CheckState();
+                    }
+                    catch (Exception e)
+                    {
+                        DebugLog.DoDbgLog("DeviceDriverProxy", "CheckState", e.Message, EVT_LOG_TYPE.EL_ERROR);
+                    }
                     checkState = DateTime.Now;
                 }
 
