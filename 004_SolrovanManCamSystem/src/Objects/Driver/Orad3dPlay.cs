@@ -162,8 +162,8 @@ namespace Solrovan.ManCamSystem.Objects.Driver
                         var xmlCode = xmlReply.Substring(cr, idx - cr);
                         xmlList.Add(xmlCode);
 
-                        // Scanning resumes one character after the end of the closing tag.
-                        cr = idx + 1;
+                        // Scanning resumes right after the end of the closing tag.
+                        cr = idx;
                     }
                     if (cr < xmlReply.Length)
                     {
