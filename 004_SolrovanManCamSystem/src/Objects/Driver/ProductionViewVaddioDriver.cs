@@ -595,7 +595,7 @@ namespace Solrovan.ManCamSystem.Objects.Driver
 		#region interface IDisposable realization
 		/// <summary>
 		/// Presets are saved first; the thread is then cancelled and woken so WaitOne returns, and
-		/// given up to one second before the port is closed.
+		/// waited for until it ends before the port is closed.
 		/// </summary>
 		public void Dispose()
 		{
@@ -604,7 +604,7 @@ namespace Solrovan.ManCamSystem.Objects.Driver
 			eventManagerThreadCts.Cancel();
 			eventManagerThreadResetEvent.Set();
 			if (eventManagerThread != null)
-				eventManagerThread.Join(1000);
+				eventManagerThread.Join();
 			
 			serialPortExplorer.OnDataPrepared -= OnDataPrepared;
 			serialPortExplorer.Dispose();
@@ -812,11 +812,22 @@ namespace Solrovan.ManCamSystem.Objects.Driver
 			{
 				eventManagerThreadResetEvent.WaitOne();
 				
-				while (eventManager.Count > 0)
+				while (eventManager.Count > 0 && !cancelationToken.IsCancellationRequested)
 				{
 					var cmd = eventManager.PopEvent();
 					if (!string.IsNullOrEmpty(cmd))
-						serialPortExplorer.SendCommand(cmd);
+					{
+						try
+						{
+							serialPortExplorer.SendCommand(cmd);
+						}
+						catch (Exception ex)
+						{
+							DebugLog.DoDbgLog("VaddioDriver", "ProductionView", 
+							                  string.Format("Serial port command failed: {0}", ex.Message),
+							                  EVT_LOG_TYPE.LOG_ERROR);
+						}
+					}
 				}
 			}
 		}
