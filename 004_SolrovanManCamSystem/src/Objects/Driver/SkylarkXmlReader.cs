@@ -40,12 +40,11 @@ namespace Solrovan.ManCamSystem.Objects.Driver
                 foreach (XmlNode node in membersList)
                 {
                     var testNode = node.SelectSingleNode("name");
-                    // A member named "id" without a value/i4 child makes valueNode null and throws
-                    // here; one with an empty value is skipped.
+                    // A member named "id" without a value/i4 child, or with an empty value, is skipped.
                     if (testNode.InnerText == "id")
                     {
                         var valueNode = node.SelectSingleNode("value/i4");
-                        if (string.IsNullOrEmpty(valueNode.InnerText))
+                        if (valueNode == null || string.IsNullOrEmpty(valueNode.InnerText))
                             continue;
                         // Returns the first non-empty id found in document order, depth first.
                         return Convert.ToInt32(valueNode.InnerText);
@@ -101,7 +100,7 @@ namespace Solrovan.ManCamSystem.Objects.Driver
                         if (nameNode.InnerText == "id" || nameNode.InnerText == "cur_id")
                         {
                             var valueNode = node.SelectSingleNode("value/i4");
-                            if (string.IsNullOrEmpty(valueNode.InnerText))
+                            if (valueNode == null || string.IsNullOrEmpty(valueNode.InnerText))
                                 continue;
                             var i4 = Convert.ToInt32(valueNode.InnerText);
                             // The title is looked up among the siblings of the id member, so id
