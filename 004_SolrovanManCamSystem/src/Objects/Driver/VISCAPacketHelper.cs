@@ -28,8 +28,8 @@ namespace Solrovan.ManCamSystem.Objects.Driver
         }
 
         /// <summary>
-        /// Power on sends 1 and power off sends 0 as the last byte. Any State other than On is sent
-        /// as off.
+        /// Power on sends 0x02 and power off sends 0x03 as the last byte. Any State other than On is
+        /// sent as off.
         /// </summary>
         public static VISCAPacket PreparePowerPacket(State power)
         {
@@ -42,7 +42,7 @@ namespace Solrovan.ManCamSystem.Objects.Driver
             AppendByte(packet, 0x01);
             AppendByte(packet, 0x04);
             AppendByte(packet, (byte)VISCA_COMMANDS.VISCA_POWER);
-            AppendByte(packet, (byte)(power == State.On ? 1 : 0));
+            AppendByte(packet, (byte)(power == State.On ? 0x02 : 0x03));
             return packet;
         }
 
@@ -59,18 +59,16 @@ namespace Solrovan.ManCamSystem.Objects.Driver
         }
 
         /// <summary>
-        /// This is the only builder that neither sets Command nor calls InitPacket, and the only
-        /// one that writes 0xff itself. Its bytes therefore land wherever the packet's default
-        /// Length points.
+        /// This is the only builder that does not set Command.
         /// </summary>
         public static VISCAPacket PrepareCameraInfoPacket()
         {
             VISCAPacket packet = new VISCAPacket();
+            InitPacket(packet);
 
             AppendByte(packet, 0x09);
             AppendByte(packet, 0x00);
             AppendByte(packet, 0x02);
-            AppendByte(packet, 0xff);
             return packet;
         }
 
@@ -534,8 +532,8 @@ namespace Solrovan.ManCamSystem.Objects.Driver
 
             AppendByte(packet, 0x01);
             AppendByte(packet, 0x04);
-            AppendByte(packet, (byte)VISCA_COMMANDS.VISCA_IRIS_VALUE);
-            // VISCA_RESET is sent as the only byte after the iris value command, with no nibble
+            AppendByte(packet, (byte)VISCA_COMMANDS.VISCA_IRIS);
+            // VISCA_RESET is sent as the only byte after the iris command, with no nibble
             // data.
             AppendByte(packet, (byte)VISCA_DEFINITIONS.VISCA_RESET);
             return packet;
