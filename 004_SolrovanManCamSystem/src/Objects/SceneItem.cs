@@ -222,9 +222,8 @@ namespace Solrovan.ManCamSystem.Objects
 
         public DeviceMap GetVirtualDevice(string virtualDeviceId)
         {
-            // Throws if any mapping before the match has a null VirtualDevice; GetDeviceByName
-            // guards against this.
-            return DeviceMapItems.Find(devMap => devMap.VirtualDevice.Id == virtualDeviceId);
+            // Mappings with a null VirtualDevice are skipped, as in GetDeviceByName.
+            return DeviceMapItems.Find(devMap => devMap.VirtualDevice != null && devMap.VirtualDevice.Id == virtualDeviceId);
         }
 
         public DeviceMap GetPhysicalDevice(string physDeviceId)
