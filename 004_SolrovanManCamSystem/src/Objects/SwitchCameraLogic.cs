@@ -182,42 +182,46 @@ namespace Solrovan.ManCamSystem.Objects
             if (!currentCamera.AutomaticMode) return;
 
             MonitorStop();
-            ccm.Clear();
 
-            var viewParam = activeScene.ViewLogicParam;
-            var devMaps = activeScene.DeviceMapItems;
-
-            if (devMaps != null)
+            lock (locker)
             {
-                foreach (var devMap in devMaps)
+                ccm.Clear();
+
+                var viewParam = activeScene.ViewLogicParam;
+                var devMaps = activeScene.DeviceMapItems;
+
+                if (devMaps != null)
                 {
-                    if (devMap.VirtualDevice == null)
+                    foreach (var devMap in devMaps)
                     {
-                        DebugLog.DoDbgLog("ManCamSystem", "MonitorStart",
-                            $"Can`t find virtual device for preset {activeScene.Name}");
-                        continue;
+                        if (devMap.VirtualDevice == null)
+                        {
+                            DebugLog.DoDbgLog("ManCamSystem", "MonitorStart",
+                                $"Can`t find virtual device for preset {activeScene.Name}");
+                            continue;
+                        }
+
+                        if (devMap.SourceType == VideoSourceType.ExternalAudio || devMap.SourceType == VideoSourceType.ExternalView)
+                        {
+                            continue;
+                        }
+
+                        if (devMap.SourceType == VideoSourceType.LargeView && devMap.DeviceDetectors.Count > 0)
+                        {
+                            continue;
+                        }
+
+                        var camView = new CommonView(devMap);
+
+                        AddDevice(camView);
                     }
-
-                    if (devMap.SourceType == VideoSourceType.ExternalAudio || devMap.SourceType == VideoSourceType.ExternalView)
-                    {
-                        continue;
-                    }
-
-                    if (devMap.SourceType == VideoSourceType.LargeView && devMap.DeviceDetectors.Count > 0)
-                    {
-                        continue;
-                    }
-
-                    var camView = new CommonView(devMap);
-
-                    AddDevice(camView);
                 }
-            }
-            else
-            {
-                DebugLog.DoDbgLog("ManCamSystem", "MonitorStart",
-                    $"Can`t find common view camera for preset {activeScene.Name}");
-                return;
+                else
+                {
+                    DebugLog.DoDbgLog("ManCamSystem", "MonitorStart",
+                        $"Can`t find common view camera for preset {activeScene.Name}");
+                    return;
+                }
             }
 
             stopSwitchMonitorThread = false;
@@ -286,7 +290,7 @@ namespace Solrovan.ManCamSystem.Objects
             var viewParam = activeScene.ViewLogicParam;
 
             // The loop also ends when automatic mode is switched off.
-            while (!stopSwitchMonitorThread && currentCamera.AutomaticMode)
+            while (!stopSwitchMonitorThread && currentCamera.AutomaticMode && switchMonitorThread == Thread.CurrentThread)
             {
                 Thread.Sleep(50);
 
@@ -317,9 +321,12 @@ namespace Solrovan.ManCamSystem.Objects
                             && activeDevice != null && viewDevice != null && activeDevice.Id != viewDevice.Id)
                         {
                             IDevice cmDevice = ccm.FindMinCmnView();
-                            SwitchView(activeDevice, cmDevice);
-                            cmDevice.SwitchCount++;
-                            Thread.Sleep(viewParam.MinHoldCmnView);
+                            if (cmDevice != null)
+                            {
+                                SwitchView(activeDevice, cmDevice);
+                                cmDevice.SwitchCount++;
+                                Thread.Sleep(viewParam.MinHoldCmnView);
+                            }
                         }
 
                         if (SwitchView(activeDevice, viewDevice))
@@ -535,7 +542,7 @@ namespace Solrovan.ManCamSystem.Objects
                 return true;
             });
 
-            return GetSwitchCountDevice(activeDevices, true);
+            return GetSwitchCountDevice(activeDevices.Count > 0 ? activeDevices : mapView, true);
         }
 
         /// <summary>
