@@ -211,8 +211,8 @@ namespace Solrovan.ManCamSystem.RemoteControl.Managers
 	  evt.SetValue("mode", Convert.ToInt32(_currentCamera.AutomaticMode));
 	  evt.SetValue("remote_mode", Convert.ToInt32(_currentCamera.RemoteMode));
 	  evt.SetValue("active_camera", _currentCamera.ActiveCameraId);
-	  evt.SetValue("auto_camera", _currentCamera.ActiveCameraId);
-	  evt.SetValue("real_camera", _currentCamera.ActiveCameraId);
+	  evt.SetValue("auto_camera", _currentCamera.AutoCameraId);
+	  evt.SetValue("real_camera", _currentCamera.RealCameraId);
 	  evt.SetValue("active_scene_id", _currentCamera.ActiveSceneId);
 	  evt.SetValue("auto_camera_preset_ctrl", _currentCamera.AutoCameraCtrl);
 
