@@ -121,7 +121,7 @@ namespace GalroTor.XMLRemoting
             // Poll timeouts are in microseconds, so 5000 is 5 ms.
             if (client == null || !client.Connected || !client.Poll(5000, SelectMode.SelectWrite)) return false;
             
-            byte[] message = Encoding.Default.GetBytes(package.ToString() + '\0');
+            byte[] message = Encoding.UTF8.GetBytes(package.ToString() + '\0');
 
             try {
                 client.Send(message);
@@ -160,10 +160,16 @@ namespace GalroTor.XMLRemoting
                     return null;
 
             int rec_count = 0;
+            bool finish_receive = false;
             try {
-                bool finish_receive = false;
+                if (buffer != null)
+                {
+                    int k = Array.IndexOf(buffer, (byte)0);
+                    finish_receive = k >= 0;
+                    rec_count = finish_receive ? k + 1 : buffer.Length;
+                }
 
-                while (client.Poll(5000, SelectMode.SelectRead))
+                while (!finish_receive && client.Poll(5000, SelectMode.SelectRead))
                 {
                     bool error = client.Poll(0, SelectMode.SelectError);
                     // A socket that polls readable with nothing available has been closed by the
@@ -196,7 +202,7 @@ namespace GalroTor.XMLRemoting
                                 finish_receive = true;
                                 break;
                             }
-                        rec_count = ++i;
+                        rec_count = finish_receive ? i + 1 : i;
 
                         if (finish_receive)
                             break;
@@ -205,7 +211,7 @@ namespace GalroTor.XMLRemoting
             }
             catch { return null; }
 
-            if (rec_count == 0) return null;
+            if (!finish_receive) return null;
             XElement result = null;
             try
             {
@@ -316,8 +322,8 @@ namespace GalroTor.XMLRemoting
                         
                         if (recv_package != null)
                         {
-                            // Handlers run while this lock is held. Dequeue removes the oldest
-                            // package, which is this one only when the queue was otherwise empty.
+                            // Handlers run while this lock is held. A removal takes out this
+                            // package and keeps the order of the others.
                             lock (ReceivedPackagesQueue)
                             {
                                 
@@ -325,7 +331,19 @@ namespace GalroTor.XMLRemoting
                                 bool remove;
                                 OnEventReceived(recv_package, con, out remove);
 
-                                if (remove) ReceivedPackagesQueue.Dequeue();
+                                if (remove)
+                                {
+                                    int n = ReceivedPackagesQueue.Count;
+                                    bool removed = false;
+                                    for (int k = 0; k < n; k++)
+                                    {
+                                        XElement p = ReceivedPackagesQueue.Dequeue();
+                                        if (!removed && ReferenceEquals(p, recv_package))
+                                            removed = true;
+                                        else
+                                            ReceivedPackagesQueue.Enqueue(p);
+                                    }
+                                }
                             }                            
                         }
 
