@@ -116,7 +116,10 @@ namespace GalroTor.XMLRemoting
                             while (!
                                 shutdownDataExchangeEvent.WaitOne(0, true))
                             {
-                                Socket handler = serverSocket.Accept();
+                                Socket handler = null;
+                                try
+                                {
+                                handler = serverSocket.Accept();
 
                                 handler.SetSocketOption(SocketOptionLevel.Socket, 
                                     SocketOptionName.DontLinger, true);
@@ -165,6 +168,11 @@ namespace GalroTor.XMLRemoting
                                         Host.Connections.Add(hostElement.Value, conn);
                                     }
 
+                                }
+                                }
+                                catch (SocketException)
+                                {
+                                    if (handler != null) { handler.Close(); }
                                 }
                             }
                         }
