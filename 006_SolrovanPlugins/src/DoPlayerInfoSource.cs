@@ -172,7 +172,7 @@ namespace Solrovan.Plugins
 
                     SendPlayerInfo(notify_params, item);
 
-                    // The cache is per player module. The queue event is rebuilt only when the
+                    // The cache is per player module, value name and schedule. The queue event is rebuilt only when the
                     // identity of the loaded elements changes, not on every progress tick.
                     ElemsCacheData elm_cache_data = null;
                     if (notify_progress != null)
@@ -182,11 +182,12 @@ namespace Solrovan.Plugins
                         ElemsCache[] newElemsCache = GetElemsCache(elems_count, notify_progress, item.Schedule);
 
                         ElemsCache[] oldElemsCache = null;
+                        string cache_key = module_mid + "\n" + item.ValueName + "\n" + item.Schedule;
                         lock (playersElmsCache)
                         {
-                            if (playersElmsCache.ContainsKey(module_mid))
+                            if (playersElmsCache.ContainsKey(cache_key))
                             {
-                                elm_cache_data = playersElmsCache[module_mid];
+                                elm_cache_data = playersElmsCache[cache_key];
                                 oldElemsCache = elm_cache_data.ElemsCache;
                             }
 
@@ -199,7 +200,7 @@ namespace Solrovan.Plugins
                                 if (elm_cache_data == null)
                                 {
                                     elm_cache_data = new ElemsCacheData();
-                                    playersElmsCache.Add(module_mid, elm_cache_data);
+                                    playersElmsCache.Add(cache_key, elm_cache_data);
                                 }
                                 elm_cache_data.ElemsCache = newElemsCache;
 
