@@ -62,6 +62,7 @@ namespace MatrixTypes
     [KnownType(typeof(AudioPinOpState))]
     [KnownType(typeof(MatrixMix))]
     [KnownType(typeof(MatrixChan))]
+    [KnownType(typeof(VisibleMatrixPin))]
     public class MatrixPin : ICustomItem, IDefaultItemLoadEvent, ICloneable
 	{
 		#region Fields
@@ -394,8 +395,9 @@ namespace MatrixTypes
 	}
 
 	/// <summary>
-	/// Without its own DataContract, the serializer may not pick up the Visible member.
+	/// A pin with the Visible flag that a matrix layout keeps for it.
 	/// </summary>
+	[DataContract(IsReference=true)]
 	public class VisibleMatrixPin : MatrixPin
 	{
         [DataMember]
