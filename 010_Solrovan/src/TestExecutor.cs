@@ -107,7 +107,10 @@ namespace Solrovan
         /// </summary>
         public void AddTestClass(TestClassContainer testClass)
         {
-            _queue.Enqueue(testClass);
+            lock (_queue)
+            {
+                _queue.Enqueue(testClass);
+            }
         }
 
         /// <summary>
@@ -186,9 +189,19 @@ namespace Solrovan
                 Exception exc = null;
                 // Tests added while a run is draining are picked up in the same run; tests added
                 // after it finishes wait for the next Start.
-                while (_queue.Count > 0)
+                while (true)
                 {
-                    var nextTestClass = _queue.Dequeue();
+                    TestClassContainer nextTestClass;
+                    lock (_queue)
+                    {
+                        if (_queue.Count == 0)
+                        {
+                            break;
+                        }
+
+                        nextTestClass = _queue.Dequeue();
+                    }
+
                     while (nextTestClass.Methods.Count > 0)
                     {
                         var nextMethod = nextTestClass.Methods.Dequeue();
@@ -197,30 +210,34 @@ namespace Solrovan
 
                         try
                         {
-                            // Class initialize and cleanup run around every method, not once per
-                            // class; a class with three tests initializes three times.
-                            if (nextTestClass.ClassInitializeMethod != null)
+                            try
                             {
-                                ActionToSendCallBack(nextTestClass.ClassInitializeMethod);
-                            }
+                                // Class initialize and cleanup run around every method, not once per
+                                // class; a class with three tests initializes three times.
+                                if (nextTestClass.ClassInitializeMethod != null)
+                                {
+                                    ActionToSendCallBack(nextTestClass.ClassInitializeMethod);
+                                }
 
-                            if (nextMethod.IsUseUIThread)
-                            {
-                                ActionToSendCallBack(nextMethod.TestMethod);
+                                if (nextMethod.IsUseUIThread)
+                                {
+                                    ActionToSendCallBack(nextMethod.TestMethod);
+                                }
+                                else
+                                {
+                                    // Methods with IsUseUIThread false run directly on this background
+                                    // thread, while initialize and cleanup still go to the main
+                                    // thread.
+                                    nextMethod.TestMethod();
+                                }
                             }
-                            else
+                            finally
                             {
-                                // Methods with IsUseUIThread false run directly on this background
-                                // thread, while initialize and cleanup still go to the main
-                                // thread.
-                                nextMethod.TestMethod();
-                            }
-
-                            // Cleanup is skipped when initialize or the test throws, because the
-                            // exception leaves the try block first.
-                            if (nextTestClass.ClassCleanupMethod != null)
-                            {
-                                ActionToSendCallBack(nextTestClass.ClassCleanupMethod);
+                                // Cleanup runs even when initialize or the test throws.
+                                if (nextTestClass.ClassCleanupMethod != null)
+                                {
+                                    ActionToSendCallBack(nextTestClass.ClassCleanupMethod);
+                                }
                             }
                         }
                         catch (Exception ex)
