@@ -26,6 +26,7 @@ namespace GalroTor.Connection.Plugins
         /// </summary>
         protected AutoResetEvent _WaitEvent = new AutoResetEvent(true);
         protected string _LogEventID;
+        private volatile int _ReceiveThreadId;
 
         public TcpConnectClient(String uniqueID, String log_event_id, String address)
         {
@@ -93,12 +94,15 @@ namespace GalroTor.Connection.Plugins
                 // block still sets the event.
                 if (!_WaitEvent.WaitOne(5000))
                     return;
+                _ReceiveThreadId = Thread.CurrentThread.ManagedThreadId;
 
                 if (Receive != null)
                     Receive.Invoke(data);
             }
             finally
             {
+                if (_ReceiveThreadId == Thread.CurrentThread.ManagedThreadId)
+                    _ReceiveThreadId = 0;
                 _WaitEvent.Set();
             }
         }
@@ -125,11 +129,13 @@ namespace GalroTor.Connection.Plugins
         {
             if (data == null)
                 return false;
+            bool reentered = _ReceiveThreadId == Thread.CurrentThread.ManagedThreadId;
             try
             {
-                // Waits up to 5 s for the gate; it is released again once the event has been
-                // fired.
-                if (!_WaitEvent.WaitOne(5000))
+                // Waits up to 5 s for the gate unless this thread already holds it in OnReceive.
+                // Any other send sets the gate when it ends, even after a timed-out wait, which
+                // frees the gate that AxiaNodeTcpConnectClient holds from BEGIN to END.
+                if (!reentered && !_WaitEvent.WaitOne(5000))
                     return false;
 
                 IEvent evt = EventManager.CreateDigiEvent();
@@ -141,7 +147,8 @@ namespace GalroTor.Connection.Plugins
             }
             finally
             {
-                _WaitEvent.Set();
+                if (!reentered)
+                    _WaitEvent.Set();
             }
         }
     }
