@@ -124,13 +124,13 @@ namespace GalroTor.Connection
                 completeArgsReceive.UserToken = client;
 
                 // start receiving messages
-                if (client.ReceiveAsync(completeArgsReceive))
-                {
-                    // fire the Connected event
-                    if (Connected != null)
-                        Connected();
-                    return true;
-                }
+                if (!client.ReceiveAsync(completeArgsReceive))
+                    ThreadPool.QueueUserWorkItem(state => saea_Completed(client, (SocketAsyncEventArgs)state), completeArgsReceive);
+
+                // fire the Connected event
+                if (Connected != null)
+                    Connected();
+                return true;
             }
             catch (Exception ex)
             {
@@ -245,10 +245,9 @@ namespace GalroTor.Connection
 
             try
             {
-                // Holds the send/receive gate while the data is handled; after a 5 s timeout the
-                // chunk is dropped and no further receive is posted.
-                if (eventSync.WaitOne(5000) == false)
-                    return;
+                // Holds the send/receive gate while the data is handled, waiting until any send
+                // in flight has completed.
+                eventSync.WaitOne();
 
                 // Only BytesTransferred bytes are valid; the rest of the 1024-byte buffer holds
                 // stale data.
@@ -256,9 +255,10 @@ namespace GalroTor.Connection
                 System.Array.Copy(e.Buffer, 0, data, 0, data.Length);
                 OnReceive(data);
 
-                // Posts the next receive using the same args. A synchronous completion is not
-                // processed here.
-                s.ReceiveAsync(completeArgsReceive);
+                // Posts the next receive using the same args. A synchronous completion is handed
+                // to the thread pool so it is processed once the gate is released.
+                if (!s.ReceiveAsync(completeArgsReceive))
+                    ThreadPool.QueueUserWorkItem(state => saea_Completed(s, (SocketAsyncEventArgs)state), completeArgsReceive);
             }
             catch (SocketException ex)
             {
@@ -346,7 +346,12 @@ namespace GalroTor.Connection
             }
             // The args are shared, so only one send may be in flight at a time; the eventSync wait
             // above enforces this.
-            return client.SendAsync(completeArgsSend);
+            SocketAsyncEventArgs args = completeArgsSend;
+            if (client.SendAsync(args))
+                return true;
+
+            saea_Completed(client, args);
+            return args.SocketError == SocketError.Success;
 
         }
 
