@@ -41,7 +41,7 @@ namespace WpfHost.Extenders
             resources.ApplyResources(this.checkedListBox1, "checkedListBox1");
             this.checkedListBox1.FormattingEnabled = true;
             this.checkedListBox1.Name = "checkedListBox1";
-            this.checkedListBox1.Sorted = true;
+            this.checkedListBox1.Sorted = false;
             // 
             // button1
             // 
