@@ -118,6 +118,12 @@ namespace WpfHost.Extenders
             {
                 foreach (var service in OldSettings.D3Parameter)
                 {
+                    string oldName = service.Name;
+                    if (NewSettings.D3Parameter.Exists(delegate(D3ServicesSettings.ServiceN n)
+                        {
+                            return n.Name == oldName;
+                        }))
+                        continue;
                     service.CheckState = false;
                     NewSettings.D3Parameter.Add(service);
                 }
@@ -144,10 +150,13 @@ namespace WpfHost.Extenders
            if (serv != null)
            {
                serv.CheckState = true;
-               // Prevents GuiToObject from adding it again as unchecked. Remove matches by
-               // reference, since ServiceN does not override Equals.
+               // Prevents GuiToObject from adding it again as unchecked. Entries are matched by
+               // name, since ServiceN does not override Equals.
                if (OldSettings != null && OldSettings.D3Parameter != null)
-                  OldSettings.D3Parameter.Remove(serv);
+                  OldSettings.D3Parameter.RemoveAll(delegate(D3ServicesSettings.ServiceN n)
+                  {
+                      return n.Name == serv.Name;
+                  });
                return true;
            }
 
