@@ -38,11 +38,12 @@ namespace ValueRemoteSource.Service
       private readonly Dictionary<string, string> _variablesDictionary;
 
       private bool _disposed;
+      private bool _stopRequested;
 
       protected AbstractDataSource(PropertyTreeNodeContract dataSourceNode)
       {
          // On any failed check the constructor returns early, leaving Timer null; later calls such
-         // as OnTimerStart, Dispose or lock(Timer) on that object then throw.
+         // as OnTimerStart or lock(Timer) on that object then throw.
          if (null == (RootNode = dataSourceNode))
          {
             DigiException.AssertAndLog("ValueRemoteSource.Service: DataSourceNode can not be a null");
@@ -101,6 +102,7 @@ namespace ValueRemoteSource.Service
          }
 
          Timer.Interval = (RootNode.Current as DataSourcePropertyTreeNode).FrequencyRequest * 1000;
+         _stopRequested = false;
          Timer.Start();
          DebugLog.DoDbgLog(Constants.ValueRemoteSourceService, nameof(OnTimerStart), _dataSourceNode.ToString(), (EVT_LOG_TYPE)(-1));
       }
@@ -116,13 +118,17 @@ namespace ValueRemoteSource.Service
             return;
          }
 
-         if (!Timer.Enabled)
+         lock (Timer)
          {
-            DigiException.AssertAndLog(string.Format(_timerAssertion, _stopedProp, _stopedProp));
-            return;
-         }
+            if (!Timer.Enabled && _stopRequested)
+            {
+               DigiException.AssertAndLog(string.Format(_timerAssertion, _stopedProp, _stopedProp));
+               return;
+            }
 
-         Timer.Stop();
+            _stopRequested = true;
+            Timer.Stop();
+         }
          DebugLog.DoDbgLog(Constants.ValueRemoteSourceService, nameof(OnTimerStop), _dataSourceNode.ToString(), (EVT_LOG_TYPE)(-1));
       }
 
@@ -136,9 +142,17 @@ namespace ValueRemoteSource.Service
          {
             // Values are sent only when parsing succeeded; the timer is restarted either way, so a
             // failed read is retried on the next interval.
-            if (TryParseDataSource())
-               SendToValueServer();
-            OnTimerStart();
+            try
+            {
+               if (TryParseDataSource())
+                  SendToValueServer();
+            }
+            finally
+            {
+               _stringBuilderOfSelector.Clear();
+               if (!_stopRequested)
+                  OnTimerStart();
+            }
          }
       }
 
@@ -377,7 +391,7 @@ namespace ValueRemoteSource.Service
 
       public void Dispose()
       {
-         if (_disposed)
+         if (_disposed || null == Timer)
             return;
 
          // Taking the tick lock makes Dispose wait for a running tick, so the timer is not
