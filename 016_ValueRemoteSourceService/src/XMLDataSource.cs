@@ -71,7 +71,7 @@ namespace ValueRemoteSource.Service
             CheckCharacters = false,
          };
 
-         var reader2 = System.Xml.XmlReader.Create(memStream, settingsReader);
+         var reader2 = System.Xml.XmlReader.Create(new StreamReader(memStream, writer.Encoding), settingsReader);
 
          _xmlDocument = new XmlDocument();
          try
