@@ -189,7 +189,7 @@ namespace RouterManualControl.MatrixLayout
             }
 
             var item = e.Data.GetData(typeof(ListViewItem)) as ListViewItem;
-            if (item == null)
+            if (item == null || item.ListView != listView)
             {
                 return;
             }
