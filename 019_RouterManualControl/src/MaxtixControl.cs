@@ -317,6 +317,8 @@ namespace RouterManualControl
         /// </summary>
         private IReplyEvent GetReplyByItem(object replyItem)
         {
+            if (replyItem is PflItem)
+                return PflMan;
             if (replyItem is PresetItem) 
                 return PresetMan;
             if (replyItem is MacrosItem)
