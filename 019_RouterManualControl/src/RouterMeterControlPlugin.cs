@@ -646,10 +646,10 @@ namespace RouterManualControl
 
                 parentPanel.Controls.Add(ind1);
 
-                // While at least two groups remain (this one and one more), a new container is
+                // While at least two more groups remain after this one, a new container is
                 // nested in Panel2 so the next group gets its own splitter. For example, three
                 // groups give root.Panel1, child.Panel1 and child.Panel2.
-                if (groups.Count - i >= 2)
+                if (groups.Count - i > 2)
                 {
                     //добавляем новый сплтиер
                     //размещаем в одном сплиттер в верхней половине,
