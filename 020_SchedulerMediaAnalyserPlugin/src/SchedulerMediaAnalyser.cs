@@ -91,8 +91,7 @@ namespace SchedulerMediaAnalyser.Plugin
 	                                   FROM ph_val_reflection as reflection 
 	                                   WHERE reflection.ph_id = ph_to_attr.ph_id 
                                             AND (
-                                                reflection.name = 'DbReflection\AudioCheck\Result'
-                                                OR (reflection.name = 'DbReflection\AudioCheck\ModifyFT' AND reflection.val_int64 = ph.ModifyFT)
+                                                reflection.name = 'DbReflection\AudioCheck\ModifyFT' AND reflection.val_int64 = ph.ModifyFT
                                                 )
                                        )
 			                      ORDER BY ph.ModifyDate ASC";   
