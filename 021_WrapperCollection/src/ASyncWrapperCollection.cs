@@ -207,10 +207,12 @@ namespace WrapperCollection
             Task task = null;
             try
             {
-                // The continuation runs on the GUI thread; reading t.Result rethrows a provider
-                // failure as an AggregateException, which the catch below does not handle.
+                // The continuation runs on the GUI thread; a failed or cancelled key task is
+                // skipped before t.Result is read.
                 task = InitDataAsync(ct).ContinueWith((t) =>
                 {
+                    if (t.Exception != null || t.IsCanceled)
+                        return;
                     var result = t.Result;
                     /// 
                     /// task was not cancel and the result of the task no null
