@@ -104,6 +104,11 @@ namespace PodCasts.Publish
 			if (string.IsNullOrEmpty(filename))
 				return;
 
+			// An open window is closed with the user's question; if the user keeps it, none opens.
+			_window?.Close();
+			if (_window != null)
+				return;
+
 			_window = new Views.PublishWindow
 			{
 				Title = Resources.PodCastsPublish,
