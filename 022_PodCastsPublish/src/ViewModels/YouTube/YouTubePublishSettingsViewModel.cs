@@ -21,6 +21,7 @@ namespace PodCasts.Publish.ViewModels.YouTube
     private string _tags;
     private YouTubePublishProfile _publishProfile;
     private KeyValuePair<string, string> _selectedCategory;
+    private int _reloadVersion;
 
     public YouTubePublishSettingsViewModel()
     {
@@ -101,6 +102,8 @@ namespace PodCasts.Publish.ViewModels.YouTube
 
     private async Task ReloadCategories()
     {
+      var version = ++_reloadVersion;
+      var profile = SelectedPublishProfile;
       Categories.Clear();
       // Authorization and the category request share a two-second budget; on expiry the user gets
       // a timeout warning.
@@ -110,20 +113,22 @@ namespace PodCasts.Publish.ViewModels.YouTube
         try
         {
           var credentials = await GoogleAuthorizationHelper.AuthorizeAsync(
-            SelectedPublishProfile.UserId,
+            profile.UserId,
             ConfigRepository.GetSecretsPath(),
             ConfigRepository.GetFileStoreDirectory(),
             token);
+          if (version != _reloadVersion) return;
 
           using (var publisher = new YouTubePublisher(credentials))
           {
-            var categories = await publisher.GetCategories(SelectedPublishProfile.RegionCode, token);
+            var categories = await publisher.GetCategories(profile.RegionCode, token);
+            if (version != _reloadVersion) return;
             foreach (var pair in categories)
             {
               Categories.Add(pair);
               // The profile's default category is selected as it arrives; if none matches, the
               // previous selection stays.
-              if (pair.Key == SelectedPublishProfile.DefaultCategoryId)
+              if (pair.Key == profile.DefaultCategoryId)
               {
                 SelectedCategory = pair;
               }
