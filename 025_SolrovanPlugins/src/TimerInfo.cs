@@ -130,7 +130,7 @@ namespace Solrovan.Plugins
 				if (_State == ETimerState.ETS_RESET)
 					Position = _StartPos;
 				State = ETimerState.ETS_STARTED;
-				StartTime = GetCurrentTime();
+				StartTime = GetCurrentTime() - TimeSpan.FromSeconds(Math.Abs(_Position - _StartPos));
 				DoNotify(true);
 				// A timer whose start and stop are equal would never move, so it stops at once,
 				// and with Autoreset it resets in the same call.
