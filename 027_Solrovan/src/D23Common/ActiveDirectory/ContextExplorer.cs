@@ -71,6 +71,8 @@ namespace D23Common.ActiveDirectory
 			try{
 				if(!string.IsNullOrEmpty(domain))
 					ctx = new PrincipalContext(ContextType.Domain, domain);
+				else
+					throw new ArgumentException("domain");
 			}
 			catch(Exception)
 			{
