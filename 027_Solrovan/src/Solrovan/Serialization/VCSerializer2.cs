@@ -186,8 +186,16 @@ namespace Solrovan.Serialization
                                             IList list = Activator.CreateInstance(info.PropertyType) as IList;
                                             Type collectionItemType = GetCollectionItemType(info.PropertyType);
                                             GetItemNodeName(info, collectionItemType);
-                                            // Every child node becomes an element and is loaded as
-                                            // an object.
+                                            // Primitives are read from the "item" values that
+                                            // Serialize stores beside the nodes. Otherwise every child
+                                            // node becomes an element and is loaded as an object.
+                                            if (GetPropertyType(collectionItemType) == PropTypes.Primitive)
+                                            {
+                                                foreach (IValue value in cont3.Values)
+                                                    if (value.Name == "item")
+                                                        list.Add(Convert.ChangeType(value.Value, collectionItemType));
+                                            }
+                                            else
                                             foreach (IValueContainer cont4 in (IEnumerable)cont3)
                                             {
                                                 object item = Activator.CreateInstance(collectionItemType);
