@@ -231,8 +231,11 @@ namespace Scheduler
 				}
 				else
 				{
-					foreach (var obj in PendingList)
+					if (PendingList.Count > 0 && ActiveCount == 0)
 					{
+						var obj = PendingList.First();
+						PendingList.RemoveAt(0);
+						CurrentlyActive.Add(obj);
 						TaskSchedulerManager.Manager.RunTask(obj);
 					}
 				}
@@ -281,8 +284,9 @@ namespace Scheduler
 					return;
 				}
 
-				// In sequential mode with AppendToQueue, a busy task still runs the new trigger at
-				// once, because only Reject stops it here.
+				// In sequential mode only Reject stops a busy task here. With AppendToQueue the new
+				// run is taken as active and waits in the task's action queue, counted as waiting,
+				// until the run before it ends.
 				if (!_Settings.AllowParallel && (ActiveCount > 0) && _Settings.OvertaskAction == QueuePolicy.Reject)
 				{
 					atask.Log("Task rejected", "Sequental task already in progress");
@@ -347,14 +351,14 @@ namespace Scheduler
 			}
 		}
 		/// <summary>
-		/// Matching is by reference. The binding list is changed while it is being enumerated; a
-		/// match raises an exception on the next iteration step.
+		/// Matching is by reference. A snapshot of the binding list is enumerated, so matches can
+		/// be removed during the loop.
 		/// </summary>
 		public void UnbindTriger(ITrigger trigger)
 		{
 			lock (_TriggerBinding)
 			{
-				foreach (TriggerToActionBind bind in _TriggerBinding)
+				foreach (TriggerToActionBind bind in _TriggerBinding.ToList())
 				{
 					if ((object)bind.Trigger == (object)trigger)
 					{
