@@ -40,7 +40,7 @@ namespace Scheduler
             List<DataGridViewColumn> cols = new List<DataGridViewColumn>();
             for (int i = 0; i < props.Length; i++)
             {
-                DataGridViewColumn col = new DataGridViewColumn();
+                DataGridViewColumn col = new DataGridViewTextBoxColumn();
                 col.DataPropertyName = props[i];
                 col.Name = titles[i];
                 cols.Add(col);
