@@ -213,8 +213,8 @@ namespace ImagePane.Plugin
             // The link order is the list order, e.g. three surviving items get positions 0, 1 and
             // 2.
             links[i] = new DbLink(remainder[i].DbItem.DbIdentity, ImagePaneModel.PictureProperty, i);
-            // States are reset before the update runs, so if the update throws the items still
-            // read as unchanged.
+            // States are reset before the update runs; if the update throws they are marked
+            // Updated again so the next save relinks them.
             remainder[i].State = MediaItemState.NotChanged;
          }
          try
@@ -225,6 +225,7 @@ namespace ImagePane.Plugin
          {
             string expandedException = ExceptionToStringExpander.GetExpandedException(squashed);
             Sys.DebugLog.DoDbgLog(ImagePanePlugin.ImagePaneProperty, _saveExternal, expandedException, Sys.EVT_LOG_TYPE.olFIXED);
+            remainder.ForEach(o => o.State = MediaItemState.Updated);
          }
       }
 
