@@ -85,13 +85,17 @@ namespace ImagePane.Plugin.ViewModel
             {
                 return _currentMediaElem;
             }
-            // Changing the element does not reset the cached item, links or collection. Those
-            // caches are filled only once per view model instance.
+            // Changing the element resets the cached item, links, collection and pending
+            // deletions. Those caches are filled again for the new element.
             set
             {
                 if (_currentMediaElem != value)
                 {
                     _currentMediaElem = value;
+                    _currentDbItem = null;
+                    _linkedMediaItems = null;
+                    _mediaItemCollection = null;
+                    _deletedItems.Clear();
 
                     // Tells the view to re-read the collection and re-evaluates whether the add
                     // commands are available for the new element.
