@@ -281,7 +281,7 @@ namespace ScheduleHandler
       // With no stored presets, any name is accepted.
       if (presets.Count == 0)
         return true;
-      return presets.Exists(x => { return x.StrId != sString && editType == EditStringItemForm.EditType.Create; });
+      return editType == EditStringItemForm.EditType.Create && !presets.Exists(x => { return x.StrId == sString; });
     }
     private void SelectPresetToolStripButton_Click(object sender, EventArgs e)
     {
