@@ -330,9 +330,9 @@ namespace Solrovan.Plugins
                         if (!Groups.ContainsKey(num))
                         {
                             DebugLog.DoDbgLog("MAIN", log_sub_id, $"Settings to stream {num} is not found.", EVT_LOG_TYPE.INFO);
-                            // Leaves the whole loop, so DST lines after an unconfigured
-                            // destination in the same batch are not processed.
-                            break;
+                            // Skips only this line, so DST lines after an unconfigured
+                            // destination in the same batch are still processed.
+                            continue;
                         }
 
                         Switch(Groups[num], rtpa);
