@@ -282,7 +282,7 @@ namespace Peakmeter
             if (PeakMeterStereoControl.GetIsSimpleGradient(this))
             {
                 // пропорция для расчета среднего цвета градиента
-                var proportion = logScale.GetY(topZone + midZone / 2.0) / heigth;
+                var proportion = logScale.GetY(topZone + midZone / 2.0 - dbTop) / heigth;
 
                 var gGrad = new GradientStopCollection()
 				{
