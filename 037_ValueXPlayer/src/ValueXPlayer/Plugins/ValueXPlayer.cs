@@ -639,10 +639,7 @@ namespace ValueXPlayer.Plugins
 			}
 			else
 			{
-				lock (xPlayer)
-				{
-					_synchronizationContext.Post(DisposeScheduleCallBack, xPlayer);
-				};
+				_synchronizationContext.Post(DisposeScheduleCallBack, xPlayer);
 			}
 		}
 
@@ -795,8 +792,8 @@ namespace ValueXPlayer.Plugins
 							};
 						};
 					};
-					// The search stops once the chain reaches exactly the configured count.
-					if (xPlayer.PlayerChain.Count == maxIDs)
+					// The search stops once the chain reaches exactly the configured count and every item is matched.
+					if (xPlayer.PlayerChain.Count == maxIDs && xPlayer.PlayerChain.All(o => o.IsFound))
 					{
 						// get all need elements. Do not search again.
 						return;
@@ -811,7 +808,7 @@ namespace ValueXPlayer.Plugins
 			{
 				return;
 			};
-			// Locking on the player pairs with the lock taken in DisposeShedule.
+			// Locking on the player serialises lookups for the same player.
 			lock (xPlayer)
 			{
 				_synchronizationContext.Send(FindBlocksInScheduleCallBack, xPlayer);
