@@ -192,9 +192,9 @@ namespace D3API.Common.Generic
 		{
 			lock (sync)
 			{
-				// Returns the internal list itself; the lock covers only handing out the
-				// reference, not later enumeration or changes.
-				return list;
+				// Returns a copy taken under the lock, so later enumeration or changes do not
+				// touch the internal list.
+				return new List<T>(list);
 			}
 		}
 
@@ -289,8 +289,11 @@ namespace D3API.Common.Generic
         /// <param name="arrayIndex">Индекс в массиве, с которого начинается копирование</param>
 		public void CopyTo( T[] array, int arrayIndex )
 		{
-			// Copies without taking the lock.
-			list.ToArray().CopyTo( array, arrayIndex );
+			// Copies while holding the lock.
+			lock( sync )
+			{
+				list.CopyTo( array, arrayIndex );
+			}
 		}
 
         /// <summary>
