@@ -96,11 +96,12 @@ namespace D3API.Common
 		public bool FixTimeNotEarlier {
 			get { return (BlockFlags & BlockFlags.FIX_TIME_NOT_EARLIER) != BlockFlags.BF_NONE; }
 			set {
-				// On a block with no fix-time mode, this setter also switches the mode to
+				// Setting true on a block with no fix-time mode also switches the mode to
 				// FT_EVERY_HOUR.
-				if(this.FixTimeMode == FixTimeModes.FT_NONE)
+				if(value && this.FixTimeMode == FixTimeModes.FT_NONE)
 					this.FixTimeMode = FixTimeModes.FT_EVERY_HOUR;
-				BlockFlags |= BlockFlags.FIX_TIME_NOT_EARLIER;
+				if(value)	BlockFlags |=  BlockFlags.FIX_TIME_NOT_EARLIER;
+				else		BlockFlags &= ~BlockFlags.FIX_TIME_NOT_EARLIER;
 			} 
 		}
 
@@ -108,9 +109,10 @@ namespace D3API.Common
 		public bool FixTimeNotLater {
 			get { return (BlockFlags & BlockFlags.FIX_TIME_NOT_LATER) != BlockFlags.BF_NONE; }
 			set { 
-				if(this.FixTimeMode == FixTimeModes.FT_NONE)
+				if(value && this.FixTimeMode == FixTimeModes.FT_NONE)
 					this.FixTimeMode = FixTimeModes.FT_EVERY_HOUR;
-				BlockFlags  |= BlockFlags.FIX_TIME_NOT_LATER;
+				if(value)	BlockFlags |=  BlockFlags.FIX_TIME_NOT_LATER;
+				else		BlockFlags &= ~BlockFlags.FIX_TIME_NOT_LATER;
 			}
 		}
 
@@ -118,9 +120,10 @@ namespace D3API.Common
 		public bool FixTimeCutBlocks {
 			get { return (BlockFlags & BlockFlags.FIX_CUT_BLOCKS) != BlockFlags.BF_NONE; }
 			set { 
-				if(this.FixTimeMode == FixTimeModes.FT_NONE)
+				if(value && this.FixTimeMode == FixTimeModes.FT_NONE)
 					this.FixTimeMode = FixTimeModes.FT_EVERY_HOUR;
-				BlockFlags |= BlockFlags.FIX_CUT_BLOCKS;
+				if(value)	BlockFlags |=  BlockFlags.FIX_CUT_BLOCKS;
+				else		BlockFlags &= ~BlockFlags.FIX_CUT_BLOCKS;
 			} 
 		}
 
@@ -128,9 +131,10 @@ namespace D3API.Common
 		public bool FixTimeCutPhonograms {
 			get { return (BlockFlags & BlockFlags.FIX_CUT_PHRASES) != BlockFlags.BF_NONE; }
 			set { 
-				if(this.FixTimeMode == FixTimeModes.FT_NONE)
+				if(value && this.FixTimeMode == FixTimeModes.FT_NONE)
 					this.FixTimeMode = FixTimeModes.FT_EVERY_HOUR;
-				BlockFlags |= BlockFlags.FIX_CUT_PHRASES;
+				if(value)	BlockFlags |=  BlockFlags.FIX_CUT_PHRASES;
+				else		BlockFlags &= ~BlockFlags.FIX_CUT_PHRASES;
 			} 
 		}
 
@@ -202,7 +206,7 @@ namespace D3API.Common
 		/// <summary> Поведение </summary>
 		public EBlockBehaviour BlockBehaviour{
 			get { return Block.BlockBehaviour; }
-			set { BlockBehaviour = value; }
+			set { Block.BlockBehaviour = value; }
 		}
 
 		#region Generated code to implement IScheduleBlock
