@@ -144,7 +144,7 @@ namespace Solrovan.Forms
             List<DataGridViewColumn> cols = new List<DataGridViewColumn>();
             for (int i = 0; i < props.Length; i++)
             {
-                DataGridViewColumn c = new DataGridViewColumn();
+                DataGridViewColumn c = new DataGridViewTextBoxColumn();
                 c.DataPropertyName = props[i];
                 // Sets the column Name, not the HeaderText; titles must be at least as long as
                 // props.
