@@ -29,7 +29,7 @@ namespace NJM
             // Flags values format as comma-separated names, e.g. "Red, Blue", so each part is
             // looked up separately, falling back to its raw name.
             IEnumerable<string> display_names = value.ToString().Split(',').Select(s => s.Trim());
-            return string.Join(", ", display_names.Select(enum_value => GetDisplayName(type.GetMember(enum_value)) ?? enum_value.ToString()));
+            return string.Join(", ", display_names.Select(enum_value => { var members = type.GetMember(enum_value); return (members.Length > 0 ? GetDisplayName(members) : null) ?? enum_value.ToString(); }));
         }
 
         /// <summary>
