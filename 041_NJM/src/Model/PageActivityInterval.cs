@@ -65,20 +65,18 @@ namespace NJM.Model
                         var begin = BeginDate.Value.AddYears(today.Year - BeginDate.Value.Year);
                         var end = EndDate.Value.AddYears(today.Year - EndDate.Value.Year);
 
-                        // When begin is before end, the range does not wrap the new year, so only
-                        // one end may be shifted by a year to bring today inside; if neither shift
-                        // helps, both dates stay in the current year.
-                        if (begin < end)
+                        // When begin is after end, the range wraps the new year, so one end is
+                        // shifted by a year: begin back if that brings today inside, otherwise end
+                        // forward; a range that does not wrap stays in the current year.
+                        if (begin > end)
                         {
-                            // Example: 1 Mar-1 Jun on 15 Jan 2025 first tries 1 Mar 2024-1 Jun
-                            // 2025, a span longer than a year, and is accepted only if today lies
-                            // within it.
+                            // Example: 10 Nov-20 Feb on 15 Jan 2025 first tries 10 Nov 2024-20 Feb
+                            // 2025, and is accepted only if today lies within it.
                             if (begin.AddYears(-1) <= today && today <= end)
                                 begin = begin.AddYears(-1);
                             else
                             {
-                                if (begin <= today && today <= end.AddYears(1))
-                                    end = end.AddYears(1);
+                                end = end.AddYears(1);
                             }
                         }
 
