@@ -82,7 +82,7 @@ namespace Solrovan.Plugins.ScheduledTasks
             // Creates the whole missing folder chain so the write calls below do not fail on a new
             // dated folder.
             var dirPath = Path.GetDirectoryName(filename);
-            if (!Directory.Exists(dirPath))
+            if (!string.IsNullOrEmpty(dirPath) && !Directory.Exists(dirPath))
                 Directory.CreateDirectory(dirPath);
             return filename;
         }
@@ -143,7 +143,7 @@ namespace Solrovan.Plugins.ScheduledTasks
                         {
                             // The error is logged here and not rethrown, so the task itself does
                             // not fail.
-                            DigiException.AssertAndLog("Can not open schedule", ex.InnerException);
+                            DigiException.AssertAndLog("Can not open schedule", ex.InnerException ?? ex);
                         }
                         DebugLog.DoDbgLog(LogEventID, nameof(DoScheduleToXmlFile),
                             $"The schedule name \"{args.ScheduleName}\" saved to file {filename} with \"{args.SaveFileFormat}\" format.",
