@@ -81,7 +81,7 @@ namespace NetHelpers
             for (var i = 0; i < pattern.Length; i++)
             {
                 //If find - return:
-                if (source[position + i].Equals(pattern[i])) continue;
+                if (object.Equals(source[position + i], pattern[i])) continue;
                 match = false;
                 break;
             }
