@@ -1,4 +1,5 @@
 using System;
+using System.CodeDom;
 using System.CodeDom.Compiler;
 using System.Collections.Concurrent;
 using System.Collections.Generic;
@@ -110,12 +111,18 @@ namespace NetHelpers.Compile
                 "",             // {0} namespaces
                 _hash,    // {1} random class name
                 type.FullName,  // {2} name of implementing interface
-                ( mth[ 0 ].ReturnType == typeof( void ) ) ? "void" : mth[ 0 ].ReturnType.FullName, // {3} return type
+                ( mth[ 0 ].ReturnType == typeof( void ) ) ? "void" : CSharpTypeName( mth[ 0 ].ReturnType ), // {3} return type
                 mth[ 0 ].Name,    // {4} method name
-                string.Join( ", ", from x in mth[ 0 ].GetParameters() select x.ParameterType.FullName + " " + x.Name ), // {5} parameters
+                string.Join( ", ", from x in mth[ 0 ].GetParameters() select CSharpTypeName( x.ParameterType ) + " " + x.Name ), // {5} parameters
                 user_source_code    // {6} body of method
             );
 
+        }
+
+        private static string CSharpTypeName( Type t )
+        {
+            using( var provider = new CSharpCodeProvider() )
+                return provider.GetTypeOutput( new CodeTypeReference( t ) );
         }
 
         /// <summary>
@@ -226,7 +233,7 @@ namespace NetHelpers.Compile
             using( var provider = new CSharpCodeProvider() )
             {
                 CompilerResults results = provider.CompileAssemblyFromSource( paras, whole_class_code );
-                if( results.Errors.Count > 0 )
+                if( results.Errors.HasErrors )
                 {
                     var errors = new List<string>();
                     foreach( CompilerError error in results.Errors )
