@@ -48,7 +48,7 @@ namespace NetHelpers
                         }
                         else
                         {
-                            var pi_dst = sourceItem.GetType().GetProperty(property_name);
+                            var pi_dst = dstItem.GetType().GetProperty(property_name);
                             if (pi_dst != null)
                             {
                                 pi = pi_dst.GetSetMethod() != null ? pi_dst : null;
@@ -58,21 +58,21 @@ namespace NetHelpers
                         {
                             if ((c_attr != null) && (c_attr.CopyMethod == CopyFromMethods.Clone))
                             {
-                                if (dst_val != null)
+                                if (source_val != null)
                                 {
-                                    if (dst_val is ICloneable)
+                                    if (source_val is ICloneable)
                                     {
-                                        dst_val = ((ICloneable) dst_val).Clone();
+                                        source_val = ((ICloneable) source_val).Clone();
                                     }
                                     else
                                     {
-                                        dst_val = MemberwiseClone(dst_val);
+                                        source_val = MemberwiseClone(source_val);
                                     }
                                 }
                             }
-                            // The value read from dstItem is written into sourceItem, and the
-                            // Clone option applies to the value taken from dstItem.
-                            pi.SetValue(sourceItem, dst_val, null);
+                            // The value read from sourceItem is written into dstItem, and the
+                            // Clone option applies to the value taken from sourceItem.
+                            pi.SetValue(dstItem, source_val, null);
                         }
                     }
                 }
