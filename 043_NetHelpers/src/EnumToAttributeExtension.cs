@@ -32,14 +32,14 @@ namespace NetHelpers
 
         /// <summary>
         /// Combined flag values or undefined numbers produce no matching field name, so GetField
-        /// returns null and the next line throws.
+        /// returns null and no attribute is returned.
         /// </summary>
         private static T GetSingleAttribute<T>(Enum enm) where T : Attribute
         {
             var type = enm.GetType();
             var memInfo = type.GetField(enm.ToString());
             // SingleOrDefault throws if more than one attribute of type T is applied to the field.
-            return memInfo.GetCustomAttributes(typeof(T), false).SingleOrDefault() as T;
+            return memInfo?.GetCustomAttributes(typeof(T), false).SingleOrDefault() as T;
         }
     }
 }
