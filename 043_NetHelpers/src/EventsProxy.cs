@@ -68,30 +68,26 @@ namespace NetHelpers
         /// </summary>
         public static IEventsProxy GetInstance()
         {
-            if (_instance == null)
+            using (new DbgLock(_lockObj))
             {
-                using (new DbgLock(_lockObj))
+                if (_instance == null)
                 {
-                    if (_instance == null)
-                    {
-                        _instance = new EventsProxy();
-                    }
+                    _instance = new EventsProxy();
                 }
+                Interlocked.Increment(ref _instanceCount);
+                return _instance;
             }
-            Interlocked.Increment(ref _instanceCount);
-            return _instance;
         }
 
         public static void ReleaseInstance()
         {
             // Only the last release disposes the instance; the count is reset to 0 so extra
             // releases cannot leave it negative.
-            if (Interlocked.Decrement(ref _instanceCount) > 0) return;
-            Interlocked.Exchange(ref _instanceCount, 0);
-            if (_instance == null) return;
             IEventsProxy obj;
             using (new DbgLock(_lockObj))
             {
+                if (Interlocked.Decrement(ref _instanceCount) > 0) return;
+                Interlocked.Exchange(ref _instanceCount, 0);
                 if (_instance == null) return;
                 obj = _instance;
                 _instance = null;
