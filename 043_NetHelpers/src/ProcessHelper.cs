@@ -70,7 +70,8 @@ namespace NetHelpers
             {
                 commandLine = commandLine + " " + info.Arguments;
             }
-            if (!CreateProcess(info.FileName, commandLine, IntPtr.Zero, IntPtr.Zero, inherit_handles, 0U, IntPtr.Zero, info.WorkingDirectory,
+            if (!CreateProcess(info.FileName, commandLine, IntPtr.Zero, IntPtr.Zero, inherit_handles, 0U, IntPtr.Zero,
+                               string.IsNullOrEmpty(info.WorkingDirectory) ? null : info.WorkingDirectory,
                                ref startupInfo, out var lpProcessInformation))
             {
                 throw new Win32Exception("Can not start process: " + info.FileName);
