@@ -46,9 +46,15 @@ namespace NetHelpers.Serialization
             int size = Marshal.SizeOf(typeof(T));
             byte[] buffer = new byte[size];
 
-            // A short read leaves the tail of the buffer zero, and the struct is built from it
-            // regardless.
-            stream.Read(buffer, 0, size);
+            // Stream.Read may return fewer bytes than requested, so read until the buffer is full.
+            int read = 0;
+            while (read < size)
+            {
+                int n = stream.Read(buffer, read, size - read);
+                if (n <= 0)
+                    throw new EndOfStreamException();
+                read += n;
+            }
 
             var gch = GCHandle.Alloc(buffer, GCHandleType.Pinned);
             var res = (T)Marshal.PtrToStructure(gch.AddrOfPinnedObject(), typeof(T));
