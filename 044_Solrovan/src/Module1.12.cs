@@ -807,15 +807,15 @@ internal partial class Module1
       return a;
    }
    /// <summary>
-   /// Like the constructor above, the string at 12 is initialized rather than assigned. Calling
-   /// this on a record whose string is already live overwrites that string without releasing it.
+   /// Unlike the constructor above, the string at 12 is assigned rather than initialized, so a
+   /// string already held by the record is handled by the string's own assignment.
    /// </summary>
    internal static unsafe MoveToCategory* CopyMoveToCategory(MoveToCategory* a, MoveToCategory* A_0)
    {
       *(int*)a = *(int*)A_0;
       *(int*)((nint)a + 4) = *(int*)((nint)A_0 + 4);
       *(int*)((nint)a + 8) = *(int*)((nint)A_0 + 8);
-      InitAtlString((NativeText.AtlStringData*)((nint)a + 12), (NativeText.AtlStringData*)((nint)A_0 + 12));
+      AssignAtlString((NativeText.AtlStringData*)((nint)a + 12), (NativeText.AtlStringData*)((nint)A_0 + 12));
       return a;
    }
    /// <summary>
