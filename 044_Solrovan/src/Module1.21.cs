@@ -267,7 +267,10 @@ internal partial class Module1
 			vhy();
 		}
 
-		vhz(vector, _Newcapacity);
+		if (_Newcapacity > CurrentCapacity(vector))
+		{
+			vhz(vector, _Newcapacity);
+		}
 	}
 
 	internal static unsafe void ClearAndResize(std.chb* vector, uint _Newsize)
