@@ -499,10 +499,19 @@ namespace MediaPlanner
                 cloned.BlockId = dstBlock.Id;
 
                 // A position at or past the end appends rather than inserts.
+                bool added;
                 if (insertPos < dstBlock.Phonograms.Count)
-                    this.InsertSpot(dstBlock, insertPos, cloned.Value, cloned[this.MediaGrid.Schedule.Id]);
+                    added = this.InsertSpot(dstBlock, insertPos, cloned.Value, cloned[this.MediaGrid.Schedule.Id]);
                 else
-                    this.AddSpot(dstBlock, cloned.Value, cloned[this.MediaGrid.Schedule.Id]);
+                    added = this.AddSpot(dstBlock, cloned.Value, cloned[this.MediaGrid.Schedule.Id]);
+
+                if (!added)
+                {
+                    srcBlock.Phonograms.Add(spot);
+                    srcBlock.Phonograms.UpdateSortPositions(this.MediaGrid.Schedule.Id);
+                    SortSpots(srcBlock);
+                    return false;
+                }
 
                 // The source block is renumbered but not marked as changed here; RemoveSpot has
                 // already marked it.
