@@ -127,12 +127,11 @@ namespace MediaPlanner.Collections
         }
 
         /// <summary>
-        /// The filter is lazy over this set while RemoveMany removes from it, so the dictionary
-        /// changes during its own enumeration.
+        /// The filter result is copied to a list before RemoveMany removes from this set.
         /// </summary>
         public void Intersect(HashSet<T> other)
         {
-            RemoveMany(ListUtils.Filter(this, item => !other.Contains(item)));
+            RemoveMany(ListUtils.Filter(this, item => !other.Contains(item)).ToList());
         }
 
         /// <summary>
