@@ -36,7 +36,7 @@ namespace MediaPlanner.DataAccess
 		                    network_id, preset_data, description, settings, organization_id, name_detailed, mode, last_position_changed_time from mp_mediaplans where id = @oldMpId
 
                     declare @mpId int
-                    set @mpId = IDENT_CURRENT('mp_mediaplans')
+                    set @mpId = SCOPE_IDENTITY()
 
                     -- 2. изменить идентификаторы медиаплана в извлекаемых расписаниях на идентификатор нового медиаплана mp_mediaplan_scheds
                     if @mpType = 1
@@ -66,7 +66,7 @@ namespace MediaPlanner.DataAccess
 	                    select ph_id, @mpId, covenantee_id, plan_number, type, text, duration, plan_number_pos, parent_id, placement_method, use_planned_duration, broadcast_id, template_type 
 	                    from mp_phonograms where id = @id
 
-	                    set @newPositionId = IDENT_CURRENT('mp_phonograms')
+	                    set @newPositionId = SCOPE_IDENTITY()
 
                         --для спонсорских прокатов как обычно есть нюанс
 
@@ -148,7 +148,7 @@ namespace MediaPlanner.DataAccess
 			                    version, type, position, placementMethod, released_old, released, is_bonus from mp_positions  where mediaplans_id = @oldMpId
 			                    
 			                    
-					DECLARE @PositionReplacement TABLE(id int, position_id int, schedules_id int, release_date datetime, placementMethod int, released bit, is_bonus bit, sort_position int, discounts_enum nvarchar);
+					DECLARE @PositionReplacement TABLE(id int, position_id int, schedules_id int, release_date datetime, placementMethod int, released bit, is_bonus bit, sort_position int, discounts_enum nvarchar(max));
 					
                     insert @PositionReplacement(id, position_id, schedules_id, release_date, placementMethod, released, is_bonus, sort_position, discounts_enum)
                     select pr.id as id, pr.position_id as position_id, pr.schedules_id as schedules_id, pr.release_date as release_date, pr.placementMethod as placementMethod, pr.released as released, pr.is_bonus as is_bonus, 
@@ -172,7 +172,7 @@ namespace MediaPlanner.DataAccess
 			                    version, type, position, placementMethod, released_old, released, is_bonus
 	                    from @Positions where id = @id
                     	
-	                    set @newPositionId = IDENT_CURRENT('mp_positions')
+	                    set @newPositionId = SCOPE_IDENTITY()
                     	
 	                    --копируем замену в новый медиаплан
                         if @mpType = 0
@@ -521,7 +521,7 @@ namespace MediaPlanner.DataAccess
         {
             // Only numeric names count. For example, names "12", "40" and "abc" give 41. With no
             // numeric name, ISNULL yields 0, so the result is 1.
-            DataTable dt = Select(@"SELECT ISNULL(MAX(CAST(name AS INT)), 0) + 1 as gen_name FROM mp_mediaplans WHERE ISNUMERIC(name)=1");
+            DataTable dt = Select(@"SELECT ISNULL(MAX(CASE WHEN name <> '' AND name NOT LIKE '%[^0-9]%' THEN CAST(name AS INT) END), 0) + 1 as gen_name FROM mp_mediaplans WHERE name <> '' AND name NOT LIKE '%[^0-9]%'");
             // An aggregate query returns one row even on an empty table, so this fallback is a
             // guard only.
             if (dt.Rows.Count == 0)
