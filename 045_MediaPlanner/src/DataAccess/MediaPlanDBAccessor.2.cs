@@ -219,6 +219,8 @@ namespace MediaPlanner.DataAccess
             // Entries that int.TryParse rejects are dropped, so only integer text reaches the IN
             // list. For example, "3", "x", "7" becomes "3, 7".
             var types = String.Join(", ", discounts_id.Where(IsInteger).ToArray());
+            if (types.Length == 0)
+                return new List<DiscountType>();
             return GetAllRows(DISCOUNT_TYPES_TABLE, RowToDiscountType, String.Format("id in ({0})", types));
         }
 
