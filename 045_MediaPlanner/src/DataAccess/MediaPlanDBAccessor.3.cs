@@ -419,7 +419,8 @@ namespace MediaPlanner.DataAccess
 			foreach (ObjectModel.ReplacementSpot replacement in phonogram.SubstSpots)
 			{
 				ExecuteDeleteQuery(ReplacementPhTable, "id = " + replacement.Id.ToString());
-				DeletePhonogram(replacement.Spot);
+				if (replacement.Spot != null)
+					DeletePhonogram(replacement.Spot);
 			}
 
 			// Only a sponsoring spot owns its own row here. Other types have only their inner rows
