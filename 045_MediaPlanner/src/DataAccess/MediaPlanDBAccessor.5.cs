@@ -136,12 +136,9 @@ namespace MediaPlanner.DataAccess
             parameters.Add("tariff_type",       baseCost.TariffType.Value);
             parameters.Add("spot_duration",     baseCost.SpotDuration);
 
-            // broadcast_id is left out of the map when there is no broadcast, so the insert or
-            // update doesn't touch that column.
-            if (baseCost.Broadcast != null)
-            {
-                parameters.Add("broadcast_id",  baseCost.Broadcast.Id);
-            }
+            // broadcast_id is written as null when there is no broadcast, so the insert or
+            // update clears that column.
+            parameters.Add("broadcast_id",      baseCost.Broadcast != null ? (int?)baseCost.Broadcast.Id : null);
 
             parameters.Add("holiday",           baseCost.Day.IsHoliday);
             return parameters;
