@@ -64,9 +64,8 @@ namespace MediaPlanner.DataAccess
      
   public Network GetNetworkBySchedule(Schedule schedule)
   {   
-   // Looks up NETWORKS by the schedule's own Id, not by any network reference stored on the
-   // schedule.
-   DataTable dt = Select("SELECT * FROM NETWORKS WHERE id = " + schedule.Id);
+   // Looks up NETWORKS by the network_id stored in the schedule's row.
+   DataTable dt = Select(string.Format("SELECT * FROM NETWORKS WHERE id = (SELECT network_id FROM {0} WHERE id = {1})", SchedulesTable, schedule.Id));
    return RowToNetwork(dt.Rows[0]);
   }
 
@@ -623,9 +622,8 @@ namespace MediaPlanner.DataAccess
    {
     AddSpotType(ssd);
    }
-   // The component receives the default objects themselves; their Id values are not updated from
-   // the ids AddSpotType returns.
-   component.SpotShowTypes = existing;
+   // The component's list is reloaded so that it holds the ids assigned by the database.
+   component.SpotShowTypes = GetSpotShowTypes();
   }
 
   public bool SpotTypeUsedInMediaplans(SpotShowType spotShowType)
