@@ -459,6 +459,7 @@ namespace MediaPlanner.DataAccess
         {
             DataRow oldRow = dt.Rows.Find(mediaPlanId);
             DataRow newRow = CreateMediaPlanRow(mediaPlanId);
+            FillMediaplanOwners(newRow.Table, "userName");
 
             if (oldRow == null)
             {
@@ -782,8 +783,8 @@ namespace MediaPlanner.DataAccess
 
             sb.Append("(" + String.Join(",", keys.ToArray()) + ")");
             // The per-row SELECTs are joined into one insert source. Two rows with keys a and b
-            // give "INSERT INTO t(a,b) SELECT @a_0,@b_0 UNION SELECT @a_1,@b_1".
-            sb.Append(String.Join(" UNION ", values.ToArray()));
+            // give "INSERT INTO t(a,b) SELECT @a_0,@b_0 UNION ALL SELECT @a_1,@b_1".
+            sb.Append(String.Join(" UNION ALL ", values.ToArray()));
 
             return sb.ToString();
         }
