@@ -589,7 +589,8 @@ namespace MediaPlanner.DataAccess
 			// The delete and the insert go out as one batch, so the owners stored afterwards are
 			// exactly the given list.
 			sb.AppendLine($"delete from {OwnersMediaplansTable} where id_mediaplan = {id_mediaplan};");
-			sb.AppendLine($"INSERT INTO {OwnersMediaplansTable} (id_mediaplan, id_user) VALUES");
+			if (_ownersOfMediaplan.Any())
+				sb.AppendLine($"INSERT INTO {OwnersMediaplansTable} (id_mediaplan, id_user) VALUES");
 			foreach (User user in _ownersOfMediaplan)
 			{
 				sb.AppendFormat("({0}, {1}),", id_mediaplan, user.Id);
