@@ -208,7 +208,7 @@ namespace MediaPlanner.Excel
 
             cell_formats.Append(def_cell_format);
 
-            CellFormat percent_cell_format = new CellFormat() { NumberFormatId = 22U, 
+            CellFormat percent_cell_format = new CellFormat() { NumberFormatId = 10U, 
                                                                 FormatId = 0, 
                                                                 FontId = 0, 
                                                                 BorderId = 0, 
