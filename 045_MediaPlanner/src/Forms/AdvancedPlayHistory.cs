@@ -97,7 +97,7 @@ namespace MediaPlanner.Forms {
 			Task ppvmTask = Task.Run(() => { this.FillPlayerProfileVsMediaplanArray(player_profile_vs_mediaplans); });
 			Task ppTask = Task.Run(() => { this.FillPlayerProfileArray(player_profiles); });
 
-			Task.WaitAll(new Task[] { pvmTask, pvppTask, ppvmTask, ppTask }, TimeSpan.FromSeconds(5));
+			Task.WaitAll(new Task[] { pvmTask, pvppTask, ppvmTask, ppTask });
 			#endregion
 
 			#region Fill links
@@ -174,14 +174,14 @@ namespace MediaPlanner.Forms {
 				mediapan_phs = this._component.DataAccessor.GetSimpleSpotsByMediaplans(total_mediaplans.ToList());
 			});
 
-			Task.WaitAll(new Task[] { positionTask, phonogramTask}, TimeSpan.FromSeconds(5));
+			Task.WaitAll(new Task[] { positionTask, phonogramTask});
 
 			foreach (PlannedPosition planned_spot in this._plannedItems) {
 				planned_spot.Spot = mediapan_phs.FirstOrDefault(x => x.MediaPlan.Id == planned_spot.Position.MediaPlan.Id && x.PlanNumber == planned_spot.Position.PlanNumber);
 			}
 			#endregion
 
-			histTask.Wait(TimeSpan.FromSeconds(5));
+			histTask.Wait();
 		}
 
 		private void FillPlayerVsMediaplanArray(List<PlayerVsMediaplan> player_vs_mediaplans) {
