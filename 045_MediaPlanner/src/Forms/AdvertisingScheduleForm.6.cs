@@ -444,6 +444,7 @@ namespace MediaPlanner.Forms
             }
 
             ConflictsList.Items.Clear();
+            ConflictsList.Tag = null;
             ListViewItem newItem = new ListViewItem(string.Format(Resources.Str_CommonConflictsCount, GetAllConflictsInCurrentDay()));
             newItem.Tag = tag;
 
@@ -516,7 +517,7 @@ namespace MediaPlanner.Forms
 
             // The list's Tag holds the id of the spot or block last shown, so the list is not
             // rebuilt while the cursor stays over it. A spot id and a block id that are equal
-            // would also count as a match. The summary branch leaves this Tag unchanged.
+            // would also count as a match. The summary branch clears this Tag.
             if (ConflictsList.Tag != null && (int)ConflictsList.Tag == tag)
             {
                 return;
