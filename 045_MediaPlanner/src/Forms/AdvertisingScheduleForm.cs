@@ -593,14 +593,14 @@ namespace MediaPlanner.Forms
 
         private void AbortDayChecker()
         {
-            // The stop is requested only when the thread state is exactly Running. A thread in any
-            // other state, such as WaitSleepJoin, is not signalled and is not joined.
-            if ((DayCheckerThread != null) && (System.Threading.ThreadState.Running == DayCheckerThread.ThreadState))
+            // The stop is requested whenever the thread is still alive, whatever its current state.
+            if ((DayCheckerThread != null) && DayCheckerThread.IsAlive)
             {
                 // останавливаемся
                 stopDayCheckerThread = true;
                 // Waits at most one second for the thread to reach its next block check. If it has
-                // not finished by then, it is left running and the method returns anyway.
+                // not finished by then, the method returns anyway; the thread exits at its next
+                // block check because it is no longer the current checker thread.
                 DayCheckerThread.Join(1000);
             }
         }
@@ -634,7 +634,7 @@ namespace MediaPlanner.Forms
             // call.
             for (int blockIdx = 0; blockIdx < advertisingGridView.RowsCount; blockIdx++)
             {
-                if (stopDayCheckerThread)
+                if (stopDayCheckerThread || System.Threading.Thread.CurrentThread != DayCheckerThread)
                     break;
                 GridBlock currentBlock = advertisingGridView.GetBlock(0, blockIdx);
                 if (currentBlock == null)
