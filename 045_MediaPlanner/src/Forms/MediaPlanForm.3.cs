@@ -249,7 +249,8 @@ namespace MediaPlanner.Forms
 				Close(false);
 				return false;
 			}
-			if(TrySaveData())
+			bool saved = TrySaveData();
+			if(saved)
 				{
 
 				    mediaGridView.MediaGrid.ResetCache();
@@ -269,7 +270,7 @@ namespace MediaPlanner.Forms
 			CheckQuestionSpots();
 		    if (refresh_interval && GetViewIntervalType() == ViewIntervalType.Mediaplan)
                 RecalculateViewInterval();
-            return true;
+            return saved;
 		}
 
 		private void MediaPlanForm_Load(object sender, EventArgs e)
