@@ -88,9 +88,9 @@ namespace MediaPlanner.Forms
 					return false;
 				}
 
-				// On Yes or No this closes the form itself; returning true then lets the pending
-				// WM_CLOSE reach a form that is already closing.
-				Close(dialogResult == DialogResult.Yes);
+				// On Yes or No this closes the form itself and returns its result; true then lets the
+				// pending WM_CLOSE reach a form that is already closing.
+				return Close(dialogResult == DialogResult.Yes);
 			}
 
 			return true;
@@ -711,9 +711,9 @@ namespace MediaPlanner.Forms
 			StringBuilder sb = new StringBuilder();
 			sb.AppendFormat("Contractor={0}({1}), ", mediaPlan.Covenantee.Id, mediaPlan.Covenantee.Name);
 			sb.AppendFormat("Network={0}({1}), ", mediaPlan.Network.Id, mediaPlan.Network.Name);
-			// mediaPlan.Schedule can be null here for a MultiLocal plan with no federal schedule
-			// item, since FirstOrDefault above returns null in that case; Covenantee and Network
-			// are dereferenced the same way.
+			// For a MultiLocal plan mediaPlan.Schedule is the federal item found above, which
+			// PrepareRootScheduleForMultilocal puts in every such plan's schedule items;
+			// Covenantee and Network are dereferenced the same way.
 			sb.AppendFormat("Schedule={0}({1}), ", mediaPlan.Schedule.Id, mediaPlan.Schedule.Name);
 			sb.AppendFormat("Type={0}, ", mediaPlan.PlanType);
 			sb.AppendFormat("From={0}, ", mediaPlan.BeginDate.ToString());
