@@ -242,10 +242,9 @@ namespace MediaPlanner.Forms
 				// being narrowed to the enum's int.
 				mediaGridView.BlockOccupationType = (BlockOccupationType)(int)((long)(value));
 			}
-			// Interruption falls into the default branch and checks the calculation box, which
-			// makes the CheckedChanged handler store PhotobreakPassability. A missing setting
-			// therefore still ends up in that mode. If the box was already checked, no event fires
-			// and Interruption is kept.
+			// Interruption falls into the default branch and selects the free-state radio button,
+			// so its CheckedChanged handler keeps Interruption. A missing setting therefore also
+			// ends up in that mode.
 			switch (mediaGridView.BlockOccupationType)
 			{
 				case BlockOccupationType.PhotobreakPassability:
@@ -258,7 +257,7 @@ namespace MediaPlanner.Forms
 					freeSecondsRadioButton.Checked = true;
 					break;
 				default:
-					occupationCalcCheckBox.Checked = true;
+					freeStateRadioButton.Checked = true;
 					break;
 			}
 			planningGrid_ActiveCellChanged(null, null);
