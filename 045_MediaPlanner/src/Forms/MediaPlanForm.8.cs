@@ -154,9 +154,8 @@ namespace MediaPlanner.Forms
                 return;
             }
             var curTariffScale = changeTariffScaleForm.GetSelectedScale();
-            // This reads mediaPlan.TariffScale.Id, so it assumes the plan already has a scale when
-            // the dialog returns OK.
-            if (mediaPlan.TariffScale.Id != curTariffScale.Id)
+            // A plan with no scale yet counts as a change, as does a different scale id.
+            if (mediaPlan.TariffScale == null || mediaPlan.TariffScale.Id != curTariffScale.Id)
             {
                 component.WriteLog(string.Format("@ Change tariff scale @ Mediaplan={0}({1}), TariffScale={2}({3})",
                    new object[] { mediaPlan.Id, mediaPlan.Name, curTariffScale.Id, curTariffScale.Name }), Actions.ChangeTariffScale);
