@@ -51,10 +51,10 @@ namespace MediaPlanner.Forms
                 amount_discount.Enabled = true;
                 double save_value = amount_discount.Value;
                 // Half the width of the range, rounded to 0.01; for example, MinValue 0 and
-                // MaxValue 10 give 5. It is the first value tried and also the size of the next
-                // move.
+                // MaxValue 10 give 5. MinValue plus this is the first value tried, and it is also
+                // the size of the next move.
                 double step = Math.Round((amount_discount.Discount.MaxValue - amount_discount.Discount.MinValue) / 2, 2, MidpointRounding.AwayFromZero);
-                amount_discount.Value = step;
+                amount_discount.Value = Math.Round(amount_discount.Discount.MinValue + step, 2, MidpointRounding.AwayFromZero);
                 // DiscardGrid is called before every GetCost that follows a change of Value, here
                 // and in each recursive step.
                 DiscardGrid();
@@ -151,7 +151,7 @@ namespace MediaPlanner.Forms
                 {
                     amount_discount.Value = save_value;
                 }
-                return true;
+                return result;
             }
         }
 
