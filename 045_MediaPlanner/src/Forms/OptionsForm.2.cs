@@ -319,6 +319,13 @@ namespace MediaPlanner.Forms
                 return false;
             }
 
+            if (!int.TryParse(defaultPeridDelayForBillTextBox.Text, out value))
+            {
+                SetErrorProvider(defaultPeridDelayForBillTextBox, -20, Resources.Str_InvalidInputValue);
+                OverrideSelectTab(generalOptionsTabPage);
+                return false;
+            }
+
             foreach (Pair<CheckableGroupBox, TextBox> pair in settingsBindings.Values)
             {
                 // Zero is accepted here, while the two duration fields below require a value of at
