@@ -369,7 +369,7 @@ namespace MediaPlanner.Forms
                     }
                     template.TemplateStatus = ReportTemplate.ReportTemplateStatus.DELETED_TEMPLATE;
                 }
-                else
+                else if (template.TemplateStatus != ReportTemplate.ReportTemplateStatus.DELETED_TEMPLATE)
                     res.Add(template);
             }
 
