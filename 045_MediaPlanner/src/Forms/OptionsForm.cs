@@ -174,7 +174,7 @@ namespace MediaPlanner.Forms
 			this.elementsListBox.Items.Add(stdDisplayItem);
 			stdDisplayItem = new StdDisplayItem();
 			stdDisplayItem.Name = MediaPlanner.Properties.Resources.Str_DisplayItem_DisabledCellColor;
-			stdDisplayItem.BackColorEnabled = false;
+			stdDisplayItem.ForeColorEnabled = false;
 			stdDisplayItem.BindBackColor(this.tempSettings, "DisabledCellColor");
 			stdDisplayItem.DefaultBackColor = this.settings.DefaultDisabledCellColor;
 			this.elementsListBox.Items.Add(stdDisplayItem);
