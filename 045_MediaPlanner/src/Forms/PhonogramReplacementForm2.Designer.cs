@@ -86,7 +86,7 @@ namespace MediaPlanner.Forms
             this.replaceSpotComboBox.FormattingEnabled = true;
             resources.ApplyResources(this.replaceSpotComboBox, "replaceSpotComboBox");
             this.replaceSpotComboBox.Name = "replaceSpotComboBox";
-            this.replaceSpotComboBox.Click += new System.EventHandler(this.FindWhatComboBox_SelectedIndexChanged);
+            this.replaceSpotComboBox.SelectedIndexChanged += new System.EventHandler(this.FindWhatComboBox_SelectedIndexChanged);
             // 
             // onLabel
             // 
