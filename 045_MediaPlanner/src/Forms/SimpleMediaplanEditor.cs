@@ -136,7 +136,10 @@ namespace MediaPlanner.Forms
 			foreach (MpShortcut shortcut in available_shortcuts)
 			{
 				if (shortcut.ShortCutType == ShortCutType.Separator)
+				{
 					planningGrid.ContextMenu.Items.Add(new ToolStripSeparator());
+					continue;
+				}
 				ToolStripMenuItem menu = new ToolStripMenuItem(shortcut.Description);
 				menu.Name = shortcut.ShortCutType.ToString();
 				menu.ShortcutKeyDisplayString = shortcut.ShortCut;
@@ -178,6 +181,8 @@ namespace MediaPlanner.Forms
 		/// </summary>
 		private bool ValidateData()
 		{
+			if (_mediaGridView == null)
+				return false;
 			List<short> modified_spots = _mediaGridView.GetModifiedBlocksSpotNumbers();
 			foreach (short planNumber in modified_spots)
 				if (!_mediaPlan.Phonograms.Any(ph => ph.PlanNumber == planNumber))
