@@ -40,10 +40,13 @@ namespace MediaPlanner.Forms
             {
                 try
                 {
-                    return System.Convert.ToInt32(defaultSpotDurationEdit.Text.Trim());
+                    int duration = System.Convert.ToInt32(defaultSpotDurationEdit.Text.Trim());
+                    // Zero takes the fallback too, because a per-second cost is divided by it.
+                    if (duration == 0) throw new FormatException();
+                    return duration;
                 }
                 catch {
-                    // A non-numeric or empty entry never surfaces as an error. The template
+                    // A non-numeric, empty or zero entry never surfaces as an error. The template
                     // default is given in milliseconds and divided by 1000 to get whole seconds,
                     // so 30000 becomes 30.
                     return MediaPlannerControlHelper.GetDefaultSpotDuration(mediaPlannerControl, spotShowType.Template)/1000;
@@ -582,8 +585,8 @@ namespace MediaPlanner.Forms
             }
 
             // The duration is read once, so every cell in this save uses the same divisor. If the
-            // text is not a whole number, the getter falls back to the template default in
-            // seconds.
+            // text is not a whole number or is zero, the getter falls back to the template default
+            // in seconds.
             int spotDuration = UserDefinedSpotDuration;
             foreach (Day day in baseCostsTable.Columns)
             {
@@ -608,8 +611,8 @@ namespace MediaPlanner.Forms
                     {
                         baseCost.SpotDuration = spotDuration;
                         // This turns the per-spot figure in the grid back into a per-second cost,
-                        // for example 30.00 over 20 seconds gives 1.50. An integer duration of
-                        // zero would throw here, because decimal division by zero throws.
+                        // for example 30.00 over 20 seconds gives 1.50. The getter never gives zero,
+                        // because decimal division by zero throws.
                         baseCost.Cost = baseCost.Cost/ spotDuration;
                     }
                     
@@ -646,6 +649,8 @@ namespace MediaPlanner.Forms
                     baseCost.Hour = (short)hour;
                     baseCost.TariffScale = tariffScale;
                     baseCost.TariffType = GetSelectedTariffScaleType();
+
+                    baseCost.Broadcast = spotBroadcast;
 
                     if (baseCost.TariffType == TariffScaleType.PerSecond)
                     {
