@@ -307,9 +307,8 @@ namespace MediaPlanner.Forms
 		}
 
 		/// <summary>
-		/// Clears all data rows but keeps row 0 once it exists, so the column headers and the
-		/// columns menu are built only on the first call. A later change of column order appears
-		/// only in rows built after that.
+		/// Clears all data rows but keeps row 0 once it exists and matches the column order, so
+		/// the column headers and the columns menu are rebuilt only when that order changes.
 		/// </summary>
 		private void CreateGrid() {
 			// Widths are read back from the live columns first, so user resizing survives the
@@ -319,15 +318,16 @@ namespace MediaPlanner.Forms
 			VerticalGrid.Redim(RowsCount + 1, ColumnsCount);
 			VerticalGrid.FixedColumns = 1;
 			VerticalGrid.FixedRows = 1;
+			bool keepHeader = VerticalGrid[0,0] != null && IsHeaderInColumnOrder();
 			for (int i = 0; i < VerticalGrid.RowsCount; i++) {
-				if (i == 0 && VerticalGrid[0,0] != null) {
+				if (i == 0 && keepHeader) {
 					continue;
 				}
 				for (int j = 0; j < VerticalGrid.ColumnsCount; j++) {
 					VerticalGrid[i,j] = null;
 				}
 			}
-			if (VerticalGrid[0,0] != null) {
+			if (keepHeader) {
 				return;
 			}
 			int k = 0;
@@ -351,6 +351,15 @@ namespace MediaPlanner.Forms
 				columnsContextMenu.Items.Add(tsmItem);
 				k++;
 			}
+		}
+
+		private bool IsHeaderInColumnOrder() {
+			for (int k = 0; k < verticalGridColumns.Count && k < VerticalGrid.ColumnsCount; k++) {
+				if (VerticalGrid[0, k] == null || !object.Equals(VerticalGrid[0, k].Column.Tag, verticalGridColumns[k].Id)) {
+					return false;
+				}
+			}
+			return true;
 		}
 
 		private ColumnHeader CreateColumnHeader(string name, ContentAlignment align) {
