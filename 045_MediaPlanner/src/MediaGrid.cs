@@ -756,10 +756,7 @@ namespace MediaPlanner
 
             if(!SpotSimpleLoad)
             {
-                if (AttrsMap == null || AttrsMap.Count == 0)
-                {
-                    AttrsMap = this.component.DataAccessor.GetPositionsAttribute(network.Id, date, date.AddDays(1));
-                }
+                AttrsMap = this.component.DataAccessor.GetPositionsAttribute(network.Id, date, date.AddDays(1));
             }
 
             foreach (DataRow row in allPositions.Rows)
@@ -1148,9 +1145,14 @@ namespace MediaPlanner
 					// which must be set before attributes are written because they reference it.
 					if (item.Id < 0)
                     {
+                        var oldItemId = item.Id;
                         item.Id = component.DataAccessor.ExecuteInsertQuery("mp_positions", pars);
 
                         component.DataAccessor.UpdatePositionAttribute(item.Id, item);
+                        if (block.Phonograms.Contains(oldItemId) && !block.Phonograms.Update(oldItemId, item))
+                        {
+                            component.SendAlert(String.Format(Resources.AlertCantUpdateSpot, item.Id));
+                        }
 					}
 					else
                     {
@@ -1330,7 +1332,7 @@ namespace MediaPlanner
                     int placementMethod = Convert.ToInt32(row["placementMethod"]);
                     string released = !row.IsNull("released") ? Convert.ToBoolean(row["released"]).ToString() : "null";
                     bool is_bonus = Convert.ToBoolean(row["is_bonus"]);
-                    int grid_block_id = Convert.ToInt32(row["grid_block_id"]);
+                    string grid_block_id = !row.IsNull("grid_block_id") ? Convert.ToInt32(row["grid_block_id"]).ToString() : "null";
                     TimeSpan block_time = (TimeSpan)row["block_time"];
                     int clock_id = Convert.ToInt32(row["clock_id"]);
                     string discounts = !row.IsNull("discounts_enum") ? (string)row["discounts_enum"] : "null";
