@@ -21,9 +21,11 @@ namespace MediaPlanner
 
         public void Add(GridBlockType item)
         {
-            // Set.Add returns false for a duplicate, so re-adding a present type raises no event.
-            bool result = filters.Add(item);
-            if (result && FiltersChanged != null)
+            // The count is compared, as in AddRange, so only a type not yet present raises the
+            // event; re-adding a present type raises none.
+            var count = filters.Count;
+            filters.Add(item);
+            if (count != filters.Count && FiltersChanged != null)
                 FiltersChanged(this, EventArgs.Empty);
         }
 
