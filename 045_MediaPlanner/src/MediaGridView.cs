@@ -3277,7 +3277,7 @@ namespace MediaPlanner
                     }
                 }
 
-                return null;
+                return retVal;
             }
         }
 
