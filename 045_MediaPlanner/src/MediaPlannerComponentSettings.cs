@@ -1858,7 +1858,11 @@ namespace MediaPlanner
                         }
                         catch (SerializationException)
                         {
-                            setting.Value = default(T);
+                            object defaultValue;
+                            if (MediaPlannerComponentSettings.defaultSettingsValues.TryGetValue(setting.Name, out defaultValue))
+                            {
+                                setting.Value = (T)defaultValue;
+                            }
                             return;
                         }
                     }
