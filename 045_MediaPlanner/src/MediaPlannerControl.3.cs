@@ -678,6 +678,8 @@ namespace MediaPlanner
                     mgridView.SaveChanges(true);
                 }
 
+                if (mplan.PrevStatus == null) continue; // нет статуса для отката
+
                 // Запись в журнал регистрации операций.
                 component.WriteLog(string.Format("@ Change mediaplan status @ Mediaplan={0}({1}), Status={2}", 
                     mplan.Id, mplan.Name, mplan.PrevStatus.Value.ToString()), Actions.MediaplanChangeStatus);
