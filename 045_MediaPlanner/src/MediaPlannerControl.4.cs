@@ -388,7 +388,6 @@ namespace MediaPlanner
                     // The cached copy of this plan is dropped so later reads see the changed
                     // schedules.
                     this.component.DataAccessor.ClearMediaPlanCache(mediaPlan.Id);
-                    return;
                 }
                 else
                 {
