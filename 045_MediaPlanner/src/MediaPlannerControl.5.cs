@@ -405,6 +405,7 @@ namespace MediaPlanner
             bindingSourceCovenantees.DataSourceChanged -= ChangeVisibleColumnsOnDataSourceChanged;
 
             callbackTable.SendMessage( (int)EVT_LOG_TYPE.EVT_INFO, "Component destroyed" );
+            base.Dispose();
         }
 
         #endregion
