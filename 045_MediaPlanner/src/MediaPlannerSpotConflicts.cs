@@ -77,7 +77,7 @@ namespace MediaPlanner
 							{
 								foreach ( var v in attr.Values )
 								{
-									if ( ph_item.Attributes.ContainsValue( v ) )
+									if ( ph_curr.Attributes.ContainsValue( v ) && ph_item.Attributes.ContainsValue( v ) )
 									{
 										if ( !bb.ContainsKey( v.Id ) )
 										{
@@ -385,9 +385,9 @@ namespace MediaPlanner
 				if ( phonogram.RemovedFlag )
 				{
 					result.Add( new ConflictBlock( phonogram.GetHashCode(), Conflicts.OutOfPackage ) );
-					// The first removed phonogram ends the whole scan, so phonograms after it get
-					// no file checks.
-					break;
+					// A removed phonogram gets no file checks; the scan moves on to the next
+					// phonogram.
+					continue;
 				}
 				foreach ( var inner_item in phonogram.InnerPhonograms.Items )
 				{
