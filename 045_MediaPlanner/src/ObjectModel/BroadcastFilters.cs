@@ -66,8 +66,7 @@ namespace MediaPlanner.ObjectModel
         }
 
         /// <summary>
-        /// Boundaries that only touch do not count; an interval lying strictly inside the first is
-        /// not caught by either test.
+        /// Boundaries that only touch do not count.
         /// </summary>
         private static bool IsIntersectionByTime(TimeSpan beg_time1, TimeSpan end_time1, TimeSpan beg_time2, TimeSpan end_time2)
         {
@@ -77,6 +76,10 @@ namespace MediaPlanner.ObjectModel
 
             //  1-й заканчивается в момент существования второго исключительно
             if (beg_time2 < end_time1 && end_time1 < end_time2)
+                return true;
+
+            //  2-й начинается в момент существования первого исключительно
+            if (beg_time1 < beg_time2 && beg_time2 < end_time1)
                 return true;
 
             return false;
