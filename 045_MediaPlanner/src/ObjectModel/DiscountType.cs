@@ -168,7 +168,8 @@ namespace MediaPlanner.ObjectModel
                         case BaseDiscounts.AmountDiscount:
                         case BaseDiscounts.SeasonDiscount:
                         case BaseDiscounts.BonusDiscount:
-                            // Free position, amount, season and bonus discounts reduce the price.
+                        case BaseDiscounts.CovenanteeDiscount:
+                            // Free position, amount, season, bonus and customer discounts reduce the price.
                             _applyType = DiscountApplyType.Discount;
                             break;
 
@@ -179,8 +180,7 @@ namespace MediaPlanner.ObjectModel
                                 case BaseDiscounts.SecondPositionMarkup:
                                 case BaseDiscounts.ThirdPositionMarkup:
                                 case BaseDiscounts.LastPositionMarkup:
-                                // Every other predefined Id, including custom spot (5) and
-                                // customer discount (10), is treated as a margin.
+                                // Every other predefined Id is treated as a margin.
                                 default:
                                     _applyType = DiscountApplyType.Margin;
                                     break;
