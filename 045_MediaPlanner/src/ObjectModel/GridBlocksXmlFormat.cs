@@ -322,9 +322,9 @@ namespace MediaPlanner.ObjectModel
                 }
                 catch { }
 
-                // Only spots saved with version 1 are pasted into this grid. The status check
-                // inside also needs version 0, so it never skips anything.
-                if (spotVersion == 1)
+                // A spot is pasted only when its saved version matches the grid's current version.
+                // A missing or unreadable version counts as 0.
+                if (gridView.CurrentVersion == spotVersion)
                 {
                     if ((mediaPlan.Status >= MediaPlanStatus.Approved) && (spotVersion == 0))
                         continue;
