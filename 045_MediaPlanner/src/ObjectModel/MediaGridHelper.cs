@@ -459,8 +459,8 @@ namespace MediaPlanner.ObjectModel
         {
             foreach (var cell in GetSelectionOrActiveCells())
             {
-                // Looks up blocks by display coordinates without going through the mappings.
-                var block = _mediaGridView.GetBlock(cell.Column, cell.Row);
+                // Looks up blocks by internal coordinates obtained through the mappings.
+                var block = _mediaGridView.GetBlock(_planningGrid.ColumnMapping[cell.Column], _planningGrid.RowMapping[cell.Row]);
                 if (block != null) yield return block;
             }
         }
