@@ -51,9 +51,9 @@ namespace MediaPlanner.ObjectModel
             {
                 case SortType.byPlanNumber:
                     {
-                        // Sorts by plan number, lowest first. Equal numbers give 1 and never 0, so
-                        // two spots with the same number never compare as equal.
-                        return object1.PlanNumber >= object2.PlanNumber ? 1 : -1;
+                        // Sorts by plan number, lowest first. Equal numbers give 0, so
+                        // two spots with the same number compare as equal.
+                        return object1.PlanNumber > object2.PlanNumber ? 1 : (object1.PlanNumber < object2.PlanNumber ? -1 : 0);
                     }
 
                 // Unreachable with the single enum value, but any other value would make every
