@@ -249,9 +249,12 @@ namespace MediaPlanner.ObjectModel
         public void Change(int index, int? block_id, TimeSpan? block_time, T item)
         {
             // Always makes a new wrapper with a new negative id. The old item is not added to the
-            // removed list, and the id map is not updated.
+            // removed list, and the id map drops the old id and maps the new one to this slot.
             ReferenceItem riElem = new ReferenceItem(item, ObjIdDecrement(), block_id, block_time, GetNewNumber());
+            int indexRemoved;
+            idMapping.TryRemove(items[index].Id, out indexRemoved);
             items[index] = riElem;
+            idMapping[riElem.Id] = index;
         }
 
         public void Insert(int index, ReferenceItem item)
