@@ -36,18 +36,16 @@ namespace MediaPlanner.ObjectModel
             switch (CurrentSortType)
             {
                 case SortType.byId:
-                    // Never returns zero for non-null items: equal keys give +1 in both
-                    // directions, so the comparison is not symmetric for ties and a sort may order
-                    // equal items arbitrarily.
-                    return object1.Id >= object2.Id ? +1 : -1;
+                    // Returns zero for equal keys, so ties compare as equal in both directions.
+                    return object1.Id.CompareTo(object2.Id);
                 case SortType.byScaleId:
-                    return object1.TariffScaleId >= object2.TariffScaleId ? +1 : -1;
+                    return object1.TariffScaleId.CompareTo(object2.TariffScaleId);
                 case SortType.byMinDuration:
-                    return object1.MinDuration >= object2.MinDuration ? +1 : -1;
+                    return object1.MinDuration.CompareTo(object2.MinDuration);
                 case SortType.byMaxDuration:
-                    return object1.MaxDuration >= object2.MaxDuration ? +1 : -1;
+                    return object1.MaxDuration.CompareTo(object2.MaxDuration);
                 case SortType.byRatio:
-                    return object1.Ratio >= object2.Ratio ? +1 : -1;
+                    return object1.Ratio.CompareTo(object2.Ratio);
                 // An unknown sort type treats every pair as equal.
                 default:
                     return 0;
