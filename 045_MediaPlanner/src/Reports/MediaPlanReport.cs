@@ -675,9 +675,9 @@ namespace MediaPlanner.Reports
                         var row = doc.CreateNode(XmlNodeType.Element, "row", "urn:www.tract.ru:solrovan2:report-template");
 
                         
-                        // c2 is used as a column index but is bounded by RowsCount, so the number
-                        // of day entries per row follows the row count of the grid.
-                        for(var c2 = 0; c2 < _mediaGridView.RowsCount; c2++)
+                        // c2 is used as a column index and runs over every column of the grid, so
+                        // each row gets one day entry per column that has a block.
+                        for(var c2 = 0; c2 < _mediaGridView.ColumnsCount; c2++)
                         {
                             if(_mediaGridView.HasBlock(c2, rowIndex))
                             {
@@ -1327,9 +1327,8 @@ namespace MediaPlanner.Reports
         private bool StringsIsEmpty(MediaGridView mediaGridView, DateTime date_from, DateTime date_to, int row)
         {
 
-            // The column index runs up to RowsCount, not ColumnsCount, so only that many days of
-            // the row are checked.
-            for (int i = 0; i != mediaGridView.RowsCount; i++)
+            // The column index runs up to ColumnsCount, so every day of the row is checked.
+            for (int i = 0; i != mediaGridView.ColumnsCount; i++)
             {
                 if (mediaGridView.HasBlock(i, row))
                 {
@@ -1360,11 +1359,10 @@ namespace MediaPlanner.Reports
             // Returns the number of days of the chunk that starts at beginDate and stays inside
             // one calendar month, capped by endDate; GetTable steps month by month with this value
             // and stops on zero or less.
-            if (beginDate.Month == endDate.Month)
+            if (beginDate.Month == endDate.Month && beginDate.Year == endDate.Year)
             {
                 // Same month: the count is inclusive, so 10th to 15th gives 15 - 10 + 1 = 6 days;
-                // this branch trusts that the month and year both match, and a range from 1 March
-                // to 10 March of the next year would also land here.
+                // this branch is taken only when the month and year both match.
                 res = endDate.Day - beginDate.Day + 1;
             }
             else
