@@ -3,6 +3,7 @@ using System.Collections.Generic;
 using System.Diagnostics;
 using System.IO;
 using System.Linq;
+using System.Security;
 using System.Text.RegularExpressions;
 using System.Threading;
 using System.Threading.Tasks;
@@ -65,7 +66,8 @@ namespace MediaPlanner.Reports
             var f = new InputValueForm();
             f.SetCaption = key;
             var r = f.GetValue;
-            return r;
+            // The answer goes into the report's XML as text, so its markup characters are escaped.
+            return SecurityElement.Escape(r);
         }
 
         /// <summary>
@@ -126,29 +128,30 @@ namespace MediaPlanner.Reports
             //Приклоняем все строки c конца
             foreach (XmlNode row in firstPart.ChildNodes)
             {
-                // Inserting at index 0 keeps clones of the template rows in reverse order. Each
-                // one is later placed directly after FirstChild, so the last one inserted ends up
-                // first, which restores the original order after the first row.
+                // Inserting at index 0 keeps clones of the template rows in reverse order. A fresh
+                // copy of each one is later prepended, so the last one inserted ends up first,
+                // which restores the original order at the top.
                 lastRows.Insert(0, row.Clone());
             }
 
-            //Перебираем все пары для вставки
-            foreach (var values in tableValues)
+            //Перебираем все пары для вставки (с конца, новые строки добавляются в начало)
+            var isFirstPass = true;
+            foreach (var values in Enumerable.Reverse(tableValues))
             {
+                //Добавляем новые копии строк в начало, кроме первого прохода
+                if (!isFirstPass)
+                {
+                    foreach (var row in lastRows)
+                        firstPart.PrependChild(row.Clone());
+                }
+                isFirstPass = false;
+
                 //Перебираем все нужные строки
                 foreach (var values1 in values)
                 {
                     // Values are written into the live rows of the table. InsertElement fills only
-                    // the first node with a matching name.
+                    // the first node with a matching name, which is in the rows at the top.
                     InsertElement(firstPart.ChildNodes, values1.Key, values1.Value);
-                }
-
-                //Добавляем все строки после первой
-                foreach (var row in lastRows)
-                {
-                    // InsertAfter always anchors on the current FirstChild, so every insertion
-                    // goes immediately after the first row.
-                    firstPart.InsertAfter(row, firstPart.FirstChild);                    
                 }
             }
 
@@ -854,9 +857,9 @@ namespace MediaPlanner.Reports
                 });
             }
 
-            // Columns is appended after SheetData, although the spreadsheet schema orders the cols
+            // Columns is placed before SheetData, as the spreadsheet schema orders the cols
             // element before sheetData.
-            worksheetPart.Worksheet.Append(col_sizes);
+            worksheetPart.Worksheet.InsertBefore(col_sizes, sheetData);
         }
     }
 }
