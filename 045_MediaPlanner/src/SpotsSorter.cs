@@ -61,15 +61,15 @@ namespace MediaPlanner
                 attribRight = itemRight[schedule.Id];
             }
 
-            // A missing attribute ranks as unplaced (3), but it is still dereferenced below when
-            // both ranks are equal.
+            // A missing attribute ranks as unplaced (3), and its sort position is not compared
+            // when both ranks are equal.
             int positionLeft = GetPlacementPosition(attribLeft != null ? attribLeft.Placement : TrailerPlacementMethod.Undefined);
             int positionRight = GetPlacementPosition(attribRight != null ? attribRight.Placement : TrailerPlacementMethod.Undefined);
 
             if (positionLeft < positionRight) return -1;
             if (positionLeft > positionRight) return 1;
 
-            int comparisonResult = attribLeft.SortPosition.CompareTo(attribRight.SortPosition);
+            int comparisonResult = (attribLeft != null && attribRight != null) ? attribLeft.SortPosition.CompareTo(attribRight.SortPosition) : 0;
             if (comparisonResult != 0)
             {
                 return comparisonResult;
@@ -224,7 +224,7 @@ namespace MediaPlanner
 			{
 				// A private attribute with a zero sort position does not stop the public one from
 				// being checked as well.
-				return (x.ContainsPrivateParam(schedule.Id) && x[schedule.Id].SortPosition > 0) || x.PublicParams.SortPosition > 0;
+				return (x.ContainsPrivateParam(schedule.Id) && x[schedule.Id].SortPosition > 0) || (x.PublicParams != null && x.PublicParams.SortPosition > 0);
 			}))
 			{
 				return;
