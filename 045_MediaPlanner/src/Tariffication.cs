@@ -494,7 +494,7 @@ namespace MediaPlanner
 			var full_cost = new ItemCost();
 
 			TariffScale scale = MediaPlan.GetTariffScaleBySchedule(Schedule.Id);
-			if (scale == null || _discounts == null)
+			if (scale == null || Discounts == null)
 			{
 				return new DayInfo(cost, full_cost, 0, 0);
 			}
