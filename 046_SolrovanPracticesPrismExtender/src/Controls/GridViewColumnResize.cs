@@ -66,11 +66,13 @@ namespace Solrovan.Practices.Prism.Extender.Controls
             {
                 // Setting true again adds a second subscription.
                 view.Unloaded += UnloadedHandler;// Отписка при выгрузке
+                view.Loaded += LoadedHandler;
                 view.SizeChanged += SizeChangedHandler;// Метод обработки размеров
             }
             else
             {
                 view.Unloaded -= UnloadedHandler;// Отключение отписки при выгрузке
+                view.Loaded -= LoadedHandler;
                 view.SizeChanged -= SizeChangedHandler;// Метод отключения обработки хар-к размеров
             }
         }
@@ -88,9 +90,20 @@ namespace Solrovan.Practices.Prism.Extender.Controls
                 return;
             }
 
-            // Detaches on unload, so the property must be set again if the list is reloaded.
-            view.Unloaded -= UnloadedHandler;
+            // Detaches on unload; reattached when the list is loaded again.
             view.SizeChanged -= SizeChangedHandler; // Удаляем определение размеров ресайзинга таблечных элементов
+        }
+
+        private static void LoadedHandler(object sender, RoutedEventArgs e)
+        {
+            var view = sender as ListView;
+            if (view == null)
+            {
+                return;
+            }
+
+            view.SizeChanged -= SizeChangedHandler;
+            view.SizeChanged += SizeChangedHandler;
         }
 
         /// <summary>
