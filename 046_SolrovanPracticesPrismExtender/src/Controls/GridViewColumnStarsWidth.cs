@@ -1,4 +1,5 @@
 using System;
+using System.Globalization;
 using System.Windows;
 using System.Windows.Controls;
 
@@ -122,7 +123,8 @@ namespace Solrovan.Practices.Prism.Extender.Controls
                 double percent;
                 // The number before the star is scaled by 100: "2*" gives 200, "0.5*" gives 50.
                 if (WidthInStars.EndsWith(_starsProp) && double.TryParse(
-                    WidthInStars.Substring(startIndex: 0, length: WidthInStars.Length - 1), out percent))
+                    WidthInStars.Substring(startIndex: 0, length: WidthInStars.Length - 1),
+                    NumberStyles.Float, CultureInfo.InvariantCulture, out percent))
                 {
                     return percent * 100.0;
                 }
