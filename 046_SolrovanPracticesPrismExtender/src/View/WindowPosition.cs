@@ -113,7 +113,7 @@ namespace Solrovan.Practices.Prism.Extender.View
             // Example: work area bottom 1040, Height 400, Top 1200 gives Top = 1040 - 500 = 540.
             CorrectPosition(ref Top, wa.Top, wa.Bottom, _offset, _offset + Height);
             // Uses the virtual screen so windows on a secondary monitor to the left are kept.
-            CorrectPosition(ref Left, SystemParameters.VirtualScreenLeft, SystemParameters.VirtualScreenWidth, _offset, _offset + Width);
+            CorrectPosition(ref Left, SystemParameters.VirtualScreenLeft, SystemParameters.VirtualScreenLeft + SystemParameters.VirtualScreenWidth, _offset, _offset + Width);
         }
     }
 }
