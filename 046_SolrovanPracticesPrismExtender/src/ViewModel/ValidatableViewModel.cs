@@ -113,12 +113,12 @@ namespace Solrovan.Practices.Prism.Extender.ViewModel
 
                         if (!_errors.ContainsKey(name))
                         {
-                            // The first error for a name raises no change notification; only later
-                            // errors do.
+                            // Every error stored for a name raises a change notification.
                             _errors.Add(name, new List<System.ComponentModel.DataAnnotations.ValidationResult>
                             {
                                 vr
                             });
+                            RaisePropertyChanged(name);
                         }
                         else
                         {
