@@ -109,6 +109,8 @@ namespace ImportFromSynadyn
                 {
                     // The callback returns false to stop the walk (abort or undefined type). It
                     // returns true to go on, even after a file has failed.
+                    try
+                    {
                     FindMedia(new DirectoryInfo(PathFrom), new Func<string, string, bool>(
                         (category, filename) =>
                         {
@@ -222,7 +224,7 @@ namespace ImportFromSynadyn
                                     int msStopOffsetEnd = total_ms - msStopOffset;
 
                                     current_markup.SetMark(Solrovan.Markup.LabelId.StartVocal, MillisecondsToSamples(msStartOffset, current_markup.SamplingFrequency));
-                                    current_markup.SetMark(Solrovan.Markup.LabelId.EndVocal, MillisecondsToSamples(msStopOffset, current_markup.SamplingFrequency));
+                                    current_markup.SetMark(Solrovan.Markup.LabelId.EndVocal, MillisecondsToSamples(msStopOffsetEnd, current_markup.SamplingFrequency));
 
                                     current_markup.SetMark(Solrovan.Markup.LabelId.OverlapStartFade, MillisecondsToSamples(msLevelStart - msStartOffset, current_markup.SamplingFrequency));
                                     current_markup.SetMark(Solrovan.Markup.LabelId.OverlapEndFade, MillisecondsToSamples(msStopOffsetEnd - msLevelStop, current_markup.SamplingFrequency));
@@ -258,6 +260,11 @@ namespace ImportFromSynadyn
                             return true;
 
                         }), WithoutDig);
+                    }
+                    catch (Exception ex)
+                    {
+                        Solrovan.Sys.DebugLog.DoDbgLog("MAIN", "ImportFromSynadyn", ex.ToString(), Solrovan.Sys.EVT_LOG_TYPE.LOG_ERROR);
+                    }
 
                     // Sent once the walk ends, whether it completed or was aborted.
                     _MethodProgressing(0, 0, true);
@@ -321,7 +328,7 @@ namespace ImportFromSynadyn
             string relative = null;
 
             if (dir.FullName.ToLower().StartsWith(PathFrom.ToLower()) && dir.FullName.Length > PathFrom.Length)
-                relative = dir.FullName.Substring(PathFrom.Length + 1);
+                relative = dir.FullName.Substring(PathFrom.Length).TrimStart(Path.DirectorySeparatorChar, Path.AltDirectorySeparatorChar);
 
             if (relative != null)
             {
@@ -420,7 +427,7 @@ namespace ImportFromSynadyn
             }
         }
 
-        Regex reg_group = new Regex(@"\[(.*)\]", RegexOptions.IgnoreCase);
+        Regex reg_group = new Regex(@"^\[(.*)\]$", RegexOptions.IgnoreCase);
         Regex reg_option = new Regex(@"(.*)=(.*)", RegexOptions.IgnoreCase | RegexOptions.RightToLeft);
 
         public IniReader(string filename)
