@@ -31,6 +31,7 @@ namespace PodCasts.Settings.ViewModels.YouTube
         private CancellationTokenSource _cancellationTokenSource;
         private KeyValuePair<string, string> _selectedRegionCode;
         private KeyValuePair<string, string> _selectedDefaultCategory;
+        private int _categoriesLoadVersion;
 
         public YouTubePublishProfile Model { get; }
 
@@ -203,6 +204,7 @@ namespace PodCasts.Settings.ViewModels.YouTube
         {
             // Cleared first, so an empty or failed load never leaves categories from the previous
             // region.
+            var version = ++_categoriesLoadVersion;
             Categories.Clear();
 
             // The default pair means no region is selected yet, so there is nothing to query.
@@ -213,7 +215,11 @@ namespace PodCasts.Settings.ViewModels.YouTube
             {
                 try
                 {
-                    foreach (var region in await publisher.GetCategories(SelectedRegionCode.Key, token))
+                    var categories = await publisher.GetCategories(SelectedRegionCode.Key, token);
+                    // A newer load has started since this one began; its result takes precedence.
+                    if (version != _categoriesLoadVersion)
+                        return;
+                    foreach (var region in categories)
                         Categories.Add(region);
                 }
                 catch (Exception ex)
