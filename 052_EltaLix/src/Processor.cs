@@ -597,7 +597,7 @@ namespace EltaLix
             {
                 var value = 0.0;
 
-                if (row.IsBonus)
+                if (!row.IsBonus)
                 {
                     if (basic_discount != null && basic_discount.Enabled)
                     {
