@@ -95,7 +95,10 @@ namespace NetHelpers.Unix
         }
         public static byte[] GetBytes(ushort value, bool isLittleEndian)
         {
-            return GetBytes((short)value, isLittleEndian);
+            var bytes = BitConverter.GetBytes(value);
+            if (isLittleEndian != BitConverter.IsLittleEndian)
+                ReverseBytes(bytes);
+            return bytes;
         }
 
 
