@@ -380,7 +380,10 @@ namespace NetHelpers.Unix
                 _threadId = null;
                 _resetEvent.Set();
 
-                ChangeAfterCallbackState();
+                if (_timerState == (int)TimerStates.Disposed)
+                    _resetEvent.Dispose();
+                else
+                    ChangeAfterCallbackState();
             }
         }
 
@@ -551,14 +554,15 @@ namespace NetHelpers.Unix
         }
 
         /// <summary>
-        /// Waits for a running callback to finish, then disposes the timer and event.
+        /// Waits for a running callback to finish, then disposes the timer and event. Called from
+        /// inside the callback, the event is disposed when the callback ends.
         /// </summary>
         public void Dispose()
         {
             for (;;)
             {
-                // Only a Stopped or ReadyToStart timer can go to Disposed; a second Dispose finds
-                // Disposed and leaves the loop.
+                // From other threads only a Stopped or ReadyToStart timer can go to Disposed; a
+                // second Dispose finds Disposed and leaves the loop.
                 if (
                     TryChangeStateViaTransit(TimerStates.Stopped, TimerStates.Disposed, () => { }) ||
                     TryChangeStateViaTransit(TimerStates.ReadyToStart, TimerStates.Disposed,
@@ -572,6 +576,18 @@ namespace NetHelpers.Unix
                 {
                     Thread.SpinWait(100);
                     _resetEvent.WaitOne();
+                }
+                else if (Thread.CurrentThread.ManagedThreadId == _threadId)
+                {
+                    // Inside the callback: no waiting; the callback's finish step disposes the event.
+                    if (TryChangeStateViaTransit(TimerStates.StoppedInCallback, TimerStates.Disposed,
+                                                 () => _timer.Change(Timeout.Infinite, Timeout.Infinite)) ||
+                        TryChangeStateViaTransit(TimerStates.InCallback, TimerStates.Disposed,
+                                                 () => _timer.Change(Timeout.Infinite, Timeout.Infinite)))
+                    {
+                        _timer.Dispose();
+                        return;
+                    }
                 }
                 else if (
                     !TryChangeStateViaTransit(TimerStates.StoppedInCallback, TimerStates.StoppedInCallback,
