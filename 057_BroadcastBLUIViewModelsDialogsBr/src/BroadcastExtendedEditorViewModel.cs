@@ -176,8 +176,13 @@ namespace BroadcastBL.UI.ViewModels.Dialogs.Broadcasts
         {
             if (SelectedBroadcast == null) return;
             // A broadcast created in this session has nothing stored yet, so it is removed from
-            // the list; a stored one is only marked Delete and stays listed until saved.
-            if (SelectedBroadcast.ModelState == ModelStateEnum.Create) Broadcasts.Remove(SelectedBroadcast);
+            // the list with its templates; a stored one is only marked Delete and stays listed
+            // until saved.
+            if (SelectedBroadcast.ModelState == ModelStateEnum.Create)
+            {
+                _templates?.RemoveAll(x => x.Broadcast == SelectedBroadcast);
+                Broadcasts.Remove(SelectedBroadcast);
+            }
             else
             {
                 SelectedBroadcast?.SetModelState(ModelStateEnum.Delete);
@@ -215,6 +220,7 @@ namespace BroadcastBL.UI.ViewModels.Dialogs.Broadcasts
             if (result != true) return;
 
             template.SetModelState(ModelStateEnum.Create);
+            (_templates ?? (_templates = new List<BroadcastTemplatePosition>())).Add(template);
             BroadcastTemplates.Add(template);
             SelectedTemplate = template;
         }
@@ -265,7 +271,7 @@ namespace BroadcastBL.UI.ViewModels.Dialogs.Broadcasts
         {
             // Broadcasts are written before templates; if that fails the && skips the template
             // update entirely.
-            return _modelManager.UpdateBroadcasts(Broadcasts) && _modelManager.UpdateTemplatePositions(BroadcastTemplates);
+            return _modelManager.UpdateBroadcasts(Broadcasts) && _modelManager.UpdateTemplatePositions(_templates ?? new List<BroadcastTemplatePosition>());
         }
     }
 }
