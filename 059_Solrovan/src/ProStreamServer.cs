@@ -121,6 +121,9 @@ namespace Solrovan
             HttpListenerContext ctx = await Listener.GetContextAsync();
             HttpListenerRequest req = ctx.Request;
 
+            try
+            {
+
             // Every matching handler runs; a request that matches none gets no body written by
             // this code.
             for (int i = 0; i < Handlers.Count; i++)
@@ -138,6 +141,11 @@ namespace Solrovan
 				}
 
                 await handler.HttpHandler(ctx);
+            }
+            }
+            finally
+            {
+                ctx.Response.Close();
             }
         }
 
