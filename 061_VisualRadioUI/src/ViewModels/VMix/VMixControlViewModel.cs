@@ -164,9 +164,9 @@ namespace VisualRadio.UI.ViewModels.VMix
                 Buttons[using_camera.ActiveCameraId].State = true;
             }));
 
-            // This runs before the queued update above, so the remote shows the auto mode state
-            // from before this event, not using_camera.AutomaticMode.
-            _remoteDevice.SetAutoMode(Buttons[ButtonNames.AutoMode].State);
+            // This runs before the queued update above, so the remote is sent the auto mode state
+            // from using_camera.AutomaticMode directly.
+            _remoteDevice.SetAutoMode(using_camera.AutomaticMode);
         }
 
         /// <summary>OnSpecificDriverStateEvent method.</summary>
