@@ -299,7 +299,11 @@ namespace Solrovan.Plugins
                        {
                            // "store" is true when the key is no longer kept: it was switched off
                            // or removed after the snapshot. It is reported as StoreValue 0.
-                           bool store = NotStoreValues.Contains(key) || !ValuesData.ContainsKey(key);
+                           bool store;
+                           lock (ValuesData)
+                           {
+                               store = NotStoreValues.Contains(key) || !ValuesData.ContainsKey(key);
+                           }
 
                            // With a condition, non-kept keys and keys whose container lacks the
                            // condition node are skipped. With no condition, every snapshot key is
