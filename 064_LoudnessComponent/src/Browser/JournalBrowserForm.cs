@@ -1200,7 +1200,7 @@ namespace LoudnessComponent.Browser
             // 
             // exportFileDialog
             // 
-            this.exportFileDialog.CheckFileExists = true;
+            this.exportFileDialog.CheckFileExists = false;
             resources.ApplyResources(this.exportFileDialog, "exportFileDialog");
             this.exportFileDialog.ValidateNames = false;
             // 
