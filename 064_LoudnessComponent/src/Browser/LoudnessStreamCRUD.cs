@@ -220,7 +220,7 @@ namespace LoudnessComponent.Browser
             streamsGridView.AllowUserToResizeRows = false;
             streamsGridView.RowHeadersVisible = false;
             streamsGridView.BackgroundColor = Color.White;
-            streamsGridView.AutoResizeColumns(DataGridViewAutoSizeColumnsMode.Fill);
+            streamsGridView.AutoSizeColumnsMode = DataGridViewAutoSizeColumnsMode.Fill;
         }
 
         /// <summary>
