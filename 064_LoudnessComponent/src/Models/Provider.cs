@@ -340,7 +340,7 @@ namespace LoudnessComponent.Models
                 old_stream.Name = stream.Name;
                 old_stream.LevelCorrection = stream.LevelCorrection;
                 old_stream.SignalDelay = stream.SignalDelay;
-                old_stream.SchId = stream.SchId;
+                old_stream.SchId = stream.SchId == -1 ? (int?)null : stream.SchId;
                 old_stream.LogPath = stream.PathToLog;
                 old_stream.ControlEnable = stream.LoggerStreams.ControlEnable;
                 if (context.SaveChanges() != 1)
@@ -387,8 +387,8 @@ namespace LoudnessComponent.Models
         }
 
         /// <summary>
-        /// First throws when no schedule matches logger.SchId, and that happens after the stream
-        /// has already been saved.
+        /// When no schedule matches logger.SchId, the saved stream is returned with a null Schedule
+        /// and SchId -1.
         /// </summary>
         public LogerStream CreateStream(logger_Streams logger)
         {
@@ -399,12 +399,12 @@ namespace LoudnessComponent.Models
                 {
                     DigiException.AssertAndLog("Failed to add stream records");
                 }
-                var schedule = context.SCHEDULES.First(sch => sch.id == logger.SchId);
+                var schedule = context.SCHEDULES.FirstOrDefault(sch => sch.id == logger.SchId);
                 return new LogerStream
                            {
                                LoggerStreams = logger,
-                               Schedule = schedule.name,
-                               SchId = schedule.id
+                               Schedule = schedule == null ? null : schedule.name,
+                               SchId = schedule == null ? -1 : schedule.id
                            };
             }
 
@@ -443,6 +443,7 @@ namespace LoudnessComponent.Models
                                 // first, the concurrency exception moves last_id below that row
                                 // and refreshes the batch from the database.
                                 loudness.ControlResult = in_progress;
+                                loudness.ModifyTime = DateTime.Now;
                                 if (context.SaveChanges() == 0)
                                 {
                                     DigiException.AssertAndLog("Failed to update records");
@@ -461,17 +462,20 @@ namespace LoudnessComponent.Models
                             }
                         }
                     }
+                    if (loudnessJournal == null)
+                    {
+                        last_id = entry[entry.Length - 1].Id;
+                    }
 
                 }
                 while (loudnessJournal == null);
-                // Reading SCHEDULES.name assumes the claimed stream has a schedule; a stream
-                // without one throws here.
+                // A claimed stream without a schedule gives a null Schedule and ScheduleId -1.
                 return new Journal
                     {
                         LoudnessJournal = loudnessJournal, 
                         Streams = loudnessJournal.logger_Streams,
-                        Schedule = loudnessJournal.logger_Streams.SCHEDULES.name,
-                        ScheduleId = loudnessJournal.logger_Streams.SCHEDULES.id
+                        Schedule = loudnessJournal.logger_Streams.SCHEDULES == null ? null : loudnessJournal.logger_Streams.SCHEDULES.name,
+                        ScheduleId = loudnessJournal.logger_Streams.SchId ?? -1
                     };
             }
         }
