@@ -283,6 +283,11 @@ namespace storm.controls
 				AddFilter(property, value);
 				return;
 			}
+			if (value == null)
+			{
+				SetFilter(property, value);
+				return;
+			}
 			filters[property] = new[] { value };
 			UpdateFilters();
 		}
