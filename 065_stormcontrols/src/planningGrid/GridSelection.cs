@@ -163,9 +163,11 @@ namespace storm.controls.planningGrid
         {
             if (HasRectSelection)
             {
-                SelectRect(first, second);
+                CellLocation topLeft = first;
+                CellLocation bottomRight = second;
                 first = CellLocation.Empty;
                 second = CellLocation.Empty;
+                SelectRect(topLeft, bottomRight);
             }
         }
         public void CancelRectSelection()
