@@ -71,10 +71,10 @@ namespace storm.controls.planningGrid
 					break;
 				case MediaBlockFillType.BroadcateEmpty:
 					Brush fullBrush = null;
-					// These Broadcast* branches test emptyColor, not their own colour. While no
-					// empty colour is set they paint nothing. A new brush is created on every draw
+					// These Broadcast* branches test their own colour. While it is not set they
+					// paint nothing. A new brush is created on every draw
 					// instead of taking a cached one.
-					if (emptyColor == Color.Transparent)
+					if (fullColor == Color.Transparent)
 					{
 						fullBrush = new SolidBrush(Color.Transparent);
 					}
@@ -87,7 +87,7 @@ namespace storm.controls.planningGrid
 					break;
 				case MediaBlockFillType.BroadcastPartial:
 					Brush partialBrush = null;
-					if (emptyColor == Color.Transparent)
+					if (partialColor == Color.Transparent)
 					{
 						partialBrush = new SolidBrush(Color.Transparent);
 					}
@@ -100,7 +100,7 @@ namespace storm.controls.planningGrid
 					break;
 				case MediaBlockFillType.BroadcastNone:
 					Brush noneBrush = null;
-					if (emptyColor == Color.Transparent)
+					if (noneColor == Color.Transparent)
 					{
 						noneBrush = new SolidBrush(Color.Transparent);
 					}
