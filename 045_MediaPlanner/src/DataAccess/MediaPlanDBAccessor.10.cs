@@ -534,7 +534,7 @@ namespace MediaPlanner.DataAccess
         public string GetNextBillName()
         {
             // Same scheme applied to invoice numbers in mp_accounts.
-            DataTable dt = Select(@"SELECT ISNULL(MAX(CAST(number AS INT)), 0) + 1 as gen_name FROM mp_accounts WHERE ISNUMERIC(number)=1");
+            DataTable dt = Select(@"SELECT ISNULL(MAX(CASE WHEN number <> '' AND number NOT LIKE '%[^0-9]%' THEN CAST(number AS INT) END), 0) + 1 as gen_name FROM mp_accounts WHERE number <> '' AND number NOT LIKE '%[^0-9]%'");
             if (dt.Rows.Count == 0)
             {
                 return "1";
