@@ -411,16 +411,16 @@ namespace MediaPlanner.Reports
                         _tariffication.CountReleasedOnly = false;
                         return bonus_count.ToString();
                     }
-                case "description": return _mediaplan.Description;
-                case "schedule": return _schedulesNames;
+                case "description": return SecurityElement.Escape(_mediaplan.Description);
+                case "schedule": return SecurityElement.Escape(_schedulesNames);
                 // VAT coefficient with two decimals in the user's culture, or 0.00 when VAT is
                 // off.
                 case "vat-size": return _component.Settings.VatEnabled ? _component.Settings.VatCoeff.ToString("F", _localCulture) : decimal.Zero.ToString("F", _localCulture);
-                case "all_schedules": return _allSchedulesNames;
+                case "all_schedules": return SecurityElement.Escape(_allSchedulesNames);
                 case "releases-cost": return (_mediaplan.ReleasedCost ?? 0).ToString("N2");
                 case "total-phonograms": return total_count.ToString();
                 case "can_hide_strings": return Convert.ToInt32(HideEmptyCells).ToString();
-                case "schedule_user_names": return _schedulesUserNames;
+                case "schedule_user_names": return SecurityElement.Escape(_schedulesUserNames);
                 case "show_only_month": return Convert.ToInt32(ShowOneMonthOnly).ToString();
                 case "total-after-max-discount":
                 {
