@@ -1899,6 +1899,10 @@ namespace MediaPlanner
                 Setting<T> dbValue = dbAccessor.GetSetting<T>(setting.Name);
 				if(dbValue != null)
 				{
+					// A stored value that can no longer be deserialized comes back null; the
+					// setting then keeps the value it was made with.
+					if(dbValue.Value == null)
+						dbValue.Value = setting.Value;
 					setting = dbValue;
 				}
 				
