@@ -1,3 +1,4 @@
+using System;
 using System.Collections.Generic;
 using MediaPlanner.ObjectModel;
 using Xunit;
@@ -39,6 +40,26 @@ namespace MediaPlanner.Tests
             Assert.Equal(new[] { "Volume", "Season", "Agency" }, statistics.ConvertAll(x => x.Name));
             Assert.Equal(100m, statistics[0].CostImpact);
             Assert.Equal("x20.00%", statistics[2].GetDiscountValueString(System.Globalization.CultureInfo.InvariantCulture));
+        }
+
+        [Fact]
+        public void AFreshTarifficationCountsThePlansSpotsOnItsFirstCall()
+        {
+            using (var world = new PlannerWithoutServer())
+            {
+                var network = new Network(1) { Name = "City FM" };
+                var schedule = new Schedule(2) { Name = "City" };
+                var day = new DateTime(2026, 12, 14);
+                var plan = world.NewPlan(10, network, schedule, day, day.AddDays(1));
+                var spot = world.NewSpot(plan, 1, 20, "1.wav");
+                plan.UpdatePhonograms(new[] { spot });
+                plan.TariffScales = new Dictionary<int, TariffScale> { { schedule.Id, new TariffScale(3, world.Planner.DataAccessor) } };
+                var view = world.NewView(world.NewGrid(network, schedule, PlannerWithoutServer.NewBlock(5, day, 10, 60, spot)), plan, null);
+
+                // The discounts are loaded on the first call, not left out of it.
+                var tariffication = new Tariffication(world.Planner) { MediaPlan = plan, Schedule = schedule, MediaGridView = view };
+                Assert.Equal(1, tariffication.PhonogramsCount);
+            }
         }
 
         private static UsedDiscount Used(MediaPlan plan, string name, double percent, DiscountApplyType applyType,
