@@ -26,6 +26,8 @@ namespace MediaPlanner.Tests
                 settings.AdvertisingVerticalGridCellWidth = 140;
                 settings.Save(world.Planner.DataAccessor, world.Planner.SettingsNode);
                 Assert.IsType<string>(world.Planner.SettingsNode.GetValue(@"MediaPlanLocalSettings\fullCellColor"));
+                // A stored value that no longer deserializes is read back as its default.
+                world.Planner.SettingsNode.SetValue(@"MediaPlanLocalSettings\newSelectionButton", "AQID");
 
                 var loaded = MediaPlannerComponentSettings.Load(world.Planner.DataAccessor, world.Planner.SettingsNode);
                 Assert.Equal(Color.Orange.ToArgb(), loaded.FullCellColor.ToArgb());
