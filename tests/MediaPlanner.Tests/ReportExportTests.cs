@@ -62,6 +62,8 @@ namespace MediaPlanner.Tests
                         var workbook = document.WorkbookPart;
                         Assert.Equal("Contractors", workbook.Workbook.Sheets.Elements<Sheet>().Single().Name.Value);
                         var strings = workbook.GetPartsOfType<SharedStringTablePart>().Single();
+                        // The column widths come before the sheet's data, as the schema orders them.
+                        Assert.IsType<Columns>(workbook.WorksheetParts.Single().Worksheet.FirstChild);
                         var rows = workbook.WorksheetParts.Single().Worksheet.Descendants<Row>()
                             .Select(r => r.Elements<Cell>().Select(c => strings.GetInnerText(c)).ToArray()).ToArray();
                         var n2 = 1500.5m.ToString("N2");
