@@ -310,7 +310,8 @@ namespace MediaPlanner.Forms
                 newReport.ReportApplications.Add(app);
 
             this.reportTemplates.Add(newReport);
-            this.reportTemplatesGrid.DataSource = this.reportTemplates;
+            this.reportTemplatesGrid.DataSource = new BindingList<ReportTemplate>(this.reportTemplates
+                .Where(x => x.TemplateStatus != ReportTemplate.ReportTemplateStatus.DELETED_TEMPLATE).ToList());
             this.xsltTemplateTextBox.Clear();
 
             this.FillTemplates();
