@@ -54,6 +54,33 @@ namespace MediaPlanner.Tests
             }
         }
 
+        [Fact]
+        public void ALostSpotMovesToTheNearestBlockOfItsTypeThatDayStillHas()
+        {
+            using (var world = new PlannerWithoutServer())
+            {
+                var network = new Network(1) { Name = "City FM" };
+                var schedule = new Schedule(2) { Name = "City" };
+                var day = new DateTime(2026, 12, 14);
+                var plan = world.NewPlan(10, network, schedule, day, day);
+                var spot = world.NewSpot(plan, 1, 10, "1.wav");
+                plan.UpdatePhonograms(new[] { spot });
+                // The 12:00 block the spot was placed in is gone from the grid; 10:00 is the
+                // day's only advertisement block left.
+                var morning = PlannerWithoutServer.NewBlock(5, day, 10, 120);
+                var grid = world.NewGrid(network, schedule, morning);
+                var view = world.NewView(grid, plan, null);
+                var lost = new ReferenceSet<Phonogram>.ReferenceItem(spot, 601, 6, TimeSpan.FromHours(12), 1) { Version = 1 };
+                grid.Blocks[day].InvalidPhonograms.Add(new GridBlockList.InvalidSpotInfo(GridBlockType.Advertisement, day.AddHours(12), lost));
+
+                var messages = new System.Collections.Generic.List<string>();
+                view.ArrangeInvalidBlocks(PhonogramArrangeType.MoveNearest, ref messages);
+
+                Assert.Empty(messages);
+                Assert.Same(lost, morning.Phonograms.Single());
+            }
+        }
+
         private static void Place(GridBlock block, int index, TrailerPlacementMethod placement, int sortPosition)
         {
             var reference = block.Phonograms[index];
