@@ -435,7 +435,7 @@ namespace MediaPlanner.Forms
 			{
 				// The toggle decision is made once for all blocks and then applied to every
 				// selected cell, so a mixed selection is set uniformly.
-				mediaGridView.SetPhonogramReleased(item.Row, item.Column, null, value ? (bool?)null : true);
+				mediaGridView.SetPhonogramReleased(planningGrid.RowMapping[item.Row], planningGrid.ColumnMapping[item.Column], null, value ? (bool?)null : true);
 			}
 		}
 		public void SetNotReleasedPhonograms()
@@ -462,7 +462,7 @@ namespace MediaPlanner.Forms
 			var selection = mediaGridHelper.GetSelectionOrActiveCells();
 			foreach (var item in selection)
 			{
-				mediaGridView.SetPhonogramReleased(item.Row, item.Column, null, value ? (bool?)null : false);
+				mediaGridView.SetPhonogramReleased(planningGrid.RowMapping[item.Row], planningGrid.ColumnMapping[item.Column], null, value ? (bool?)null : false);
 			}
 		}
 		private void menuButton_Click(object sender, EventArgs e)
