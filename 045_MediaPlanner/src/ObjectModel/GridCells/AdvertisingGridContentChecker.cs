@@ -148,9 +148,8 @@ namespace MediaPlanner.ObjectModel.GridCells
         /// </summary>
         private void Abort()
         {
-            // Only a thread in the Running state is aborted; one that is sleeping or waiting keeps
-            // running.
-            if (checkThread != null && checkThread.ThreadState == System.Threading.ThreadState.Running)
+            // A thread still alive is aborted, whatever its current state.
+            if (checkThread != null && checkThread.IsAlive)
                 checkThread.Abort();
         }
 
