@@ -237,9 +237,12 @@ namespace Solrovan.ManCamSystem.CaptionManager
             var dateStr = folderAndDate.Substring(folder + 1, lastBackSlash - folder - 1);
             folderAndDate = folderAndDate.Substring(0, folder);
 
-            // DateTime.Parse throws on a date segment it can't read. Nothing here catches it, so
-            // the exception leaves PlayerDataChanged and goes back through the event handler.
-            var date = DateTime.Parse(dateStr);
+            DateTime date;
+            if (!DateTime.TryParse(dateStr, out date))
+            {
+                DebugLog.DoDbgLog("ManCamSystem", this.EventEndPointName, string.Format("Bad date folder name: {0}", dateStr), EVT_LOG_TYPE.Warning);
+                return;
+            }
             IScheduleFolder scheduleFolder = ScheduleManager.GetScheduleFolder(folderAndDate);
             if (scheduleFolder == null)
             {
