@@ -783,10 +783,10 @@ namespace Solrovan.ManCamSystem.CaptionManager
                     parameter.SetValue("id", param.Key);
 
                     //Replace all symbols from cfg
-                    string value = param.Value.ToLower();
+                    string value = param.Value;
 
                     foreach (KeyValuePair<string, string> valuePair in pars)
-                        value = value.Replace(string.Format("%{0}%", valuePair.Key.ToLower()), valuePair.Value);
+                        value = ReplaceIgnoreCase(value, string.Format("%{0}%", valuePair.Key.ToLower()), valuePair.Value);
 
                     value = value == param.Value.ToLower() ? param.Value : value;
                     parameter.SetValue("value", value);
