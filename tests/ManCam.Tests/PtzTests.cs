@@ -1,5 +1,8 @@
 using System;
+using System.IO;
 using System.Linq;
+using System.Net;
+using System.Net.Sockets;
 using System.Threading.Tasks;
 using Solrovan.AirSchedule;
 using Solrovan.ManCamSystem.Objects;
@@ -54,6 +57,30 @@ namespace ManCam.Tests
                 Assert.True(ManCamHost.PumpUntil(() => visca.Received.Length >= 15));
                 Assert.StartsWith("81 01 06 02 0C 0A", TcpPeer.Hex(visca.Received));
                 driver.Dispose();
+            }
+        }
+
+        [Fact]
+        public void CameraControlServerOnABusyPortSaysItCannotOpen()
+        {
+            var busy = new TcpListener(IPAddress.Loopback, 0);
+            busy.Start();
+            var log = new StringWriter();
+            var stderr = Console.Error;
+            Console.SetError(log);
+            try
+            {
+                using (var host = new ManCamHost())
+                {
+                    host.Start("[CameraControl] Solrovan.ManCamSystem.Driver.VaddioDriverPlugin, SolrovanManCamSystem",
+                        "address 127.0.0.1", "port " + ((IPEndPoint)busy.LocalEndpoint).Port, "schedule_name Studio");
+                    Assert.True(ManCamHost.PumpUntil(() => log.ToString().Contains("Can`t open Device Driver service")));
+                }
+            }
+            finally
+            {
+                Console.SetError(stderr);
+                busy.Stop();
             }
         }
     }
