@@ -75,6 +75,25 @@ namespace ManCam.Tests
         }
 
         [Fact]
+        public void WithoutAWideShotToInsertTheCameraStillGoesFromSpeakerToSpeaker()
+        {
+            using (var host = new ManCamHost())
+            {
+                // The talk scene with its wide shot as an external view, asked to cut through a
+                // wide shot.
+                host.Host.Settings.SetValue("User\\SceneManagerSettings\\Rule_0\\DeviceMap_2\\CameraPlanType", "3");
+                host.Host.Settings.SetValue("User\\SceneManagerSettings\\Rule_0\\ViewLogicParamNode\\IsSwitchWithCmnView", "1");
+                var vmix = Start(host, "1");
+                ManCamHost.MicrophoneActive("guest_mic");
+                Assert.Contains("input=Guest1", vmix.Next("CutDirect"));
+
+                // The host's microphone outranks the guest's, still on.
+                ManCamHost.MicrophoneActive("host_mic");
+                Assert.Contains("input=Host", vmix.Next("CutDirect"));
+            }
+        }
+
+        [Fact]
         public void ManualModeDoesNotSwitch()
         {
             using (var host = new ManCamHost())
