@@ -76,6 +76,27 @@ namespace ManCam.Tests
         }
 
         [Fact]
+        public void OfTwoRulesOfAGroupTheOneOfHigherPriorityPlays()
+        {
+            using (var host = new ManCamHost())
+            {
+                // A second music rule in the group, of priority 2: NameStrap at once.
+                var rule = "User\\CaptionSettings\\sequenceList\\sequence_1\\";
+                host.Host.Settings.SetValue("User\\CaptionSettings\\sequenceList\\ActionsCount", 2);
+                host.Host.Settings.SetValue(rule + "ElementMediaType", 3);
+                host.Host.Settings.SetValue(rule + "Group", "Music");
+                host.Host.Settings.SetValue(rule + "Priority", 2);
+                host.Host.Settings.SetValue(rule + "ActionSequenceCount", 1);
+                host.Host.Settings.SetValue(rule + "actionSequence_0\\Name", "NameStrap");
+                var magicSoftCommands = host.Peer(new TcpPeer());
+                Start(host, host.Peer(new TcpPeer()), magicSoftCommands, host.Peer(new TcpPeer()));
+
+                PlayerPlaysMusic();
+                Assert.True(magicSoftCommands.WaitFor("*PROJECT_PLAY*Lower\r\n"));
+            }
+        }
+
+        [Fact]
         public void CaptionActionReachesOradMagicSoftAndSkylarkInTheirFormats()
         {
             using (var host = new ManCamHost())
