@@ -723,7 +723,10 @@ internal partial class Module1
             // Requests above GetMaxSize raise a length error.
             ThrowLengthError();
         }
-        ReallocateTo(self, _Newcapacity);
+        if (_Newcapacity > GetCapacity(self))
+        {
+            ReallocateTo(self, _Newcapacity);
+        }
     }
 
     internal static unsafe uint GrowCapacity(ObjectBuilderStackBase* self, uint _Newsize)
