@@ -150,5 +150,22 @@ namespace Host.Tests
             }
             Assert.Contains("<TITLE><![CDATA[Song B]]></TITLE>", xml);
         }
+
+        [Fact]
+        public void ProStreamClosesTheConnectionAfterItsAnswer()
+        {
+            int port = FreePort();
+            _host.Start(new[] { "[ProStream] Solrovan.ProStreamPlugin, Solrovan059", "ip 127.0.0.1", "port " + port, "player PLAYER1", "type sound4" });
+
+            using (var client = new TcpClient("127.0.0.1", port))
+            {
+                client.ReceiveTimeout = 5000;
+                var request = Encoding.ASCII.GetBytes($"GET /metadata HTTP/1.0\r\nHost: 127.0.0.1:{port}\r\n\r\n");
+                client.GetStream().Write(request, 0, request.Length);
+                // The answer ends where the server closes the connection.
+                var answer = new StreamReader(client.GetStream(), Encoding.UTF8).ReadToEnd();
+                Assert.Contains("<nowplaying>", answer);
+            }
+        }
     }
 }
