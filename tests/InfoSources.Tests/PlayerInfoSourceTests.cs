@@ -77,5 +77,46 @@ namespace InfoSources.Tests
                 Directory.Delete(dir, true);
             }
         }
+
+        [Fact]
+        public void TwoValuesOfOnePlayerEachGetItsQueue()
+        {
+            var dir = Path.Combine(Path.GetTempPath(), "infosources-" + Guid.NewGuid().ToString("N"));
+            Directory.CreateDirectory(Path.Combine(dir, "Main"));
+            File.WriteAllLines(Path.Combine(dir, "Main", DateTime.Today.ToString("yyyy-MM-dd") + ".txt"), new[] { "block Time=10:00:00 Size=00:30:00 Name=\"Noon\"" });
+            try
+            {
+                using (var host = new PluginHost())
+                {
+                    var player = new Catcher("Player2");
+                    host.Start(new[]
+                    {
+                        "schedules " + dir,
+                        "[ValueServer] Solrovan.Plugins.ValueServer, SolrovanPlugins063",
+                        "[players] Solrovan.Plugins.PlayerInfoSource, SolrovanPlugins006",
+                        "SettingItem \"Player2;Studio;Main;\"",
+                        "SettingItem \"Player2;Lobby;Main;\"",
+                    });
+                    Assert.Empty(host.Errors);
+                    player.Next("ASK_NOTIFY");
+
+                    var notify = Catcher.Fire("NOTIFY", "Player2", null);
+                    var progress = notify.CreateNode("PROGRESS", "");
+                    progress.SetValue("ELEMS", 1);
+                    var elem = progress.CreateNode("ELEM_0", "");
+                    elem.SetValue("POS_S10", 300);
+                    elem.SetValue("SIZE_S10", 1200);
+                    Assert.True(EventManager.FireEvent(notify));
+
+                    // Both values of the player get the queue, not only the first one.
+                    Assert.Equal("Playing", IndicatorInfoSourceTests.StoredValue("Studio.queue").FindNode("ELEM_0").GetValue("Status"));
+                    Assert.Equal("Playing", IndicatorInfoSourceTests.StoredValue("Lobby.queue").FindNode("ELEM_0").GetValue("Status"));
+                }
+            }
+            finally
+            {
+                Directory.Delete(dir, true);
+            }
+        }
     }
 }
