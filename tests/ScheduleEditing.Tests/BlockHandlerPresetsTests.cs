@@ -69,5 +69,31 @@ namespace ScheduleEditing.Tests
                 Assert.IsType<IdJingleSubstSettings>(loaded.ExtenderActions.Single().ActionArgument);
             }
         }
+
+        [Fact]
+        public void PresetNameThatIsTakenIsRefused()
+        {
+            using (var host = new PluginHost())
+            using (var form = new Form())
+            {
+                host.Start(new[] { "load ScheduleHandler" });
+                var page = host.Pages.Single(p => p.Id == "BlockHandlersList");
+                Assert.True(page.Page.CreateChildWnd(form));
+                form.Show();
+                var save = ((ToolStrip)form.Controls.Find("toolStrip1", true).Single()).Items["SaveAsPresetToolStripButton"];
+                Dialog<EditStringItemForm>(() => save.PerformClick(), d => d.StringName = "Noon");
+                Dialog<EditStringItemForm>(() => save.PerformClick(), d => d.StringName = "Night");
+
+                bool refused = false;
+                Dialog<EditStringItemForm>(() => save.PerformClick(), d =>
+                {
+                    d.StringName = "Noon";
+                    ((Button)d.AcceptButton).PerformClick();
+                    refused = d.DialogResult == DialogResult.None;
+                    d.AcceptButton = d.CancelButton;
+                });
+                Assert.True(refused);
+            }
+        }
     }
 }
