@@ -40,6 +40,24 @@ namespace TcpAxia.Tests
         }
 
         [Fact]
+        public void ReplyLinesAfterAnUnconfiguredDestinationStillFireSwitchInd()
+        {
+            using (var node = new Peer())
+            using (var host = new PluginHost())
+            {
+                var du_man = new Catcher("DU_MAN");
+                host.Start(new[] { Section, "ip 127.0.0.1:" + node.Port, "ch_info 1 IND_1 STR_1 12 13" });
+                node.Accept(10000);
+                node.ReadUntil("DST\n");
+
+                node.Write("BEGIN\r\nDST 2 ADDR:\"239.192.0.20\"\r\nDST 1 ADDR:\"239.192.0.13\"\r\nEND\r\n");
+                var sw = du_man.Next("SWITCH_IND");
+                Assert.Equal("STR_1", sw.GetValue("STR_ID"));
+                Assert.Equal(1, sw.GetValue("ON"));
+            }
+        }
+
+        [Fact]
         public void ChInfoWithRepeatedNodeNumberIsRejected()
         {
             using (var host = new PluginHost())
