@@ -143,6 +143,27 @@ namespace ValueWindows.Tests
         }
 
         [Fact]
+        public void StoppedTimerStartedAgainGoesOnFromWhereItStopped()
+        {
+            Start<ValueTimer>(ValueServer,
+                "[Timer] Solrovan.Plugins.ValueTimer, SolrovanPlugins025",
+                "TimerInfo \"T3;Resumed;;;False;;0;100;;;;;0;False;True\"");
+            var actions = _host.Actions["ScheduledTasks"];
+            var args = new ValueTimer.TimerActionArgs { ValueTimerName = "T3" };
+
+            actions.Single(a => a.Info.UID == "RunValueTimer").Do(null, args);
+            NextWrite("ETS_STARTED");
+            Thread.Sleep(1000);
+            actions.Single(a => a.Info.UID == "StopValueTimer").Do(null, args);
+            var stopped = (float) NextWrite("ETS_STOPPED").GetValue("Position");
+            actions.Single(a => a.Info.UID == "RunValueTimer").Do(null, args);
+            NextWrite("ETS_STARTED");
+
+            // The first step after the new start counts on from the kept position.
+            Assert.InRange((float) NextWrite("ETS_STARTED").GetValue("Position"), stopped, 100f);
+        }
+
+        [Fact]
         public void ConfigTimerIsListedGreyAndOnlyUserTimersAreSaved()
         {
             const string user_timer = "U1;UserValue;;\"Mine\";False;;10;0;;;;;0;False;True";
