@@ -178,8 +178,9 @@ namespace ValueTools.Tests
         }
 
         /// <summary>
-        /// The service polls its stored sources: an XML file read by XPath, a text file by a
-        /// regular expression whose matches are the value's lines.
+        /// The service polls its stored sources: an XML file read by XPath (also one in the code
+        /// page of its declaration), a text file by a regular expression whose matches are the
+        /// value's lines.
         /// </summary>
         [Fact]
         public void RemoteSourcePollsConfiguredFilesAndSetsTheirValues()
@@ -188,9 +189,14 @@ namespace ValueTools.Tests
             File.WriteAllText(file, "<weather><city name=\"Oslo\"><temp>12</temp></city></weather>");
             var text = Path.Combine(_dir, "wind.txt");
             File.WriteAllText(text, "Wind: 12 km/h, gusts 20 km/h");
+            // An XML file in the Windows-1251 code page that its declaration names.
+            var city = Path.Combine(_dir, "city.xml");
+            File.WriteAllText(city, "<?xml version=\"1.0\" encoding=\"windows-1251\"?><city>Минск</city>", System.Text.Encoding.GetEncoding(1251));
+            var city_source = DataSource("City", city, DocumentTypeEnum.XML, "CITY", SelectorTypeEnum.XPath, "/city");
+            ((DataSourcePropertyTreeNode)city_source.Current).SelectedEncoding = EncodingEnum.Win1251;
             KernelSettings(FreePort());
             new VCSerializer().Serialize(new[] { DataSource("Weather", file, DocumentTypeEnum.XML, "TEMP", SelectorTypeEnum.XPath, "/weather/city/temp"),
-                DataSource("Wind", text, DocumentTypeEnum.PlainText, "WIND", SelectorTypeEnum.RegExp, @"\d+ km/h") },
+                DataSource("Wind", text, DocumentTypeEnum.PlainText, "WIND", SelectorTypeEnum.RegExp, @"\d+ km/h"), city_source },
                 _host.Settings.CreateNode("Plugins\\KernelPlugins.VRCServicePlugin", ""));
             _host.Start(new[]
             {
@@ -202,6 +208,7 @@ namespace ValueTools.Tests
 
             Assert.Equal("12", ValueAtValueServer("TEMP", v => true).Trim());
             Assert.Equal(new[] { "12 km/h", "20 km/h" }, ValueAtValueServer("WIND", v => true).Split(new[] { '\r', '\n' }, StringSplitOptions.RemoveEmptyEntries));
+            Assert.Equal("Минск", ValueAtValueServer("CITY", v => true).Trim());
             File.WriteAllText(file, "<weather><city name=\"Oslo\"><temp>14</temp></city></weather>");
             ValueAtValueServer("TEMP", v => v.Trim() == "14");
         }
