@@ -39,6 +39,9 @@ namespace PlayerImport.Tests
                 "elem Name=\"Song A\" Type=Music",
                 "elem Name=\"Song B\" Type=Music",
                 "elem Name=\"Song C\" Type=Music",
+                "block Time=11:00:00 Name=Noon",
+                "elem Name=\"Song D\" Type=Music",
+                "elem Name=\"Song E\" Type=Music",
             });
             _test = new DelegateEventReceiver(e => { _replies.Add(e); return null; }, "TEST");
             _xplayer = new DelegateEventReceiver(AnswerAskNotify, "5807");
@@ -56,8 +59,11 @@ namespace PlayerImport.Tests
         }
 
         /// <summary>
-        /// The XPlayer's queue: item 1 of the day's first block, 90 s of 180 s played.
+        /// The XPlayer's queue (item ID, block file), each item 90 s of 180 s played: by default
+        /// item 1 of the day's first block.
         /// </summary>
+        private (uint id, string block)[] _queue = { (1u, @"D:\Air\0001.blk") };
+
         private IEvent AnswerAskNotify(IEvent ask)
         {
             if (ask.Type != "ASK_NOTIFY" || (string)ask.GetValue("NOTIFY_NAME") != "PROGRESS")
@@ -66,11 +72,15 @@ namespace PlayerImport.Tests
             notify.Type = "NOTIFY";
             notify.Receiver = "NOTIFY";
             notify.Sender = "5807";
-            var elem = notify.CreateNode("PROGRESS", "").CreateNode("ELEM_0", "");
-            elem.SetValue("ID", 1u);
-            elem.SetValue("BLK_FILE_NAME", @"D:\Air\0001.blk");
-            elem.SetValue("SIZE_S10", 1800u);
-            elem.SetValue("POS_S10", 900u);
+            var progress = notify.CreateNode("PROGRESS", "");
+            for (int i = 0; i < _queue.Length; i++)
+            {
+                var elem = progress.CreateNode("ELEM_" + i, "");
+                elem.SetValue("ID", _queue[i].id);
+                elem.SetValue("BLK_FILE_NAME", _queue[i].block);
+                elem.SetValue("SIZE_S10", 1800u);
+                elem.SetValue("POS_S10", 900u);
+            }
             EventManager.FireEvent(notify);
             return null;
         }
@@ -114,6 +124,18 @@ namespace PlayerImport.Tests
             Assert.True(SpinWait.SpinUntil(() => (progress = Stored("xp.progress.0")).GetValue("Position") != null, 5000));
             Assert.Equal(90f, progress.GetValue("Position"));
             Assert.Equal("Running", progress.GetValue("State"));
+        }
+
+        [Fact]
+        public void FullQueueWhoseItemsLieInTwoBlocksIsMatchedInBoth()
+        {
+            _queue = new[] { (3u, @"D:\Air\0001.blk"), (1u, @"D:\Air\0002.blk"), (2u, @"D:\Air\0002.blk") };
+            Start();
+
+            IEvent queue = null;
+            Assert.True(SpinWait.SpinUntil(() => (queue = Stored("xp.queue")).FindNode("ELEM_2")?.FindNode("Block") != null, 10000));
+            Assert.Equal("Song C", queue.FindNode("ELEM_0").FindNode("Elem").GetValue("Name"));
+            Assert.Equal(("Song E", "Noon"), (queue.FindNode("ELEM_2").FindNode("Elem").GetValue("Name"), queue.FindNode("ELEM_2").FindNode("Block").GetValue("Name")));
         }
 
         [Fact]
