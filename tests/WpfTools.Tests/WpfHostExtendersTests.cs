@@ -5,6 +5,7 @@ using System.Net;
 using System.Net.Sockets;
 using System.Windows.Forms;
 using Host;
+using Solrovan;
 using WpfHost.Extenders;
 using Xunit;
 
@@ -23,8 +24,9 @@ namespace WpfTools.Tests
 
         /// <summary>
         /// A service set up and checked on the services settings page is kept in the host's
-        /// settings; at the next start the services plug-in starts the services process with it,
-        /// which serves at the service's host and port until the host shuts down.
+        /// settings, as one entry when it is edited on a later page; at the next start the
+        /// services plug-in starts the services process with it, which serves at the service's
+        /// host and port until the host shuts down.
         /// </summary>
         [Fact]
         public void ServiceSetUpOnTheSettingsPageIsStartedAtTheNextStart()
@@ -42,7 +44,8 @@ namespace WpfTools.Tests
             var old_dir = Environment.CurrentDirectory;
             // D3Services starts ..\D3\D3\EXE\Release\ServicesModelProcess.exe from the current folder.
             Environment.CurrentDirectory = work;
-            try
+            // The user sets the service up on the page of a host: host and port, checked, applied.
+            void SetUp(int service_port)
             {
                 using (var host = new PluginHost())
                 {
@@ -66,7 +69,7 @@ namespace WpfTools.Tests
                                 return;
                             timer.Stop();
                             dialog.TextBoxHost = "127.0.0.1";
-                            dialog.TextBoxPort = port;
+                            dialog.TextBoxPort = service_port;
                             ((Button)dialog.Controls.Find("button1", true).Single()).PerformClick();
                         };
                         timer.Start();
@@ -75,11 +78,18 @@ namespace WpfTools.Tests
                         Assert.True(page.Apply());
                     }
                 }
-
+            }
+            try
+            {
+                // Set up, then edited on a later page: its one entry keeps the new port.
+                SetUp(FreePort());
+                SetUp(port);
                 using (var host = new PluginHost())
                 {
                     host.Load(cfg);
                     Assert.Empty(host.Errors);
+                    var stored = D3ServicesSettings.Deserialize(SolrovanEnvironment.ConfigurationImpl.GetSettingsNode(typeof(D3ServicesSettings)).FindNode("ServicesToStart"));
+                    Assert.Equal((port, true), (Assert.Single(stored.D3Parameter).Port, stored.D3Parameter[0].CheckState));
                     using (var client = new TcpClient())
                         client.Connect(IPAddress.Loopback, port);
                 }
