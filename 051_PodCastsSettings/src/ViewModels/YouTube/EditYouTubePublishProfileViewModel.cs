@@ -20,6 +20,7 @@ namespace PodCasts.Settings.ViewModels.YouTube
         private UserCredential _credential;
         private KeyValuePair<string, string> _selectedRegionCode;
         private KeyValuePair<string, string> _selectedDefaultCategory;
+        private int _categoriesLoadVersion;
         public YouTubePublishProfile Model { get; }
 
         public EditYouTubePublishProfileViewModel(YouTubePublishProfile model)
@@ -130,6 +131,7 @@ namespace PodCasts.Settings.ViewModels.YouTube
 
         private async Task FillCategories(CancellationToken token)
         {
+            var version = ++_categoriesLoadVersion;
             Categories.Clear();
 
             if (SelectedRegionCode.Equals(default(KeyValuePair<string, string>)))
@@ -139,7 +141,11 @@ namespace PodCasts.Settings.ViewModels.YouTube
             {
                 try
                 {
-                    foreach (var category in await publisher.GetCategories(SelectedRegionCode.Key, token))
+                    var categories = await publisher.GetCategories(SelectedRegionCode.Key, token);
+                    // A newer load has started since this one began; its result takes precedence.
+                    if (version != _categoriesLoadVersion)
+                        return;
+                    foreach (var category in categories)
                     {
                         Categories.Add(category);
                         // Reselects the category stored in the model when the newly loaded list
