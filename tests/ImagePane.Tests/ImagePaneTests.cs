@@ -133,5 +133,21 @@ namespace ImagePane.Tests
 
             Assert.Equal(file, saver.GetProperty(item, images).ToString());
         }
+
+        [Fact]
+        public void Pictures_added_for_one_item_are_not_shown_or_saved_for_the_next_item_of_the_pane()
+        {
+            var file = Path.Combine(_dir, "cover.png");
+            File.WriteAllBytes(file, new byte[0]);
+            var pane = Pane(MediaItem(7));
+            using (new DialogAnswers(file, "eMusic Covers"))
+                pane.AddFileCommand.Execute();
+
+            var next = MediaItem(8);
+            pane.CurrentMediaElem = next;
+            Assert.Empty(pane.MediaItemCollection);
+            pane.SaveChangesAndClose();
+            Assert.Null(next.DynamicData.GetProperty("ImagePanePropertyInfo"));
+        }
     }
 }
