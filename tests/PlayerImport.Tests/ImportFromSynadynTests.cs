@@ -72,6 +72,50 @@ namespace PlayerImport.Tests
             Assert.Equal("Singer", elem.GetAttibuteValues(new Solrovan.Attribute(2)).Single().Name);
         }
 
+        /// <summary>
+        /// A folder given with a trailing separator (as a drive root is) still names the category
+        /// of its subfolder, and a title with a bracketed note is a value, not a group.
+        /// </summary>
+        [Fact]
+        public void FolderWithATrailingSeparatorAndABracketedTitleImportAsTheyAre()
+        {
+            Directory.CreateDirectory(Path.Combine(_dir, "Pop"));
+            File.WriteAllBytes(Path.Combine(_dir, "Pop", "a.wav"), new byte[0]);
+            File.WriteAllLines(Path.Combine(_dir, "Pop", "a.wav_dig"), new[] { "[Audio]", "Title=Song [Live]", "Artist=Singer" });
+            _host.Start(new[] { "load ImportFromSynadyn" });
+            var action = _host.Actions["MainMenu"].Single(a => a.Info.UID == "ImportFromSynadyn");
+
+            bool clicked = false;
+            var timer = new Timer { Interval = 50 };
+            timer.Tick += (s, e) =>
+            {
+                var form = Application.OpenForms.Cast<Form>().FirstOrDefault(f => f.Name == "ImportFromSynadynForm");
+                if (form == null)
+                    return;
+                var import = Find<Button>(form, "btnImport");
+                if (!clicked)
+                {
+                    Find<TextBox>(form, "txtDirectory").Text = _dir + Path.DirectorySeparatorChar;
+                    Find<ComboBox>(form, "cmbMdbType").SelectedValue = MediaType.MUSIC;
+                    import.PerformClick();
+                    clicked = true;
+                }
+                else if (import.Text == "Importieren")
+                {
+                    timer.Stop();
+                    form.Close();
+                }
+            };
+            timer.Start();
+            action.Do("Extenders", null);
+            timer.Dispose();
+
+            var elem = Assert.Single(_host.MdbEngine.Inserted);
+            Assert.Equal("Song [Live]", elem.Name);
+            Assert.Equal("Singer", elem.GetAttibuteValues(new Solrovan.Attribute(2)).Single().Name);
+            Assert.Equal("Pop", elem.GetAttibuteValues(new Solrovan.Attribute(1)).Single().Name);
+        }
+
         [Fact]
         public void AbortedImportStopsAtTheFileItIsOnAndTheDialogIsReadyAgain()
         {
