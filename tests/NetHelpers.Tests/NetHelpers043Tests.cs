@@ -1,4 +1,6 @@
+using System;
 using System.Collections.Generic;
+using System.IO;
 using System.Runtime.InteropServices;
 using System.Runtime.Serialization;
 using System.Threading;
@@ -29,6 +31,21 @@ namespace NetHelpers.Tests
         [DataMember] public string Name;
     }
 
+    public class Settings
+    {
+        public string Name { get; set; }
+        public int Level { get; set; }
+    }
+
+    /// <summary>
+    /// A stream that gives at most one byte a read, as a network stream may.
+    /// </summary>
+    public class TrickleStream : MemoryStream
+    {
+        public TrickleStream(byte[] bytes) : base(bytes) { }
+        public override int Read(byte[] buffer, int offset, int count) { return base.Read(buffer, offset, Math.Min(count, 1)); }
+    }
+
     public class NetHelpers043Tests
     {
         /// <summary>
@@ -50,6 +67,7 @@ namespace NetHelpers.Tests
         {
             Assert.Equal("Weekly interval", ActivityIntervalType.WeeklyInterval.GetDisplayName());
             Assert.Equal("None", DayOfWeekFlags.None.GetDisplayName());
+            Assert.Equal("Monday, Tuesday", (DayOfWeekFlags.Monday | DayOfWeekFlags.Tuesday).GetDisplayName());
         }
 
         [Fact]
@@ -57,6 +75,20 @@ namespace NetHelpers.Tests
         {
             var calc = new InlineCompiler().CreateImplementation<ICalc>("return a * 10 + b;");
             Assert.Equal(42, calc.Add(4, 2));
+            // A snippet that only draws warnings compiles.
+            calc = new InlineCompiler().CreateImplementation<ICalc>("int unused = 0; return a + b;");
+            Assert.Equal(6, calc.Add(4, 2));
+        }
+
+        [Fact]
+        public void CopyFromWritesTheSourcesValuesIntoTheDestination()
+        {
+            var source = new Settings { Name = "jingle", Level = 1 };
+            var dst = new Settings { Name = "spot", Level = 2 };
+            CopyFromHelper<Settings>.CopyFrom(source, dst);
+            Assert.Equal("jingle", dst.Name);
+            Assert.Equal(1, dst.Level);
+            Assert.Equal("jingle", source.Name);
         }
 
         [Fact]
@@ -67,6 +99,8 @@ namespace NetHelpers.Tests
             var back = StructHelper.ByteToStruct<Header>(bytes);
             Assert.Equal(7, back.Kind);
             Assert.Equal(1000, back.Length);
+            // A stream that gives the struct in pieces still gives it whole.
+            Assert.Equal(1000, new TrickleStream(bytes).ReadStruct<Header>().Length);
         }
 
         [Fact]

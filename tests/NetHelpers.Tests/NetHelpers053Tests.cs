@@ -64,6 +64,17 @@ namespace NetHelpers.Tests
         }
 
         [Fact]
+        public void SafeTimerCanBeDisposedInItsOwnCallback()
+        {
+            var done = new ManualResetEventSlim();
+            SafeTimer timer = null;
+            timer = new SafeTimer(_ => { timer.Dispose(); done.Set(); });
+            timer.Start(10, 1000);
+            Assert.True(done.Wait(5000));
+            Assert.False(timer.Start(10, 1000));
+        }
+
+        [Fact]
         public void ParserMachinePushesPopsAndStopsAtTerminator()
         {
             var top = new State("Top");
@@ -140,6 +151,7 @@ namespace NetHelpers.Tests
             var bytes = BitConverterEx.GetBytes(0x01020304, false);
             Assert.Equal(new byte[] { 1, 2, 3, 4 }, bytes);
             Assert.Equal(0x01020304, BitConverterEx.ToInt32(bytes, 0, false));
+            Assert.Equal(new byte[] { 0xAB, 0xCD }, BitConverterEx.GetBytes((ushort)0xABCD, false));
         }
     }
 }
