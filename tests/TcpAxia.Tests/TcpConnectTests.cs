@@ -2,6 +2,7 @@ using System;
 using System.Collections.Concurrent;
 using System.Text;
 using GalroTor.Connection.AxiaNode;
+using GalroTor.Connection.Plugins;
 using Host;
 using Solrovan.Events;
 using Xunit;
@@ -104,6 +105,20 @@ namespace TcpAxia.Tests
 
                 Assert.True(got.TryTake(out container, 10000));
                 Assert.Equal(new[] { "BEGIN", "DST 1 ADDR:\"239.192.0.12\"", "END" }, container);
+            }
+        }
+
+        [Fact]
+        public void ClientThatAnswersFromItsReceiveHandlerSendsAtOnce()
+        {
+            using (var client = new TcpConnectClient("echo_client", "MAIN", "tcp1"))
+            {
+                var sent = new BlockingCollection<bool>();
+                client.Receive += data => sent.Add(client.Send(Encoding.ASCII.GetBytes("ECHO " + Encoding.ASCII.GetString(data))));
+                f.Device.Write("HELLO\r\n");
+                Assert.True(sent.TryTake(out var ok, 10000));
+                Assert.True(ok);
+                Assert.Equal("ECHO HELLO\r\n", f.Device.ReadUntil("\r\n"));
             }
         }
     }

@@ -1,5 +1,6 @@
 using System;
 using System.Collections.Concurrent;
+using System.Linq;
 using System.Net;
 using System.Net.Sockets;
 using System.Text;
@@ -61,6 +62,54 @@ namespace TcpAxia.Tests
                     Assert.Equal("PASCAL_CLIENT", rep.Element("Src").Value);
                     Assert.True(received.TryTake(out var ask, 10000));
                     Assert.Equal("OPEN", ask.Element("Cmd").Value);
+                }
+            }
+            finally
+            {
+                host.Stop();
+            }
+        }
+
+        /// <summary>
+        /// A package that comes in two pieces, and two that come together, are each taken; the
+        /// one a handler removes leaves the queue, the others stay in order.
+        /// </summary>
+        [Fact]
+        public void PackagesThatComeInPiecesOrTogetherAreEachTaken()
+        {
+            var probe = new TcpListener(IPAddress.Loopback, 0);
+            probe.Start();
+            var port = ((IPEndPoint)probe.LocalEndpoint).Port;
+            probe.Stop();
+
+            var host = new XmlRemotingHost("PASCAL_CLIENT");
+            var received = new BlockingCollection<string>();
+            host.EventReceived += (XElement evt, out bool remove) => { received.Add(evt.Element("Cmd").Value); remove = evt.Element("Cmd").Value == "IDS"; };
+            host.Start("127.0.0.1", port, false);
+            try
+            {
+                using (var client = new TcpClient())
+                {
+                    for (int i = 0; !client.Connected; i++)
+                    {
+                        try { client.Connect(IPAddress.Loopback, port); }
+                        catch (SocketException) when (i < 50) { System.Threading.Thread.Sleep(100); }
+                    }
+                    client.Client.ReceiveTimeout = 10000;
+                    Write(client.Client, "<root><Type>HOST</Type><HOST>LINKSERVER_HOST</HOST></root>");
+                    Read(client.Client);
+
+                    client.Client.Send(Encoding.UTF8.GetBytes("<root><Type>EVT</Type><Cmd>OPEN</Cmd>"));
+                    System.Threading.Thread.Sleep(300);
+                    Write(client.Client, "<Src>LINKSERVER_HOST</Src></root>\0<root><Type>EVT</Type><Cmd>IDS</Cmd><Src>LINKSERVER_HOST</Src></root>"
+                        + "\0<root><Type>EVT</Type><Cmd>SAVE</Cmd><Src>LINKSERVER_HOST</Src></root>");
+                    foreach (var cmd in new[] { "OPEN", "IDS", "SAVE" })
+                    {
+                        Assert.True(received.TryTake(out var got, 10000));
+                        Assert.Equal(cmd, got);
+                    }
+                    lock (host.ReceivedPackagesQueue)
+                        Assert.Equal(new[] { "OPEN", "SAVE" }, host.ReceivedPackagesQueue.Select(p => p.Element("Cmd").Value));
                 }
             }
             finally
