@@ -114,6 +114,26 @@ namespace Matrix.Tests
             Assert.Equal("127.0.0.2", vm.AxiaNode.Ip);
         }
 
+        /// <summary>
+        /// Editing a node works on a clone, as the edit command does: the node keeps its own pins
+        /// until OK, and then takes every edited value.
+        /// </summary>
+        [Fact]
+        public void NodeEditedOnACloneTakesItsValuesOnOk()
+        {
+            var config = new MatrixConfigViewModel(new FakeView(), AxiaConfig(), new ValueNode("output"), new ValueNode("conf"), MatrixTypes.MatrixTypes.Axia);
+            var node = config.AxiaNodes.Single();
+            var pin = node.Pins.Single();
+            var vm = new AxiaNodeViewModel(new FakeView(), (AxiaNode)node.Clone(), config.AxiaNodes, new ValueNode("conf")) { IsEdit = true };
+            Assert.Same(pin, node.Pins.Single());
+
+            vm.AxiaNode.UseBeginEnd = !node.UseBeginEnd;
+            vm.AxiaNode.Pins.Single().DetectTreshold = -30;
+            node.SetValues(vm.AxiaNode);
+            Assert.Equal(vm.AxiaNode.UseBeginEnd, node.UseBeginEnd);
+            Assert.Equal(-30, pin.DetectTreshold);
+        }
+
         [Fact]
         public void DevicePinDialogRefusesANumberOutOfRangeOrTaken()
         {
