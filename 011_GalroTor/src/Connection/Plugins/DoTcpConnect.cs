@@ -80,7 +80,6 @@ namespace GalroTor.Connection.Plugins
                                 continue;
                             }
                             DebugLog.DoDbgLog(LogEventID, UniqueID, $"Connect to AxiaNode by address {Host}:{Port}");
-                            _Started = true;
                         }
                         catch (Exception ex)
                         {
@@ -312,6 +311,8 @@ namespace GalroTor.Connection.Plugins
 
         private void DoTcpConnect_Connected()
         {
+            // Set before the state goes out, so SEND_DATA sent on CONNECTION_STATE 1 is taken.
+            _Started = true;
             SendConnectedState(true, null);
         }
 
