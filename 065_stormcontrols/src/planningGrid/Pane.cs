@@ -465,9 +465,9 @@ namespace storm.controls.planningGrid {
 				row = -1;
 				col = -1;
 
-				// Only bands 0 and 1 are tested, so points in the right and bottom fixed bands map
+				// All three bands are tested, so only points outside every band map
 				// to -1.
-				for (int j = 0; j < 2; j++) {
+				for (int j = 0; j < 3; j++) {
 				
 					if (e.X - 1 >= GetColumnOffset(j) && e.X - 1 < GetColumnOffset(j + 1) - 1) {
 						x = e.X - 1 - GetColumnOffset(j) + GetViewColumnOffset(j);
@@ -480,7 +480,7 @@ namespace storm.controls.planningGrid {
 
 				}
 
-				for (int i = 0; i < 2; i++) {
+				for (int i = 0; i < 3; i++) {
 
 					if (e.Y - 1 >= GetRowOffset(i) && e.Y - 1 < GetRowOffset(i + 1) - 1) {
 						y = e.Y - 1 - GetRowOffset(i) + GetViewRowOffset(i);
