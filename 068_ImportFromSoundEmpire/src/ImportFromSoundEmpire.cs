@@ -369,7 +369,7 @@ namespace ImportFromSoundEmpire {
             for (int i = 0; i < 7; i++) {
                 // A NULL day-rule field (song with no matching DayPart row in the LEFT JOIN)
                 // converts to 0, which makes every hour allowed on that day.
-                int dr = Convert.ToInt32(record[BaseSongQueryFields.GetDayRulesField(i)]);
+                int dr = record[BaseSongQueryFields.GetDayRulesField(i)] is DBNull ? 0 : Convert.ToInt32(record[BaseSongQueryFields.GetDayRulesField(i)]);
                 drestr[i] = new bool[24];
                 // Bit n of the day mask is hour n, lowest bit first, and a set bit marks the hour
                 // as restricted (false). Example: mask 3 blocks hours 0 and 1 and allows hours 2
