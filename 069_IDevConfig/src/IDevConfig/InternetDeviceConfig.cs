@@ -856,12 +856,12 @@ namespace IDevConfig
                 GC.KeepAlive(this);
                 return selectedIndex;
             }
-            // Fallback when nothing is selected: return the first row whose back color is not
-            // White, or -1 if there is none.
+            // Fallback when nothing is selected: return the first row whose back color is the
+            // LightGray marker, or -1 if there is none.
             for (int index = 0; index < this.StreamsListView.Items.Count; index++)
             {
-                Color white = Color.White;
-                if (this.StreamsListView.Items[index].BackColor != white)
+                Color marked = Color.LightGray;
+                if (this.StreamsListView.Items[index].BackColor == marked)
                 {
                     GC.KeepAlive(this);
                     return index;
