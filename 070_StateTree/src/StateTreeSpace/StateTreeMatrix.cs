@@ -225,7 +225,7 @@ namespace StateTree.StateTreeSpace
 
         /// <summary>
         /// The dictionary's keys that name no column are ignored. The event type reflects the last
-        /// column touched, and the method always returns false.
+        /// column touched, and the method returns true.
         /// </summary>
         public virtual bool SetValue(string row, Dictionary<string, object> values)
         {
@@ -255,7 +255,7 @@ namespace StateTree.StateTreeSpace
             // changed. changeEventType is not reset afterwards.
             Tag = row;
             OnObjectChanged(this);
-            return false;
+            return true;
         }
 
         public virtual object GetValue(string col, string row)
