@@ -37,10 +37,14 @@ namespace StateTree.StateTreeSpace
             get { return id; }
             set
             {
-                // The check looks only among this namespace's own child spaces, not among the
-                // siblings under the parent, so it does not stop two sibling namespaces from
-                // sharing a name.
-                if (FindSpace(value) != null) return;
+                // The check looks among the sibling namespaces under the parent, so two sibling
+                // namespaces cannot share a name.
+                IStateTreeSpace parentSpace = Parent as IStateTreeSpace;
+                if (parentSpace != null)
+                {
+                    IStateTreeNode sibling = parentSpace.Find(value, StateTreeNodeType.NodeNamespace);
+                    if (sibling != null && !object.ReferenceEquals(sibling, this)) return;
+                }
                 if (string.IsNullOrEmpty(value)) return;
                 // The old name is kept so rename listeners can tell which key went away.
                 string prevKay = id;
