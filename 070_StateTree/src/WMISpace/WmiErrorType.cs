@@ -3,7 +3,7 @@ using System;
 namespace StateTree.WMISpace
 {
 	/// <summary>
-	/// Flags: CreateStaticNodeFailed equals 3, the same bits as the other two failures together.
+	/// Flags: CreateStaticNodeFailed has its own bit, apart from the other two failures.
 	/// </summary>
 	[Flags]
 	public enum WmiErrorType
@@ -11,6 +11,6 @@ namespace StateTree.WMISpace
 		None = 0,
 		CreateNodeFailed = 1,
 		CreateRootNodeFailed = 1 << 1,
-		CreateStaticNodeFailed = 3
+		CreateStaticNodeFailed = 1 << 2
 	}
 }
