@@ -171,9 +171,11 @@ namespace StateTree.WMISpace
             switch (treeNode.NodeType)
             {
                 case StateTreeNodeType.NodeNamespace:
-                    string classPrefix = treeNode.ID + "_";
-                    // Matches class names that begin with the namespace ID plus an underscore and
-                    // are longer than that prefix. For ID "Net", "Net_Cpu" matches, while "Net"
+                    string classPrefix = GetPrefixClassName(treeNode.Path + @"\" + treeNode.ID);
+                    // Matches class names that begin with the prefix that the namespace's children
+                    // get (its sanitized path and ID and an underscore) and are longer than that
+                    // prefix. For a top-level ID "Net",
+                    // "Net_Cpu" matches, while "Net"
                     // and "Network_X" do not.
                     var classList = wmiClassesList.FindAll(item =>
                                                             {
@@ -540,7 +542,7 @@ namespace StateTree.WMISpace
                 case WmiQueueItemAction.ValueChanged:
                     if (!wmiManager.SetVariableValue(scope, queueItem.ClassName, queueItem.WmiVariable))
                     {
-                        DebugLog.DoDbgLog("WmiStateTreeExtender", "ValueChanged", string.Format("Can`t update wmi variable value: {0}\\{1}\\{2} = {3}", scope, queueItem.ClassName, queueItem.WmiVariable.Variable, queueItem.WmiVariable.Value.ToString()), EVT_LOG_TYPE.LOG_WARNING);
+                        DebugLog.DoDbgLog("WmiStateTreeExtender", "ValueChanged", string.Format("Can`t update wmi variable value: {0}\\{1}\\{2} = {3}", scope, queueItem.ClassName, queueItem.WmiVariable.Variable, queueItem.WmiVariable.Value), EVT_LOG_TYPE.LOG_WARNING);
                     }
                     break;
 
