@@ -148,12 +148,11 @@ namespace StateTree.WMISpace
                         CreateAllTree(stateTreeValue);
                     }
 
-                    // Each cell of the matrix is pushed through OnObjectChanged after its
-                    // variables are created. That method only acts on matrix or log nodes, so a
-                    // plain value passed here is ignored.
+                    // Each cell of the matrix is pushed through OnValueChanged after its
+                    // variables are created, so it is written to its row and column.
                     foreach (IStateTreeValue stateTreeValue in (IStateTreeObject)startNode)
                     {
-                        OnObjectChanged(stateTreeValue);
+                        OnValueChanged(null, stateTreeValue);
                     }
                 }
                     break;
@@ -216,7 +215,7 @@ namespace StateTree.WMISpace
                     {
                         if (!wmiManager.SetVariableValue(parentNameSpace, treeNode.ParentNode.ID, stateTreeValue.ID, GetValue(stateTreeValue)))
                         {
-                            DebugLog.DoDbgLog("WmiStateTreeExtender", "OnRename", $"Can`t update wmi variable value: {parentNameSpace}\\{treeNode.ParentNode.ID}\\{stateTreeValue.ID} = {stateTreeValue.Value.ToString()}", EVT_LOG_TYPE.LOG_ERROR);
+                            DebugLog.DoDbgLog("WmiStateTreeExtender", "OnRename", $"Can`t update wmi variable value: {parentNameSpace}\\{treeNode.ParentNode.ID}\\{stateTreeValue.ID} = {stateTreeValue.Value}", EVT_LOG_TYPE.LOG_ERROR);
                         }
                     }
                 }
@@ -321,14 +320,14 @@ namespace StateTree.WMISpace
                 // alone.
                 if (!wmiManager.SetVariableValue(parentNameSpacePath, parentValueNamespace, new WmiVariable(rowName, columnName, GetValue(stateTreeValue))))
                 {
-                    DebugLog.DoDbgLog("WmiStateTreeExtender", "ValueChanged", $"Can`t update wmi variable value: {parentNameSpacePath}\\{parentValueNamespace}\\{rowName} = {stateTreeValue.Value.ToString()}", EVT_LOG_TYPE.LOG_ERROR);
+                    DebugLog.DoDbgLog("WmiStateTreeExtender", "ValueChanged", $"Can`t update wmi variable value: {parentNameSpacePath}\\{parentValueNamespace}\\{rowName} = {stateTreeValue.Value}", EVT_LOG_TYPE.LOG_ERROR);
                 }
             }
             else if (treeNode.ParentNode is IStateTreeObject)
             {
                 if (!wmiManager.SetVariableValue(parentNameSpacePath, parentValueNamespace, treeNode.ID, GetValue(stateTreeValue)))
                 {
-                    DebugLog.DoDbgLog("WmiStateTreeExtender", "ValueChanged", $"Can`t update wmi variable value: {parentNameSpacePath}\\{parentValueNamespace}\\{treeNode.ID} = {stateTreeValue.Value.ToString()}", EVT_LOG_TYPE.LOG_ERROR);
+                    DebugLog.DoDbgLog("WmiStateTreeExtender", "ValueChanged", $"Can`t update wmi variable value: {parentNameSpacePath}\\{parentValueNamespace}\\{treeNode.ID} = {stateTreeValue.Value}", EVT_LOG_TYPE.LOG_ERROR);
                 }
             }
         }
