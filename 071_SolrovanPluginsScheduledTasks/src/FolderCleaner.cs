@@ -304,7 +304,7 @@ namespace Solrovan.Plugins.ScheduledTasks
       // 524,288,000 bytes.
       LimitByMemory *= 1024 * 1024;
 
-      for( int i = filesBySize.Count - 1; i >= 0; i-- )
+      for( int i = 0; i < filesBySize.Count; i++ )
       {
         // The loop stops as soon as the remaining kept size fits the limit, or when no queued
         // files are left.
@@ -313,14 +313,13 @@ namespace Solrovan.Plugins.ScheduledTasks
 
         DateTime dat = filesBySize.Keys[i];
         Queue<FileInfo> filesCreatedAtDate = filesBySize[dat];
-        // Keys are creation times in ascending order, so index Count-1 is the newest creation time
-        // and the loop takes files from newest to oldest. Files sharing one creation time come out
+        // Keys are creation times in ascending order, so index 0 is the oldest creation time
+        // and the loop takes files from oldest to newest. Files sharing one creation time come out
         // in the order they were queued.
         FileInfo ffff = filesCreatedAtDate.Dequeue();
         if( filesCreatedAtDate.Count == 0 )
           filesBySize.Remove( dat );
-        else
-          i ++;
+        i --;
 
         try
         {
