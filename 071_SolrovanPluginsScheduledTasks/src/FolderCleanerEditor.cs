@@ -64,6 +64,11 @@ namespace Solrovan.Plugins.ScheduledTasks
                 AppendFolderItem((FolderCleaner.FolderParams)i.Clone());
             }
 
+            // tunable.Folders holds the same objects as the list item tags, so edits and deletes act on them.
+            tunable.Folders.Clear();
+            foreach (ListViewItem item in lstPathsToFolders.Items)
+                tunable.Folders.Add((FolderCleaner.FolderParams)item.Tag);
+
             txtFilesMask.Text = tunable.FilesMask;
             // A limit of zero or less shows as unchecked.
             chkMemVolume.Checked = tunable.LimitByMemory > 0;
