@@ -76,7 +76,9 @@ namespace BroadcastBL.ExternalApi.FastManagers.BroadcastReleases {
                     // replaced, because Process reads _cts until it returns.
                     if (_task!=null){
                         _cts.Cancel();
-                        _task.Wait();
+                        try {
+                            _task.Wait();
+                        } catch (AggregateException) {}
                         _task.Dispose();
                         _cts.Dispose();
                     }
@@ -90,7 +92,9 @@ namespace BroadcastBL.ExternalApi.FastManagers.BroadcastReleases {
             lock (_taskLock){
                 if (_task==null)return;
                 _cts.Cancel();
-                _task.Wait();
+                try {
+                    _task.Wait();
+                } catch (AggregateException) {}
                 _cts.Dispose();
                 _task.Dispose();
                 _cts = null;
@@ -112,9 +116,10 @@ namespace BroadcastBL.ExternalApi.FastManagers.BroadcastReleases {
                 var p = _param;
                 _releases = _releaseProvider.GetDayReleases(p.NetworkId, p.Date);
                 if (_cts.IsCancellationRequested)return;
-                // BeginInvoke raises the event on a pool thread, so handlers never block the
+                // The event is raised on a pool thread, so handlers never block the
                 // cycle.
-                DataChanged?.BeginInvoke(this, EventArgs.Empty,null,null);
+                var handler = DataChanged;
+                if (handler != null) Task.Run(() => handler(this, EventArgs.Empty));
             }
             _stamp = stamp;
             try {
