@@ -110,13 +110,12 @@ namespace BroadcastBL.ExternalApi.Utils {
                 if (_lastMaxTimestamp == timestamp) {
                     return true; // не изменилось
                 }
-                if (!TryReadDbAllChangedBroadcasts(_lastMaxTimestamp, out ICollection<Broadcast> broadcasts)) {
+                // The maximum stamp moved, so at least one row must come back; an empty result means
+                // the read failed.
+                if (!TryReadDbAllChangedBroadcasts(_lastMaxTimestamp, out ICollection<Broadcast> broadcasts) || broadcasts.Count == 0) {
                     return false;
                 }
                 _lastMaxTimestamp = timestamp;
-                if (broadcasts.Count == 0) {
-                    return true;
-                }
                 MergeChanges(broadcasts);
                 DataChanged?.Invoke(this, EventArgs.Empty);
             }
