@@ -140,14 +140,14 @@ namespace BroadcastBL.ExternalApi.Utils {
             // The stamp arrives big-endian (8 bytes), so it is reversed before BitConverter reads
             // it as little-endian. For example, bytes 00..00 01 00 become 256.
             timestamp = stamp == null ? 0 : BitConverter.ToUInt64(stamp.Reverse().ToArray(), 0);
-            // A null stamp also covers an empty table or a failed query, so an empty table counts
-            // as failure and leaves the cache empty.
+            // A null stamp also covers an empty table or a failed connection, so an empty table
+            // counts as failure and leaves the cache empty.
             return stamp != null;
         }
 
         bool TryReadDbAllActiveBroadcasts(out ICollection<Broadcast> broadcasts) {
-            // Read returns an empty list, not null, when the query fails, so a failed read looks
-            // like "no rows".
+            // Read returns an empty list, not null, when the connection fails, so a failed read
+            // looks like "no rows"; a failed query throws.
             broadcasts = _dataAccessor.Read("deleted = 0");
             return broadcasts != null;
         }

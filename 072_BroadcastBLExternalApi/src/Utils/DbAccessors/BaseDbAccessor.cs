@@ -40,8 +40,8 @@ namespace BroadcastBL.ExternalApi.Utils.DbAccessors {
 		}
 
 		/// <summary>
-		/// Returns an empty table both when the connection fails and when the query throws, so
-		/// callers cannot tell either case from "no rows".
+		/// Returns an empty table when the connection fails, so callers cannot tell that case
+		/// from "no rows". An exception from the query itself is rethrown.
 		/// </summary>
 		internal DataTable ExecuteSelectQuery(string select_query_text, Dictionary<string, object> parameters = null) {
 			var table = new DataTable();
@@ -60,7 +60,7 @@ namespace BroadcastBL.ExternalApi.Utils.DbAccessors {
 						data_adapter.Fill(table);
 					}
 				} catch (Exception) {
-					return table;
+					throw;
 				} finally {
 					CloseConnection(db_connection);
 				}

@@ -76,8 +76,8 @@ namespace BroadcastBL.ExternalApi.Utils.DbAccessors {
         }
 
         /// <summary>
-        /// Returns null for an empty table or a failed query, since the query-failure path yields
-        /// zero rows.
+        /// Returns null for an empty table or a failed connection, since that path yields zero
+        /// rows; a failed query throws.
         /// </summary>
         public byte[] GetMaxTimestamp() {
             const string query_text = @"SELECT MAX(stamp) as stamp FROM BROADCASTS ";
