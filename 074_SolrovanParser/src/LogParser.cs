@@ -234,7 +234,7 @@ namespace Solrovan.Parser
 		/// </summary>
 		private ValueType GetDuration(DataRow row)
 		{
-			if(!IsDurationField && DurationSelect == null && row.Table.Columns.Count != 10)
+			if(!IsDurationField || DurationSelect == null || row.Table.Columns.Count <= 10)
 				return null;
 
 			ValueType duration = null;
@@ -257,8 +257,8 @@ namespace Solrovan.Parser
 						Regex reg = list.Values[n];
 			
 						// Non-message fields act only as conditions. A failed condition is noticed
-						// at the start of the next step, where it discards the duration and leaves
-						// the group.
+						// at the start of the next step, or after the last one, where it discards
+						// the duration and leaves the group.
 						if(field != Fields.Message)
 							condition = reg.IsMatch(row[(int)field].ToString());
 						else
@@ -282,6 +282,8 @@ namespace Solrovan.Parser
 					}
 				}
 
+				if(!condition)
+					duration = null;
 				if(duration != null)
 					break;
 			}
@@ -384,7 +386,7 @@ namespace Solrovan.Parser
             else if (data_in == GettingData.DataTable)
             {
                 // Columns 0 to 8 are filled here. When IsDurationField is true, GetDuration also
-                // writes columns 9 and 10, so the table then needs at least 11 columns.
+                // writes columns 9 and 10 if the table has at least 11 columns.
                 data_row = table.NewRow();
                 data_row[0] = computer_name;
                 data_row[1] = source_name;
