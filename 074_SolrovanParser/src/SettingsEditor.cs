@@ -195,8 +195,12 @@ namespace Solrovan.Parser
                             data.InformationExpression = sExp; 
 
                         // Selecting index 0 fires SelectedIndexChanged, which loads the exclude
-                        // expression into the text box.
-                        cmbExpressionType.SelectedIndex = 0;
+                        // expression into the text box; with index 0 already selected no event
+                        // fires, so the handler is run directly.
+                        if(cmbExpressionType.SelectedIndex == 0)
+                            cmbExpressionType_SelectedIndexChanged(this, EventArgs.Empty);
+                        else
+                            cmbExpressionType.SelectedIndex = 0;
 						txtLogPath.Text = data.LogFilesDirectory;
 					}
 				}
@@ -241,6 +245,9 @@ namespace Solrovan.Parser
 		/// </summary>
 		private void txtExpression_TextChanged(object sender, System.EventArgs e)
 		{
+			if(data == null)
+				return;
+
 			switch(cmbExpressionType.SelectedIndex)
 			{
 				case 0:
@@ -260,7 +267,8 @@ namespace Solrovan.Parser
 
 		private void txtLogPath_TextChanged(object sender, System.EventArgs e)
 		{
-			data.LogFilesDirectory = txtLogPath.Text;
+			if(data != null)
+				data.LogFilesDirectory = txtLogPath.Text;
 		}
 
 		private void cmbExpressionType_SelectedIndexChanged(object sender, System.EventArgs e)
@@ -304,7 +312,7 @@ namespace Solrovan.Parser
 			string s = txtLogPath.Text.Trim();
 			if(s != string.Empty && !System.IO.Directory.Exists(s))
 				MessageBox.Show(this, "Selected directory not found!", "Warning!", MessageBoxButtons.OK, MessageBoxIcon.Warning);
-			else
+			else if(data != null)
 				data.LogFilesDirectory = txtLogPath.Text;
 		}
 	}
