@@ -150,6 +150,10 @@ namespace MediaIntegration.BL
                     if (state == EntityState.Added)
                     {
                         context.ApiUsers.Add(entity);
+                        if (entity.covenantee != null)
+                        {
+                            context.Entry(entity.covenantee).State = m_user.Covenantee.GetEntityState();
+                        }
                     }
                     else
                     {
