@@ -129,7 +129,7 @@ namespace MediaIntegration.ViewModels.ApiUsers
       // persisted.
       foreach (var block_id in selected_blocks_ids.Except(allowed_block_ids))
       {
-        var selected_playblock = ApiUserPlayBlocks.Find(x => x.PlayBlockId == block_id);
+        var selected_playblock = ApiUserPlayBlocks.Find(x => x.PlayBlockId == block_id && x.NotDeletedNotDetached());
 
         if (selected_playblock == null)
           continue;
