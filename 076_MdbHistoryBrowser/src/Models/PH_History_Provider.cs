@@ -526,8 +526,9 @@ namespace MdbHistoryBrowser.Models
 
         ~PH_History_Provider()
         {
-            // Runs when Dispose was never called and then releases the shared static connection.
-            if (!_isDisposed) Dispose();
+            // Runs when Dispose was never called; the shared static connection and context are
+            // left to the instances that may still be using them.
+            if (!_isDisposed) _isDisposed = true;
             DebugLog.DoDbgLog(Client.Title,"Finalize", _finalizeMsg, EVT_LOG_TYPE.Info);    
         }
         #endregion  
