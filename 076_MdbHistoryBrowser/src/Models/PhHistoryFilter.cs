@@ -64,9 +64,9 @@ namespace MdbHistoryBrowser.Models
                var param = filter_type.ToString("G");
                var param_length = param.Length;
 
-               var sb = filter.StringBuilder;
+               var sb = base_filter.StringBuilder;
 
-               // Tests whether the incoming filter text already ends with the combiner word ("And"
+               // Tests whether the base filter text already ends with the combiner word ("And"
                // or "Or", compared ignoring case). If it does, the filter is appended without
                // repeating the operator.
                if (sb.Length >= param_length)
