@@ -176,6 +176,10 @@ namespace MdbHistoryBrowser.ViewModels
                                         }
                                         break;
                                         #endregion
+                                    default:
+                                        // The Group entry: the base handler makes its combiner filter.
+                                        useFieldCommandHandler = true;
+                                        break;
                                 }
                             }
                             finally

@@ -210,10 +210,10 @@ namespace MdbHistoryBrowser.ViewModels
 
          var typeCode = Type.GetTypeCode(type);
          PropertyMenuItemSelf<Type> a1;
-         if ((a1 = a as PropertyMenuItemSelf<Type>) == null)
+         if ((a1 = a as PropertyMenuItemSelf<Type>) == null && type != _combinerFilterType)
             return;
 
-         var propName = a1.PropertyName;
+         var propName = a1 != null ? a1.PropertyName : null;
          switch (typeCode)
          {
             case TypeCode.Int32:
@@ -275,6 +275,7 @@ namespace MdbHistoryBrowser.ViewModels
             return null;
 
          var combinerFilterType = ((CombinerFilter<T>)filterBase).SelectedItem.Value;
+         var seeded = false;
          for (var i = 0; i < count; i++)
          {
             // All children are assumed to be filter nodes; any other node type makes this cast
@@ -287,10 +288,12 @@ namespace MdbHistoryBrowser.ViewModels
             if ((childExpression = GetExpression(child)) == null)
                continue;
 
-            // Only child 0 seeds the result, so if it is empty or skipped, later children are
-            // combined with the group's own expression instead.
-            if (i == 0)
-               startExpression = childExpression; 
+            // The first non-empty child seeds the result; later children are combined with it.
+            if (!seeded)
+            {
+               startExpression = childExpression;
+               seeded = true;
+            }
             else
                switch (combinerFilterType)
                {
@@ -302,6 +305,9 @@ namespace MdbHistoryBrowser.ViewModels
                      break;
                }
          }
+
+         if (!seeded)
+            return null;
 
          // Expand inlines LinqKit invocations so a query provider can translate the combined
          // predicate.
