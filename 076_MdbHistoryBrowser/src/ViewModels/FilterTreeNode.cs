@@ -247,7 +247,10 @@ namespace MdbHistoryBrowser.ViewModels
                             // kept as it is.
                             case FilteredAttributes.String:
                                 var parameter3 = Expression.Parameter(typeof(ATTRIB_VALS), "o");
-                                var memberExpression = Expression.Property(parameter3, currentFilterBase.PropertyName);
+                                Expression memberExpression = Expression.Property(parameter3, currentFilterBase.PropertyName);
+                                // IgnoreCase upper-cases the value, so the rebuilt call upper-cases the member too.
+                                if (((TextFilterBase<PH_HISTORY>)currentFilterBase).IgnoreCase)
+                                    memberExpression = Expression.Call(memberExpression, typeof(string).GetMethod("ToUpper", Type.EmptyTypes));
 
                                 var expr = currentExpression.Body;
                                 if (expr is UnaryExpression)

@@ -90,8 +90,9 @@ namespace MdbHistoryBrowser.ViewModels.Filters
                 // Works only where the enum name matches a public string method that takes one
                 // string. Otherwise func is null and Expression.Call throws.
                 MethodInfo func = typeof(string).GetMethod(SelectedItem.Value.ToString(), new Type[] { typeof(string) });
-                // IgnoreCase is not applied to the call that is built.
-                var body = Expression.Call(MemberExp, func, Expression.Constant(StringValue));
+                // IgnoreCase compares the upper-cased forms of both sides.
+                Expression target = IgnoreCase ? (Expression)Expression.Call(MemberExp, typeof(string).GetMethod("ToUpper", Type.EmptyTypes)) : MemberExp;
+                var body = Expression.Call(target, func, Expression.Constant(IgnoreCase ? StringValue.ToUpper() : StringValue));
                 Expression body1;
                 if (!Not)
                 {
