@@ -115,8 +115,22 @@ namespace MdbHistoryBrowser.ViewModels.WrapperCollection
                     currentPage.IsLoading = true;
 
                     T[] pageData;
+                    try
+                    {
+                        pageData = ItemsProvider.GetData(keys);
+                    }
+                    catch (Exception exception)
+                    {
+                        string expandedException = ExceptionToStringExpander.GetExpandedException(exception);
+                        string logString = string.Format("{0} LoadPageAction GetData Exception: {1}", "MdbHistoryBrowser",
+                                                         expandedException);
+                        DebugLog.DoDbgLog("MdbHistoryBrowser", "LoadPageAction", logString,
+                                          EVT_LOG_TYPE.EVT_MSG_PROC_FAILED);
+                        currentPage.IsLoading = false;
+                        continue;
+                    }
                     // A null result leaves the page marked as loading with no data.
-                    if ((pageData = ItemsProvider.GetData(keys)) != null)
+                    if (pageData != null)
                     {
                         // В основном потоке страница заполняется данных.
                         Task task = new Task(() => currentPage.UpdateData(pageData));
