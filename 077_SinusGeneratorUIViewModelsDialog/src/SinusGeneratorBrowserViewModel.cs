@@ -143,8 +143,8 @@ namespace SinusGenerator.UI.ViewModels.Dialogs
 			vm.Name      = "Sinus";
 			vm.Frequency = 1000;
 			vm.Enabled   = true;
-			// First() throws if there are no playback devices.
-			vm.Device    = PlaybackDevices.First();
+			// Null if there are no playback devices.
+			vm.Device    = PlaybackDevices.FirstOrDefault();
 			IntPtr                    wih = System.Diagnostics.Process.GetCurrentProcess().MainWindowHandle;
 			if (SinusGeneratorDialogManager.ShowDialog(vm, wih) != true)
 			{
