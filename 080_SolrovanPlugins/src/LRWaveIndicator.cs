@@ -57,11 +57,11 @@ namespace Solrovan.Plugins
         {
             base.OnPaint(e);
 
-            int x = e.ClipRectangle.X + 2;
-            int y = e.ClipRectangle.Y + 2;
-            // Two bars are stacked in the clip rectangle, each a little under half its height.
-            int h = e.ClipRectangle.Height / 2 - 4;
-            int w = e.ClipRectangle.Width - 4;
+            int x = ClientRectangle.X + 2;
+            int y = ClientRectangle.Y + 2;
+            // Two bars are stacked in the client rectangle, each a little under half its height.
+            int h = ClientRectangle.Height / 2 - 4;
+            int w = ClientRectangle.Width - 4;
 
             int x2 = x;
             int y2 = y + h + 2;
