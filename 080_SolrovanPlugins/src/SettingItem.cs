@@ -69,9 +69,8 @@ namespace Solrovan.Plugins
 
         public static void StopAll()
         {
-            // Throws if no SettingItem has been constructed yet, since the dictionary is still
-            // null then.
-            if (_NodeConnectList.Count > 0)
+            // The dictionary is still null if no SettingItem has been constructed yet.
+            if (_NodeConnectList != null && _NodeConnectList.Count > 0)
             {
                 foreach (var connect in _NodeConnectList.Values)
                 {
@@ -286,6 +285,8 @@ namespace Solrovan.Plugins
                     SourceAddressMID = new SolrovanModuleId();
                 else
                     SourceAddressMID = new SolrovanModuleId(sourceAddress);
+
+                updateInd();
             }
         }
 
@@ -405,9 +406,8 @@ namespace Solrovan.Plugins
                 if (p.Length < 10)
                     Array.Resize(ref p, 10);
 
-                // The field is set directly, so updateInd is not called here; a later setter that
-                // changes calls it.
-                meterID = string.IsNullOrEmpty(p[0]) ? null : p[0];
+                // Set through the property, so updateInd runs when the value changes.
+                MeterID = string.IsNullOrEmpty(p[0]) ? null : p[0];
                 ValueName = string.IsNullOrEmpty(p[1]) ? null : p[1];
                 // An empty but present field throws in int.Parse, and the outer catch then leaves
                 // the remaining fields unset.
