@@ -371,10 +371,15 @@ namespace ValueRemoteSource.Client.ViewModel
 		}
 
 		/// <summary>
-		/// Sends only the changed nodes. If nothing changed or the send fails, the window still
-		/// closes when closeWindow is true, and the failure is only logged.
+		/// Sends only the changed nodes. If nothing changed, the window still closes when
+		/// closeWindow is true; if the send fails, the failure is logged, the node states are
+		/// restored and the window stays open.
 		/// </summary>
 		void SendChangesToServer(bool closeWindow) {
+			List<KeyValuePair<PropertyTreeNode, NodeState>> states = new List<KeyValuePair<PropertyTreeNode, NodeState>>();
+			SaveStates(RootNode, states);
+			bool sent = true;
+
 			IEnumerable<PropertyTreeNodeContract> items = PropertyTreeNodeContract.GetChangedItems(RootNode);
 
 			if (items != null && items.Any())
@@ -390,6 +395,9 @@ namespace ValueRemoteSource.Client.ViewModel
 				{
 					DigiException.AssertAndLog("ValueRemoteSource.Client CommunicationException, can not Send Changes to service", ex);
 					proxy = null;
+					sent = false;
+					foreach (KeyValuePair<PropertyTreeNode, NodeState> s in states)
+						s.Key.State = s.Value;
 				}
 				finally
 				{
@@ -398,8 +406,15 @@ namespace ValueRemoteSource.Client.ViewModel
 				}
 			}
 
-			if (closeWindow)
+			if (closeWindow && sent)
 				base.CloseWindow(true);
+		}
+
+		private static void SaveStates(SharpTreeNodeAdapter adapter, List<KeyValuePair<PropertyTreeNode, NodeState>> states)
+		{
+			states.Add(new KeyValuePair<PropertyTreeNode, NodeState>(adapter.Node, adapter.Node.State));
+			foreach (SharpTreeNodeAdapter child in adapter.Children.Cast<SharpTreeNodeAdapter>())
+				SaveStates(child, states);
 		}
 
 		public override DelegateCommand OkCommand
