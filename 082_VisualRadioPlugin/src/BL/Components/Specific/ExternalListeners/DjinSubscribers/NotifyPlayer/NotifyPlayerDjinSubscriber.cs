@@ -9,6 +9,7 @@ using Solrovan.Events;
 using VisualRadioPlugin.BL.Components.Common;
 using VisualRadioPlugin.BL.Components.Specific.ExternalListeners.DjinSubscribers.NotifyPlayer.ModelExtensions;
 using VisualRadioPlugin.BL.Components.Specific.ExternalListeners.DjinSubscribers.NotifyPlayer.Models;
+using VisualRadioPlugin.Utils;
 
 namespace VisualRadioPlugin.BL.Components.Specific.ExternalListeners.DjinSubscribers.NotifyPlayer {
     /// <summary>
@@ -63,40 +64,44 @@ namespace VisualRadioPlugin.BL.Components.Specific.ExternalListeners.DjinSubscri
         }
 
         private void AnalyzePlayerData((IEvent evt, Stopwatch sw) args) {
-            var progress_node = args.evt.FindNode("PROGRESS");
-            if (progress_node == null) return;
+            try {
+                var progress_node = args.evt.FindNode("PROGRESS");
+                if (progress_node == null) return;
 
-            // ELEMS gives the count of ELEM_0..ELEM_n-1 child nodes; missing or unparsable
-            // elements are skipped rather than failing the whole event.
-            var elem_arrays_size = Convert.ToInt32(progress_node.GetValue("ELEMS"));
-            var player_elems = new List<PlayerElem>();
-            for (var i = 0; i < elem_arrays_size; i++) {
-                var elem_node = progress_node.FindNode($"ELEM_{i}");
-                if (elem_node != null && PlayerElem.TryBuild(elem_node, out var player_elem)) {
-                    player_elems.Add(player_elem);
+                // ELEMS gives the count of ELEM_0..ELEM_n-1 child nodes; missing or unparsable
+                // elements are skipped rather than failing the whole event.
+                var elem_arrays_size = Convert.ToInt32(progress_node.GetValue("ELEMS"));
+                var player_elems = new List<PlayerElem>();
+                for (var i = 0; i < elem_arrays_size; i++) {
+                    var elem_node = progress_node.FindNode($"ELEM_{i}");
+                    if (elem_node != null && PlayerElem.TryBuild(elem_node, out var player_elem)) {
+                        player_elems.Add(player_elem);
+                    }
                 }
+
+                var playing_elems = player_elems.Where(x => x.IsPlaying()).ToList();
+                // Next is the first non-playing element in player order, or null if every element is
+                // playing.
+                var next_elems = player_elems.FirstOrDefault(x => !x.IsPlaying());
+                var player_state = new PlayerState(playing_elems, next_elems);
+
+                // The compare and the store happen under one lock so two states can never both pass as
+                // new against the same previous state.
+                lock (_playerStateCompareLock) {
+                    var are_equals = PlayerState.Comparer.Equals(_playerState, player_state);
+                    if (are_equals) return;
+
+                    _playerState = player_state;
+                }
+
+                // Schedule enrichment runs only after a change has been detected, and outside the
+                // lock, so unchanged status events skip it.
+                player_state.UpdateStateFromSchedule();
+
+                PlayerDataChanged?.Invoke(this, new PlayerDataChangedArgs(args.sw, player_state));
+            } catch (Exception ex) {
+                PluginLog.LogException(ex);
             }
-
-            var playing_elems = player_elems.Where(x => x.IsPlaying()).ToList();
-            // Next is the first non-playing element in player order, or null if every element is
-            // playing.
-            var next_elems = player_elems.FirstOrDefault(x => !x.IsPlaying());
-            var player_state = new PlayerState(playing_elems, next_elems);
-
-            // The compare and the store happen under one lock so two states can never both pass as
-            // new against the same previous state.
-            lock (_playerStateCompareLock) {
-                var are_equals = PlayerState.Comparer.Equals(_playerState, player_state);
-                if (are_equals) return;
-
-                _playerState = player_state;
-            }
-
-            // Schedule enrichment runs only after a change has been detected, and outside the
-            // lock, so unchanged status events skip it.
-            player_state.UpdateStateFromSchedule();
-
-            PlayerDataChanged?.Invoke(this, new PlayerDataChangedArgs(args.sw, player_state));
         }
 
         public void Dispose() {
