@@ -375,14 +375,15 @@ namespace VisualRadioPlugin.BL.Components.Specific.Scenes.Brains.SwitchLogic
     /// </summary>
     private static void ShowClosePlanStep(ProcessConfig config, ProcessState state)
     {
-      if (state.ActiveSources.Count == 0)
+      var close_sources = state.ActiveSources.Where(x => x.Type == SceneSourceType.ClosePlan).ToList();
+      if (close_sources.Count == 0)
       {
         state.CurrentStep = StateMachineSteps.ChooseNextPlanTypeStep;
         return;
       }
 
-      var max_priority = state.ActiveSources.Max(x => x.Priority);
-      var sources_with_max_prio = state.ActiveSources.Where(x => x.Priority == max_priority).ToList();
+      var max_priority = close_sources.Max(x => x.Priority);
+      var sources_with_max_prio = close_sources.Where(x => x.Priority == max_priority).ToList();
 
       // If the only tied sources equal the last one, the filtered list is empty and
       // GetRandomOrDefault can return null. source.Id then throws, and the catch in ProcessAsync
