@@ -12,7 +12,7 @@ namespace VisualRadioPlugin.Drivers
     {
         public static void SendCompleteCommand(this ICallbackReceived callback_received, DeviceCommand device_command)
         {
-            // DeviceCommand.None has no entry, so passing it throws KeyNotFoundException, as does
+            // DeviceCommand.Undefined has no entry, so passing it throws KeyNotFoundException, as does
             // any command added after the tables are built.
             callback_received.CallbackReceivedData(_commandCompleteDictionary[device_command]);
         }
@@ -25,18 +25,18 @@ namespace VisualRadioPlugin.Drivers
 
 
         /// <summary>
-        /// Built once when the type is first used, one entry per enum value except None.
+        /// Built once when the type is first used, one entry per enum value except Undefined.
         /// </summary>
         private static readonly Dictionary<DeviceCommand, CmdResult> _commandCompleteDictionary =
             Enum.GetValues(typeof(DeviceCommand))
                 .Cast<DeviceCommand>()
-                .Where(x => x != DeviceCommand.None)
+                .Where(x => x != DeviceCommand.Undefined)
                 .ToDictionary(x => x, x => new CmdResult(x, DeviceCommandResult.CommandComplete));
 
         private static readonly Dictionary<DeviceCommand, CmdResult> _commandDeviceDisabledDictionary =
             Enum.GetValues(typeof(DeviceCommand))
                 .Cast<DeviceCommand>()
-                .Where(x => x != DeviceCommand.None)
+                .Where(x => x != DeviceCommand.Undefined)
                 .ToDictionary(x => x, x => new CmdResult(x, DeviceCommandResult.DeviceDisabled));
     }
 }

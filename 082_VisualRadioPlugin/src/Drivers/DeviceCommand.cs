@@ -33,8 +33,7 @@ namespace VisualRadioPlugin.Drivers
         RedGain,
         BlueGain,
 
-        // The names the callback and Panasonic helpers use for "no command".
-        None = Undefined,
+        // The name the Panasonic helper uses for "no command".
         NotSet = Undefined
     }
 }
