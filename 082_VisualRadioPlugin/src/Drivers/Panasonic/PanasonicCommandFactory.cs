@@ -19,7 +19,7 @@ namespace VisualRadioPlugin.Drivers.Panasonic
             new Dictionary<PanasonicCommandTypes, Tuple<string, string>>
         {
             { PanasonicCommandTypes.ModelNumberQuery, new Tuple<string, string>(@"QID", @"OID:") },
-            { PanasonicCommandTypes.SoftwareVersionQuery, new Tuple<string, string>(@"QSV", @"QSV:") },
+            { PanasonicCommandTypes.SoftwareVersionQuery, new Tuple<string, string>(@"QSV", @"OSV:") },
             { PanasonicCommandTypes.PowerOnStandbyControl, new Tuple<string, string>(@"#O", @"p") },
             { PanasonicCommandTypes.PowerOnStandbyQuery, new Tuple<string, string>(@"#O", @"p") },
             { PanasonicCommandTypes.PanTiltPositionControl, new Tuple<string, string>(@"#APC", @"aPC") },
