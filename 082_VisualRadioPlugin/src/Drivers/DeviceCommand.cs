@@ -31,9 +31,6 @@ namespace VisualRadioPlugin.Drivers
         RefreshCameraList,
         RefreshPresetsList,
         RedGain,
-        BlueGain,
-
-        // The name the Panasonic helper uses for "no command".
-        NotSet = Undefined
+        BlueGain
     }
 }

@@ -13,15 +13,15 @@ namespace VisualRadioPlugin.Drivers.Panasonic
     public static class PanasonicHelper
     {
         /// <summary>
-        /// Results are built once per command and reused for every callback. NotSet is left out, so
-        /// sending it throws KeyNotFoundException.
+        /// Results are built once per command and reused for every callback. Undefined is left
+        /// out, so sending it throws KeyNotFoundException.
         /// </summary>
         private static readonly Dictionary<DeviceCommand, CmdResult> _commandCompleteDictionary = Enum.GetValues(typeof(DeviceCommand))
-            .Cast<DeviceCommand>().Where(x => x != DeviceCommand.NotSet)
+            .Cast<DeviceCommand>().Where(x => x != DeviceCommand.Undefined)
             .ToDictionary(x => x, x => new CmdResult(x, DeviceCommandResult.CommandComplete));
 
         private static readonly Dictionary<DeviceCommand, CmdResult> _commandDeviceDisabledDictionary = Enum.GetValues(typeof(DeviceCommand))
-            .Cast<DeviceCommand>().Where(x => x != DeviceCommand.NotSet)
+            .Cast<DeviceCommand>().Where(x => x != DeviceCommand.Undefined)
             .ToDictionary(x => x, x => new CmdResult(x, DeviceCommandResult.DeviceDisabled));
 
         #region Public Static Methods
@@ -184,8 +184,8 @@ namespace VisualRadioPlugin.Drivers.Panasonic
         /// <summary>
         /// Speed must be in 1..50 even for Stop, otherwise it throws. 50 is the stop point, and
         /// speed is subtracted from it for Left and added to it for Right. For example, Left 10
-        /// gives "40", Right 49 gives "99", and Stop always gives "50". Right 50 gives "100", which
-        /// is three digits.
+        /// gives "40", Right 49 gives "99", and Stop always gives "50". Speed 50 moves as 49, so
+        /// Right 50 gives "99" and Left 50 gives "01".
         /// </summary>
         private static string ConvertSpeedValueToProtocol(SpeedActionType speed_action_type, int speed)
         {
@@ -197,12 +197,12 @@ namespace VisualRadioPlugin.Drivers.Panasonic
             switch (speed_action_type)
             {
                 case SpeedActionType.Left:
-                    speedInProtocol = 50 - speed;
+                    speedInProtocol = 50 - Math.Min(speed, 49);
                     break;
                 case SpeedActionType.Stop:
                     break;
                 case SpeedActionType.Right:
-                    speedInProtocol = 50 + speed;
+                    speedInProtocol = 50 + Math.Min(speed, 49);
                     break;
                 default:
                     throw new ArgumentOutOfRangeException(nameof(speed_action_type), speed_action_type, null);
