@@ -65,6 +65,14 @@ namespace VisualRadioPlugin.Drivers.Visca
 				{
 					ConnSocket.Shutdown(SocketShutdown.Both);
 				}
+				catch (ObjectDisposedException)
+				{
+					// The receive loop has already closed this socket.
+				}
+				catch (SocketException)
+				{
+					// The connection is already gone; closing below is all that remains.
+				}
 				finally
 				{
 					ConnSocket.Close();
