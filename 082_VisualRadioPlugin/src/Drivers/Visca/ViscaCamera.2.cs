@@ -81,7 +81,7 @@ namespace VisualRadioPlugin.Drivers.Visca
 
         /// <summary>
         /// Throws InvalidCastException unless the argument is a ViscaPreset. AutomaticExposureMode
-        /// is not copied here.
+        /// is copied as well.
         /// </summary>
         public override void UpdateBy(BaseDevicePreset base_preset)
         {
@@ -105,6 +105,7 @@ namespace VisualRadioPlugin.Drivers.Visca
             RedGainValue = preset.RedGainValue;
             BlueGainValue = preset.BlueGainValue;
 
+            AutomaticExposureMode = preset.AutomaticExposureMode;
             AutoMode = preset.AutoMode;
             IrisAuto = preset.IrisAuto;
             IrisPosition = preset.IrisPosition;
