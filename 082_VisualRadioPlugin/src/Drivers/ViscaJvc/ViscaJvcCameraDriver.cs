@@ -60,11 +60,13 @@ namespace VisualRadioPlugin.Drivers.ViscaJvc
                 _cameraConfig.ZoomSpeed = preset.ZoomSpeed;
                 _cameraConfig.FocusSpeed = preset.FocusSpeed;
 
-                _manager.SetPtzPreset(ViscaJvcCameraManager.SetPtzPresetOperation.Move, preset.CameraPresetId);
+                if (!_manager.SetPtzPreset(ViscaJvcCameraManager.SetPtzPresetOperation.Move, preset.CameraPresetId))
+                    return;
             }
             catch (Exception e)
             {
                 var er = e.Message;
+                return;
             }
 
 
