@@ -105,8 +105,7 @@ namespace VisualRadioPlugin.Drivers.ViscaJvc
                     // Throws if the text has no comma (index -1); that exception is caught by
                     // PostSyncRequest, not by the JsonReaderException handler.
                     builder[responseStr.LastIndexOf(',')] = '}';
-                    responseStr = builder.ToString();
-                    data = JObject.Parse(responseStr);
+                    data = JObject.Parse(builder.ToString());
                 }
                 else
                 {
@@ -175,7 +174,7 @@ namespace VisualRadioPlugin.Drivers.ViscaJvc
             }
 
             // A cookie value that itself contains '=' yields more than two parts and is rejected.
-            string[] parts = sessionCookie.Split('=');
+            string[] parts = sessionCookie.Split(';')[0].Trim().Split('=');
             if (parts.Length != 2 || string.IsNullOrEmpty(parts[1]))
             {
                 return null;
