@@ -172,7 +172,7 @@ namespace VisualRadioPlugin.ViewModels.Dialogs.CommonDialogs.Tabs
 
             DeleteItemClickCommand = new RelayCommand(DeleteItem, () => SelectedItem != null);
 
-            ShowConnectionSettingsCommand = new RelayCommand(ShowEditItemDialog);
+            ShowConnectionSettingsCommand = new RelayCommand(ShowEditItemDialog, () => SelectedItem != null);
             _eventManager.Subscribe(this);
         }
 
@@ -243,11 +243,12 @@ namespace VisualRadioPlugin.ViewModels.Dialogs.CommonDialogs.Tabs
             if (oldConfig.EqualConfig(editingConfig)) return;
 
             // A changed device is replaced, not updated in place: the old driver is disposed and a
-            // new one is built. The config also gets a freshly generated id.
+            // new one is built. The config keeps its id, so scenes and external actions still
+            // refer to it.
             _pluginConfig.Devices.Remove(oldConfig);
             SelectedItem.Dispose();
             Items.Remove(SelectedItem);
-            editingConfig.Id = _idProvider.GenerateId(editingConfig);
+            editingConfig.Id = oldConfig.Id;
             
             var newItem = BuildBasePtzCameraDriverViewModel(editingConfig);
 
