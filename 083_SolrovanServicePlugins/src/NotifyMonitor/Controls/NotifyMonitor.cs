@@ -96,7 +96,10 @@ namespace Solrovan.ServicePlugins.NotifyMonitor.Controls
             {
                 // Notifications are dropped while stopped. The timestamp is the arrival time,
                 // formatted e.g. "14:05:09.123".
-                TempEvents.Add(new NotifyElement(DateTime.Now.ToString("HH:mm:ss.fff"), notify));
+                lock (BL)
+                {
+                    TempEvents.Add(new NotifyElement(DateTime.Now.ToString("HH:mm:ss.fff"), notify));
+                }
             }
         }
 
@@ -125,7 +128,7 @@ namespace Solrovan.ServicePlugins.NotifyMonitor.Controls
 
             ChangeNotifySettings();
             SetWorkingIndication();
-            CheckName();
+            NameIsCorrect = CheckName();
         }
 
         private bool CheckName()
@@ -249,18 +252,21 @@ namespace Solrovan.ServicePlugins.NotifyMonitor.Controls
 
         private void SetCondition()
         {
-            MainLogGrid.BeginEdit();
-            MainLogGrid.Clear();
-            CurrentSettings.From = FromTb.Text;
-            CurrentSettings.To = ToTb.Text;
-            CurrentSettings.Type = TypeTb.Text;
-            BL.SetCondition(FromTb.Text, ToTb.Text, TypeTb.Text);
-            // Old rows go first, then the grid is sized from the filtered table. The grid reads
-            // cell values from BL, so only the row count is set here.
-            MainLogGrid.MainGrid.Rows.Clear();
-            MainLogGrid.MainGrid.RowCount = BL.MainTable.Rows.Count;
-            MainLogGrid.EndEdit();
-            MainLogGrid.MainGrid.Refresh();
+            lock (BL)
+            {
+                MainLogGrid.BeginEdit();
+                MainLogGrid.Clear();
+                CurrentSettings.From = FromTb.Text;
+                CurrentSettings.To = ToTb.Text;
+                CurrentSettings.Type = TypeTb.Text;
+                BL.SetCondition(FromTb.Text, ToTb.Text, TypeTb.Text);
+                // Old rows go first, then the grid is sized from the filtered table. The grid reads
+                // cell values from BL, so only the row count is set here.
+                MainLogGrid.MainGrid.Rows.Clear();
+                MainLogGrid.MainGrid.RowCount = BL.MainTable.Rows.Count;
+                MainLogGrid.EndEdit();
+                MainLogGrid.MainGrid.Refresh();
+            }
         }
 
         private void SetWorkingIndication()
