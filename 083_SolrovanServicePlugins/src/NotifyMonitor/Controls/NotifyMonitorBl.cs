@@ -174,6 +174,10 @@ namespace Solrovan.ServicePlugins.NotifyMonitor.Controls
                     newNames.Add(x.Name);
                 });
 
+                // Keep the value columns in ValueColumns order, which AddNotify relies on.
+                for (var i = 0; i < ValueColumns.Count; i++)
+                    MainTable.Columns[ValueColumns[i].Name].SetOrdinal(DefaultColumns().Count + i);
+
                 // New columns are backfilled from the stored events. This is why _notifyList keeps
                 // every shown element, keyed by the row's Id.
                 for (var i = 0; i < MainTable.Rows.Count; i++)
