@@ -113,7 +113,7 @@ namespace MdbImportFromFileExtender.Model
         }
 
         /// <summary>
-        /// Any connection or query error is swallowed and yields an empty table, so callers cannot
+        /// Any connection or query error is logged and yields an empty table, so callers cannot
         /// tell a failure from a query with no rows.
         /// </summary>
         private DataTable ExecuteQuery(string queryString, params SqlParameter[] parameters)
@@ -133,8 +133,9 @@ namespace MdbImportFromFileExtender.Model
                 }
 
             }
-            catch
+            catch (System.Exception e)
             {
+                DigiException.AssertAndLog("MdbImportFromFileExtender: database error", e);
             }
             return dtResult;
         }
