@@ -77,7 +77,8 @@ namespace MdbImportFromFileExtender.Model
 
         /// <summary>
         /// Writes mapped cells onto the record's public properties, then onto user attributes whose
-        /// type matches the default type or is undefined. Throws if the record is null.
+        /// type matches the default type or is undefined. Throws if the record is null or a mapped
+        /// cell can't be set.
         /// </summary>
         public void SetValuesFrom(IMediaElem elem, Dictionary<string, int> attrMap, MediaType defaultMediaType, AttribDb attribDb)
         {
@@ -121,6 +122,7 @@ namespace MdbImportFromFileExtender.Model
                 catch (System.Exception e)
                 {
                     Trace.WriteLine(e.Message);
+                    throw;
                 }
             }
             else

@@ -151,7 +151,18 @@ namespace MdbImportFromFileExtender.ViewModels
                                 _importViewModel.DefaultMediaType, _importViewModel._attribDb, ref updating, ref sbReport);
                             if (mElem != null)
                             {
-                                row.SetValuesFrom(mElem, visibleColumns, _importViewModel.DefaultMediaType, _importViewModel._attribDb);
+                                try
+                                {
+                                    row.SetValuesFrom(mElem, visibleColumns, _importViewModel.DefaultMediaType, _importViewModel._attribDb);
+                                }
+                                catch (Exception ex)
+                                {
+                                    // A cell that can't be set fails this row only, as an insert error does.
+                                    sbReport.AppendLine(string.Format("Insert error: IdNumber={0}, Type:{1}; {2}", mElem.IdNumber,
+                                        TypesHelper.GetLocalizedType(_importViewModel.DefaultMediaType), ex.Message));
+                                    insertErrors++;
+                                    continue;
+                                }
                                 var newElem = CreateMediaElem(mElem, ref sbReport);
                                 if (newElem == null)
                                 {
@@ -186,7 +197,15 @@ namespace MdbImportFromFileExtender.ViewModels
                                 // A blank element is filled only to read IdNumber for the Skipped
                                 // report line; it is never inserted.
                                 var elem = MdbEngine.CreateNewMediaElem();
-                                row.SetValuesFrom(elem, visibleColumns, _importViewModel.DefaultMediaType, _importViewModel._attribDb);
+                                try
+                                {
+                                    row.SetValuesFrom(elem, visibleColumns, _importViewModel.DefaultMediaType, _importViewModel._attribDb);
+                                }
+                                catch (Exception ex)
+                                {
+                                    // The row is skipped all the same; the cell's error goes to the report.
+                                    sbReport.AppendLine(ex.Message);
+                                }
                                 sbReport.AppendLine(string.Format("Skipped: IdNumber={0}, Type:{1};", elem.IdNumber,
                                     TypesHelper.GetLocalizedType(_importViewModel.DefaultMediaType)));
                                 skipped++;
