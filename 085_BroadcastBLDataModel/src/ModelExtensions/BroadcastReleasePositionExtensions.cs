@@ -28,15 +28,19 @@ namespace BroadcastBL.DataModel.ModelExtensions
             }
 
             /// <summary>
-            /// Copies every model field including Broadcast; used by the cache to refresh an
-            /// existing instance in place so references held elsewhere see new values.
+            /// Copies every model field, Broadcast too unless the other model has none and the
+            /// broadcast id is the same; used by the cache to refresh an existing instance in place
+            /// so references held elsewhere see new values.
             /// </summary>
             BroadcastReleasePosition IModelConverter<BROADCAST_RELEASES, BroadcastReleasePosition>.UpdateModel(BroadcastReleasePosition model, BroadcastReleasePosition another_model)
             {
                 model.Id = another_model.Id;
                 model.NetworkId = another_model.NetworkId;
                 model.BroadcastId = another_model.BroadcastId;
-                model.Broadcast = another_model.Broadcast;
+                if (another_model.Broadcast != null || model.Broadcast?.Id != another_model.BroadcastId)
+                {
+                    model.Broadcast = another_model.Broadcast;
+                }
                 model.Date = another_model.Date;
                 model.TimeStart = another_model.TimeStart;
                 model.Duration = another_model.Duration;
@@ -94,7 +98,8 @@ namespace BroadcastBL.DataModel.ModelExtensions
                 var result = cache.AddOrUpdate(data_model.GetModel(), BroadcastReleasePositionExtensions.UpdateModel);
 
                 // With lazy loading off, BROADCASTS is null unless it was included in the query;
-                // then Broadcast stays as the update from the row left it (none).
+                // then Broadcast stays as the update from the row left it (the cached one
+                // while the broadcast id is the same, else none).
                 if (data_model.BROADCASTS != null)
                 {
                     result.Broadcast = data_model.BROADCASTS.ToModel(cache);
