@@ -351,7 +351,8 @@ namespace BroadcastBL.DataModel.ModelProviders
                         throw new NullReferenceException(nameof(context));
 
                     // 1. Проверяем, ести ли уже этот день
-                    var signed_day = context.BROADCAST_SIGNED_DAYS.AsNoTracking().FirstOrDefault(x => x.date == date);
+                    var signed_day = context.BROADCAST_SIGNED_DAYS.AsNoTracking().FirstOrDefault(x => x.date == date
+                        && x.network_id == unsigned_day.NetworkId);
                     if (signed_day != null)
                         throw new Exception("BROADCAST_SIGNED_DAYS already exits");
 
@@ -617,11 +618,13 @@ namespace BroadcastBL.DataModel.ModelProviders
         public void FireDataChanged()
         {
             var ev = DataChanged;
-            // Handlers are invoked asynchronously through the delegate's BeginInvoke with an empty
+            // Each handler is invoked asynchronously through its own BeginInvoke with an empty
             // callback. The caller is not blocked and never sees handler exceptions. Copying the
             // delegate into a local first keeps a concurrent unsubscribe from nulling it between
             // the check and the call.
-            ev?.BeginInvoke(this, EventArgs.Empty, ar => { }, null);
+            if (ev != null)
+                foreach (EventHandler handler in ev.GetInvocationList())
+                    handler.BeginInvoke(this, EventArgs.Empty, ar => { }, null);
         }
 
         #endregion
