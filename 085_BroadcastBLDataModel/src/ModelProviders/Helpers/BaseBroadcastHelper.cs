@@ -23,10 +23,10 @@ namespace BroadcastBL.DataModel.ModelProviders.Helpers
 						   .OrderBy(x => x.bdate)
 						   .ToList();
 
-			// The grid is chosen by the current clock, not by the requested date, so a past or
-			// future day is built from whichever grid is in force now. Grids with no start date
+			// The grid is chosen by the requested date, so a past or future day is built from
+			// whichever grid is in force on that day. Grids with no start date
 			// are never chosen.
-			var grid = query.FindLast(x => x.bdate.HasValue && x.bdate.Value <= DateTime.Now);
+			var grid = query.FindLast(x => x.bdate.HasValue && x.bdate.Value.Date <= date.Date);
 			if (grid == null)
 				return null;
             var gridDayIds = grid.GRID_DAYS.ToList();
