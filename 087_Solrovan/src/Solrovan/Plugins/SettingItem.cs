@@ -19,6 +19,7 @@ namespace Solrovan.Plugins {
 
 		public void Copy( SettingItem target_item ) {
 			base.Copy( target_item );
+			target_item.Format = this.Format;
 		}
 
 		public SettingItem Clone() {
