@@ -32,9 +32,9 @@ namespace Solrovan.Serialization
             XmlSerializer xs = new XmlSerializer(type);
             if (!System.IO.File.Exists(filename))
                 return null;
-            using (System.IO.FileStream fs = new System.IO.FileStream(filename, System.IO.FileMode.Open))
+            try
             {
-                try
+                using (System.IO.FileStream fs = new System.IO.FileStream(filename, System.IO.FileMode.Open, System.IO.FileAccess.Read, System.IO.FileShare.ReadWrite))
                 {
                     System.Xml.XmlReaderSettings settings = new System.Xml.XmlReaderSettings();
                     settings.DtdProcessing = System.Xml.DtdProcessing.Prohibit;
@@ -44,10 +44,10 @@ namespace Solrovan.Serialization
                         oj = xs.Deserialize(reader);
                     }
                 }
-                catch
-                {
-                    oj = null;
-                }
+            }
+            catch
+            {
+                oj = null;
             }
 			
 			return oj;
