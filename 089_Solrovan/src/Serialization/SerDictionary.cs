@@ -45,7 +45,10 @@ namespace Solrovan.Serialization
 
                 TValue value;
                 if (typeof(TValue) == typeof(Type))
-                    value = (TValue)(object)Type.GetType((string)valueSerializer.Deserialize(reader));
+                {
+                    string typeName = (string)valueSerializer.Deserialize(reader);
+                    value = (TValue)(object)(typeName == null ? null : Type.GetType(typeName));
+                }
                 else
                     value = (TValue)valueSerializer.Deserialize(reader);
 
@@ -87,7 +90,7 @@ namespace Solrovan.Serialization
 				writer.WriteStartElement("value");
                 TValue value = this[key];
                 if (typeof(TValue) == typeof(Type))
-                    valueSerializer.Serialize(writer, ((Type)(object)value).FullName);
+                    valueSerializer.Serialize(writer, value == null ? null : ((Type)(object)value).FullName);
                 else
                 valueSerializer.Serialize(writer, value);
                 writer.WriteEndElement();
