@@ -105,11 +105,9 @@ namespace Bribenor
 					iter_this.Next() ;
 				} 
 				else if (res > 0) 
-				{ //новый объект, если новое состояние
+				{ //новый объект
 					//-------------------------------------------------------------------
-					if (new_state.FullState) {
-						diff.OutDiffs.Add( new Diff<string,OutState>( other_val.Info.Id, null, other_val ) ) ;
-					}
+					diff.OutDiffs.Add( new Diff<string,OutState>( other_val.Info.Id, null, other_val ) ) ;
 					//-------------------------------------------------------------------
 					iter_other.Next() ;
 				}
@@ -117,16 +115,16 @@ namespace Bribenor
 			//-------------------------------------------------------------------
 			//для полного состояния - обрабатываем оставшееся
 			if (new_state.FullState) {
-				// After one side runs out, the rest of the other side are removals or additions,
-				// again only for a full state.
+				// After one side runs out, the rest of the old side are removals, again only for
+				// a full state; the rest of the new side are additions for any state.
 				while (iter_this.Valid) {
 					diff.OutDiffs.Add( new Diff<string,OutState>( iter_this.Value.Value.Info.Id, iter_this.Value.Value, null ) ) ;
 					iter_this.Next() ;
 				}
-				while (iter_other.Valid) {
-					diff.OutDiffs.Add( new Diff<string,OutState>( iter_other.Value.Value.Info.Id, null, iter_other.Value.Value ) ) ;
-					iter_other.Next() ;
-				}
+			}
+			while (iter_other.Valid) {
+				diff.OutDiffs.Add( new Diff<string,OutState>( iter_other.Value.Value.Info.Id, null, iter_other.Value.Value ) ) ;
+				iter_other.Next() ;
 			}
 			//-------------------------------------------------------------------
 			return diff ;
