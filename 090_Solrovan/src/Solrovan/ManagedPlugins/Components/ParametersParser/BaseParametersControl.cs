@@ -197,6 +197,7 @@ namespace Solrovan.ManagedPlugins.Components.ParametersParser
         {
             this.ParametersFl.Clear();
             this.SourceNameCb.Items.Clear();
+            this.SelectedSourceId = string.Empty;
             bool enabled = !string.IsNullOrEmpty(this.SelectedSourceType);
             this.SourceNameCb.Enabled = enabled;
 
