@@ -26,7 +26,7 @@ namespace Solrovan.ManagedPlugins.Components.ParametersParser
         /// </summary>
         public ParametersSource CreateSource(XElement el, string pluginsUID)
         {
-            ParametersSource src = new EventParametersSource();
+            EventParametersSource src = new EventParametersSource();
 
             if (src.SetSettings(el, pluginsUID))
             {
@@ -124,10 +124,9 @@ namespace Solrovan.ManagedPlugins.Components.ParametersParser
         #region ISettings
 
         /// <summary>
-        /// Declared with new, not override: called through a ParametersSource reference, the base
-        /// method runs and EventType and EventSender are not written.
+        /// Adds EventType and EventSender, which SetSettings needs, to the base elements.
         /// </summary>
-        public new XElement GetXml()
+        public override XElement GetXml()
         {
             XElement res = base.GetXml();
 
