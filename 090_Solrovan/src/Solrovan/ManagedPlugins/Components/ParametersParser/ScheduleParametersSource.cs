@@ -1,5 +1,6 @@
 using System;
 using System.Collections.Generic;
+using System.Globalization;
 using System.Xml.Linq;
 using System.Xml.XPath;
 
@@ -126,8 +127,8 @@ namespace Solrovan.ManagedPlugins.Components.ParametersParser
                         case "s": return valStr;
                         case "i4": retval = UInt32.Parse(valStr); break;
                         case "i8": retval = UInt32.Parse(valStr); break;
-                        case "d":  retval = Double.Parse(valStr); break;
-                        case "f":  retval = Double.Parse(valStr); break;
+                        case "d":  retval = Double.Parse(valStr, CultureInfo.InvariantCulture); break;
+                        case "f":  retval = Double.Parse(valStr, CultureInfo.InvariantCulture); break;
                         default: throw new Exception("Incorrect value type (" + valType + ")");
                     }
                     return retval;
