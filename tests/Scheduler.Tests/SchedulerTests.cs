@@ -150,6 +150,26 @@ namespace Scheduler.Tests
         }
 
         [Fact]
+        public void FolderCleanerOverItsSizeLimitDeletesTheOldestFilesFirst()
+        {
+            var folder = Directory.CreateDirectory(Path.Combine(_dir, "full")).FullName;
+            foreach (var f in new[] { "a.wav", "b.wav", "c.wav" })
+            {
+                File.WriteAllBytes(Path.Combine(folder, f), new byte[600 * 1024]);
+                Thread.Sleep(1100);
+            }
+            var action = Action("FolderCleaner.DoCleaner");
+            var args = (FolderCleaner.FolderCleanerArgs)((IActionWithArgs)action).CreateArgObject();
+            args.Folders.Add(new FolderCleaner.FolderParams { Path = folder });
+            args.FilesMask = "*.wav";
+            args.LimitByMemory = 1;
+
+            action.Do(null, args);
+
+            Assert.Equal(new[] { "c.wav" }, Directory.GetFiles(folder).Select(Path.GetFileName));
+        }
+
+        [Fact]
         public void ScheduleExportWritesTheDayInEachFormat()
         {
             var action = Action("ScheduleToXml.DoScheduleToXmlFile");
