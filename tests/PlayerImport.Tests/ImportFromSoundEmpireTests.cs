@@ -69,6 +69,21 @@ namespace PlayerImport.Tests
             Assert.True(items[2].DayTimeRestriction[0][2]);
         }
 
+        [Fact]
+        public void SongWithoutADayPartRowIsImportedWithEveryHourAllowed()
+        {
+            var db = new DataSet();
+            db.Tables.Add(Table("BaseSong", new[] { "FPath", "FCategory", "FName", "FAuthorM", "FAuthorT", "FStyle", "FMood", "FTemp", "FArtist", "FSex", "FLanguage",
+                "FDOW0", "FDOW1", "FDOW2", "FDOW3", "FDOW4", "FDOW5", "FDOW6" },
+                new object[] { @"\tune.wav", "Rock", "Tune", "", "", "", "", "", "Band", "", "", null, null, null, null, null, null, null }));
+            var import = new ImportParams { SERootPath = @"C:\SE", SourceTypes = SESourceType.Music, MediaType = MediaType.MUSIC, SexAttribId = -1, StyleAttribId = -1 };
+
+            Importer.DoImport(new TablesConnection(db), import, this);
+
+            Assert.True(_result);
+            Assert.True(_host.MdbEngine.Inserted.Single().DayTimeRestriction.All(day => day.All(hour => hour)));
+        }
+
         /// <summary>
         /// Answers "SELECT COUNT(*) FROM t" and "SELECT ... FROM t ..." from the data set's tables.
         /// </summary>
