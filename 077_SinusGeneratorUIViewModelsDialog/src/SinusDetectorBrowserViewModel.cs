@@ -171,8 +171,8 @@ namespace SinusGenerator.UI.ViewModels.Dialogs
 		private void AddClick()
 		{
 			SinusDetectorConfig t = new SinusDetectorConfig();
-			// First() throws if there are no playback devices.
-			t.Device    = PlaybackDevices.First();
+			// Null if there are no playback devices.
+			t.Device    = PlaybackDevices.FirstOrDefault();
 			t.Enabled=true;
 			t.Frequency = 1000;
 			t.Name      = "Detector";
