@@ -1,6 +1,8 @@
 using System.Collections.Generic;
+using System.IO;
 using BroadcastBL.ExternalApi.FastManagers;
 using BroadcastBL.ExternalApi.FastManagers.BroadcastReleases;
+using BroadcastBL.ExternalApi.Utils;
 using D23API.Broadcasts.Managers;
 using D23API.Broadcasts.Managers.BroadcastReleases;
 using Host;
@@ -75,6 +77,32 @@ namespace BroadcastBL.Tests
                 Assert.True(broadcasts.RefreshBroadcastCache());
                 Assert.Null(broadcasts.GetBroadcastCached(2));
                 Assert.Equal("Morning show", broadcasts.GetBroadcastCached(1).Name);
+            }
+        }
+
+        [Fact]
+        public void ChangeThatAFailedReadMissedIsTakenByTheNextRefresh()
+        {
+            var table = new Broadcasts();
+            table.Rows.Add(new object[] { 1, 10, 0, "Morning show", null, null, null });
+            table.Rows.Add(new object[] { 2, 10, 0, "Drive time", null, null, null });
+            bool dropRead = false;
+            using (var db = new TdsPeer(sql => dropRead && sql.Contains("stamp >") ? throw new IOException("connection dropped") : table.Answer(sql)))
+            {
+                var cache = new BroadcastCachedDataProvider("Data Source=127.0.0.1," + db.Port + ";Initial Catalog=BROADCASTBL;User ID=t;Password=t;Pooling=false;Connect Timeout=5");
+                cache.RefreshBroadcastCacheSync();
+                Assert.Equal("Drive time", cache.GetBroadcastCached(2).Name);
+
+                // Broadcast 2 is deleted, but the server drops the read of the changed rows once.
+                table.Rows[1] = new object[] { 2, 10, 1, "Drive time", null, null, null };
+                table.Stamp = 10;
+                dropRead = true;
+                cache.RefreshBroadcastCacheSync();
+                dropRead = false;
+                cache.RefreshBroadcastCacheSync();
+
+                Assert.Null(cache.GetBroadcastCached(2));
+                Assert.Equal("Morning show", cache.GetBroadcastCached(1).Name);
             }
         }
     }
