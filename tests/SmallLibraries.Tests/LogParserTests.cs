@@ -61,6 +61,25 @@ namespace SmallLibraries.Tests
             Assert.Equal(1500, row["Duration"]);
             Assert.Equal(new DateTime(2024, 5, 1, 10, 0, 3, 500), row["StartTime"]);
         }
+
+        [Fact]
+        public void DurationComesOnlyFromAGroupWhoseLastConditionMatches()
+        {
+            File.AppendAllLines(Path.Combine(dir, "2024-05-01.log"), new[] { "2024-05-01 10:03:00\tplayer\tI\tmain\t12\tplayed 800 ms\tuser2" });
+            var rules = new DurationRegExp();
+            var set = new SortedList<Fields, Regex>();
+            set.Add(Fields.Message, new Regex(@"played (?<duration>\d+) ms"));
+            set.Add(Fields.ThreadName, new Regex("user2"));
+            rules.Groups.Add(set);
+            string rulesFile = Path.Combine(dir, "durations.txt");
+            rules.SaveInFile(rulesFile);
+
+            var parser = new LogParser(null, 100, rulesFile, new FilesHistory(dir), true);
+            var table = parser.DataTableByAll("Duration IS NOT NULL");
+
+            var row = Assert.Single(table.Select());
+            Assert.Equal(800, row["Duration"]);
+        }
     
         [Fact]
         public void ConditionKeepsEveryStackedOperator()
