@@ -36,5 +36,26 @@ namespace SmallLibraries.Tests
                 Assert.Equal(("error", null, "/var/log/air"), (source.ErrorExpression, source.InformationExpression, source.LogFilesDirectory));
             }
         }
+
+        [Fact]
+        public void AnotherSourceShowsItsOwnExpressionAndTypingWithoutASourceIsIgnored()
+        {
+            using (var editor = new SettingsEditor())
+            {
+                var text = editor.Controls.Find("txtExpression", true).Single();
+                var path = editor.Controls.Find("txtLogPath", true).Single();
+                path.Text = "/srv/logs";
+
+                editor.Source = new LogAnalyserSettings { ExcludeExpression = "debug" };
+                Assert.Equal("debug", text.Text);
+                editor.Source = new LogAnalyserSettings { ExcludeExpression = "trace" };
+                Assert.Equal("trace", text.Text);
+
+                editor.Source = null;
+                text.Text = "error";
+                path.Text = "/var/log";
+                Assert.Null(editor.Data);
+            }
+        }
     }
 }
