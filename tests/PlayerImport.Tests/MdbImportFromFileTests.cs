@@ -38,5 +38,14 @@ namespace PlayerImport.Tests
             Assert.Equal("A-17", elem.IdNumber);
             Assert.Equal("Morning jingle", elem.Name);
         }
+
+        [Fact]
+        public void RowWithTextInANumericColumnIsNotTakenAsImported()
+        {
+            var row = new ParsedMediaRow(new[] { "A-18", "loud" });
+            var columns = new Dictionary<string, int> { { "IdNumber", 0 }, { "Energy", 1 } };
+
+            Assert.Throws<FormatException>(() => row.SetValuesFrom(Solrovan.Sys.MdbEngine.CreateNewMediaElem(), columns, MediaType.MJingle, null));
+        }
     }
 }
