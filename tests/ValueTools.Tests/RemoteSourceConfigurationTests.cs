@@ -75,6 +75,37 @@ namespace ValueTools.Tests
         }
 
         [Fact]
+        public void ChangesTheServiceDidNotGetStayToBeAppliedAgain()
+        {
+            var listener = new TcpListener(IPAddress.Loopback, 0);
+            listener.Start();
+            int port = ((IPEndPoint)listener.LocalEndpoint).Port;
+            listener.Stop();
+            _host.Settings.CreateNode("Global\\ValueRemoteSource", "").SetValue("Port", (long)port);
+            var rain = new DataSourcePropertyTreeNode("Rain", null, "/nowhere/rain.xml") { FrequencyRequest = 600, Module = "ValueServer", State = NodeState.NotChanged };
+            var stored = new PropertyTreeNodeContract(rain);
+            stored.Childrens.Add(new PropertyTreeNodeContract(new VariablePropertyTreeNode("MM", rain)));
+            new VCSerializer().Serialize(new[] { stored }, _host.Settings.CreateNode("Plugins\\KernelPlugins.VRCServicePlugin", ""));
+            _host.Start(new[] { "load ValueRemoteSourceClient", "load ValueRemoteSourceService" });
+            Assert.Empty(_host.Errors);
+
+            var dialog = new ConfigurationViewModel(new View(), port, new ValueNode("conf"));
+            var variable = dialog.RootNode.Children.Cast<SharpTreeNodeAdapter>().Single(n => n.Node.Name == "Rain").Children.Cast<SharpTreeNodeAdapter>().Single();
+            // The service is gone when the user removes the variable and applies: its port
+            // takes the connection and drops it.
+            _host.Shutdown();
+            listener = new TcpListener(IPAddress.Loopback, port);
+            listener.Start();
+            listener.BeginAcceptTcpClient(ar => listener.EndAcceptTcpClient(ar).Close(), null);
+            dialog.SelectedItem = variable;
+            dialog.RemoveCommand.Execute();
+            dialog.ApplyCommand.Execute();
+            listener.Stop();
+            Assert.True(dialog.ApplyCommand.CanExecute());
+            Assert.Equal(NodeState.Deleted, variable.Node.State);
+        }
+
+        [Fact]
         public void NodeDialogsTakeOnlyAUniqueVariableNameAndASelectorOfTheirSourcesKind()
         {
             var conf = new ValueNode("conf");
