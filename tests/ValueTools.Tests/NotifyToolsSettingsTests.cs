@@ -112,6 +112,57 @@ namespace ValueTools.Tests
             Assert.Equal("p2", (string)XDocument.Load(Path.Combine(_system, "NotifyMonitorSettings.xml")).Root.Element("SelectedId"));
         }
 
+        [Fact]
+        public void MonitorSavesTheFilterEditedInItsLoadedPreset()
+        {
+            Preset("p1", "Studios", new XElement("From", "Studio"));
+            var monitor = Show("[NotifyMonitor] Solrovan.ServicePlugins.NotifyMonitor.NotifyMonitor_Plugin, SolrovanServicePlugins");
+            Find<TextBox>(monitor, "FromTb").Text = "Studio1";
+
+            // The save confirms with a message box: press its OK.
+            bool confirmed = false;
+            using (var timer = new System.Windows.Forms.Timer { Interval = 50 })
+            {
+                timer.Tick += (s, e) =>
+                {
+                    var box = Application.OpenForms.Cast<Form>().LastOrDefault(f => f.Visible && f.GetType().Name == "MessageBoxForm");
+                    if (box == null || confirmed)
+                        return;
+                    confirmed = true;
+                    box.BeginInvoke(new Action(box.Controls.OfType<Button>().Single(b => b.Text == "OK").PerformClick));
+                };
+                timer.Start();
+                Find<Button>(monitor, "SaveBtn").PerformClick();
+            }
+            Assert.True(confirmed, "nothing was saved");
+            var saved = XDocument.Load(Path.Combine(_system, "NotifyMonitorSettings.xml")).Root.Elements("Preset").Single(p => (string)p.Element("Id") == "p1");
+            Assert.Equal("Studio1", (string)saved.Element("From"));
+        }
+
+        [Fact]
+        public void MonitorShowsEachValueUnderItsColumnAfterAPresetListsANewColumnFirst()
+        {
+            XElement Column(string name) => new XElement("ValueColumn", new XElement("Name", name), new XElement("ValuePath", name));
+            new XElement("NotifyMonitorSettings", new XElement("SelectedId", "p1"), new XElement("IsWork", true),
+                new XElement("Preset", new XElement("Id", "p1"), new XElement("Name", "Wind"), Column("WIND")),
+                new XElement("Preset", new XElement("Id", "p2"), new XElement("Name", "Weather"), Column("TEMP"), Column("WIND")))
+                .Save(Path.Combine(_system, "NotifyMonitorSettings.xml"));
+            var monitor = Show("[NotifyMonitor] Solrovan.ServicePlugins.NotifyMonitor.NotifyMonitor_Plugin, SolrovanServicePlugins");
+            var grid = Find<DataGridView>(monitor, "MainGrid");
+            var presets = Find<ComboBox>(monitor, "NameCb");
+            presets.SelectedIndex = presets.Items.IndexOf("Weather");
+
+            var evt = EventManager.CreateDigiEvent();
+            evt.Type = "WEATHER";
+            evt.Sender = "Station";
+            evt.Receiver = "Nobody";
+            evt.SetValue("TEMP", "12");
+            evt.SetValue("WIND", "7");
+            EventManager.FireEvent(evt);
+            Assert.True(Within(() => grid.RowCount == 1), "monitor shows no notification");
+            Assert.Equal(("12", "7"), ((string)grid.Rows[0].Cells["TEMP"].Value, (string)grid.Rows[0].Cells["WIND"].Value));
+        }
+
         private void Preset(string id, string name, params XElement[] values)
         {
             new XElement("NotifyMonitorSettings", new XElement("SelectedId", id), new XElement("IsWork", true),
