@@ -74,6 +74,40 @@ namespace InfoSources.Tests
         }
 
         [Fact]
+        public void ConfiguredNodeMeterThatGetsNoReplyIsShownInError()
+        {
+            using (var node = new Peer())
+            using (var host = new PluginHost())
+            using (var form = new Form())
+            {
+                host.Start(new[]
+                {
+                    ValueServer,
+                    "[tcp1] GalroTor.Plugins.TcpConnect, GalroTor011",
+                    "Address 127.0.0.1:" + node.Port,
+                    "Terminator 0D0A",
+                    Meters,
+                    "SettingItem \"ICH.1;StudioLevel;1;tcp1;;0.5;3;13.3;10;60\"",
+                });
+                Assert.Empty(host.Errors);
+                var window = (Control)host.Plugins.Single(p => p.UniqueId == "meters").Plugin;
+                form.Show();
+                Assert.True(((Solrovan.Plugins.IWindowPlugin)window).CreateChildWnd(form));
+                var item = ((DataGridView)window.Controls.Find("gridSettings", true).Single()).Rows[0].DataBoundItem;
+                var meter = (Control)item.GetType().GetField("IndControl").GetValue(item);
+
+                // The node never answers: after 5 s without a level the meter turns to error.
+                var end = DateTime.Now.AddSeconds(15);
+                while (DateTime.Now < end && !(bool)meter.GetType().GetProperty("Error").GetValue(meter))
+                {
+                    Application.DoEvents();
+                    Thread.Sleep(100);
+                }
+                Assert.True((bool)meter.GetType().GetProperty("Error").GetValue(meter));
+            }
+        }
+
+        [Fact]
         public void SavedTestSweepItemSendsFallingLevels()
         {
             using (var host = new PluginHost())
