@@ -118,6 +118,29 @@ namespace VisualRadio.Tests
             }
         }
 
+        [Fact]
+        public void AutoModeShowsTheActiveCloseUpNotAnActiveWideshotOfHigherPriority()
+        {
+            var mixer = new MixerConfig { Id = 1, MixerType = MixerType.Vmix, Sources = { new VideoSourceConfig { Id = 1, Name = "Cam1" }, new VideoSourceConfig { Id = 2, Name = "Wide" } } };
+            var scene = new SceneConfig { Id = 1, MixerId = 1 };
+            scene.Sources.Add(new SceneSourceConfig { Id = 10, Type = SceneSourceType.ClosePlan, VideoSourceId = 1, DetectorIds = { 100 } });
+            scene.Sources.Add(new SceneSourceConfig { Id = 30, Type = SceneSourceType.WideshotPlan, Priority = SceneSourcePriority.High, VideoSourceId = 2, DetectorIds = { 300 } });
+            var config = new SceneFullConfig(scene, mixer, new List<DetectorConfig> { new DetectorConfig { Id = 100 }, new DetectorConfig { Id = 300 } });
+            var state = new SceneState(config) { AutoMode = true };
+            state.DetectorStates[100].IsActive = true;
+            state.DetectorStates[300].IsActive = true;
+
+            using (var events = new LocalEventManager())
+            {
+                var local = new LocalCatcher(events);
+                using (new VmixSceneBrain(events, config, state))
+                {
+                    var request = local.Next<SceneActionEvent>(5000, e => e.Type == LocalEventType.Request);
+                    Assert.Equal(10, request.Param);
+                }
+            }
+        }
+
         private static string ServeOnce(TcpListener listener)
         {
             using (var client = listener.AcceptTcpClient())
