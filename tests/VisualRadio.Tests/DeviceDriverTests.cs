@@ -76,13 +76,15 @@ namespace VisualRadio.Tests
             }
         }
 
-        [Fact]
-        public void JvcCameraRecallsItsPresetByJsonOverHttpInItsSession()
+        [Theory]
+        [InlineData("SessionID=s1")]
+        [InlineData("SessionID=s1; path=/")]
+        public void JvcCameraRecallsItsPresetByJsonOverHttpInItsSession(string session_cookie)
         {
             using (var camera = new HttpCameraPeer(request => request.StartsWith("POST") ? "{\"Response\":{\"Requested\":\"SetPTZPreset\",\"Result\":\"Success\"}}" : ""))
             {
                 // A camera that asks no login: Mono's HttpClient fails on a Digest challenge.
-                camera.Headers = "Set-Cookie: SessionID=s1\r\n";
+                camera.Headers = "Set-Cookie: " + session_cookie + "\r\n";
                 var device = new DeviceConfig { Id = 1, Name = "JVC", ProtocolType = CameraProtocolType.ViscaJvc, IpAddress = "127.0.0.1", Port = camera.Port.ToString() };
                 Assert.Equal(LocalEventType.Done, ApplyPreset(device, new ViscaJvcPreset { CameraPresetId = 3 }));
                 Assert.Equal("GET /api.php", camera.Next());
