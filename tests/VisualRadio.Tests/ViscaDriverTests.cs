@@ -42,5 +42,20 @@ namespace VisualRadio.Tests
                 }
             }
         }
+
+        [Fact]
+        public void ADriverWhoseCameraHungUpIsDisposedWithoutError()
+        {
+            using (var camera = new ViscaCameraPeer())
+            {
+                camera.Inquiries["81 09 04 38 FF"] = null;
+                var config = new DeviceConfig { Id = 1, Name = "Cam", ProtocolType = CameraProtocolType.Visca, IpAddress = "127.0.0.1", Port = camera.Port.ToString(), CameraId = 1 };
+                var driver = DeviceDriverFactory.Build(config, new LocalCallBackReceiver());
+                // No reply within the driver's second: the camera has hung up meanwhile.
+                driver.GetFocus();
+                Assert.Equal("81 09 04 38 FF", camera.Next());
+                driver.Dispose();
+            }
+        }
     }
 }

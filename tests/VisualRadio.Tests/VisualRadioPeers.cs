@@ -23,7 +23,7 @@ namespace VisualRadio.Tests
 {
     /// <summary>
     /// A VISCA camera of the test's own on 127.0.0.1: keeps each packet it gets (as hex), answers
-    /// a command with acknowledge and completion and an inquiry from its table.
+    /// a command with acknowledge and completion and an inquiry from its table (null: hangs up).
     /// </summary>
     public sealed class ViscaCameraPeer : IDisposable
     {
@@ -84,7 +84,11 @@ namespace VisualRadio.Tests
                         // The driver starts to wait for the reply just after it has sent.
                         Thread.Sleep(30);
                         string reply;
-                        var bytes = (Inquiries.TryGetValue(hex, out reply) ? reply : "90 41 FF 90 51 FF").Split(' ').Select(x => Convert.ToByte(x, 16)).ToArray();
+                        var known = Inquiries.TryGetValue(hex, out reply);
+                        // An inquiry answered null: the camera hangs up.
+                        if (known && reply == null)
+                            break;
+                        var bytes = (known ? reply : "90 41 FF 90 51 FF").Split(' ').Select(x => Convert.ToByte(x, 16)).ToArray();
                         stream.Write(bytes, 0, bytes.Length);
                     }
                 }
