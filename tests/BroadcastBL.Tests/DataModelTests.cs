@@ -1,7 +1,9 @@
 using System;
+using System.Threading;
 using BroadcastBL.DataModel.Caches;
 using BroadcastBL.DataModel.Contexts;
 using BroadcastBL.DataModel.ModelExtensions;
+using BroadcastBL.DataModel.ModelProviders;
 using D23API.Base;
 using Xunit;
 
@@ -23,6 +25,23 @@ namespace BroadcastBL.Tests
             Assert.Equal("Evening news", first.Name);
             Assert.Equal(ModelStateEnum.Unchanged, first.ModelState);
             Assert.Equal(2, first.GetDataModel().network_id);
+        }
+
+        [Fact]
+        public void DataChangedReachesEveryHandlerOfTheManager()
+        {
+            var manager = new BroadcastModelManager(() => null, new UniqueModelCache());
+            using (var first = new ManualResetEventSlim())
+            using (var second = new ManualResetEventSlim())
+            {
+                manager.DataChanged += (sender, args) => first.Set();
+                manager.DataChanged += (sender, args) => second.Set();
+
+                manager.FireDataChanged();
+
+                Assert.True(first.Wait(5000));
+                Assert.True(second.Wait(5000));
+            }
         }
     }
 }
