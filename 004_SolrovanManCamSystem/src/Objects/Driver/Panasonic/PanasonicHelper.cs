@@ -1,3 +1,5 @@
+using System;
+
 namespace Solrovan.ManCamSystem.Objects.Driver.Panasonic
 {
     public class PanasonicHelper
@@ -27,19 +29,19 @@ namespace Solrovan.ManCamSystem.Objects.Driver.Panasonic
 
         /// <summary>
         /// Convert UI speed value to Protocol value
-        /// - speed becomes faster as the protocol speed approaches 00 or 99
-        /// - 00 = left/down, 50 = stop, 99 = right/up
+        /// - speed becomes faster as the protocol speed approaches 01 or 99
+        /// - 01 = left/down, 50 = stop, 99 = right/up; speed 50 moves as 49
         /// </summary>
         public static int ConvertSpeedValueToProtocol(int speed, SpeedType speed_type)
         {
             switch (speed_type)
             {
                 case SpeedType.Left:
-                    return 50 - speed;
+                    return 50 - Math.Min(speed, 49);
                 case SpeedType.Stop:
                     return 50;
                 case SpeedType.Right:
-                    return 50 + speed;
+                    return 50 + Math.Min(speed, 49);
                 default:
                     return speed;
             }
