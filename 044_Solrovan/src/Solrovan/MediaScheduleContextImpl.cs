@@ -77,9 +77,9 @@ namespace Solrovan
 		/// Only the disposing path releases the schedule; there is no finalizer here, so an
 		/// undisposed context never closes it.
 		/// </summary>
-		protected virtual void Dispose([MarshalAs(UnmanagedType.U1)] bool A_0)
+		protected virtual void Dispose([MarshalAs(UnmanagedType.U1)] bool disposing)
 		{
-			if (A_0)
+			if (disposing)
 			{
 				ReleaseSchedule();
 			}

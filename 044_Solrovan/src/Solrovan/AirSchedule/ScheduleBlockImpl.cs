@@ -310,7 +310,7 @@ namespace Solrovan.AirSchedule
 		public virtual unsafe void InsertElement(IMediaElem elem, uint before_elem_id, uint in_block_id)
 		{
 			P_ELEM* ptr = Module1.GetLastElement((BlockListHolder*)((long)NativeBlock + 160L));
-			P_ELEM* ptr2 = null;
+			P_ELEM* beforeElem = null;
 			while (ptr != null)
 			{
 				if (*(int*)((long)ptr + 758L) == (int)in_block_id)
@@ -319,16 +319,16 @@ namespace Solrovan.AirSchedule
 				}
 				if (*(int*)((long)ptr + 758L) == (int)before_elem_id)
 				{
-					ptr2 = ptr;
+					beforeElem = ptr;
 				}
 				ptr = Module1.LastElement((ElementList*)((long)ptr + 713L));
 			}
 			// Only MediaPElem-based items can be inserted; any other IMediaElem makes this cast
 			// throw.
-			MediaPElem val = (MediaPElem)elem;
+			MediaPElem mediaElem = (MediaPElem)elem;
 			P_BLOCK* nativeBlock = NativeBlock;
-			P_ELEM* pElem = val.GetPElem();
-			Module1.zql(nativeBlock, pElem, ptr2);
+			P_ELEM* pElem = mediaElem.GetPElem();
+			Module1.zql(nativeBlock, pElem, beforeElem);
 			GC.KeepAlive(this);
 		}
 
@@ -386,9 +386,9 @@ namespace Solrovan.AirSchedule
 		/// when that cleanup throws.
 		/// </summary>
 		[HandleProcessCorruptedStateExceptions]
-		protected override void Dispose([MarshalAs(UnmanagedType.U1)] bool A_0)
+		protected override void Dispose([MarshalAs(UnmanagedType.U1)] bool disposing)
 		{
-			if (A_0)
+			if (disposing)
 			{
 				try
 				{

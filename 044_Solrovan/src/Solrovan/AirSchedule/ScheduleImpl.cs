@@ -37,11 +37,11 @@ namespace Solrovan.AirSchedule
 		}
 
 		[HandleProcessCorruptedStateExceptions]
-		protected override void Dispose([MarshalAs(UnmanagedType.U1)] bool A_0)
+		protected override void Dispose([MarshalAs(UnmanagedType.U1)] bool disposing)
 		{
 			// Disposing closes the native schedule; the base is disposed in finally even if the
 			// close throws, such as from a worker thread.
-			if (A_0)
+			if (disposing)
 			{
 				try
 				{

@@ -115,9 +115,9 @@ namespace Solrovan.AirSchedule
 		{
 			get
 			{
-				uint num = Module1.znx(NativeSchedule);
+				uint dbId = Module1.znx(NativeSchedule);
 				GC.KeepAlive(this);
-				return num;
+				return dbId;
 			}
 		}
 
@@ -152,9 +152,9 @@ namespace Solrovan.AirSchedule
 		}
 
 		[HandleProcessCorruptedStateExceptions]
-		protected virtual void Dispose([MarshalAs(UnmanagedType.U1)] bool A_0)
+		protected virtual void Dispose([MarshalAs(UnmanagedType.U1)] bool disposing)
 		{
-			if (A_0)
+			if (disposing)
 			{
 				DisposeManaged();
 			}
@@ -219,12 +219,12 @@ namespace Solrovan.AirSchedule
 		{
 			// A null find_after becomes 0 and a null type becomes the default BlockType; a null
 			// behaviour is sent as -1.
-			uint val = find_after ?? 0;
+			uint findAfter = find_after ?? 0;
 			// Fractions of a millisecond are cut off; a span over int range overflows this cast.
 			int totalMilliseconds = (int)time_in_day.TotalMilliseconds;
-			global::P_BLOCK_TYPES type2 = (global::P_BLOCK_TYPES)(type ?? default(BlockType));
-			global::BLOCK_BEHAVIOUR behaviour2 = behaviour.HasValue ? (global::BLOCK_BEHAVIOUR)behaviour.Value : (global::BLOCK_BEHAVIOUR)(-1);
-			P_BLOCK* ptr = Module1.znr(NativeSchedule, val, totalMilliseconds, type2, behaviour2);
+			global::P_BLOCK_TYPES nativeType = (global::P_BLOCK_TYPES)(type ?? default(BlockType));
+			global::BLOCK_BEHAVIOUR nativeBehaviour = behaviour.HasValue ? (global::BLOCK_BEHAVIOUR)behaviour.Value : (global::BLOCK_BEHAVIOUR)(-1);
+			P_BLOCK* ptr = Module1.znr(NativeSchedule, findAfter, totalMilliseconds, nativeType, nativeBehaviour);
 			if (ptr != null)
 			{
 				GC.KeepAlive(this);
