@@ -47,10 +47,9 @@ namespace Solrovan
 				{
 					return _Schedule;
 				}
-				IScheduleFolder val = _ContextFolder;
 				// The opened schedule is cached and owned here; it is disposed by ReleaseSchedule,
 				// so callers must not dispose it themselves.
-				_Schedule = val.OpenSchedule(_ScheduleDate);
+				_Schedule = _ContextFolder.OpenSchedule(_ScheduleDate);
 				GC.KeepAlive(this);
 				return _Schedule;
 			}

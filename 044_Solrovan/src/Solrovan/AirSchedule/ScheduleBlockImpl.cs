@@ -22,7 +22,7 @@ namespace Solrovan.AirSchedule
 
 			public virtual IEnumerator GetEnumerator()
 			{
-				return (IEnumerator)new ElementsEnumerator(ScheduleBlock);
+				return new ElementsEnumerator(ScheduleBlock);
 			}
 		}
 
@@ -46,7 +46,7 @@ namespace Solrovan.AirSchedule
 					{
 						// Each Current call wraps the same native item in a new object that does
 						// not destroy it, so the wrapper must not outlive the block.
-						return (object)new MediaPElem(CurrentElement, false);
+						return new MediaPElem(CurrentElement, false);
 					}
 					throw new DigiException("No current block. Can't return Current property.");
 				}
@@ -271,7 +271,7 @@ namespace Solrovan.AirSchedule
 		{
 			get
 			{
-				return (IEnumerable)new EnumerableElements(this);
+				return new EnumerableElements(this);
 			}
 		}
 

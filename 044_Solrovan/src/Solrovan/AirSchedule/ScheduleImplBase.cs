@@ -22,7 +22,7 @@ namespace Solrovan.AirSchedule
 
 			public virtual System.Collections.IEnumerator GetEnumerator()
 			{
-				return (System.Collections.IEnumerator)new BlocksEnumerator(Schedule);
+				return new BlocksEnumerator(Schedule);
 			}
 		}
 
@@ -46,7 +46,7 @@ namespace Solrovan.AirSchedule
 					{
 						// Each Current call wraps the native block in a new ScheduleBlockImpl,
 						// which must not be used after the schedule is closed.
-						return (object)new ScheduleBlockImpl(CurrentBlock);
+						return new ScheduleBlockImpl(CurrentBlock);
 					}
 					throw new DigiException("No current block. Can't return Current property.");
 				}
@@ -228,7 +228,7 @@ namespace Solrovan.AirSchedule
 			if (ptr != null)
 			{
 				GC.KeepAlive(this);
-				return (IScheduleBlock)new ScheduleBlockImpl(ptr);
+				return new ScheduleBlockImpl(ptr);
 			}
 			return null;
 		}
@@ -237,7 +237,7 @@ namespace Solrovan.AirSchedule
 		{
 			get
 			{
-				return (System.Collections.IEnumerable)new EnumerableBlocks(this);
+				return new EnumerableBlocks(this);
 			}
 		}
 	}
