@@ -102,11 +102,11 @@ namespace IDevConfig
         /// occurs.
         /// </summary>
         [HandleProcessCorruptedStateExceptions]
-        protected override void Dispose([MarshalAs(UnmanagedType.U1)] bool A_0)
+        protected override void Dispose([MarshalAs(UnmanagedType.U1)] bool disposing)
         {
             // Owned components are released only on an explicit dispose. The finalizer path
             // touches only the base.
-            if (A_0)
+            if (disposing)
             {
                 try
                 {
