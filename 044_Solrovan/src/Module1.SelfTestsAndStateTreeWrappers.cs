@@ -363,14 +363,14 @@ internal partial class Module1 {
     /// method refs at 8 and 16, the test method at 24, and the move-to-back flag byte at 33. Any
     /// layout change must move these offsets with it.
     /// </summary>
-    internal unsafe static void AddTest(SelfTestInfo* i) {
+    internal unsafe static void AddTest(SelfTestInfo* testInfo) {
         Solrovan.TestExecutor instance = Solrovan.TestExecutor.Instance.Value;
-        string name = new string(yqu((NativeText.AtlStringCharBuffer*)i));
-        SelfTestInfoWrapper m = new SelfTestInfoWrapper(*(srutil.cop*)((nint)i + 24), *(srutil.coo*)((nint)i + 8), *(srutil.coo*)((nint)i + 16));
+        string name = new string(yqu((NativeText.AtlStringCharBuffer*)testInfo));
+        SelfTestInfoWrapper wrapper = new SelfTestInfoWrapper(*(srutil.cop*)((nint)testInfo + 24), *(srutil.coo*)((nint)testInfo + 8), *(srutil.coo*)((nint)testInfo + 16));
         // Any nonzero byte counts as true.
-        bool moveToBack = *(byte*)((nint)i + 33) != 0;
-        string filename = new string(yqu((NativeText.AtlStringCharBuffer*)((nint)i + 4)));
-        instance.AddNativeTestClass(name, filename, moveToBack, m.TestMethodPtr, m.BeginTestMethodPtr, m.EndTestMethodPtr);
+        bool useUiThread = *(byte*)((nint)testInfo + 33) != 0;
+        string filename = new string(yqu((NativeText.AtlStringCharBuffer*)((nint)testInfo + 4)));
+        instance.AddNativeTestClass(name, filename, useUiThread, wrapper.TestMethodPtr, wrapper.BeginTestMethodPtr, wrapper.EndTestMethodPtr);
     }
     internal unsafe static std.coy* ResetListHandle(std.coy* a) {
         wcb((std.cpa*)a);
