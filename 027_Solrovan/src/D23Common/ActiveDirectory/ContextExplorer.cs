@@ -35,33 +35,33 @@ namespace D23Common.ActiveDirectory
 		// для машины, не входящей в домен, вернет null
 		public static string FindDomainName()
 		{
-			string s;
+			string domainName;
 			using (var dm = new System.DirectoryServices.DirectoryEntry())
 			{
-				s = dm.Name;
+				domainName = dm.Name;
 			}
 
 			// for client see http://www.codeproject.com/Articles/16224/Root-DSE-Using-C
-			if (s.IndexOf(DC_NAME, StringComparison.OrdinalIgnoreCase) == -1)
+			if (domainName.IndexOf(DC_NAME, StringComparison.OrdinalIgnoreCase) == -1)
 			{
-				string s2;
+				string namingContext;
 				using (var dm = new System.DirectoryServices.DirectoryEntry("LDAP://rootDSE"))
 				{
-					s2 = dm.Properties["defaultNamingContext"].Value as string;
+					namingContext = dm.Properties["defaultNamingContext"].Value as string;
 				}
 
-				if (string.IsNullOrEmpty(s2))
+				if (string.IsNullOrEmpty(namingContext))
 					return null;
 
-				var s2_arr = s2.Split(',');
-				if (s2_arr.Length == 0)
+				var namingContextParts = namingContext.Split(',');
+				if (namingContextParts.Length == 0)
 					return null;
 
-				s = s2_arr[0];
+				domainName = namingContextParts[0];
 			}
 
-			s = s.Substring(s.IndexOf(DC_NAME, StringComparison.OrdinalIgnoreCase) + DC_NAME.Length);
-			return s;
+			domainName = domainName.Substring(domainName.IndexOf(DC_NAME, StringComparison.OrdinalIgnoreCase) + DC_NAME.Length);
+			return domainName;
 		}
 
 		//------------------------------------------------------------------

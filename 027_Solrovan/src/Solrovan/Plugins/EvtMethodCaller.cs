@@ -217,8 +217,8 @@ namespace Solrovan.Plugins
                 {
                     Args = new List<object>()
                 };
-                foreach (object obj in new_value)
-                    foreach (object o in (IEnumerable)obj)
+                foreach (object items in new_value)
+                    foreach (object o in (IEnumerable)items)
                         args.Args.Add(o);
                 Serializer.Serialize(args, root.CreateNode(NameArgs, null));
             }
@@ -241,15 +241,15 @@ namespace Solrovan.Plugins
                 if (cont_method_idenity == null)
                     throw new DigiException("No callee container");
                 MethodIdentityProtocol method_id = (MethodIdentityProtocol)Serializer.Deserialize(cont_method_idenity, typeof(MethodIdentityProtocol));
-                object obj = locator(method_id.InstanceId);
-                if (obj == null)
+                object target = locator(method_id.InstanceId);
+                if (target == null)
                     throw new DigiException(string.Format("Can't locate instance with name {0} for method {1}", method_id.InstanceId, method_id.MethodName));
-                IKnownTypeSource kts = obj as IKnownTypeSource;
+                IKnownTypeSource kts = target as IKnownTypeSource;
                 if (kts != null)
                 {
                     AddKnownTypes(kts.KnownTypes);
                 }
-                var method = obj.GetType().GetMethod(method_id.MethodName, BindingFlags.Public | BindingFlags.NonPublic | BindingFlags.Instance);
+                var method = target.GetType().GetMethod(method_id.MethodName, BindingFlags.Public | BindingFlags.NonPublic | BindingFlags.Instance);
                 if (method == null)
                     throw new DigiException(string.Format("Can't locate method {1}  of instance {0}", method_id.InstanceId, method_id.MethodName));
                 IValueContainer args_cont = root.FindNode(NameArgs);
@@ -259,13 +259,13 @@ namespace Solrovan.Plugins
                     if (AutomaticallyAddKnownTypes)
                     {
                         AddKnownTypes(
-                            from KnownTypeAttribute o in obj.GetType().GetCustomAttributes(typeof(KnownTypeAttribute),false)
+                            from KnownTypeAttribute o in target.GetType().GetCustomAttributes(typeof(KnownTypeAttribute),false)
                             select o.Type
                             );
                     }
                     args = ((MethodArgsProtocol)Serializer.Deserialize(args_cont, typeof(MethodArgsProtocol))).Args.ToArray();
                 }
-                return method.Invoke(obj, args);
+                return method.Invoke(target, args);
             }
             catch(Exception ex)
             {
@@ -290,17 +290,17 @@ namespace Solrovan.Plugins
                 if (prop_cont_identity == null)
                     throw new DigiException("No callee container");
                 var prop_idenity = (PropertyIdentityProtocol) Serializer.Deserialize(prop_cont_identity, typeof(PropertyIdentityProtocol));
-                object obj = locator(prop_idenity.InstanceId);
-                if (obj == null)
+                object target = locator(prop_idenity.InstanceId);
+                if (target == null)
                     throw new DigiException(string.Format("Can't locate instance with name {0} with property {1}", prop_idenity.InstanceId, prop_idenity.PropertyName));
              
-                IKnownTypeSource kts = obj as IKnownTypeSource;
+                IKnownTypeSource kts = target as IKnownTypeSource;
                 if (kts!=null)
                 {
                     AddKnownTypes(kts.KnownTypes);
                 }
 
-                var prop_info = obj.GetType().GetProperty(prop_idenity.PropertyName,BindingFlags.Public | BindingFlags.NonPublic | BindingFlags.Instance);
+                var prop_info = target.GetType().GetProperty(prop_idenity.PropertyName,BindingFlags.Public | BindingFlags.NonPublic | BindingFlags.Instance);
                 if (prop_info == null)
                     throw new DigiException(string.Format("Can't locate property {1}  of instance {0}", prop_idenity.InstanceId, prop_idenity.PropertyName));
 
@@ -308,17 +308,17 @@ namespace Solrovan.Plugins
                 if (args_cont != null)
                 {
                     AddKnownTypes(
-               from KnownTypeAttribute o in obj.GetType().GetCustomAttributes(typeof(KnownTypeAttribute), false)
+               from KnownTypeAttribute o in target.GetType().GetCustomAttributes(typeof(KnownTypeAttribute), false)
                select o.Type
                );
                     object[] args = ((MethodArgsProtocol)Serializer.Deserialize(args_cont, typeof(MethodArgsProtocol))).Args.ToArray();
-                    object prop = prop_info.GetValue(obj);
+                    object prop = prop_info.GetValue(target);
                     var met = prop.GetType().GetMethod("Add");
                     foreach(object arg in args)
                         met.Invoke(prop, new object[] { arg });
                 }
                 else
-                    prop_info.SetValue(obj,prop_idenity.NewValue);
+                    prop_info.SetValue(target,prop_idenity.NewValue);
 
 
             }catch(Exception ex)

@@ -154,8 +154,8 @@ namespace Solrovan.Serialization
 
                                 case PropTypes.Object:
                                     {
-                                        IValueContainer cont2 = cont.FindNode(nodeName);
-                                        if (cont2 == null)
+                                        IValueContainer objectNode = cont.FindNode(nodeName);
+                                        if (objectNode == null)
                                         {
                                             // A missing child node resets the property to null,
                                             // discarding whatever the constructor set.
@@ -166,7 +166,7 @@ namespace Solrovan.Serialization
                                             // Property types need a public parameterless
                                             // constructor.
                                             object data = Activator.CreateInstance(info.PropertyType);
-                                            Deserialize(data, cont2);
+                                            Deserialize(data, objectNode);
                                             info.SetValue(obj, data, null);
                                         }
                                     }
@@ -174,8 +174,8 @@ namespace Solrovan.Serialization
 
                                 case PropTypes.Collection:
                                     {
-                                        IValueContainer cont3 = cont.FindNode(nodeName);
-                                        if (cont3 == null)
+                                        IValueContainer listNode = cont.FindNode(nodeName);
+                                        if (listNode == null)
                                         {
                                             info.SetValue(obj, null, null);
                                         }
@@ -191,15 +191,15 @@ namespace Solrovan.Serialization
                                             // node becomes an element and is loaded as an object.
                                             if (GetPropertyType(collectionItemType) == PropTypes.Primitive)
                                             {
-                                                foreach (IValue value in cont3.Values)
+                                                foreach (IValue value in listNode.Values)
                                                     if (value.Name == "item")
                                                         list.Add(Convert.ChangeType(value.Value, collectionItemType));
                                             }
                                             else
-                                            foreach (IValueContainer cont4 in (IEnumerable)cont3)
+                                            foreach (IValueContainer itemNode in (IEnumerable)listNode)
                                             {
                                                 object item = Activator.CreateInstance(collectionItemType);
-                                                Deserialize(item, cont4);
+                                                Deserialize(item, itemNode);
                                                 list.Add(item);
                                             }
                                             info.SetValue(obj, list, null);

@@ -146,24 +146,24 @@ namespace D3API.Common.ValueContainer
         {
             if (res.GetType() == typeof(long))
             {
-                long num = (long)res;
-                if (num < 0L)
+                long longValue = (long)res;
+                if (longValue < 0L)
                 {
-                    if (num < -2147483648L)
+                    if (longValue < -2147483648L)
                     {
                         return 0x80000000;
                     }
                     // Negative longs keep their two's-complement bits, so -1 becomes 0xFFFFFFFF,
                     // which reads back as -1 through an int cast.
-                    return (uint)((int)num);
+                    return (uint)((int)longValue);
                 }
-                if (num > 0xffffffffL)
+                if (longValue > 0xffffffffL)
                 {
                     return uint.MaxValue;
                 }
                 // Longs from 0x80000000 to 0xFFFFFFFF pass unchanged. Read as int they wrap to
                 // negative, e.g. 0x80000000 becomes int.MinValue.
-                return Convert.ToUInt32(num);
+                return Convert.ToUInt32(longValue);
             }
             if (res.GetType() == typeof(uint))
             {
@@ -298,58 +298,58 @@ namespace D3API.Common.ValueContainer
         /// </summary>
         public static bool Load(IValueContainer cont, string path, bool def)
         {
-            bool flag = def;
-            Load(cont, path, ref flag);
-            return flag;
+            bool value = def;
+            Load(cont, path, ref value);
+            return value;
         }
 
         public static TimeSpan Load(IValueContainer cont, string path, TimeSpan def)
         {
-            TimeSpan span = def;
-            Load(cont, path, ref span);
-            return span;
+            TimeSpan value = def;
+            Load(cont, path, ref value);
+            return value;
         }
 
         public static DateTime Load(IValueContainer cont, string path, DateTime def)
         {
-            DateTime time = def;
-            Load(cont, path, ref time);
-            return time;
+            DateTime value = def;
+            Load(cont, path, ref value);
+            return value;
         }
 
         public static string Load(IValueContainer cont, string path, string def)
         {
-            string str = def;
-            Load(cont, path, ref str);
-            return str;
+            string value = def;
+            Load(cont, path, ref value);
+            return value;
         }
 
         public static int Load(IValueContainer cont, string path, int def)
         {
-            int num = def;
-            Load(cont, path, ref num);
-            return num;
+            int value = def;
+            Load(cont, path, ref value);
+            return value;
         }
 
         public static uint Load(IValueContainer cont, string path, uint def)
         {
-            uint num = def;
-            Load(cont, path, ref num);
-            return num;
+            uint value = def;
+            Load(cont, path, ref value);
+            return value;
         }
 
         public static long Load(IValueContainer cont, string path, long def)
         {
-            long num = def;
-            Load(cont, path, ref num);
-            return num;
+            long value = def;
+            Load(cont, path, ref value);
+            return value;
         }
 
         public static double Load(IValueContainer cont, string path, double def)
         {
-            double num = def;
-            Load(cont, path, ref num);
-            return num;
+            double value = def;
+            Load(cont, path, ref value);
+            return value;
         }
 
         public static T LoadEnum<T>(IValueContainer cont, string path, T def) where T : struct
