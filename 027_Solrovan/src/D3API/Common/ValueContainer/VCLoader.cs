@@ -149,7 +149,7 @@ namespace D3API.Common.ValueContainer
                 long longValue = (long)res;
                 if (longValue < 0L)
                 {
-                    if (longValue < -2147483648L)
+                    if (longValue < int.MinValue)
                     {
                         return 0x80000000;
                     }
@@ -157,7 +157,7 @@ namespace D3API.Common.ValueContainer
                     // which reads back as -1 through an int cast.
                     return (uint)((int)longValue);
                 }
-                if (longValue > 0xffffffffL)
+                if (longValue > uint.MaxValue)
                 {
                     return uint.MaxValue;
                 }
