@@ -48,8 +48,8 @@ namespace Solrovan
             settings.Indent = true;
             using (XmlWriter writer = XmlWriter.Create(output, settings))
             {
-                object serializer = ((known_types != null) ? new DataContractSerializer(t, known_types) : new DataContractSerializer(t));
-                ((DataContractSerializer) serializer).WriteObject(writer, obj);
+                DataContractSerializer serializer = ((known_types != null) ? new DataContractSerializer(t, known_types) : new DataContractSerializer(t));
+                serializer.WriteObject(writer, obj);
             }
             return output.ToString();
         }
