@@ -13,9 +13,9 @@ namespace Solrovan
 
 		public uint Res3;
 
-		public ValRes(string str, int res1, long res2, uint res3)
+		public ValRes(string key, int res1, long res2, uint res3)
 		{
-			Key = str;
+			Key = key;
 			Res1 = res1;
 			Res2 = res2;
 			Res3 = res3;
