@@ -31,6 +31,6 @@ internal class DictPropertyContainer : IExtPropertyContainer
 	public void CopyFromOther(DictPropertyContainer other)
 	{
 		// Replaces this bag's contents with a shallow copy, so both bags share the value objects.
-		Values = new Dictionary<string, object>((IDictionary<string, object>)other.Values);
+		Values = new Dictionary<string, object>(other.Values);
 	}
 }
