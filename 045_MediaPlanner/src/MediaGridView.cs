@@ -947,7 +947,7 @@ namespace MediaPlanner
 
             const int version = 1;
             // словарь, в котором хранятся колекции фонограмм отдельного расписания(ключ=идентификатор расписания)
-            Dictionary<int, List<ReferenceSet<Phonogram>.ReferenceItem>> dictionary = new Dictionary<int, List<ReferenceSet<Phonogram>.ReferenceItem>>();
+            Dictionary<int, List<ReferenceSet<Phonogram>.ReferenceItem>> spotsBySchedule = new Dictionary<int, List<ReferenceSet<Phonogram>.ReferenceItem>>();
 
             var phonogramIndices = GetPhonogramIndices(block, true);
             // Only version-1 references whose plan shares at least one schedule with this view's
@@ -968,27 +968,27 @@ namespace MediaPlanner
                     {
                         if (!schedule.IsFederalSchedule)
                         {
-                            if (!dictionary.ContainsKey(schedule.Id))
+                            if (!spotsBySchedule.ContainsKey(schedule.Id))
                             {
-                                dictionary[schedule.Id] = new List<ReferenceSet<Phonogram>.ReferenceItem>();
+                                spotsBySchedule[schedule.Id] = new List<ReferenceSet<Phonogram>.ReferenceItem>();
                             }
-                            dictionary[schedule.Id].Add(item);
+                            spotsBySchedule[schedule.Id].Add(item);
                         }
                     }
                 }
                 else
                 {
                     var key = item.Value.MediaPlan.Schedule.Id;
-                    if (!dictionary.ContainsKey(key))
+                    if (!spotsBySchedule.ContainsKey(key))
                     {
-                        dictionary[key] = new List<ReferenceSet<Phonogram>.ReferenceItem>();
+                        spotsBySchedule[key] = new List<ReferenceSet<Phonogram>.ReferenceItem>();
                     }
-                    dictionary[key].Add(item);
+                    spotsBySchedule[key].Add(item);
                 }
             }
             // Ties in total duration go to whichever schedule the dictionary enumerates first. An
             // empty dictionary yields null.
-            var result = dictionary.Select(g => new { ScheduleId = g.Key, TotalDuration = g.Value.Sum(y => y.Value.Duration) })
+            var result = spotsBySchedule.Select(g => new { ScheduleId = g.Key, TotalDuration = g.Value.Sum(y => y.Value.Duration) })
                 .OrderByDescending(x => x.TotalDuration).FirstOrDefault();
             return result != null ? (int?)result.ScheduleId : null;
         }
@@ -2305,10 +2305,10 @@ namespace MediaPlanner
 
                                 foreach (var identifier in identifiers)
                                 {
-                                    int num;
+                                    int planNumber;
                                     // Only the first run of digits in each token is used as the
                                     // plan number. Example: "A12b" gives 12.
-                                    if (!int.TryParse(Regex.Match(identifier, @"\d+").Value, out num))
+                                    if (!int.TryParse(Regex.Match(identifier, @"\d+").Value, out planNumber))
                                     {
                                         yield return new PhonogramRefData(time_item.ColumnName,
                                                                      time_item.RowIndex,
@@ -2321,7 +2321,7 @@ namespace MediaPlanner
                                         continue;
                                     }
 
-                                    Phonogram ph = this.MediaPlanEditor.GetPhonogram(num);
+                                    Phonogram ph = this.MediaPlanEditor.GetPhonogram(planNumber);
                                     if (ph == null)
                                     {
                                         yield return new PhonogramRefData(time_item.ColumnName,

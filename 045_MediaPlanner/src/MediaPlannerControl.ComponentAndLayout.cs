@@ -306,27 +306,27 @@ namespace MediaPlanner
             if (SettingsNode == null)
                 return;
 
-            object obj = SettingsNode.GetValue("MediaPlannerControl\\FilterData\\SpotsFilter");
-            if (obj != null)
+            object storedValue = SettingsNode.GetValue("MediaPlannerControl\\FilterData\\SpotsFilter");
+            if (storedValue != null)
             {
                 // The setting is stored as 0/1 by SaveLayout; Convert.ToBoolean maps any non-zero
                 // value to true.
-                unselectMediaplanBtn.Checked = Convert.ToBoolean(obj);
+                unselectMediaplanBtn.Checked = Convert.ToBoolean(storedValue);
                 if (unselectMediaplanBtn.Checked)
                     ChangeSpotsFilterState(false);
             }
 
-            obj = SettingsNode.GetValue("MediaPlannerControl\\FilterData\\AccountsFilter");
-            if (obj != null)
+            storedValue = SettingsNode.GetValue("MediaPlannerControl\\FilterData\\AccountsFilter");
+            if (storedValue != null)
             {
-                accountsFilterStrBtn.Checked = Convert.ToBoolean(obj);
+                accountsFilterStrBtn.Checked = Convert.ToBoolean(storedValue);
                 if (accountsFilterStrBtn.Checked)
                     ChangeAccountsFilterState(false);
             }
-            obj = SettingsNode.GetValue("MediaPlannerControl\\FilterData\\PaymentFilter");
-            if (obj != null)
+            storedValue = SettingsNode.GetValue("MediaPlannerControl\\FilterData\\PaymentFilter");
+            if (storedValue != null)
             {
-                paymentFilterStrToolStripBtn.Checked = Convert.ToBoolean(obj);
+                paymentFilterStrToolStripBtn.Checked = Convert.ToBoolean(storedValue);
                 if (paymentFilterStrToolStripBtn.Checked)
                     ChangePaymentsFilterState(false);
             }
@@ -366,15 +366,15 @@ namespace MediaPlanner
             String curGridName = gridEx.Name;
             byte[] binaryData = null;
 
-            object obj = SettingsNode.GetValue(String.Format("{0}\\FilterData", curGridName));
-            if (obj != null)
+            object storedValue = SettingsNode.GetValue(String.Format("{0}\\FilterData", curGridName));
+            if (storedValue != null)
             {
-                String str = Convert.ToString(obj);
-                if (!String.IsNullOrEmpty(str))
+                String base64Text = Convert.ToString(storedValue);
+                if (!String.IsNullOrEmpty(base64Text))
                 {
                     // Filters are stored as Base64 text so the binary blob from the grid fits a
                     // string setting.
-                    binaryData = Convert.FromBase64String(str);
+                    binaryData = Convert.FromBase64String(base64Text);
                 }
             }
             if (binaryData == null)
@@ -400,12 +400,12 @@ namespace MediaPlanner
         {
             // This method and SaveGridSortState do not check SettingsNode for null, unlike the
             // filter methods, so they rely on callers to check it first.
-            object obj = SettingsNode.GetValue(String.Format("{0}\\SortState\\SortedColumnName", grid.Name));
-            if (obj != null)
-                grid.DefaultSortedColumn = (string)obj;
-            obj = SettingsNode.GetValue(String.Format("{0}\\SortState\\SortOrder", grid.Name));
-            if (obj != null)
-                grid.DefaultSortedOrder = (SortOrder)(int)(long)obj;
+            object storedValue = SettingsNode.GetValue(String.Format("{0}\\SortState\\SortedColumnName", grid.Name));
+            if (storedValue != null)
+                grid.DefaultSortedColumn = (string)storedValue;
+            storedValue = SettingsNode.GetValue(String.Format("{0}\\SortState\\SortOrder", grid.Name));
+            if (storedValue != null)
+                grid.DefaultSortedOrder = (SortOrder)(int)(long)storedValue;
         }
 
         private void SaveGridSortState(DataGridEx grid)

@@ -237,18 +237,18 @@ namespace MediaPlanner
             decimal result = 0.0M;
             for (int i = 0; i < this.bindingSourceMediaPlans.Count; i++)
             {
-                object obj = ((DataRowView)this.bindingSourceMediaPlans.List[i])["statusId"];
-                MediaPlanStatus status = (MediaPlanStatus)Convert.ToInt16(obj);
+                object cellValue = ((DataRowView)this.bindingSourceMediaPlans.List[i])["statusId"];
+                MediaPlanStatus status = (MediaPlanStatus)Convert.ToInt16(cellValue);
                 // Only rows whose status is flagged in MediaPlanCalculateBalanceStatuses count. A
                 // balance that cannot be cast to decimal, such as DBNull, is skipped and counts as
                 // zero.
                 if (this.Settings.MediaPlanCalculateBalanceStatuses[status])
                 {
-                    obj = ((DataRowView)this.bindingSourceMediaPlans.List[i])["balance"];
+                    cellValue = ((DataRowView)this.bindingSourceMediaPlans.List[i])["balance"];
                     try
                     {
-                        decimal Curr = (decimal)obj;
-                        result += Curr;
+                        decimal balance = (decimal)cellValue;
+                        result += balance;
                     }
                     catch { }
                 }

@@ -766,11 +766,11 @@ namespace MediaPlanner.Forms
 			{
 				// UpdatePhonogram may change PlanNumber, so the value is saved first and put back
 				// afterwards.
-				var tmp = p.PlanNumber;
+				var savedPlanNumber = p.PlanNumber;
 
 				component.DataAccessor.UpdatePhonogram(p);
 
-				p.PlanNumber = tmp;
+				p.PlanNumber = savedPlanNumber;
 			}
 
 			// Call only after removing phonograms.

@@ -67,9 +67,9 @@ namespace MediaPlanner.Forms
                             TreeNode snode = node.Nodes.Add(scheduleItem.Name);
                             snode.Tag = scheduleItem;
                             snode.ContextMenuStrip = PresetEditContextMenu;
-                            currSchedules.RemoveAll(delegate(Schedule item1)
+                            currSchedules.RemoveAll(delegate(Schedule schedule)
                                 {
-                                    return item1.Name.Equals(scheduleItem.Name);
+                                    return schedule.Name.Equals(scheduleItem.Name);
                                 });
                         }
                     }
@@ -231,9 +231,9 @@ namespace MediaPlanner.Forms
             foreach (var item in AvailableSchedules.CheckedItems)
             {
                 string currentSchedName = Convert.ToString(item);
-                Schedule sched = allSchedules.Find(delegate(Schedule item1)
+                Schedule sched = allSchedules.Find(delegate(Schedule schedule)
                 {
-                    return item1.Name == currentSchedName;
+                    return schedule.Name == currentSchedName;
                 });
 
                 if (sched == null)

@@ -419,7 +419,7 @@ namespace MediaPlanner.Forms
                     xsltTemplateTextBox.Text = application.XsltTemplate;
                 }
                 curReportTemplate = template;
-                UpdateReportProcessorArias();
+                UpdateReportProcessorAreas();
 
             }
             else

@@ -320,7 +320,7 @@ namespace MediaPlanner.Forms
 				this.xsltTemplateTextBox.ReadOnly = true;
 				this.reportProcessorTypeComboBox.Enabled = false;
 				this.selectedExternalProcessorComboBox.Enabled = false;
-				foreach (Control control2 in new Control[]
+				foreach (Control editControl in new Control[]
 				{
 					this.pasteClipboardButton,
 					this.foreColorComboBox,
@@ -332,7 +332,7 @@ namespace MediaPlanner.Forms
 					this.okButton
 				})
 				{
-					control2.Enabled = false;
+					editControl.Enabled = false;
 				}
 			}
 			this.LoadAttributes();
@@ -406,17 +406,17 @@ namespace MediaPlanner.Forms
 			};
 			foreach (TabPage tabPage in this.optionsTabControl.TabPages)
 			{
-				bool flag = commonTabPages.Contains(tabPage.Name);
+				bool isCommonPage = commonTabPages.Contains(tabPage.Name);
 				// A page is listed unless it is ruled out by the mode. In Common mode the four
 				// pages named above are hidden. In BillComponent mode only those four are shown.
 				// Any other mode lists every page.
-				if ((this.CurrentOption != OptionType.Common || !flag) && (this.CurrentOption != OptionType.BillComponent || flag))
+				if ((this.CurrentOption != OptionType.Common || !isCommonPage) && (this.CurrentOption != OptionType.BillComponent || isCommonPage))
 				{
-					ListViewItem value = new ListViewItem(tabPage.Text)
+					ListViewItem pageItem = new ListViewItem(tabPage.Text)
 					{
 						Tag = tabPage
 					};
-					this.optionsListView.Items.Add(value);
+					this.optionsListView.Items.Add(pageItem);
 				}
 			}
 			// All pages are removed, walking backwards so the indexes stay valid. The pages are
@@ -428,15 +428,15 @@ namespace MediaPlanner.Forms
 			}
 			// This throws if the filter left no pages, since the list view must hold at least one
 			// item.
-			TabPage tabPage2 = (TabPage)this.optionsListView.Items[0].Tag;
-			this.optionsTabControl.TabPages.Add(tabPage2);
+			TabPage firstPage = (TabPage)this.optionsListView.Items[0].Tag;
+			this.optionsTabControl.TabPages.Add(firstPage);
 		}
 
 		private void OverrideSelectTab(Control tab_page)
 		{
-			foreach (object obj in this.optionsListView.Items)
+			foreach (object item in this.optionsListView.Items)
 			{
-				ListViewItem listViewItem = (ListViewItem)obj;
+				ListViewItem listViewItem = (ListViewItem)item;
 				// Pages are matched by their caption text, so two pages with the same caption
 				// would both be selected.
 				listViewItem.Selected = (listViewItem.Text == tab_page.Text);
@@ -482,18 +482,18 @@ namespace MediaPlanner.Forms
 				}
 				foreach (PhonogramAttribute attr in kvp.Value)
 				{
-					PhonogramAttributeInfo value = new PhonogramAttributeInfo(attr);
+					PhonogramAttributeInfo attrInfo = new PhonogramAttributeInfo(attr);
 					if (this.component.Settings.UserAttributeSettings != null)
 					{
 						UserAttributeSetting userAttributeSetting = this.component.Settings.UserAttributeSettings.FirstOrDefault((UserAttributeSetting x) => x.AttributeId == attr.Id);
 						if (userAttributeSetting != null)
 						{
-							value.CheckConflicts = userAttributeSetting.CheckConflicts;
-							value.DisallowConflicts = userAttributeSetting.DisallowConflicts;
-							value.AdvertisingGridShowing = userAttributeSetting.AdvertisingGridShowing;
+							attrInfo.CheckConflicts = userAttributeSetting.CheckConflicts;
+							attrInfo.DisallowConflicts = userAttributeSetting.DisallowConflicts;
+							attrInfo.AdvertisingGridShowing = userAttributeSetting.AdvertisingGridShowing;
 						}
 					}
-					this.attributesInfo[kvp.Key].Add(value);
+					this.attributesInfo[kvp.Key].Add(attrInfo);
 				}
 			}
 			// The grid starts on radio attributes. The indexer throws if no radio attributes were
@@ -504,13 +504,13 @@ namespace MediaPlanner.Forms
 		private void LoadShortcuts()
 		{
 			// Shortcuts are copied, so grid edits do not change the objects held in settings.
-			List<MpShortcut> list = new List<MpShortcut>(this.settings.ShortCuts.ToArray());
-			List<MpShortcut> list2 = new List<MpShortcut>(list.Count);
-			foreach (MpShortcut mpShortcut in list)
+			List<MpShortcut> storedShortcuts = new List<MpShortcut>(this.settings.ShortCuts.ToArray());
+			List<MpShortcut> shortcutCopies = new List<MpShortcut>(storedShortcuts.Count);
+			foreach (MpShortcut mpShortcut in storedShortcuts)
 			{
-				list2.Add(mpShortcut.CreateCopy());
+				shortcutCopies.Add(mpShortcut.CreateCopy());
 			}
-			this.ShortcutsDataGrid.DataSource = list2;
+			this.ShortcutsDataGrid.DataSource = shortcutCopies;
 		}
 
 		private void FillMouseItems()
@@ -525,21 +525,21 @@ namespace MediaPlanner.Forms
 
 		private void LoadServiceTimeBlock()
 		{
-			List<StaticBlock> list = new List<StaticBlock>(this.settings.StaticSpotsInBlock.ToArray());
+			List<StaticBlock> staticBlocks = new List<StaticBlock>(this.settings.StaticSpotsInBlock.ToArray());
 			// Static blocks for networks that no longer exist are dropped. Every current network
 			// then gets exactly one block: a new one if it had none, and its current name if one
 			// was found. If a network had duplicate blocks, only the first one found gets its name
 			// refreshed.
-			list.RemoveAll((StaticBlock statBlock) => !this.Networks.Exists((Network net) => statBlock.NetworkId == net.Id));
+			staticBlocks.RemoveAll((StaticBlock statBlock) => !this.Networks.Exists((Network net) => statBlock.NetworkId == net.Id));
 			using (List<Network>.Enumerator enumerator = this.Networks.GetEnumerator())
 			{
 				while (enumerator.MoveNext())
 				{
 					Network network = enumerator.Current;
-					StaticBlock staticBlock = list.Find((StaticBlock statBlock) => statBlock.NetworkId == network.Id);
+					StaticBlock staticBlock = staticBlocks.Find((StaticBlock statBlock) => statBlock.NetworkId == network.Id);
 					if (staticBlock == null)
 					{
-						list.Add(new StaticBlock(network));
+						staticBlocks.Add(new StaticBlock(network));
 					}
 					else
 					{
@@ -547,7 +547,7 @@ namespace MediaPlanner.Forms
 					}
 				}
 			}
-			this.SheduleServiceDataGrid.DataSource = list;
+			this.SheduleServiceDataGrid.DataSource = staticBlocks;
 		}
 
 		/// <summary>
@@ -567,9 +567,9 @@ namespace MediaPlanner.Forms
 		{
 			// The grid shows clones sorted by name, so editing the grid does not change
 			// SpotShowTypesList directly.
-			List<SpotShowType> list = (from x in spotTypesList
+			List<SpotShowType> sortedCopies = (from x in spotTypesList
 			select (SpotShowType)x.Clone()).OrderBy((SpotShowType x) => x.Name).ToList<SpotShowType>();
-			IBindingList dataSource = new SortableBindingList<SpotShowType>(list);
+			IBindingList dataSource = new SortableBindingList<SpotShowType>(sortedCopies);
 			this.SpotTypesDataGridView.DataSource = dataSource;
 		}
 
@@ -597,11 +597,11 @@ namespace MediaPlanner.Forms
 					}
 				}
 			}
-			using (List<SpotShowType>.Enumerator enumerator2 = spotShowTypes.GetEnumerator())
+			using (List<SpotShowType>.Enumerator enumerator = spotShowTypes.GetEnumerator())
 			{
-				while (enumerator2.MoveNext())
+				while (enumerator.MoveNext())
 				{
-					SpotShowType existingItem = enumerator2.Current;
+					SpotShowType existingItem = enumerator.Current;
 					if (!existingItem.SystemType && !this.SpotShowTypesList.Exists((SpotShowType x) => x.Id == existingItem.Id))
 					{
 						this.component.DataAccessor.DeleteSpotType(existingItem);
@@ -649,7 +649,7 @@ namespace MediaPlanner.Forms
 		{
 			this.reportProcessorTypeComboBox.DataSource = Enum.GetValues(typeof(ReportProcessorType)).Cast<ReportProcessorType>().Distinct().ToList();
 			this.selectedExternalProcessorComboBox.DataSource = ReportProcessorManager.Instance.GetAvailableProcessors();
-			this.UpdateReportProcessorArias();
+			this.UpdateReportProcessorAreas();
 		}
 
 		private ReportProcessorType GetCurrentReportProcessorType()
@@ -662,7 +662,7 @@ namespace MediaPlanner.Forms
 		/// Shows the processor of the template being edited, with the XSLT editor or the choice of
 		/// an external processor beneath it.
 		/// </summary>
-		private void UpdateReportProcessorArias()
+		private void UpdateReportProcessorAreas()
 		{
 			ReportApplication application = (this.curReportTemplate == null) ? null : this.curReportTemplate.ActiveApplication;
 			if (application != null)
@@ -682,7 +682,7 @@ namespace MediaPlanner.Forms
 				return;
 			}
 			this.curReportTemplate.ActiveApplication.ProcessorType = this.GetCurrentReportProcessorType();
-			this.UpdateReportProcessorArias();
+			this.UpdateReportProcessorAreas();
 		}
 
 		private void selectedExternalProcessorComboBox_SelectionChangeCommitted(object sender, EventArgs e)

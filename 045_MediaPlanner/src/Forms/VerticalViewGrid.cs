@@ -205,9 +205,9 @@ namespace MediaPlanner.Forms
 			VerticalGrid.Selection.ResetSelection(false);
 			int curRow = VerticalGrid.Selection.ActivePosition.Row;
 			for (int i = 0; i < VerticalGrid.RowsCount; i++) {
-				object obj = i > 0 ? RowObjects[i-1] : null;
-				if (obj != null && obj is BlockRow) {
-					BlockRow blockRow = (BlockRow)obj;
+				object rowObject = i > 0 ? RowObjects[i-1] : null;
+				if (rowObject != null && rowObject is BlockRow) {
+					BlockRow blockRow = (BlockRow)rowObject;
 					if (blockRow.type == BlockRowType.Header && blockRow.row == row) {
 						if (!VerticalGrid.Selection.IsSelectedRow(i)) {
 							if (spot == null) {
@@ -217,9 +217,9 @@ namespace MediaPlanner.Forms
 								break;
 							}
 							while (i < VerticalGrid.RowsCount) {
-								obj = i > 0 ? RowObjects[i-1] : null;
-								if (obj != null && obj is ReferenceSet<Phonogram>.ReferenceItem) {
-									ReferenceSet<Phonogram>.ReferenceItem refItem = (ReferenceSet<Phonogram>.ReferenceItem)obj;
+								rowObject = i > 0 ? RowObjects[i-1] : null;
+								if (rowObject != null && rowObject is ReferenceSet<Phonogram>.ReferenceItem) {
+									ReferenceSet<Phonogram>.ReferenceItem refItem = (ReferenceSet<Phonogram>.ReferenceItem)rowObject;
 									if (refItem.Value.GetHashCode() == spot.GetHashCode() ||
 										refItem.Value.SubstSpots.Exists(replSpot => replSpot.Spot.GetHashCode() == spot.GetHashCode())) {
 										VerticalGrid.Selection.SelectRow(i, true);
@@ -513,13 +513,13 @@ namespace MediaPlanner.Forms
 				List<ConflictBlock> conflicts = MediaGridView.GetConflicts(i, CurrentDayColumnIndex);
 
 				#region Заполнение
-				int num = 1;
+				int spotNumber = 1;
 				foreach (ReferenceSet<Phonogram>.ReferenceItem phRef in spotRefList) {
 					if (IsSpotShow(phRef)) {
 						PhonogramRelease ph = MediaGridView.ConvertPhRefToPhRelease(phRef);
 						// Cells are placed through GetGridColumnIndexPosById so each value lands
 						// under its column id wherever the user has moved that column.
-						VerticalGrid[curRow, GetGridColumnIndexPosById(1)] = CreateCell((num++).ToString(), ContentAlignment.MiddleCenter);
+						VerticalGrid[curRow, GetGridColumnIndexPosById(1)] = CreateCell((spotNumber++).ToString(), ContentAlignment.MiddleCenter);
 						VerticalGrid[curRow, GetGridColumnIndexPosById(2)] = CreateCell(ph.MediaPlan.Id == MediaGridView.MediaPlan.Id ? ph.PlanIdentifier : string.Empty, ContentAlignment.MiddleCenter);
 						VerticalGrid[curRow, GetGridColumnIndexPosById(3)] = CreateCell(ph.Text, ContentAlignment.MiddleCenter);
 						VerticalGrid[curRow, GetGridColumnIndexPosById(4)] = CreateCell(ph.Duration.ToString(), ContentAlignment.MiddleCenter);
@@ -616,10 +616,10 @@ namespace MediaPlanner.Forms
 		private bool ChangeTooltipButtonState(Position currentPos) {
 			if (currentPos == Position.Empty) { return false; }
 			if (currentPos.Row == 0) { return false; }
-			object obj = RowObjects[currentPos.Row - 1];
-			bool state = obj != null && obj is ReferenceSet<Phonogram>.ReferenceItem;
+			object rowObject = RowObjects[currentPos.Row - 1];
+			bool state = rowObject != null && rowObject is ReferenceSet<Phonogram>.ReferenceItem;
 			addBtn.Enabled = playBtn.Enabled = openMediaplan.Enabled = state;
-			removeBtn.Enabled = propertiesBtn.Enabled = SpotStatus.Enabled = state && ((ReferenceSet<Phonogram>.ReferenceItem)obj).Value.MediaPlan == this.MediaGridView.MediaPlan;
+			removeBtn.Enabled = propertiesBtn.Enabled = SpotStatus.Enabled = state && ((ReferenceSet<Phonogram>.ReferenceItem)rowObject).Value.MediaPlan == this.MediaGridView.MediaPlan;
 			if (this.ReadOnlyState) {
 				addBtn.Enabled = removeBtn.Enabled = propertiesBtn.Enabled = SpotStatus.Enabled = false;
 			}
@@ -644,13 +644,13 @@ namespace MediaPlanner.Forms
 		private void CursorPositionChanged(Position currentPos) {
 			if (currentPos == Position.Empty) { return; }
 			if (currentPos.Row == 0) { return; }
-			object obj = VerticalGrid.Rows[currentPos.Row].Tag;
-			if (obj == null) {
-				obj = RowObjects[currentPos.Row - 1];
+			object rowObject = VerticalGrid.Rows[currentPos.Row].Tag;
+			if (rowObject == null) {
+				rowObject = RowObjects[currentPos.Row - 1];
 			}
-			if (obj == null) { return; }
-			if (!(obj is BlockRow)) { return; }
-			BlockRow blockRow = (BlockRow)obj;
+			if (rowObject == null) { return; }
+			if (!(rowObject is BlockRow)) { return; }
+			BlockRow blockRow = (BlockRow)rowObject;
 			if(OnCursorPositionChangedEvent != null)
 				OnCursorPositionChangedEvent(blockRow.row, this.CurrentDayColumnIndex);			
 		}
@@ -707,10 +707,10 @@ namespace MediaPlanner.Forms
 		private ReferenceSet<Phonogram>.ReferenceItem GetSelectedCellSpotRef(Position position) {
 			if (position == Position.Empty) { return null; }
 			if (position.Row == 0) { return null; }
-			object obj = RowObjects[position.Row - 1];
-			if (obj == null) { return null; }
-			if (!(obj is ReferenceSet<Phonogram>.ReferenceItem)) { return null; }
-			return (ReferenceSet<Phonogram>.ReferenceItem)obj;
+			object rowObject = RowObjects[position.Row - 1];
+			if (rowObject == null) { return null; }
+			if (!(rowObject is ReferenceSet<Phonogram>.ReferenceItem)) { return null; }
+			return (ReferenceSet<Phonogram>.ReferenceItem)rowObject;
 		}
 		
 		/// <summary>
@@ -739,13 +739,13 @@ namespace MediaPlanner.Forms
 		private BlockRow GetSelectedCellBlockRow(Position position) {
 			if (position == Position.Empty) { return null; }
 			int row = position.Row;
-			object obj = VerticalGrid.Rows[row].Tag;
-			if (obj == null) {
-				obj = RowObjects[row - 1];
+			object rowObject = VerticalGrid.Rows[row].Tag;
+			if (rowObject == null) {
+				rowObject = RowObjects[row - 1];
 			}
-			if (obj == null) { return null; }
-			if (!(obj is BlockRow)) { return null; }
-			return (BlockRow)obj;
+			if (rowObject == null) { return null; }
+			if (!(rowObject is BlockRow)) { return null; }
+			return (BlockRow)rowObject;
 		}
 		
 		/// <summary>
@@ -754,12 +754,12 @@ namespace MediaPlanner.Forms
 		private Position GetHeaderBlockPosition(Position startPosition) {
 			if (startPosition == Position.Empty) { return Position.Empty; }
 			for (int i = startPosition.Row; i >= 0; i--) {
-				object obj = VerticalGrid.Rows[i].Tag;
-				if (obj == null) {
-					obj = RowObjects[i - 1];
+				object rowObject = VerticalGrid.Rows[i].Tag;
+				if (rowObject == null) {
+					rowObject = RowObjects[i - 1];
 				}
-				if (obj == null || !(obj is BlockRow)) { continue; }
-				BlockRow blockRow = (BlockRow)obj;
+				if (rowObject == null || !(rowObject is BlockRow)) { continue; }
+				BlockRow blockRow = (BlockRow)rowObject;
 				if (blockRow.type == BlockRowType.Header) {
 					return new Position(i, startPosition.Column);
 				}

@@ -24,14 +24,14 @@ namespace MediaPlanner.ObjectModel
             if (BroadcastItems.Count == 0)
                 return true;
 
-            var start_time1 = new TimeSpan(start_time.Hour, start_time.Minute, start_time.Second);
+            var start_time_of_day = new TimeSpan(start_time.Hour, start_time.Minute, start_time.Second);
             // A frame running past midnight gives an end above 24 hours, which never overlaps a
             // next-day position.
-            var end_time1 = start_time1.Add(TimeSpan.FromMilliseconds(duration));
+            var end_time_of_day = start_time_of_day.Add(TimeSpan.FromMilliseconds(duration));
 
             foreach (var item in BroadcastItems)
             {
-                if (item.Description.Any(x => IsIntersectionByTime(start_time1, end_time1, x.TimeStart, x.TimeStart.Add(x.Duration))))
+                if (item.Description.Any(x => IsIntersectionByTime(start_time_of_day, end_time_of_day, x.TimeStart, x.TimeStart.Add(x.Duration))))
                     return true;
             }
 

@@ -560,10 +560,10 @@ namespace MediaPlanner.Reports
                           // True when any spot of the current plan version in this block is bonus,
                           // either by its private params for the selected schedule or by its
                           // public params; the attribute name is kept as the template expects.
-                          var nonBonus = block.Phonograms.Any( x => x.Version == _mediaplan.Version && 
+                          var anyBonus = block.Phonograms.Any( x => x.Version == _mediaplan.Version && 
                                     ((x.ContainsPrivateParam(_mediaplan.Schedule.Id) && x[_mediaplan.Schedule.Id].Bonus.HasValue && x[_mediaplan.Schedule.Id].Bonus.Value) ||
                                     (x.PublicParams.Bonus.HasValue && x.PublicParams.Bonus.Value)));
-                          CreateAttribute(doc, cellDoc, "one_of_spot_is_bonus", nonBonus.ToString());
+                          CreateAttribute(doc, cellDoc, "one_of_spot_is_bonus", anyBonus.ToString());
                         }
                         cellDoc.InnerText = blockInfo.sTrailers;
                         rowDoc.AppendChild(cellDoc);
@@ -693,10 +693,10 @@ namespace MediaPlanner.Reports
                                     CreateAttribute(doc, day, "day_of_week", ((int)block2.Date.DayOfWeek).ToString());
                                     CreateAttribute(doc, day, "month", block2.Date.Month.ToString());
                                     CreateAttribute(doc, day, "day", block2.Date.Day.ToString());
-                                    var nonBonus = block2.Phonograms.Any( x => x.Version == _mediaplan.Version && 
+                                    var anyBonus = block2.Phonograms.Any( x => x.Version == _mediaplan.Version && 
                                     ((x.ContainsPrivateParam(_mediaplan.Schedule.Id) && x[_mediaplan.Schedule.Id].Bonus.HasValue && x[_mediaplan.Schedule.Id].Bonus.Value) ||
                                     (x.PublicParams.Bonus.HasValue && x.PublicParams.Bonus.Value)));
-                                    CreateAttribute(doc, day, "one_of_spot_is_bonus", nonBonus.ToString());
+                                    CreateAttribute(doc, day, "one_of_spot_is_bonus", anyBonus.ToString());
                                     CreateAttribute(doc, day, "spot_type", blockInfo.sType);
 
                                     CreateAttribute(doc, day, "is_holiday", blockInfo.IsHoliday.ToString());
