@@ -1133,8 +1133,7 @@ namespace MediaPlanner
 		public decimal GetBonusCost()
 		{
 			Ensure();
-			var bonus_cost = _fullCost.AfterSpecialDiscounts - _cost.AfterSpecialDiscounts - _cost.BonusCost;
-			return bonus_cost;
+			return _fullCost.AfterSpecialDiscounts - _cost.AfterSpecialDiscounts - _cost.BonusCost;
 		}
 		#endregion
 

@@ -105,8 +105,7 @@ namespace MediaPlanner.DataAccess
         {
             Dictionary<string, object> parameters = GetDaypartParams(daypart);
             string query = BuildInsertQuery(DAYPART_TABLE, parameters);
-            var id = SafeExecuteQuery(query, parameters);
-            return id;
+            return SafeExecuteQuery(query, parameters);
         }
 
         public int UpdateDaypart(Daypart daypart)

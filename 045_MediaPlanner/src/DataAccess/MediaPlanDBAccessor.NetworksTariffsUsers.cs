@@ -256,8 +256,7 @@ namespace MediaPlanner.DataAccess
   /// <returns>ID добавленной шаговой тарификации</returns>
   public int AddStepTariffingScale(StepTariffingItem stepTariffingItem)
   {
-   var result = ExecuteInsertQuery(StepTariffingTable, GetStepTariffingScaleParams(stepTariffingItem));
-   return result;
+   return ExecuteInsertQuery(StepTariffingTable, GetStepTariffingScaleParams(stepTariffingItem));
   }
 
   /// <summary>
@@ -304,8 +303,7 @@ namespace MediaPlanner.DataAccess
   public List<StepTariffingItem> GetStepTariffingList(int tariffScaleId)
   {
    var filter = $"tariff_scales_id = {tariffScaleId}";
-   var res = GetAllRows(StepTariffingTable, RowToStepTariffing, filter);
-   return res;
+   return GetAllRows(StepTariffingTable, RowToStepTariffing, filter);
   }
 
   private static Dictionary<string, object> GetStepTariffingScaleParams(StepTariffingItem stepTariffingItem)
@@ -677,8 +675,7 @@ namespace MediaPlanner.DataAccess
 
   public List<SpotShowType> GetSpotShowTypes()
   {
-   var res = GetAllRows(SpotTypesTable, RowToSpotShowType);
-   return res;
+   return GetAllRows(SpotTypesTable, RowToSpotShowType);
   }
 
   private Dictionary<string, object> GetSpotShowTypeParams(SpotShowType spotShowType)

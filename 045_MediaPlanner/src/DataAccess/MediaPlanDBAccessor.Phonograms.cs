@@ -208,8 +208,7 @@ namespace MediaPlanner.DataAccess
 			var items = TableToPhonograms(res, string.Format("p.id = {0}", spotId), true);
 			if (items.Count == 0)
 				return null;
-			var phonogram = items[0];
-			return phonogram;
+			return items[0];
 		}
 
 		/// <summary>

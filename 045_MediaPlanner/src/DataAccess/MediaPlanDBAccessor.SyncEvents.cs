@@ -82,8 +82,7 @@ namespace MediaPlanner.DataAccess
         private SyncEvent RowToSyncEvent(DataRow row)
         {
             var eventType = (SyncEventType) Convert.ToInt32(row["event_type"]);
-            var result = new SyncEvent(eventType);
-            return result;
+            return new SyncEvent(eventType);
         }
 
         /// <summary>

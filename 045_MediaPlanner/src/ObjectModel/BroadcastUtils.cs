@@ -94,8 +94,7 @@ namespace MediaPlanner.ObjectModel
             if (broadcast_positions == null)
                 return new List<IBroadcastPosition>();
 
-            var items = broadcast_positions.ToList();
-            return items;
+            return broadcast_positions.ToList();
         }
 
 

@@ -74,8 +74,7 @@ namespace MediaPlanner.ObjectModel
         {
             // Keeps the same Id; ResponsibleManager is shared by reference, and ID_number is left
             // unset on the copy.
-            var Covenantee = new Covenantee(this.Id) { Name = Name, Contacts = Contacts, Agency = Agency, InsertionTime = InsertionTime, ModificationTime = ModificationTime, ResponsibleManager = ResponsibleManager, DiscountType = DiscountType, DiscountValue = DiscountValue, UseDiscount = UseDiscount };
-            return Covenantee;
+            return new Covenantee(this.Id) { Name = Name, Contacts = Contacts, Agency = Agency, InsertionTime = InsertionTime, ModificationTime = ModificationTime, ResponsibleManager = ResponsibleManager, DiscountType = DiscountType, DiscountValue = DiscountValue, UseDiscount = UseDiscount };
         }
     }
 }

@@ -32,8 +32,7 @@ namespace MediaPlanner.ObjectModel
                 return owners;
             }
 
-            var result = dlg.LBox.CheckedItems.Cast<User>();
-            return result;
+            return dlg.LBox.CheckedItems.Cast<User>();
         }
 
         public static void SetItemChecked(CheckedListBox lb, object item, bool check_value)
@@ -53,8 +52,7 @@ namespace MediaPlanner.ObjectModel
 
         public static Schedule CreateRootSchedule(int tariff_scale_id)
         {
-            var result = new Schedule { Name = " ---- ", TariffScaleId = tariff_scale_id };
-            return result;
+            return new Schedule { Name = " ---- ", TariffScaleId = tariff_scale_id };
         }
     }
 }

@@ -588,8 +588,7 @@ namespace MediaPlanner.ObjectModel
         public ExternalPhonogram GetExternalPhonogram()
         {
             var ph = Algorithms.ToArray(innerPhonograms.Items);
-            var result = (ExternalPhonogram)(ph[0]);
-            return result;
+            return (ExternalPhonogram)(ph[0]);
         }
 
         public IEnumerable<ExternalPhonogram> GetExternalPhomograms()
