@@ -20,7 +20,7 @@ namespace MediaPlanner.Utilities
         {
             // The table is rebuilt on every call. Each key value is a Keys bit combination passed
             // through Convert.ToInt32, so modifiers and key code share one int.
-            MpShortcut[] sortcuts = new MpShortcut[]
+            MpShortcut[] shortcuts = new MpShortcut[]
             {
                 new MpShortcut(Convert.ToInt32(Keys.Insert), ShortCutType.SpotInsert),
                 new MpShortcut(Convert.ToInt32(Keys.Delete), ShortCutType.SpotsDelete),
@@ -55,7 +55,7 @@ namespace MediaPlanner.Utilities
 
             // A linear scan that returns the first entry whose type matches. If a type were listed
             // twice, the later entry would never be returned.
-            foreach (MpShortcut shortcut in sortcuts)
+            foreach (MpShortcut shortcut in shortcuts)
                 if (shortcut.ShortCutType == type)
                     return shortcut;
 
