@@ -13,7 +13,6 @@ using MediaPlanner.ObjectModel;
 using storm.controls;
 using Wintellect.PowerCollections;
 using regex = System.Text.RegularExpressions;
-using spot_collections = System.Collections.Generic;
 using System.Linq;
 
 namespace MediaPlanner.Forms
@@ -71,9 +70,9 @@ namespace MediaPlanner.Forms
             SaveDisplayItem(currentDisplayItem);
             SaveSpotTypesList();
 
-            spot_collections.List<UserAttributeSetting> attributeSettings = new spot_collections.List<UserAttributeSetting>();
+            List<UserAttributeSetting> attributeSettings = new List<UserAttributeSetting>();
 
-            foreach (spot_collections.KeyValuePair<MediaType, spot_collections.List<PhonogramAttributeInfo>> item in attributesInfo)
+            foreach (KeyValuePair<MediaType, List<PhonogramAttributeInfo>> item in attributesInfo)
             {
                 foreach (PhonogramAttributeInfo attrInfo in item.Value)
                 {
@@ -94,8 +93,8 @@ namespace MediaPlanner.Forms
             // with all flags cleared is simply absent from the list.
             tempSettings.UserAttributeSettings = new ImmutableList<UserAttributeSetting>(attributeSettings);
 
-            spot_collections.List<NamedConflictValue> possibleConflicts = (spot_collections.List<NamedConflictValue>)dataGridPossibleConflicts.DataSource;
-            spot_collections.List<ConflictValue> conflictValues = new spot_collections.List<ConflictValue>();
+            List<NamedConflictValue> possibleConflicts = (List<NamedConflictValue>)dataGridPossibleConflicts.DataSource;
+            List<ConflictValue> conflictValues = new List<ConflictValue>();
 
             foreach (NamedConflictValue item in possibleConflicts)
             {
@@ -104,7 +103,7 @@ namespace MediaPlanner.Forms
 
             tempSettings.ClosedDayPossibleConflicts = new ImmutableList<ConflictValue>(conflictValues);
 
-            var shortcuts = (spot_collections.List<MpShortcut>)ShortcutsDataGrid.DataSource;
+            var shortcuts = (List<MpShortcut>)ShortcutsDataGrid.DataSource;
             // This copy holds the same MpShortcut objects as settings.ShortCuts, so setting
             // ShortCutCode on a found item changes the stored shortcut.
             var settingsShortcuts = new List<MpShortcut>(settings.ShortCuts.ToArray());
@@ -255,7 +254,7 @@ namespace MediaPlanner.Forms
 
             settings.OccupationTimeExtendedInfo = ExtInfoForOccupationTimeCheckBox.Checked;
 
-            settings.StaticSpotsInBlock = new ImmutableList<StaticBlock>((spot_collections.List<StaticBlock>)SheduleServiceDataGrid.DataSource);
+            settings.StaticSpotsInBlock = new ImmutableList<StaticBlock>((List<StaticBlock>)SheduleServiceDataGrid.DataSource);
 
             settings.ReportCatalog = ReportCatalogTextBox.Text;
             settings.AutoOpenReport = openReportCheckBox.Checked;
