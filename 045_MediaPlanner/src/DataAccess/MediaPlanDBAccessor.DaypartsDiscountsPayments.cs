@@ -64,7 +64,7 @@ namespace MediaPlanner.DataAccess
             Dictionary<string, object> parameters = GetSolrovanParameterParams(solrovan_parameter);
             string query = BuildInsertQuery(PARAMETERS_TABLE, parameters);
             // The value from SafeExecuteQuery is returned as the new row's id.
-            return (int)SafeExecuteQuery(query, parameters);
+            return SafeExecuteQuery(query, parameters);
         }
 
         public int UpdateSolrovanParameter(SolrovanParameter solrovan_parameter)
@@ -186,7 +186,7 @@ namespace MediaPlanner.DataAccess
             string query = BuildInsertQuery(DISCOUNT_TYPES_TABLE, GetDiscountTypeParams(type));
             // The parameter dictionary is built twice, once for the query text and once for the
             // values, so both must produce the same keys.
-            return (int)SafeExecuteQuery(query, GetDiscountTypeParams(type));
+            return SafeExecuteQuery(query, GetDiscountTypeParams(type));
         }
 
         /// <summary>
