@@ -295,8 +295,8 @@ namespace MediaPlanner
 			{
 				// This fires only when both sides carry a broadcast and the ids differ. A missing
 				// broadcast on either side is handled by the two checks below.
-				var b = ph.Broadcast != null && block.BroadcastId.HasValue && ph.Broadcast.Id != block.BroadcastId.Value;
-				if ( b )
+				var mismatch = ph.Broadcast != null && block.BroadcastId.HasValue && ph.Broadcast.Id != block.BroadcastId.Value;
+				if ( mismatch )
 				{
 					result.Add( new ConflictBlock( ph.GetHashCode(), Conflicts.PhonogramBroadcastNotEqualsToBlockBroadcast ) );
 				}
@@ -313,8 +313,8 @@ namespace MediaPlanner
 			}
 			foreach ( var ph in all_phonograms )
 			{
-				var b = ph.Broadcast != null && !block.BroadcastId.HasValue;
-				if ( b )
+				var mismatch = ph.Broadcast != null && !block.BroadcastId.HasValue;
+				if ( mismatch )
 				{
 					result.Add( new ConflictBlock( ph.GetHashCode(), Conflicts.PhWithBroadcastInBlockWithoutBroadcast ) );
 				}
@@ -331,8 +331,8 @@ namespace MediaPlanner
 			}
 			foreach ( var ph in all_phonograms )
 			{
-				var b = ph.Broadcast == null && block.BroadcastId.HasValue;
-				if ( b )
+				var mismatch = ph.Broadcast == null && block.BroadcastId.HasValue;
+				if ( mismatch )
 				{
 					result.Add( new ConflictBlock( ph.GetHashCode(), Conflicts.PhWithoutBroadcastInBlockWithBroadcast ) );
 				}
