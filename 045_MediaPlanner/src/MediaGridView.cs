@@ -1134,19 +1134,19 @@ namespace MediaPlanner
 
         public override int GetPhonogramsDuration(IEnumerable<Phonogram> phonograms, bool checkForTariffication = false)
         {
-            var d = 0;
+            var totalDuration = 0;
             foreach(var phonogram in phonograms)
             {
                 var duration = checkForTariffication ? phonogram.PlannedDuration : phonogram.Duration;
                 // Durations are stored in seconds and returned in milliseconds. A zero duration
                 // uses the template default, already in milliseconds. Example: spots of 30 s and 0
                 // s with a 20,000 ms default give 50,000.
-                d += (duration == 0) ? 
+                totalDuration += (duration == 0) ? 
                                         MediaPlannerControlHelper.GetDefaultSpotDuration(
                                             this.MediaGrid.Component, phonogram.Type.Template) 
                     : (duration * 1000);
             }
-            return d;
+            return totalDuration;
         }
 
         private int GetReservedPhonogramsDuration(IEnumerable<Phonogram> phonograms)

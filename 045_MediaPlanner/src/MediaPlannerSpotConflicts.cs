@@ -56,7 +56,7 @@ namespace MediaPlanner
 				all_phonograms.Add( new_phonogram );
 			}
 
-			var bb = new Dictionary<int, KeyValuePair<PhonogramAttributeValue, List<Phonogram>>>();
+			var spotsByValue = new Dictionary<int, KeyValuePair<PhonogramAttributeValue, List<Phonogram>>>();
 
 			foreach ( var ph_curr in all_phonograms )
 			{
@@ -79,15 +79,15 @@ namespace MediaPlanner
 								{
 									if ( ph_curr.Attributes.ContainsValue( v ) && ph_item.Attributes.ContainsValue( v ) )
 									{
-										if ( !bb.ContainsKey( v.Id ) )
+										if ( !spotsByValue.ContainsKey( v.Id ) )
 										{
-											bb.Add( v.Id, new KeyValuePair<PhonogramAttributeValue, List<Phonogram>>( v, new List<Phonogram>() ) );
+											spotsByValue.Add( v.Id, new KeyValuePair<PhonogramAttributeValue, List<Phonogram>>( v, new List<Phonogram>() ) );
 										}
 										// Duplicates are detected by hash code, matching the ids
 										// used by AddToGroup.
-										if ( !bb[ v.Id ].Value.Exists( conflict_ph => conflict_ph.GetHashCode() == ph_item.GetHashCode() ) )
+										if ( !spotsByValue[ v.Id ].Value.Exists( conflict_ph => conflict_ph.GetHashCode() == ph_item.GetHashCode() ) )
 										{
-											bb[ v.Id ].Value.Add( ph_item );
+											spotsByValue[ v.Id ].Value.Add( ph_item );
 										}
 									}
 								}
@@ -96,7 +96,7 @@ namespace MediaPlanner
 					}
 				}
 			}
-			foreach ( var kvp in bb )
+			foreach ( var kvp in spotsByValue )
 			{
 				if ( kvp.Value.Value.Count == 0 )
 				{

@@ -613,10 +613,10 @@ namespace MediaPlanner.Forms
             broadcastsList.DropDownClosed += OnBroadcastsDropDownClosed;
             // With no broadcasts the filter controls are disabled, since there is nothing to
             // check.
-            var val = list.Count>0;
-            broadcastsList.Enabled=val;
-            changeBroadcastToolStripButton.Enabled = val;
-            enableBroadcastFilterToolStripButton.Enabled = val;
+            var hasBroadcasts = list.Count>0;
+            broadcastsList.Enabled=hasBroadcasts;
+            changeBroadcastToolStripButton.Enabled = hasBroadcasts;
+            enableBroadcastFilterToolStripButton.Enabled = hasBroadcasts;
         }
         
         private void OnBroadcastsDropDownClosed(object sender, EventArgs e)
