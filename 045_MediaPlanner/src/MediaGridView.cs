@@ -852,9 +852,7 @@ namespace MediaPlanner
         {
             if(block == null) return false;
 
-            var res = block.Phonograms.FindReference(ph => ph.Version == this.CurrentVersion) != null;
-
-            return res;
+            return block.Phonograms.FindReference(ph => ph.Version == this.CurrentVersion) != null;
         }
 
         List<Phonogram> GetCurrentMpSpots(IList<PhonogramRelease> allPhonogramsReleases)
@@ -1151,9 +1149,8 @@ namespace MediaPlanner
 
         private int GetReservedPhonogramsDuration(IEnumerable<Phonogram> phonograms)
         {            
-            var d = phonograms.Where(x => x.MediaPlan.Status == MediaPlanStatus.Reserved)
+            return phonograms.Where(x => x.MediaPlan.Status == MediaPlanStatus.Reserved)
                 .Sum(p => (p.Duration == 0) ? MediaPlannerControlHelper.GetDefaultSpotDuration(this.MediaGrid.Component, p.Type.Template) : (p.Duration * 1000));             
-            return d;
         }
 
 
@@ -1556,9 +1553,7 @@ namespace MediaPlanner
 
             var spotMovedRef = GetSpotRefrence(sourceRow, sourceColumn, release);
 
-            bool result = CanAddSpot(destBlock, spotMovedRef);
-
-            return result;
+            return CanAddSpot(destBlock, spotMovedRef);
         }
 
         public bool CanRemoveTrailer(int row, int column, Phonogram trailer, int version)
@@ -2380,12 +2375,11 @@ namespace MediaPlanner
                 SortPosition = (block.Phonograms.Count > 0 ? block.Phonograms.Max(x => x.PublicParams.SortPosition) : 0) + 1
             };
 
-            var phRef = new ReferenceSet<Phonogram>.ReferenceItem(phonogram, block.Id, block.DayOffset, block.Phonograms.GetNewNumber())
+            return new ReferenceSet<Phonogram>.ReferenceItem(phonogram, block.Id, block.DayOffset, block.Phonograms.GetNewNumber())
             {
                 Version = this.CurrentVersion,
                 PublicParams = pp,
             };
-            return phRef;
         }
 
         bool CheckBeforeAddTrailer()

@@ -673,9 +673,7 @@ namespace MediaPlanner
 			if (covenanteesGrid.SelectedRows.Count < 1)
 				return null;
 			
-			int id = (int)covenanteesGrid.SelectedRows[0].Cells[covenanteeIdColumn.Name].Value;
-
-			return id;
+			return (int)covenanteesGrid.SelectedRows[0].Cells[covenanteeIdColumn.Name].Value;
 		}
 
 		private Covenantee GetSelectedCovenantee()

@@ -304,9 +304,7 @@ namespace MediaPlanner
 			if (res.Rows.Count == 0)
 				return null;
 
-			var scale = RowToTariffScale(res.Rows[0], network);
-
-			return scale;
+			return RowToTariffScale(res.Rows[0], network);
 		}
 
 		/// <summary>

@@ -76,13 +76,12 @@ namespace MediaPlanner.DataAccess
 
         private ScheduleTariffScale RowToScheduleTariffScale(DataRow row)
         {
-            ScheduleTariffScale scheduleTariffScale = new ScheduleTariffScale()
+            return new ScheduleTariffScale()
             {
                 Id = (Int32)row["id"],
                 ScheduleId = (Int32)row["schedule_id"],
                 TariffScaleId = (Int32)row["tariff_scale_id"]
             };
-            return scheduleTariffScale;
         }
 
         private static Dictionary<string, object> GetScheduleTariffScaleParams(ScheduleTariffScale scheduleTariffScale)

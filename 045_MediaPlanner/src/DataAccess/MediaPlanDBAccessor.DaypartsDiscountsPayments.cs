@@ -94,9 +94,7 @@ namespace MediaPlanner.DataAccess
         private static SolrovanParameter RowToSolrovanParameter(DataRow row)
         {
             int id = (int)row["id"];
-            SolrovanParameter d_p = new SolrovanParameter(id) { Name = (string)row["name"], Value = (string)row["value"], Type = (int)row["type"] };
-            
-            return d_p;
+            return new SolrovanParameter(id) { Name = (string)row["name"], Value = (string)row["value"], Type = (int)row["type"] };
         }
 
         #endregion
@@ -230,26 +228,24 @@ namespace MediaPlanner.DataAccess
         /// <returns>Словарь, содержащий отображение атрибутов, специфичных для скидок</returns>
         static Dictionary<string, object> GetDiscountTypeParams(DiscountType type)
         {
-            Dictionary<string, object> result = new Dictionary<string, object>()
+            return new Dictionary<string, object>()
             {
                 {"id", type.Id},
                 {"name", type.Name},
                 {"apply_method", type.ApplyMethod.Value},
                 { "base_discount_id", type.BaseDiscountID }
             };
-            return result;
         }
 
         static DiscountType RowToDiscountType(DataRow row)
         {
             var id = (int)row["id"];
-            var discount = new DiscountType(id)
+            return new DiscountType(id)
             {
                 Name = (string)row["name"],
                 ApplyMethod = DiscountApplyMethod.FromValue((Int16)row["apply_method"]),
                 BaseDiscountID = !row.IsNull("base_discount_id") ? (int?)row["base_discount_id"] : null
             };
-            return discount;
         }
 
         public int GetNewDiscountTypeIdentity()

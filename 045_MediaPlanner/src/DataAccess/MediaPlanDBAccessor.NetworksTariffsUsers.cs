@@ -18,14 +18,13 @@ namespace MediaPlanner.DataAccess
   private static Schedule RowToSchedule(DataRow row)
   {
    int id = (int)row["id"];
-   Schedule schedule = new Schedule(id)
+   return new Schedule(id)
    {
     Name = (string)row["name"],
     Path = (string)row["path"],
     UserName = row.IsNull("user_name") ? string.Empty : (string)row["user_name"],
     Disabled = row.IsNull("disabled") ? (int?)null : (int)row["disabled"]
    };
-   return schedule;
   }
 
   public List<Schedule> GetSchedulesByNetwork(Network network)
@@ -78,11 +77,10 @@ namespace MediaPlanner.DataAccess
   private static Network RowToNetwork(DataRow row)
   {
    int id = (int)row["id"];
-   Network network = new Network(id)
+   return new Network(id)
    {
     Name = (string)row["name"]
    };
-   return network;
   }
   
   private List<Network> CheckAvailableNetworks(List<Network> networks)
@@ -694,11 +692,10 @@ namespace MediaPlanner.DataAccess
       // An unknown template value stored in the database is read as SpotType.Normal instead of
       // throwing.
       SpotType template = Enum.IsDefined(typeof(SpotType), templateParam) ? (SpotType)templateParam : SpotType.Normal;
-      SpotShowType dt = new SpotShowType((int)row["id"], (int)row["show_type"], (string)row["name"], 
+      return new SpotShowType((int)row["id"], (int)row["show_type"], (string)row["name"], 
           Convert.ToBoolean(row["system_type"]),
           template
       );
-      return dt;
   }
   #endregion
 

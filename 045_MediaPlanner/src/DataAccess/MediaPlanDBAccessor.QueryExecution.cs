@@ -601,9 +601,7 @@ namespace MediaPlanner.DataAccess
                 // Int32.Parse throws on the empty string.
                 command.Parameters.AddWithValue("@tableName", (object)tableName ?? DBNull.Value);
                 command.Transaction = transaction;
-                int insertId = Int32.Parse(command.ExecuteScalar().ToString());
-
-                return insertId;
+                return Int32.Parse(command.ExecuteScalar().ToString());
             }
         }
 

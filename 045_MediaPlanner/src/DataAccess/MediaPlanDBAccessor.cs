@@ -178,14 +178,13 @@ namespace MediaPlanner.DataAccess
 
 		private PlayerProfile RowToPlayerProfile(DataRow row)
 		{
-			PlayerProfile profile = new PlayerProfile((int)row["id"])
+			return new PlayerProfile((int)row["id"])
 			{
 				ApiUserId =row.IsNull("apiUserId")?(int?)null: (int)row["apiUserId"],
 				Name =row.IsNull("name")?"":(string)row["name"],
 				Address =row.IsNull("address")?"":(string)row["address"],
 				PathToRootId =row.IsNull("pathToRootId")?"":(string)row["pathToRootId"]
 			};
-			return profile;
 		}
 
 		private Player RowToPlayer(DataRow row)

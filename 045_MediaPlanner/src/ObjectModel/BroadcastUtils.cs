@@ -71,9 +71,7 @@ namespace MediaPlanner.ObjectModel
             if (broadcast_datas == null)
                 return new List<BroadcastFilter>();
 
-            var broadcasts = broadcast_datas.Select(x => new BroadcastFilter(x)).ToList();
-
-            return broadcasts;
+            return broadcast_datas.Select(x => new BroadcastFilter(x)).ToList();
         }
 
         /// <summary>

@@ -35,13 +35,12 @@ namespace MediaPlanner.ObjectModel
         /// </summary>
         public object Clone()
         {
-            ScheduleTariffScale scale = new ScheduleTariffScale()
+            return new ScheduleTariffScale()
             {
                 Id = Id,
                 ScheduleId = ScheduleId,
                 TariffScaleId = TariffScaleId
             };
-            return scale;
         }
     }
 }
