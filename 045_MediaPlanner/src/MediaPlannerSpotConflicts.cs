@@ -21,12 +21,12 @@ namespace MediaPlanner
 			var result = new List<ConflictBlock>();
 
 
-			result.AddRange(GetConflicts1(block, phs, settings, default_frequency, do_closed_day, check_settings));
-			result.AddRange(GetConflicts2(settings, duration, check_settings));
-			result.AddRange(GetConflicts3(settings, phs, check_settings));
+			result.AddRange(GetPhonogramFileConflicts(block, phs, settings, default_frequency, do_closed_day, check_settings));
+			result.AddRange(GetLengthOverflowConflicts(settings, duration, check_settings));
+			result.AddRange(GetSeveralSpotsInBlockConflicts(settings, phs, check_settings));
 			result.AddRange(GetSpotsWithSamePositionsConflicts(groups));
-			result.AddRange(GetConflicts5(settings, all_phonograms, check_settings));
-			result.AddRange(GetConflicts7(settings, contains_conflicts, check_settings));
+			result.AddRange(GetOneClientConflicts(settings, all_phonograms, check_settings));
+			result.AddRange(GetVoiceRepeatConflicts(settings, contains_conflicts, check_settings));
 			// The three broadcast checks below are gated only by their own settings, never by
 			// check_settings. For any one phonogram, at most one of them matches.
 			result.AddRange(GetBroadcastEqualsConflict(block, settings, all_phonograms));
@@ -133,7 +133,7 @@ namespace MediaPlanner
 		/// Adds one block-wide voice repeat conflict when the caller reports one. The check itself
 		/// happens where contains_conflicts is computed.
 		/// </summary>
-		private static List<ConflictBlock> GetConflicts7( MediaPlannerComponentSettings settings, bool contains_conflicts, 
+		private static List<ConflictBlock> GetVoiceRepeatConflicts( MediaPlannerComponentSettings settings, bool contains_conflicts, 
 			bool check_settings )
 		{
 			var result = new List<ConflictBlock>();
@@ -156,7 +156,7 @@ namespace MediaPlanner
 		/// once per matching partner, so with three spots of one client each appears twice in the
 		/// list.
 		/// </summary>
-		private static List<ConflictBlock> GetConflicts5( MediaPlannerComponentSettings settings, List<Phonogram> all_phonograms, 
+		private static List<ConflictBlock> GetOneClientConflicts( MediaPlannerComponentSettings settings, List<Phonogram> all_phonograms, 
 			bool check_settings )
 		{
 			var result = new List<ConflictBlock>();
@@ -235,7 +235,7 @@ namespace MediaPlanner
 		/// Runs only when the setting is DisallowAction or AllowWithConflict, or when
 		/// check_settings is false. Spots match when both PlanNumber and MediaPlan are equal.
 		/// </summary>
-		private static List<ConflictBlock> GetConflicts3( MediaPlannerComponentSettings settings, List<Phonogram> all_phonograms, 
+		private static List<ConflictBlock> GetSeveralSpotsInBlockConflicts( MediaPlannerComponentSettings settings, List<Phonogram> all_phonograms, 
 			bool check_settings )
 		{
 			var result = new List<ConflictBlock>();
@@ -345,7 +345,7 @@ namespace MediaPlanner
 		/// a tolerance in seconds. Example: with a free time of -3000 ms and a value of 2, the sum
 		/// is -1000, which is a conflict. With -1500 ms the sum is 500, so there is no conflict.
 		/// </summary>
-		private static List<ConflictBlock> GetConflicts2( MediaPlannerComponentSettings settings, int free_duration_ms, bool check_settings )
+		private static List<ConflictBlock> GetLengthOverflowConflicts( MediaPlannerComponentSettings settings, int free_duration_ms, bool check_settings )
 		{
 			var result = new List<ConflictBlock>();
 
@@ -375,7 +375,7 @@ namespace MediaPlanner
 		/// Checks the audio files of the inner phonograms. Only external items with empty Text that
 		/// are not TextPhonogram are examined.
 		/// </summary>
-		private static List<ConflictBlock> GetConflicts1( GridBlock block, IEnumerable<Phonogram> all_phonograms, MediaPlannerComponentSettings settings, 
+		private static List<ConflictBlock> GetPhonogramFileConflicts( GridBlock block, IEnumerable<Phonogram> all_phonograms, MediaPlannerComponentSettings settings, 
 			int default_frequency, bool do_closed_day, bool check_settings )
 		{
 			var result = new List<ConflictBlock>();
