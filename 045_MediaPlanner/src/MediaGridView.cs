@@ -852,9 +852,7 @@ namespace MediaPlanner
         {
             if(block == null) return false;
 
-            var res = block.Phonograms.FindReference(ph => ph.Version == this.CurrentVersion) != null;
-
-            return res;
+            return block.Phonograms.FindReference(ph => ph.Version == this.CurrentVersion) != null;
         }
 
         List<Phonogram> GetCurrentMpSpots(IList<PhonogramRelease> allPhonogramsReleases)
@@ -947,7 +945,7 @@ namespace MediaPlanner
 
             const int version = 1;
             // словарь, в котором хранятся колекции фонограмм отдельного расписания(ключ=идентификатор расписания)
-            Dictionary<int, List<ReferenceSet<Phonogram>.ReferenceItem>> dictionary = new Dictionary<int, List<ReferenceSet<Phonogram>.ReferenceItem>>();
+            Dictionary<int, List<ReferenceSet<Phonogram>.ReferenceItem>> spotsBySchedule = new Dictionary<int, List<ReferenceSet<Phonogram>.ReferenceItem>>();
 
             var phonogramIndices = GetPhonogramIndices(block, true);
             // Only version-1 references whose plan shares at least one schedule with this view's
@@ -968,27 +966,27 @@ namespace MediaPlanner
                     {
                         if (!schedule.IsFederalSchedule)
                         {
-                            if (!dictionary.ContainsKey(schedule.Id))
+                            if (!spotsBySchedule.ContainsKey(schedule.Id))
                             {
-                                dictionary[schedule.Id] = new List<ReferenceSet<Phonogram>.ReferenceItem>();
+                                spotsBySchedule[schedule.Id] = new List<ReferenceSet<Phonogram>.ReferenceItem>();
                             }
-                            dictionary[schedule.Id].Add(item);
+                            spotsBySchedule[schedule.Id].Add(item);
                         }
                     }
                 }
                 else
                 {
                     var key = item.Value.MediaPlan.Schedule.Id;
-                    if (!dictionary.ContainsKey(key))
+                    if (!spotsBySchedule.ContainsKey(key))
                     {
-                        dictionary[key] = new List<ReferenceSet<Phonogram>.ReferenceItem>();
+                        spotsBySchedule[key] = new List<ReferenceSet<Phonogram>.ReferenceItem>();
                     }
-                    dictionary[key].Add(item);
+                    spotsBySchedule[key].Add(item);
                 }
             }
             // Ties in total duration go to whichever schedule the dictionary enumerates first. An
             // empty dictionary yields null.
-            var result = dictionary.Select(g => new { ScheduleId = g.Key, TotalDuration = g.Value.Sum(y => y.Value.Duration) })
+            var result = spotsBySchedule.Select(g => new { ScheduleId = g.Key, TotalDuration = g.Value.Sum(y => y.Value.Duration) })
                 .OrderByDescending(x => x.TotalDuration).FirstOrDefault();
             return result != null ? (int?)result.ScheduleId : null;
         }
@@ -1134,26 +1132,25 @@ namespace MediaPlanner
 
         public override int GetPhonogramsDuration(IEnumerable<Phonogram> phonograms, bool checkForTariffication = false)
         {
-            var d = 0;
+            var totalDuration = 0;
             foreach(var phonogram in phonograms)
             {
                 var duration = checkForTariffication ? phonogram.PlannedDuration : phonogram.Duration;
                 // Durations are stored in seconds and returned in milliseconds. A zero duration
                 // uses the template default, already in milliseconds. Example: spots of 30 s and 0
                 // s with a 20,000 ms default give 50,000.
-                d += (duration == 0) ? 
+                totalDuration += (duration == 0) ? 
                                         MediaPlannerControlHelper.GetDefaultSpotDuration(
                                             this.MediaGrid.Component, phonogram.Type.Template) 
                     : (duration * 1000);
             }
-            return d;
+            return totalDuration;
         }
 
         private int GetReservedPhonogramsDuration(IEnumerable<Phonogram> phonograms)
         {            
-            var d = phonograms.Where(x => x.MediaPlan.Status == MediaPlanStatus.Reserved)
+            return phonograms.Where(x => x.MediaPlan.Status == MediaPlanStatus.Reserved)
                 .Sum(p => (p.Duration == 0) ? MediaPlannerControlHelper.GetDefaultSpotDuration(this.MediaGrid.Component, p.Type.Template) : (p.Duration * 1000));             
-            return d;
         }
 
 
@@ -1556,9 +1553,7 @@ namespace MediaPlanner
 
             var spotMovedRef = GetSpotRefrence(sourceRow, sourceColumn, release);
 
-            bool result = CanAddSpot(destBlock, spotMovedRef);
-
-            return result;
+            return CanAddSpot(destBlock, spotMovedRef);
         }
 
         public bool CanRemoveTrailer(int row, int column, Phonogram trailer, int version)
@@ -2305,10 +2300,10 @@ namespace MediaPlanner
 
                                 foreach (var identifier in identifiers)
                                 {
-                                    int num;
+                                    int planNumber;
                                     // Only the first run of digits in each token is used as the
                                     // plan number. Example: "A12b" gives 12.
-                                    if (!int.TryParse(Regex.Match(identifier, @"\d+").Value, out num))
+                                    if (!int.TryParse(Regex.Match(identifier, @"\d+").Value, out planNumber))
                                     {
                                         yield return new PhonogramRefData(time_item.ColumnName,
                                                                      time_item.RowIndex,
@@ -2321,7 +2316,7 @@ namespace MediaPlanner
                                         continue;
                                     }
 
-                                    Phonogram ph = this.MediaPlanEditor.GetPhonogram(num);
+                                    Phonogram ph = this.MediaPlanEditor.GetPhonogram(planNumber);
                                     if (ph == null)
                                     {
                                         yield return new PhonogramRefData(time_item.ColumnName,
@@ -2380,12 +2375,11 @@ namespace MediaPlanner
                 SortPosition = (block.Phonograms.Count > 0 ? block.Phonograms.Max(x => x.PublicParams.SortPosition) : 0) + 1
             };
 
-            var phRef = new ReferenceSet<Phonogram>.ReferenceItem(phonogram, block.Id, block.DayOffset, block.Phonograms.GetNewNumber())
+            return new ReferenceSet<Phonogram>.ReferenceItem(phonogram, block.Id, block.DayOffset, block.Phonograms.GetNewNumber())
             {
                 Version = this.CurrentVersion,
                 PublicParams = pp,
             };
-            return phRef;
         }
 
         bool CheckBeforeAddTrailer()

@@ -304,9 +304,7 @@ namespace MediaPlanner
 			if (res.Rows.Count == 0)
 				return null;
 
-			var scale = RowToTariffScale(res.Rows[0], network);
-
-			return scale;
+			return RowToTariffScale(res.Rows[0], network);
 		}
 
 		/// <summary>
@@ -1133,8 +1131,7 @@ namespace MediaPlanner
 		public decimal GetBonusCost()
 		{
 			Ensure();
-			var bonus_cost = _fullCost.AfterSpecialDiscounts - _cost.AfterSpecialDiscounts - _cost.BonusCost;
-			return bonus_cost;
+			return _fullCost.AfterSpecialDiscounts - _cost.AfterSpecialDiscounts - _cost.BonusCost;
 		}
 		#endregion
 

@@ -71,9 +71,7 @@ namespace MediaPlanner.ObjectModel
             if (broadcast_datas == null)
                 return new List<BroadcastFilter>();
 
-            var broadcasts = broadcast_datas.Select(x => new BroadcastFilter(x)).ToList();
-
-            return broadcasts;
+            return broadcast_datas.Select(x => new BroadcastFilter(x)).ToList();
         }
 
         /// <summary>
@@ -94,8 +92,7 @@ namespace MediaPlanner.ObjectModel
             if (broadcast_positions == null)
                 return new List<IBroadcastPosition>();
 
-            var items = broadcast_positions.ToList();
-            return items;
+            return broadcast_positions.ToList();
         }
 
 

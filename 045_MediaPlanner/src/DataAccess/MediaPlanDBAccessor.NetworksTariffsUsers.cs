@@ -18,14 +18,13 @@ namespace MediaPlanner.DataAccess
   private static Schedule RowToSchedule(DataRow row)
   {
    int id = (int)row["id"];
-   Schedule schedule = new Schedule(id)
+   return new Schedule(id)
    {
     Name = (string)row["name"],
     Path = (string)row["path"],
     UserName = row.IsNull("user_name") ? string.Empty : (string)row["user_name"],
     Disabled = row.IsNull("disabled") ? (int?)null : (int)row["disabled"]
    };
-   return schedule;
   }
 
   public List<Schedule> GetSchedulesByNetwork(Network network)
@@ -78,11 +77,10 @@ namespace MediaPlanner.DataAccess
   private static Network RowToNetwork(DataRow row)
   {
    int id = (int)row["id"];
-   Network network = new Network(id)
+   return new Network(id)
    {
     Name = (string)row["name"]
    };
-   return network;
   }
   
   private List<Network> CheckAvailableNetworks(List<Network> networks)
@@ -256,8 +254,7 @@ namespace MediaPlanner.DataAccess
   /// <returns>ID добавленной шаговой тарификации</returns>
   public int AddStepTariffingScale(StepTariffingItem stepTariffingItem)
   {
-   var result = ExecuteInsertQuery(StepTariffingTable, GetStepTariffingScaleParams(stepTariffingItem));
-   return result;
+   return ExecuteInsertQuery(StepTariffingTable, GetStepTariffingScaleParams(stepTariffingItem));
   }
 
   /// <summary>
@@ -304,8 +301,7 @@ namespace MediaPlanner.DataAccess
   public List<StepTariffingItem> GetStepTariffingList(int tariffScaleId)
   {
    var filter = $"tariff_scales_id = {tariffScaleId}";
-   var res = GetAllRows(StepTariffingTable, RowToStepTariffing, filter);
-   return res;
+   return GetAllRows(StepTariffingTable, RowToStepTariffing, filter);
   }
 
   private static Dictionary<string, object> GetStepTariffingScaleParams(StepTariffingItem stepTariffingItem)
@@ -677,8 +673,7 @@ namespace MediaPlanner.DataAccess
 
   public List<SpotShowType> GetSpotShowTypes()
   {
-   var res = GetAllRows(SpotTypesTable, RowToSpotShowType);
-   return res;
+   return GetAllRows(SpotTypesTable, RowToSpotShowType);
   }
 
   private Dictionary<string, object> GetSpotShowTypeParams(SpotShowType spotShowType)
@@ -697,11 +692,10 @@ namespace MediaPlanner.DataAccess
       // An unknown template value stored in the database is read as SpotType.Normal instead of
       // throwing.
       SpotType template = Enum.IsDefined(typeof(SpotType), templateParam) ? (SpotType)templateParam : SpotType.Normal;
-      SpotShowType dt = new SpotShowType((int)row["id"], (int)row["show_type"], (string)row["name"], 
+      return new SpotShowType((int)row["id"], (int)row["show_type"], (string)row["name"], 
           Convert.ToBoolean(row["system_type"]),
           template
       );
-      return dt;
   }
   #endregion
 
