@@ -207,8 +207,7 @@ namespace BPMIntegrationPlugin
         private List<ExportMediaPlan> GetSyncMediaplans()
         {
             List<Covenantee> covenanties = _dataLayer.GetCovenanties();
-            List<ExportMediaPlan> mediaplans = _dataLayer.GetMediaplansWithoutSpots(covenanties);
-            return mediaplans;
+            return _dataLayer.GetMediaplansWithoutSpots(covenanties);
         }
 
         private List<ExportMediaPlan> FilterForSend(List<ExportMediaPlan> mediaplans)
