@@ -54,20 +54,17 @@ namespace Solrovan.Parser
 		/// </summary>
 		public List<RecordData> DataByPeriod(DateTime begin, DateTime end, StringFilterGroup expressions, System.Threading.ManualResetEvent stop_event)
 		{
-			object obj = GetData(null, begin, end, expressions, stop_event, null, GettingData.List);
-			return obj as List<RecordData>;
+			return GetData(null, begin, end, expressions, stop_event, null, GettingData.List) as List<RecordData>;
 		}
 		
 		public List<RecordData> DataByPeriod(List<RecordData> datalist, DateTime begin, DateTime end, StringFilterGroup expressions, System.Threading.ManualResetEvent stop_event)
 		{
-			object obj = GetData(datalist, begin, end, expressions, stop_event, null, GettingData.List);
-			return obj as List<RecordData>;
+			return GetData(datalist, begin, end, expressions, stop_event, null, GettingData.List) as List<RecordData>;
 		}
 
 		public List<RecordData> DataByPeriod(List<RecordData> datalist, DateTime begin, DateTime end, StringFilterGroup expressions, System.Threading.ManualResetEvent stop_event, GettingRecord rec_method)
 		{
-			object obj = GetData(datalist, begin, end, expressions, stop_event, rec_method, GettingData.List);
-			return obj as List<RecordData>;
+			return GetData(datalist, begin, end, expressions, stop_event, rec_method, GettingData.List) as List<RecordData>;
 		}
 
 		public List<RecordData> DataByAll(System.Threading.ManualResetEvent stop_event)
@@ -84,8 +81,7 @@ namespace Solrovan.Parser
 			DateTime begin	= DateTime.MaxValue;
 			DateTime end	= DateTime.MinValue;
 
-			object obj = GetData(datalist, end, begin, null, stop_event, null, GettingData.List);
-			return obj as List<RecordData>;
+			return GetData(datalist, end, begin, null, stop_event, null, GettingData.List) as List<RecordData>;
 		}
 
 		public List<RecordData> DataByAll(List<RecordData> datalist, System.Threading.ManualResetEvent stop_event, GettingRecord rec_method)
@@ -93,8 +89,7 @@ namespace Solrovan.Parser
 			DateTime begin	= DateTime.MaxValue;
 			DateTime end	= DateTime.MinValue;
 
-			object obj = GetData(datalist, end, begin, null, stop_event, rec_method, GettingData.List);
-			return obj as List<RecordData>;
+			return GetData(datalist, end, begin, null, stop_event, rec_method, GettingData.List) as List<RecordData>;
 		}
 
 		public DataTable DataTableByPeriod(DateTime begin, DateTime end, StringFilterGroup expressions, System.Threading.ManualResetEvent stop_event)
@@ -138,13 +133,11 @@ namespace Solrovan.Parser
 					__dt.Columns.Add(column.ColumnName, column.DataType);
 
 				DataRow[] rows = null;
-				DataRow[] rows2 = null;
 
 
 				try
 				{
-					rows2 = datatbl.Select(sql_where);
-					rows = rows2;
+					rows = datatbl.Select(sql_where);
 
 					for (int z = 0; z < rows.Length; z++)
 					{
