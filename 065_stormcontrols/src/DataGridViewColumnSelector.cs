@@ -76,12 +76,12 @@ namespace storm.controls
                 }
                 // CheckOnClick flips Checked before Click is raised, so the column's Visible
                 // follows the new check state.
-                ToolStripMenuItem e1 = new ToolStripMenuItem(s, null,
+                ToolStripMenuItem columnItem = new ToolStripMenuItem(s, null,
                     delegate(object sender, EventArgs args) { ((DataGridViewColumn)((ToolStripMenuItem)sender).Tag).Visible = ((ToolStripMenuItem)sender).Checked; });
-                e1.Checked = c.Visible;
-                e1.CheckOnClick = true;
-                e1.Tag = c;
-                this.Items.Add(e1);
+                columnItem.Checked = c.Visible;
+                columnItem.CheckOnClick = true;
+                columnItem.Tag = c;
+                this.Items.Add(columnItem);
             }
 
             // Do not open menu if there are no items

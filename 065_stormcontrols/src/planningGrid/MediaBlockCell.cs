@@ -252,13 +252,13 @@ namespace storm.controls.planningGrid
 					Brush brush = grid.brushes[textColor];
 
 					// azonosito szelessege, skalazva
-					float commaWidth2 = graphics.MeasureString(trailer.GetIdentifier(), font, Size.Empty, format).Width;
-					commaWidth2 = commaWidth2 * mediaBlockInfo.Scale / 100.0f;
+					float identifierWidth = graphics.MeasureString(trailer.GetIdentifier(), font, Size.Empty, format).Width;
+					identifierWidth = identifierWidth * mediaBlockInfo.Scale / 100.0f;
 
-					RectangleF cordLabelRectangle = new RectangleF(textLeft, layoutRectangle.Top, commaWidth2, layoutRectangle.Height);
+					RectangleF cordLabelRectangle = new RectangleF(textLeft, layoutRectangle.Top, identifierWidth, layoutRectangle.Height);
 					graphics.DrawString(trailer.GetIdentifier(), font, brush, cordLabelRectangle, format);
 
-					textLeft += commaWidth2;
+					textLeft += identifierWidth;
 
 				}
 			}
