@@ -134,20 +134,20 @@ namespace Solrovan.Plugins
                     if (clr.Length != 2)
                         return;
 
-                    var l = clr[0].Split(':');
-                    if (l.Length != 3)
+                    var peak = clr[0].Split(':');
+                    if (peak.Length != 3)
                         return;
 
-                    var r = clr[1].Split(':');
-                    if (r.Length != 3)
+                    var rms = clr[1].Split(':');
+                    if (rms.Length != 3)
                         return;
 
-                    int l1 = int.Parse(l[1]);
-                    int l2 = int.Parse(l[2]);
-                    int r1 = int.Parse(r[1]);
-                    int r2 = int.Parse(r[2]);
+                    int peakL = int.Parse(peak[1]);
+                    int peakR = int.Parse(peak[2]);
+                    int rmsL = int.Parse(rms[1]);
+                    int rmsR = int.Parse(rms[2]);
 
-                    Metr.Invoke(mtr, n, l1, l2, r1, r2);
+                    Metr.Invoke(mtr, n, peakL, peakR, rmsL, rmsR);
                 }
                 catch (Exception ex)
                 {
