@@ -73,23 +73,22 @@ namespace Solrovan.Parser
 		}
 
 		/// <summary>
-		/// The locals are passed crosswise, so GetData receives MinValue as begin and MaxValue as
-		/// end, which covers every time.
+		/// GetData receives MinValue as begin and MaxValue as end, which covers every time.
 		/// </summary>
 		public List<RecordData> DataByAll(List<RecordData> datalist, System.Threading.ManualResetEvent stop_event)
 		{
-			DateTime begin	= DateTime.MaxValue;
-			DateTime end	= DateTime.MinValue;
+			DateTime end	= DateTime.MaxValue;
+			DateTime begin	= DateTime.MinValue;
 
-			return GetData(datalist, end, begin, null, stop_event, null, GettingData.List) as List<RecordData>;
+			return GetData(datalist, begin, end, null, stop_event, null, GettingData.List) as List<RecordData>;
 		}
 
 		public List<RecordData> DataByAll(List<RecordData> datalist, System.Threading.ManualResetEvent stop_event, GettingRecord rec_method)
 		{
-			DateTime begin	= DateTime.MaxValue;
-			DateTime end	= DateTime.MinValue;
+			DateTime end	= DateTime.MaxValue;
+			DateTime begin	= DateTime.MinValue;
 
-			return GetData(datalist, end, begin, null, stop_event, rec_method, GettingData.List) as List<RecordData>;
+			return GetData(datalist, begin, end, null, stop_event, rec_method, GettingData.List) as List<RecordData>;
 		}
 
 		public DataTable DataTableByPeriod(DateTime begin, DateTime end, StringFilterGroup expressions, System.Threading.ManualResetEvent stop_event)
@@ -128,9 +127,9 @@ namespace Solrovan.Parser
 
 			if (datatbl != null && sql_where != string.Empty)
 			{
-				DataTable __dt = new DataTable(datatbl.TableName);
+				DataTable selectedTable = new DataTable(datatbl.TableName);
 				foreach (DataColumn column in datatbl.Columns)
-					__dt.Columns.Add(column.ColumnName, column.DataType);
+					selectedTable.Columns.Add(column.ColumnName, column.DataType);
 
 				DataRow[] rows = null;
 
@@ -142,7 +141,7 @@ namespace Solrovan.Parser
 					for (int z = 0; z < rows.Length; z++)
 					{
 						DataRow dataRow = rows[z];
-						__dt.Rows.Add(dataRow.ItemArray);
+						selectedTable.Rows.Add(dataRow.ItemArray);
 					}
 
 				}
@@ -152,7 +151,7 @@ namespace Solrovan.Parser
 				}
 
 				datatbl.Clear();
-				return __dt;
+				return selectedTable;
 			}
 			return datatbl;
 		}
