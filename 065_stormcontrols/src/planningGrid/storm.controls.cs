@@ -54,7 +54,7 @@ namespace storm.controls.planningGrid
             {
                 // Reverses GetIdentifier. "Ab" becomes "AB", which is 1 * 26 + 2 = 28.
                 id *= LETTER_LENGTH;
-                id += (int)ch - A + 1;
+                id += ch - A + 1;
             }
 
             plan_number = (int)id;
