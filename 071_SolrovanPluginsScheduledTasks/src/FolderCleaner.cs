@@ -96,7 +96,7 @@ namespace Solrovan.Plugins.ScheduledTasks
       List<DirectoryInfo> cleansubfolders = new List<DirectoryInfo>();
 
       pp.From = 0.0;
-      pp.To = (double)args.Folders.Count;
+      pp.To = args.Folders.Count;
 
       try
       {
@@ -284,7 +284,7 @@ namespace Solrovan.Plugins.ScheduledTasks
           if( progress.IsCancelled() )
             return;
 
-          progress.Position = (double)seq_count;
+          progress.Position = seq_count;
           progress.Text     = f.FullName;
         }
       }
