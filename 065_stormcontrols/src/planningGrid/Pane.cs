@@ -165,7 +165,7 @@ namespace storm.controls.planningGrid {
 			return view;
 		} set {
 			// Assigning the same view does nothing, so its handlers are never wired twice.
-			if ((object)view == (object)value)
+			if (view == value)
 				return;
 
 			UnwireView();
