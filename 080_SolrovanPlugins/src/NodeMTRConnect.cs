@@ -9,7 +9,7 @@ namespace Solrovan.Plugins
     public class NodeMTRConnect : AxiaNodeTcpConnectClient
     {
         public event MetrDataHandler Metr;
-        public delegate void MetrDataHandler(string mtr, int num, int peekL, int peekR, int rmsL, int rmsR);
+        public delegate void MetrDataHandler(string mtr, int num, int peakL, int peakR, int rmsL, int rmsR);
 
         /// <summary>
         /// Written from connection callbacks and read by the polling thread, which is why these are

@@ -150,16 +150,16 @@ namespace Solrovan.Plugins
             return nodeConnect;
         }
 
-        void SinusTest_MeterData(int peekL, int peekR, int rmsL, int rmsR)
+        void SinusTest_MeterData(int peakL, int peakR, int rmsL, int rmsR)
         {
             if (UpdateMtr == null)
                 return;
 
             // Generator values are tenths of a dB, so -600 becomes -60.0.
-            UpdateMtr(this, peekL / 10f, peekR / 10f, rmsL / 10f, rmsR / 10f);
+            UpdateMtr(this, peakL / 10f, peakR / 10f, rmsL / 10f, rmsR / 10f);
         }
 
-        void NodeConnect_MeterData(string mtr, int num, int peekL, int peekR, int rmsL, int rmsR)
+        void NodeConnect_MeterData(string mtr, int num, int peakL, int peakR, int rmsL, int rmsR)
         {
             if (UpdateMtr == null)
                 return;

@@ -9,7 +9,7 @@ namespace Solrovan.Plugins
     /// </summary>
     public class SinusSignalGen : IDisposable
     {
-        public delegate void MetrDataHandler(int peekL, int peekR, int rmsL, int rmsR);
+        public delegate void MetrDataHandler(int peakL, int peakR, int rmsL, int rmsR);
         public event MetrDataHandler Metr;
 
         private ManualResetEvent _ThrDoEvent;
