@@ -1,6 +1,7 @@
 using FluentValidation;
 using MediaIntegration.BL;
 using MediaIntegration.BL.Models;
+using MediaIntegration.BL.Models.Configs;
 using MediaIntegration.Utils;
 
 namespace MediaIntegration.ViewModels.ApiUsers
@@ -28,8 +29,8 @@ namespace MediaIntegration.ViewModels.ApiUsers
                 AllowedBlocks = AllowedBlocks.AllMedia,
                 ApiConfig = new IntegrationApiConfigViewModel
                 {
-                    DaysLimit = 180,
-                    ReserveIntervalLimit = 24,
+                    DaysLimit = IntegrationApiConfig.DEFAULT_DAYS_LIMIT,
+                    ReserveIntervalLimit = IntegrationApiConfig.DEFAULT_RESERVE_INTERVAL_LIMIT,
                     Permissions = PermissionsFactory.DefaultPermissions
                 }
             };

@@ -1,4 +1,5 @@
 using FluentValidation;
+using MediaIntegration.BL.Models.Configs;
 using MediaIntegration.Properties;
 using MediaIntegration.Utils;
 
@@ -70,10 +71,10 @@ namespace MediaIntegration.ViewModels.ApiUsers
         public IntegrationApiConfigValidator()
         {
             // Planning days may be 0 to 365 inclusive; the default 180 is inside this range.
-            RuleFor(x => x.DaysLimit).InclusiveBetween(0, 365).WithName(Resources.MediaPlanningDaysLimit);
+            RuleFor(x => x.DaysLimit).InclusiveBetween(0, IntegrationApiConfig.MAX_DAYS_LIMIT).WithName(Resources.MediaPlanningDaysLimit);
             // Reservation interval must be 1 to 72 inclusive, so zero is rejected; the default is
             // 24.
-            RuleFor(x => x.ReserveIntervalLimit).InclusiveBetween(1, 72).WithName(Resources.MediaPlanReserveIntervalLimit);
+            RuleFor(x => x.ReserveIntervalLimit).InclusiveBetween(1, IntegrationApiConfig.MAX_RESERVE_INTERVAL_LIMIT).WithName(Resources.MediaPlanReserveIntervalLimit);
         }
     }
 }
