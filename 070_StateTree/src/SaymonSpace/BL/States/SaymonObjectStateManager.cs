@@ -228,7 +228,7 @@ namespace StateTree.SaymonSpace.BL.States
 					var object_config = _configManager.TryGetObjectConfig(current_path);
 					if (object_config == null || string.IsNullOrEmpty(object_config.ClassId))
 					{
-						return new SaymonObject(path, saymon_object, saymon_object_name, _defaultClassID, 10);
+						return new SaymonObject(path, saymon_object, saymon_object_name, _defaultClassID, SaymonObjectConfig.DEFAULT_INTERVAL);
 					}
 					else
 					{
