@@ -246,8 +246,8 @@ namespace MdbHistoryBrowser.ViewModels
                             // method call or a Not around one is handled; any other body shape is
                             // kept as it is.
                             case FilteredAttributes.String:
-                                var parameter3 = Expression.Parameter(typeof(ATTRIB_VALS), "o");
-                                Expression memberExpression = Expression.Property(parameter3, currentFilterBase.PropertyName);
+                                var attribValParameter = Expression.Parameter(typeof(ATTRIB_VALS), "o");
+                                Expression memberExpression = Expression.Property(attribValParameter, currentFilterBase.PropertyName);
                                 // IgnoreCase upper-cases the value, so the rebuilt call upper-cases the member too.
                                 if (((TextFilterBase<PH_HISTORY>)currentFilterBase).IgnoreCase)
                                     memberExpression = Expression.Call(memberExpression, typeof(string).GetMethod("ToUpper", Type.EmptyTypes));
@@ -271,7 +271,7 @@ namespace MdbHistoryBrowser.ViewModels
                                     }
                                 }
 
-                                var currentVis = Expression.Lambda<Func<ATTRIB_VALS, bool>>(expr, parameter3);
+                                var currentVis = Expression.Lambda<Func<ATTRIB_VALS, bool>>(expr, attribValParameter);
                                 var tnfb = (TextFilterBase<PH_HISTORY>)currentFilterBase;
                                 var attribName = (string)tnfb.ExtendedParams;
                                 // Collects the ids of values that belong to the selected attribute

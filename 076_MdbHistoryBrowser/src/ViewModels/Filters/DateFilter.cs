@@ -138,9 +138,9 @@ namespace MdbHistoryBrowser.ViewModels.Filters
                     // Inclusive on both ends; e.g. with both bounds at 10:00 only rows at exactly
                     // 10:00 match. If the second bound is earlier than the first, nothing matches.
                     case DataFilterEnum.Between:
-                        var bExpr1 = Expression.GreaterThanOrEqual(MemberExp, constExp);
-                        var bExpr2 = Expression.LessThanOrEqual(MemberExp, Expression.Constant(ToDateTimeValue));
-                        bExpr = Expression.AndAlso(bExpr1, bExpr2);
+                        var lowerBound = Expression.GreaterThanOrEqual(MemberExp, constExp);
+                        var upperBound = Expression.LessThanOrEqual(MemberExp, Expression.Constant(ToDateTimeValue));
+                        bExpr = Expression.AndAlso(lowerBound, upperBound);
                         break;
                     default:
                         throw new NotImplementedException();

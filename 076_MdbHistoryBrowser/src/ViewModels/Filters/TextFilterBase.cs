@@ -93,16 +93,16 @@ namespace MdbHistoryBrowser.ViewModels.Filters
                 // IgnoreCase compares the upper-cased forms of both sides.
                 Expression target = IgnoreCase ? (Expression)Expression.Call(MemberExp, typeof(string).GetMethod("ToUpper", Type.EmptyTypes)) : MemberExp;
                 var body = Expression.Call(target, func, Expression.Constant(IgnoreCase ? StringValue.ToUpper() : StringValue));
-                Expression body1;
+                Expression condition;
                 if (!Not)
                 {
-                    body1 = body;
+                    condition = body;
                 }
                 else
                 {
-                    body1 = Expression.Not(body);
+                    condition = Expression.Not(body);
                 }
-                return Expression.Lambda<Func<T, bool>>(body1, ParameterExp);
+                return Expression.Lambda<Func<T, bool>>(condition, ParameterExp);
             }
         }
     }
