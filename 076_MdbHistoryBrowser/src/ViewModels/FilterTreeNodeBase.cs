@@ -200,20 +200,20 @@ namespace MdbHistoryBrowser.ViewModels
       /// <summary>
       /// Обработчик события по выбору существующего поля из контекстного меню.
       /// </summary>
-      protected void FieldCommandHandler(MenuItemSelf<Type> a)
+      protected void FieldCommandHandler(MenuItemSelf<Type> menuItem)
       {
-         FieldView = a.Header;
+         FieldView = menuItem.Header;
 
          Type type;
-         if ((type = a.Parameter) == null)
+         if ((type = menuItem.Parameter) == null)
             return;
 
          var typeCode = Type.GetTypeCode(type);
-         PropertyMenuItemSelf<Type> a1;
-         if ((a1 = a as PropertyMenuItemSelf<Type>) == null && type != _combinerFilterType)
+         PropertyMenuItemSelf<Type> propertyItem;
+         if ((propertyItem = menuItem as PropertyMenuItemSelf<Type>) == null && type != _combinerFilterType)
             return;
 
-         var propName = a1 != null ? a1.PropertyName : null;
+         var propName = propertyItem != null ? propertyItem.PropertyName : null;
          switch (typeCode)
          {
             case TypeCode.Int32:
