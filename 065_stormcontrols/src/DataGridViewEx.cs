@@ -178,48 +178,48 @@ namespace storm.controls
 				var subFilters = new List<string>();
 				foreach (var value in filters[property])
 				{
-					var o = "";
+					var valueFilter = "";
 					if (value is DateTime)
 					{
 						DateTime date = (DateTime)value;
-						o = String.Format("{0} >= #{1}# AND {0} < #{2}#", property, date.ToString(DateTimeFormatInfo.InvariantInfo), date.AddSeconds(1).ToString(DateTimeFormatInfo.InvariantInfo));
+						valueFilter = String.Format("{0} >= #{1}# AND {0} < #{2}#", property, date.ToString(DateTimeFormatInfo.InvariantInfo), date.AddSeconds(1).ToString(DateTimeFormatInfo.InvariantInfo));
 					}
 					else if (value is string)
 					{
 						if (property == "userName")
 						{
-                            o = $"{property} like '%{((string)value).Replace('*', '%').Replace("'", "''")}%'";
+                            valueFilter = $"{property} like '%{((string)value).Replace('*', '%').Replace("'", "''")}%'";
 						}
 						else
 						{
-                            o = $"{property} like '{((string)value).Replace('*', '%').Replace("'", "''")}'";
+                            valueFilter = $"{property} like '{((string)value).Replace('*', '%').Replace("'", "''")}'";
 						}
 					}
 					else if (value is IFormattable)
 					{
 						var val = value as IFormattable;
-						o = $"{property}={val.ToString("g", NumberFormatInfo.InvariantInfo)}";
+						valueFilter = $"{property}={val.ToString("g", NumberFormatInfo.InvariantInfo)}";
 					}
 					else if (value is DateFilter)
 					{
 						var dateFilter = (DateFilter)value;
-						o = $"{property} >= #{dateFilter.beginDate.ToString(DateTimeFormatInfo.InvariantInfo)}# AND {property} <= #{dateFilter.endDate.ToString(DateTimeFormatInfo.InvariantInfo)}#";
+						valueFilter = $"{property} >= #{dateFilter.beginDate.ToString(DateTimeFormatInfo.InvariantInfo)}# AND {property} <= #{dateFilter.endDate.ToString(DateTimeFormatInfo.InvariantInfo)}#";
 					}
 					else if (value is RangeFilter)
 					{
 						var rangeFilter = (RangeFilter)value;
-						o = $"{property} >= {rangeFilter.beginGap.ToString()} AND {property} <= {rangeFilter.endGap.ToString()}";
+						valueFilter = $"{property} >= {rangeFilter.beginGap.ToString()} AND {property} <= {rangeFilter.endGap.ToString()}";
 					}
 					else if (value is ExternalStatusFilter)
                     {
-						o = ((ExternalStatusFilter)value).GetSplitFilter(SplitType.OR);
-                        if (string.IsNullOrEmpty(o)) continue;
+						valueFilter = ((ExternalStatusFilter)value).GetSplitFilter(SplitType.OR);
+                        if (string.IsNullOrEmpty(valueFilter)) continue;
                     }
 					else
 					{
-						o = $"{property}={value.ToString()}";
+						valueFilter = $"{property}={value.ToString()}";
 					}
-					subFilters.Add(o);
+					subFilters.Add(valueFilter);
 				}
 				if (blanks.Contains(property))
 				{
