@@ -97,9 +97,7 @@ namespace VisualRadioPlugin.BL.Components.Specific.ExternalListeners.DjinSubscri
         private static ILocalEvent BuildSetSceneEvent(ActivateSceneSimpleActionParams action_params) {
             // Every built event gets a fresh Guid, so repeating the same action produces distinct
             // requests.
-            var evt = new ChangeSceneRequestCommonEvent(null, Guid.NewGuid(), action_params.SceneId);
-
-            return evt;
+            return new ChangeSceneRequestCommonEvent(null, Guid.NewGuid(), action_params.SceneId);
         }
 
         private static ILocalEvent BuildSetAutoModeEvent(SetModeSimpleActionParams action_params) {
@@ -107,51 +105,39 @@ namespace VisualRadioPlugin.BL.Components.Specific.ExternalListeners.DjinSubscri
             // every value other than On means off.
             var event_name = "AutoMode";
             var state = action_params.Mode == ModeAction.On;
-            var evt = new SceneStateChangeEvent(null, LocalEventType.Request, Guid.NewGuid(), event_name, state);
-
-            return evt;
+            return new SceneStateChangeEvent(null, LocalEventType.Request, Guid.NewGuid(), event_name, state);
         }
 
         private static ILocalEvent BuildSetGraphicsModeEvent(SetModeSimpleActionParams action_params) {
             var event_name = "ShowGraphicsMode";
             var state = action_params.Mode == ModeAction.On;
-            var evt = new SceneStateChangeEvent(null, LocalEventType.Request, Guid.NewGuid(), event_name, state);
-
-            return evt;
+            return new SceneStateChangeEvent(null, LocalEventType.Request, Guid.NewGuid(), event_name, state);
         }
 
         private static ILocalEvent BuildSetLowerThirdModeEvent(SetModeSimpleActionParams action_params) {
             var event_name = "ShowLowerThirdMode";
             var state = action_params.Mode == ModeAction.On;
-            var evt = new SceneStateChangeEvent(null, LocalEventType.Request, Guid.NewGuid(), event_name, state);
-
-            return evt;
+            return new SceneStateChangeEvent(null, LocalEventType.Request, Guid.NewGuid(), event_name, state);
         }
 
         private static ILocalEvent BuildSetStreamModeEvent(MixerConfig mixer_config, SetModeSimpleActionParams action_params) {
             var state = action_params.Mode == ModeAction.On;
             var set_params = new SetModeParams(mixer_config, state);
-            var evt = new MixerActionEvent(null, LocalEventType.Request, Guid.NewGuid(), 
+            return new MixerActionEvent(null, LocalEventType.Request, Guid.NewGuid(), 
                 MixerActionType.SetStreamMode, set_params);
-
-            return evt;
         }
 
         private static ILocalEvent BuildSetRecordModeEvent(MixerConfig mixer_config, SetModeSimpleActionParams action_params) {
             var state = action_params.Mode == ModeAction.On;
             var set_params = new SetModeParams(mixer_config, state);
-            var evt = new MixerActionEvent(null, LocalEventType.Request, Guid.NewGuid(), 
+            return new MixerActionEvent(null, LocalEventType.Request, Guid.NewGuid(), 
                 MixerActionType.SetRecMode, set_params);
-
-            return evt;
         }
 
         private static ILocalEvent BuildSendCustomVmixCommandEvent(MixerConfig mixer_config, SendCustomVmixCommandSimpleActionParams action_params) {
             var params_ = new SendCustomVmixCommandParams(mixer_config, action_params.CommandUri);
-            var evt = new MixerActionEvent(null, LocalEventType.Request, Guid.NewGuid(), 
+            return new MixerActionEvent(null, LocalEventType.Request, Guid.NewGuid(), 
                 MixerActionType.CustomCommand, params_);
-
-            return evt;
         }
 
         private static ILocalEvent BuildPlayMixerSourceEvent(MixerConfig mixer_config, PlayMixerSourceSimpleActionParams action_params) {
@@ -168,17 +154,13 @@ namespace VisualRadioPlugin.BL.Components.Specific.ExternalListeners.DjinSubscri
 
             var set_active_source_params = new SetActiveSourceParams(mixer_config, mixer_source_conf.Id, 
                 action_params.Overlay, action_params.Transition, action_params.TransitionDuration);
-            var evt = new MixerActionEvent(null, LocalEventType.Request, Guid.NewGuid(), 
+            return new MixerActionEvent(null, LocalEventType.Request, Guid.NewGuid(), 
                 MixerActionType.SetActiveSource, set_active_source_params);
-
-            return evt;
         }
 
         private static ILocalEvent BuildActivateDevicePresetEvent(ActivateDevicePresetSimpleActionParams action_params) {
-            var evt = new DeviceSetPresetEvent(null, LocalEventType.Request, Guid.NewGuid(), action_params.DeviceId, 
+            return new DeviceSetPresetEvent(null, LocalEventType.Request, Guid.NewGuid(), action_params.DeviceId, 
                 action_params.PresetId);
-
-            return evt;
         }
 
         private static ILocalEvent BuildPlayMixerSourceWithTextsEvent(MixerConfig mixer_config,
@@ -197,10 +179,8 @@ namespace VisualRadioPlugin.BL.Components.Specific.ExternalListeners.DjinSubscri
 
             var play_lower_thirds_params = new PlayLowerThirdParams(mixer_config, mixer_source_conf.Id, action_params.Overlay, 
                 processed_texts, true);
-            var evt = new MixerActionEvent(null, LocalEventType.Request, Guid.NewGuid(),
+            return new MixerActionEvent(null, LocalEventType.Request, Guid.NewGuid(),
                 MixerActionType.PlayLowerThird, play_lower_thirds_params);
-
-            return evt;
         }
     }
 }
