@@ -23,8 +23,7 @@ namespace Solrovan.Plugins {
 		}
 
 		public SettingItem Clone() {
-			SettingItem clone = (SettingItem) this.MemberwiseClone();
-			return clone;
+			return (SettingItem) this.MemberwiseClone();
 		}
 
 		/// <summary>
