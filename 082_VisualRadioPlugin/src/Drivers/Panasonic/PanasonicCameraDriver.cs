@@ -186,14 +186,14 @@ namespace VisualRadioPlugin.Drivers.Panasonic
                     }
                     break;
                 case CameraMoveType.Stop:
-                    // Stop sends a fixed combined pan and tilt speed value; this literal must not
+                    // Stop sends a fixed combined pan and tilt speed value; this value must not
                     // be recomputed from the stored speeds.
-                    command = PanasonicCommandFactory.Build(PanasonicCommandTypes.PanAndTiltSpeedsControl, "5050");
+                    command = PanasonicCommandFactory.Build(PanasonicCommandTypes.PanAndTiltSpeedsControl, PanasonicCamera.PAN_AND_TILT_SPEEDS_STOP_VALUE);
                     break;
                 case CameraMoveType.Home:
                     // Home is a fixed absolute position, in the same 4+4 hex-digit layout that
                     // TrySetPanTiltPosition builds.
-                    command = PanasonicCommandFactory.Build(PanasonicCommandTypes.PanTiltPositionControl, "80008000");
+                    command = PanasonicCommandFactory.Build(PanasonicCommandTypes.PanTiltPositionControl, PanasonicCamera.PAN_TILT_POSITION_HOME_VALUE);
                     break;
                 default:
                     throw new ArgumentOutOfRangeException(nameof(move_type), move_type, null);
@@ -473,7 +473,7 @@ namespace VisualRadioPlugin.Drivers.Panasonic
                 case CameraShutterType.Auto:
                     // 11 is the value this driver treats as auto shutter; TrySetPosition sets
                     // IsAutoShutter from it.
-                    value = 11;
+                    value = PanasonicCamera.AUTO_SHUTTER_VALUE;
                     break;
                 case CameraShutterType.Manual:
                     // Manual resends the cached manual value. That value is never 11, because 11
@@ -532,7 +532,7 @@ namespace VisualRadioPlugin.Drivers.Panasonic
                 case CameraGainType.Auto:
                     // 128 is the value this driver treats as auto gain; it is not stored in the
                     // gain engine value.
-                    value = 128;
+                    value = PanasonicCamera.AUTO_GAIN_VALUE;
                     break;
                 case CameraGainType.Manual:
                     // Manual resends the cached manual gain, which is never 128.
@@ -737,13 +737,13 @@ namespace VisualRadioPlugin.Drivers.Panasonic
 
                     // IsAutoShutter is set before the send and stays set even if the send fails;
                     // TrySetPosition sets it again on success.
-                    _camera.IsAutoShutter = preset.ShutterValue == 11;
+                    _camera.IsAutoShutter = preset.ShutterValue == PanasonicCamera.AUTO_SHUTTER_VALUE;
                     if (!TrySetPosition(PanasonicCommandTypes.ShutterPositionControl, preset.ShutterValue, "X"))
                         return false;
                 }
 
                 // Same rule for gain: 128 marks auto gain.
-                _camera.IsAutoGain = preset.GainValue == 128;
+                _camera.IsAutoGain = preset.GainValue == PanasonicCamera.AUTO_GAIN_VALUE;
                 if (!TrySetPosition(PanasonicCommandTypes.GainPositionControl, preset.GainValue, "X2"))
                     return false;
 
@@ -817,14 +817,14 @@ namespace VisualRadioPlugin.Drivers.Panasonic
                 // Replaces the reading with 11 so the preset marks auto shutter the same way
                 // ApplyPreset checks for it.
                 if (_camera.IsAutoShutter)
-                    shutterPosition = 11;
+                    shutterPosition = PanasonicCamera.AUTO_SHUTTER_VALUE;
 
                 if (!TryGetPosition(PanasonicCommandTypes.GainPositionQuery, out var gainPosition))
                     return false;
 
                 // Same for gain: 128 marks auto gain.
                 if (_camera.IsAutoGain)
-                    gainPosition = 128;
+                    gainPosition = PanasonicCamera.AUTO_GAIN_VALUE;
 
                 if (!TryGetWhiteBalanceMode(out var wbMode))
                     return false;
@@ -1070,13 +1070,13 @@ namespace VisualRadioPlugin.Drivers.Panasonic
                     _camera.GetEngineValue(CameraEngineType.IrisValue).Value = value;
                     break;
                 case PanasonicCommandTypes.ShutterPositionQuery:
-                    _camera.IsAutoShutter = value == 11;
-                    if (value != 11)
+                    _camera.IsAutoShutter = value == PanasonicCamera.AUTO_SHUTTER_VALUE;
+                    if (value != PanasonicCamera.AUTO_SHUTTER_VALUE)
                         _camera.GetEngineValue(CameraEngineType.ShutterValue).Value = value;
                     break;
                 case PanasonicCommandTypes.GainPositionQuery:
-                    _camera.IsAutoGain = value == 128;
-                    if (value != 128)
+                    _camera.IsAutoGain = value == PanasonicCamera.AUTO_GAIN_VALUE;
+                    if (value != PanasonicCamera.AUTO_GAIN_VALUE)
                         _camera.GetEngineValue(CameraEngineType.GainValue).Value = value;
                     break;
                 case PanasonicCommandTypes.ColorTemperatureB1Query:
@@ -1103,13 +1103,13 @@ namespace VisualRadioPlugin.Drivers.Panasonic
                     _camera.GetEngineValue(CameraEngineType.IrisValue).Value = value;
                     break;
                 case PanasonicCommandTypes.ShutterPositionControl:
-                    _camera.IsAutoShutter = value == 11;
-                    if (value != 11)
+                    _camera.IsAutoShutter = value == PanasonicCamera.AUTO_SHUTTER_VALUE;
+                    if (value != PanasonicCamera.AUTO_SHUTTER_VALUE)
                         _camera.GetEngineValue(CameraEngineType.ShutterValue).Value = value;
                     break;
                 case PanasonicCommandTypes.GainPositionControl:
-                    _camera.IsAutoGain = value == 128;
-                    if (value != 128)
+                    _camera.IsAutoGain = value == PanasonicCamera.AUTO_GAIN_VALUE;
+                    if (value != PanasonicCamera.AUTO_GAIN_VALUE)
                         _camera.GetEngineValue(CameraEngineType.GainValue).Value = value;
                     break;
                 case PanasonicCommandTypes.ColorTemperatureB1Control:

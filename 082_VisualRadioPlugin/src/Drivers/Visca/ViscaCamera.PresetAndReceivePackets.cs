@@ -195,7 +195,7 @@ namespace VisualRadioPlugin.Drivers.Visca
                         pack.AddByte(b);
                         // 0xFF ends every reply. Packets with no 0xFF stay open and keep Undefined
                         // state until Clear.
-                        if (b == 0xFF)
+                        if (b == (byte)VISCA_FORMATTING.VISCA_TERMINATOR)
                         {
                             _aggregateState = ProcessAggregateState.None;
 

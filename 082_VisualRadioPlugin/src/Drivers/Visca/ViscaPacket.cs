@@ -65,7 +65,7 @@ namespace VisualRadioPlugin.Drivers.Visca
 			// The address is ORed into the low bits, e.g. address 1 gives 0x81; values above 7
 			// also change higher bits.
 			Bytes[0] |= (byte)camera_address;
-			AppendByte(0xFF);     // <-- termination byte
+			AppendByte((byte)VISCA_FORMATTING.VISCA_TERMINATOR);     // <-- termination byte
 		}
 
 		public byte[] Bytes { get; }

@@ -145,12 +145,12 @@ namespace VisualRadioPlugin.Drivers.ViscaJvc
 
             switch (cameraStatus)
             {
-                case "NoCard":
-                case "RecPause":
-                case "Rec":
+                case CameraStatuses.NO_CARD:
+                case CameraStatuses.REC_PAUSE:
+                case CameraStatuses.REC:
                     return State.On;
-                case "Standby":
-                case "Stop":
+                case CameraStatuses.STANDBY:
+                case CameraStatuses.STOP:
                     return State.Off;
             }
 

@@ -77,7 +77,7 @@ namespace VisualRadioPlugin.Drivers.ViscaJvc
             };
             ViscaJvcCommandRequest request = new ViscaJvcCommandRequest
             {
-                Command = "SetPTCtrl",
+                Command = ViscaJvcCommands.SET_PT_CTRL_COMMAND,
                 Params = data
             };
 
@@ -93,7 +93,7 @@ namespace VisualRadioPlugin.Drivers.ViscaJvc
             };
             ViscaJvcCommandRequest request = new ViscaJvcCommandRequest
             {
-                Command = "SetZoomCtrl",
+                Command = ViscaJvcCommands.SET_ZOOM_CTRL_COMMAND,
                 Params = data
             };
 
@@ -110,7 +110,7 @@ namespace VisualRadioPlugin.Drivers.ViscaJvc
             };
             ViscaJvcCommandRequest request = new ViscaJvcCommandRequest
             {
-                Command = "ZoomSwitchOperation",
+                Command = ViscaJvcCommands.ZOOM_SWITCH_OPERATION_COMMAND,
                 Params = data
             };
 
@@ -126,7 +126,7 @@ namespace VisualRadioPlugin.Drivers.ViscaJvc
         {
             ViscaJvcCommandRequest request = new ViscaJvcCommandRequest
             {
-                Command = "GetCamStatusMinimum"
+                Command = ViscaJvcCommands.GET_CAM_STATUS_MINIMUM_COMMAND
             };
 
             ViscaJvcCommandResponse response = _cameraHttpClient.PostSyncRequest(request);
@@ -141,7 +141,7 @@ namespace VisualRadioPlugin.Drivers.ViscaJvc
         {
             ViscaJvcCommandRequest request = new ViscaJvcCommandRequest
             {
-                Command = "GetCamStatus"
+                Command = ViscaJvcCommands.GET_CAM_STATUS_COMMAND
             };
 
             ViscaJvcCommandResponse response = _cameraHttpClient.PostSyncRequest(request);
@@ -160,7 +160,7 @@ namespace VisualRadioPlugin.Drivers.ViscaJvc
             };
             ViscaJvcCommandRequest request = new ViscaJvcCommandRequest
             {
-                Command = "SetWebButtonEvent",
+                Command = ViscaJvcCommands.SET_WEB_BUTTON_EVENT_COMMAND,
                 Params = data
             };
 
@@ -181,7 +181,7 @@ namespace VisualRadioPlugin.Drivers.ViscaJvc
             };
             ViscaJvcCommandRequest request = new ViscaJvcCommandRequest
             {
-                Command = "SetPTZPreset",
+                Command = ViscaJvcCommands.SET_PTZ_PRESET_COMMAND,
                 Params = data
             };
 

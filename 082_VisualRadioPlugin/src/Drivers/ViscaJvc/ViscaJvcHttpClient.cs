@@ -98,7 +98,7 @@ namespace VisualRadioPlugin.Drivers.ViscaJvc
             JObject data;
             try
             {
-                if (request.Command == "GetCamStatusMinimum")
+                if (request.Command == ViscaJvcCommands.GET_CAM_STATUS_MINIMUM_COMMAND)
                 {
                     //camera answer ends with a trailing comma instead of a closing brace
                     StringBuilder builder = new StringBuilder(responseStr);
@@ -116,7 +116,7 @@ namespace VisualRadioPlugin.Drivers.ViscaJvc
             {
                 // If the patched text fails to parse, the raw text is tried as is, in case this
                 // reply came back well-formed.
-                if (request.Command == "GetCamStatusMinimum")
+                if (request.Command == ViscaJvcCommands.GET_CAM_STATUS_MINIMUM_COMMAND)
                 {
                     data = JObject.Parse(responseStr);
                 }
@@ -132,7 +132,7 @@ namespace VisualRadioPlugin.Drivers.ViscaJvc
             response.Requested = (string)data["Response"]["Requested"];
             response.Data = data["Response"]["Data"] as JObject;
 
-            response.IsSuccess = response.Result == "Success";
+            response.IsSuccess = response.Result == RequestResults.SUCCESS;
             if (!response.IsSuccess)
             {
                 LogWarning($"Failed to POST command '{request.Command}' to '{_client.BaseAddress}' - returned result '{response.Result}'");
@@ -140,7 +140,7 @@ namespace VisualRadioPlugin.Drivers.ViscaJvc
 
             // Clearing the id makes the next request log in again; the current request still
             // reports failure.
-            if (response.Result == "SessionError")
+            if (response.Result == RequestResults.SESSION_ERROR)
             {
                 _sessionId = null;
             }

@@ -27,7 +27,7 @@ namespace VisualRadioPlugin.BL.Components.Specific.Devices.Utils
                     case CameraProtocolType.TeleView:
                         // Visca and TeleView only accept camera addresses 1 to 7; anything else is
                         // rejected with a warning.
-                        if (config.CameraId < 1 || config.CameraId > 7)
+                        if (config.CameraId < 1 || config.CameraId > ViscaCameraDriver.CAMERA_MAX_ADDRESS)
                         {
                             PluginLog.LogWarning($"Invalid camera address: {config.CameraId}");
                             return null;
