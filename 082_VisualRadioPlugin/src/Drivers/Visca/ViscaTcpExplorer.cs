@@ -123,8 +123,8 @@ namespace VisualRadioPlugin.Drivers.Visca
                 _autoEvent.Set();
                 return;
             }
-            var compl = _receivePacketAggregator.GetLastCompleted();
-            if (compl != null)
+            var completedPacket = _receivePacketAggregator.GetLastCompleted();
+            if (completedPacket != null)
             {
                 _autoEvent.Set();
             }

@@ -312,19 +312,19 @@ namespace VisualRadioPlugin.ViewModels.Dialogs.Configs
             {
                 // Tries camera numbers 1 to 7 on clones of the config. TakeWhile is evaluated
                 // lazily, so the loop stops once one clone has answered.
-                var tasks = Enumerable.Range(1, 7)
+                var candidate_configs = Enumerable.Range(1, 7)
                     .Select(i =>
                     {
-                        var dd = DeviceConfigModel.CloneConfig();
-                        dd.CameraId = i;
-                        return dd;
+                        var candidate_config = DeviceConfigModel.CloneConfig();
+                        candidate_config.CameraId = i;
+                        return candidate_config;
                     })
-                    .TakeWhile(task => !_isConnected);
+                    .TakeWhile(candidate_config => !_isConnected);
 
-                foreach (var task in tasks)
+                foreach (var candidate_config in candidate_configs)
                 {
                     token.ThrowIfCancellationRequested();
-                    await TryGetPanTiltPosition(task, token).ConfigureAwait(false);
+                    await TryGetPanTiltPosition(candidate_config, token).ConfigureAwait(false);
                 }
             }
 

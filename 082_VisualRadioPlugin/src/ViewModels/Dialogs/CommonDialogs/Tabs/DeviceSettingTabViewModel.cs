@@ -117,10 +117,10 @@ namespace VisualRadioPlugin.ViewModels.Dialogs.CommonDialogs.Tabs
 
         private void UpdateItemsFromSceneState()
         {
-            var sss = _sceneState?.SceneConfig?.Sources;
+            var sceneSources = _sceneState?.SceneConfig?.Sources;
             // With no scene or no sources, every camera is cleared rather than left with old
             // flags.
-            if (sss is null || sss.Count == 0)
+            if (sceneSources is null || sceneSources.Count == 0)
             {
                 foreach (var item in Items)
                 {
@@ -132,13 +132,13 @@ namespace VisualRadioPlugin.ViewModels.Dialogs.CommonDialogs.Tabs
             }
 
 
-            var deviceIds = sss.Select(x => x.DeviceIdModel)
+            var deviceIds = sceneSources.Select(x => x.DeviceIdModel)
                 .Where(x => x != null)
                 .Select(x => x.Id)
                 .ToList();
             // Gives 0 when the active source is missing or has no device. So a device whose Id is
             // 0 would show as active.
-            var activeDeviceId = sss.FirstOrDefault(x => x.Id == _sceneState.ActiveSourceId)
+            var activeDeviceId = sceneSources.FirstOrDefault(x => x.Id == _sceneState.ActiveSourceId)
                 ?.DeviceIdModel?.Id ?? 0;
 
             foreach (var basePtzCameraDriverViewModel in Items)

@@ -106,9 +106,9 @@ namespace VisualRadioPlugin.ViewModels.Dialogs.CommonDialogs.Tabs.ExternalViewMo
             if (item == null) return;
             // Editing works on a copy. The original is overwritten only on confirm, so cancelling
             // leaves it untouched.
-            var tmp_modell = UpdateModel(new TModel(), item);
-            if (ShowEditorDialog(tmp_modell, EditorDialogMode.Edit) == false) return;
-            UpdateModel(item, tmp_modell);
+            var editedCopy = UpdateModel(new TModel(), item);
+            if (ShowEditorDialog(editedCopy, EditorDialogMode.Edit) == false) return;
+            UpdateModel(item, editedCopy);
             HasChanges = true;
         }
 

@@ -68,9 +68,9 @@ namespace VisualRadioPlugin.BL.Components.Specific.ExternalListeners.DjinSubscri
                         break;
                     case SimpleActionType.PlayMixerSourceWithTexts:
                         var play_source_with_texts_action_params = (PlayMixerSourceWithTextsSimpleActionParams)config.ActionParams;
-                        var mixer_config2 = mixer_configs.FirstOrDefault(x => x.Id == play_source_with_texts_action_params.MixerId);
+                        var texts_mixer_config = mixer_configs.FirstOrDefault(x => x.Id == play_source_with_texts_action_params.MixerId);
 
-                        result.Add(BuildPlayMixerSourceWithTextsEvent(mixer_config2, play_source_with_texts_action_params, 
+                        result.Add(BuildPlayMixerSourceWithTextsEvent(texts_mixer_config, play_source_with_texts_action_params, 
                             state_params));
                         break;
                     case SimpleActionType.ActivateDevicePreset:
@@ -78,9 +78,9 @@ namespace VisualRadioPlugin.BL.Components.Specific.ExternalListeners.DjinSubscri
                         break;
                     case SimpleActionType.SendCustomVmixCommand:
                         var send_vmix_cmd_action_parms = (SendCustomVmixCommandSimpleActionParams)config.ActionParams;
-                        var mixer_config3 = mixer_configs.FirstOrDefault(x => x.Id == send_vmix_cmd_action_parms.MixerId);
+                        var command_mixer_config = mixer_configs.FirstOrDefault(x => x.Id == send_vmix_cmd_action_parms.MixerId);
 
-                        result.Add(BuildSendCustomVmixCommandEvent(mixer_config3, send_vmix_cmd_action_parms));
+                        result.Add(BuildSendCustomVmixCommandEvent(command_mixer_config, send_vmix_cmd_action_parms));
                         break;
                     default:
                         // An unlisted action type is reported through the log, not to the caller.
@@ -135,9 +135,9 @@ namespace VisualRadioPlugin.BL.Components.Specific.ExternalListeners.DjinSubscri
         }
 
         private static ILocalEvent BuildSendCustomVmixCommandEvent(MixerConfig mixer_config, SendCustomVmixCommandSimpleActionParams action_params) {
-            var params_ = new SendCustomVmixCommandParams(mixer_config, action_params.CommandUri);
+            var command_params = new SendCustomVmixCommandParams(mixer_config, action_params.CommandUri);
             return new MixerActionEvent(null, LocalEventType.Request, Guid.NewGuid(), 
-                MixerActionType.CustomCommand, params_);
+                MixerActionType.CustomCommand, command_params);
         }
 
         private static ILocalEvent BuildPlayMixerSourceEvent(MixerConfig mixer_config, PlayMixerSourceSimpleActionParams action_params) {
