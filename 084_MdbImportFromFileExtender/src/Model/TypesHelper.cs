@@ -33,11 +33,11 @@ namespace MdbImportFromFileExtender.Model
         /// Null counts as an attribute collection. Non-null types qualify only if they are
         /// assignable to List&lt;AttributeValue&gt;.
         /// </summary>
-        public static bool IsAttributeCollectionType(this Type obj)
+        public static bool IsAttributeCollectionType(this Type type)
         {
-            if (obj == null)
+            if (type == null)
                 return true;
-            return typeof(List<AttributeValue>).IsAssignableFrom(obj);            
+            return typeof(List<AttributeValue>).IsAssignableFrom(type);            
         }
         public static bool IsSimpleType(this Type type)
         {

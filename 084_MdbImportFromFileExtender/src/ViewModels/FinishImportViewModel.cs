@@ -146,9 +146,9 @@ namespace MdbImportFromFileExtender.ViewModels
                             if (_importViewModel.IgnoreFirstRow && i == 0)
                                 continue;
                             var row = parsedRows[i];
-                            var updating = false;
+                            var isNewElement = false;
                             IMediaElem mElem = row.GetMediaElem(visibleColumns, _importViewModel.CreateNewIfNeed,
-                                _importViewModel.DefaultMediaType, _importViewModel._attribDb, ref updating, ref sbReport);
+                                _importViewModel.DefaultMediaType, _importViewModel._attribDb, ref isNewElement, ref sbReport);
                             if (mElem != null)
                             {
                                 try
@@ -179,7 +179,7 @@ namespace MdbImportFromFileExtender.ViewModels
                                 }
                                 // A row whose flag stays false after GetMediaElem is counted and
                                 // reported as Updated, and one whose flag is true as Created.
-                                if (!updating)
+                                if (!isNewElement)
                                 {
                                     sbReport.AppendLine(string.Format("Updated: DbId={0}, {1} Type:{2}", newElem.DbId, versionString,
                                         TypesHelper.GetLocalizedType(newElem.Type)));

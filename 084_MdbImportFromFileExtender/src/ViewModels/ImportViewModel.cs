@@ -256,16 +256,16 @@ namespace MdbImportFromFileExtender.ViewModels
         /// AllMediaProperties are dropped, so user attributes that no longer exist disappear from
         /// the mapping.
         /// </summary>
-        private void LoadPreset(Preset obj)
+        private void LoadPreset(Preset preset)
         {
             try
             {
-                if (obj == null) 
+                if (preset == null) 
                     return;
                 AttributesMapCollection.Clear();
-                if (obj.AttributesMapObservable != null)
+                if (preset.AttributesMapObservable != null)
                 {
-                    foreach (var attrFromPreset in obj.AttributesMapObservable)
+                    foreach (var attrFromPreset in preset.AttributesMapObservable)
                     {
                         var mediaAttrib = AllMediaProperties.FirstOrDefault(c => c.PropertyName == attrFromPreset.MElemProperty.PropertyName);
                         if (mediaAttrib != null)
@@ -274,21 +274,21 @@ namespace MdbImportFromFileExtender.ViewModels
                         }
                     }
                 }
-                CreateNewIfNeed = obj.CreateNewIfNeed;
+                CreateNewIfNeed = preset.CreateNewIfNeed;
                 OnPropertyChanged("CreateNewIfNeed");
-                IgnoreFirstRow = obj.IgnoreFirstRow;
+                IgnoreFirstRow = preset.IgnoreFirstRow;
                 OnPropertyChanged("IgnoreFirstRow");
-                DefaultMediaType = obj.DefaultMediaTime;
+                DefaultMediaType = preset.DefaultMediaTime;
                 OnPropertyChanged("DefaultMediaType");
                 // Becomes null when the preset's code page is not installed, and a later Csv parse
                 // or preset save reads its CodePage.
-                SelectedEncoding = AllEncodings.FirstOrDefault(c => c.CodePage == obj.EncodingCodepage);
+                SelectedEncoding = AllEncodings.FirstOrDefault(c => c.CodePage == preset.EncodingCodepage);
                 OnPropertyChanged("SelectedEncoding");
-                SelectedFileType = FileTypes.FirstOrDefault(c => c == obj.DefaultFileType);
+                SelectedFileType = FileTypes.FirstOrDefault(c => c == preset.DefaultFileType);
                 OnPropertyChanged("SelectedFileType");
-                Separator = obj.DefaultSeparator;
+                Separator = preset.DefaultSeparator;
                 OnPropertyChanged("Separator");
-                PathToFile = obj.DefaultFilePath;
+                PathToFile = preset.DefaultFilePath;
                 OnPropertyChanged("Separator");
             }
             catch (Exception ex)
