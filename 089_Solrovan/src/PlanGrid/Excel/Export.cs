@@ -241,16 +241,16 @@ namespace Solrovan.PlanGrid.Excel
                     mergedPassportRange.VerticalAlignment = XlVAlign.xlVAlignCenter;
                     // Whole-minute times are shown as hh:mm. Anything with seconds is shown in
                     // full TimeSpan form.
-                    string value1 = passport.Begin.Seconds == 0 ? string.Format("{0:D2}:{1:D2}", passport.Begin.Hours, passport.Begin.Minutes) : passport.Begin.ToString();
+                    string begin_text = passport.Begin.Seconds == 0 ? string.Format("{0:D2}:{1:D2}", passport.Begin.Hours, passport.Begin.Minutes) : passport.Begin.ToString();
                     TimeSpan end = passport.GetEnd(passports, duration);
-                    string value2 = end.Seconds == 0 ? string.Format("{0:D2}:{1:D2}", end.Hours, end.Minutes) : end.ToString();
+                    string end_text = end.Seconds == 0 ? string.Format("{0:D2}:{1:D2}", end.Hours, end.Minutes) : end.ToString();
                     if (!string.IsNullOrEmpty(passport.Comment) )
                     {
-                        mergedPassportRange.Value2 = string.Format("{2}\n{0}-{1}", value1, value2, passport.Comment);
+                        mergedPassportRange.Value2 = string.Format("{2}\n{0}-{1}", begin_text, end_text, passport.Comment);
                     }
                     else if (!IsDisabled)
                     {
-                        mergedPassportRange.Value2 = string.Format("{2}\n{0}-{1}", value1, value2, passport.UserName);
+                        mergedPassportRange.Value2 = string.Format("{2}\n{0}-{1}", begin_text, end_text, passport.UserName);
                     }
                     SetBorders(mergedPassportRange, 3);
                     if (!IsDisabled)

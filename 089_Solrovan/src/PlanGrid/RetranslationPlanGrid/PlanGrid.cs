@@ -354,21 +354,21 @@ namespace Solrovan.PlanGrid.RetranslationPlanGrid
                 while (lineNode != null && lineNode.Name == "line")
                 {
                     XmlElement line = (XmlElement)lineNode;
-                    LineData ldno = new LineData();
-                    ldno.Type = line.GetAttribute("type");
+                    LineData line_data = new LineData();
+                    line_data.Type = line.GetAttribute("type");
 
-                    ldno.MetaData = planinfo.CreateLineObject(ldno.Type);
-                    ILineObject obj = (ILineObject)ldno.MetaData;
-                    if (obj != null)
+                    line_data.MetaData = planinfo.CreateLineObject(line_data.Type);
+                    ILineObject line_object = (ILineObject)line_data.MetaData;
+                    if (line_object != null)
                     {
-                        obj.LoadFromXML(line);
+                        line_object.LoadFromXML(line);
                     }
                     string message = null;
 
                     // A line whose metadata could not be created or did not pass validation is
                     // left out of the day. onerror is called only when there is a message or no
                     // object was created.
-                    if (obj == null || !planinfo.Validate(obj, out message))
+                    if (line_object == null || !planinfo.Validate(line_object, out message))
                     {
                         if (onerror != null)
                         {
@@ -376,42 +376,42 @@ namespace Solrovan.PlanGrid.RetranslationPlanGrid
                             {
                                 onerror(message);
                             }
-                            else if (obj == null)
+                            else if (line_object == null)
                             {
-                                onerror("When loading plan \"" + _Name + "\" do not loaded metadata for output line type \"" + ldno.Type + "\"");
+                                onerror("When loading plan \"" + _Name + "\" do not loaded metadata for output line type \"" + line_data.Type + "\"");
                             }
                         }
                         lineNode = lineNode.NextSibling;
                         continue;
                     }
 
-                    ldno.UserName = obj.UserName;
-                    if (ldno.AxisData == null)
+                    line_data.UserName = line_object.UserName;
+                    if (line_data.AxisData == null)
                     {
-                        ldno.AxisData = new Dictionary<string, SortedList<TimeSpan, IntervalData>>();
+                        line_data.AxisData = new Dictionary<string, SortedList<TimeSpan, IntervalData>>();
                     }
                     XmlNode axisNode = lineNode.FirstChild;
                     while (axisNode != null && axisNode.Name == "axis")
                     {
-                        string s_axis = ((XmlElement)axisNode).GetAttribute("type");
+                        string axis_type = ((XmlElement)axisNode).GetAttribute("type");
 
                         try
                         {
                             // This continue still runs the finally block, so the node advances and
                             // the first "axis" element with a given type wins. Later duplicates
                             // are skipped.
-                            if (ldno.AxisData.ContainsKey(s_axis))
+                            if (line_data.AxisData.ContainsKey(axis_type))
                             {
                                 continue;
                             }
-                            SortedList<TimeSpan, IntervalData> l_axis = new SortedList<TimeSpan, IntervalData>();
+                            SortedList<TimeSpan, IntervalData> axis_intervals = new SortedList<TimeSpan, IntervalData>();
                             XmlNode interval_node = axisNode.FirstChild;
                             while (interval_node != null && interval_node.Name == "interval")
                             {
                                 XmlElement interval = (XmlElement)interval_node;
                                 try
                                 {
-                                    ISourceInfo metadata = (ISourceInfo)((ILineData)obj).CreateInterval(s_axis);
+                                    ISourceInfo metadata = (ISourceInfo)((ILineData)line_object).CreateInterval(axis_type);
                                     if (metadata == null)
                                     {
                                         // An axis type the line cannot create an interval for is
@@ -435,7 +435,7 @@ namespace Solrovan.PlanGrid.RetranslationPlanGrid
                                             }
                                             else if (metadata == null)
                                             {
-                                                 onerror("When loading plan \"" + _Name + "\" do not loaded metadata for input source to axis type \"" + s_axis + "\"");
+                                                 onerror("When loading plan \"" + _Name + "\" do not loaded metadata for input source to axis type \"" + axis_type + "\"");
                                             }
                                         }
                                         continue;
@@ -448,11 +448,11 @@ namespace Solrovan.PlanGrid.RetranslationPlanGrid
                                     id.Comment = interval.GetAttribute("comment");
                                     // Intervals are keyed by Begin, so a second interval with the
                                     // same start time is dropped and the first one read is kept.
-                                    if (l_axis.ContainsKey(id.Begin))
+                                    if (axis_intervals.ContainsKey(id.Begin))
                                     {
                                         continue;
                                     }
-                                    l_axis.Add(id.Begin, id);
+                                    axis_intervals.Add(id.Begin, id);
                                 }
                                 catch { }
                                 finally
@@ -460,7 +460,7 @@ namespace Solrovan.PlanGrid.RetranslationPlanGrid
                                     interval_node = interval_node.NextSibling;
                                 }
                             }
-                            ldno.AxisData.Add(s_axis, l_axis);
+                            line_data.AxisData.Add(axis_type, axis_intervals);
                         }
                         catch { }
                         finally
@@ -468,9 +468,9 @@ namespace Solrovan.PlanGrid.RetranslationPlanGrid
                             axisNode = axisNode.NextSibling;
                         }
                     }
-                    // obj.UID is the dictionary key, so two lines with the same UID on one day
+                    // line_object.UID is the dictionary key, so two lines with the same UID on one day
                     // make Add throw and stop the whole load.
-                    planday.Lines.Add(obj.UID, ldno);
+                    planday.Lines.Add(line_object.UID, line_data);
                     lineNode = lineNode.NextSibling;
                 }
 

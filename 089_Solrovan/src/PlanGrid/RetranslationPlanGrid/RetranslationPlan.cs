@@ -394,8 +394,8 @@ namespace Solrovan.PlanGrid.RetranslationPlanGrid
                     var day = new PlanDayData { DayType = PlanData.BlockTypeToWeekDayEnum(day_type) };
                     foreach (LineData line in lines)
                     {
-                        var obj = (ILineObject)((ILineObject)line.MetaData).Clone();
-                        day.Lines.Add(obj.UID, new LineData(line.Type, line.UserName, new Dictionary<string, SortedList<TimeSpan, IntervalData>>(), obj));
+                        var line_object = (ILineObject)((ILineObject)line.MetaData).Clone();
+                        day.Lines.Add(line_object.UID, new LineData(line.Type, line.UserName, new Dictionary<string, SortedList<TimeSpan, IntervalData>>(), line_object));
                     }
                     _days.Items.Add(new DayItem((int)day_type, day));
                 }
@@ -484,8 +484,8 @@ namespace Solrovan.PlanGrid.RetranslationPlanGrid
         /// </summary>
         private void Edit(LineData line, string axis_type, IntervalData interval, TimeSpan begin)
         {
-            var obj = (ILineData)line.MetaData;
-            var copy = new IntervalData(interval != null ? obj.CreateInterval(interval.MetaData) : obj.CreateInterval(axis_type))
+            var line_metadata = (ILineData)line.MetaData;
+            var copy = new IntervalData(interval != null ? line_metadata.CreateInterval(interval.MetaData) : line_metadata.CreateInterval(axis_type))
             {
                 Begin = begin,
                 Comment = interval != null ? interval.Comment : null,
