@@ -399,7 +399,7 @@ namespace Solrovan.ManagedPlugins.BRIBENOR
             if (!active)
                 return;
 
-            var clist = new List<IndicatorChInfo>();        // commutator channels
+            var commutatorChannels = new List<IndicatorChInfo>();        // commutator channels
 
             // get active indicator group
             object grp = evt.GetValue("act_ind_group_id");
@@ -429,7 +429,7 @@ namespace Solrovan.ManagedPlugins.BRIBENOR
                 // further down cannot miss.
                 if (!String.IsNullOrEmpty(state.Id) && ch != null)
                 {
-                    clist.Add(info);     // add source to channel info node
+                    commutatorChannels.Add(info);     // add source to channel info node
                 }
             }
 
@@ -447,7 +447,7 @@ namespace Solrovan.ManagedPlugins.BRIBENOR
                 com.Channels.Clear();
 
                 // create new meter - indicators
-                foreach (IndicatorChInfo val in clist)
+                foreach (IndicatorChInfo val in commutatorChannels)
                 {
                     OutInfoStruct o = val.State;
                     // Replaces the meter id of the shared channel entry. If two commutators report
@@ -516,7 +516,7 @@ namespace Solrovan.ManagedPlugins.BRIBENOR
 
             // send flash indication type events
             var events = new Dictionary<string, EvtHelper>();
-            foreach (IndicatorChInfo val in clist)
+            foreach (IndicatorChInfo val in commutatorChannels)
             {
                 OutInfoStruct o = val.State;
                 foreach (var evinfo in Channels[o.Id].Panels)
@@ -677,11 +677,11 @@ namespace Solrovan.ManagedPlugins.BRIBENOR
             // request state
             foreach (var pair in Commutators)
             {
-                var reqev = EventManager.CreateDigiEvent();
-                reqev.Type = "GET_AXIA_COMM_NOTIFY";
-                reqev.Receiver = pair.Key.EventAddress;
-                reqev.Sender = PluginSite.UniqueId;
-                EventManager.FireEvent(reqev);
+                var requestEvent = EventManager.CreateDigiEvent();
+                requestEvent.Type = "GET_AXIA_COMM_NOTIFY";
+                requestEvent.Receiver = pair.Key.EventAddress;
+                requestEvent.Sender = PluginSite.UniqueId;
+                EventManager.FireEvent(requestEvent);
             }
         }
 

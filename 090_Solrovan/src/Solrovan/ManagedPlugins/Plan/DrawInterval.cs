@@ -97,18 +97,18 @@ namespace Solrovan.ManagedPlugins.Plan
 			{
 				System.Drawing.Brush text_brush = (fore_color == Color.White ? solid_white : solid_black);
 
-				Font font_0 = rect.Height >= 24 ? font_11B : (rect.Height >= 16 ? font_9B : font_8B);
-				Font font_1 = rect.Height >= 24 ? font_11 : (rect.Height >= 16 ? font_9 : font_8);
+				Font name_font = rect.Height >= 24 ? font_11B : (rect.Height >= 16 ? font_9B : font_8B);
+				Font label_font = rect.Height >= 24 ? font_11 : (rect.Height >= 16 ? font_9 : font_8);
 
-				string source_ = line_interval.UserName;
+				string user_name = line_interval.UserName;
 
-				SizeF size_ = g.MeasureString(source_, font_0);
-				int yPos_ = (rect.Height < 24 ? (rect.Height < 18 ? 0 : 1) : 2);
-				float xPos_ = xPos + size_.Width + 5;
+				SizeF name_size = g.MeasureString(user_name, name_font);
+				int text_y = (rect.Height < 24 ? (rect.Height < 18 ? 0 : 1) : 2);
+				float label_x = xPos + name_size.Width + 5;
 
-				g.DrawString(line_interval.UserName, font_0, text_brush, xPos, yPos_);
+				g.DrawString(line_interval.UserName, name_font, text_brush, xPos, text_y);
 
-				g.DrawString(label, font_1, text_brush, xPos_, yPos_);
+				g.DrawString(label, label_font, text_brush, label_x, text_y);
 			}
 			else
 			{
