@@ -40,20 +40,20 @@ namespace VisualRadioPlugin.ViewModels.Dialogs.CommonDialogs.Tabs.SpecificDevice
             if (VisualRadioDialogManager.ShowDialog(vm, _getCurrentWindowFunc(), false) != true)
                 return;
 
-            DevicePresetConfig dvc = new DevicePresetConfig();
-            dvc.Id = _idProvider.GenerateId(dvc);
+            DevicePresetConfig presetConfig = new DevicePresetConfig();
+            presetConfig.Id = _idProvider.GenerateId(presetConfig);
             // The factory result is cast, so DeviceConfig must describe a Panasonic device or this
             // throws.
             PanasonicCameraPreset preset = (PanasonicCameraPreset)DevicePresetFactory.Build(DeviceConfig);
-            dvc.Preset = preset;
+            presetConfig.Preset = preset;
             // The driver records the camera's current state into the new preset.
-            DeviceDriver.SavePreset(dvc.Preset);
+            DeviceDriver.SavePreset(presetConfig.Preset);
             preset.Name = vm.Name;
             preset.PlaybackSpeed = vm.SelectedSpeed;
 
             // The preset is added to the config only after the driver save call.
-            DeviceConfig.Presets.Add(dvc);
-            SelectedPreset = dvc;
+            DeviceConfig.Presets.Add(presetConfig);
+            SelectedPreset = presetConfig;
         }
 
         protected override void EditPreset()
