@@ -24,7 +24,7 @@ namespace MdbImportFromFileExtender
     public class MdbImportFromfileExtenderClass : IBasePlugin, IActionExtender, IWindowPlugin, IWindow
     {
         private readonly MdbImportFromFileExtenderAction _action = new MdbImportFromFileExtenderAction();
-        private readonly WinFormHost wh = new WinFormHost();
+        private readonly WinFormHost _winFormHost = new WinFormHost();
         private IPluginSite PluginSite;
 
         [DllImport("user32.dll")]
@@ -62,14 +62,14 @@ namespace MdbImportFromFileExtender
         {
             try
             {
-                wh.CreateControl();
+                _winFormHost.CreateControl();
                 int ptrWh = Convert.ToInt32(parent_window);
                 if (ptrWh != 0)
                 {
                     IntPtr parent = new IntPtr(ptrWh);
                     // Re-parents the WinForms host under the host window, and keeps the handle so
                     // that later dialogs can be owned by it.
-                    SetParent(wh.Handle, parent);
+                    SetParent(_winFormHost.Handle, parent);
 
                     WindowsHelper.AppMainWindowIntPtr = parent;
                 }
@@ -83,18 +83,18 @@ namespace MdbImportFromFileExtender
 
         void IWindow.DestroyWindow()
         {
-            if (wh.ImportVM != null)
+            if (_winFormHost.ImportVM != null)
             {
                 // The settings are saved when the host destroys the window. The view model exists
                 // only after the control has loaded, hence the null check.
-                wh.ImportVM.SaveLastPreset();
+                _winFormHost.ImportVM.SaveLastPreset();
             }
         }
 
         void IWindow.SetWindowPosSize(int x, int y, int cx, int cy)
         {
-            wh.Location = new System.Drawing.Point(x, y);
-            wh.Size = new System.Drawing.Size(cx, cy);
+            _winFormHost.Location = new System.Drawing.Point(x, y);
+            _winFormHost.Size = new System.Drawing.Size(cx, cy);
         }
 
     }
