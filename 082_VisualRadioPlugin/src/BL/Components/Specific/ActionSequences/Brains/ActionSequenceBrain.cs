@@ -53,39 +53,39 @@ namespace VisualRadioPlugin.BL.Components.Specific.ActionSequences.Brains
                 return;
             }
 
-            if (incoming is ExecuteSpecificActionSequenceEvent evt2)
+            if (incoming is ExecuteSpecificActionSequenceEvent specific_sequence_event)
             {
-                ProcessExecuteSpecificActionSequence(incoming, evt2);
+                ProcessExecuteSpecificActionSequence(incoming, specific_sequence_event);
                 return;
             }
 
-            if (incoming is HotKeyFastActionEvent evt3)
+            if (incoming is HotKeyFastActionEvent fast_action_event)
             {
-                ProcessFastActionEvent(incoming, evt3);
+                ProcessFastActionEvent(incoming, fast_action_event);
             }
         }
 
-        private void ProcessFastActionEvent(ILocalEvent incoming, HotKeyFastActionEvent evt3)
+        private void ProcessFastActionEvent(ILocalEvent incoming, HotKeyFastActionEvent fast_action_event)
         {
             if (incoming.Type != LocalEventType.Request)
                 return;
 
             // Hotkey indices are 1-based and count only sequences shown on the main screen; index
             // 3 selects the third such sequence, and an index past the end does nothing.
-            var hotkey_key_action_id = evt3.FastActionIndex - 1;
+            var hotkey_key_action_id = fast_action_event.FastActionIndex - 1;
             var config = _configRepository.CachedConfig?.ActionSequences.Where(x => x.ShowOnMainScreen).Skip(hotkey_key_action_id).FirstOrDefault();
             if (config is null)
                 return;
             _executeEventQueue.Post(new IncomeQueueItem(config, null));
         }
 
-        private void ProcessExecuteSpecificActionSequence(ILocalEvent incoming, ExecuteSpecificActionSequenceEvent evt2)
+        private void ProcessExecuteSpecificActionSequence(ILocalEvent incoming, ExecuteSpecificActionSequenceEvent specific_sequence_event)
         {
             if (incoming.Type != LocalEventType.Request)
                 return;
 
-            var config = evt2.Config;
-            var action_params = evt2.ActionParams;
+            var config = specific_sequence_event.Config;
+            var action_params = specific_sequence_event.ActionParams;
             _executeEventQueue.Post(new IncomeQueueItem(config, action_params));
         }
 
