@@ -28,7 +28,7 @@ namespace Solrovan.Serialization
 		/// </summary>
 		public static object Load(string filename, Type type)
 		{
-            object oj = null;
+            object result = null;
             XmlSerializer xs = new XmlSerializer(type);
             if (!System.IO.File.Exists(filename))
                 return null;
@@ -41,16 +41,16 @@ namespace Solrovan.Serialization
                     settings.XmlResolver = null;
                     using (System.Xml.XmlReader reader = System.Xml.XmlReader.Create(fs, settings))
                     {
-                        oj = xs.Deserialize(reader);
+                        result = xs.Deserialize(reader);
                     }
                 }
             }
             catch
             {
-                oj = null;
+                result = null;
             }
 			
-			return oj;
+			return result;
 		}
 	}
 }
