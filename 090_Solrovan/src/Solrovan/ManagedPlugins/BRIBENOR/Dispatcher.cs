@@ -388,7 +388,7 @@ namespace Solrovan.ManagedPlugins.BRIBENOR
             }
 
             // get difference
-            bool isDiff = Convert.ToInt32(evt.GetValue("DIFFERENCE") ?? 0) == 0;
+            bool isFullState = Convert.ToInt32(evt.GetValue("DIFFERENCE") ?? 0) == 0;
             // get active state
             bool active = Convert.ToInt32(evt.GetValue("active") ?? 0) != 0;
             // The flag is stored before returning, so meter events from an inactive commutator are
@@ -434,7 +434,7 @@ namespace Solrovan.ManagedPlugins.BRIBENOR
             }
 
             // do full update for now
-            if (isDiff)
+            if (isFullState)
             {
                 // remove all meters
                 foreach (var mtr in Meters.Values)
