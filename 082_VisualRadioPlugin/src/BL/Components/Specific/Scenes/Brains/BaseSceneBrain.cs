@@ -615,21 +615,21 @@ namespace VisualRadioPlugin.BL.Components.Specific.Scenes.Brains
             switch (action_evt.Action)
             {
                 case MixerActionType.SetActiveSource:
-                    SetActiveSource((MixerActionEvent)action_evt, (SetActiveSourceParams)action_evt.EventParams);
+                    SetActiveSource(action_evt, (SetActiveSourceParams)action_evt.EventParams);
                     return;
 
                 case MixerActionType.GetActiveSource:
-                    OnGetActiveSource((MixerActionEvent)action_evt, (GetActiveSourceParams)action_evt.EventParams);
+                    OnGetActiveSource(action_evt, (GetActiveSourceParams)action_evt.EventParams);
                     return;
 
                 case MixerActionType.SetSceneGraphics:
-                    OnSetSceneGraphics((MixerActionEvent)action_evt, (SetSceneGraphicsParams)action_evt.EventParams);
+                    OnSetSceneGraphics(action_evt, (SetSceneGraphicsParams)action_evt.EventParams);
                     return;
                 case MixerActionType.SetStreamMode:
-                    OnSetStreamMode((MixerActionEvent)action_evt, (SetModeParams)action_evt.EventParams);
+                    OnSetStreamMode(action_evt, (SetModeParams)action_evt.EventParams);
                     return;
                 case MixerActionType.SetRecMode:
-                    OnSetRecMode((MixerActionEvent)action_evt, (SetModeParams)action_evt.EventParams);
+                    OnSetRecMode(action_evt, (SetModeParams)action_evt.EventParams);
                     return;
                 default:
                     return;
