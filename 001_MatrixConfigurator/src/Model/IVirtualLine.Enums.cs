@@ -5,8 +5,6 @@ using System.ComponentModel;
 
 namespace MatrixConfigurator.Model
 {
-    // IVirtualLine itself is declared once, in IVirtualLine.cs (this copy held the same members).
-
     public enum InputType
     {
         /// <summary>
