@@ -545,12 +545,12 @@ namespace MatrixConfigurator.Model
             {
                 var s = match.Groups[1].ToString();
                 var count = int.Parse(s) + 1;
-                var tmp = $"{Name.Substring(0, match.Groups[1].Index)}{count.ToString("D2")}";
+                var nextName = $"{Name.Substring(0, match.Groups[1].Index)}{count.ToString("D2")}";
                 if (Name.Length > match.Groups[1].Index + match.Groups[1].Length)
                 {
-                    tmp += Name.Substring(match.Groups[1].Index + match.Groups[1].Length);
+                    nextName += Name.Substring(match.Groups[1].Index + match.Groups[1].Length);
                 }
-                Name = tmp;
+                Name = nextName;
             }
             Type = pin.Type;
             var type_str = pin.Type.GetDescription();

@@ -109,15 +109,15 @@ namespace MatrixConfigurator.ViewModel
 		/// </summary>
 		private bool ValidateIPProperty(string value, string property_name)
 		{
-			bool res = false;
+			bool valid = false;
 			if (!string.IsNullOrEmpty(value) && !Validators.IsValidIP(value))
 				DataErrors[property_name] = Resources.InvalidIP;
 			else
 			{
-				res = true;
+				valid = true;
 				DataErrors.Remove(property_name);
 			}
-			return res;
+			return valid;
 		}
 
 		public string ServerIpAddrA1
@@ -527,14 +527,14 @@ namespace MatrixConfigurator.ViewModel
 			get
 			{
 				if (_addDevicePinCommand == null)
-					_addDevicePinCommand = new DelegateCommand<InputType?>(a =>
+					_addDevicePinCommand = new DelegateCommand<InputType?>(inputType =>
 					{
 						var devPinView = new DevicePinView(MatrixType);
 						var axiaNode = GetOrCreateAxiaNode();
 						var devPin = new DevicePin(axiaNode);
 						// The parameter must be non-null here. The can-execute check requires
 						// HasValue.
-						var pVm = new DevicePinViewModel(devPinView, devPin, this.RootConfigurationNode) { Type = a.Value };
+						var pVm = new DevicePinViewModel(devPinView, devPin, this.RootConfigurationNode) { Type = inputType.Value };
 						if (pVm.ShowDialog(View))
 						{
 							// The pin is first added to its node, then mirrored as a MatrixPin in
@@ -879,17 +879,17 @@ namespace MatrixConfigurator.ViewModel
 			get
 			{
 				if (_editMatrixPin == null)
-					_editMatrixPin = new DelegateCommand<MatrixPin>(a =>
+					_editMatrixPin = new DelegateCommand<MatrixPin>(pin =>
 					{
-						var clone = (MatrixPin)a.Clone();
+						var clone = (MatrixPin)pin.Clone();
 						var mpView = new MatrixPinView();
-						var mpVm = new MatrixPinViewModel(mpView, clone, GetMatrixPinsCollection(a.Type), this.RootConfigurationNode);
+						var mpVm = new MatrixPinViewModel(mpView, clone, GetMatrixPinsCollection(pin.Type), this.RootConfigurationNode);
 						if (mpVm.ShowDialog(View))
 						{
-							a.SetValues(mpVm.MatrixPin);
+							pin.SetValues(mpVm.MatrixPin);
 						}
 						// The clone is released whether the dialog was confirmed or cancelled.
-						a.RemoveClonedItem(clone);
+						pin.RemoveClonedItem(clone);
 					}
 					, p => p != null);
 

@@ -143,21 +143,21 @@ namespace MatrixConfigurator.ViewModel
             get
             {
                 return _moveFromToTargetCommand ?? (_moveFromToTargetCommand = 
-                    new DelegateCommand<bool?>(a =>
+                    new DelegateCommand<bool?>(intoGroup =>
                     {
                         // The parameter selects the direction: true moves the selected source pin
                         // into the group, and false moves the selected target pin back to the
                         // source table. A null parameter throws on .Value.
-                        var value = a.Value ? SelectedSourceItem : SelectedTargetItem;
-                        var to = a.Value ? TargetPinsCollection : SourcePinsCollection;
-                        var from = a.Value ? SourcePinsCollection : TargetPinsCollection;
+                        var value = intoGroup.Value ? SelectedSourceItem : SelectedTargetItem;
+                        var to = intoGroup.Value ? TargetPinsCollection : SourcePinsCollection;
+                        var from = intoGroup.Value ? SourcePinsCollection : TargetPinsCollection;
                         // The pin is added before it is removed, so for a moment it sits in both
                         // tables.
                         to.Add(value);
                         from.Remove(value);
                         // Clearing the selection afterwards disables the command until a new row
                         // is picked.
-                        if (a.Value)
+                        if (intoGroup.Value)
                             SelectedSourceItem = null;
                         else
                             SelectedTargetItem = null;
@@ -175,12 +175,12 @@ namespace MatrixConfigurator.ViewModel
         {
             get
             {
-                return _moveUpDownCommand ?? (_moveUpDownCommand = new DelegateCommand<bool?>(a =>
+                return _moveUpDownCommand ?? (_moveUpDownCommand = new DelegateCommand<bool?>(down =>
                 {
                     var fromIndex = TargetPinsCollection.IndexOf(_selectedTargetItem);
                     // True moves the pin down one row (index + 1), and false moves it up one row
                     // (index − 1).
-                    var to = a.Value ? fromIndex +1 : fromIndex - 1;
+                    var to = down.Value ? fromIndex +1 : fromIndex - 1;
                     TargetPinsCollection.Move(fromIndex,to);
                 }, p =>
                 {
