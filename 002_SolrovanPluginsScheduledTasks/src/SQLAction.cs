@@ -194,18 +194,18 @@ namespace Solrovan.Plugins.ScheduledTasks
         /// </summary>
         private void DoSQL(IAction act, object obj, object param)
         {
-            var a = (SQLActionArgs)param;
+            var args = (SQLActionArgs)param;
 
             string sqlCommand = null;
             // A script path that does not exist on disk silently falls back to the inline SQL text
             // instead of failing.
-            if (!String.IsNullOrEmpty(a.SQLFromFile) && File.Exists(a.SQLFromFile))
+            if (!String.IsNullOrEmpty(args.SQLFromFile) && File.Exists(args.SQLFromFile))
             {
-                 sqlCommand = File.ReadAllText(a.SQLFromFile);
+                 sqlCommand = File.ReadAllText(args.SQLFromFile);
             }
             else
             {
-                 sqlCommand = a.SQL;
+                 sqlCommand = args.SQL;
             }
 
             // Checked again at run time because a script file can be empty, and settings can reach
@@ -215,7 +215,7 @@ namespace Solrovan.Plugins.ScheduledTasks
                 throw new ActionResultException("The SQL expression is not set.");
             }
             string constr = null;
-            if (a.UsedStandartConnectionString)
+            if (args.UsedStandartConnectionString)
             {
                 // The standard connection ignores ConnectionString entirely, even when it is
                 // filled in.
@@ -223,7 +223,7 @@ namespace Solrovan.Plugins.ScheduledTasks
             }
             else
             {
-                constr = a.ConnectionString;
+                constr = args.ConnectionString;
             }
 
             if (string.IsNullOrEmpty(constr))
@@ -235,12 +235,12 @@ namespace Solrovan.Plugins.ScheduledTasks
                 using (var con = new OdbcConnection(constr))
                 {
                     string[] separatedCommand = null;
-                    if (!String.IsNullOrEmpty(a.SeparatorToScript))
+                    if (!String.IsNullOrEmpty(args.SeparatorToScript))
                     {
                         // The separator only matches when a line break follows it, so a trailing
                         // "GO" with no final newline stays inside the last command. Example:
                         // "A\r\nGO\r\nB" splits into "A\r\n" and "B".
-                        var separator = @"^[ \t]*" + Regex.Escape(a.SeparatorToScript.Trim()) + @"[ \t]*\r?\n";
+                        var separator = @"^[ \t]*" + Regex.Escape(args.SeparatorToScript.Trim()) + @"[ \t]*\r?\n";
                         // Dropping empty pieces removes the one left by a separator at the very
                         // start or end of the script.
                         separatedCommand = Array.FindAll(Regex.Split(sqlCommand, separator, RegexOptions.Multiline | RegexOptions.IgnoreCase), s => s.Length > 0);
@@ -256,9 +256,9 @@ namespace Solrovan.Plugins.ScheduledTasks
                     {
                         // The timeout is in seconds, and the default of 30 matches the default in
                         // SQLActionArgs.
-                        if (cmd.CommandTimeout != a.CommandTimeout)
+                        if (cmd.CommandTimeout != args.CommandTimeout)
                         {
-                            cmd.CommandTimeout = a.CommandTimeout;
+                            cmd.CommandTimeout = args.CommandTimeout;
                         }
                         // All commands share one command object on one connection, and the first
                         // failing command stops the rest.
