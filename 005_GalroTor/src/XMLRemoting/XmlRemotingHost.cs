@@ -212,13 +212,11 @@ namespace GalroTor.XMLRemoting
             catch { return null; }
 
             if (!finish_receive) return null;
-            XElement result = null;
             try
             {
                 // rec_count - 1 leaves out the NUL.
                 string s = Encoding.UTF8.GetString(buffer, 0, rec_count - 1);
-                result = XElement.Parse(s);
-                return result;
+                return XElement.Parse(s);
             }
             catch
             {
