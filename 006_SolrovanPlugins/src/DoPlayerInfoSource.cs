@@ -332,7 +332,7 @@ namespace Solrovan.Plugins
                         {
                             Dictionary<string, ISchedule> shedules = schedulesCacheByDate[oldest_dt];
                             schedulesCacheByDate.Remove(schedulesCacheByDate.Keys.First());
-                            DebugLog.DoDbgLog(LogEventID, EventEndPointName, string.Format("Clear cache for schedules {0}, schedules count = {1}.", oldest_dt, shedules.Count), (EVT_LOG_TYPE)(-1));
+                            DebugLog.DoDbgLog(LogEventID, EventEndPointName, string.Format("Clear cache for schedules {0}, schedules count = {1}.", oldest_dt, shedules.Count), EVT_LOG_TYPE.DL_NONE);
 
                             lock (shedules)
                             {
@@ -353,7 +353,7 @@ namespace Solrovan.Plugins
                                             if ((!destroy) && !ParentCtrl.Disposing) ParentCtrl.Invoke(invoker);
                                         }
                                         else invoker();
-                                        DebugLog.DoDbgLog(LogEventID, EventEndPointName, string.Format("Schedule {0} \"{1}\" disposed.", name, dtSchedule.ToString("dd.MM.yyyy")), (EVT_LOG_TYPE)(-1));
+                                        DebugLog.DoDbgLog(LogEventID, EventEndPointName, string.Format("Schedule {0} \"{1}\" disposed.", name, dtSchedule.ToString("dd.MM.yyyy")), EVT_LOG_TYPE.DL_NONE);
                                     }
                                     catch (Exception ex)
                                     {
@@ -417,7 +417,7 @@ namespace Solrovan.Plugins
                                     {
                                         schedule = folder.OpenSchedule(schedule_dt);
 
-                                        DebugLog.DoDbgLog(LogEventID, EventEndPointName, string.Format("OpenSchedule: {0} \"{1}\"", schedule_dt, scheduleName), (EVT_LOG_TYPE)(-1));
+                                        DebugLog.DoDbgLog(LogEventID, EventEndPointName, string.Format("OpenSchedule: {0} \"{1}\"", schedule_dt, scheduleName), EVT_LOG_TYPE.DL_NONE);
                                         break;
                                     }
                                 }
