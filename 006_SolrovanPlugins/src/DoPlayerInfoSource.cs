@@ -330,17 +330,17 @@ namespace Solrovan.Plugins
                         DateTime oldest_dt = schedulesCacheByDate.Keys.First();
                         lock(schedulesCacheByDate)
                         {
-                            Dictionary<string, ISchedule> shedules = schedulesCacheByDate[oldest_dt];
+                            Dictionary<string, ISchedule> oldest_schedules = schedulesCacheByDate[oldest_dt];
                             schedulesCacheByDate.Remove(schedulesCacheByDate.Keys.First());
-                            DebugLog.DoDbgLog(LogEventID, EventEndPointName, string.Format("Clear cache for schedules {0}, schedules count = {1}.", oldest_dt, shedules.Count), EVT_LOG_TYPE.DL_NONE);
+                            DebugLog.DoDbgLog(LogEventID, EventEndPointName, string.Format("Clear cache for schedules {0}, schedules count = {1}.", oldest_dt, oldest_schedules.Count), EVT_LOG_TYPE.DL_NONE);
 
-                            lock (shedules)
+                            lock (oldest_schedules)
                             {
-                                foreach (string name in shedules.Keys)
+                                foreach (string name in oldest_schedules.Keys)
                                 {
                                     try
                                     {
-                                        ISchedule cached = shedules[name];
+                                        ISchedule cached = oldest_schedules[name];
                                         DateTime dtSchedule = cached.Date;
                                         // Schedules are disposed on the UI thread, the same thread
                                         // that opened them.
