@@ -95,14 +95,14 @@ namespace MatrixTypes
 		/// </summary>
 		public object Clone()
 		{
-			Matrix obj = new Matrix();
+			Matrix copy = new Matrix();
 
-			obj.Status = status;
+			copy.Status = status;
 
 			foreach( MatrixPin pinItem in pins )
-				obj.Items.Add( (MatrixPin)pinItem.Clone() );
+				copy.Items.Add( (MatrixPin)pinItem.Clone() );
 
-			return obj;
+			return copy;
 		}
 	}
 }

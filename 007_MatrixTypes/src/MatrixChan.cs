@@ -79,9 +79,9 @@ namespace MatrixTypes
 
 		public object Clone()
 		{
-			MatrixChan obj = new MatrixChan();
-			obj.CurrentGainLevel = this.currentGainLevel;
-			return obj;
+			MatrixChan copy = new MatrixChan();
+			copy.CurrentGainLevel = this.currentGainLevel;
+			return copy;
 		}
 
 		/// <summary>

@@ -104,10 +104,10 @@ namespace MatrixTypes
 		/// </summary>
 		public object Clone()
 		{
-			MatrixMix obj = new MatrixMix();
-			obj.InputPin = this.inputPin;
-			obj.CurrentGainLevel = this.currentGainLevel;
-			return obj;
+			MatrixMix copy = new MatrixMix();
+			copy.InputPin = this.inputPin;
+			copy.CurrentGainLevel = this.currentGainLevel;
+			return copy;
 		}
 
 		/// <summary>
