@@ -293,7 +293,7 @@ namespace Solrovan.Plugins.AdjustScheduleBlockSizes
 			{
 				var pause = SolrovanEnvironment.MdbEngineImpl.CreateNewMediaElem();
 				pause.Name = "PAUSE (Adjust commercial block size)";
-				pause.PhonoType = (Solrovan.PhonoTypes)(int)PhonoTypes.PHONO_TYPE_PAUSE;
+				pause.PhonoType = PhonoTypes.PHONO_TYPE_PAUSE;
 				pause.Type = _batch.ProcSetup.FillCommBlkWithItems.MediaType;
 				pause.PlanSize = adjustOffset;
 
