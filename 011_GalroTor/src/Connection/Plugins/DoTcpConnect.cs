@@ -252,7 +252,7 @@ namespace GalroTor.Connection.Plugins
                 for (int i = start; i <= (searchIn.Count - searchBytes.Length); i++)
                 {
                     //if the start bytes match we will start comparing all other bytes
-                    if ((byte)searchIn[i] == searchBytes[0])
+                    if (searchIn[i] == searchBytes[0])
                     {
                         if (searchIn.Count > 1)
                         {
@@ -260,7 +260,7 @@ namespace GalroTor.Connection.Plugins
                             matched = true;
                             for (int x = 1; x <= searchBytes.Length - 1; x++)
                             {
-                                if ((byte)searchIn[i + x] != searchBytes[x])
+                                if (searchIn[i + x] != searchBytes[x])
                                 {
                                     matched = false;
                                     break;
