@@ -83,10 +83,10 @@ namespace GalroTor.Plugins
                     System.Collections.Generic.List<byte> terminator = new System.Collections.Generic.List<byte>();
                     for (int i = 0; i < val.Length; i += 2)
                     {
-                        var sss = val.Substring(i, 2);
+                        var hex_pair = val.Substring(i, 2);
                         // A pair that is not hex makes int.Parse throw, so ProcessConfig throws
                         // rather than returning false.
-                        byte b = System.Convert.ToByte(int.Parse(sss, System.Globalization.NumberStyles.HexNumber));
+                        byte b = System.Convert.ToByte(int.Parse(hex_pair, System.Globalization.NumberStyles.HexNumber));
                         terminator.Add(b);
                     }
                     connection.Terminator = terminator.ToArray();

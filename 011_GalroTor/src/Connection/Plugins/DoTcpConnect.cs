@@ -168,11 +168,11 @@ namespace GalroTor.Connection.Plugins
                 }
                 catch (Exception ex)
                 {
-                    var sss = $"Error: {ex.Message} SEND_DATA: to {Host}:{Port} {(WriteLogBinary ? "BIN" : "ASCII")}={log}";
+                    var error_text = $"Error: {ex.Message} SEND_DATA: to {Host}:{Port} {(WriteLogBinary ? "BIN" : "ASCII")}={log}";
                     // Any send failure restarts the connection loop, so the next send waits until
                     // the loop reconnects.
                     this.Reconnect();
-                    return ErrorMessage(sss, incoming.Sender);
+                    return ErrorMessage(error_text, incoming.Sender);
                 }
 
                 return OkMessage(log, incoming.Sender);
@@ -186,10 +186,10 @@ namespace GalroTor.Connection.Plugins
 
         private void DoTcpConnect_Sended(byte[] buffer)
         {
-            var gl = getDataToLog(buffer);
-            if (String.IsNullOrEmpty(gl) == false)
+            var log = getDataToLog(buffer);
+            if (String.IsNullOrEmpty(log) == false)
             {
-                DebugLog.DoDbgLog(LogEventID, UniqueID, $"SEND to {Host}:{Port} {(WriteLogBinary ? "BIN" : "ASCII")}={gl}");
+                DebugLog.DoDbgLog(LogEventID, UniqueID, $"SEND to {Host}:{Port} {(WriteLogBinary ? "BIN" : "ASCII")}={log}");
             }
         }
 
