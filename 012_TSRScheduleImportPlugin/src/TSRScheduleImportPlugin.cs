@@ -54,8 +54,7 @@ namespace TSRScheduleImportPlugin
 
         public static ICloneable CreateSettings(IAction action)
         {
-            ImportTsrSchSettings settings = new ImportTsrSchSettings();
-            return settings;
+            return new ImportTsrSchSettings();
         }
 
         #endregion
