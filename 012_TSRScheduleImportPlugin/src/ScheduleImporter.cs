@@ -125,8 +125,8 @@ namespace TSRScheduleImportPlugin
 
                     foreach (var elem in block.Elements.OfType<IMediaElem>())
                     {
-                        var istr = elem.GetProperty("IntegrationPosType");
-                        if (istr is string && istr.ToString() == "TSR")
+                        var pos_type = elem.GetProperty("IntegrationPosType");
+                        if (pos_type is string && pos_type.ToString() == "TSR")
                         {
                             sch_state = ScheduleStates.D2_Already;
                             return;
@@ -291,9 +291,9 @@ namespace TSRScheduleImportPlugin
                     if (found_block != null && found_block.TypeOfBlock() != BlockType.Commercial)
                     {
                         // попробуем найти блок начиная с этого времени
-                        var blk2 = Schedule.FindBlock(found_block.GlobalId, grp.Key.TimeOfDay, Solrovan.AirSchedule.BlockType.Commercial, EBlockBehaviour.BeforeInBlock);
-                        if (blk2 != null)
-                            found_block = blk2;
+                        var commercial_block = Schedule.FindBlock(found_block.GlobalId, grp.Key.TimeOfDay, Solrovan.AirSchedule.BlockType.Commercial, EBlockBehaviour.BeforeInBlock);
+                        if (commercial_block != null)
+                            found_block = commercial_block;
                     }
 
 
