@@ -151,8 +151,7 @@ namespace Solrovan.Plugins.Extenders
         public IEnumerable<Solrovan.Actions.IAction> GetActionsFor(object any_object)
         {
             // A new action instance is created on every call.
-            var actlst = new List<Solrovan.Actions.IAction> { new DeletesItemsHistoryAction() };
-            return actlst;
+            return new List<Solrovan.Actions.IAction> { new DeletesItemsHistoryAction() };
         }
     }
 }
