@@ -124,13 +124,13 @@ namespace Solrovan.Plugins.Extenders
         {
             // Null or unconvertible input gives def. For example, "42" gives 42 and "abc" gives 0.
             if (o == null) { return def; }
-            int num = def;
+            int result = def;
             try 
             { 
-                num = Convert.ToInt32(o);  
+                result = Convert.ToInt32(o);  
             }
             catch (Exception) { }
-            return num;
+            return result;
         }
     }
     #endregion
