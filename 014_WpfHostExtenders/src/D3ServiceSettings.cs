@@ -92,23 +92,23 @@ namespace WpfHost.Extenders
         /// </summary>
         public bool GuiToObject(object object_to_edit)
         {
-            bool Res = true;
-            string Mes = String.Empty;
+            bool AllSet = true;
+            string FailedName = String.Empty;
 
             foreach (object Item in checkedListBox1.CheckedItems)
             {
                 LocalNames Local = Item as LocalNames;   
                 if (AddNewSettings(Local) == false)
                 {
-                    Res = false;
+                    AllSet = false;
                     // Only the last failing name is shown.
-                    Mes = Local.ToString();
+                    FailedName = Local.ToString();
                 }
             }
 
-            if (Res == false)
+            if (AllSet == false)
             {
-                MessageBox.Show(String.Format(Properties.ServicesResource.txt_MessageFormat, Mes));
+                MessageBox.Show(String.Format(Properties.ServicesResource.txt_MessageFormat, FailedName));
                 return false;
             }
 
@@ -215,15 +215,15 @@ namespace WpfHost.Extenders
             int Index;
             // -1 when nothing is selected.
             if ((Index = checkedListBox1.SelectedIndex) == -1) return;
-            string Str = checkedListBox1.SelectedItem.ToString();
+            string ItemText = checkedListBox1.SelectedItem.ToString();
             
             LocalNames Local = checkedListBox1.SelectedItem as LocalNames;
             if (Local == null) return;
 
             string strName = Local.ServiceName.ToString();
-            var Pr = new SetPropertyToService()
+            var Dialog = new SetPropertyToService()
                 {
-                    Text = Str
+                    Text = ItemText
                 };
             D3ServicesSettings.ServiceN SetServiceIn;
             if ((NewSettings != null) && (NewSettings.D3Parameter!=null))
@@ -233,9 +233,9 @@ namespace WpfHost.Extenders
                         return n.Name == strName;
                     })) != null)
                 {
-                    Pr.TextBoxPort = SetServiceIn.Port;
-                    Pr.TextBoxConnName = SetServiceIn.ConName;
-                    Pr.TextBoxHost = SetServiceIn.Host;
+                    Dialog.TextBoxPort = SetServiceIn.Port;
+                    Dialog.TextBoxConnName = SetServiceIn.ConName;
+                    Dialog.TextBoxHost = SetServiceIn.Host;
                 }
                 else
                     if ((OldSettings != null) && (OldSettings.D3Parameter != null))
@@ -245,22 +245,22 @@ namespace WpfHost.Extenders
                             return n.Name == strName;
                         })) != null)
                         {
-                            Pr.TextBoxPort = SetServiceIn.Port ;
-                            Pr.TextBoxConnName = SetServiceIn.ConName;
-                            Pr.TextBoxHost = SetServiceIn.Host;
+                            Dialog.TextBoxPort = SetServiceIn.Port ;
+                            Dialog.TextBoxConnName = SetServiceIn.ConName;
+                            Dialog.TextBoxHost = SetServiceIn.Host;
                         }
                         else
                         {
-                            Pr.TextBoxPort = this.Port;
-                            Pr.TextBoxConnName = "D3Services";
-                            Pr.TextBoxHost = "localhost";
+                            Dialog.TextBoxPort = this.Port;
+                            Dialog.TextBoxConnName = "D3Services";
+                            Dialog.TextBoxHost = "localhost";
                         }
                     }
                     else
                     {
-                        Pr.TextBoxPort = this.Port;
-                        Pr.TextBoxConnName = "D3Services";
-                        Pr.TextBoxHost = "localhost";
+                        Dialog.TextBoxPort = this.Port;
+                        Dialog.TextBoxConnName = "D3Services";
+                        Dialog.TextBoxHost = "localhost";
                     }
             }
             else
@@ -271,46 +271,46 @@ namespace WpfHost.Extenders
                         return n.Name == strName;
                     })) != null)
                     {
-                        Pr.TextBoxPort = SetServiceIn.Port;
-                        Pr.TextBoxConnName = SetServiceIn.ConName;
-                        Pr.TextBoxHost = SetServiceIn.Host;
+                        Dialog.TextBoxPort = SetServiceIn.Port;
+                        Dialog.TextBoxConnName = SetServiceIn.ConName;
+                        Dialog.TextBoxHost = SetServiceIn.Host;
                     }
                     else
                     {
-                        Pr.TextBoxPort = this.Port;
-                        Pr.TextBoxConnName = "D3Services";
-                        Pr.TextBoxHost = "localhost";
+                        Dialog.TextBoxPort = this.Port;
+                        Dialog.TextBoxConnName = "D3Services";
+                        Dialog.TextBoxHost = "localhost";
                     }
                 }
                 else
                 {
-                    Pr.TextBoxPort = this.Port;
-                    Pr.TextBoxConnName = "D3Services";
-                    Pr.TextBoxHost = "localhost";
+                    Dialog.TextBoxPort = this.Port;
+                    Dialog.TextBoxConnName = "D3Services";
+                    Dialog.TextBoxHost = "localhost";
                 }
             
 
             // Cancel leaves the settings unchanged. Reading TextBoxPort afterwards parses the box,
             // so empty text throws.
-            if (Pr.ShowDialog() == DialogResult.Cancel) return;
+            if (Dialog.ShowDialog() == DialogResult.Cancel) return;
             // CheckState stays false here. GuiToObject sets it from the check marks.
-            D3ServicesSettings.ServiceN n1 = new D3ServicesSettings.ServiceN()
+            D3ServicesSettings.ServiceN NewService = new D3ServicesSettings.ServiceN()
             {
 
                 N = Index,
                 Name = strName,
-                Port = Pr.TextBoxPort,
-                ConName = Pr.TextBoxConnName,
-                Host = Pr.TextBoxHost
+                Port = Dialog.TextBoxPort,
+                ConName = Dialog.TextBoxConnName,
+                Host = Dialog.TextBoxHost
             };
             
-            D3ServicesSettings.ServiceN ret;
-            if ((ret=NewSettings.D3Parameter.Find(delegate(D3ServicesSettings.ServiceN n)
+            D3ServicesSettings.ServiceN Existing;
+            if ((Existing=NewSettings.D3Parameter.Find(delegate(D3ServicesSettings.ServiceN n)
                 {
                     return n.Name == strName;
                 })) != null)
-                   NewSettings.D3Parameter.Remove(ret);
-            NewSettings.D3Parameter.Add(n1);
+                   NewSettings.D3Parameter.Remove(Existing);
+            NewSettings.D3Parameter.Add(NewService);
         }
 
         /// <summary>
