@@ -66,7 +66,7 @@ namespace FZ77 {
                 // template row stays last until it is deleted.
                 var row = templateRange.InsertRowsAbove(1).First();
 
-                int firstRow = (int)row.RowNumber();
+                int firstRow = row.RowNumber();
 
                 var diskNameCell = row.Cell(firstColumn);
                 SetText(diskNameCell, $"Диск №{i + 1}\r\n(в 2-х экз.)");
@@ -133,7 +133,7 @@ namespace FZ77 {
                 }
 
                 // Merges the disk-name cell down over all of this disk's element rows.
-                ws.Range(firstRow, firstColumn, (int)row.RowNumber() - 1, firstColumn + 1).Merge();
+                ws.Range(firstRow, firstColumn, row.RowNumber() - 1, firstColumn + 1).Merge();
                 SetText(row.FirstCell(), string.Format("Итого на каждом диске: {0}", disk.Duration.AsDurationString()));
                 ws.Range(row.RowNumber(), firstColumn, row.RowNumber(), firstColumn + 9).Merge();
             }

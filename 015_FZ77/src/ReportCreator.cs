@@ -257,9 +257,8 @@ namespace FZ77
             if (sampleSrc != null)
             {
                 var tmp = sampleSrc;
-                var tmpAudioFormat = audioFormat;
                 sampleSrc = null;
-                tmpAudioFormat.Dispose();
+                audioFormat.Dispose();
                 tmp.Dispose(); // при утилизации источника поток закрывается и освобождается от закрепленного файла
             }
         }
