@@ -256,10 +256,10 @@ namespace FZ77
         {
             if (sampleSrc != null)
             {
-                var tmp = sampleSrc;
+                var source = sampleSrc;
                 sampleSrc = null;
                 audioFormat.Dispose();
-                tmp.Dispose(); // при утилизации источника поток закрывается и освобождается от закрепленного файла
+                source.Dispose(); // при утилизации источника поток закрывается и освобождается от закрепленного файла
             }
         }
 
