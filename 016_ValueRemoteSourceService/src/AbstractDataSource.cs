@@ -104,7 +104,7 @@ namespace ValueRemoteSource.Service
          Timer.Interval = (RootNode.Current as DataSourcePropertyTreeNode).FrequencyRequest * 1000;
          _stopRequested = false;
          Timer.Start();
-         DebugLog.DoDbgLog(Constants.ValueRemoteSourceService, nameof(OnTimerStart), _dataSourceNode.ToString(), (EVT_LOG_TYPE)(-1));
+         DebugLog.DoDbgLog(Constants.ValueRemoteSourceService, nameof(OnTimerStart), _dataSourceNode.ToString(), EVT_LOG_TYPE.DL_NONE);
       }
 
       /// <summary>
@@ -129,7 +129,7 @@ namespace ValueRemoteSource.Service
             _stopRequested = true;
             Timer.Stop();
          }
-         DebugLog.DoDbgLog(Constants.ValueRemoteSourceService, nameof(OnTimerStop), _dataSourceNode.ToString(), (EVT_LOG_TYPE)(-1));
+         DebugLog.DoDbgLog(Constants.ValueRemoteSourceService, nameof(OnTimerStop), _dataSourceNode.ToString(), EVT_LOG_TYPE.DL_NONE);
       }
 
       /// <summary>
@@ -195,7 +195,7 @@ namespace ValueRemoteSource.Service
       /// </summary>
       protected virtual bool TryParseDataSource()
       {
-         DebugLog.DoDbgLog(Constants.ValueRemoteSourceService, "Beginning TryParseDataSource", string.Format("Base Implementation. {0}", _dataSourceNode.ToString()), (EVT_LOG_TYPE)(-1));
+         DebugLog.DoDbgLog(Constants.ValueRemoteSourceService, "Beginning TryParseDataSource", string.Format("Base Implementation. {0}", _dataSourceNode.ToString()), EVT_LOG_TYPE.DL_NONE);
          var result = true;
 
          foreach (var variableNode in RootNode.Childrens)
@@ -217,7 +217,7 @@ namespace ValueRemoteSource.Service
             _stringBuilderOfSelector.Clear();
          }
 
-         DebugLog.DoDbgLog(Constants.ValueRemoteSourceService, "Finished TryParseDataSource", string.Format("Base Implementation. {0}", _dataSourceNode.ToString()), (EVT_LOG_TYPE)(-1));
+         DebugLog.DoDbgLog(Constants.ValueRemoteSourceService, "Finished TryParseDataSource", string.Format("Base Implementation. {0}", _dataSourceNode.ToString()), EVT_LOG_TYPE.DL_NONE);
          return result;
       }
 
@@ -235,7 +235,7 @@ namespace ValueRemoteSource.Service
             return stream;
          }
 
-         DebugLog.DoDbgLog(Constants.ValueRemoteSourceService, "Beginning GetStream", _dataSourceNode.ToString(), (EVT_LOG_TYPE)(-1));
+         DebugLog.DoDbgLog(Constants.ValueRemoteSourceService, "Beginning GetStream", _dataSourceNode.ToString(), EVT_LOG_TYPE.DL_NONE);
          try
          {
             switch (_dataSourceNode.SelectedDocumentSource)
@@ -262,7 +262,7 @@ namespace ValueRemoteSource.Service
             return null;
          }
 
-         DebugLog.DoDbgLog(Constants.ValueRemoteSourceService, "Finished GetStream", _dataSourceNode.ToString(), (EVT_LOG_TYPE)(-1));
+         DebugLog.DoDbgLog(Constants.ValueRemoteSourceService, "Finished GetStream", _dataSourceNode.ToString(), EVT_LOG_TYPE.DL_NONE);
          return stream;
       }
 
@@ -355,7 +355,7 @@ namespace ValueRemoteSource.Service
       /// </summary>
       private void SendToValueServer()
       {
-         DebugLog.DoDbgLog(Constants.ValueRemoteSourceService, "Beginning SendToValueServer", _dataSourceNode.ToString(), (EVT_LOG_TYPE)(-1));
+         DebugLog.DoDbgLog(Constants.ValueRemoteSourceService, "Beginning SendToValueServer", _dataSourceNode.ToString(), EVT_LOG_TYPE.DL_NONE);
          if (!_variablesDictionary.Any())
             return;
 
@@ -377,7 +377,7 @@ namespace ValueRemoteSource.Service
             if (evt is IDisposable)
                (evt as IDisposable).Dispose();
          }
-         DebugLog.DoDbgLog(Constants.ValueRemoteSourceService, "Finished SendToValueServer", _dataSourceNode.ToString(), (EVT_LOG_TYPE)(-1));
+         DebugLog.DoDbgLog(Constants.ValueRemoteSourceService, "Finished SendToValueServer", _dataSourceNode.ToString(), EVT_LOG_TYPE.DL_NONE);
       }
 
       /// <summary>

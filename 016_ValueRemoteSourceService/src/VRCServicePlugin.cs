@@ -66,7 +66,7 @@ namespace ValueRemoteSource.Service
             MaxBufferPoolSize = 262144,
          }, string.Empty);
          _servHost.Open();
-         DebugLog.DoDbgLog(Constants.ValueRemoteSourceService, "Created ServiceHost", string.Format("Connection string: {0}", inConnectionString), (EVT_LOG_TYPE)(-1));
+         DebugLog.DoDbgLog(Constants.ValueRemoteSourceService, "Created ServiceHost", string.Format("Connection string: {0}", inConnectionString), EVT_LOG_TYPE.DL_NONE);
 
       }
 
@@ -77,7 +77,7 @@ namespace ValueRemoteSource.Service
       protected override void OnShutdown()
       {
          _servHost.Close();
-         DebugLog.DoDbgLog(Constants.ValueRemoteSourceService, "Closed ServiceHost", string.Empty, (EVT_LOG_TYPE)(-1));
+         DebugLog.DoDbgLog(Constants.ValueRemoteSourceService, "Closed ServiceHost", string.Empty, EVT_LOG_TYPE.DL_NONE);
 
          SaveConfiguration();
 
@@ -93,7 +93,7 @@ namespace ValueRemoteSource.Service
          if (changedItems == null)
             return;
 
-         DebugLog.DoDbgLog(Constants.ValueRemoteSourceService, "Beginning ReceivedChanges", string.Empty, (EVT_LOG_TYPE)(-1));
+         DebugLog.DoDbgLog(Constants.ValueRemoteSourceService, "Beginning ReceivedChanges", string.Empty, EVT_LOG_TYPE.DL_NONE);
          lock (_propertyNodes)
          {
             foreach (var changedItem in changedItems)
@@ -163,7 +163,7 @@ namespace ValueRemoteSource.Service
                parent.RootNode.Current.State = NodeState.Unmodified;
             }
          }
-         DebugLog.DoDbgLog(Constants.ValueRemoteSourceService, "Finished ReceivedChanges", string.Empty, (EVT_LOG_TYPE)(-1));
+         DebugLog.DoDbgLog(Constants.ValueRemoteSourceService, "Finished ReceivedChanges", string.Empty, EVT_LOG_TYPE.DL_NONE);
       }
 
       /// <summary>
@@ -278,7 +278,7 @@ namespace ValueRemoteSource.Service
             }
          }
 
-         DebugLog.DoDbgLog(Constants.ValueRemoteSourceService, nameof(GetNodes), "Finished", (EVT_LOG_TYPE)(-1));
+         DebugLog.DoDbgLog(Constants.ValueRemoteSourceService, nameof(GetNodes), "Finished", EVT_LOG_TYPE.DL_NONE);
          return result.ToArray();
       }
 

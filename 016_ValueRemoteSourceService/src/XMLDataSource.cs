@@ -101,7 +101,7 @@ namespace ValueRemoteSource.Service
       {
          string value = null;
          var selector = selectorNode.Current as SelectorPropertyTreeNode;
-         DebugLog.DoDbgLog(Constants.ValueRemoteSourceService, "Beginning SelectorSwitcher", string.Format("XmlDataSource. {0}", selector.ToString()), (EVT_LOG_TYPE)(-1));
+         DebugLog.DoDbgLog(Constants.ValueRemoteSourceService, "Beginning SelectorSwitcher", string.Format("XmlDataSource. {0}", selector.ToString()), EVT_LOG_TYPE.DL_NONE);
 
          switch (selector.SelectedSelectorType)
          {
@@ -131,7 +131,7 @@ namespace ValueRemoteSource.Service
          }
 
          // An unknown selector type leaves value null, and TrimEnd here then throws.
-         DebugLog.DoDbgLog(Constants.ValueRemoteSourceService, "Finished SelectorSwitcher", string.Format("XmlDataSource. Result: {0}, {1}", value.TrimEnd(), selector.ToString()), (EVT_LOG_TYPE)(-1));
+         DebugLog.DoDbgLog(Constants.ValueRemoteSourceService, "Finished SelectorSwitcher", string.Format("XmlDataSource. Result: {0}, {1}", value.TrimEnd(), selector.ToString()), EVT_LOG_TYPE.DL_NONE);
          return value;
       }
    }
