@@ -244,31 +244,31 @@ namespace ValueRemoteSource.Service
                foreach (var oneVariableNode in oneDataSourceNode.RootNode.Childrens)
                {
                   var cloneVariableNode = oneVariableNode.Current.Clone() as VariablePropertyTreeNode;
-                  var pretnc = new PropertyTreeNodeContract(cloneVariableNode);
-                  cloneRootNode.Childrens.Add(pretnc);
-                  pretnc.Childrens.AddRange(oneVariableNode.Childrens);
+                  var variableContract = new PropertyTreeNodeContract(cloneVariableNode);
+                  cloneRootNode.Childrens.Add(variableContract);
+                  variableContract.Childrens.AddRange(oneVariableNode.Childrens);
 
                   // Trims each PreviousValue to its first 16 lines plus "..." to keep replies
                   // within the message size limit; shorter values are left unchanged.
-                  var I = 0; // counter of lines
-                  var J = 0; // index of the beginning of the next line in prevValue
-                  while (J != (-1))
+                  var lineCount = 0; // counter of lines
+                  var nextLineStart = 0; // index of the beginning of the next line in prevValue
+                  while (nextLineStart != (-1))
                   {
                      {
                         if (string.IsNullOrEmpty(cloneVariableNode.PreviousValue))
                            break;
 
-                        if (I == 16)
+                        if (lineCount == 16)
                         {
-                           cloneVariableNode.PreviousValue = string.Format("{0}...",cloneVariableNode.PreviousValue.Substring(0, J));
+                           cloneVariableNode.PreviousValue = string.Format("{0}...",cloneVariableNode.PreviousValue.Substring(0, nextLineStart));
                            break;
                         }
 
-                        J = cloneVariableNode.PreviousValue.IndexOf(Environment.NewLine, J);
-                        if (J != (-1))
+                        nextLineStart = cloneVariableNode.PreviousValue.IndexOf(Environment.NewLine, nextLineStart);
+                        if (nextLineStart != (-1))
                         {
-                           I++;
-                           J += Environment.NewLine.Length;
+                           lineCount++;
+                           nextLineStart += Environment.NewLine.Length;
                         }
                      }
                   }

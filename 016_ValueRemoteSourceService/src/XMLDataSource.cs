@@ -71,12 +71,12 @@ namespace ValueRemoteSource.Service
             CheckCharacters = false,
          };
 
-         var reader2 = System.Xml.XmlReader.Create(new StreamReader(memStream, writer.Encoding), settingsReader);
+         var filteredReader = System.Xml.XmlReader.Create(new StreamReader(memStream, writer.Encoding), settingsReader);
 
          _xmlDocument = new XmlDocument();
          try
          {
-            _xmlDocument.Load(reader2);
+            _xmlDocument.Load(filteredReader);
          }
          catch (XmlException e)
          {
@@ -85,7 +85,7 @@ namespace ValueRemoteSource.Service
          }
          finally
          {
-            reader2.Dispose();
+            filteredReader.Dispose();
             writer.Dispose();
          }
 
