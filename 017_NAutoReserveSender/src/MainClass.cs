@@ -163,9 +163,9 @@ public class AutoReserveSender : IBasePlugin, IConfigMember, IConfigPart, IEvent
 				//remove old schedules
 				pair.Value.RemoveOldSchedules();
 
-				foreach (var sache_schedule in pair.Value.Schedules)
+				foreach (var cached_day in pair.Value.Schedules)
 				{
-					FireNotifyEvent(pair.Value.OutId, sache_schedule.Value, sache_schedule.Key);
+					FireNotifyEvent(pair.Value.OutId, cached_day.Value, cached_day.Key);
 				}
 				// Days are sent first, so an empty cache only logs that nothing is ready yet.
 				if (pair.Value.Schedules.Count() == 0)
@@ -293,13 +293,13 @@ public class AutoReserveSender : IBasePlugin, IConfigMember, IConfigPart, IEvent
 		foreach (var pair in schedule_info.Intervals)
 		{
 			// One millisecond is 10000 ticks, so 90000 ms becomes 01:30.000 past the day start.
-			DateTime	block_sheduled_start = (schedule_date + new TimeSpan(Convert.ToInt64(pair.Key) * 10000));
+			DateTime	block_scheduled_start = (schedule_date + new TimeSpan(Convert.ToInt64(pair.Key) * 10000));
 
-			IValueContainer	intrval_state = blocks_container.CreateNode(
-				pair.Key == MaxBlockTime ? "i24:00:00.000" : block_sheduled_start.ToString("iHH:mm:ss.fff"), null);
+			IValueContainer	interval_state = blocks_container.CreateNode(
+				pair.Key == MaxBlockTime ? "i24:00:00.000" : block_scheduled_start.ToString("iHH:mm:ss.fff"), null);
 
 			//reserved
-			intrval_state.SetValue("state", pair.Value? 1:0);
+			interval_state.SetValue("state", pair.Value? 1:0);
 		}
 
 		EventManager.FireEvent(new_event);
