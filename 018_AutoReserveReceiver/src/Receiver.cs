@@ -28,9 +28,9 @@ namespace AutoReserveReceiver
             _Axis = axis;
             On = on;
           }
-          public string GetText(string filed_name)
+          public string GetText(string field_name)
           {
-            switch (filed_name)
+            switch (field_name)
             {
               case null:
               case "":
@@ -166,7 +166,7 @@ namespace AutoReserveReceiver
             return true;
         }
 
-        private void OnHostConected(IEvent evt)
+        private void OnHostConnected(IEvent evt)
         {
           var host = evt.GetValue("HOST_NAME").ToString();
           if (host != SenderAddress.Host)
@@ -294,7 +294,7 @@ namespace AutoReserveReceiver
               OnReserveInfo(evt);
               break;
             case "HOST_CONNECTED":
-              OnHostConected(evt);
+              OnHostConnected(evt);
               break;
             default:
               DebugLog.DoDbgLog("MAIN", PluginSite.UniqueId, "Unknown event:"+evt.Type, EVT_LOG_TYPE.EVT_LOG_TYPE_ERROR);
