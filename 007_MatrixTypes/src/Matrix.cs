@@ -56,7 +56,7 @@ namespace MatrixTypes
 			Items.Clear();   
 
 			//Load 'status' param
-			int iStatus = (int)VCLoader.Load(container, "Status", 0);
+			int iStatus = VCLoader.Load(container, "Status", 0);
 			Status = (iStatus != 0);
 
 			//Default matrix type is 'Axia'
