@@ -293,7 +293,7 @@ public class AutoReserveSender : IBasePlugin, IConfigMember, IConfigPart, IEvent
 		foreach (var pair in schedule_info.Intervals)
 		{
 			// One millisecond is 10000 ticks, so 90000 ms becomes 01:30.000 past the day start.
-			DateTime	block_scheduled_start = (schedule_date + new TimeSpan(Convert.ToInt64(pair.Key) * 10000));
+			DateTime	block_scheduled_start = (schedule_date + new TimeSpan(Convert.ToInt64(pair.Key) * TimeSpan.TicksPerMillisecond));
 
 			IValueContainer	interval_state = blocks_container.CreateNode(
 				pair.Key == MaxBlockTime ? "i24:00:00.000" : block_scheduled_start.ToString("iHH:mm:ss.fff"), null);
