@@ -10,7 +10,6 @@ namespace MatrixTypes
     /// Bits combine freely, for example 0x0003 is a level indicator plus a volume control.
     /// </summary>
     [Flags]
-    // Named PinDefaultCaps as 019 (the newer MatrixTypes) calls it; nothing else used PinCaps.
     public enum PinDefaultCaps
 	{
 		capsHasLevelIndicator= 0x0001,	    // Has level indicator device
