@@ -502,14 +502,14 @@ namespace TSRScheduleImportPlugin
                             // An element's position is estimated from its planned offset relative
                             // to the first element. For example, a block at 10:00 whose element
                             // starts 90000 ms after the first maps to 10:01:30.
-                            var bt = blk.BlkTime + TimeSpan.FromMilliseconds(Math.Max(0,e.PlanStartTime - first_elem.PlanStartTime));
-                            Log.Log("Split block", "Elem: {0}, {1}, id: {2} ", bt, e.Name, e.IdInScheduleBlock);
+                            var elem_time = blk.BlkTime + TimeSpan.FromMilliseconds(Math.Max(0,e.PlanStartTime - first_elem.PlanStartTime));
+                            Log.Log("Split block", "Elem: {0}, {1}, id: {2} ", elem_time, e.Name, e.IdInScheduleBlock);
                             
                             // The first element at or after the split time begins the second part;
                             // 0 means no such element was found.
-                            if (bt >= time)
+                            if (elem_time >= time)
                             {
-                                Log.Log("Split block", "Place to split: {0}, {1}, id: {2} ", bt, e.Name, e.IdInScheduleBlock);
+                                Log.Log("Split block", "Place to split: {0}, {1}, id: {2} ", elem_time, e.Name, e.IdInScheduleBlock);
                                 split_elem = e;
                                 break;
                             }
@@ -535,17 +535,17 @@ namespace TSRScheduleImportPlugin
             if (new_blk == null)
                 throw new DigiAssException("Can not create middle block");
             // заполняем его
-            var ed = new_blk.BeginEditSession(EditInfo);
-            if (!ed.IsEditInProgress)
+            var session = new_blk.BeginEditSession(EditInfo);
+            if (!session.IsEditInProgress)
             {
                 throw new DigiAssException("Can not edit middle block");
             }
-            using (ed)
+            using (session)
             {
                 var mark_norec = new_blk.Elements.OfType<IMediaElem>().FirstOrDefault(x => (x.Cmd & MediaCommand.MarkerStart) != 0);
                 var id_before = (mark_norec == null) ? 0 : mark_norec.IdInScheduleBlock;
-                FillBlock(ed, spots, id_before);
-                ed.EndEdit();
+                FillBlock(session, spots, id_before);
+                session.EndEdit();
             }
 
         }
