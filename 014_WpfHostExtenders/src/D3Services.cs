@@ -39,8 +39,8 @@ namespace WpfHost.Extenders
         {
             base.OnCreate();
 
-            var nd = SolrovanEnvironment.ConfigurationImpl.GetSettingsNode(typeof(D3ServicesSettings));
-            Settings = D3ServicesSettings.Deserialize(nd.FindNode("ServicesToStart"));
+            var Root = SolrovanEnvironment.ConfigurationImpl.GetSettingsNode(typeof(D3ServicesSettings));
+            Settings = D3ServicesSettings.Deserialize(Root.FindNode("ServicesToStart"));
 
             // With no stored settings or an empty list, no container is built and no process is
             // started.
@@ -57,20 +57,20 @@ namespace WpfHost.Extenders
             // "D3Services/localhost/8000/PlayerService;D3Services/localhost/8001/ScheduleService",
             // with the last ';' trimmed. If nothing is checked, the process still starts, with an
             // empty parameter string.
-            string Parametr = string.Empty;
+            string ServiceArgs = string.Empty;
             foreach (var service in Settings.D3Parameter)
             {
                 if (service.CheckState == false) continue;
-                Parametr += service.ConName + "/";
-                Parametr += service.Host + "/";
-                Parametr += service.Port.ToString() + "/";
-                Parametr += service.Name + ";"; 
+                ServiceArgs += service.ConName + "/";
+                ServiceArgs += service.Host + "/";
+                ServiceArgs += service.Port.ToString() + "/";
+                ServiceArgs += service.Name + ";"; 
             }
             HostStartupInfo info = new HostStartupInfo()
             {
                FullAssemblyPath = Path.GetFullPath(@"..\D3\D3\EXE\Release\ServicesModelProcess.exe"),
                MainClass = "ServicesModelProcess.StarterService",
-               Parameters = Parametr.TrimEnd(';')
+               Parameters = ServiceArgs.TrimEnd(';')
             };     
                
             MainLoader.LoadServiceCommand.Execute(info);  
