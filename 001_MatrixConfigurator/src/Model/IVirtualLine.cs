@@ -8,6 +8,9 @@ namespace MatrixConfigurator.Model
         string MatrixId { get; set; }
         string Name { get; set; }
         bool Cue { get; set; }
+        /// <summary>
+        /// Read-only; the implementing line derives it rather than taking it from callers.
+        /// </summary>
         string SuffixIn { get; }
         string SuffixOut { get; }
     }
