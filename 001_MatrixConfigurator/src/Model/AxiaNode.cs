@@ -526,7 +526,7 @@ namespace MatrixConfigurator.Model
         /// A real change of Cue is passed on to the attached virtual line, while an unchanged value
         /// is not.
         /// </summary>
-        public bool Cue { get { return _cue; } set { if (!SetProperty(ref _cue, value, ConstantLibrary.CueProperty)) return; if (null != ((IVirtualLine)_iVirtualLine)) { ((IVirtualLine)_iVirtualLine).Cue = value; } } }
+        public bool Cue { get { return _cue; } set { if (!SetProperty(ref _cue, value, ConstantLibrary.CueProperty)) return; if (null != _iVirtualLine) { _iVirtualLine.Cue = value; } } }
         #endregion
 
         #region IMatrixPin
