@@ -6,7 +6,7 @@ namespace FZ77 {
         public SimpleElement(IMediaElem mediaElem) : base(mediaElem) {
             // Keeps its own clone so later changes to the source element do not change this
             // element.
-            MediaElem = (IMediaElem)((ICloneable)mediaElem).Clone();
+            MediaElem = (IMediaElem)mediaElem.Clone();
             Duration = mediaElem.GetDuration();
         }
 
