@@ -375,8 +375,6 @@ namespace Solrovan.Plugins
             IScheduleBlock sch_block = null;
             IMediaElem bl_elem = null;
 
-            bool playing_value = playing;
-
             // The schedule date is always today's date; the block file name does not affect it.
             DateTime schedule_dt = getBlkDateTime(blk_filename);
             ISchedule schedule = null;
@@ -496,7 +494,7 @@ namespace Solrovan.Plugins
             // Block and Elem nodes are added only when found. A slot with neither still reports
             // its Status.
             IValueContainer elem = elements.CreateNode(string.Format("ELEM_{0}", elmNum));
-            elem.SetValue("Status", playing_value ? "Playing" : "Loaded");
+            elem.SetValue("Status", playing ? "Playing" : "Loaded");
 
             if (sch_block != null)
             {
