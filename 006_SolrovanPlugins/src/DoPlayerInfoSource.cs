@@ -330,17 +330,17 @@ namespace Solrovan.Plugins
                         DateTime oldest_dt = schedulesCacheByDate.Keys.First();
                         lock(schedulesCacheByDate)
                         {
-                            Dictionary<string, ISchedule> shedules = schedulesCacheByDate[oldest_dt];
+                            Dictionary<string, ISchedule> oldest_schedules = schedulesCacheByDate[oldest_dt];
                             schedulesCacheByDate.Remove(schedulesCacheByDate.Keys.First());
-                            DebugLog.DoDbgLog(LogEventID, EventEndPointName, string.Format("Clear cache for schedules {0}, schedules count = {1}.", oldest_dt, shedules.Count), (EVT_LOG_TYPE)(-1));
+                            DebugLog.DoDbgLog(LogEventID, EventEndPointName, string.Format("Clear cache for schedules {0}, schedules count = {1}.", oldest_dt, oldest_schedules.Count), EVT_LOG_TYPE.DL_NONE);
 
-                            lock (shedules)
+                            lock (oldest_schedules)
                             {
-                                foreach (string name in shedules.Keys)
+                                foreach (string name in oldest_schedules.Keys)
                                 {
                                     try
                                     {
-                                        ISchedule cached = shedules[name];
+                                        ISchedule cached = oldest_schedules[name];
                                         DateTime dtSchedule = cached.Date;
                                         // Schedules are disposed on the UI thread, the same thread
                                         // that opened them.
@@ -353,7 +353,7 @@ namespace Solrovan.Plugins
                                             if ((!destroy) && !ParentCtrl.Disposing) ParentCtrl.Invoke(invoker);
                                         }
                                         else invoker();
-                                        DebugLog.DoDbgLog(LogEventID, EventEndPointName, string.Format("Schedule {0} \"{1}\" disposed.", name, dtSchedule.ToString("dd.MM.yyyy")), (EVT_LOG_TYPE)(-1));
+                                        DebugLog.DoDbgLog(LogEventID, EventEndPointName, string.Format("Schedule {0} \"{1}\" disposed.", name, dtSchedule.ToString("dd.MM.yyyy")), EVT_LOG_TYPE.DL_NONE);
                                     }
                                     catch (Exception ex)
                                     {
@@ -374,8 +374,6 @@ namespace Solrovan.Plugins
 
             IScheduleBlock sch_block = null;
             IMediaElem bl_elem = null;
-
-            bool playing_value = playing;
 
             // The schedule date is always today's date; the block file name does not affect it.
             DateTime schedule_dt = getBlkDateTime(blk_filename);
@@ -417,7 +415,7 @@ namespace Solrovan.Plugins
                                     {
                                         schedule = folder.OpenSchedule(schedule_dt);
 
-                                        DebugLog.DoDbgLog(LogEventID, EventEndPointName, string.Format("OpenSchedule: {0} \"{1}\"", schedule_dt, scheduleName), (EVT_LOG_TYPE)(-1));
+                                        DebugLog.DoDbgLog(LogEventID, EventEndPointName, string.Format("OpenSchedule: {0} \"{1}\"", schedule_dt, scheduleName), EVT_LOG_TYPE.DL_NONE);
                                         break;
                                     }
                                 }
@@ -496,7 +494,7 @@ namespace Solrovan.Plugins
             // Block and Elem nodes are added only when found. A slot with neither still reports
             // its Status.
             IValueContainer elem = elements.CreateNode(string.Format("ELEM_{0}", elmNum));
-            elem.SetValue("Status", playing_value ? "Playing" : "Loaded");
+            elem.SetValue("Status", playing ? "Playing" : "Loaded");
 
             if (sch_block != null)
             {

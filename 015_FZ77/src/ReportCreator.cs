@@ -256,11 +256,10 @@ namespace FZ77
         {
             if (sampleSrc != null)
             {
-                var tmp = sampleSrc;
-                var tmpAudioFormat = audioFormat;
+                var source = sampleSrc;
                 sampleSrc = null;
-                tmpAudioFormat.Dispose();
-                tmp.Dispose(); // при утилизации источника поток закрывается и освобождается от закрепленного файла
+                audioFormat.Dispose();
+                source.Dispose(); // при утилизации источника поток закрывается и освобождается от закрепленного файла
             }
         }
 

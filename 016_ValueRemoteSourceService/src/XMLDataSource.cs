@@ -71,12 +71,12 @@ namespace ValueRemoteSource.Service
             CheckCharacters = false,
          };
 
-         var reader2 = System.Xml.XmlReader.Create(new StreamReader(memStream, writer.Encoding), settingsReader);
+         var filteredReader = System.Xml.XmlReader.Create(new StreamReader(memStream, writer.Encoding), settingsReader);
 
          _xmlDocument = new XmlDocument();
          try
          {
-            _xmlDocument.Load(reader2);
+            _xmlDocument.Load(filteredReader);
          }
          catch (XmlException e)
          {
@@ -85,7 +85,7 @@ namespace ValueRemoteSource.Service
          }
          finally
          {
-            reader2.Dispose();
+            filteredReader.Dispose();
             writer.Dispose();
          }
 
@@ -101,7 +101,7 @@ namespace ValueRemoteSource.Service
       {
          string value = null;
          var selector = selectorNode.Current as SelectorPropertyTreeNode;
-         DebugLog.DoDbgLog(Constants.ValueRemoteSourceService, "Beginning SelectorSwitcher", string.Format("XmlDataSource. {0}", selector.ToString()), (EVT_LOG_TYPE)(-1));
+         DebugLog.DoDbgLog(Constants.ValueRemoteSourceService, "Beginning SelectorSwitcher", string.Format("XmlDataSource. {0}", selector.ToString()), EVT_LOG_TYPE.DL_NONE);
 
          switch (selector.SelectedSelectorType)
          {
@@ -131,7 +131,7 @@ namespace ValueRemoteSource.Service
          }
 
          // An unknown selector type leaves value null, and TrimEnd here then throws.
-         DebugLog.DoDbgLog(Constants.ValueRemoteSourceService, "Finished SelectorSwitcher", string.Format("XmlDataSource. Result: {0}, {1}", value.TrimEnd(), selector.ToString()), (EVT_LOG_TYPE)(-1));
+         DebugLog.DoDbgLog(Constants.ValueRemoteSourceService, "Finished SelectorSwitcher", string.Format("XmlDataSource. Result: {0}, {1}", value.TrimEnd(), selector.ToString()), EVT_LOG_TYPE.DL_NONE);
          return value;
       }
    }
