@@ -31,10 +31,10 @@ namespace NDB
     {
       EntityConnectionStringBuilder entityBuilder = new EntityConnectionStringBuilder();
       entityBuilder.Provider = "System.Data.SqlClient";
-      var s1 = "res://*/D3_DB_Model.csdl";
-      var s2 = "res://*/D3_DB_Model.ssdl";
-      var s3 = "res://*/D3_DB_Model.msl";
-      entityBuilder.Metadata = s1 + "|" + s2 + "|" + s3;
+      var conceptualModel = "res://*/D3_DB_Model.csdl";
+      var storageModel = "res://*/D3_DB_Model.ssdl";
+      var mapping = "res://*/D3_DB_Model.msl";
+      entityBuilder.Metadata = conceptualModel + "|" + storageModel + "|" + mapping;
 
       entityBuilder.ProviderConnectionString = ConnectionString;
 
