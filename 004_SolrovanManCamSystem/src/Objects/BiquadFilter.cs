@@ -189,12 +189,12 @@ namespace Solrovan.ManCamSystem.Objects
         {
             // Direct form II: the feedback uses a1 and a2 on the stored state, then the b
             // coefficients combine it into the output.
-            double a2b2a1b1b0d1d2 = xn - a2 * d2 - a1 * d1;
-            double res = b2 * d2 + b1 * d1 + a2b2a1b1b0d1d2 * b0;
+            double newState = xn - a2 * d2 - a1 * d1;
+            double res = b2 * d2 + b1 * d1 + newState * b0;
 
             // shift delay buffers
             d2 = d1;
-            d1 = a2b2a1b1b0d1d2;
+            d1 = newState;
 
             return res;
         }

@@ -165,9 +165,9 @@ namespace Solrovan.ManCamSystem.Objects
                 {
                     dbConnection.Open();
                     sqlTransaction = dbConnection.BeginTransaction();
-                    int num = ExecuteQuery(queryText, sqlTransaction,dbConnection, parameters);
+                    int affectedRows = ExecuteQuery(queryText, sqlTransaction,dbConnection, parameters);
                     sqlTransaction.Commit();
-                    return num;
+                    return affectedRows;
                 }
                 catch (Exception ex)
                 {
