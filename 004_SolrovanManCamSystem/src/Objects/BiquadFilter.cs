@@ -136,8 +136,8 @@ namespace Solrovan.ManCamSystem.Objects
                             beta;
                     // shgain is the shelf gain as a linear amplitude, and its square root gives
                     // the shelf amplitude; with the default 0.01, At = 0.1.
-                    At = (double)Math.Sqrt(shgain);            // so shgain always must be positive
-                    beta = (double)(Math.Sqrt(At) / q);
+                    At = Math.Sqrt(shgain);            // so shgain always must be positive
+                    beta = Math.Sqrt(At) / q;
                     double 
                         ap1 = At + 1.0f,
                         am1 = At - 1.0f;

@@ -231,8 +231,8 @@ namespace Solrovan.ManCamSystem.Objects
                 short sampleRight = (ptr + i)[doublingCh];
 
                 // Scales a 16-bit sample to about -1..1, e.g. 16384 becomes 0.5.
-                double fltSampleLeft = (((double)sampleLeft) / 32768.00);
-                double fltSampleRight = (((double)sampleRight) / 32768.00);
+                double fltSampleLeft = (sampleLeft / 32768.00);
+                double fltSampleRight = (sampleRight / 32768.00);
 
                 // A low-pass then a high-pass keeps roughly the lowFreq..highFreq band, which by
                 // default is the speech range of 400–4000 Hz.
@@ -319,7 +319,7 @@ namespace Solrovan.ManCamSystem.Objects
         private double Middle(double val, Queue<double> ringData, ref double sum)
         {
     
-            int count = (int)((HardTmpFreq / 25.0) * (25.0 * (double)MiddleAmpWeight / 1000));
+            int count = (int)((HardTmpFreq / 25.0) * (25.0 * MiddleAmpWeight / 1000));
             if (val < 0)
             {
                 val = -val;
@@ -335,7 +335,7 @@ namespace Solrovan.ManCamSystem.Objects
                 sum -= ringData.Dequeue();
             }
          
-            return (double)sum / count;
+            return sum / count;
         }
 
         public static bool operator ==(DeviceDetector item1, DeviceDetector item2)
