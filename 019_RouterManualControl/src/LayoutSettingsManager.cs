@@ -85,12 +85,12 @@ namespace RouterManualControl
             int num = System.Convert.ToInt32(container.GetValue(this.layoutsCountNodeName));
             for (int index1 = 0; index1 < num; ++index1)
             {
-                Solrovan.IValueContainer valueContainer1 = container.FindNode(string.Format("Node_{0}", (object)index1));
+                Solrovan.IValueContainer valueContainer1 = container.FindNode(string.Format("Node_{0}", index1));
                 string str = (string)valueContainer1.GetValue(this.layoutIdNodeName);
                 int num1 = System.Convert.ToInt32(valueContainer1.GetValue(this.groupsCountNodeName));
                 for (int index2 = 0; index2 < num1; ++index2)
                 {
-                    Solrovan.IValueContainer valueContainer2 = valueContainer1.FindNode(string.Format("GroupNode_{0}", (object)index2));
+                    Solrovan.IValueContainer valueContainer2 = valueContainer1.FindNode(string.Format("GroupNode_{0}", index2));
                     // A missing group node is skipped, so a layout can end up with fewer groups
                     // than GroupsCount.
                     if (valueContainer2 != null)
@@ -113,20 +113,20 @@ namespace RouterManualControl
                 container = settingsNode.CreateNode(this.SettingsNodeName, "");
             // Node_0 to Node_{Count-1} are numbered without gaps so that the index loop in
             // LoadSettings finds every node.
-            container.SetValue(this.layoutsCountNodeName, (object)this.settings.Count);
+            container.SetValue(this.layoutsCountNodeName, this.settings.Count);
             int num = 0;
             foreach (KeyValuePair<string, List<ILayoutSettings>> setting in this.settings)
             {
-                Solrovan.IValueContainer valueContainer1 = container.CreateNode(string.Format("Node_{0}", (object)num++), "");
-                valueContainer1.SetValue(this.layoutIdNodeName, (object)setting.Key);
-                valueContainer1.SetValue(this.groupsCountNodeName, (object)setting.Value.Count);
+                Solrovan.IValueContainer valueContainer1 = container.CreateNode(string.Format("Node_{0}", num++), "");
+                valueContainer1.SetValue(this.layoutIdNodeName, setting.Key);
+                valueContainer1.SetValue(this.groupsCountNodeName, setting.Value.Count);
                 for (int index = 0; index < setting.Value.Count; ++index)
                 {
                     ILayoutSettings layoutSettings = setting.Value[index];
-                    Solrovan.IValueContainer valueContainer2 = valueContainer1.CreateNode(string.Format("GroupNode_{0}", (object)index), "");
+                    Solrovan.IValueContainer valueContainer2 = valueContainer1.CreateNode(string.Format("GroupNode_{0}", index), "");
                     // The type is written before the data because LoadSettings needs it to create
                     // the instance before calling Load.
-                    valueContainer2.SetValue(this.settingTypeNodeName, (object)layoutSettings.SettingType);
+                    valueContainer2.SetValue(this.settingTypeNodeName, layoutSettings.SettingType);
                     layoutSettings.Save(valueContainer2);
                 }
             }

@@ -77,7 +77,7 @@ namespace RouterManualControl
       macrosItem.Deleted = this.deleted;
       foreach (PresetItem preset in this.presets)
         macrosItem.Presets.Add((PresetItem) preset.Clone());
-      return (object) macrosItem;
+      return macrosItem;
     }
 
     /// <summary>
@@ -107,12 +107,12 @@ namespace RouterManualControl
     /// </summary>
     public void Execute(Solrovan.Events.IEvent evt)
     {
-      evt.CreateNode("macro", "").SetValue("Id", (object) this.id);
+      evt.CreateNode("macro", "").SetValue("Id", this.id);
     }
 
     public void Remove(Solrovan.Events.IEvent evt)
     {
-      evt.CreateNode("macro", "").SetValue("Id", (object) this.id);
+      evt.CreateNode("macro", "").SetValue("Id", this.id);
     }
 
     /// <summary>
@@ -123,10 +123,10 @@ namespace RouterManualControl
       if (container == null)
         return;
       Solrovan.IValueContainer valueContainer = container.CreateNode("macro", "");
-      valueContainer.SetValue("Id", (object) this.id);
-      valueContainer.SetValue("UserName", (object) this.userName);
+      valueContainer.SetValue("Id", this.id);
+      valueContainer.SetValue("UserName", this.userName);
       foreach (PresetItem preset in this.presets)
-        valueContainer.CreateNode("preset", "").SetValue("Id", (object) preset.Id);
+        valueContainer.CreateNode("preset", "").SetValue("Id", preset.Id);
     }
 
     public ItemState State

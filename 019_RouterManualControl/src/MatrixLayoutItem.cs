@@ -42,7 +42,7 @@ namespace RouterManualControl
     public string LocationPath
     {
       // With Id "L1" this is the MatrixLayout type name followed by "\L1".
-      get { return string.Format("{0}\\{1}", (object) CustomValueTypeName.MatrixLayout, (object) Id); }
+      get { return string.Format("{0}\\{1}", CustomValueTypeName.MatrixLayout, Id); }
     }
 
     public List<VisibleMatrixPin> VisiblePins
@@ -109,17 +109,17 @@ namespace RouterManualControl
     {
       // The stored Id is the full LocationPath, which the deleted-item branch of Load strips back
       // off.
-      cont.SetValue("Id", (object) LocationPath);
+      cont.SetValue("Id", LocationPath);
       IValueContainer valueContainer = base.Save(cont);
-      valueContainer.SetValue("Active", (object) this.active);
+      valueContainer.SetValue("Active", this.active);
       IValueContainer container = valueContainer.CreateNode(this.visiblePinsNodeName, "");
       foreach (VisibleMatrixPin visiblePin in this.visiblePins)
       {
         IValueContainer valueContainer1 = container.CreateNode("pin", "");
-        valueContainer1.SetValue("Id", (object) visiblePin.Id);
-        valueContainer1.SetValue("InputType", (object) Convert.ToInt32(visiblePin.InputType));
+        valueContainer1.SetValue("Id", visiblePin.Id);
+        valueContainer1.SetValue("InputType", Convert.ToInt32(visiblePin.InputType));
         // Visible is written as 1 or 0.
-        valueContainer1.SetValue("Visible", (object) Convert.ToInt32(visiblePin.Visible));
+        valueContainer1.SetValue("Visible", Convert.ToInt32(visiblePin.Visible));
       }
 
       return valueContainer;

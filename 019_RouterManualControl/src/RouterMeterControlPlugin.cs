@@ -610,10 +610,10 @@ namespace RouterManualControl
                 ILayoutSettings savedSets = LayoutSetManager.GetSettings(layoutItem.Id, groups[i].Id);
                 if ((savedSets != null) && (savedSets is LayoutSettings))
                 {
-                    ind1.SplitterDistance = ((LayoutSettings)(savedSets as LayoutSettings)).Height;
+                    ind1.SplitterDistance = (savedSets as LayoutSettings).Height;
                     try
                     {
-                        int width = ((LayoutSettings)(savedSets as LayoutSettings)).Width;
+                        int width = (savedSets as LayoutSettings).Width;
                         // The saved width is applied only when it lies strictly between
                         // Panel1MinSize and the container width minus Panel2MinSize. Otherwise
                         // SplitterDistance would throw, and the catch below swallows any other
