@@ -82,22 +82,22 @@ namespace RouterManualControl
             if (container == null)
                 return;
             // A null count converts to 0, so nothing is loaded.
-            int num = System.Convert.ToInt32(container.GetValue(this.layoutsCountNodeName));
-            for (int index1 = 0; index1 < num; ++index1)
+            int layoutsCount = System.Convert.ToInt32(container.GetValue(this.layoutsCountNodeName));
+            for (int layoutIndex = 0; layoutIndex < layoutsCount; ++layoutIndex)
             {
-                Solrovan.IValueContainer valueContainer1 = container.FindNode(string.Format("Node_{0}", index1));
-                string str = (string)valueContainer1.GetValue(this.layoutIdNodeName);
-                int num1 = System.Convert.ToInt32(valueContainer1.GetValue(this.groupsCountNodeName));
-                for (int index2 = 0; index2 < num1; ++index2)
+                Solrovan.IValueContainer layoutNode = container.FindNode(string.Format("Node_{0}", layoutIndex));
+                string layoutId = (string)layoutNode.GetValue(this.layoutIdNodeName);
+                int groupsCount = System.Convert.ToInt32(layoutNode.GetValue(this.groupsCountNodeName));
+                for (int groupIndex = 0; groupIndex < groupsCount; ++groupIndex)
                 {
-                    Solrovan.IValueContainer valueContainer2 = valueContainer1.FindNode(string.Format("GroupNode_{0}", index2));
+                    Solrovan.IValueContainer groupNode = layoutNode.FindNode(string.Format("GroupNode_{0}", groupIndex));
                     // A missing group node is skipped, so a layout can end up with fewer groups
                     // than GroupsCount.
-                    if (valueContainer2 != null)
+                    if (groupNode != null)
                     {
-                        ILayoutSettings instance = LayoutSettingsFactory.CreateInstance((string)valueContainer2.GetValue(this.settingTypeNodeName));
-                        instance.Load(valueContainer2);
-                        this.AddSettings(str, instance);
+                        ILayoutSettings instance = LayoutSettingsFactory.CreateInstance((string)groupNode.GetValue(this.settingTypeNodeName));
+                        instance.Load(groupNode);
+                        this.AddSettings(layoutId, instance);
                     }
                 }
             }
@@ -114,20 +114,20 @@ namespace RouterManualControl
             // Node_0 to Node_{Count-1} are numbered without gaps so that the index loop in
             // LoadSettings finds every node.
             container.SetValue(this.layoutsCountNodeName, this.settings.Count);
-            int num = 0;
+            int layoutIndex = 0;
             foreach (KeyValuePair<string, List<ILayoutSettings>> setting in this.settings)
             {
-                Solrovan.IValueContainer valueContainer1 = container.CreateNode(string.Format("Node_{0}", num++), "");
-                valueContainer1.SetValue(this.layoutIdNodeName, setting.Key);
-                valueContainer1.SetValue(this.groupsCountNodeName, setting.Value.Count);
+                Solrovan.IValueContainer layoutNode = container.CreateNode(string.Format("Node_{0}", layoutIndex++), "");
+                layoutNode.SetValue(this.layoutIdNodeName, setting.Key);
+                layoutNode.SetValue(this.groupsCountNodeName, setting.Value.Count);
                 for (int index = 0; index < setting.Value.Count; ++index)
                 {
                     ILayoutSettings layoutSettings = setting.Value[index];
-                    Solrovan.IValueContainer valueContainer2 = valueContainer1.CreateNode(string.Format("GroupNode_{0}", index), "");
+                    Solrovan.IValueContainer groupNode = layoutNode.CreateNode(string.Format("GroupNode_{0}", index), "");
                     // The type is written before the data because LoadSettings needs it to create
                     // the instance before calling Load.
-                    valueContainer2.SetValue(this.settingTypeNodeName, layoutSettings.SettingType);
-                    layoutSettings.Save(valueContainer2);
+                    groupNode.SetValue(this.settingTypeNodeName, layoutSettings.SettingType);
+                    layoutSettings.Save(groupNode);
                 }
             }
         }

@@ -75,8 +75,8 @@ namespace RouterManualControl
     /// </summary>
     public override void Load(IValueContainer container)
     {
-      IValueContainer container1 = container.FindNode("Data");
-      if (container1 == null)
+      IValueContainer dataNode = container.FindNode("Data");
+      if (dataNode == null)
       {
         base.Load(container);
         if (deleted)
@@ -85,21 +85,21 @@ namespace RouterManualControl
         return;
       }
 
-      base.Load(container1);
-      this.active = VCLoader.Load(container1, "Active", false);
-      IValueContainer container2 = container1.FindNode(this.visiblePinsNodeName);
+      base.Load(dataNode);
+      this.active = VCLoader.Load(dataNode, "Active", false);
+      IValueContainer visiblePinsNode = dataNode.FindNode(this.visiblePinsNodeName);
       // With no VisiblePins node the layout has no pins, but Active is still read.
-      if (container2 == null)
+      if (visiblePinsNode == null)
         return;
-      foreach (IValueContainer container3 in container2)
+      foreach (IValueContainer pinNode in visiblePinsNode)
       {
-        if (container3.ContainerName == "pin")
+        if (pinNode.ContainerName == "pin")
         {
           VisibleMatrixPin visibleMatrixPin = new VisibleMatrixPin();
-          visibleMatrixPin.Id = VCLoader.Load(container3, "Id", "");
+          visibleMatrixPin.Id = VCLoader.Load(pinNode, "Id", "");
           // A missing InputType loads as 0.
-          visibleMatrixPin.InputType = (InputType) VCLoader.Load(container3, "InputType", 0);
-          visibleMatrixPin.Visible = VCLoader.Load(container3, "Visible", false);
+          visibleMatrixPin.InputType = (InputType) VCLoader.Load(pinNode, "InputType", 0);
+          visibleMatrixPin.Visible = VCLoader.Load(pinNode, "Visible", false);
           this.visiblePins.Add(visibleMatrixPin);
         }
       }
@@ -115,11 +115,11 @@ namespace RouterManualControl
       IValueContainer container = valueContainer.CreateNode(this.visiblePinsNodeName, "");
       foreach (VisibleMatrixPin visiblePin in this.visiblePins)
       {
-        IValueContainer valueContainer1 = container.CreateNode("pin", "");
-        valueContainer1.SetValue("Id", visiblePin.Id);
-        valueContainer1.SetValue("InputType", Convert.ToInt32(visiblePin.InputType));
+        IValueContainer pinNode = container.CreateNode("pin", "");
+        pinNode.SetValue("Id", visiblePin.Id);
+        pinNode.SetValue("InputType", Convert.ToInt32(visiblePin.InputType));
         // Visible is written as 1 or 0.
-        valueContainer1.SetValue("Visible", Convert.ToInt32(visiblePin.Visible));
+        pinNode.SetValue("Visible", Convert.ToInt32(visiblePin.Visible));
       }
 
       return valueContainer;

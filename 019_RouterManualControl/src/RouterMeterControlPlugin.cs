@@ -604,13 +604,13 @@ namespace RouterManualControl
                 // the root container, and every later group fills Panel1 of a container nested in
                 // the previous Panel2, or the last Panel2 itself.
                 Rectangle size = new Rectangle(startPoint, parentPanel.Size);
-                IndicatorGroup ind1 = new IndicatorGroup(matrix, groups[i], settings, size, labelHeight);
-                ind1.Tag = groups[i].Id;
+                IndicatorGroup indicatorGroup = new IndicatorGroup(matrix, groups[i], settings, size, labelHeight);
+                indicatorGroup.Tag = groups[i].Id;
 
                 ILayoutSettings savedSets = LayoutSetManager.GetSettings(layoutItem.Id, groups[i].Id);
                 if ((savedSets != null) && (savedSets is LayoutSettings))
                 {
-                    ind1.SplitterDistance = (savedSets as LayoutSettings).Height;
+                    indicatorGroup.SplitterDistance = (savedSets as LayoutSettings).Height;
                     try
                     {
                         int width = (savedSets as LayoutSettings).Width;
@@ -632,7 +632,7 @@ namespace RouterManualControl
                 {
                     try
                     {
-                        int width = ind1.Size.Width;
+                        int width = indicatorGroup.Size.Width;
                         if (splitCont.Panel1MinSize < width &&
                             width < splitCont.Width - splitCont.Panel2MinSize)
                         {
@@ -644,7 +644,7 @@ namespace RouterManualControl
                     }
                 }
 
-                parentPanel.Controls.Add(ind1);
+                parentPanel.Controls.Add(indicatorGroup);
 
                 // While at least two more groups remain after this one, a new container is
                 // nested in Panel2 so the next group gets its own splitter. For example, three
