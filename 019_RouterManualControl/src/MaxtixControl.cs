@@ -757,20 +757,20 @@ namespace RouterManualControl
             /// </summary>
             private void ThreadTimer()
             {
-                int t = 30;
+                int timeoutSeconds = 30;
                 IRouterSettingsManager manager = RouterMatrixManager.SettingsManager;
                 if (manager != null && manager.Settings != null)
-                    t = manager.Settings.Timeout;
+                    timeoutSeconds = manager.Settings.Timeout;
                 
                 while (!stopTimer)
                 {
-                    TimeSpan dt = new TimeSpan();
+                    TimeSpan elapsed = new TimeSpan();
                     lock(updateTimeLocker)
                     {
-                        dt = DateTime.Now - startTime;
+                        elapsed = DateTime.Now - startTime;
                     }
 
-                    if (dt.TotalSeconds >= t)
+                    if (elapsed.TotalSeconds >= timeoutSeconds)
                     {
                         if (OnRequestTimeout != null)
                             OnRequestTimeout(this);

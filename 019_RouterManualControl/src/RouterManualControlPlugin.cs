@@ -937,9 +937,9 @@ namespace RouterManualControl {
 				this.UISettings = new MatrixUISettings(MatrixUISettingsId);
 			}
 
-			RouterManualUISettings carmaConfigForm = new RouterManualUISettings(this.UISettings);
+			RouterManualUISettings uiSettingsForm = new RouterManualUISettings(this.UISettings);
 
-			if (DialogResult.Cancel == carmaConfigForm.ShowDialog(this)) {
+			if (DialogResult.Cancel == uiSettingsForm.ShowDialog(this)) {
 				return;
 			}
 

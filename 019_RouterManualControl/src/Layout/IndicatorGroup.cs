@@ -252,19 +252,19 @@ namespace RouterManualControl.Layout
             int panelHeight = IndicatorSplitContainer.Panel2.Height;
 
             // Находим координаты начала окна вывода кнопок. Чтобы было красиво.
-            int yOffsetBList = 0;                       //Смещение строки кнопок. Список слева.
-            int tmp = maxBtnWidth * numInRow
+            int xOffsetBList = 0;                       //Смещение строки кнопок. Список слева.
+            int rowWidth = maxBtnWidth * numInRow
                                     + minHorizontalOffste
                                     + gapMinHorizontal * (numInRow - 1);
 
 
             int horizontalOffsetBList = minHorizontalOffste / 2;
-            // Despite its name, this holds the horizontal start of each row. It centres a row of
+            // This holds the horizontal start of each row. It centres a row of
             // maximum-width buttons, or falls back to half the minimum offset.
-            yOffsetBList = (this.Size.Width > tmp) ? (this.Size.Width - tmp + minHorizontalOffste) / 2
+            xOffsetBList = (this.Size.Width > rowWidth) ? (this.Size.Width - rowWidth + minHorizontalOffste) / 2
                                                     : horizontalOffsetBList;
-            yOffsetBList = (yOffsetBList < horizontalOffsetBList) ? horizontalOffsetBList
-                                                    : yOffsetBList;
+            xOffsetBList = (xOffsetBList < horizontalOffsetBList) ? horizontalOffsetBList
+                                                    : xOffsetBList;
 
             //Вычислить ширину всех кнопок, чтобы кнопки были как можно шире.
             int buttonsWidth = (this.Size.Width - (numInRow - 1) * gapMinHorizontal
@@ -278,7 +278,7 @@ namespace RouterManualControl.Layout
             int numInRowCounter = 0;
 
             // расположить кнопки
-            System.Drawing.Point buttonLocation = new System.Drawing.Point(yOffsetBList, 10);
+            System.Drawing.Point buttonLocation = new System.Drawing.Point(xOffsetBList, 10);
             foreach (System.Windows.Forms.Control ctrl in IndicatorSplitContainer.Panel2.Controls)
             {
                 Button button = ctrl as Button;
@@ -289,7 +289,7 @@ namespace RouterManualControl.Layout
                         numInRowCounter = 0;
                         // Each new row starts back at the left offset, one fixed button height
                         // plus the vertical gap lower.
-                        buttonLocation = new System.Drawing.Point(yOffsetBList,
+                        buttonLocation = new System.Drawing.Point(xOffsetBList,
                                                 buttonLocation.Y + defaultYOffset + gapVertical);
                     }
                     // разместить кнопку
