@@ -142,9 +142,9 @@ namespace Solrovan.ManCamSystem.Objects.Driver
             }
 
             MixEffectBlock.AddCallback(MixEffectMonitor);
-            long me;
+            long programInput;
             // The value read here is not used.
-            MixEffectBlock.GetInt(_BMDSwitcherMixEffectBlockPropertyId.bmdSwitcherMixEffectBlockPropertyIdProgramInput, out me);
+            MixEffectBlock.GetInt(_BMDSwitcherMixEffectBlockPropertyId.bmdSwitcherMixEffectBlockPropertyIdProgramInput, out programInput);
         }
 
         public string GetDeviceName()
@@ -285,8 +285,8 @@ namespace Solrovan.ManCamSystem.Objects.Driver
         {
             try
             {
-                double me;
-                MixEffectBlock.GetFloat(_BMDSwitcherMixEffectBlockPropertyId.bmdSwitcherMixEffectBlockPropertyIdTransitionPosition, out me);
+                double transitionPosition;
+                MixEffectBlock.GetFloat(_BMDSwitcherMixEffectBlockPropertyId.bmdSwitcherMixEffectBlockPropertyIdTransitionPosition, out transitionPosition);
             }
             catch (Exception)
             { }
@@ -296,8 +296,8 @@ namespace Solrovan.ManCamSystem.Objects.Driver
         {
             try
             {
-                long me;
-                MixEffectBlock.GetInt(_BMDSwitcherMixEffectBlockPropertyId.bmdSwitcherMixEffectBlockPropertyIdTransitionFramesRemaining, out me);
+                long framesRemaining;
+                MixEffectBlock.GetInt(_BMDSwitcherMixEffectBlockPropertyId.bmdSwitcherMixEffectBlockPropertyIdTransitionFramesRemaining, out framesRemaining);
             }
             catch (Exception)
             { }

@@ -172,11 +172,11 @@ namespace Solrovan.ManCamSystem.Objects.Driver
 
             while (checkConnectionThreadRunning)
             {
-                var curInterval = DateTime.Now - checkState;
-                var curInterval1 = DateTime.Now - reconnectState;
+                var checkInterval = DateTime.Now - checkState;
+                var reconnectInterval = DateTime.Now - reconnectState;
 
                 var isClose = deviceDriver as ICommunicationObject;
-                if (deviceDriver != null && isClose != null && isClose.State != CommunicationState.Faulted && curInterval.TotalSeconds >= checkTimeSec)
+                if (deviceDriver != null && isClose != null && isClose.State != CommunicationState.Faulted && checkInterval.TotalSeconds >= checkTimeSec)
                 {
                     try
                     {
@@ -189,7 +189,7 @@ namespace Solrovan.ManCamSystem.Objects.Driver
                     checkState = DateTime.Now;
                 }
 
-                if (isClose != null && isClose.State == CommunicationState.Faulted && curInterval1.TotalSeconds >= reconnectTimeSec)
+                if (isClose != null && isClose.State == CommunicationState.Faulted && reconnectInterval.TotalSeconds >= reconnectTimeSec)
                 {
                     Connect();
                     reconnectState = DateTime.Now;

@@ -145,29 +145,29 @@ namespace Solrovan.ManCamSystem.Objects.Driver
 
                 try
                 {
-                    int cr = 0;
-                    while (cr < xmlReply.Length)
+                    int scanPos = 0;
+                    while (scanPos < xmlReply.Length)
                     {
-                        var bIdx = xmlReply.IndexOf(beginTag, cr);
+                        var bIdx = xmlReply.IndexOf(beginTag, scanPos);
                         if (bIdx > 0)
-                            cr = bIdx;
+                            scanPos = bIdx;
 
-                        var idx = xmlReply.IndexOf(endTag, cr);
+                        var idx = xmlReply.IndexOf(endTag, scanPos);
                         // With no closing tag yet, scanning stops and the partial reply stays
                         // buffered.
                         if (idx <= 0)
                             break;
 
                         idx = idx + endTag.Length;
-                        var xmlCode = xmlReply.Substring(cr, idx - cr);
+                        var xmlCode = xmlReply.Substring(scanPos, idx - scanPos);
                         xmlList.Add(xmlCode);
 
                         // Scanning resumes right after the end of the closing tag.
-                        cr = idx;
+                        scanPos = idx;
                     }
-                    if (cr < xmlReply.Length)
+                    if (scanPos < xmlReply.Length)
                     {
-                        xmlReply = xmlReply.Remove(0, cr);
+                        xmlReply = xmlReply.Remove(0, scanPos);
                     }
                     else
                     {

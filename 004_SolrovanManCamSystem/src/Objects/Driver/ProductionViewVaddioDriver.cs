@@ -750,15 +750,15 @@ namespace Solrovan.ManCamSystem.Objects.Driver
 					var deviceList = new List<ICamera>();
 					foreach (var p in cameraParams)
 					{
-						var d = p.Split(new char[]{' '}, StringSplitOptions.RemoveEmptyEntries);
-						if (d.Length == 0)
+						var fields = p.Split(new char[]{' '}, StringSplitOptions.RemoveEmptyEntries);
+						if (fields.Length == 0)
 							continue;
 							
-						var id = d[0].Trim();
+						var id = fields[0].Trim();
 						
 						var camValue = string.Empty;
-						for (int i=1; i<d.Length; i++)
-							camValue += d[i];
+						for (int i=1; i<fields.Length; i++)
+							camValue += fields[i];
 
 						if (camValue == "NoCamera")
 							continue;

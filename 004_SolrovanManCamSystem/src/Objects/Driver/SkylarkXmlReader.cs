@@ -102,12 +102,12 @@ namespace Solrovan.ManCamSystem.Objects.Driver
                             var valueNode = node.SelectSingleNode("value/i4");
                             if (valueNode == null || string.IsNullOrEmpty(valueNode.InnerText))
                                 continue;
-                            var i4 = Convert.ToInt32(valueNode.InnerText);
+                            var itemId = Convert.ToInt32(valueNode.InnerText);
                             // The title is looked up among the siblings of the id member, so id
                             // and inf must sit in the same struct.
                             var titlePath = this.GetMemberTitle(begNode.ChildNodes);
 
-                            list.Add(new KeyValuePair<int, string>(i4, titlePath));
+                            list.Add(new KeyValuePair<int, string>(itemId, titlePath));
                             continue;
                         }
                     }

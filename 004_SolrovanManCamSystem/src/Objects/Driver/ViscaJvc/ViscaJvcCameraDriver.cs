@@ -740,8 +740,8 @@ namespace Solrovan.ManCamSystem.Objects.Driver.ViscaJvc
                 case CameraWhiteBalanceType.Auto:
                     {
                         // Step1
-                        var result1 = _manager.SetWebButtonEvent("Whb", "Awb");
-                        if (result1)
+                        var awbSelected = _manager.SetWebButtonEvent("Whb", "Awb");
+                        if (awbSelected)
                         {
                             SendCallbackResult(new CmdResult(DeviceCommand.WhiteBalance, DeviceCommandResult.CommandComplete));
                         }
@@ -754,8 +754,8 @@ namespace Solrovan.ManCamSystem.Objects.Driver.ViscaJvc
                 // High and Low nudge the red paint up or down, reported as WhiteBalance changes.
                 case CameraWhiteBalanceType.High:
                     {
-                        var result2 = _manager.SetWebButtonEvent("Whb", "WhPaintRP");
-                        if (result2)
+                        var redPaintRaised = _manager.SetWebButtonEvent("Whb", "WhPaintRP");
+                        if (redPaintRaised)
                         {
                             SendCallbackResult(new CmdResult(DeviceCommand.WhiteBalance, DeviceCommandResult.CommandComplete));
                         }
@@ -764,8 +764,8 @@ namespace Solrovan.ManCamSystem.Objects.Driver.ViscaJvc
                     }
                 case CameraWhiteBalanceType.Low:
                     {
-                        var result3 = _manager.SetWebButtonEvent("Whb", "WhPaintRM");
-                        if (result3)
+                        var redPaintLowered = _manager.SetWebButtonEvent("Whb", "WhPaintRM");
+                        if (redPaintLowered)
                         {
                             SendCallbackResult(new CmdResult(DeviceCommand.WhiteBalance, DeviceCommandResult.CommandComplete));
                         }
