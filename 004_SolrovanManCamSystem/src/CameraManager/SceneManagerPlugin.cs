@@ -385,13 +385,13 @@ namespace Solrovan.ManCamSystem.CameraManager
 
         private bool OnSceneNameExists(ISceneItem sceneItem)
         {
-            ISceneItem s = Settings.SceneManager.FindSceneByName(sceneItem.Name);
-            if (s == null)
+            ISceneItem existing = Settings.SceneManager.FindSceneByName(sceneItem.Name);
+            if (existing == null)
                 return false;
 
             // A name clash counts only when another scene, with a different Id, already uses the
             // name, so re-saving a scene under its own name is allowed.
-            return s.Id != sceneItem.Id && s.Name == sceneItem.Name;
+            return existing.Id != sceneItem.Id && existing.Name == sceneItem.Name;
         }
 
         private void EditPresetButton_Click(object sender, EventArgs e)
@@ -565,11 +565,11 @@ namespace Solrovan.ManCamSystem.CameraManager
                 var pr1 = item1 as DevicePresetProxyDynamic;
                 var pr2 = item2 as DevicePresetProxyDynamic;
                 
-                int sc = pr1.SwitchCount.CompareTo(pr2.SwitchCount);
-                if (sc == 0)
+                int switchOrder = pr1.SwitchCount.CompareTo(pr2.SwitchCount);
+                if (switchOrder == 0)
                     return pr1.LastExecuteTime.CompareTo(pr2.LastExecuteTime);
 
-                return sc;
+                return switchOrder;
             });
 
             
@@ -692,13 +692,13 @@ namespace Solrovan.ManCamSystem.CameraManager
             Settings.CameraControlPlugin = "VMixDriverManagerPlugin";
 
             //create scene
-            var sc = new SceneItem();
-            sc.Id = Guid.NewGuid().ToString();
-            sc.Name = "Default Synergy Scene";
-            sc.Description = "Default Synergy Scene with 4 cameras";
-            sc.ScheduleId = 0;
+            var scene = new SceneItem();
+            scene.Id = Guid.NewGuid().ToString();
+            scene.Name = "Default Synergy Scene";
+            scene.Description = "Default Synergy Scene with 4 cameras";
+            scene.ScheduleId = 0;
 
-            Settings.SceneManager.AddScene(sc);
+            Settings.SceneManager.AddScene(scene);
 
             //create detectors
             var detectors = new DeviceDetector[]
@@ -748,21 +748,21 @@ namespace Solrovan.ManCamSystem.CameraManager
                     devMap.SourceType = VideoSourceType.LargeView;
                 }
 
-                sc.DeviceMapItems.Add(devMap);
+                scene.DeviceMapItems.Add(devMap);
 
             }
 
             //add titration actions
-            foreach (var devMap in sc.DeviceMapItems.Where(x=>x.SourceType == VideoSourceType.LargeView))
+            foreach (var devMap in scene.DeviceMapItems.Where(x=>x.SourceType == VideoSourceType.LargeView))
             {
                 var titrationItem = new TitrationItem();
                 titrationItem.DeviceId = devMap.VirtualDevice.Id;
                 titrationItem.CaptionItems.Add(string.Format("{0} title", devMap.PhysDevice.Name));
                 titrationItem.CaptionItems.Add(string.Format("{0} description ", devMap.PhysDevice.Name));
-                sc.TitrationItems.Add(titrationItem);
+                scene.TitrationItems.Add(titrationItem);
             }
 
-            sc.ViewLogicParam.TitrationAction = "Popup1";
+            scene.ViewLogicParam.TitrationAction = "Popup1";
         }
     }
 }

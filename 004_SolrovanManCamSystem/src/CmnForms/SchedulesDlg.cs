@@ -16,18 +16,18 @@ namespace Solrovan.ManCamSystem.CmnForms
 
         void UpdateSchedulesList(uint scheduleId)
         {
-            List<Schedule> l = new List<Schedule>();
+            List<Schedule> schedules = new List<Schedule>();
 
             foreach ( IScheduleFolder folder in ScheduleManager.GetScheduleFolders(true) )
             {
-                l.Add(new Schedule(folder));
+                schedules.Add(new Schedule(folder));
             }
 
             this.schedulesList.ValueMember   = "Id";
 			this.schedulesList.DisplayMember = "Name";
-			this.schedulesList.DataSource    = l;
+			this.schedulesList.DataSource    = schedules;
 
-			if ( l.Count > 0 )
+			if ( schedules.Count > 0 )
 			{
 			    // Selecting by Id picks nothing visible when no schedule has that Id; the list
 			    // stays bound either way.
