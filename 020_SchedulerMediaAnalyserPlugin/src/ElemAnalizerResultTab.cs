@@ -66,7 +66,7 @@ namespace SchedulerMediaAnalyser.Plugin
             try
             {
                 CreateControl();
-                WindowRelator.SetParent( (Control)this, parent_window );
+                WindowRelator.SetParent( this, parent_window );
             }
             catch (Exception exc)
             {
