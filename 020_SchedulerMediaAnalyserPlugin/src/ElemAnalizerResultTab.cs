@@ -62,7 +62,7 @@ namespace SchedulerMediaAnalyser.Plugin
         /// </summary>
         public bool CreateChildWnd(object parent_window)
         {
-            bool rv = true;
+            bool attached = true;
             try
             {
                 CreateControl();
@@ -70,10 +70,10 @@ namespace SchedulerMediaAnalyser.Plugin
             }
             catch (Exception exc)
             {
-                rv = false;
+                attached = false;
                 DigiException.AssertAndLog("Can not set parrent to child window", exc);
             }
-            return rv;
+            return attached;
         }
 
         public void SetWindowPosSize(int x, int y, int cx, int cy)
