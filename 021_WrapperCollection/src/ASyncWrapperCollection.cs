@@ -179,9 +179,9 @@ namespace WrapperCollection
         {
             // Copying the delegate first means a handler removed between the check and the call
             // cannot leave a null to invoke.
-            var s = this.Sorted;
-            if (s != null)
-                s(this, EventArgs.Empty);
+            var handler = this.Sorted;
+            if (handler != null)
+                handler(this, EventArgs.Empty);
         }
         #endregion
 
@@ -374,9 +374,9 @@ namespace WrapperCollection
         {
             // Index is fixed when the wrapper is created; a later sort clears the cache, so a
             // wrapper created under the old order is not reused.
-            DataWrapper<TKey, T> r = new DataWrapper<TKey, T>(key, index);
-            r.NeedData += OnNeedData;
-            return r;
+            DataWrapper<TKey, T> wrapper = new DataWrapper<TKey, T>(key, index);
+            wrapper.NeedData += OnNeedData;
+            return wrapper;
         }
         #endregion
 

@@ -68,10 +68,10 @@ namespace WrapperCollection
         public bool Remove(TKey key)
         {
             CacheItem<TKey, TValue> value;
-            var result = Cache.TryRemove(key, out value);
-            if (result)
+            var removed = Cache.TryRemove(key, out value);
+            if (removed)
                 OnRemoveItem(key, value.Value);
-            return result;
+            return removed;
         }
 
         public bool IsCached(TKey key)

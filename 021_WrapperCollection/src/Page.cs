@@ -77,9 +77,9 @@ namespace WrapperCollection
             // of the data.
             for (var i = 0; i < PageSize; ++i)
             {
-                var obj = Wrapper[i];
-                if (obj != null)
-                    obj.Data = data[i];
+                var wrapper = Wrapper[i];
+                if (wrapper != null)
+                    wrapper.Data = data[i];
             }
         }
     }
