@@ -47,8 +47,8 @@ namespace ComponentWnd
 
             // Making the native parent window the owner lets CenterOwner place the dialog over it
             // and keeps the dialog in front of it.
-            var oldmod = new System.Windows.Interop.WindowInteropHelper(wnd);
-            oldmod.Owner = parentWnd;
+            var interopHelper = new System.Windows.Interop.WindowInteropHelper(wnd);
+            interopHelper.Owner = parentWnd;
             wnd.ShowDialog();
         }
     }

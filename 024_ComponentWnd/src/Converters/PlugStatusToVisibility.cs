@@ -16,13 +16,13 @@ namespace ComponentWnd.Converters
         /// </summary>
         public object Convert (object value , Type targetType , object parameter , CultureInfo culture)
         {
-            var model = (PlugStatus)value;
+            var status = (PlugStatus)value;
             
             switch ( parameter. ToString().ToLower())
             {
-            case "enable" : return model == PlugStatus.NotEnabled ? Visibility.Visible : Visibility.Collapsed;
-            case "disable": return model == PlugStatus.Enabled    ? Visibility.Visible : Visibility.Collapsed;
-            case "nolic"  : return model == PlugStatus.NoLicence  ? Visibility.Visible : Visibility.Collapsed;
+            case "enable" : return status == PlugStatus.NotEnabled ? Visibility.Visible : Visibility.Collapsed;
+            case "disable": return status == PlugStatus.Enabled    ? Visibility.Visible : Visibility.Collapsed;
+            case "nolic"  : return status == PlugStatus.NoLicence  ? Visibility.Visible : Visibility.Collapsed;
             }
             return Visibility.Visible ;
         }
