@@ -231,13 +231,13 @@ namespace Solrovan.Plugins
 					return;
 				// DuGPIBitNum counts from 1, so bit 3 tests mask 1 << 2.
 				int shift = DuGPIBitNum - 1;
-				bool old = (old_val >> shift & 1L) != 0;
-				bool _new = (new_val >> shift & 1L) != 0;
+				bool oldBit = (old_val >> shift & 1L) != 0;
+				bool newBit = (new_val >> shift & 1L) != 0;
 				// Acts only on an edge of the configured bit, so changes in other bits of the same
 				// word are ignored.
-				if (_new != old)
+				if (newBit != oldBit)
 				{
-					if (_new == DuGPIBitVal)
+					if (newBit == DuGPIBitVal)
 						Start();
 					else if (StopTimerByPassive)
 						Stop();
