@@ -836,10 +836,10 @@ namespace RouterManualControl
             {
                 // A missing StartDate gives default(DateTime), whose Ticks are 0, and that maps to
                 // today's date.
-                long val = VCLoader.Load(container, "StartDate", new DateTime()).Ticks;
+                long fileTimeTicks = VCLoader.Load(container, "StartDate", new DateTime()).Ticks;
                 // The stored value is in file-time ticks (see Save), so it is converted back
                 // before it becomes a DateTime.
-                this.startDate = val != 0 ? new DateTime(Converter.FromFileTimeTicksToTicks(val)) : DateTime.Now.Date;
+                this.startDate = fileTimeTicks != 0 ? new DateTime(Converter.FromFileTimeTicksToTicks(fileTimeTicks)) : DateTime.Now.Date;
             }
             catch (Exception e)
             {
@@ -849,10 +849,10 @@ namespace RouterManualControl
             // Дата окончания шаблона
             try
             {
-                long val = (VCLoader.Load(container, "EndDate", new DateTime())).Ticks;
+                long fileTimeTicks = (VCLoader.Load(container, "EndDate", new DateTime())).Ticks;
                 // 0 means no end date, and Save writes 0L for a null EndDate, so that value
                 // round-trips as null.
-                this.endDate = (val != 0) ? new DateTime(Converter.FromFileTimeTicksToTicks(val)) : new DateTime?();
+                this.endDate = (fileTimeTicks != 0) ? new DateTime(Converter.FromFileTimeTicksToTicks(fileTimeTicks)) : new DateTime?();
             }
             catch (Exception e)
             {
@@ -1173,8 +1173,8 @@ namespace RouterManualControl
             {
                     // A missing StartTime gives 0 ticks and falls back to today at midnight, not
                     // to the stored moment.
-                    long val = VCLoader.Load(container, "StartTime", new DateTime()).Ticks;
-                    this.startTime = val != 0 ? new DateTime(Converter.FromFileTimeTicksToTicks(val)) : DateTime.Now.Date; 
+                    long fileTimeTicks = VCLoader.Load(container, "StartTime", new DateTime()).Ticks;
+                    this.startTime = fileTimeTicks != 0 ? new DateTime(Converter.FromFileTimeTicksToTicks(fileTimeTicks)) : DateTime.Now.Date; 
             }
             catch (Exception e)
             {
