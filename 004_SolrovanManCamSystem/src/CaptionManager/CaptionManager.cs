@@ -425,7 +425,7 @@ namespace Solrovan.ManCamSystem.CaptionManager
             // marks are subtracted from the total sample count and the rest is divided by the
             // sampling rate. For example 4,410,000 samples minus 441,000 of marks at 44,100 Hz
             // gives 90.00.
-            return Math.Round(((double)markup.SmplTotalSize - (double)markup.GetMark(Markup.LabelId.Start) - markup.GetMark(Markup.LabelId.Load) - markup.GetMark(Markup.LabelId.FadeOutStart) - markup.GetMark(Markup.LabelId.FadeOutEnd)) / markup.SamplingFrequency, 2, MidpointRounding.AwayFromZero);
+            return Math.Round(((double)markup.SmplTotalSize - markup.GetMark(Markup.LabelId.Start) - markup.GetMark(Markup.LabelId.Load) - markup.GetMark(Markup.LabelId.FadeOutStart) - markup.GetMark(Markup.LabelId.FadeOutEnd)) / markup.SamplingFrequency, 2, MidpointRounding.AwayFromZero);
         }
 
         private TitrationActionSequence FindAvailableSequence(PlayerElem elem)
