@@ -62,18 +62,18 @@ namespace SchedulerMediaAnalyser.Plugin
         /// </summary>
         public bool CreateChildWnd(object parent_window)
         {
-            bool rv = true;
+            bool attached = true;
             try
             {
                 CreateControl();
-                WindowRelator.SetParent( (Control)this, parent_window );
+                WindowRelator.SetParent( this, parent_window );
             }
             catch (Exception exc)
             {
-                rv = false;
+                attached = false;
                 DigiException.AssertAndLog("Can not set parrent to child window", exc);
             }
-            return rv;
+            return attached;
         }
 
         public void SetWindowPosSize(int x, int y, int cx, int cy)

@@ -136,8 +136,8 @@ namespace Solrovan.ManCamSystem.Objects
                             beta;
                     // shgain is the shelf gain as a linear amplitude, and its square root gives
                     // the shelf amplitude; with the default 0.01, At = 0.1.
-                    At = (double)Math.Sqrt(shgain);            // so shgain always must be positive
-                    beta = (double)(Math.Sqrt(At) / q);
+                    At = Math.Sqrt(shgain);            // so shgain always must be positive
+                    beta = Math.Sqrt(At) / q;
                     double 
                         ap1 = At + 1.0f,
                         am1 = At - 1.0f;
@@ -189,12 +189,12 @@ namespace Solrovan.ManCamSystem.Objects
         {
             // Direct form II: the feedback uses a1 and a2 on the stored state, then the b
             // coefficients combine it into the output.
-            double a2b2a1b1b0d1d2 = xn - a2 * d2 - a1 * d1;
-            double res = b2 * d2 + b1 * d1 + a2b2a1b1b0d1d2 * b0;
+            double newState = xn - a2 * d2 - a1 * d1;
+            double res = b2 * d2 + b1 * d1 + newState * b0;
 
             // shift delay buffers
             d2 = d1;
-            d1 = a2b2a1b1b0d1d2;
+            d1 = newState;
 
             return res;
         }
