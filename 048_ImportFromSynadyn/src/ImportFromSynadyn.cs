@@ -37,10 +37,10 @@ namespace ImportFromSynadyn
                 if (_ini == null)
                     return def_val;
 
-                int num = 0;
+                int parsed = 0;
                 string val = _ini[group, option];
-                if (val != null && int.TryParse(val, out num))
-                    return num;
+                if (val != null && int.TryParse(val, out parsed))
+                    return parsed;
 
                 return def_val;
             }
@@ -86,9 +86,9 @@ namespace ImportFromSynadyn
         public Solrovan.MediaType MdbType = 0;
 
         Progressing _MethodProgressing;
-        public delegate void Progressing(double procent, double max, bool finished);
+        public delegate void Progressing(double progress, double max, bool finished);
         bool aborting = false;
-        Thread main;
+        Thread worker;
         int progress_max;
         int progress_val;
         #endregion
@@ -101,10 +101,10 @@ namespace ImportFromSynadyn
         {
             // Only one import runs at a time, so a second Start while the thread is alive does
             // nothing.
-            if (main != null && main.IsAlive)
+            if (worker != null && worker.IsAlive)
                 return;
 
-            main = new Thread(
+            worker = new Thread(
                 () =>
                 {
                     // The callback returns false to stop the walk (abort or undefined type). It
@@ -275,7 +275,7 @@ namespace ImportFromSynadyn
             _MethodProgressing = progressing;
             aborting = false;
 
-            main.Start();
+            worker.Start();
         }
 
         /// <summary>
@@ -379,10 +379,10 @@ namespace ImportFromSynadyn
                 if (!file.FullName.ToLower().EndsWith(searchExtention))
                     continue;
 
-                string sudioFileName = Path.GetFileName(file.FullName).ToLower();
+                string audioFileName = Path.GetFileName(file.FullName).ToLower();
                 var dig = digFiles.Where(df =>
                 {
-                    return Path.GetFileName(df.FullName).ToLower().StartsWith(sudioFileName);
+                    return Path.GetFileName(df.FullName).ToLower().StartsWith(audioFileName);
                 }).FirstOrDefault();
 
                 if (dig == null)
@@ -399,11 +399,11 @@ namespace ImportFromSynadyn
         {
             // Blocks the caller until the worker finishes its current file. Progress callbacks
             // must therefore not wait on the calling thread.
-            if (main == null || !main.IsAlive)
+            if (worker == null || !worker.IsAlive)
                 return;
 
             aborting = true;
-            main.Join();
+            worker.Join();
         }
     }
 

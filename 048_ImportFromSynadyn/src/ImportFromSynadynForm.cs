@@ -80,12 +80,12 @@ namespace ImportFromSynadyn
         /// Abort's Join on the UI thread can finish. finished clears import so the button starts a
         /// new run.
         /// </summary>
-        private void Progressing(double procent, double max, bool finished)
+        private void Progressing(double progress, double max, bool finished)
         {
             progressBar.BeginInvoke(new Action(() =>
             {
                 progressBar.Maximum = (int)max;
-                progressBar.Value = (int)procent;
+                progressBar.Value = (int)progress;
                 if (finished)
                 {
                     btnImport.Text = Resources.txt_Import;
