@@ -83,7 +83,7 @@ namespace ImportFromSynadyn
         /// <summary>
         /// Media type defined, what type of mdb will be imported files.
         /// </summary>
-        public Solrovan.MediaType MdbType = 0;
+        public Solrovan.MediaType MdbType = Solrovan.MediaType.UNDEFINED;
 
         Progressing _MethodProgressing;
         public delegate void Progressing(double progress, double max, bool finished);
