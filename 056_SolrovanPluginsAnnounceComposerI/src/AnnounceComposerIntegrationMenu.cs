@@ -22,11 +22,7 @@ namespace Solrovan.Plugins.AnnounceComposerIntegration
 	[Extender("Schedule.ItemContextMenu")]
 	public class AnnounceComposerIntegrationMenu : BasePlugin, IUICommandExtender, IActionExtender
 	{
-		/// <summary>
-		/// Cast of a raw value: the enum member it stands for is not named here, so keep the number
-		/// as is.
-		/// </summary>
-		private const SettingsScope UserSettingsScope = (SettingsScope)2;
+		private const SettingsScope UserSettingsScope = SettingsScope.User;
 
 		/// <summary>
 		/// Shared across every plugin instance: the first caller's settings node is the one the

@@ -20,7 +20,7 @@ namespace Solrovan.Plugins.AnnounceComposerIntegration.Extenders
 	{
 		private const PhonoTypes AnnouncePhonoType = (PhonoTypes)10;
 		private const MediaType AnnounceMediaType = (MediaType)4;
-		private const EVT_LOG_TYPE ErrorLogType = (EVT_LOG_TYPE)8;
+		private const EVT_LOG_TYPE ErrorLogType = EVT_LOG_TYPE.DL_ERROR;
 
 		private readonly IValueContainer _valueContainer;
 
