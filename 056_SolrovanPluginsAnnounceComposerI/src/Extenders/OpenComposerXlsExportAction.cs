@@ -51,8 +51,8 @@ namespace Solrovan.Plugins.AnnounceComposerIntegration.Extenders
 				{
 					// The last export folder is stored under the schedule folder's name, so
 					// folders with the same name share one remembered path.
-					object obj = _valueContainer.GetValue(schedule_folder.Name);
-					string initial_path = ((obj != null) ? obj.ToString() : string.Empty);
+					object stored_path = _valueContainer.GetValue(schedule_folder.Name);
+					string initial_path = ((stored_path != null) ? stored_path.ToString() : string.Empty);
 					string initial_file_name = schedule.Date.ToString("yyyyMMdd");
 
 					string xlsFilePath = SelectPath(initial_path, initial_file_name);
