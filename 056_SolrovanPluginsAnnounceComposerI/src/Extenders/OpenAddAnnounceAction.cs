@@ -44,7 +44,7 @@ namespace Solrovan.Plugins.AnnounceComposerIntegration.Extenders
 					IScheduleBlockEditable schedule_block_editable = (IScheduleBlockEditable)schedule_block;
 					// A target that is not a media element gives position 0, which is passed on to
 					// the insert call unchanged.
-					uint id_in_schedule_block = (uint)(target is IMediaElem ? ((IMediaElem)target).IdInScheduleBlock : 0);
+					uint id_in_schedule_block = target is IMediaElem ? ((IMediaElem)target).IdInScheduleBlock : 0;
 
 					// The number and the element are prepared before the block check, so the
 					// property editor is shown even if the block later turns out to be gone.
