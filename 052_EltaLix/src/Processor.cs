@@ -570,9 +570,9 @@ namespace EltaLix
             foreach (var row in rows)
             {
                 decimal sum = 0;
-                foreach (var num in row.SpotCellInfos)
+                foreach (var spot_cell in row.SpotCellInfos)
                 {
-                    var cost_info = tariffication.GetSeparateSpotCost(num.Block, num.Spot.Id);
+                    var cost_info = tariffication.GetSeparateSpotCost(spot_cell.Block, spot_cell.Spot.Id);
                     sum += cost_info.CostAfterDiscounts * multiplicator_schedule_count;
                 }
 
