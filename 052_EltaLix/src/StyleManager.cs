@@ -8,7 +8,7 @@ namespace EltaLix
 
         internal static string GetWeekdayStyleForHeaderTop(DateTime date)
         {
-            if (date.DayOfWeek == DayOfWeek.Saturday || (int)date.DayOfWeek == 0)
+            if (date.DayOfWeek == DayOfWeek.Saturday || date.DayOfWeek == DayOfWeek.Sunday)
                 return ExcelStyles.CalendarWeekend_Top;
             else
                 return ExcelStyles.CalendarDefault_Top;
@@ -18,7 +18,7 @@ namespace EltaLix
         {
             // Saturday and Sunday (DayOfWeek value 0) take the weekend style; every other day
             // takes the default style.
-            if (date.DayOfWeek == DayOfWeek.Saturday || (int)date.DayOfWeek == 0)
+            if (date.DayOfWeek == DayOfWeek.Saturday || date.DayOfWeek == DayOfWeek.Sunday)
                 return ExcelStyles.CalendarWeekend_Bottom;
             else
                 return ExcelStyles.CalendarDefault_Bottom;
@@ -36,14 +36,14 @@ namespace EltaLix
             // block and weekdays get the weekend block.
             if (!sortedIsWeekend)
             {
-                if (date.DayOfWeek == DayOfWeek.Saturday || (int)date.DayOfWeek == 0)
+                if (date.DayOfWeek == DayOfWeek.Saturday || date.DayOfWeek == DayOfWeek.Sunday)
                     return ExcelStyles.Block_Weekend;
                 else
                     return ExcelStyles.Block_Default;
             }
             else
             {
-                if (date.DayOfWeek == DayOfWeek.Saturday || (int)date.DayOfWeek == 0)
+                if (date.DayOfWeek == DayOfWeek.Saturday || date.DayOfWeek == DayOfWeek.Sunday)
                     return ExcelStyles.Block_Default;
                 else
                     return ExcelStyles.Block_Weekend;
