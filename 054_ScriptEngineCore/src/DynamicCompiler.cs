@@ -49,20 +49,20 @@ namespace ScriptEngineCore
                 throw new ArgumentNullException("args is null");
 
             // Формирование параметров метода
-            string al = string.Join(", ", args.Select(v => string.Format("{0} {1}", new CSharpCodeProvider().GetTypeOutput(new System.CodeDom.CodeTypeReference(v.Type)), v.Name)));
+            string argumentList = string.Join(", ", args.Select(v => string.Format("{0} {1}", new CSharpCodeProvider().GetTypeOutput(new System.CodeDom.CodeTypeReference(v.Type)), v.Name)));
 
             // место вставки скрипта в компилируемый класс
-            int n2 = template.IndexOf(ExpressionTemplate);
-            if (n2 < 0)
+            int expressionIndex = template.IndexOf(ExpressionTemplate);
+            if (expressionIndex < 0)
                 throw new Exception("Expression template not found");
             // Counts the newlines before the expression placeholder, so compiler error lines can
             // be shifted to be relative to the snippet. Example: a placeholder on template line 17
             // gives 16, and an error on line 18 is reported as line 2.
-            ExpressionLine = template.Substring(0, n2).Sum(ch => ch == '\n' ? 1 : 0);
+            ExpressionLine = template.Substring(0, expressionIndex).Sum(ch => ch == '\n' ? 1 : 0);
             
             //Код нового класса
             return template
-                .Replace(ArgumentsTemplate, al)
+                .Replace(ArgumentsTemplate, argumentList)
                 .Replace(ExpressionTemplate, expression);
         }
         /// <summary>
@@ -109,19 +109,19 @@ namespace ScriptEngineCore
                     throw new Exception("Ошибка при компиляции объекта");
 
                 // Создаем экземпляр динамического объекта
-                object obj = asm.CreateInstance(instanceTypeName);
-                if (obj == null)
+                object instance = asm.CreateInstance(instanceTypeName);
+                if (instance == null)
                     throw new Exception(string.Format("Ошибка при создании динамического объекта с типом '{0}'", instanceTypeName));
 
                 // Получаем метод с именем methodName
-                MethodInfo mi = obj.GetType().GetMethod(methodName);
+                MethodInfo mi = instance.GetType().GetMethod(methodName);
                 if (mi == null)
                     throw new Exception(string.Format("Ошибка при поиске метода '{0}'", methodName));
 
                 return new CalcMethod()
                 {
                     MInfo = mi,
-                    Instance= obj
+                    Instance= instance
                 };
             }
         }

@@ -114,8 +114,8 @@ namespace ScriptEngineCore
             string templ = GetTemplate();
 
             DynamicCompiler dc = new DynamicCompiler();
-            string st = dc.BuildClass(templ, Expression, GlobalObjects);
-            Calc = dc.GetCompileMethod(st, TemplateTypeName, TemplateMethodName, AssemblyNames);
+            string classSource = dc.BuildClass(templ, Expression, GlobalObjects);
+            Calc = dc.GetCompileMethod(classSource, TemplateTypeName, TemplateMethodName, AssemblyNames);
             // Set only after compilation succeeds; an exception leaves the engine uncompiled.
             IsCompiled = true;
         }
