@@ -40,12 +40,12 @@ namespace Solrovan.Email
         {
             // EmailParams is a struct, so this is a copy and default_params itself is left
             // unchanged.
-            EmailParams params1 = default_params;
-            params1.From = (src.GetValue("from") ?? (object) params1.From)?.ToString();
-            params1.To = (src.GetValue("to") ?? (object) params1.To)?.ToString();
-            params1.Subject = (src.GetValue("subject") ?? (object) params1.Subject)?.ToString();
-            params1.Body = (src.GetValue("body") ?? (object) params1.Body)?.ToString();
-            return params1;
+            EmailParams result = default_params;
+            result.From = (src.GetValue("from") ?? (object) result.From)?.ToString();
+            result.To = (src.GetValue("to") ?? (object) result.To)?.ToString();
+            result.Subject = (src.GetValue("subject") ?? (object) result.Subject)?.ToString();
+            result.Body = (src.GetValue("body") ?? (object) result.Body)?.ToString();
+            return result;
         }
     }
 

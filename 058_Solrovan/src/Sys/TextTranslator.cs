@@ -42,10 +42,10 @@ namespace Solrovan.Sys
             if (string.IsNullOrEmpty(key))
                 return key;
 
-            var ii = key.IndexOf("{{");
+            var tail_pos = key.IndexOf("{{");
             var base_text = key;
-            if (ii >= 0)
-                base_text = key.Substring(0, ii);
+            if (tail_pos >= 0)
+                base_text = key.Substring(0, tail_pos);
 
             if(base_text.StartsWith("Z_"))
                 return base_text.Substring(2);
