@@ -153,8 +153,8 @@ namespace Solrovan.ConfigurationManager
         /// </summary>
         private void CheckEntityStateInContext(string entitySetName, object entity)
         {
-            ObjectStateEntry tmpSt;
-            if (!DbContext.ObjectStateManager.TryGetObjectStateEntry(entity, out tmpSt))
+            ObjectStateEntry state_entry;
+            if (!DbContext.ObjectStateManager.TryGetObjectStateEntry(entity, out state_entry))
             {
                 if (_isMultipleContext)
                 {
@@ -285,15 +285,15 @@ namespace Solrovan.ConfigurationManager
         {
             lock (DbContext)
             {
-                ObjectStateEntry tmpSt;
-                if (!DbContext.ObjectStateManager.TryGetObjectStateEntry(CurrentProfile, out tmpSt))
+                ObjectStateEntry state_entry;
+                if (!DbContext.ObjectStateManager.TryGetObjectStateEntry(CurrentProfile, out state_entry))
                 {
                     DbContext.Profiles.Attach(CurrentProfile);
                 }
-                Component tmp;
-                if ((tmp = DbContext.Components.SingleOrDefault(o => o.Profile.ID == CurrentProfile.ID && o.ModuleName == module_name)) != null)
+                Component component;
+                if ((component = DbContext.Components.SingleOrDefault(o => o.Profile.ID == CurrentProfile.ID && o.ModuleName == module_name)) != null)
                 {
-                    DbContext.Components.DeleteObject(tmp);
+                    DbContext.Components.DeleteObject(component);
                     SaveChanges();
                 }
             }
