@@ -18,10 +18,10 @@ namespace WorkstationManager.Root
         {
             // Set only when this method opened the connection, so a connection the caller already
             // had open is left open for it afterwards.
-            bool is_connected = false;
+            bool opened_here = false;
             if (connection.State == System.Data.ConnectionState.Closed)
             {
-                is_connected = true;
+                opened_here = true;
                 connection.Open();
             }
             using (SqlCommand command = connection.CreateCommand())
@@ -37,7 +37,7 @@ namespace WorkstationManager.Root
             }
             // If ExecuteNonQuery throws, this close is skipped and a connection opened here stays
             // open until it is disposed or collected.
-            if (is_connected)
+            if (opened_here)
                 connection.Close();
         }
 
@@ -140,10 +140,10 @@ namespace WorkstationManager.Root
             {
                 // Only a non-empty partner is written, so an empty Failover_Partner key is
                 // dropped.
-                string parter = conbuilder["Failover_Partner"].ToString();
-                if (!string.IsNullOrEmpty(parter))
+                string partner = conbuilder["Failover_Partner"].ToString();
+                if (!string.IsNullOrEmpty(partner))
                 {
-                    connection_string += "Failover Partner=" + parter + ";";
+                    connection_string += "Failover Partner=" + partner + ";";
 
                     //This must be set correctly for the failover to work
                     connection_string += "Network=dbmssocn;";
