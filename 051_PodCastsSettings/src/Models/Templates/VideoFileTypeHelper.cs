@@ -21,9 +21,8 @@ namespace PodCasts.Settings.Models.Templates
         {
             // Extensions come from the VideoContainer member names, lowercased, so renaming a
             // member changes the accepted extension and the filter text.
-            var list_containers = Enum.GetValues(typeof(VideoContainer)).Cast<VideoContainer>().
+            return Enum.GetValues(typeof(VideoContainer)).Cast<VideoContainer>().
                 Select(x => x.ToString()).Select(x => x.ToLowerInvariant());
-            return list_containers;
         }
 
         /// <summary>
@@ -34,8 +33,7 @@ namespace PodCasts.Settings.Models.Templates
         {
             // The leading period keeps a name that only ends in the same letters from matching,
             // and also anchors the EndsWith test on a real extension boundary.
-            var list_containers = GetExtensionsWithoutPeriod().Select(x => "." + x);
-            return list_containers;
+            return GetExtensionsWithoutPeriod().Select(x => "." + x);
         }
 
         /// <summary>
@@ -65,8 +63,7 @@ namespace PodCasts.Settings.Models.Templates
             var as_filter = as_all.Select(x => x + "|" + x);
             // The pairs are joined with "|" because the dialog expects alternating label and
             // pattern fields.
-            var filter = all_exts + "|" + string.Join("|", as_filter);
-            return filter;
+            return all_exts + "|" + string.Join("|", as_filter);
         }
 
         /// <summary>
