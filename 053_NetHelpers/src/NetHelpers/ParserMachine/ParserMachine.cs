@@ -154,9 +154,9 @@ namespace NetHelpers.ParserMachine
 		/// After a normal transition, triggers fired by delegates are applied in the order fired,
 		/// each from the state reached by the previous one.
 		/// </summary>
-		bool Transition(Run run, int symbol_pos, int simbol_length)
+		bool Transition(Run run, int symbol_pos, int symbol_length)
 		{
-			var res = _Transition(run, symbol_pos, simbol_length);
+			var res = _Transition(run, symbol_pos, symbol_length);
 			if (res)
 				return res;
 			while(this.firedTriggers.Count > 0)
