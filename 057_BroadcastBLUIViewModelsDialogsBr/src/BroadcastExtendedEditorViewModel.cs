@@ -150,11 +150,11 @@ namespace BroadcastBL.UI.ViewModels.Dialogs.Broadcasts
             //Если существует такое название, то добавили номер в конце
             if (Broadcasts.Any(x => x.Name == broadcast_name))
             {
-                var tmp_name = broadcast_name;
+                var base_name = broadcast_name;
                 var i = 1;
                 do
                 {
-                    broadcast_name = $"{tmp_name} {i++}";
+                    broadcast_name = $"{base_name} {i++}";
                 } while (Broadcasts.Any(x => x.Name == broadcast_name));
             }
 

@@ -58,7 +58,7 @@ namespace BroadcastBL.UI.ViewModels.Dialogs.Broadcasts
             // Both filters accept only the concrete Broadcast type; without ShowDeleted only
             // entries with Deleted equal to 0 remain.
             if (_showDeleted) BroadcastsView.Filter = x => x is Broadcast;
-            else BroadcastsView.Filter = x => { var a = x as Broadcast; return a != null && a.Deleted == 0; };
+            else BroadcastsView.Filter = x => { var broadcast = x as Broadcast; return broadcast != null && broadcast.Deleted == 0; };
 
             // A selection hidden by the new filter is cleared so CanSelectClick cannot confirm an
             // item the list no longer shows.
