@@ -198,10 +198,10 @@ namespace Solrovan.Plugins
             if (incoming.Type.StartsWith("SET_VALUE_OPTIONS"))
             {
                 String valueId = (String)incoming.GetValue("ValueId");
-                Object obj = incoming.GetValue("StoreValue");
+                Object storeValue = incoming.GetValue("StoreValue");
                 // A missing StoreValue means "store". Any value other than 1 switches storage off,
                 // and Convert.ToInt32 throws on text that isn't a number.
-                Boolean needStore = obj == null || Convert.ToInt32(obj) == 1;
+                Boolean needStore = storeValue == null || Convert.ToInt32(storeValue) == 1;
 
                 lock (ValuesData)
                 {
