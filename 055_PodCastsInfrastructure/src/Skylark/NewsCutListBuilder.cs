@@ -19,11 +19,11 @@ namespace PodCasts.Infrastructure.Skylark
             // video and audio of one file share it.
             var link_id = 100;
 
-            var video_tracks = new VideoTrack() { VideoClips = new List<VideoClip>() };
-            var audio_tracks = new AudioTrack() { AudioClips = new List<AudioClip>() };
+            var template_video_track = new VideoTrack() { VideoClips = new List<VideoClip>() };
+            var template_audio_track = new AudioTrack() { AudioClips = new List<AudioClip>() };
 
-            var video_tracks2 = new VideoTrack() { VideoClips = new List<VideoClip>() };
-            var audio_tracks2 = new AudioTrack() { AudioClips = new List<AudioClip>() };
+            var recording_video_track = new VideoTrack() { VideoClips = new List<VideoClip>() };
+            var recording_audio_track = new AudioTrack() { AudioClips = new List<AudioClip>() };
 
             if (template != null && template.IntroFilename != null)
             {
@@ -31,18 +31,18 @@ namespace PodCasts.Infrastructure.Skylark
                     ++link_id, duration_in_frames, null);
                 // With a 250-frame intro the recording starts at frame 250.
                 duration += video.Out;
-                video_tracks.VideoClips.Add(video);
-                audio_tracks.AudioClips.Add(audio);
+                template_video_track.VideoClips.Add(video);
+                template_audio_track.AudioClips.Add(audio);
             }
 
             // Measured once here and passed on, so the recording's length is not queried twice.
             var media_info_duration = duration_in_frames(filename);
 
-            var (video1, audio1) =
+            var (recording_video, recording_audio) =
                 GetVideoAudioClips(settings, filename, duration, ++link_id, duration_in_frames, media_info_duration);
-            duration += video1.Out;
-            video_tracks2.VideoClips.Add(video1);
-            audio_tracks2.AudioClips.Add(audio1);
+            duration += recording_video.Out;
+            recording_video_track.VideoClips.Add(recording_video);
+            recording_audio_track.AudioClips.Add(recording_audio);
 
             // The outro is placed after intro plus recording; for 250 + 9000 frames it starts at
             // 9250.
@@ -50,25 +50,25 @@ namespace PodCasts.Infrastructure.Skylark
             {
                 var (video, audio) = GetVideoAudioClips(settings, template.OutroFilename, duration,
                     ++link_id, duration_in_frames, null);
-                video_tracks.VideoClips.Add(video);
-                audio_tracks.AudioClips.Add(audio);
+                template_video_track.VideoClips.Add(video);
+                template_audio_track.AudioClips.Add(audio);
                 duration += video.Out;
             }
 
             // The recording's tracks come first in the lists; intro/outro tracks are appended
             // after them.
-            var complex_clip = ComplexClip(settings, duration, video_tracks2, audio_tracks2);
+            var complex_clip = ComplexClip(settings, duration, recording_video_track, recording_audio_track);
 
             // Empty tracks are left out when the template is null or names neither intro nor
             // outro.
-            if (video_tracks.VideoClips.Count > 0)
+            if (template_video_track.VideoClips.Count > 0)
             {
-                complex_clip.VideoTracks.Add(video_tracks);
+                complex_clip.VideoTracks.Add(template_video_track);
             }
 
-            if (audio_tracks.AudioClips.Count > 0)
+            if (template_audio_track.AudioClips.Count > 0)
             {
-                complex_clip.AudioTracks.Add(audio_tracks);
+                complex_clip.AudioTracks.Add(template_audio_track);
             }
 
             return complex_clip;
