@@ -45,8 +45,7 @@ namespace PodCasts.Infrastructure.Domain
         /// </summary>
         public static double Closest(double frame_rate)
         {
-            var closest_frame_rate = FrameRateDictionary.Values.OrderBy(x => Math.Abs(frame_rate - x)).First();
-            return closest_frame_rate;
+            return FrameRateDictionary.Values.OrderBy(x => Math.Abs(frame_rate - x)).First();
         }
 
         /// <summary>

@@ -145,8 +145,7 @@ namespace PodCasts.Infrastructure.Skylark
             // The folder URI's triple slash is reduced to two before the prefix is added.
             var folder = new Uri(System.IO.Path.GetDirectoryName(filename)).ToString().Replace("///", "//");
             var name = System.IO.Path.GetFileNameWithoutExtension(filename);
-            var path = "idonly://" + folder + '$' + name;
-            return path;
+            return "idonly://" + folder + '$' + name;
         }
     }
 }
