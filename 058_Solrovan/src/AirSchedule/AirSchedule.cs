@@ -156,8 +156,8 @@ namespace Solrovan.AirSchedule
         public static TimeSpan GetDuration(this IMediaElem element)
         {
             if (element.CurrentMarkup.SamplingFrequency == 0)
-                return TimeSpan.FromMilliseconds((double)element.PlanSize);
-            return TimeSpan.FromSeconds((double)element.CurrentMarkup.Playtime / (double)element.CurrentMarkup.SamplingFrequency);
+                return TimeSpan.FromMilliseconds(element.PlanSize);
+            return TimeSpan.FromSeconds((double)element.CurrentMarkup.Playtime / element.CurrentMarkup.SamplingFrequency);
         }
 
         public static bool IsPlayed(this IMediaElem element)
@@ -211,8 +211,8 @@ namespace Solrovan.AirSchedule
             if (!el.IsPlayed())
                 return DateTime.MinValue;
 
-            var start = TimeSpan.FromMilliseconds((double)el.StartTime);
-            var block_time = TimeSpan.FromMilliseconds((double)blk.Time);
+            var start = TimeSpan.FromMilliseconds(el.StartTime);
+            var block_time = TimeSpan.FromMilliseconds(blk.Time);
             if (start.Hours == 0 && block_time.Hours == 23)
                 return sch_date.Date + start + TimeSpan.FromDays(1);
             if (start.Hours == 23 && block_time.Hours == 0)

@@ -41,10 +41,10 @@ namespace Solrovan.Email
             // EmailParams is a struct, so this is a copy and default_params itself is left
             // unchanged.
             EmailParams result = default_params;
-            result.From = (src.GetValue("from") ?? (object) result.From)?.ToString();
-            result.To = (src.GetValue("to") ?? (object) result.To)?.ToString();
-            result.Subject = (src.GetValue("subject") ?? (object) result.Subject)?.ToString();
-            result.Body = (src.GetValue("body") ?? (object) result.Body)?.ToString();
+            result.From = (src.GetValue("from") ?? result.From)?.ToString();
+            result.To = (src.GetValue("to") ?? result.To)?.ToString();
+            result.Subject = (src.GetValue("subject") ?? result.Subject)?.ToString();
+            result.Body = (src.GetValue("body") ?? result.Body)?.ToString();
             return result;
         }
     }
