@@ -80,8 +80,7 @@ namespace LoudnessComponent.TaskScheduler
 
 		ICloneable DoArg(IAction action)
 		{
-			var arg = new LoudnessBlockControlArgs( );
-			return arg;
+			return new LoudnessBlockControlArgs( );
 		}
 
 		[Requirement("Thread", "Main")]
