@@ -268,14 +268,14 @@ namespace LoudnessComponent.Browser
             if (track_service == null)
                 return;
 
-            var sets = ConfigurationImpl.GetSharedSettings().GetSharedSettings().FindNode("LoudnessControl");
-            if (sets == null)
+            var loudness_node = ConfigurationImpl.GetSharedSettings().GetSharedSettings().FindNode("LoudnessControl");
+            if (loudness_node == null)
             {
                 DebugLog.DoDbgLog("LoudnessComponents", "Open Track", "There is no settings.", EVT_LOG_TYPE.ERROR);
                 return;
             }
 
-            var settings = new LoudnessSettings(sets);
+            var settings = new LoudnessSettings(loudness_node);
 
             var journal = listViewLoudness.SelectedItems[0].Tag as Journal;
             if (journal == null)
@@ -756,7 +756,7 @@ namespace LoudnessComponent.Browser
             if (selected_sch.id == -1)
                 filter_streams = streams;
             else
-                filter_streams = streams.Where(streams1 => streams1.SchId == selected_sch.id).ToArray();
+                filter_streams = streams.Where(candidate => candidate.SchId == selected_sch.id).ToArray();
 
             if (prev_stream != 0)
                 selected_stream = filter_streams.FirstOrDefault(stream => stream.Id == prev_stream);
@@ -811,7 +811,7 @@ namespace LoudnessComponent.Browser
                 if (sch.id == -1)
                     filter_streams = streams;
                 else
-                    filter_streams = streams.Where(streams1 => streams1.SchId == sch.id).ToArray();
+                    filter_streams = streams.Where(candidate => candidate.SchId == sch.id).ToArray();
 
                 logger_Streams selected_stream = null;
                 if (prev_stream != 0)
@@ -842,8 +842,8 @@ namespace LoudnessComponent.Browser
             // box except the all-streams entry, ordered by SchId.
             if (stream == _stream)
                 streams.AddRange(streamComboBox.Items.OfType<logger_Streams>()
-                                .Where(streams1 => streams1.Id != _stream.Id)
-                                .OrderBy(streams1 => streams1.SchId));
+                                .Where(candidate => candidate.Id != _stream.Id)
+                                .OrderBy(candidate => candidate.SchId));
             else
                 streams.Add(stream);
 
@@ -867,14 +867,14 @@ namespace LoudnessComponent.Browser
             journal_sheet.Headers[0, 0] = Resources.journalSchAndStream;
             int column = 1;
             var sch_dict = schComboBox.Items.OfType<SCHEDULES>().ToDictionary(schedules => schedules.id, schedules => schedules.name);
-            foreach (var stream1 in streams)
+            foreach (var listed_stream in streams)
             {
                 string sch_name;
                 // A stream with no SchId is looked up under key -1. That key is the all-schedules
                 // entry in the schedule box.
-                if (!sch_dict.TryGetValue(stream1.SchId ?? -1, out sch_name))
+                if (!sch_dict.TryGetValue(listed_stream.SchId ?? -1, out sch_name))
                     sch_name = Resources.Unspecified;
-                journal_sheet.Headers[0, column] = string.Format("{0}:{1}", sch_name, stream1.Name);
+                journal_sheet.Headers[0, column] = string.Format("{0}:{1}", sch_name, listed_stream.Name);
                 column++;
             }
 
