@@ -187,7 +187,7 @@ namespace LoudnessComponent.Models
                                 // New rows start as not processed (ControlResult 0), the state
                                 // GetNotProcessedItem looks for.
                                 journal.IsManualTime = 0;   
-                                journal.ControlResult = 0;
+                                journal.ControlResult = (int)Journal.ControlState.NotProcessed;
                                 journal.ModifyTime = DateTime.Now;
                                 context.logger_LoudnessJournal.AddObject(journal);
                                 items_added++;
@@ -263,7 +263,7 @@ namespace LoudnessComponent.Models
                 // A row matches when its begin or its end falls inside the range. Selecting result
                 // 3 also selects every result above 3, so checked_items {3} returns results 3, 4,
                 // 5 and so on.
-                var list = context.logger_LoudnessJournal.Where(journal => journal.ControlResult.HasValue && (checked_items.Contains(journal.ControlResult.Value) || (checked_items.Contains(3) && journal.ControlResult.Value > 3)) && ((journal.BlockBegin >= from_date && journal.BlockBegin <= to_date) || (journal.BlockEnd >= from_date && journal.BlockEnd <= to_date)));
+                var list = context.logger_LoudnessJournal.Where(journal => journal.ControlResult.HasValue && (checked_items.Contains(journal.ControlResult.Value) || (checked_items.Contains((int)Journal.ControlState.WithErrors) && journal.ControlResult.Value > (int)Journal.ControlState.WithErrors)) && ((journal.BlockBegin >= from_date && journal.BlockBegin <= to_date) || (journal.BlockEnd >= from_date && journal.BlockEnd <= to_date)));
                 if(stream_id != -1)
                 {
                     list = list.Where(journal => journal.SchStreamId == stream_id);

@@ -75,7 +75,7 @@ namespace LoudnessComponent.TaskScheduler
 
                         // A value of -1 is taken as the untouched state. The error is written to
                         // the journal once, and any other state is left as it is.
-                        if (_processedItem.LoudnessJournal.ControlResult == -1)
+                        if (_processedItem.LoudnessJournal.ControlResult == (int)Journal.ControlState.InProgress)
                         {
                             _processedItem.LoudnessJournal.ControlResult = (int)Journal.ControlState.WithErrors;
                             _processedItem.LoudnessJournal.ErrorText = "Path to logs has not specified.";
