@@ -146,7 +146,7 @@ namespace Solrovan.Plugins.AnnounceComposerIntegration.Extenders
 		}
 
 		/// <summary>
-		/// Excel's objects are COM objects; those of a stand-in are not and need no release.
+		/// Excel's objects are COM objects and are released; any other object needs no release.
 		/// </summary>
 		private static void Release(object excel_object)
 		{
