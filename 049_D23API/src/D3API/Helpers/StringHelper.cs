@@ -28,20 +28,20 @@ namespace D3API.Helpers
 							else
 							{
 									string condition, format;
-									int column = m.Value.IndexOf(':');
+									int colon = m.Value.IndexOf(':');
 									string result;
-									if (column == -1)
+									if (colon == -1)
 									{
 											condition = source.Substring(m.Index + 1, m.Length - 2);
 											result = getter(condition, "");
 									}
 									else
 									{
-											// column is relative to the match, so column - 1 is
+											// colon is relative to the match, so colon - 1 is
 											// the name length after skipping the leading percent
 											// sign.
-											condition = source.Substring(m.Index + 1, column - 1);
-											format = m.Value.Substring(column + 1, m.Length - column - 2);
+											condition = source.Substring(m.Index + 1, colon - 1);
+											format = m.Value.Substring(colon + 1, m.Length - colon - 2);
 											result = getter(condition, format);
 									}
 									sb.Append(result);

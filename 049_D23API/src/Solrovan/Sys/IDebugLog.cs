@@ -21,7 +21,7 @@ namespace Solrovan.Sys
 						if (condition)
 								return;
 
-						if (ReleaseAsserion == false)
+						if (ReleaseAssertion == false)
 								return;
 
 						Console.Error.WriteLine("ASSERT: {0}, {1}\n*** Press any key ***", message1, message2);
@@ -29,14 +29,14 @@ namespace Solrovan.Sys
 
 				public void EnableReleaseAssertion(bool enable)
 				{
-						ReleaseAsserion = enable;
+						ReleaseAssertion = enable;
 				}
 
 				public void Register(string id, string user_name, bool enabled = false)
 				{
 				}
 
-				private bool ReleaseAsserion = false;
+				private bool ReleaseAssertion = false;
 		}
 
 		public class D2LogStream

@@ -131,11 +131,11 @@ namespace D23API.Broadcasts.Helpers
         private static bool MatchWeekAndDayInWeek(this ITemplateDay day, WeekData week_data, int day_of_week, int work_day)
         {
             // День недели рабочий = 8, выходной = 9, по WeekDay = 0.
-            PeriodicWeeks w = (PeriodicWeeks)day.Week.GetValueOrDefault();
+            PeriodicWeeks periodic_week = (PeriodicWeeks)day.Week.GetValueOrDefault();
 
             // Week values 1 to 5 are the week of the month. 6 and 7 are odd and even weeks of the
             // year, since 7 - n % 2 gives 6 for odd n and 7 for even n. Every matches any week.
-            bool week_ok = (w == PeriodicWeeks.Every || ((int)w == week_data.WeekOfMonth && week_data.WeekOfMonth < 6) || (int)w == 7 - week_data.WeekOfYear % 2);
+            bool week_ok = (periodic_week == PeriodicWeeks.Every || ((int)periodic_week == week_data.WeekOfMonth && week_data.WeekOfMonth < 6) || (int)periodic_week == 7 - week_data.WeekOfYear % 2);
             // A template with no weekday, the 8 or 9 day-type code, or Every matches any day.
             bool week_day_ok = ((day.WeekDay == day_of_week) || (day.WeekDay == work_day) || !day.WeekDay.HasValue || (day.WeekDay == (int)PeriodicWeekDays.Every));
 

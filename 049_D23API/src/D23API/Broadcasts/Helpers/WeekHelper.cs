@@ -35,11 +35,11 @@ namespace D23API.Broadcasts.Helpers
             // previous year's last week.
             DateTime firstDayOfCurrentYear = new DateTime(date.Year, 1, 1);
             int firstWeekSize = GetFirstWeekSize(firstDayOfCurrentYear);
-            bool isFirstWeekOfYear = firstWeekSize < 4;
-            int diff = date.DayOfYear;
-            if (diff <= firstWeekSize)
+            bool firstWeekInPreviousYear = firstWeekSize < 4;
+            int dayOfYear = date.DayOfYear;
+            if (dayOfYear <= firstWeekSize)
             {
-                if (!isFirstWeekOfYear)
+                if (!firstWeekInPreviousYear)
                     return 1;
 
                 switch (firstDayOfCurrentYear.DayOfWeek)
@@ -57,7 +57,7 @@ namespace D23API.Broadcasts.Helpers
                 }
             }
 
-            int daysLeft = 365 + (DateTime.IsLeapYear(date.Year) ? 1 : 0) - diff + 1;
+            int daysLeft = 365 + (DateTime.IsLeapYear(date.Year) ? 1 : 0) - dayOfYear + 1;
             // The last 1 to 3 days of a year become week 1 when the next year begins mid-week with
             // at most 3 days before its first Monday.
             if(daysLeft <= 3)
@@ -70,19 +70,19 @@ namespace D23API.Broadcasts.Helpers
 
             // Example: Jan 1 on Monday gives a first week of 7 days, so Jan 8 is (8 - 7 - 1) / 7 +
             // 2 - 1 = week 2.
-            return (diff - firstWeekSize - 1) / 7 + 2 - (isFirstWeekOfYear ? 1 : 0);
+            return (dayOfYear - firstWeekSize - 1) / 7 + 2 - (firstWeekInPreviousYear ? 1 : 0);
         }
 
         private static int GetWeekOfMonth(DateTime date)
         {
-            int diff = date.Day;
+            int dayOfMonth = date.Day;
             int firstWeekSize = GetFirstWeekSize(new DateTime(date.Year, date.Month, 1));
-            if (diff <= firstWeekSize)
+            if (dayOfMonth <= firstWeekSize)
                 return 1;
             
             // Example: a month starting on Sunday has a first week of 1 day, so day 2 is week 2
             // and day 9 is week 3.
-            return (diff - firstWeekSize - 1) / 7 + 2;
+            return (dayOfMonth - firstWeekSize - 1) / 7 + 2;
         }
 
         /// <summary>
