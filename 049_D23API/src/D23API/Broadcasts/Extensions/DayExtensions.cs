@@ -51,11 +51,11 @@ namespace D23API.Broadcasts.Extensions
             // A null or zero Week (WeekAny) is treated as Max, so "any week" sorts after every
             // specific week period.
             PeriodicWeeks day_week = (PeriodicWeeks)(day.Week ?? 0);
-            if (day_week == 0)
+            if (day_week == PeriodicWeeks.WeekAny)
                 day_week = PeriodicWeeks.Max;
 
             PeriodicWeeks other_week = (PeriodicWeeks)(other.Week ?? 0);
-            if (other_week == 0)
+            if (other_week == PeriodicWeeks.WeekAny)
                 other_week = PeriodicWeeks.Max;
 
             if (day_week != other_week)
