@@ -22,11 +22,11 @@ namespace EltaLix
 			var globalTemplate = XDocument.Load(Path.Combine(templateFolder,
 				"plan_spaike1.xml"));
 			var defaultns = globalTemplate.Root.GetDefaultNamespace();
-			var xStr = globalTemplate.Root.GetNamespaceOfPrefix("x");
-			var ssStr = globalTemplate.Root.GetNamespaceOfPrefix("ss");
-			var oStr = globalTemplate.Root.GetNamespaceOfPrefix("o");
-			var htmlStr = globalTemplate.Root.GetNamespaceOfPrefix("html");
-			var myStyles = globalTemplate.Root.Element(ssStr + "Styles");
+			var xNs = globalTemplate.Root.GetNamespaceOfPrefix("x");
+			var ssNs = globalTemplate.Root.GetNamespaceOfPrefix("ss");
+			var oNs = globalTemplate.Root.GetNamespaceOfPrefix("o");
+			var htmlNs = globalTemplate.Root.GetNamespaceOfPrefix("html");
+			var myStyles = globalTemplate.Root.Element(ssNs + "Styles");
 			// The style set is filled from the template before any style ids are used. Its Styles
 			// element is also copied into the new workbook so that those ids resolve.
 			ExcelStyles.Fill(globalTemplate.Root);
@@ -35,10 +35,10 @@ namespace EltaLix
 				new XProcessingInstruction("mso-application", "progid=\"Excel.Sheet\""));
 			var wbElem = new XElement(defaultns + "Workbook",
 				new XAttribute("xmlns", defaultns),
-				new XAttribute(XNamespace.Xmlns + "x", xStr),
-				new XAttribute(XNamespace.Xmlns + "o", oStr),
-				new XAttribute(XNamespace.Xmlns + "ss", ssStr),
-				new XAttribute(XNamespace.Xmlns + "html", htmlStr));
+				new XAttribute(XNamespace.Xmlns + "x", xNs),
+				new XAttribute(XNamespace.Xmlns + "o", oNs),
+				new XAttribute(XNamespace.Xmlns + "ss", ssNs),
+				new XAttribute(XNamespace.Xmlns + "html", htmlNs));
 			myXDocument.Add(wbElem);
 			// The output workbook uses the template's namespaces and styles but none of its
 			// sheets.
@@ -56,37 +56,37 @@ namespace EltaLix
 				var myReportModel = reportModel as FennovikReportModel;
 
 				var newSheet = new XElement(defaultns + "Worksheet",
-					new XAttribute(ssStr + "Name", myReportModel.Name ?? string.Format("DOC{0}", numSheet)));
+					new XAttribute(ssNs + "Name", myReportModel.Name ?? string.Format("DOC{0}", numSheet)));
 				wbElem.Add(newSheet);
 				var table = new XElement(defaultns + "Table",
-					new XAttribute(xStr + "FullColumns", "1"),
-					new XAttribute(xStr + "FullRows", "1"),
-					new XAttribute(ssStr + "DefaultColumnWidth", "21"),
-					new XAttribute(ssStr + "DefaultRowHeight", "14.25"));
+					new XAttribute(xNs + "FullColumns", "1"),
+					new XAttribute(xNs + "FullRows", "1"),
+					new XAttribute(ssNs + "DefaultColumnWidth", "21"),
+					new XAttribute(ssNs + "DefaultRowHeight", "14.25"));
 				newSheet.Add(table);
-				var options = new XElement(xStr + "WorksheetOptions",
-					new XElement(xStr + "DoNotDisplayGridlines"));
+				var options = new XElement(xNs + "WorksheetOptions",
+					new XElement(xNs + "DoNotDisplayGridlines"));
 				newSheet.Add(options);
 
 				table.SetRow(
 					string.Format("МЕДИАПЛАН / ПРИЛОЖЕНИЕ - ПРОТОКОЛ СОГЛАСОВАНИЯ ДОГОВОРНЫХ ЦЕН К ДОГОВОРУ №{0} от {1:d}г.", myReportModel.ContractNum, myReportModel.ContractDate),
 					10, 1, ExcelStyles.Blue_text_lg);
-				table.Add(new XElement(ssStr + "Row"));
+				table.Add(new XElement(ssNs + "Row"));
 				table.SetRow(
 					"г.Минск", 0, 1, ExcelStyles.Blue_text_lg);
 				table.SetRow(
 					string.Format("{0:d}г.", myReportModel.ContractDate), 0, 1, ExcelStyles.Blue_text_lg);
-				table.Add(new XElement(ssStr + "Row"));
+				table.Add(new XElement(ssNs + "Row"));
 				table.SetRow(
 					string.Format("Рекламодатель: {0}", myReportModel.CovenanteeName), 0, 1, ExcelStyles.TextBold_lg);
 				table.SetRow(
 					string.Format("ТМ: {0}", myReportModel.TM), 0, 1, ExcelStyles.TextBold_lg);
-				table.Add(new XElement(ssStr + "Row"));
-				table.Add(new XElement(ssStr + "Row"));
+				table.Add(new XElement(ssNs + "Row"));
+				table.Add(new XElement(ssNs + "Row"));
 
-				var row = new XElement(ssStr + "Row");
+				var row = new XElement(ssNs + "Row");
 				table.Add(row);
-				row.Add(new XElement(ssStr + "Cell"));
+				row.Add(new XElement(ssNs + "Cell"));
 
 				row.NextCell("Номер", TypeFormat.Text, 2, 2, ExcelStyles.TableHeader_Default);
 				row.NextCell("Название ролика", TypeFormat.Text, 9, 2, ExcelStyles.TableHeader_Default);
@@ -94,9 +94,9 @@ namespace EltaLix
 				row.NextCell("Позиция размещения", TypeFormat.Text, 9, 2, ExcelStyles.TableHeader_Default);
 				row.NextCell("Количество выходов", TypeFormat.Text, 7, 2, ExcelStyles.TableHeader_Default);
 
-				table.Add(new XElement(ssStr + "Row"));
+				table.Add(new XElement(ssNs + "Row"));
 
-				table.Add(new XElement(ssStr + "Row"));
+				table.Add(new XElement(ssNs + "Row"));
 
 				foreach (var media in myReportModel.MediaList)
 				{
@@ -104,9 +104,9 @@ namespace EltaLix
 					{
 						throw new OperationCanceledException(token);
 					}
-					var mediaRow = new XElement(ssStr + "Row");
+					var mediaRow = new XElement(ssNs + "Row");
 					table.Add(mediaRow);
-					mediaRow.Add(new XElement(ssStr + "Cell"));
+					mediaRow.Add(new XElement(ssNs + "Cell"));
 					mediaRow.NextCell(string.Format("Ролик {0}", media.LiveNumber), TypeFormat.Text, 2, 0, ExcelStyles.BorderThin);
 					mediaRow.NextCell(media.Name, TypeFormat.Text, 9, 0, ExcelStyles.BorderThin_TextLeft);
 					mediaRow.NextCell(media.Duration, TypeFormat.Number, 2, 0, ExcelStyles.BorderThin);
@@ -117,18 +117,18 @@ namespace EltaLix
 				table.SetRow(string.Format("Период размещения: {0:D} - {1:D}", myReportModel.BeginDate, myReportModel.EndDate), 1, 1, ExcelStyles.TextBold);
 				table.SetRow(string.Format("Охват: {0}", string.Join(", ", myReportModel.Regions)), 0, 1, ExcelStyles.TextBold);
 
-				table.Add(new XElement(ssStr + "Row"));
-				table.Add(new XElement(ssStr + "Row"));
-				var headerRow1 = new XElement(ssStr + "Row");
+				table.Add(new XElement(ssNs + "Row"));
+				table.Add(new XElement(ssNs + "Row"));
+				var headerRow1 = new XElement(ssNs + "Row");
 				table.Add(headerRow1);
-				var headerRow2 = new XElement(ssStr + "Row");
+				var headerRow2 = new XElement(ssNs + "Row");
 				table.Add(headerRow2);
-				headerRow2.Add(new XElement(ssStr + "Cell"));
+				headerRow2.Add(new XElement(ssNs + "Cell"));
 				headerRow2.NextCell("Время", TypeFormat.Text, 2, 2, ExcelStyles.TableHeader_Default);
 				headerRow2.NextCell("Позиция размещения", TypeFormat.Text, 9, 2, ExcelStyles.TableHeader_Default);
 
-				table.Add(new XElement(ssStr + "Row"));
-				var headerRow3 = new XElement(ssStr + "Row");
+				table.Add(new XElement(ssNs + "Row"));
+				var headerRow3 = new XElement(ssNs + "Row");
 				table.Add(headerRow3);
 				var headerDates = new List<DateTime>();
 				// The range includes both ends. A plan from the 1st to the 3rd gives three day
@@ -148,10 +148,10 @@ namespace EltaLix
 				// The day grid always starts at column 15. Column 1 is a blank cell, the time cell
 				// covers 3 columns and the position cell covers 10. MergeAcross counts the extra
 				// columns beyond the first, so a 31-day month merges across 30.
-				var headerMonth = new XElement(ssStr + "Cell", new XAttribute(ssStr + "Index", "15"),
-					new XAttribute(ssStr + "MergeAcross", headerDatesGrouped.First().Count() - 1) // -1 from formula
-					, new XAttribute(ssStr + "StyleID", ExcelStyles.BorderThin_TextBold));
-				var headerMonthData = new XElement(ssStr + "Data", new XAttribute(ssStr + "Type", "String"));
+				var headerMonth = new XElement(ssNs + "Cell", new XAttribute(ssNs + "Index", "15"),
+					new XAttribute(ssNs + "MergeAcross", headerDatesGrouped.First().Count() - 1) // -1 from formula
+					, new XAttribute(ssNs + "StyleID", ExcelStyles.BorderThin_TextBold));
+				var headerMonthData = new XElement(ssNs + "Data", new XAttribute(ssNs + "Type", "String"));
 				headerMonthData.Value = string.Format("{0} {1}г.",
 					CultureInfo.CurrentCulture.DateTimeFormat.GetMonthName(headerDatesGrouped.First().Key.Month),
 					headerDatesGrouped.First().Key.Year);
@@ -181,9 +181,9 @@ namespace EltaLix
 					{
 						// Only the day number goes here. The weekday name was written in
 						// headerRow2 and spans down into this row.
-						headerRow3.Add(new XElement(ssStr + "Cell", new XAttribute(ssStr + "Index", "15"),
-							new XAttribute(ssStr + "StyleID", StyleManager.GetWeekdayStyleForHeaderBottom(headerDate)),
-							new XElement(ssStr + "Data", new XAttribute(ssStr + "Type", "Number"),
+						headerRow3.Add(new XElement(ssNs + "Cell", new XAttribute(ssNs + "Index", "15"),
+							new XAttribute(ssNs + "StyleID", StyleManager.GetWeekdayStyleForHeaderBottom(headerDate)),
+							new XElement(ssNs + "Data", new XAttribute(ssNs + "Type", "Number"),
 							string.Format("{0}", headerDate.Day))));
 					}
 					else
@@ -205,7 +205,7 @@ namespace EltaLix
 						ExcelStyles.TableHeader_Font_8);
 				}
 
-				table.Add(new XElement(ssStr + "Row", new XAttribute(ssStr + "Height", 10)));
+				table.Add(new XElement(ssNs + "Row", new XAttribute(ssNs + "Height", 10)));
 
 				// numRow advances only for rows that produce a line. So ColumnCellValues must hold
 				// one value per row with spots, in order, and not one per row of Rows.
@@ -220,9 +220,9 @@ namespace EltaLix
 					// entry in ColumnCellValues.
 					if (reportRow.SpotCellInfos.Any())
 					{
-						var dataRow = new XElement(ssStr + "Row");
+						var dataRow = new XElement(ssNs + "Row");
 						table.Add(dataRow);
-						dataRow.Add(new XElement(ssStr + "Cell"));
+						dataRow.Add(new XElement(ssNs + "Cell"));
 						dataRow.NextCell(reportRow.Time, TypeFormat.Text, 2, 0,
 							reportRow.IsBonus ? ExcelStyles.YellowColumn : ExcelStyles.LeftColumn_Default);
 						dataRow.NextCell(reportRow.Position, TypeFormat.Text, 9, 0,
@@ -233,22 +233,22 @@ namespace EltaLix
 							// All spots of this row on this date, sorted by number. One spot is
 							// written as a number. Several spots are joined with ";" into text,
 							// such as "1;3". No spots gives an empty styled cell.
-							var sc = reportRow.SpotCellInfos.Where(x => x.Block.Date == check_date).Select(s => s.LiveNumber).OrderBy(s => s).ToList();
-							if (sc.Count == 1)
+							var live_numbers = reportRow.SpotCellInfos.Where(x => x.Block.Date == check_date).Select(s => s.LiveNumber).OrderBy(s => s).ToList();
+							if (live_numbers.Count == 1)
 							{
-								dataRow.NextCell(sc.First(), TypeFormat.Number, 0, 0,
+								dataRow.NextCell(live_numbers.First(), TypeFormat.Number, 0, 0,
 									StyleManager.GetWeekdayStyle(headerDate, reportRow.IsWeekend, reportRow.IsBonus));
 							}
-							else if (sc.Count > 1)
+							else if (live_numbers.Count > 1)
 							{
-								dataRow.NextCell(string.Join(";", sc), TypeFormat.Text, 0, 0,
+								dataRow.NextCell(string.Join(";", live_numbers), TypeFormat.Text, 0, 0,
 									StyleManager.GetWeekdayStyle(headerDate, reportRow.IsWeekend, reportRow.IsBonus));
 							}
 							else
 							{
 								// An empty day cell always uses the non-bonus weekday style, so
 								// the bonus colouring shows only on days that actually air.
-								dataRow.Add(new XElement(ssStr + "Cell", new XAttribute(ssStr + "StyleID",
+								dataRow.Add(new XElement(ssNs + "Cell", new XAttribute(ssNs + "StyleID",
 									StyleManager.GetWeekdayStyle(headerDate, reportRow.IsWeekend, false))));
 							}
 						}
@@ -266,10 +266,10 @@ namespace EltaLix
 					}
 				}
 
-				table.Add(new XElement(ssStr + "Row", new XAttribute(ssStr + "Height", 10)));
-				var footer = new XElement(ssStr + "Row", new XAttribute(ssStr + "Height", 25));
+				table.Add(new XElement(ssNs + "Row", new XAttribute(ssNs + "Height", 10)));
+				var footer = new XElement(ssNs + "Row", new XAttribute(ssNs + "Height", 25));
 				table.Add(footer);
-				footer.Add(new XElement(ssStr + "Cell"));
+				footer.Add(new XElement(ssNs + "Cell"));
 				footer.NextCell("Итого", TypeFormat.Text, 12, 0, ExcelStyles.TableHeader_Default);
 				int headerTotal = 0;
 				foreach (var date in headerDates)
@@ -299,9 +299,9 @@ namespace EltaLix
 					}
 				}
 
-				table.Add(new XElement(ssStr + "Row"));
-				table.Add(new XElement(ssStr + "Row"));
-				table.Add(new XElement(ssStr + "Row"));
+				table.Add(new XElement(ssNs + "Row"));
+				table.Add(new XElement(ssNs + "Row"));
+				table.Add(new XElement(ssNs + "Row"));
 
 				// The label cell spans 12 columns and the value cell spans 4, so the cost summary
 				// block is 16 columns wide.
@@ -311,10 +311,10 @@ namespace EltaLix
 				// This adds up the full width of the footer row: one per cell plus each cell's
 				// MergeAcross. With 30 days and two extra columns, the width is 1 + 13 + 30 + 2 +
 				// 3 + 4 = 53.
-				foreach (var child in footer.Elements(ssStr + "Cell"))
+				foreach (var child in footer.Elements(ssNs + "Cell"))
 				{
 					maxSize++;
-					var mergeAttr = child.Attribute(ssStr + "MergeAcross");
+					var mergeAttr = child.Attribute(ssNs + "MergeAcross");
 					if (mergeAttr != null)
 					{
 						maxSize += Convert.ToInt32(mergeAttr.Value);
@@ -328,99 +328,99 @@ namespace EltaLix
 
 				foreach (var volumeDiscountInfo in myReportModel.BottomTableInfo.Discounts)
 				{
-					var withTakeRow = new XElement(ssStr + "Row", new XAttribute(ssStr + "Height", 25));
+					var withTakeRow = new XElement(ssNs + "Row", new XAttribute(ssNs + "Height", 25));
 					table.Add(withTakeRow);
-					withTakeRow.Add(new XElement(ssStr + "Cell", new XAttribute(ssStr + "Index", leftOffset)));
+					withTakeRow.Add(new XElement(ssNs + "Cell", new XAttribute(ssNs + "Index", leftOffset)));
 					withTakeRow.NextCell(volumeDiscountInfo.Title, TypeFormat.Text, mergeLabels - 1, 0, ExcelStyles.BorderThin_TextLeft_Bold);
 					withTakeRow.NextCell(volumeDiscountInfo.Value, TypeFormat.Number, mergeSums - 1, 0, ExcelStyles.TotalPercentValue);
 				}
 
-				var finalDiscountRow = new XElement(ssStr + "Row", new XAttribute(ssStr + "Height", 25));
+				var finalDiscountRow = new XElement(ssNs + "Row", new XAttribute(ssNs + "Height", 25));
 				table.Add(finalDiscountRow);
-				finalDiscountRow.Add(new XElement(ssStr + "Cell", new XAttribute(ssStr + "Index", leftOffset)));
+				finalDiscountRow.Add(new XElement(ssNs + "Cell", new XAttribute(ssNs + "Index", leftOffset)));
 				finalDiscountRow.NextCell("Итоговая скидка", TypeFormat.Text, mergeLabels - 1, 0,
 					ExcelStyles.BorderThin_TextLeft_Bold_Yellow);
 				finalDiscountRow.NextCell(myReportModel.BottomTableInfo.FinalDiscount, TypeFormat.Number, mergeSums - 1, 0,
 					ExcelStyles.TotalPercentValue);
 
-				table.Add(new XElement(ssStr + "Row"));
+				table.Add(new XElement(ssNs + "Row"));
 
-				var costWithoutVatRow = new XElement(ssStr + "Row", new XAttribute(ssStr + "Height", 25));
+				var costWithoutVatRow = new XElement(ssNs + "Row", new XAttribute(ssNs + "Height", 25));
 				table.Add(costWithoutVatRow);
-				costWithoutVatRow.Add(new XElement(ssStr + "Cell", new XAttribute(ssStr + "Index", leftOffset)));
+				costWithoutVatRow.Add(new XElement(ssNs + "Cell", new XAttribute(ssNs + "Index", leftOffset)));
 				costWithoutVatRow.NextCell("Стоимость без НДС, бел. руб.", TypeFormat.Text, mergeLabels - 1, 0, ExcelStyles.BorderThin_TextLeft_Bold);
 				costWithoutVatRow.NextCell(myReportModel.BottomTableInfo.TotalCostWoVat, TypeFormat.Number, mergeSums - 1, 0, ExcelStyles.TotalNumberValue);
 
-				var vatRow = new XElement(ssStr + "Row", new XAttribute(ssStr + "Height", 25));
+				var vatRow = new XElement(ssNs + "Row", new XAttribute(ssNs + "Height", 25));
 				table.Add(vatRow);
-				vatRow.Add(new XElement(ssStr + "Cell", new XAttribute(ssStr + "Index", leftOffset)));
+				vatRow.Add(new XElement(ssNs + "Cell", new XAttribute(ssNs + "Index", leftOffset)));
 				vatRow.NextCell("Ставка НДС, %", TypeFormat.Text, mergeLabels - 1, 0, ExcelStyles.BorderThin_TextLeft_Bold);
 				vatRow.NextCell(myReportModel.BottomTableInfo.VatRate, TypeFormat.Number, mergeSums - 1, 0, ExcelStyles.TotalPercentValue);
 
-				var vatPriceRow = new XElement(ssStr + "Row", new XAttribute(ssStr + "Height", 25));
+				var vatPriceRow = new XElement(ssNs + "Row", new XAttribute(ssNs + "Height", 25));
 				table.Add(vatPriceRow);
-				vatPriceRow.Add(new XElement(ssStr + "Cell", new XAttribute(ssStr + "Index", leftOffset)));
+				vatPriceRow.Add(new XElement(ssNs + "Cell", new XAttribute(ssNs + "Index", leftOffset)));
 				vatPriceRow.NextCell("Сумма НДС, бел. руб.", TypeFormat.Text, mergeLabels - 1, 0, ExcelStyles.BorderThin_TextLeft_Bold);
 				vatPriceRow.NextCell(myReportModel.BottomTableInfo.VatPrice, TypeFormat.Number, mergeSums - 1, 0, ExcelStyles.TotalNumberValue);
 
-				var totalCostWithVatRow = new XElement(ssStr + "Row", new XAttribute(ssStr + "Height", 25));
+				var totalCostWithVatRow = new XElement(ssNs + "Row", new XAttribute(ssNs + "Height", 25));
 				table.Add(totalCostWithVatRow);
-				totalCostWithVatRow.Add(new XElement(ssStr + "Cell", new XAttribute(ssStr + "Index", leftOffset)));
+				totalCostWithVatRow.Add(new XElement(ssNs + "Cell", new XAttribute(ssNs + "Index", leftOffset)));
 				totalCostWithVatRow.NextCell("Стоимость с НДС, бел. руб.", TypeFormat.Text, mergeLabels - 1, 0, ExcelStyles.BorderThin_TextLeft_Bold_Yellow);
 				totalCostWithVatRow.NextCell(myReportModel.BottomTableInfo.TotalCostWithVat, TypeFormat.Number, mergeSums - 1, 0, ExcelStyles.TotalNumberValue);
 
-				table.Add(new XElement(ssStr + "Row"));
-				table.Add(new XElement(ssStr + "Row"));
-				table.Add(new XElement(ssStr + "Row"));
+				table.Add(new XElement(ssNs + "Row"));
+				table.Add(new XElement(ssNs + "Row"));
+				table.Add(new XElement(ssNs + "Row"));
 
 				// Signature blocks start at column 4. The advertiser block starts 20 columns
 				// further right.
-				var aggrementLeftOffset = 4;
+				var agreementLeftOffset = 4;
 
-				var exectuorFirstRow = new XElement(ssStr + "Row");
-				table.Add(exectuorFirstRow);
-				exectuorFirstRow.Add(new XElement(ssStr + "Cell", new XAttribute(ssStr + "Index", aggrementLeftOffset)));
-				exectuorFirstRow.NextCell("Исполнитель:", TypeFormat.Text, 0, 0, ExcelStyles.TextBold);
-				exectuorFirstRow.Add(new XElement(ssStr + "Cell", new XAttribute(ssStr + "Index", aggrementLeftOffset + 20))); //20 columns after (for) exectuor
-				exectuorFirstRow.NextCell("Рекламодатель:", TypeFormat.Text, 0, 0, ExcelStyles.TextBold);
+				var executorFirstRow = new XElement(ssNs + "Row");
+				table.Add(executorFirstRow);
+				executorFirstRow.Add(new XElement(ssNs + "Cell", new XAttribute(ssNs + "Index", agreementLeftOffset)));
+				executorFirstRow.NextCell("Исполнитель:", TypeFormat.Text, 0, 0, ExcelStyles.TextBold);
+				executorFirstRow.Add(new XElement(ssNs + "Cell", new XAttribute(ssNs + "Index", agreementLeftOffset + 20))); //20 columns after (for) executor
+				executorFirstRow.NextCell("Рекламодатель:", TypeFormat.Text, 0, 0, ExcelStyles.TextBold);
 
-				var exectuorSecondRow = new XElement(ssStr + "Row");
-				table.Add(exectuorSecondRow);
-				exectuorSecondRow.Add(new XElement(ssStr + "Cell", new XAttribute(ssStr + "Index", aggrementLeftOffset)));
-				exectuorSecondRow.NextCell("Директор ООО \"Северная Волна\"", TypeFormat.Text, 0, 0, ExcelStyles.TextBold);
+				var executorSecondRow = new XElement(ssNs + "Row");
+				table.Add(executorSecondRow);
+				executorSecondRow.Add(new XElement(ssNs + "Cell", new XAttribute(ssNs + "Index", agreementLeftOffset)));
+				executorSecondRow.NextCell("Директор ООО \"Северная Волна\"", TypeFormat.Text, 0, 0, ExcelStyles.TextBold);
 
-				table.Add(new XElement(ssStr + "Row"));
-				table.Add(new XElement(ssStr + "Row"));
-				table.Add(new XElement(ssStr + "Row"));
-				table.Add(new XElement(ssStr + "Row"));
-				table.Add(new XElement(ssStr + "Row"));
+				table.Add(new XElement(ssNs + "Row"));
+				table.Add(new XElement(ssNs + "Row"));
+				table.Add(new XElement(ssNs + "Row"));
+				table.Add(new XElement(ssNs + "Row"));
+				table.Add(new XElement(ssNs + "Row"));
 
-				var aggregteFourthRow = new XElement(ssStr + "Row");
-				table.Add(aggregteFourthRow);
-				aggregteFourthRow.Add(new XElement(ssStr + "Cell", new XAttribute(ssStr + "Index", aggrementLeftOffset)));
-				aggregteFourthRow.NextCell("_______________________________________________________", TypeFormat.Text, 9, 0);
-				aggregteFourthRow.NextCell("" + "", TypeFormat.Text, 0, 0);
-				aggregteFourthRow.Add(new XElement(ssStr + "Cell", new XAttribute(ssStr + "Index", aggrementLeftOffset + 20))); //20 columns after (for) exectuor
-				aggregteFourthRow.NextCell("_______________________________________________________", TypeFormat.Text, 9, 0);
-				aggregteFourthRow.NextCell("" + "", TypeFormat.Text, 0, 0);
+				var agreementFourthRow = new XElement(ssNs + "Row");
+				table.Add(agreementFourthRow);
+				agreementFourthRow.Add(new XElement(ssNs + "Cell", new XAttribute(ssNs + "Index", agreementLeftOffset)));
+				agreementFourthRow.NextCell("_______________________________________________________", TypeFormat.Text, 9, 0);
+				agreementFourthRow.NextCell("" + "", TypeFormat.Text, 0, 0);
+				agreementFourthRow.Add(new XElement(ssNs + "Cell", new XAttribute(ssNs + "Index", agreementLeftOffset + 20))); //20 columns after (for) executor
+				agreementFourthRow.NextCell("_______________________________________________________", TypeFormat.Text, 9, 0);
+				agreementFourthRow.NextCell("" + "", TypeFormat.Text, 0, 0);
 
-				table.Add(new XElement(ssStr + "Row"));
-				table.Add(new XElement(ssStr + "Row"));
+				table.Add(new XElement(ssNs + "Row"));
+				table.Add(new XElement(ssNs + "Row"));
 
-				var aggregteFifthRow = new XElement(ssStr + "Row");
-				table.Add(aggregteFifthRow);
-				aggregteFifthRow.Add(new XElement(ssStr + "Cell", new XAttribute(ssStr + "Index", aggrementLeftOffset)));
-				aggregteFifthRow.NextCell("Согласовано:", TypeFormat.Text, 0, 0, ExcelStyles.TextItalic);
+				var agreementFifthRow = new XElement(ssNs + "Row");
+				table.Add(agreementFifthRow);
+				agreementFifthRow.Add(new XElement(ssNs + "Cell", new XAttribute(ssNs + "Index", agreementLeftOffset)));
+				agreementFifthRow.NextCell("Согласовано:", TypeFormat.Text, 0, 0, ExcelStyles.TextItalic);
 
-				var aggregteSixRow = new XElement(ssStr + "Row");
-				table.Add(aggregteSixRow);
-				aggregteSixRow.Add(new XElement(ssStr + "Cell", new XAttribute(ssStr + "Index", aggrementLeftOffset)));
-				aggregteSixRow.NextCell("Заместитель директора по финансам", TypeFormat.Text, 0, 0, ExcelStyles.TextItalic);
+				var agreementSixthRow = new XElement(ssNs + "Row");
+				table.Add(agreementSixthRow);
+				agreementSixthRow.Add(new XElement(ssNs + "Cell", new XAttribute(ssNs + "Index", agreementLeftOffset)));
+				agreementSixthRow.NextCell("Заместитель директора по финансам", TypeFormat.Text, 0, 0, ExcelStyles.TextItalic);
 
-				var aggregteSevenRow = new XElement(ssStr + "Row");
-				table.Add(aggregteSevenRow);
-				aggregteSevenRow.Add(new XElement(ssStr + "Cell", new XAttribute(ssStr + "Index", aggrementLeftOffset)));
-				aggregteSevenRow.NextCell("Бухгалтер", TypeFormat.Text, 0, 0, ExcelStyles.TextItalic);
+				var agreementSeventhRow = new XElement(ssNs + "Row");
+				table.Add(agreementSeventhRow);
+				agreementSeventhRow.Add(new XElement(ssNs + "Cell", new XAttribute(ssNs + "Index", agreementLeftOffset)));
+				agreementSeventhRow.NextCell("Бухгалтер", TypeFormat.Text, 0, 0, ExcelStyles.TextItalic);
 
 
 

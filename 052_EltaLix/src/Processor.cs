@@ -53,8 +53,8 @@ namespace EltaLix
             var main_report_page = GeneratePage(component, config, media_grid_view, mediaplan, tariffication, "Отчет медиаплана", config.BeginDate, config.EndDate, null);
             report_models.Add(main_report_page);
 
-            var monthes_pages = GenerateMonthPages(component, config, media_grid_view, mediaplan, tariffication);
-            report_models.AddRange(monthes_pages);
+            var month_pages = GenerateMonthPages(component, config, media_grid_view, mediaplan, tariffication);
+            report_models.AddRange(month_pages);
 
             var positions_pages = GeneratePositionPages(component, config, mediaplan, media_grid_view, tariffication);
             report_models.AddRange(positions_pages);
@@ -333,18 +333,18 @@ namespace EltaLix
             // Month 1–12 maps to list index 0–11. The list must keep exactly twelve names in
             // calendar order.
             var season_discount_name = _customSeasonDiscounts[block.Date.Month - 1];
-            var usedSeasonDisocunt = media_plan.UsedDiscounts.FirstOrDefault(x => x.Discount != null && x.Discount.Type != null
+            var usedSeasonDiscount = media_plan.UsedDiscounts.FirstOrDefault(x => x.Discount != null && x.Discount.Type != null
                 && x.Discount.Type.BaseDiscountType == BaseDiscountType.Bonus && x.Discount.Name.Equals(season_discount_name) );
 
-            if (usedSeasonDisocunt == null)
+            if (usedSeasonDiscount == null)
                 return null;
 
             var spot_discount_ids = spot[schedule_id].DiscountsIdentifiers;
-            if (spot_discount_ids == null || !spot_discount_ids.Contains(usedSeasonDisocunt.Discount.Type.Id))
+            if (spot_discount_ids == null || !spot_discount_ids.Contains(usedSeasonDiscount.Discount.Type.Id))
             {
                 return null;
             }
-            return usedSeasonDisocunt;
+            return usedSeasonDiscount;
         }
 
         /// <summary>
@@ -516,9 +516,9 @@ namespace EltaLix
                 var good_bonus_discount = false;
                 for (int i = 0; i < rows.Count; i++)
                 {
-                    var exis_discount = rows[i].SpotDiscountIds.Contains(bonus_discount.Discount.Type.Id);
-                    good_bonus_discount |= exis_discount;
-                    var discount_value = exis_discount ? bonus_discount.DiscountRate : Decimal.One;
+                    var has_discount = rows[i].SpotDiscountIds.Contains(bonus_discount.Discount.Type.Id);
+                    good_bonus_discount |= has_discount;
+                    var discount_value = has_discount ? bonus_discount.DiscountRate : Decimal.One;
                     col.ColumnCellValues.Add((double)discount_value);
                 }
                 if (good_bonus_discount)
