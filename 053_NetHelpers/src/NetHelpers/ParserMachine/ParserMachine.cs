@@ -212,7 +212,7 @@ namespace NetHelpers.ParserMachine
 		/// The enum value is stored as an int and later looked up with RunByTrigger when the
 		/// current transition completes.
 		/// </summary>
-		public void FireTigger(Enum trigger) { firedTriggers.Add(Convert.ToInt32(trigger)); }
+		public void FireTrigger(Enum trigger) { firedTriggers.Add(Convert.ToInt32(trigger)); }
 		public Action<StackedState> TopDelegate;
 		public Action<StackedState> FallDelegate;
 	}

@@ -1,7 +1,7 @@
 namespace NetHelpers.ParserMachine
 {
 	/// <summary>
-	/// A transition out of a state. It fires on its regex Symbol or, when FireTigger is used, on
+	/// A transition out of a state. It fires on its regex Symbol or, when FireTrigger is used, on
 	/// its Trigger value. To == null pops the stack; OnStack pushes To, otherwise To replaces the
 	/// current state. A Forced run 0 is followed as soon as its state is entered.
 	/// </summary>

@@ -54,9 +54,9 @@ namespace NetHelpers.Unix
 			FileInfo[] files = dir.GetFiles();
 			foreach (FileInfo file in files)
 			{
-				string temppath = Path.Combine(destDirName, file.Name);
+				string destFilePath = Path.Combine(destDirName, file.Name);
 				// Without overwrite, an existing destination file makes CopyTo throw.
-				file.CopyTo(temppath, overwrite);
+				file.CopyTo(destFilePath, overwrite);
 			}
 
 			// If copying subdirectories, copy them and their contents to new location.
@@ -64,8 +64,8 @@ namespace NetHelpers.Unix
 			{
 				foreach (DirectoryInfo subdir in dirs)
 				{
-					string temppath = Path.Combine(destDirName, subdir.Name);
-					DirectoryCopy(subdir.FullName, temppath, copySubDirs, overwrite);
+					string destSubDirPath = Path.Combine(destDirName, subdir.Name);
+					DirectoryCopy(subdir.FullName, destSubDirPath, copySubDirs, overwrite);
 				}
 			}
 		}
