@@ -170,7 +170,7 @@ namespace LoudnessComponent.Models
                     // Enabled streams are looked up once per schedule rather than once per block.
                     foreach (var one_sch_blocks in filtered.GroupBy(x=>x.ScheduleDbId))
                     {
-                        int[] stream_items = context.logger_Streams.Where(streams => streams.ControlEnable.HasValue && streams.ControlEnable == 1 && streams.SchId == one_sch_blocks.Key).Select(streams => streams.Id).ToArray();
+                        int[] stream_items = context.logger_Streams.Where(logger_stream => logger_stream.ControlEnable.HasValue && logger_stream.ControlEnable == 1 && logger_stream.SchId == one_sch_blocks.Key).Select(logger_stream => logger_stream.Id).ToArray();
                         foreach (AirBlock block in one_sch_blocks)
                         {
                             added.Add(block);
@@ -228,12 +228,12 @@ namespace LoudnessComponent.Models
 
         public logger_Streams[] GetLoudnessEnableStreams()
         {
-            logger_Streams[] loggerStreamses;
+            logger_Streams[] enabled_streams;
             using (var context = Context)
             {
-               loggerStreamses = context.logger_Streams.Where(logger_streams => logger_streams.ControlEnable.HasValue && (logger_streams.ControlEnable.Value == 1)).ToArray();
+               enabled_streams = context.logger_Streams.Where(logger_stream => logger_stream.ControlEnable.HasValue && (logger_stream.ControlEnable.Value == 1)).ToArray();
             }
-            return loggerStreamses;
+            return enabled_streams;
         }
 
         public List<LogerStream> GetLogerStreams()
@@ -310,7 +310,7 @@ namespace LoudnessComponent.Models
         {
             using (var context = Context)
             {
-                var stream = context.logger_Streams.FirstOrDefault(streams => streams.Id == stream_id);
+                var stream = context.logger_Streams.FirstOrDefault(logger_stream => logger_stream.Id == stream_id);
                 if (stream == null)
                 {
                     return;
@@ -332,7 +332,7 @@ namespace LoudnessComponent.Models
         {
             using (var context = Context)
             {
-                var old_stream = context.logger_Streams.FirstOrDefault(streams => streams.Id == stream.Id);
+                var old_stream = context.logger_Streams.FirstOrDefault(logger_stream => logger_stream.Id == stream.Id);
                 if (old_stream == null)
                 {
                     return;
@@ -366,7 +366,7 @@ namespace LoudnessComponent.Models
         {
             using (var context = Context)
             {
-                var stream = context.logger_Streams.FirstOrDefault(streams => streams.Id == stream_id);
+                var stream = context.logger_Streams.FirstOrDefault(logger_stream => logger_stream.Id == stream_id);
                 if (stream == null)
                 {
                     return true;

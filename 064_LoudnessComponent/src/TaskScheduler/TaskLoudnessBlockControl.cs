@@ -249,9 +249,9 @@ namespace LoudnessComponent.TaskScheduler
 			
 			var provider = Provider;
 
-			var logger_stream = provider.GetLoudnessEnableStreams();
+			var logger_streams = provider.GetLoudnessEnableStreams();
 
-			if (logger_stream.Length == 0)
+			if (logger_streams.Length == 0)
 			{
 				DebugLog.DoDbgLog("LoudnessComponents", "ControlBlockAction stop", "There is no logger streams in the system.", EVT_LOG_TYPE.Info);
 				return;
@@ -259,7 +259,7 @@ namespace LoudnessComponent.TaskScheduler
 			if (progress.IsCancelled())
 				return;
 
-			var sch_to_control = logger_stream.Where(logger_streams => logger_streams.SchId.HasValue).Select(logger_streams => logger_streams.SchId.Value);
+			var sch_to_control = logger_streams.Where(stream => stream.SchId.HasValue).Select(stream => stream.SchId.Value);
 			var all_control = Array.FindAll(sch_folders, folder => sch_to_control.Contains((int)folder.DbId));
 
 			var aired_blocks = GetAiredBlocksToControl(provider, all_control, date, param_args, as_task, progress);
