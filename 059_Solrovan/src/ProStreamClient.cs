@@ -74,7 +74,7 @@ namespace Solrovan
         /// <returns></returns>
         private Socket ConnectSocket()
         {
-            Socket s = null;
+            Socket connectedSocket = null;
             string errorMessage = string.Empty;
 
             // Try parse host as IP address
@@ -86,7 +86,7 @@ namespace Solrovan
                 tempSocket.Connect(ipe);
 
                 if (tempSocket.Connected) {
-                    s = tempSocket;
+                    connectedSocket = tempSocket;
                 }
             }
 
@@ -101,8 +101,8 @@ namespace Solrovan
             }
 
             // Connection is done
-            if (s != null) {
-                return s;
+            if (connectedSocket != null) {
+                return connectedSocket;
 			}
 
             // Host is also possible to parse as DNS
@@ -143,7 +143,7 @@ namespace Solrovan
                 }
 
                 if (tempSocket.Connected) {
-                    s = tempSocket;
+                    connectedSocket = tempSocket;
                     errorMessage = string.Empty;
                     break;
                 }
@@ -155,7 +155,7 @@ namespace Solrovan
             }
                 
             // Null when no address could be connected.
-            return s;
+            return connectedSocket;
         }
 
         /// <summary>
