@@ -397,9 +397,9 @@ namespace LoudnessComponent.TaskScheduler
 
             // Subject and body are expanded before the switch. A failure there is thrown outside
             // the mail try block.
-            var re = new LoudnessFormatsReplacer(_spfConfiguration, _processedItem);
-            var subject = re.Replace(_loudnessSettings.MailSubject);
-            var body = re.Replace(_loudnessSettings.MailBody);
+            var replacer = new LoudnessFormatsReplacer(_spfConfiguration, _processedItem);
+            var subject = replacer.Replace(_loudnessSettings.MailSubject);
+            var body = replacer.Replace(_loudnessSettings.MailBody);
 
             try
             {
