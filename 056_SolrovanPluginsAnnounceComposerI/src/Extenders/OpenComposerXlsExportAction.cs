@@ -20,7 +20,7 @@ namespace Solrovan.Plugins.AnnounceComposerIntegration.Extenders
 	{
 		private const PhonoTypes AnnouncePhonoType = (PhonoTypes)10;
 		private const MediaType AnnounceMediaType = (MediaType)4;
-		private const EVT_LOG_TYPE ErrorLogType = (EVT_LOG_TYPE)8;
+		private const EVT_LOG_TYPE ErrorLogType = EVT_LOG_TYPE.DL_ERROR;
 
 		private readonly IValueContainer _valueContainer;
 
@@ -51,8 +51,8 @@ namespace Solrovan.Plugins.AnnounceComposerIntegration.Extenders
 				{
 					// The last export folder is stored under the schedule folder's name, so
 					// folders with the same name share one remembered path.
-					object obj = _valueContainer.GetValue(schedule_folder.Name);
-					string initial_path = ((obj != null) ? obj.ToString() : string.Empty);
+					object stored_path = _valueContainer.GetValue(schedule_folder.Name);
+					string initial_path = ((stored_path != null) ? stored_path.ToString() : string.Empty);
 					string initial_file_name = schedule.Date.ToString("yyyyMMdd");
 
 					string xlsFilePath = SelectPath(initial_path, initial_file_name);
@@ -146,7 +146,7 @@ namespace Solrovan.Plugins.AnnounceComposerIntegration.Extenders
 		}
 
 		/// <summary>
-		/// Excel's objects are COM objects; those of a stand-in are not and need no release.
+		/// Excel's objects are COM objects and are released; any other object needs no release.
 		/// </summary>
 		private static void Release(object excel_object)
 		{

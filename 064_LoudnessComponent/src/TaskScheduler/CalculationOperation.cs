@@ -75,7 +75,7 @@ namespace LoudnessComponent.TaskScheduler
 
                         // A value of -1 is taken as the untouched state. The error is written to
                         // the journal once, and any other state is left as it is.
-                        if (_processedItem.LoudnessJournal.ControlResult == -1)
+                        if (_processedItem.LoudnessJournal.ControlResult == (int)Journal.ControlState.InProgress)
                         {
                             _processedItem.LoudnessJournal.ControlResult = (int)Journal.ControlState.WithErrors;
                             _processedItem.LoudnessJournal.ErrorText = "Path to logs has not specified.";
@@ -397,9 +397,9 @@ namespace LoudnessComponent.TaskScheduler
 
             // Subject and body are expanded before the switch. A failure there is thrown outside
             // the mail try block.
-            var re = new LoudnessFormatsReplacer(_spfConfiguration, _processedItem);
-            var subject = re.Replace(_loudnessSettings.MailSubject);
-            var body = re.Replace(_loudnessSettings.MailBody);
+            var replacer = new LoudnessFormatsReplacer(_spfConfiguration, _processedItem);
+            var subject = replacer.Replace(_loudnessSettings.MailSubject);
+            var body = replacer.Replace(_loudnessSettings.MailBody);
 
             try
             {

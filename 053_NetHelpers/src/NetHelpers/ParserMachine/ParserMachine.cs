@@ -154,9 +154,9 @@ namespace NetHelpers.ParserMachine
 		/// After a normal transition, triggers fired by delegates are applied in the order fired,
 		/// each from the state reached by the previous one.
 		/// </summary>
-		bool Transition(Run run, int symbol_pos, int simbol_length)
+		bool Transition(Run run, int symbol_pos, int symbol_length)
 		{
-			var res = _Transition(run, symbol_pos, simbol_length);
+			var res = _Transition(run, symbol_pos, symbol_length);
 			if (res)
 				return res;
 			while(this.firedTriggers.Count > 0)
@@ -212,7 +212,7 @@ namespace NetHelpers.ParserMachine
 		/// The enum value is stored as an int and later looked up with RunByTrigger when the
 		/// current transition completes.
 		/// </summary>
-		public void FireTigger(Enum trigger) { firedTriggers.Add(Convert.ToInt32(trigger)); }
+		public void FireTrigger(Enum trigger) { firedTriggers.Add(Convert.ToInt32(trigger)); }
 		public Action<StackedState> TopDelegate;
 		public Action<StackedState> FallDelegate;
 	}
