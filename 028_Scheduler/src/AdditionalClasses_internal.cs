@@ -106,17 +106,17 @@ namespace Scheduler
 			Action = act;
 			// The thread requirement is read first from a Requirement attribute on the action's Do
 			// method; the requirement list is checked only when there is no such attribute.
-			var att = (Action.GetType().GetMethod("Do").GetCustomAttributes(typeof(Requirement), true).FirstOrDefault(x => ((Requirement)x).Name == "Thread") as Requirement);
-			if (att != null)
+			var requirement = (Action.GetType().GetMethod("Do").GetCustomAttributes(typeof(Requirement), true).FirstOrDefault(x => ((Requirement)x).Name == "Thread") as Requirement);
+			if (requirement != null)
 			{
-				_PredefinedThread = att.Value.ToString();
+				_PredefinedThread = requirement.Value.ToString();
 			}
 			else
 			{
-				var ar = act as IRequirementSource;
-				if (ar != null && ar.Requirements != null)
+				var requirementSource = act as IRequirementSource;
+				if (requirementSource != null && requirementSource.Requirements != null)
 				{
-					Requirement rv = ar.Requirements.FirstOrDefault(x => x.Name == "Thread");
+					Requirement rv = requirementSource.Requirements.FirstOrDefault(x => x.Name == "Thread");
 					if (rv != null)
 					{
 						_PredefinedThread = rv.Value.ToString();

@@ -148,16 +148,16 @@ namespace Scheduler
 				{
 					title = info.Action.Info.Title;
 				}
-				IVCDeserializable obj = info.CreateArgObject() as IVCDeserializable;
-				if (obj != null)
+				IVCDeserializable stepArgs = info.CreateArgObject() as IVCDeserializable;
+				if (stepArgs != null)
 				{
 					var arg_node = cn.FindNode("Parameters");
 					if (arg_node != null)
 					{
-						obj.LoadFrom(arg_node);
+						stepArgs.LoadFrom(arg_node);
 					}
 				}
-				ActionStep new_step = AddStep(null, info, obj, title, step_con);
+				ActionStep new_step = AddStep(null, info, stepArgs, title, step_con);
 
 				new_step.MailSendOnSuccess = MailSendOnSuccess;
 				new_step.MailSendOnWithoutEffect = MailSendOnWithoutEffect;

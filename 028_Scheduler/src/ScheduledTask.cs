@@ -223,20 +223,20 @@ namespace Scheduler
 				{
 					for (int free = _Settings.MaxParallelCount - ActiveCount; free > 0 && PendingList.Count > 0; free--)
 					{
-						var obj = PendingList.First();
+						var pendingTask = PendingList.First();
 						PendingList.RemoveAt(0);
-						TaskSchedulerManager.Manager.RunTask(obj);
-						CurrentlyActive.Add(obj);
+						TaskSchedulerManager.Manager.RunTask(pendingTask);
+						CurrentlyActive.Add(pendingTask);
 					}
 				}
 				else
 				{
 					if (PendingList.Count > 0 && ActiveCount == 0)
 					{
-						var obj = PendingList.First();
+						var pendingTask = PendingList.First();
 						PendingList.RemoveAt(0);
-						CurrentlyActive.Add(obj);
-						TaskSchedulerManager.Manager.RunTask(obj);
+						CurrentlyActive.Add(pendingTask);
+						TaskSchedulerManager.Manager.RunTask(pendingTask);
 					}
 				}
 			}
@@ -391,12 +391,12 @@ namespace Scheduler
 				SafeDataRoot = ((SafeValueContainer)TaskSchedulerManager.Manager.PersonalDataSafe).CreateNode("Task:" + TaskUid, "");
 
 			StartTime = D3API.Common.ValueContainer.VCLoader.Load(SafeDataRoot, "StartTime", new DateTime(0));
-			var text = D3API.Common.ValueContainer.VCLoader.Load(SafeDataRoot, "LastResultMsg", "");
-			int n = D3API.Common.ValueContainer.VCLoader.Load(SafeDataRoot, "LastResultOk", -1);
-			if (n == -1)
+			var lastResultMessage = D3API.Common.ValueContainer.VCLoader.Load(SafeDataRoot, "LastResultMsg", "");
+			int lastResultCode = D3API.Common.ValueContainer.VCLoader.Load(SafeDataRoot, "LastResultOk", -1);
+			if (lastResultCode == -1)
 				LastResult = null;
 			else
-				LastResult = new ActionResultException((ActionResult)n, text, null);
+				LastResult = new ActionResultException((ActionResult)lastResultCode, lastResultMessage, null);
 		}
 		private void SaveToSafe()
 		{
@@ -471,17 +471,17 @@ namespace Scheduler
 					{
 						title = info.Action.Info.Title;
 					}
-					IVCDeserializable obj = info.CreateArgObject() as IVCDeserializable;
-					if (obj != null)
+					IVCDeserializable stepArgs = info.CreateArgObject() as IVCDeserializable;
+					if (stepArgs != null)
 					{
 						var arg_node = cur.FindNode("Parameters");
 						if (arg_node != null)
 						{
-							obj.LoadFrom(arg_node);
+							stepArgs.LoadFrom(arg_node);
 						}
 					}
 
-					ActionStep new_step = sets.AddStep(null, info, obj, title, step_con);
+					ActionStep new_step = sets.AddStep(null, info, stepArgs, title, step_con);
 
 					new_step.MailSendOnSuccess = MailSendOnSuccess;
 					new_step.MailSendOnWithoutEffect = MailSendOnWithoutEffect;

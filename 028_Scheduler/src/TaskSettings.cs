@@ -128,20 +128,20 @@ namespace Scheduler
         /// </summary>
         public ActionStep AddStep(ActionStep after, ActionInfo action, object args, string step_name, NextStepCondition cond = NextStepCondition.Any)
         {
-            var n = new ActionStep(new ActionWithArgs(action.Action, args), cond, step_name);
+            var newStep = new ActionStep(new ActionWithArgs(action.Action, args), cond, step_name);
             if (after == null)
             {
-                Steps.Add(n);
+                Steps.Add(newStep);
             }
             else
             {
-                int c = Steps.IndexOf(after);
+                int index = Steps.IndexOf(after);
                 // Example: with steps A, B, C and after = B, index 1 puts the new step at index 2,
                 // between B and C.
-                Steps.Insert(c + 1, n);
+                Steps.Insert(index + 1, newStep);
             }
 
-            return n;
+            return newStep;
         }
 
         public void DeleteStep(ActionStep step)
@@ -155,21 +155,21 @@ namespace Scheduler
         /// </summary>
         public void StepUp(ActionStep step)
         {
-            int c = Steps.IndexOf(step);
-            if (c <= 0) return;
+            int index = Steps.IndexOf(step);
+            if (index <= 0) return;
             // Removing before inserting keeps the index valid: with A, B, C, moving C (index 2)
             // removes it and puts it back at index 1, giving A, C, B.
-            Steps.RemoveAt(c);
-            Steps.Insert(c - 1, step);
+            Steps.RemoveAt(index);
+            Steps.Insert(index - 1, step);
         }
 
         public void StepDown(ActionStep step)
         {
-            int c = Steps.IndexOf(step);
+            int index = Steps.IndexOf(step);
             // The last step (index Count - 1) and steps not in the list stay where they are.
-            if (c < 0 || c >= Steps.Count - 1) return;
-            Steps.RemoveAt(c);
-            Steps.Insert(c + 1, step);
+            if (index < 0 || index >= Steps.Count - 1) return;
+            Steps.RemoveAt(index);
+            Steps.Insert(index + 1, step);
         }
         #endregion
     }
