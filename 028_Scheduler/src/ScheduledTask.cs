@@ -149,7 +149,7 @@ namespace Scheduler
 			{
 				lock (CurrentlyActive)
 				{
-					if ((object)LastResult == null) return "";
+					if (LastResult == null) return "";
 					string s = LastResult.Result.GetDescription();
 					if (!string.IsNullOrEmpty(LastResult.Message))
 					{
@@ -609,7 +609,7 @@ namespace Scheduler
 		{
 			get 
 			{
-				if((object)LastResult == null) return string.Empty;
+				if(LastResult == null) return string.Empty;
 				return LastResult.Result.GetDescription(); 
 			}
 		}
