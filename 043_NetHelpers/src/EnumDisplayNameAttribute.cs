@@ -19,9 +19,9 @@ namespace NetHelpers
         {
             try
             {
-                var reassource = new ResourceManager(resource);
-                if (reassource == null) return key;
-                return reassource.GetString(key);
+                var resourceManager = new ResourceManager(resource);
+                if (resourceManager == null) return key;
+                return resourceManager.GetString(key);
             }
             catch
             {

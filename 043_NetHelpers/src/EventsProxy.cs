@@ -83,17 +83,17 @@ namespace NetHelpers
         {
             // Only the last release disposes the instance; the count is reset to 0 so extra
             // releases cannot leave it negative.
-            IEventsProxy obj;
+            IEventsProxy instance;
             using (new DbgLock(_lockObj))
             {
                 if (Interlocked.Decrement(ref _instanceCount) > 0) return;
                 Interlocked.Exchange(ref _instanceCount, 0);
                 if (_instance == null) return;
-                obj = _instance;
+                instance = _instance;
                 _instance = null;
             }
             // Dispose runs outside the lock because it joins the worker thread.
-            obj.Dispose();
+            instance.Dispose();
         }
 
         /// <summary>
@@ -111,9 +111,9 @@ namespace NetHelpers
                 {
                     // Each subscriber queue drains all of its own pending events, so a container
                     // may find a queue already emptied by an earlier container.
-                    foreach (var obj in container.HandlersList)
+                    foreach (var eventsQueue in container.HandlersList)
                     {
-                        obj.CallHandlers();
+                        eventsQueue.CallHandlers();
                     }
                 }
             }
@@ -162,10 +162,10 @@ namespace NetHelpers
 
             for (var i = handlersList.Count - 1; i >= 0; i--)
             {
-                var obj = handlersList[i];
-                if (!Equals(obj.Handler, handler)) continue;
+                var eventsQueue = handlersList[i];
+                if (!Equals(eventsQueue.Handler, handler)) continue;
                 handlersList.RemoveAt(i);
-                obj.Dispose();
+                eventsQueue.Dispose();
             }
         }
 
@@ -189,11 +189,11 @@ namespace NetHelpers
             // The array copy lets subscribers be added or removed afterwards without affecting
             // delivery of this event.
             var container = new EventsHandlersContainer(handlersList.ToArray(), sender, ea);
-            foreach (var obj in handlersList)
+            foreach (var eventsQueue in handlersList)
             {
                 // Events are queued to each subscriber before the container is published, so the
                 // worker always finds them when it processes the container.
-                obj.EnqueueEvent(container);
+                eventsQueue.EnqueueEvent(container);
             }
             _queue.Enqueue(container);
             _resetEvent.Set();

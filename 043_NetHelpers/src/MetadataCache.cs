@@ -150,9 +150,9 @@ namespace NetHelpers
                     {
                         yield break;
                     }
-                    var pr_itf = TryGetProperties(t_itf).FirstOrDefault(c => c.Name == p_info.Name);
-                    if (pr_itf == null) continue;
-                    foreach (var attr in GetAttributesIncludeInterfaces<T>(pr_itf))
+                    var interfaceProperty = TryGetProperties(t_itf).FirstOrDefault(c => c.Name == p_info.Name);
+                    if (interfaceProperty == null) continue;
+                    foreach (var attr in GetAttributesIncludeInterfaces<T>(interfaceProperty))
                     {
                         hasValue = true;
                         yield return attr;
@@ -181,11 +181,11 @@ namespace NetHelpers
         {
             using (new DbgLock(_sync))
             {
-                foreach (var caller in props)
+                foreach (var property in props)
                 {
-                    if (_dicAttributes.TryGetValue(caller, out var array)) continue;
+                    if (_dicAttributes.TryGetValue(property, out var attributes)) continue;
                     // parse all custom attributes
-                    _dicAttributes[caller] = caller.GetAttributesIncludeInterfaces<Attribute>().ToArray();
+                    _dicAttributes[property] = property.GetAttributesIncludeInterfaces<Attribute>().ToArray();
                 }
             }
         }
@@ -194,7 +194,7 @@ namespace NetHelpers
         {
             using (new DbgLock(_sync))
             {
-                if (_dicTypeAttributes.TryGetValue(t, out var array)) return;
+                if (_dicTypeAttributes.TryGetValue(t, out var attributes)) return;
                 // parse all custom attributes
                 _dicTypeAttributes[t] = t.GetCustomAttributes().ToArray();
             }

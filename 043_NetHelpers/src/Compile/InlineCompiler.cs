@@ -76,13 +76,13 @@ namespace NetHelpers.Compile
         public string CombineString(string user_source_code, Type type )
         {
             // берём 1-й метод...
-            var mth = type.GetMethods( BindingFlags.Instance | BindingFlags.Public | BindingFlags.DeclaredOnly );
+            var methods = type.GetMethods( BindingFlags.Instance | BindingFlags.Public | BindingFlags.DeclaredOnly );
 
             // Only the first public instance method declared directly on the type is implemented;
             // order of GetMethods is not guaranteed, so types should declare one.
-            if( !mth.Any() ) throw new Exception( "At least one public method should by declared in "+type.FullName );
+            if( !methods.Any() ) throw new Exception( "At least one public method should by declared in "+type.FullName );
 
-            foreach( var x in mth[ 0 ].GetParameters() )
+            foreach( var x in methods[ 0 ].GetParameters() )
             {
                 // Parameter types are remembered so their assemblies are referenced when
                 // compiling; the set grows across calls on the same instance.
@@ -111,9 +111,9 @@ namespace NetHelpers.Compile
                 "",             // {0} namespaces
                 _hash,    // {1} random class name
                 type.FullName,  // {2} name of implementing interface
-                ( mth[ 0 ].ReturnType == typeof( void ) ) ? "void" : CSharpTypeName( mth[ 0 ].ReturnType ), // {3} return type
-                mth[ 0 ].Name,    // {4} method name
-                string.Join( ", ", from x in mth[ 0 ].GetParameters() select CSharpTypeName( x.ParameterType ) + " " + x.Name ), // {5} parameters
+                ( methods[ 0 ].ReturnType == typeof( void ) ) ? "void" : CSharpTypeName( methods[ 0 ].ReturnType ), // {3} return type
+                methods[ 0 ].Name,    // {4} method name
+                string.Join( ", ", from x in methods[ 0 ].GetParameters() select CSharpTypeName( x.ParameterType ) + " " + x.Name ), // {5} parameters
                 user_source_code    // {6} body of method
             );
 
@@ -170,7 +170,7 @@ namespace NetHelpers.Compile
         /// <returns></returns>
         public Type CompileType( string whole_class_code )
         {
-            var paras = new CompilerParameters
+            var compilerParameters = new CompilerParameters
             {
                 GenerateExecutable = false,
                 GenerateInMemory = true
@@ -224,15 +224,15 @@ namespace NetHelpers.Compile
 
             foreach( var fr in fileReferences )
             {
-                paras.ReferencedAssemblies.Add( fr );
+                compilerParameters.ReferencedAssemblies.Add( fr );
             }
             // Ensures System.Core is referenced, since the generated source imports System.Linq.
-            if (!fileReferences.Contains("System.Core.dll")) paras.ReferencedAssemblies.Add("System.Core.dll");
+            if (!fileReferences.Contains("System.Core.dll")) compilerParameters.ReferencedAssemblies.Add("System.Core.dll");
 
             
             using( var provider = new CSharpCodeProvider() )
             {
-                CompilerResults results = provider.CompileAssemblyFromSource( paras, whole_class_code );
+                CompilerResults results = provider.CompileAssemblyFromSource( compilerParameters, whole_class_code );
                 if( results.Errors.HasErrors )
                 {
                     var errors = new List<string>();
