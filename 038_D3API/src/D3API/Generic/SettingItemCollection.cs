@@ -78,13 +78,13 @@ namespace D3API.Generic {
             StringBuilder sb = new StringBuilder();
             lock (this)
                 foreach (var item in Fixed) {
-                    var ru = item as ISettingItem;
+                    var settingItem = item as ISettingItem;
                     // Items with FromVid set are left out. AppendParse sets FromVid to false on
                     // everything it reads, so a saved string reloads as the same set.
-                    if (!ru.FromVid) {
+                    if (!settingItem.FromVid) {
                         // AppendLine ends each entry with Environment.NewLine, which is "\r\n" on
                         // .NET Framework for Windows. That is the separator AppendParse splits on.
-                        sb.AppendLine(ru.ToString());
+                        sb.AppendLine(settingItem.ToString());
                     }
                 }
 
