@@ -38,8 +38,7 @@ namespace NetHelpers.Localized
         {
             get
             {
-                var res = _resourceManager.GetString(_resourceKey);
-                return res;
+                return _resourceManager.GetString(_resourceKey);
             }
         }
 
