@@ -19,8 +19,7 @@ namespace NJM
             // JSON from a null literal.
             try
             {
-                CommonActivitySchedule result = JsonConvert.DeserializeObject<CommonActivitySchedule>(json);
-                return result;
+                return JsonConvert.DeserializeObject<CommonActivitySchedule>(json);
             }
             catch (Exception)
             {
