@@ -13,18 +13,18 @@ namespace NJM.Model
         {
             var res = new List<ButtonLink>();
 
-            foreach (var item in layout.Pages)
+            foreach (var page in layout.Pages)
             {
-                foreach (var item2 in item.Buttons)
+                foreach (var button in page.Buttons)
                 {
                     // Self-links are skipped, and only the first link from each button to the
                     // target is counted.
-                    if (item2.NextButtons != null && item2.Id != btn_id)
+                    if (button.NextButtons != null && button.Id != btn_id)
                     {
-                        var link = item2.NextButtons.FirstOrDefault(x => x.BtnId == btn_id);
+                        var link = button.NextButtons.FirstOrDefault(x => x.BtnId == btn_id);
                         if (link != null)
                         {
-                            res.Add(new ButtonLink(item2.Id, link.AutoStart));
+                            res.Add(new ButtonLink(button.Id, link.AutoStart));
                         }
                     }
                 }
