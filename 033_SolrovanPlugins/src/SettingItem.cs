@@ -17,7 +17,7 @@ namespace Solrovan.Plugins
         /// <summary>
         /// Backing field for ValueServerAddress.
         /// </summary>
-        string host;
+        string valueServerAddress;
         /// <summary>
         /// Value name
         /// </summary>
@@ -52,17 +52,17 @@ namespace Solrovan.Plugins
         /// </summary>
         public string ValueServerAddress
         {
-            get { return host; }
+            get { return valueServerAddress; }
             set
             {
                 // The module id is parsed only when the address changes; a null or empty address
                 // resets it to default.
-                if (host == value) return;
-                host = value;
-                if (string.IsNullOrEmpty(host))
+                if (valueServerAddress == value) return;
+                valueServerAddress = value;
+                if (string.IsNullOrEmpty(valueServerAddress))
                     ValueServerAddressMID = default;
                 else
-                    ValueServerAddressMID = new SolrovanModuleId(host);
+                    ValueServerAddressMID = new SolrovanModuleId(valueServerAddress);
             }
         }
         /// <summary>
