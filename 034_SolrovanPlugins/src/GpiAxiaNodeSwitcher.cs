@@ -118,13 +118,13 @@ namespace Solrovan.Plugins
                         lock (GroupsByIndID)
                             GroupsByIndID.Add(group.Out, group);
 
-                        var num = group.NodeNumber;
-                        if (Groups.ContainsKey(num))
+                        var nodeNumber = group.NodeNumber;
+                        if (Groups.ContainsKey(nodeNumber))
                             return false;
                         else
                         {
                             lock (Groups)
-                                Groups.Add(num, group);
+                                Groups.Add(nodeNumber, group);
                         }
                         break;
                     case "remote_host": 
@@ -318,24 +318,24 @@ namespace Solrovan.Plugins
                     var match = parseDstItem.Match(result);
                     // Throws FormatException when a DST line does not match the pattern, because
                     // the empty group text cannot be parsed.
-                    var num = int.Parse(match.Groups[1].Value);
+                    var nodeNumber = int.Parse(match.Groups[1].Value);
                     // The ADDR value can carry text after the address, so only the part before the
                     // first space is kept for the stream-number calculation.
                     var rtpa = match.Groups[2].Value.Split(' ')[0];
 
-                    DebugLog.DoDbgLog("MAIN", log_sub_id, $"Parsed string DST NUM: {num} RTPA: {rtpa}", EVT_LOG_TYPE.INFO);
+                    DebugLog.DoDbgLog("MAIN", log_sub_id, $"Parsed string DST NUM: {nodeNumber} RTPA: {rtpa}", EVT_LOG_TYPE.INFO);
 
                     lock (Groups)
                     {
-                        if (!Groups.ContainsKey(num))
+                        if (!Groups.ContainsKey(nodeNumber))
                         {
-                            DebugLog.DoDbgLog("MAIN", log_sub_id, $"Settings to stream {num} is not found.", EVT_LOG_TYPE.INFO);
+                            DebugLog.DoDbgLog("MAIN", log_sub_id, $"Settings to stream {nodeNumber} is not found.", EVT_LOG_TYPE.INFO);
                             // Skips only this line, so DST lines after an unconfigured
                             // destination in the same batch are still processed.
                             continue;
                         }
 
-                        Switch(Groups[num], rtpa);
+                        Switch(Groups[nodeNumber], rtpa);
                     }
                 }
             }
@@ -360,13 +360,13 @@ namespace Solrovan.Plugins
                 DebugLog.DoDbgLog("MAIN", log_sub_id, $"Event: SWITCH_IND STR_ID = {group.In}, ON = {value} not sended.", EVT_LOG_TYPE.WARNING);
         }
 
-        private void Reserve(bool value, int gpi_num)
+        private void Reserve(bool value, int nodeNumber)
         {
             // Only node numbers listed in ch_info config lines are switched; any other number is
             // silently ignored.
-            if (!Groups.ContainsKey(gpi_num))
+            if (!Groups.ContainsKey(nodeNumber))
                 return;
-            var group = Groups[gpi_num];
+            var group = Groups[nodeNumber];
             var rtpa = CalcRTPA(value ? group.Reserved : group.Main);
             // Reserve and Main are stream numbers that are converted to addresses before being
             // sent; the node echoes the change, which getContainer then reports back.
