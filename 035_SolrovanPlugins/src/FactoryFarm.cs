@@ -58,8 +58,8 @@ namespace Solrovan.Plugins
 
 			// Создание объекта обёртки для каждого фабричного объекта, для привязки к событиям
 			Factories = new List<FactoryObject>();
-			foreach(var extenderprs in Extenders)
-				Factories.Add(new FactoryObject(this, extenderprs));
+			foreach(var extender in Extenders)
+				Factories.Add(new FactoryObject(this, extender));
 				
 			// The bus is connected last, so incoming calls never reach FactoryLocator before
 			// Extenders is filled.

@@ -66,9 +66,9 @@ namespace Solrovan.Plugins
 			var objs = new List<T>();
 			foreach(var id in GetObjectIds())
 			{
-				var obj = GetSettings(id);
-				if (obj != null)
-					objs.Add(obj);
+				var settings = GetSettings(id);
+				if (settings != null)
+					objs.Add(settings);
 			}
 
 			return objs;
