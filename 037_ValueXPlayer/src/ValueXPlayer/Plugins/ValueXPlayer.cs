@@ -651,9 +651,9 @@ namespace ValueXPlayer.Plugins
 			{
 				if (null == _disposeScheduleCallBack)
 				{
-					_disposeScheduleCallBack = (delegate (object obj)
+					_disposeScheduleCallBack = (delegate (object state)
 					{
-						ValueXPlayer xPlayer = (ValueXPlayer)(obj);
+						ValueXPlayer xPlayer = (ValueXPlayer)(state);
 						try
 						{
 							if (null != xPlayer.Schedule)
