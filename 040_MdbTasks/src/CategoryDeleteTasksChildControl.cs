@@ -167,9 +167,9 @@ namespace MdbTasks
 
         public bool ValidateObject(object object_to_edit)
         {
-            var campaign_crossfading_settings = object_to_edit as ContractCategoryDelete;
+            var contract_category_delete = object_to_edit as ContractCategoryDelete;
             // Load and save both do nothing unless the task list is present.
-            return campaign_crossfading_settings != null && campaign_crossfading_settings.CategoryDeleteTasks != null;
+            return contract_category_delete != null && contract_category_delete.CategoryDeleteTasks != null;
         }
 
         #endregion
