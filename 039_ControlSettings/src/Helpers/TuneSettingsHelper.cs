@@ -12,9 +12,9 @@ namespace ControlSettings.Helpers
         /// returns null when the attribute is missing or when that type is not a BaseSettings. The
         /// settings type must have a public parameterless constructor.
         /// </summary>
-        public static BaseSettings GetFromType(Type obj)
+        public static BaseSettings GetFromType(Type type)
         {
-            var attribute = (TuneSettingsAttribute) Attribute.GetCustomAttribute(obj, typeof(TuneSettingsAttribute));
+            var attribute = (TuneSettingsAttribute) Attribute.GetCustomAttribute(type, typeof(TuneSettingsAttribute));
             return attribute == null ? null : Activator.CreateInstance(attribute.TuneSettingsType) as BaseSettings;
         }
     }
