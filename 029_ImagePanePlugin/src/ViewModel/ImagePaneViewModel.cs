@@ -351,13 +351,13 @@ namespace ImagePane.Plugin.ViewModel
         {
             get
             {
-                if (_editImageCommand == null) _editImageCommand = new DelegateCommand<IMediaItem>((a) =>
+                if (_editImageCommand == null) _editImageCommand = new DelegateCommand<IMediaItem>((mediaItem) =>
                 {
                     var currentImageView = new CurrentImageDialog();
-                    var viewModel = new CurrentImageDialogViewModel(currentImageView, a, _configurationNode);
+                    var viewModel = new CurrentImageDialogViewModel(currentImageView, mediaItem, _configurationNode);
                     viewModel.ShowDialog(_userControl);
                 }
-                    , (p) => p != null);
+                    , (mediaItem) => mediaItem != null);
 
                 return _editImageCommand;
             }
