@@ -209,15 +209,15 @@ namespace Peakmeter
 
             // The labels are copied and sorted ascending, so the control's own array is never
             // reordered.
-            List<double> ls = new List<double>(Labels);
-            ls.Sort();
+            List<double> sortedLabels = new List<double>(Labels);
+            sortedLabels.Sort();
 
             // These are the pixel gaps between neighbouring labels, truncated to whole pixels.
             // After sorting, deltas[0] is the tightest gap.
             List<int> deltas = new List<int>();
-            for (int i = 1; i < ls.Count; i++)
+            for (int i = 1; i < sortedLabels.Count; i++)
             {
-                int delta = (int)(logScale.GetY(-ls[i - 1]) - logScale.GetY(-ls[i]));
+                int delta = (int)(logScale.GetY(-sortedLabels[i - 1]) - logScale.GetY(-sortedLabels[i]));
                 deltas.Add(delta);
             }
             deltas.Sort();
@@ -243,9 +243,9 @@ namespace Peakmeter
 
             // Labels are drawn from the highest dB down. Each text must fit between its own line
             // and the line drawn before it.
-            for (int i = ls.Count - 1; i >= 0; i--)
+            for (int i = sortedLabels.Count - 1; i >= 0; i--)
             {
-                int y = (int)logScale.GetY(-ls[i]);
+                int y = (int)logScale.GetY(-sortedLabels[i]);
                 // Labels that map above the top edge, meaning higher than dbTop, are skipped.
                 if (y >= 0)
                 {
@@ -257,7 +257,7 @@ namespace Peakmeter
                         {
                             Size textSize = new Size(dw, dh);
                             Point point = new Point(width * 0.5, y);
-                            DrawText(drawingContext, point, ls[i], br, fsize, textSize);
+                            DrawText(drawingContext, point, sortedLabels[i], br, fsize, textSize);
                         }
                     }
 
@@ -313,9 +313,9 @@ namespace Peakmeter
         private const double MaxFontSize = 40.0;
         private const double MinFontSize = 10.0;
 
-        private void DrawText(DrawingContext drawingContext, Point point, double metka, Brush br, double fs, Size sz)
+        private void DrawText(DrawingContext drawingContext, Point point, double labelDb, Brush br, double fs, Size sz)
         {
-            string txt = metka.ToString();
+            string txt = labelDb.ToString();
             if (fs == 0.0)
             {
                 fs = MinFontSize;
