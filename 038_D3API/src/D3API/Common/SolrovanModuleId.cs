@@ -19,9 +19,9 @@ namespace D3API.Common
         }
 
         /// <summary> Инициализация по хосту и объекту </summary>
-        public SolrovanModuleId(string host, string obj) {
+        public SolrovanModuleId(string host, string module) {
 			Host=host;
-			Module=obj;
+			Module=module;
 		}
 
         /// <summary> Инициализация по полному имени - будет разделен на хост и объект </summary>
