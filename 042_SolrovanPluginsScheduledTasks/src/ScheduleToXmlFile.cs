@@ -103,7 +103,7 @@ namespace Solrovan.Plugins.ScheduledTasks
             }
 
             // Only the date part is kept. An offset of 0 means today, -1 yesterday and 1 tomorrow.
-            var sheduleDate = DateTime.Now.Date.AddDays(Convert.ToDouble(args.DaysDeviationFromTheNowDate));
+            var scheduleDate = DateTime.Now.Date.AddDays(Convert.ToDouble(args.DaysDeviationFromTheNowDate));
             var folders = ScheduleManager.GetScheduleFolders(false);
             if (folders != null)
             {
@@ -118,7 +118,7 @@ namespace Solrovan.Plugins.ScheduledTasks
                         var filename = GetSaveFileName(args);
                         try
                         {
-                            using (ISchedule sh = f.OpenSchedule(sheduleDate))
+                            using (ISchedule sh = f.OpenSchedule(scheduleDate))
                             {
                                 if (args.SaveFileFormat == FileFormat.simple_xml)
                                 {
