@@ -17,14 +17,14 @@ namespace NetHelpers
                 throw new ArgumentNullException();
             }
 
-            var retVal = 0;
+            var index = 0;
             foreach (var item in source)
             {
                 if (predicate(item))
                 {
-                    return retVal;
+                    return index;
                 }
-                retVal++;
+                index++;
             }
             return -1;
         }
