@@ -174,13 +174,13 @@ namespace Scheduler
             // one per line.
             WholeTaskException = new ActionResultException(summaryres, msg, WholeTaskException);
 
-            string _dbg_msg = String.Format("({0}) Step:{1} {2} : {3}", SerialNumber, StepIndex + 1, StepToDo.Title, result.ResultString);
+            string logMessage = String.Format("({0}) Step:{1} {2} : {3}", SerialNumber, StepIndex + 1, StepToDo.Title, result.ResultString);
             if (!String.IsNullOrEmpty(newmsg))
                 if (failed)
-                    _dbg_msg += "\nException:\n" + DigiException.ExceptionToString(result);
+                    logMessage += "\nException:\n" + DigiException.ExceptionToString(result);
                 else
-                    _dbg_msg += ", msg: " + newmsg;
-            DebugLog.DoDbgLog("TaskScheduler", failed ? "Task step failed" : "Task step", _dbg_msg, failed ? EVT_LOG_TYPE.APP_ERR : EVT_LOG_TYPE.RECORD);
+                    logMessage += ", msg: " + newmsg;
+            DebugLog.DoDbgLog("TaskScheduler", failed ? "Task step failed" : "Task step", logMessage, failed ? EVT_LOG_TYPE.APP_ERR : EVT_LOG_TYPE.RECORD);
 
             SourceTask.OnStepDone(this, StepToDo, result);
             
