@@ -82,14 +82,14 @@ namespace Solrovan.Plugins
 		public string CreateObject(T settings)
 		{
 			var res = caller.ResultMethod(dstAddress, FactoryId, "CreateObject", settings);
-			// A failed call and a wrong reply type both yield string.Empty, not null.
+			// A failed call and a wrong reply type both yield null.
 			if (res == null)
-				return string.Empty;
+				return null;
 
 			if (!(res is string))
 			{
 				DigiException.AssertAndLog("Return type is not string");
-				return string.Empty;
+				return null;
 			}
 				
 			return (string)res;

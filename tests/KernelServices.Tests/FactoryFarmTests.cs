@@ -105,5 +105,13 @@ namespace KernelServices.Tests
                 Assert.Equal("created Jingle", status);
             }
         }
+
+        [Fact]
+        public void RemoteFactoryGivesNullWhenTheCreateFails()
+        {
+            var remote = new RemoteFactory<Clip> { FactoryId = "NoSuchFactory" };
+
+            Assert.Null(remote.CreateObject(new Clip { Name = "Jingle" }));
+        }
     }
 }
