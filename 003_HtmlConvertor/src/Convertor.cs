@@ -12,9 +12,9 @@ namespace HtmlConvertor
             try
             {
                 var doc = new HtmlDocument();
-                // Entities are decoded once here and again by GetText, and text is re-encoded on
-                // output, so escaped markup in the input comes out as visible text.
-                doc.LoadHtml(WebUtility.HtmlDecode(decodingHtml.ToString()));
+                // Entities are decoded once, by GetText, and text is re-encoded on output, so
+                // escaped markup in the input comes out as visible text.
+                doc.LoadHtml(decodingHtml.ToString());
 
                 var root = doc.DocumentNode;
                 if (root.ChildNodes.Count == 0)

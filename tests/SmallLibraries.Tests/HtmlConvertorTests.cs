@@ -15,5 +15,15 @@ namespace SmallLibraries.Tests
 
             Assert.Equal("Top<pre>ab        x  \r\nabcde  z  y  \r\n</pre>", text);
         }
+
+        [Fact]
+        public void EscapedTagIsShownAsWritten()
+        {
+            var html = new StringBuilder("<p>Use &lt;b&gt; for bold</p>");
+
+            var text = new Convertor().ConvertHtmlToTxt(html).ToString();
+
+            Assert.Equal("Use &lt;b&gt; for bold", text);
+        }
     }
 }
