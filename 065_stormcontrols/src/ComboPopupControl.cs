@@ -70,9 +70,9 @@ namespace storm.controls
                 // A null tag represents blanks, matching HasFilter(prop, null) and SetFilter with
                 // null in Fill.
                 node.Tag = null;
+                tree.Nodes.Add(node);
                 if (grid.HasFilter(prop, null))
                     tree.SelectedNode = node;
-                tree.Nodes.Add(node);
             }
             foreach (var value in values)
             {
@@ -81,9 +81,9 @@ namespace storm.controls
                 node.Tag = value;            // But filter on the key
                 // When several values are filtered, the last one added stays selected. With all
                 // set, the "All" node overrides the selection below.
+                tree.Nodes.Add(node);
                 if (grid.HasFilter(prop, value) || all)
                     tree.SelectedNode = node;
-                tree.Nodes.Add(node);
             }
             if (all)
                 tree.SelectedNode = allNode;
