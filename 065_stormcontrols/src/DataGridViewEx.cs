@@ -1,6 +1,7 @@
 using System;
 using System.Collections.Generic;
 using System.IO;
+using System.Runtime.Serialization;
 using System.Runtime.Serialization.Formatters.Binary;
 using System.Windows.Forms;
 using System.ComponentModel;
@@ -355,7 +356,7 @@ namespace storm.controls
         {
             using (MemoryStream stream = new MemoryStream(data))
             {
-                BinaryFormatter serializer = new BinaryFormatter();
+                BinaryFormatter serializer = new BinaryFormatter { Binder = new FilterBinder() };
                 try
                 {
                     filters = (MultiDictionary<string, object>)serializer.Deserialize(stream);
@@ -374,6 +375,33 @@ namespace storm.controls
                 return;
             }
             Sort(Columns[DefaultSortedColumn], DefaultSortedOrder == SortOrder.Ascending ? ListSortDirection.Ascending : ListSortDirection.Descending);
+        }
+
+        /// <summary>
+        /// Lets the stored filter bytes make only what GetBinaryFromFilter writes: the filter map and
+        /// its collections, plain values (numbers, text, dates, enums) and this library's filters.
+        /// </summary>
+        private sealed class FilterBinder : SerializationBinder
+        {
+            private static readonly Type[] collections = { typeof(MultiDictionary<,>), typeof(Dictionary<,>), typeof(List<>), typeof(KeyValuePair<,>), EqualityComparer<string>.Default.GetType().GetGenericTypeDefinition() };
+            private static readonly Type[] values = { typeof(object), typeof(string), typeof(decimal), typeof(DateTime), typeof(TimeSpan), typeof(Guid), typeof(DateFilter), typeof(RangeFilter), typeof(ExternalStatusFilter) };
+
+            public override Type BindToType(string assemblyName, string typeName)
+            {
+                Type type = Type.GetType(typeName + ", " + assemblyName, true);
+                if (!IsAllowed(type))
+                    throw new SerializationException("Filter data holds a type that no filter uses: " + type);
+                return type;
+            }
+
+            private static bool IsAllowed(Type type)
+            {
+                if (type.IsArray)
+                    return IsAllowed(type.GetElementType());
+                if (type.IsGenericType)
+                    return Array.IndexOf(collections, type.GetGenericTypeDefinition()) >= 0 && Array.TrueForAll(type.GetGenericArguments(), IsAllowed);
+                return type.IsPrimitive || type.IsEnum || Array.IndexOf(values, type) >= 0;
+            }
         }
 	}
 }

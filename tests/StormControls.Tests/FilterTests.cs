@@ -1,7 +1,11 @@
 using System.Collections.Generic;
+using System;
 using System.Data;
+using System.IO;
+using System.Runtime.Serialization.Formatters.Binary;
 using System.Windows.Forms;
 using storm.controls;
+using Wintellect.PowerCollections;
 using Xunit;
 
 namespace StormControls.Tests
@@ -54,6 +58,20 @@ namespace StormControls.Tests
                 Assert.Equal("b", row["name"]);
                 Assert.NotEqual(2, row["statusId"]);
             }
+        }
+
+        [Fact]
+        public void FilterBytesHoldingATypeNoFilterUsesAreNotRead()
+        {
+            var stored = new MultiDictionary<string, object>(false);
+            stored.Add("name", new Version(1, 0));
+            var stream = new MemoryStream();
+            new BinaryFormatter().Serialize(stream, stored);
+            DataGridViewEx grid = MakeGrid(new BindingSource(MakeTable(), null));
+
+            grid.SetFilterFromBinary(stream.ToArray());
+
+            Assert.False(grid.FilterSet);
         }
 
         [Fact]
