@@ -81,6 +81,25 @@ namespace MediaPlanner.Tests
             }
         }
 
+        [Fact]
+        public void SpotsAddedAfterAScheduleIsRegisteredEachKeepTheirOwnSortPosition()
+        {
+            using (var world = new PlannerWithoutServer())
+            {
+                var schedule = new Schedule(2) { Name = "City" };
+                var day = new DateTime(2026, 12, 14);
+                var plan = world.NewPlan(10, new Network(1) { Name = "City FM" }, schedule, day, day);
+                var spots = new ReferenceSet<Phonogram>();
+                spots.AddParameter(schedule.Id);
+                for (short n = 1; n <= 3; n++)
+                    spots.Add(5, TimeSpan.FromHours(10), world.NewSpot(plan, n, 10, n + ".wav"));
+
+                spots.UpdateSortPositions(schedule.Id);
+
+                Assert.Equal(new[] { 1, 2, 3 }, spots.Select(x => x[schedule.Id].SortPosition));
+            }
+        }
+
         private static void Place(GridBlock block, int index, TrailerPlacementMethod placement, int sortPosition)
         {
             var reference = block.Phonograms[index];

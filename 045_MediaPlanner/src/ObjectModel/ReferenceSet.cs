@@ -267,9 +267,9 @@ namespace MediaPlanner.ObjectModel
                 ReindexFrom(index);
                 foreach (var param in parameters)
                 {
-                    // Every schedule registered so far gets its default values; AddPrivateParam
-                    // skips schedules already present.
-                    item.AddPrivateParam(param, parametersDefaultValues[param]);
+                    // Every schedule registered so far gets a copy of its default values;
+                    // AddPrivateParam skips schedules already present.
+                    item.AddPrivateParam(param, new PositionAttribute(parametersDefaultValues[param]));
                 }
 
                 // Bringing a removed item back takes it off the removed list, so it is not counted
@@ -392,7 +392,7 @@ namespace MediaPlanner.ObjectModel
                     removedItems.Add(items[index]);
                     foreach (int param in parameters)
                     {
-                        value.AddPrivateParam(param, parametersDefaultValues[param]);
+                        value.AddPrivateParam(param, new PositionAttribute(parametersDefaultValues[param]));
                     }
                     removedItems.Remove(value);
                     idMapping.TryRemove(items[index].Id, out indexRemoved);
