@@ -719,6 +719,10 @@ namespace MediaPlanner.Forms
                 if (result == DialogResult.OK)
                 {
                     SaveChanges();
+                    // A failed save keeps the changes, so the rebuild that would drop them is
+                    // skipped.
+                    if (ContainsChanges)
+                        return;
                 }
             }
 

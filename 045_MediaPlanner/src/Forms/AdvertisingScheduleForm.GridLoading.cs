@@ -436,7 +436,7 @@ namespace MediaPlanner.Forms
 
         /// <summary>
         /// Returns true when the caller may go on (changes saved, discarded or none), and false
-        /// only when the user cancels the dialog.
+        /// when the user cancels the dialog or the save fails.
         /// </summary>
         private bool DoSaveChanges(CommitedOperations commitedOperations)
         {
@@ -456,14 +456,14 @@ namespace MediaPlanner.Forms
                 if (commitedOperations != CommitedOperations.TabSwitch && !isCommitedUsed)
                 {
                     SaveChanges();
-                    return true;
+                    return !ContainsChanges;
                 }
 
                 DialogResult saveChanges = MessageBox.Show(Resources.Str_SaveChangesText, Resources.Str_SaveChangesTitle, MessageBoxButtons.YesNoCancel, MessageBoxIcon.Question);
                 if (saveChanges == DialogResult.Yes)
                 {
                     SaveChanges();
-                    return true;
+                    return !ContainsChanges;
                 }
                 else if (saveChanges == DialogResult.No)
                 {

@@ -112,9 +112,11 @@ namespace MediaPlanner.Forms
 
         private void SaveAndExitBtn_Click(object sender, EventArgs e)
         {
-            // The dialog result is set to OK after the save attempt, whatever its outcome.
+            // The dialog result is set to OK only when the save leaves no pending changes; after a
+            // failed save the form stays open with the changes shown.
             SaveChanges();
-            DialogResult = DialogResult.OK;
+            if (!ContainsChanges)
+                DialogResult = DialogResult.OK;
         }
 
         private void CloseDayBtn_Click(object sender, EventArgs e)
