@@ -625,12 +625,12 @@ namespace MediaPlanner.Forms
 
             List<LockedMediaplan> lockedMediaPlans = CurrentComponent.DataAccessor.GetLockedMediaplans(mediaPlanLockSet);
             
+            // The read-only list is cleared before the no-locks return, so plans whose locks were
+            // released become editable again.
+            readOnlyMediaplansId.Clear();
             if (lockedMediaPlans.Count == 0)
                 return true;
 
-            // The read-only list is cleared only when some locks are found, so with no locks it
-            // keeps its previous entries.
-            readOnlyMediaplansId.Clear();
             foreach (DataRow row in lMediaPlansDataTable.Rows)
             {
                 int planId = (int)row["id"];
