@@ -25,6 +25,21 @@ namespace MediaPlanner.Forms {
         /// were.
         /// </summary>
         private bool ApplyNewStatus() {
+            // The overflow check only applies when the new status is Reserved, and only once a
+            // grid view has been built. It comes before any version change, so a refused change
+            // leaves the grid as it was.
+            if ((this.mediaPlan.Status == MediaPlanStatus.Reserved) 
+                        && ((this.mediaGridView != null) 
+                        && this.mediaGridView.CheckAnyBlockHaveOverflow())) {
+                MediaPlannerComponentSettings settings = mediaGridView.MediaGrid.Component.Settings;
+                // With this setting off, overflowing blocks are allowed and the status change goes
+                // on.
+                if (settings.DisallowChangeStateToReservedWithOverflowBlock)
+                {
+                    mediaGridView.MediaGrid.Component.SendAlert(String.Format(Resources.AlertAnyBlockOverflow, mediaPlan.Name));
+                    return false;
+                }
+            }
             // Status values are compared by their short underlying value, so the order of the enum
             // members decides which statuses count as at or past Reserved.
             if (((short)(this.mediaPlan.Status) >= (short)(MediaPlanStatus.Reserved)) 
@@ -45,20 +60,6 @@ namespace MediaPlanner.Forms {
                 this.component.WriteLog(string.Format("@ Change mediaplan version @ Mediaplan={0}({1}), Version=0", 
                                 /*0*/ this.mediaPlan.Id, 
                                 /*1*/ this.mediaPlan.Name), Actions.MediaPlanChangeVersion);
-            }
-            // The overflow check only applies when the new status is Reserved, and only once a
-            // grid view has been built.
-            if ((this.mediaPlan.Status == MediaPlanStatus.Reserved) 
-                        && ((this.mediaGridView != null) 
-                        && this.mediaGridView.CheckAnyBlockHaveOverflow())) {
-                MediaPlannerComponentSettings settings = mediaGridView.MediaGrid.Component.Settings;
-                // With this setting off, overflowing blocks are allowed and the status change goes
-                // on.
-                if (settings.DisallowChangeStateToReservedWithOverflowBlock)
-                {
-                    mediaGridView.MediaGrid.Component.SendAlert(String.Format(Resources.AlertAnyBlockOverflow, mediaPlan.Name));
-                    return false;
-                }
             }
             this.mediaplanNameTextBox.ReadOnly = ((this.mediaPlan.Status == MediaPlanStatus.Closed) || (this.mediaPlan.Status == MediaPlanStatus.Blocked));
             // Index 0 shows version 0, index 1 shows version 1; only None and Agreed plans stay on
