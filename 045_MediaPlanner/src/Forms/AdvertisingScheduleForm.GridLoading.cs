@@ -436,7 +436,7 @@ namespace MediaPlanner.Forms
 
         /// <summary>
         /// Returns true when the caller may go on (changes saved, discarded or none), and false
-        /// only when the user cancels the dialog.
+        /// when the user cancels the dialog or the save fails.
         /// </summary>
         private bool DoSaveChanges(CommitedOperations commitedOperations)
         {
@@ -456,14 +456,14 @@ namespace MediaPlanner.Forms
                 if (commitedOperations != CommitedOperations.TabSwitch && !isCommitedUsed)
                 {
                     SaveChanges();
-                    return true;
+                    return !ContainsChanges;
                 }
 
                 DialogResult saveChanges = MessageBox.Show(Resources.Str_SaveChangesText, Resources.Str_SaveChangesTitle, MessageBoxButtons.YesNoCancel, MessageBoxIcon.Question);
                 if (saveChanges == DialogResult.Yes)
                 {
                     SaveChanges();
-                    return true;
+                    return !ContainsChanges;
                 }
                 else if (saveChanges == DialogResult.No)
                 {
@@ -625,12 +625,12 @@ namespace MediaPlanner.Forms
 
             List<LockedMediaplan> lockedMediaPlans = CurrentComponent.DataAccessor.GetLockedMediaplans(mediaPlanLockSet);
             
+            // The read-only list is cleared before the no-locks return, so plans whose locks were
+            // released become editable again.
+            readOnlyMediaplansId.Clear();
             if (lockedMediaPlans.Count == 0)
                 return true;
 
-            // The read-only list is cleared only when some locks are found, so with no locks it
-            // keeps its previous entries.
-            readOnlyMediaplansId.Clear();
             foreach (DataRow row in lMediaPlansDataTable.Rows)
             {
                 int planId = (int)row["id"];
