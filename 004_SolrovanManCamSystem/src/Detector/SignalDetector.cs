@@ -53,12 +53,8 @@ namespace Solrovan.ManCamSystem.Detector
             //Подписываемся на события
             EventSubscription = EventManager.Connect(this, "SignalDeviceDetectorThread");
 
-            // Subscriptions are built before LoadSettings, so they use only the addresses already
-            // held by addressManager and not the loaded ones; ReSubscribeEvents must be called
-            // again to pick those up.
-            ReSubscribeEvents();
-
             LoadSettings();
+            ReSubscribeEvents();
             // The checker thread reads DeviceDetectors once at start, so settings must be loaded
             // first.
             StartSignalChecker();
