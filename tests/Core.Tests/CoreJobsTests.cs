@@ -84,6 +84,24 @@ namespace Core.Tests
         }
 
         [Fact]
+        public void SaverKeepsSavingAfterAFileItCannotWrite()
+        {
+            var unwritable = new SafeValueContainerRoot(Path.Combine(Path.GetTempPath(), Path.GetRandomFileName(), "missing-folder.state"));
+            var file = Path.GetTempFileName();
+            var safe = new SafeValueContainerRoot(file);
+            unwritable.SetValue("A", "lost");
+            safe.SetValue("A", "kept");
+            for (int i = 0; i < 100 && safe.Dirty; i++)
+                Thread.Sleep(100);
+            safe.RemoveFromSaver();
+            unwritable.RemoveFromSaver();
+
+            var again = new SafeValueContainerRoot(file);
+            Assert.Equal("kept", again.GetValue("A"));
+            again.RemoveFromSaver();
+        }
+
+        [Fact]
         public void ExportedSingletonIsImportedOnceAndExportedOnlyOnce()
         {
             var composition = new CompositionManager();

@@ -326,11 +326,17 @@ namespace Solrovan.ValueSafe
         {
             PlainCont Dump = _Save();
             XmlSerializer XmlStream = new XmlSerializer(typeof(PlainCont));
-            // The file is rewritten in place; if an exception occurs, the writer is not closed and
+            // The file is rewritten in place; if an exception occurs, the writer is still closed and
             // the dirty flag is already cleared.
             TextWriter Writer = new StreamWriter(GetFileName());
-            XmlStream.Serialize(Writer, Dump);
-            Writer.Close();
+            try
+            {
+                XmlStream.Serialize(Writer, Dump);
+            }
+            finally
+            {
+                Writer.Close();
+            }
         }
 
         public void Load()
@@ -388,10 +394,11 @@ namespace Solrovan.ValueSafe
 
         public void Start()
         {
-            // Idempotent start; after Stop, StopSignal stays set and the thread field is kept, so
-            // calling Start again does not restart saving.
-            if (WriterThread != null)
+            // Idempotent start; after Stop, the next Start clears the stop signal and starts a new
+            // thread.
+            if (WriterThread != null && WriterThread.IsAlive)
                 return;
+            StopSignal.Reset();
             WriterThread = new Thread(Writer);
             WriterThread.Start();
         }
@@ -420,9 +427,19 @@ namespace Solrovan.ValueSafe
                 }
             }
             // Save runs outside the Safes lock, so registering or removing roots does not wait on
-            // file I/O.
+            // file I/O. A root that cannot be saved only logs an error, so the others are still
+            // saved and the thread keeps running.
             foreach (SafeValueContainerRoot Cur in DirtyOnes)
-                Cur.Save();
+            {
+                try
+                {
+                    Cur.Save();
+                }
+                catch (Exception ex)
+                {
+                    DebugLog.DoDbgLog("ERR", Cur.GetType().ToString(), "Can't save persist file:" + Cur.FileName + "\n" + ex.ToString(), EVT_LOG_TYPE.MAX);
+                }
+            }
         }
 
         private void Writer()
