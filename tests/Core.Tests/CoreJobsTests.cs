@@ -2,10 +2,14 @@ using System;
 using System.Globalization;
 using System.IO;
 using System.Linq;
+using System.Net;
+using System.Net.Sockets;
 using System.Runtime.Serialization;
+using System.ServiceModel;
 using System.Threading;
 using CommonHandlers.EmailSender;
 using D3API.Common.ValueContainer;
+using D3API.Common.WCF;
 using Host;
 using Microsoft.VisualStudio.TestTools.UnitTesting;
 using Solrovan;
@@ -99,6 +103,40 @@ namespace Core.Tests
             var again = new SafeValueContainerRoot(file);
             Assert.Equal("kept", again.GetValue("A"));
             again.RemoveFromSaver();
+        }
+
+        [ServiceContract]
+        public interface IEcho
+        {
+            [OperationContract] string Echo(string text);
+        }
+
+        public class EchoService : IEcho
+        {
+            public string Echo(string text) { return text; }
+        }
+
+        [Fact]
+        public void HostsOpenAgainAfterTheyWereClosed()
+        {
+            var l = new TcpListener(IPAddress.Loopback, 0);
+            l.Start();
+            string uri = string.Format("net.tcp://127.0.0.1:{0}/", ((IPEndPoint)l.LocalEndpoint).Port);
+            l.Stop();
+            HostsManager.AppendEndPoint<NetTcpBinding>(uri, "echo", typeof(EchoService), typeof(IEcho), false, set_binding_method: b => b.Security.Mode = SecurityMode.None);
+            try
+            {
+                HostsManager.OpenAll();
+                HostsManager.CloseAll();
+                HostsManager.OpenAll();
+                var echo = ClientHost.CreateChannel<IEcho, NetTcpBinding>(uri, "echo", null, b => b.Security.Mode = SecurityMode.None);
+                Assert.Equal("back", echo.Echo("back"));
+                ((IClientChannel)echo).Close();
+            }
+            finally
+            {
+                HostsManager.ClearAll();
+            }
         }
 
         [Fact]

@@ -56,10 +56,24 @@ namespace D3API.Common.WCF
         {
             lock (_AllHosts)
             {
-                foreach (var host in _AllHosts.Values)
+                foreach (var uri in new List<string>(_AllHosts.Keys))
                 {
+                    var host = _AllHosts[uri];
                     // Hosts that are opening or opened are skipped, so calling this twice does not
-                    // throw; a closed or faulted host is still opened here.
+                    // throw; a closed or faulted host cannot open again, so it is replaced by a new
+                    // one with the same service, addresses, behaviors and endpoints, which is opened.
+                    if (host.State == CommunicationState.Closing || host.State == CommunicationState.Closed || host.State == CommunicationState.Faulted)
+                    {
+                        host.Abort();
+                        var reopened = new ServiceHost(host.Description.ServiceType, new List<Uri>(host.BaseAddresses).ToArray());
+                        reopened.CloseTimeout = host.CloseTimeout;
+                        reopened.Description.Behaviors.Clear();
+                        foreach (var behavior in host.Description.Behaviors)
+                            reopened.Description.Behaviors.Add(behavior);
+                        foreach (var endpoint in host.Description.Endpoints)
+                            reopened.AddServiceEndpoint(endpoint);
+                        _AllHosts[uri] = host = reopened;
+                    }
                     if (host.State != CommunicationState.Opening && host.State != CommunicationState.Opened)
                         host.Open();
                 }
