@@ -337,8 +337,8 @@ internal unsafe partial class Module1
 	{
 		std.AttribVectorBase* attrPropL = (std.AttribVectorBase*)a;
 		std.AttribVectorBase* owner = GetIteratorOwner(attrPropL);
-		// This cursor is positioned from the word at offset 4.
-		int position = *(int*)((byte*)attrPropL + 4);
+		// This cursor is positioned from the word at offset 0, the first element.
+		int position = *(int*)attrPropL;
 		InitCursor(b, position, (std._Container_base0*)owner);
 		std.AttribPropCursor* result = b;
 		return result;
@@ -348,7 +348,7 @@ internal unsafe partial class Module1
 	{
 		std.AttribVectorBase* attrPropL = (std.AttribVectorBase*)a;
 		std.AttribVectorBase* owner = GetConstIteratorOwner(attrPropL);
-		int position = *(int*)((byte*)attrPropL + 4);
+		int position = *(int*)attrPropL;
 		InitHandle(b, position, (std._Container_base0*)owner);
 		std.AttribPropHandle* result = b;
 		return result;
@@ -358,8 +358,8 @@ internal unsafe partial class Module1
 	{
 		std.AttribVectorBase* attrPropL = (std.AttribVectorBase*)a;
 		std.AttribVectorBase* owner = GetIteratorOwner(attrPropL);
-		// This cursor is positioned from the word at offset 0.
-		int position = *(int*)attrPropL;
+		// This cursor is positioned from the word at offset 4, one past the last element.
+		int position = *(int*)((byte*)attrPropL + 4);
 		InitCursor(b, position, (std._Container_base0*)owner);
 		std.AttribPropCursor* result = b;
 		return result;
@@ -369,7 +369,7 @@ internal unsafe partial class Module1
 	{
 		std.AttribVectorBase* attrPropL = (std.AttribVectorBase*)a;
 		std.AttribVectorBase* owner = GetConstIteratorOwner(attrPropL);
-		int position = *(int*)attrPropL;
+		int position = *(int*)((byte*)attrPropL + 4);
 		InitHandle(b, position, (std._Container_base0*)owner);
 		std.AttribPropHandle* result = b;
 		return result;
