@@ -9,7 +9,7 @@ namespace Solrovan.ConfigurationManager
         /// <summary>
         /// Gives a new WCF component the first port, from the one its Port parameter asks for
         /// upwards, that no listener of this machine and no component registered for the current
-        /// computer holds. Called inside the DbContext lock.
+        /// computer holds. Called inside the plug-in's lock.
         /// </summary>
         private void GetAvailablePort(Component comp)
         {

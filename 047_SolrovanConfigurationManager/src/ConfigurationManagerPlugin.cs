@@ -15,6 +15,7 @@ namespace Solrovan.ConfigurationManager
         private string _connectionString;
         internal ConfigurationManagerEFContainer _dbContext;
         private bool _isMultipleContext;
+        private readonly object _sync = new object();
 
         #region Private methods
 
@@ -29,7 +30,7 @@ namespace Solrovan.ConfigurationManager
         /// </summary>
         protected override void OnShutdown()
         {
-            lock (DbContext)
+            lock (_sync)
             {
                 SaveChanges();
             }
@@ -90,18 +91,18 @@ namespace Solrovan.ConfigurationManager
         }
 
         /// <summary>
-        /// Saves and disposes inside the lock, then clears the field so the next access builds a
-        /// new context.
+        /// Saves, disposes and clears the field inside the lock, so the next access builds a new
+        /// context.
         /// </summary>
         public void EndRegistration()
         {
-            lock (DbContext)
+            lock (_sync)
             {
                 DbContext.SaveChanges();
                 DbContext.Dispose();
+                _dbContext = null;
+                _isMultipleContext = false;
             }
-            _dbContext = null;
-            _isMultipleContext = false;
         }
 
         /// <summary>
@@ -136,7 +137,7 @@ namespace Solrovan.ConfigurationManager
                 return;
             }
 
-            lock (DbContext)
+            lock (_sync)
             {
                 if ((CurrentComputer = this.DbContext.Computers.SingleOrDefault(o => o.Name.Equals(comp.Name, StringComparison.InvariantCultureIgnoreCase))) == null)
                 {
@@ -187,7 +188,7 @@ namespace Solrovan.ConfigurationManager
                 DigiException.AssertAndLog("Current Application is already registered");
                 return;
             }
-            lock (DbContext)
+            lock (_sync)
             {
                 CheckEntityStateInContext("Computers", CurrentComputer);
                 if ((CurrentAplication = DbContext.Applications.SingleOrDefault(o => o.Computer.ID == CurrentComputer.ID && o.ApplicationType == app.ApplicationType)) == null)
@@ -227,7 +228,7 @@ namespace Solrovan.ConfigurationManager
                 DigiException.AssertAndLog("Current Profile is already registered");
                 return;
             }
-            lock (DbContext)
+            lock (_sync)
             {
                 CheckEntityStateInContext("Applications", CurrentAplication);
                 if ((CurrentProfile = DbContext.Profiles.SingleOrDefault(o => o.Application.ID == CurrentAplication.ID && o.Name.Equals(profile.Name, StringComparison.InvariantCultureIgnoreCase))) == null)
@@ -250,7 +251,7 @@ namespace Solrovan.ConfigurationManager
                 DigiException.AssertAndLog("CurrentProfile not be a null, please register Profile");
                 return;
             }
-            lock (DbContext)
+            lock (_sync)
             {
                 CheckEntityStateInContext("Profiles", CurrentProfile);
                 Component tmpCom;
@@ -283,7 +284,7 @@ namespace Solrovan.ConfigurationManager
         /// </summary>
         public void UnregisterComponent(string module_name)
         {
-            lock (DbContext)
+            lock (_sync)
             {
                 ObjectStateEntry state_entry;
                 if (!DbContext.ObjectStateManager.TryGetObjectStateEntry(CurrentProfile, out state_entry))
@@ -307,7 +308,7 @@ namespace Solrovan.ConfigurationManager
         public IEnumerable<Component> QueryComponents(string component_type = null, string app_type = null, string host_name = null, string computer = null)
         {
             IEnumerable<Component> ret;
-            lock (DbContext)
+            lock (_sync)
             {
                 ret = DbContext.Components;
                 if (!String.IsNullOrEmpty(computer))
