@@ -73,6 +73,9 @@ namespace ScriptEngineCore
 
         void NeedCompileAfterCollectionChanged(object sender, NotifyCollectionChangedEventArgs e)
         {
+            // A changed Type or Name of an input changes the signature too, so each input is watched.
+            foreach (var o in (e.OldItems ?? new object[0]).OfType<ObjectInfo>()) o.PropertyChanged -= ScriptEngine_PropertyChanged;
+            foreach (var o in (e.NewItems ?? new object[0]).OfType<ObjectInfo>()) o.PropertyChanged += ScriptEngine_PropertyChanged;
             ResetCompile();
         }
 

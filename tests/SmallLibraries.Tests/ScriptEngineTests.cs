@@ -24,6 +24,23 @@ namespace SmallLibraries.Tests
         }
 
         [Fact]
+        public void ChangingTheTypeOfAnInputAfterCompilingCompilesAgainOnRun()
+        {
+            var engine = new ScriptEngine();
+            engine.AssemblyNames.Add("System.Core.dll");
+            var output = new StringBuilder();
+            engine.GlobalObjects.Add(typeof(int), "a", 7);
+            engine.GlobalObjects.Add(typeof(StringBuilder), "sb", output);
+            engine.Compile("sb.Append(a + a);");
+
+            engine.GlobalObjects["a"].Type = typeof(string);
+            engine.GlobalObjects["a"].Value = "ab";
+            engine.Run();
+
+            Assert.Equal("abab", output.ToString());
+        }
+
+        [Fact]
         public void WrongExpressionReportsItsLine()
         {
             var engine = new ScriptEngine();
