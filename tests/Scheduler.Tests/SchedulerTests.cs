@@ -207,6 +207,24 @@ namespace Scheduler.Tests
         }
 
         [Fact]
+        public void AutomatedReportValidationKeepsAReportAlreadyAtThePath()
+        {
+            var args = (AutomatedReportArgs)((IActionWithArgs)Action("AutomatedReport.Action")).CreateArgObject();
+            args.ReportSource = AutomatedReportArgs.ReportSources.Schedules;
+            args.ReportTimeLength = 1;
+            args.SourceDirectories.Add(Path.Combine(_dir, "schedules", "Main"));
+            args.ReportTemplate = "Plain";
+            args.PathMask = Path.Combine(_dir, "day_%yyyyMMdd%.txt");
+            var file = Path.Combine(_dir, "day_" + DateTime.Today.ToString("yyyyMMdd") + ".txt");
+            File.WriteAllText(file, "earlier report");
+            string message;
+
+            Assert.True(args.Validate(out message), message);
+
+            Assert.Equal("earlier report", File.ReadAllText(file));
+        }
+
+        [Fact]
         public void SqlActionWithoutConnectionStringFails()
         {
             var action = Action("SQLAction.DoSQL");

@@ -589,8 +589,11 @@ namespace Solrovan.Plugins.ScheduledTasks
 
                 // Creates the formatted file and deletes it on close, which proves the folder
                 // exists and is writable without leaving a file behind. An existing file at that
-                // path is truncated by FileMode.Create.
-                File.Create(path, 1 << 9, FileOptions.DeleteOnClose).Close();
+                // path is only opened for writing, so it keeps its content.
+                if (File.Exists(path))
+                    File.Open(path, FileMode.Open, FileAccess.Write).Close();
+                else
+                    File.Create(path, 1 << 9, FileOptions.DeleteOnClose).Close();
             }
             catch (Exception e)
             {
