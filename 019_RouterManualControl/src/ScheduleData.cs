@@ -950,6 +950,7 @@ namespace RouterManualControl
             template.StartDate = startDate;
             template.EndDate = endDate;
             template.TemplateType = templateType;
+            template.Deleted = deleted;
             template.IsActive = isActive;
             template.State = itemState;
             template.ActiveWeekDays = activeWeekDays;

@@ -356,5 +356,18 @@ namespace RouterControl.Tests
             Assert.Empty(modifier.Cast<IValueContainer>());
             Assert.Equal(modifier.GetValue("Id"), _router.Next("remove_schedule_modifier").Cast<IValueContainer>().Single().GetValue("Id"));
         }
+
+        [Fact]
+        public void CopyOfATemplateKeepsItsEndDateTypeAndDeletedFlag()
+        {
+            var end = DateTime.Today.AddDays(3);
+            var template = new ScheduleTemplate { Id = "T1", EndDate = end, TemplateType = TemplateType.Merged, Deleted = true };
+
+            var copy = (ScheduleTemplate)template.Clone();
+
+            Assert.Equal(end, copy.EndDate);
+            Assert.Equal(TemplateType.Merged, copy.TemplateType);
+            Assert.True(copy.Deleted);
+        }
     }
 }
