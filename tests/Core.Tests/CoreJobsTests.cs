@@ -1,4 +1,6 @@
 using System;
+using System.Collections.Generic;
+using System.Collections.ObjectModel;
 using System.Globalization;
 using System.IO;
 using System.Linq;
@@ -128,6 +130,29 @@ namespace Core.Tests
 
             var caller = new EvtMethodCaller("CALLER");
             Assert.Equal(5, caller.ResultMethod("CALLEE", "calc", "Add", 2, 3));
+        }
+
+        public class Playlist
+        {
+            public List<string> Items { get; } = new List<string> { "a", "b" };
+        }
+
+        [Fact]
+        public void RemovedAndReplacedItemsOfACollectionAreRemovedOnTheRemoteSide()
+        {
+            var remote = new Playlist();
+            var receiver = new EvtMethodCaller(EvtMethodCaller.NameNotify);
+            receiver.ExtEvtHandler = e => { lock (remote) receiver.ProcessEvent(e, id => id == "list" ? remote : null); return null; };
+            receiver.Subscribe(EvtMethodCaller.EvtName, EvtMethodCaller.NameNotify, null, null);
+
+            var sender = new EvtMethodCaller("SOURCE");
+            var local = new ObservableCollection<string> { "a", "b" };
+            local.CollectionChanged += (s, e) => sender.OnCollectionChanged(s, sender.TranslateToCollectionChangedExtended(e, "list", "Items"));
+            local.Remove("a");
+            local[0] = "c";
+
+            SpinWait.SpinUntil(() => { lock (remote) return remote.Items.SequenceEqual(local) || remote.Items.Count > 2; }, 5000);
+            Assert.Equal(new[] { "c" }, remote.Items);
         }
 
         [TestClass]

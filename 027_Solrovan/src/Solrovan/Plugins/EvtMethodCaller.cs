@@ -209,6 +209,7 @@ namespace Solrovan.Plugins
             {
                 InstanceId = instance,
                 PropertyName = property_name,
+                Action = action
             };
             Serializer.Serialize(args_cont, root.CreateNode(NameProperty, null));
             if (new_value!=null && new_value.Length > 0)
@@ -313,7 +314,7 @@ namespace Solrovan.Plugins
                );
                     object[] args = ((MethodArgsProtocol)Serializer.Deserialize(args_cont, typeof(MethodArgsProtocol))).Args.ToArray();
                     object prop = prop_info.GetValue(target);
-                    var met = prop.GetType().GetMethod("Add");
+                    var met = prop.GetType().GetMethod(prop_idenity.Action == System.Collections.Specialized.NotifyCollectionChangedAction.Remove ? "Remove" : "Add");
                     foreach(object arg in args)
                         met.Invoke(prop, new object[] { arg });
                 }
@@ -366,9 +367,17 @@ namespace Solrovan.Plugins
                 return;
             Solrovan.Events.IEvent evt = createEvent(eventReceiver.EventEndPointName, NameNotify);
             if (e.NewItems != null)
-                CreateChangeCollection(evt, extargs.InstanceID, extargs.PropertyName, extargs.Action, e.NewItems);
+                CreateChangeCollection(evt, extargs.InstanceID, extargs.PropertyName, System.Collections.Specialized.NotifyCollectionChangedAction.Add, e.NewItems);
             if (e.OldItems != null)
-                CreateChangeCollection(evt, extargs.InstanceID, extargs.PropertyName, extargs.Action, e.OldItems);
+            {
+                // The receiver applies one change an event, so removed items go in an event of their own.
+                if (e.NewItems != null)
+                {
+                    D23Environment.EventManagerImpl.FireEvent(evt);
+                    evt = createEvent(eventReceiver.EventEndPointName, NameNotify);
+                }
+                CreateChangeCollection(evt, extargs.InstanceID, extargs.PropertyName, System.Collections.Specialized.NotifyCollectionChangedAction.Remove, e.OldItems);
+            }
             D23Environment.EventManagerImpl.FireEvent(evt);
         }
 

@@ -34,6 +34,8 @@ namespace Solrovan.Plugins
         public string PropertyName { get; set; }
         [DataMember]
         public object NewValue  { get; set; }
+        [DataMember]
+        public System.Collections.Specialized.NotifyCollectionChangedAction Action { get; set; }
 
     }
     [DataContract(Namespace = "solrovan.ru/factorylib")]

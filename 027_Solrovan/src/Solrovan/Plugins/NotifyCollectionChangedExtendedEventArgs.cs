@@ -27,7 +27,7 @@ public class NotifyCollectionChangedExtendedEventArgs : System.Collections.Speci
         }
         public NotifyCollectionChangedExtendedEventArgs(System.Collections.Specialized.NotifyCollectionChangedAction action,
              System.Collections.IList oldItem, System.Collections.IList newItem, int index, string instance_id, string property_name)
-                :base(action,oldItem,newItem,index)
+                :base(action,newItem,oldItem,index)
         {
             InstanceID = instance_id;
             PropertyName = property_name;
