@@ -189,20 +189,20 @@ namespace Solrovan.VisualDesign.ControlModel
 		}
 
 		/// <summary>
-		/// Moves the object to the end of the list, which is painted first. Selection state is
+		/// Moves the object to the front of the list, which is painted last. Selection state is
 		/// kept.
 		/// </summary>
 		public void BringToFront(AVDesignObject VDObject)
 		{
 			RemoveObject(VDObject);
-			AddObjectLast(VDObject);
+			AddObjectFirst(VDObject);
 			Repaint();
 		}
 
 		public void SendToBack(AVDesignObject VDObject)
 		{
 			RemoveObject(VDObject);
-			AddObjectFirst(VDObject);
+			AddObjectLast(VDObject);
 			Repaint();
 		}
 
