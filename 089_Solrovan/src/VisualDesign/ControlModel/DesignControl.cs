@@ -46,10 +46,17 @@ namespace Solrovan.VisualDesign.ControlModel
 				if (_DesignDraw.RealWidth < Width)
 					_DesignDraw.RealWidth = Width;
 
+				Image oldImage = Image;
+				Graphics oldGraph = _DesignDraw.GraphicEd;
 				Image = oImage;
 				Graphics lGraph = Graphics.FromImage(Image);
 				_DesignDraw.Image = Image;
 				_DesignDraw.GraphicEd = lGraph;
+				// The image and Graphics of the previous Redraw are replaced now, so they are released.
+				if (oldGraph != null)
+					oldGraph.Dispose();
+				if (oldImage != null)
+					oldImage.Dispose();
 				Repaint();
 
 				Parent.OnRedrawed(new EventArgs());
