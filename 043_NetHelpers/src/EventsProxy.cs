@@ -110,10 +110,18 @@ namespace NetHelpers
                 while (_queue.TryDequeue(out var container))
                 {
                     // Each subscriber queue drains all of its own pending events, so a container
-                    // may find a queue already emptied by an earlier container.
+                    // may find a queue already emptied by an earlier container. A handler that
+                    // throws keeps its later events queued for their own containers, and the
+                    // worker goes on.
                     foreach (var eventsQueue in container.HandlersList)
                     {
-                        eventsQueue.CallHandlers();
+                        try
+                        {
+                            eventsQueue.CallHandlers();
+                        }
+                        catch (Exception)
+                        {
+                        }
                     }
                 }
             }

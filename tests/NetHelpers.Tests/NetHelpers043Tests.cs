@@ -126,5 +126,21 @@ namespace NetHelpers.Tests
             EventsProxy.ReleaseInstance();
             Assert.Equal(new[] { 1, 2, 3 }, got);
         }
+
+        [Fact]
+        public void EventsProxyGoesOnAfterAHandlerThrows()
+        {
+            var proxy = EventsProxy.GetInstance();
+            var got = new List<int>();
+            var done = new ManualResetEventSlim();
+            List<IEventsQueue> handlers = null;
+            proxy.AddReferenceHandler<int>(ref handlers, (s, e) => throw new InvalidOperationException());
+            proxy.AddReferenceHandler<int>(ref handlers, (s, e) => { got.Add(e); if (e == 2) done.Set(); });
+            proxy.CallReferenceHandlers(handlers, this, 1);
+            proxy.CallReferenceHandlers(handlers, this, 2);
+            Assert.True(done.Wait(5000));
+            EventsProxy.ReleaseInstance();
+            Assert.Equal(new[] { 1, 2 }, got);
+        }
     }
 }
