@@ -33,6 +33,18 @@ namespace NetHelpers.Tests
         }
 
         [Fact]
+        public void QueueFunctionExecutorGoesOnAfterACallbackReportsFailure()
+        {
+            var done = new ManualResetEventSlim();
+            using (var executor = new QueueFunctionExecutor("test-false"))
+            {
+                executor.Add(() => false);
+                executor.Add(() => { done.Set(); return true; });
+                Assert.True(done.Wait(5000));
+            }
+        }
+
+        [Fact]
         public void ExecutorPoolSharesByNameAndDisposesOnLastRelease()
         {
             var pool = QueueFunctionExecutorPool.QueueFunctionExecutor;

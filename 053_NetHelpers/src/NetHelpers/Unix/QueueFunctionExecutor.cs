@@ -35,7 +35,7 @@ namespace NetHelpers.Unix
 
         public bool DoNotify()
         {
-            // A null delegate counts as failure, which stops the dispatcher.
+            // A null delegate counts as failure.
             return _callbackDelegate != null && _callbackDelegate();
         }
     }
@@ -73,7 +73,7 @@ namespace NetHelpers.Unix
 
         public bool DoNotify()
         {
-            // Returning false for a missing callback makes the dispatcher throw.
+            // A missing callback reports failure.
             if (_callback == null) return false;
             _callback(_senderArgs, EvtArgs);
             return true;
@@ -141,10 +141,9 @@ namespace NetHelpers.Unix
                     // Empty queues are skipped; once one item is processed the scan restarts from
                     // the highest priority.
                     if (!_notificationQueues[i].TryDequeue(out callback)) continue;
-                    // A callback that reports failure throws on the dispatcher thread, which ends
-                    // the thread.
-                    if(!callback.DoNotify())
-                        throw new InvalidOperationException();
+                    // A callback that reports failure is passed over; the dispatcher goes on with
+                    // the rest.
+                    callback.DoNotify();
 
                     // -1 becomes 0 after the loop increment, restarting at Highest.
                     i = -1;
