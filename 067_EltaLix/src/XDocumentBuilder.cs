@@ -421,10 +421,10 @@ namespace EltaLix
                     sheetItem?.Shapes.AddPicture(Path.Combine(settings.TemplateFolder, "logo.bmp"), Microsoft.Office.Core.MsoTriState.msoFalse, Microsoft.Office.Core.MsoTriState.msoCTrue, 20, 0, 380, 100);
                 }
 
-                // Saved as an Open XML workbook under the requested path.
-                openedDocument.SaveAs(settings.ReportSavePath, XlFileFormat.xlOpenXMLWorkbook);
-
+                // Saved as an Open XML workbook under the requested path, replacing an earlier
+                // report there without a prompt.
                 excelApp.DisplayAlerts = false;
+                openedDocument.SaveAs(settings.ReportSavePath, XlFileFormat.xlOpenXMLWorkbook);
 
                 // The temporary XML file is no longer needed once the converted copy is saved.
                 File.Delete(tempPath);
