@@ -454,11 +454,12 @@ namespace EltaLix
 					}
 				}
 
-				// The workbook is saved as .xlsx under the requested path. The temporary XML file
-				// is removed only after this save succeeds.
+				// The workbook is saved as .xlsx under the requested path, replacing an earlier
+				// report there without a prompt. The temporary XML file is removed only after this
+				// save succeeds.
+				excel.DisplayAlerts = false;
 				wb.SaveAs(reportSavePath, XlFileFormat.xlOpenXMLWorkbook, Type.Missing, Type.Missing, false, false,
 					XlSaveAsAccessMode.xlNoChange, XlSaveConflictResolution.xlUserResolution, true);
-				excel.DisplayAlerts = false;
 				File.Delete(tmpPath);
 				// Excel is left running and visible so the user can view the saved workbook. Only
 				// the COM reference is released below.
