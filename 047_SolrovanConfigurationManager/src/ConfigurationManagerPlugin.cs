@@ -139,7 +139,7 @@ namespace Solrovan.ConfigurationManager
 
             lock (_sync)
             {
-                if ((CurrentComputer = this.DbContext.Computers.SingleOrDefault(o => o.Name.Equals(comp.Name, StringComparison.InvariantCultureIgnoreCase))) == null)
+                if ((CurrentComputer = this.DbContext.Computers.SingleOrDefault(o => o.Name.ToUpper() == comp.Name.ToUpper())) == null)
                 {
                     CurrentComputer = comp;
                     DbContext.Computers.AddObject(comp);
@@ -231,7 +231,7 @@ namespace Solrovan.ConfigurationManager
             lock (_sync)
             {
                 CheckEntityStateInContext("Applications", CurrentAplication);
-                if ((CurrentProfile = DbContext.Profiles.SingleOrDefault(o => o.Application.ID == CurrentAplication.ID && o.Name.Equals(profile.Name, StringComparison.InvariantCultureIgnoreCase))) == null)
+                if ((CurrentProfile = DbContext.Profiles.SingleOrDefault(o => o.Application.ID == CurrentAplication.ID && o.Name.ToUpper() == profile.Name.ToUpper())) == null)
                 {
                     CurrentProfile = profile;
                     CurrentAplication.ProfilesCollection.Add(profile);
