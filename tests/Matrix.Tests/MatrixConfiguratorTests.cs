@@ -98,6 +98,21 @@ namespace Matrix.Tests
         }
 
         [Fact]
+        public void SynapseNodeStoredWithoutPortsHasThePortsOfANewOne()
+        {
+            var input = new ValueNode("input");
+            var unit = input.CreateNode(@"MatrixConfig\Devices\MatrixUnit", "");
+            unit.SetValue("DeviceTypeTag", "Synapse");
+            unit.CreateNode(@"DeviceConfig\Node", "").SetValue("Id", "syn");
+            var loaded = new MatrixConfigViewModel(new FakeView(), input, new ValueNode("output"), new ValueNode("conf"), MatrixTypes.MatrixTypes.Synapse).SynapseNode;
+            var created = new MatrixConfigViewModel(new FakeView(), new ValueNode("input"), new ValueNode("output"), new ValueNode("conf"), MatrixTypes.MatrixTypes.Synapse).SynapseNode;
+
+            Assert.Equal("syn", loaded.Id);
+            Assert.Equal(new[] { created.JsonTcpPortA, created.JsonTcpPortB, created.RestPortA, created.RestPortB },
+                new[] { loaded.JsonTcpPortA, loaded.JsonTcpPortB, loaded.RestPortA, loaded.RestPortB });
+        }
+
+        [Fact]
         public void NodeDialogRefusesAnIpAnotherNodeHas()
         {
             var nodes = new[] { new AxiaNode { Id = "node1", Ip = "127.0.0.1" } };

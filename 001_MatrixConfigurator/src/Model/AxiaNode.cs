@@ -78,12 +78,11 @@ namespace MatrixConfigurator.Model
             ServerIpAddrB1 = VCLoader.Load(cont, ConstantLibrary.ServerIpAddrB1Property, "127.0.0.2").Trim();
             ServerIpAddrB2 = VCLoader.Load(cont, ConstantLibrary.ServerIpAddrB2Property, string.Empty).Trim();
 
-            // Loading defaults differ from the field initializers: JSON ports fall back to 9999
-            // and REST ports to 15352 here, the reverse of the fields.
-            JsonTcpPortA = VCLoader.Load(cont, ConstantLibrary.JsonTcpPortAProperty, 9999);
-            JsonTcpPortB = VCLoader.Load(cont, ConstantLibrary.JsonTcpPortBProperty, 9999);
-            RestPortA = VCLoader.Load(cont, ConstantLibrary.RestPortAProperty, 15352);
-            RestPortB = VCLoader.Load(cont, ConstantLibrary.RestPortBProperty, 15352);
+            // Missing ports take the field initializers' defaults: 15352 for JSON, 9999 for REST.
+            JsonTcpPortA = VCLoader.Load(cont, ConstantLibrary.JsonTcpPortAProperty, 15352);
+            JsonTcpPortB = VCLoader.Load(cont, ConstantLibrary.JsonTcpPortBProperty, 15352);
+            RestPortA = VCLoader.Load(cont, ConstantLibrary.RestPortAProperty, 9999);
+            RestPortB = VCLoader.Load(cont, ConstantLibrary.RestPortBProperty, 9999);
 
             // Only child containers named as pins become pins, and AddPin keeps outputs ahead of
             // inputs.
