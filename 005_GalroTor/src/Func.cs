@@ -230,11 +230,9 @@ namespace GalroTor
 
             if (root_elements != null)
             {
-                // Unescaping first keeps already escaped input from being escaped twice. The
-                // ELEMENTS tags are stripped because the package below adds its own ELEMENTS
-                // wrapper.
-                root_elements = GetXML(root_elements);
-
+                // The input is XML as given, its entities kept, so the receiver's one unescaping
+                // gives it back. The ELEMENTS tags are stripped because the package below adds its
+                // own ELEMENTS wrapper.
                 StringBuilder sb = new StringBuilder(root_elements);
                 sb.Replace("<ELEMENTS>", string.Empty);
                 sb.Replace("<ELEMENTS/>", string.Empty);

@@ -80,6 +80,26 @@ namespace TcpAxia.Tests
         }
 
         [Fact]
+        public void SentXmlKeepsItsEscapedAmpersandAndLessThan()
+        {
+            using (var server = Connect(null))
+            {
+                try
+                {
+                    Func.SendEvent("IDS", "<NAME>Tom &amp; Jerry &lt;3</NAME>");
+                    // The link server unescapes &lt; &gt; &quote; and then &amp; once.
+                    var sent = Read(server).Element("ARGS").Element("ELEMENTS").Value
+                        .Replace("&lt;", "<").Replace("&gt;", ">").Replace("&quote;", "\"").Replace("&amp;", "&");
+                    Assert.Equal("Tom & Jerry <3", XElement.Parse(sent).Value);
+                }
+                finally
+                {
+                    Func.Deinitialize();
+                }
+            }
+        }
+
+        [Fact]
         public void SaveInSolrovanAsksAndTakesTheReply()
         {
             using (var server = Connect(null))
