@@ -1,5 +1,7 @@
 using HtmlAgilityPack;
 using System;
+using System.Collections.Generic;
+using System.Linq;
 using System.Net;
 using System.Text;
 
@@ -28,11 +30,12 @@ namespace HtmlConvertor
                     if (node.Name.ToLower() == "table")
                     {
                         result += "<pre>";
-                        foreach (var childNode in node.ChildNodes)
+                        foreach (var childNode in GetRows(node))
                         {
-                            for (var j = 0; j < childNode.ChildNodes.Count; j++)
+                            var cells = GetElements(childNode);
+                            for (var j = 0; j < cells.Count; j++)
                             {
-                                var column = childNode.ChildNodes[j];
+                                var column = cells[j];
                                 // The width is the longest decoded cell text in column j across
                                 // every row, so cells line up in fixed-width output; e.g. "ab" and
                                 // "abcde" in one column both print as five characters plus the
@@ -56,7 +59,7 @@ namespace HtmlConvertor
                     else
                     {
                         var text = GetText(node);
-                        if (!string.IsNullOrEmpty(text))
+                        if (!string.IsNullOrWhiteSpace(text))
                         {
                             // The break goes only between pieces, so there is no leading break;
                             // text after a table gets one.
@@ -81,17 +84,33 @@ namespace HtmlConvertor
         private int GetMaxTextLength(HtmlNode node, int columnNum)
         {
             var result = 0;
-            foreach (var childNode in node.ChildNodes)
+            foreach (var childNode in GetRows(node))
             {
                 // Rows with fewer cells than columnNum + 1 are skipped, so ragged rows don't throw
                 // and only the rows that have this cell set the width.
-                if (childNode.ChildNodes.Count> columnNum)
+                var cells = GetElements(childNode);
+                if (cells.Count> columnNum)
                 {
-                    var columnNode = childNode.ChildNodes[columnNum];
+                    var columnNode = cells[columnNum];
                     result = Math.Max(result, GetText(columnNode).Length);
                 }
             }
             return result;
+        }
+
+        /// <summary>
+        /// The table's rows, also those inside thead, tbody and tfoot; the whitespace between
+        /// tags is neither a row nor a cell.
+        /// </summary>
+        private static IEnumerable<HtmlNode> GetRows(HtmlNode table)
+        {
+            return GetElements(table).SelectMany(n => n.Name.ToLower() == "thead" || n.Name.ToLower() == "tbody" || n.Name.ToLower() == "tfoot"
+                ? GetElements(n) : new List<HtmlNode> { n });
+        }
+
+        private static List<HtmlNode> GetElements(HtmlNode node)
+        {
+            return node.ChildNodes.Where(n => n.NodeType == HtmlNodeType.Element).ToList();
         }
 
         private static string GetText(HtmlNode node)

@@ -17,6 +17,17 @@ namespace SmallLibraries.Tests
         }
 
         [Fact]
+        public void IndentedTableWithTbodyHasOneLinePerRow()
+        {
+            var html = new StringBuilder("<table>\n  <tbody>\n    <tr>\n      <td>ab</td>\n      <td>x</td>\n    </tr>\n"
+                + "    <tr>\n      <td>abcde</td>\n      <td>y</td>\n    </tr>\n  </tbody>\n</table>\n");
+
+            var text = new Convertor().ConvertHtmlToTxt(html).ToString();
+
+            Assert.Equal("<pre>ab     x  \r\nabcde  y  \r\n</pre>", text);
+        }
+
+        [Fact]
         public void EscapedTagIsShownAsWritten()
         {
             var html = new StringBuilder("<p>Use &lt;b&gt; for bold</p>");
