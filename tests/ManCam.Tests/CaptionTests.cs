@@ -1,5 +1,6 @@
 using System.Linq;
 using System.Reflection;
+using System.Threading;
 using System.Windows.Forms;
 using Solrovan.ManCamSystem.CaptionManager;
 using Solrovan.ManCamSystem.Objects;
@@ -93,6 +94,24 @@ namespace ManCam.Tests
 
                 PlayerPlaysMusic();
                 Assert.True(magicSoftCommands.WaitFor("*PROJECT_PLAY*Lower\r\n"));
+            }
+        }
+
+        [Fact]
+        public void MagicSoftCaptionAfterTheCgDroppedItsConnectionGoesWhollyOverTheNewOne()
+        {
+            using (var host = new ManCamHost())
+            {
+                var magicSoftCommands = host.Peer(new TcpPeer());
+                Start(host, host.Peer(new TcpPeer()), magicSoftCommands, host.Peer(new TcpPeer()));
+                magicSoftCommands.Drop();
+                // Until the driver has read the end of its connection.
+                Thread.Sleep(500);
+
+                ManCamHost.Fire("remote_play_titration", "VisualRadioPlugin", "CaptionManagerPlugin",
+                    "cmd", "UpdateTitrationText", "action_name", "NameStrap", "text", "Anna Host");
+                Assert.True(magicSoftCommands.WaitFor("*PROJECT_PLAY*Lower\r\n"));
+                Assert.Equal("[Lower_Name]=Anna Host \r\n*PROJECT_PLAY*Lower\r\n", magicSoftCommands.Received);
             }
         }
 

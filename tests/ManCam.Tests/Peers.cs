@@ -7,6 +7,7 @@ using System.Net.Sockets;
 using System.Text;
 using System.Threading;
 using System.Threading.Tasks;
+using Xunit;
 
 namespace ManCam.Tests
 {
@@ -104,6 +105,7 @@ namespace ManCam.Tests
     {
         private readonly TcpListener _listener = new TcpListener(IPAddress.Loopback, 0);
         private readonly StringBuilder _received = new StringBuilder();
+        private readonly ConcurrentBag<TcpClient> _clients = new ConcurrentBag<TcpClient>();
         private static readonly Encoding Latin1 = Encoding.GetEncoding("ISO-8859-1");
 
         public TcpPeer(string greeting = "", Func<string, string> answer = null)
@@ -116,6 +118,7 @@ namespace ManCam.Tests
                     while (true)
                     {
                         var client = _listener.AcceptTcpClient();
+                        _clients.Add(client);
                         Task.Run(() => Serve(client, greeting, answer));
                     }
                 }
@@ -170,6 +173,20 @@ namespace ManCam.Tests
             catch (IOException)
             {
             }
+            catch (ObjectDisposedException)
+            {
+            }
+        }
+
+        /// <summary>
+        /// Waits for a connection, then closes every connection so far, as a peer that goes away.
+        /// </summary>
+        public void Drop()
+        {
+            Assert.True(ManCamHost.PumpUntil(() => !_clients.IsEmpty));
+            TcpClient client;
+            while (_clients.TryTake(out client))
+                client.Close();
         }
 
         public bool WaitFor(string part)

@@ -95,10 +95,6 @@ namespace Solrovan.ManCamSystem.Driver
             var action = TitrationAction.PopFromEvent(evt);
             foreach (var simpleAction in action.SimpleActions)
             {
-                foreach (KeyValuePair<string, string> param in simpleAction.Params)
-                {
-                    titrationDrv.ChangeVariable(simpleAction.DeviceId, param.Key, param.Value);
-                }
                 if (!titrationDrv.IsConnected())
                 {
                     titrationDrv.Disconnect();
@@ -107,6 +103,10 @@ namespace Solrovan.ManCamSystem.Driver
                         DebugLog.DoDbgLog("MagicSoftCGManager", "ApplyTextData", "Can not connected with MagicSoftCG", EVT_LOG_TYPE.DBGSTR_ERR);
                         continue;
                     }
+                }
+                foreach (KeyValuePair<string, string> param in simpleAction.Params)
+                {
+                    titrationDrv.ChangeVariable(simpleAction.DeviceId, param.Key, param.Value);
                 }
 
                 switch (simpleAction.Cmd)
