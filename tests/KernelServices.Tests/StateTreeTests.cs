@@ -36,5 +36,21 @@ namespace KernelServices.Tests
             Assert.Equal(new[] { "create studio", "create player", "create level", "value level ->5", "value level 5->7" }, recorder.Heard);
             Assert.Same(level, root.Find("studio/player/level", StateTreeNodeType.NodeValue));
         }
+
+        [Fact]
+        public void LogTakesTwoRowsFromOneDictionaryAndLeavesItAsItWas()
+        {
+            var log = new StateTreeSpace("root").CreateLog("events");
+            log.AddColumn("text", StateTreeVariableType.String);
+            var recorder = new Recorder();
+            log.Attach(recorder);
+            var values = new Dictionary<string, object> { { "text", "started" } };
+
+            Assert.True(log.SetValue("1", values));
+            Assert.True(log.SetValue("2", values));
+
+            Assert.Equal(new[] { "object events", "object events" }, recorder.Heard);
+            Assert.Equal(new[] { "text" }, values.Keys);
+        }
     }
 }

@@ -42,9 +42,8 @@ namespace StateTree.StateTreeSpace
 
         public override bool SetValue(string row, Dictionary<string, object> values)
         {
-            // This adds to the caller's dictionary, and a second call with the same dictionary
-            // throws on the duplicate key.
-            values.Add(creationTimeColumn, DateTime.Now.Ticks);
+            // The timestamp goes into a copy, so the caller's dictionary stays as it was.
+            values = new Dictionary<string, object>(values, values.Comparer) { [creationTimeColumn] = DateTime.Now.Ticks };
 
             bool result = base.SetValue(row, values);
 
