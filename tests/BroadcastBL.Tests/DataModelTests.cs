@@ -28,6 +28,20 @@ namespace BroadcastBL.Tests
         }
 
         [Fact]
+        public void ATemplatePositionReadAgainWithoutItsBroadcastKeepsTheBroadcastAndItsNetwork()
+        {
+            var cache = new UniqueModelCache();
+            var broadcast = new BROADCASTS { id = 7, network_id = 2, name = "News" };
+            var position = new BROADCAST_TEMPLATES { id = 3, broadcasts_id = 7, start_time = TimeSpan.FromHours(8), BROADCASTS = broadcast }.ToModel(cache);
+
+            var again = new BROADCAST_TEMPLATES { id = 3, broadcasts_id = 7, start_time = TimeSpan.FromHours(9) }.ToModel(cache);
+
+            Assert.Same(position, again);
+            Assert.Equal(TimeSpan.FromHours(9), position.TimeStart);
+            Assert.Equal((7, 2), (position.Broadcast.Id, position.NetworkId));
+        }
+
+        [Fact]
         public void DataChangedReachesEveryHandlerOfTheManager()
         {
             var manager = new BroadcastModelManager(() => null, new UniqueModelCache());

@@ -27,15 +27,19 @@ namespace BroadcastBL.DataModel.ModelExtensions
             }
 
             /// <summary>
-            /// Used by the cache to refresh an existing instance in place; copies Broadcast as
-            /// well.
+            /// Used by the cache to refresh an existing instance in place; copies Broadcast and
+            /// NetworkId as well, unless the other model has no broadcast and the broadcast id is
+            /// the same.
             /// </summary>
             BroadcastTemplatePosition IModelConverter<BROADCAST_TEMPLATES, BroadcastTemplatePosition>.UpdateModel(BroadcastTemplatePosition model, BroadcastTemplatePosition another_model)
             {
                 model.Id = another_model.Id;
-                model.NetworkId = another_model.NetworkId;
+                if (another_model.Broadcast != null || model.Broadcast?.Id != another_model.BroadcastId)
+                {
+                    model.NetworkId = another_model.NetworkId;
+                    model.Broadcast = another_model.Broadcast;
+                }
                 model.BroadcastId = another_model.BroadcastId;
-                model.Broadcast = another_model.Broadcast;
                 model.StartDate = another_model.StartDate;
                 model.EndDate = another_model.EndDate;
                 model.TimeStart = another_model.TimeStart;
