@@ -1,5 +1,8 @@
 using System.Collections.Generic;
 using System.IO;
+using System.Net;
+using System.Net.Sockets;
+using System.Threading.Tasks;
 using BroadcastBL.ExternalApi.FastManagers;
 using BroadcastBL.ExternalApi.FastManagers.BroadcastReleases;
 using BroadcastBL.ExternalApi.Utils;
@@ -102,6 +105,39 @@ namespace BroadcastBL.Tests
                 cache.RefreshBroadcastCacheSync();
 
                 Assert.Null(cache.GetBroadcastCached(2));
+                Assert.Equal("Morning show", cache.GetBroadcastCached(1).Name);
+            }
+        }
+
+        [Fact]
+        public void BroadcastsThatTheFirstReadCouldNotConnectForAreTakenByTheNextRefresh()
+        {
+            var table = new Broadcasts();
+            table.Rows.Add(new object[] { 1, 10, 0, "Morning show", null, null, null });
+            // The server is reached through a gate of the test's own, which shuts once the first
+            // stamp is read, so the read of all rows that follows cannot connect.
+            bool shut = false, stampRead = false;
+            var gate = new TcpListener(IPAddress.Loopback, 0);
+            using (var db = new TdsPeer(sql => { if (!stampRead && sql.Contains("MAX(stamp)")) shut = stampRead = true; return table.Answer(sql); }))
+            {
+                gate.Start();
+                Task.Run(async () =>
+                {
+                    while (true)
+                    {
+                        var client = await gate.AcceptTcpClientAsync();
+                        if (shut) { client.Close(); continue; }
+                        var server = new TcpClient("127.0.0.1", db.Port);
+                        _ = client.GetStream().CopyToAsync(server.GetStream()).ContinueWith(t => server.Close());
+                        _ = server.GetStream().CopyToAsync(client.GetStream());
+                    }
+                });
+                var cache = new BroadcastCachedDataProvider("Data Source=127.0.0.1," + ((IPEndPoint)gate.LocalEndpoint).Port + ";Initial Catalog=BROADCASTBL;User ID=t;Password=t;Pooling=false;Connect Timeout=2");
+                cache.RefreshBroadcastCacheSync();
+                shut = false;
+                cache.RefreshBroadcastCacheSync();
+                gate.Stop();
+
                 Assert.Equal("Morning show", cache.GetBroadcastCached(1).Name);
             }
         }

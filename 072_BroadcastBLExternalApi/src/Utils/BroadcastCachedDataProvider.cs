@@ -146,8 +146,7 @@ namespace BroadcastBL.ExternalApi.Utils {
         }
 
         bool TryReadDbAllActiveBroadcasts(out ICollection<Broadcast> broadcasts) {
-            // Read returns an empty list, not null, when the connection fails, so a failed read
-            // looks like "no rows"; a failed query throws.
+            // Read returns null when the connection fails; a failed query throws.
             broadcasts = _dataAccessor.Read("deleted = 0");
             return broadcasts != null;
         }

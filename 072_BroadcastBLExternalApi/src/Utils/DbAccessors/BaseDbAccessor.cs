@@ -40,15 +40,14 @@ namespace BroadcastBL.ExternalApi.Utils.DbAccessors {
 		}
 
 		/// <summary>
-		/// Returns an empty table when the connection fails, so callers cannot tell that case
-		/// from "no rows". An exception from the query itself is rethrown.
+		/// Returns null when the connection fails. An exception from the query itself is rethrown.
 		/// </summary>
 		internal DataTable ExecuteSelectQuery(string select_query_text, Dictionary<string, object> parameters = null) {
 			var table = new DataTable();
 			//БД
 			using (var db_connection = CreateConnection()) {
 				if (!OpenConnection(db_connection)) {
-					return table;
+					return null;
 				}
 				try {
 					using (var data_adapter = new SqlDataAdapter(select_query_text, db_connection)) {
@@ -222,6 +221,8 @@ namespace BroadcastBL.ExternalApi.Utils.DbAccessors {
 		#endregion
 
 		static List<T> ConvertRows<T>(DataTable table, Func<DataRow, T> from_row) {
+			if (table == null)
+				return null;
 			var items = new List<T>();
 			foreach (DataRow row in table.Rows) {
 				items.Add(from_row(row));

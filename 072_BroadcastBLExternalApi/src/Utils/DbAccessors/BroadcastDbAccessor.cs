@@ -82,7 +82,7 @@ namespace BroadcastBL.ExternalApi.Utils.DbAccessors {
         public byte[] GetMaxTimestamp() {
             const string query_text = @"SELECT MAX(stamp) as stamp FROM BROADCASTS ";
             var max_stamp_row = ExecuteSelectQuery(query_text);
-            if (max_stamp_row.Rows.Count == 0 || max_stamp_row.Rows[0].IsNull(TIMESTAMP_COLUMN_NAME))
+            if (max_stamp_row == null || max_stamp_row.Rows.Count == 0 || max_stamp_row.Rows[0].IsNull(TIMESTAMP_COLUMN_NAME))
                 return null;
             return max_stamp_row.Rows[0][TIMESTAMP_COLUMN_NAME] as byte[];
         }
