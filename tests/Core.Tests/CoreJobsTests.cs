@@ -107,6 +107,24 @@ namespace Core.Tests
             again.RemoveFromSaver();
         }
 
+        [Fact]
+        public void ChangesAreSavedOnceTheirFileCanBeWritten()
+        {
+            var folder = Path.Combine(Path.GetTempPath(), Path.GetRandomFileName());
+            var file = Path.Combine(folder, "late-folder.state");
+            var safe = new SafeValueContainerRoot(file);
+            safe.SetValue("A", "kept");
+            Assert.ThrowsAny<IOException>(() => safe.Save());
+            Directory.CreateDirectory(folder);
+            for (int i = 0; i < 100 && safe.Dirty; i++)
+                Thread.Sleep(100);
+            safe.RemoveFromSaver();
+
+            var again = new SafeValueContainerRoot(file);
+            Assert.Equal("kept", again.GetValue("A"));
+            again.RemoveFromSaver();
+        }
+
         [ServiceContract]
         public interface IEcho
         {

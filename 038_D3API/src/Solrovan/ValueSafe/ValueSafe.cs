@@ -327,15 +327,23 @@ namespace Solrovan.ValueSafe
             PlainCont Dump = _Save();
             XmlSerializer XmlStream = new XmlSerializer(typeof(PlainCont));
             // The file is rewritten in place; if an exception occurs, the writer is still closed and
-            // the dirty flag is already cleared.
-            TextWriter Writer = new StreamWriter(GetFileName());
+            // the tree is marked dirty again, so the next pass saves it.
             try
             {
-                XmlStream.Serialize(Writer, Dump);
+                TextWriter Writer = new StreamWriter(GetFileName());
+                try
+                {
+                    XmlStream.Serialize(Writer, Dump);
+                }
+                finally
+                {
+                    Writer.Close();
+                }
             }
-            finally
+            catch
             {
-                Writer.Close();
+                Changed();
+                throw;
             }
         }
 
