@@ -75,6 +75,30 @@ namespace Core.Tests
             Assert.False(VCLoader.Load(node, "Missing", ref port));
         }
 
+        [Serializable]
+        public class NameList
+        {
+            public List<string> Names { get; set; }
+        }
+
+        private class ItemList : ValueNode, IValueContainer2
+        {
+            public readonly List<object> Items = new List<object>();
+            public ItemList() : base("list") { }
+            IValueContainer IValueContainer.CreateNode(string path, string name_for_user) { return this; }
+            public void AddValue(string name, object value) { Items.Add(value); }
+            public IValueContainer2 AddNode(string name) { return new ItemList(); }
+        }
+
+        [Fact]
+        public void ListWithAnEmptyEntryIsSavedWithItsOtherEntries()
+        {
+            var list = new ItemList();
+            var serialize = typeof(VCSerializer).Assembly.GetType("Solrovan.Serialization.VCSerializer2").GetMethod("Serialize");
+            serialize.Invoke(null, new object[] { new NameList { Names = new List<string> { "a", null, "b" } }, list });
+            Assert.Equal(new object[] { "a", "b" }, list.Items);
+        }
+
         [Fact]
         public void SafeValueContainerKeepsItsTreeInAFile()
         {

@@ -66,8 +66,11 @@ namespace Solrovan.Serialization
                                         }
                                         foreach (object item in propValue as IEnumerable)
                                         {
+                                            // Null elements are skipped like null property values.
+                                            if (item == null)
+                                                continue;
                                             Type itemType = item.GetType();
-                                            // An "item" node is added for every element, even
+                                            // An "item" node is added for every other element, even
                                             // primitives, which are then also stored as a separate
                                             // "item" value.
                                             IValueContainer itemNode = listNode.AddNode("item");
