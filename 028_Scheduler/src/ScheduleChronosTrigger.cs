@@ -20,6 +20,9 @@ namespace Scheduler
 
 		PeriodicTimeSettings Settings = new PeriodicTimeSettings();
 
+		// Guards Settings and LastHappendEvent; Settings itself is replaced on every change.
+		readonly object SettingsLock = new object();
+
 		DateTime LastHappendEvent;
 
 		public virtual string UID
@@ -66,7 +69,8 @@ namespace Scheduler
 				var store = (PeriodicTimeSettings)((PeriodicTimeSettings)value).Clone();
 				if (!Settings.Equals(store))
 				{
-					Settings = store;
+					lock (SettingsLock)
+						Settings = store;
 					if (Enabled)
 						SolrovanEnvironment.DigiChronosImpl.RefreshScheduler(UID);
 				}
@@ -123,7 +127,7 @@ namespace Scheduler
 
 		private List<ImScheduled> _GetItems(DateTime req_from, DateTime req_to, bool prehistory)
 		{
-			lock (Settings)
+			lock (SettingsLock)
 			{
 				var result = new List<ImScheduled>();
 
@@ -231,7 +235,7 @@ namespace Scheduler
 				throw new DigiAssException("Axis should be single and named X");
 			var evt = (happend.Values.First().First());
 			var timemark = (TimeMark)evt;
-			lock (Settings)
+			lock (SettingsLock)
 			{
 				LastHappendEvent = evt.Time;
 			}
