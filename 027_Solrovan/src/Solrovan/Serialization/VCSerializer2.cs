@@ -70,7 +70,7 @@ namespace Solrovan.Serialization
                                             if (item == null)
                                                 continue;
                                             Type itemType = item.GetType();
-                                            // An "item" node is added for every other element, even
+                                            // An "item" node is added for every non-null element, even
                                             // primitives, which are then also stored as a separate
                                             // "item" value.
                                             IValueContainer itemNode = listNode.AddNode("item");
