@@ -598,7 +598,8 @@ namespace StateTree.WMISpace
         }
 
         /// <summary>
-        /// Removes every row, then every property, then the class itself.
+        /// Removes every row, then every property; the class is deleted and put back empty, so
+        /// the columns that later CreateColumn events add find it.
         /// </summary>
         public bool ClearAllVariables( string scope, string className )
         {
