@@ -149,15 +149,16 @@ namespace Solrovan.ConfigurationManager
         }
 
         /// <summary>
-        /// Puts an entity held over from a disposed context into the current one. In batch mode it
-        /// is added, outside it is attached as unchanged, so existing rows are not inserted twice.
+        /// Puts an entity held over from a disposed context into the current one. In batch mode one
+        /// never saved (key 0) is added; a saved one, or any outside a batch, is attached as
+        /// unchanged, so existing rows are not inserted twice.
         /// </summary>
         private void CheckEntityStateInContext(string entitySetName, object entity)
         {
             ObjectStateEntry state_entry;
             if (!DbContext.ObjectStateManager.TryGetObjectStateEntry(entity, out state_entry))
             {
-                if (_isMultipleContext)
+                if (_isMultipleContext && DbContext.CreateEntityKey(entitySetName, entity).EntityKeyValues[0].Value.Equals(0))
                 {
                     DbContext.AddObject(entitySetName, entity);
                 }
