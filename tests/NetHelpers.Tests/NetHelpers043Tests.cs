@@ -1,6 +1,7 @@
 using System;
 using System.Collections.Generic;
 using System.IO;
+using System.Linq;
 using System.Runtime.InteropServices;
 using System.Runtime.Serialization;
 using System.Threading;
@@ -78,6 +79,53 @@ namespace NetHelpers.Tests
             // A snippet that only draws warnings compiles.
             calc = new InlineCompiler().CreateImplementation<ICalc>("int unused = 0; return a + b;");
             Assert.Equal(6, calc.Add(4, 2));
+        }
+
+        /// <summary>
+        /// Two threads compile different snippets on one compiler: the second starts while the
+        /// first compiles and ends after it. Each snippet's type is cached under its own code.
+        /// </summary>
+        [Fact]
+        public void InlineCompilerUsedByTwoThreadsCachesEachSnippetUnderItsOwnCode()
+        {
+            var compiler = new InlineCompiler();
+            var first_compiled = new ManualResetEventSlim();
+            var second_compiled = new ManualResetEventSlim();
+            Thread first = new Thread(() => compiler.CreateImplementation<ICalc>("return a - b;"));
+            Thread second = new Thread(() => compiler.CreateImplementation<ICalc>("return a * b;"));
+            // Runs as each compiled snippet's assembly loads, before the compiler caches its type.
+            AssemblyLoadEventHandler hold = (s, e) =>
+            {
+                if (e.LoadedAssembly.IsDynamic || !e.LoadedAssembly.GetExportedTypes().Any(t => t.Namespace == "InlineCompiler"))
+                {
+                    return;
+                }
+                if (Thread.CurrentThread == first)
+                {
+                    first_compiled.Set();
+                    second_compiled.Wait();
+                }
+                else if (Thread.CurrentThread == second)
+                {
+                    second_compiled.Set();
+                    first.Join();
+                }
+            };
+            AppDomain.CurrentDomain.AssemblyLoad += hold;
+            try
+            {
+                first.Start();
+                first_compiled.Wait();
+                second.Start();
+                second.Join();
+            }
+            finally
+            {
+                AppDomain.CurrentDomain.AssemblyLoad -= hold;
+            }
+
+            Assert.Equal(2, new InlineCompiler().CreateImplementation<ICalc>("return a - b;").Add(4, 2));
+            Assert.Equal(8, new InlineCompiler().CreateImplementation<ICalc>("return a * b;").Add(4, 2));
         }
 
         [Fact]

@@ -42,19 +42,19 @@ namespace NetHelpers.Compile
         public Type CompileImplementation( string user_source_code, Type class_type )
         {
             // строим уникальный хэш в бинарном формате
-            _hash = ByteConverter.ToCompactHexString(Md5Helper.ComputeHashOfStrings( class_type.FullName, user_source_code ));
+            string hash = _hash = ByteConverter.ToCompactHexString(Md5Helper.ComputeHashOfStrings( class_type.FullName, user_source_code ));
 
             Type tp = null;
 
             // Two threads can both miss and compile; TryAdd keeps the first type and the later one
             // is still returned to its caller.
-            if( !Compiled.TryGetValue( _hash, out tp ) )
+            if( !Compiled.TryGetValue( hash, out tp ) )
             {
                 var str = CombineString(user_source_code, class_type );
 
                 tp = CompileType(str);
 
-                Compiled.TryAdd(_hash, tp );
+                Compiled.TryAdd(hash, tp );
             }
 
             return tp;
