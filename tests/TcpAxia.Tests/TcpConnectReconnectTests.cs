@@ -1,6 +1,8 @@
 using System.Text;
+using System.Threading;
 using Host;
 using Solrovan.Events;
+using Solrovan.Sys;
 using Xunit;
 
 namespace TcpAxia.Tests
@@ -36,13 +38,15 @@ namespace TcpAxia.Tests
 
         /// <summary>
         /// SEND_DATA after the device has gone: the send fails and the sender is answered ERROR
-        /// with the reason.
+        /// with the reason; the link's loop is stopped before a new one starts.
         /// </summary>
         [Fact]
         public void SendDataToADeviceThatHasGoneIsAnsweredError()
         {
             using (var host = new PluginHost())
             {
+                var loops = new LoopLog(DebugLog.Implementation, "tcp3");
+                DebugLog.Implementation = loops;
                 var tester = new Catcher("tester3");
                 tester.Connection.Subscribe("CONNECTION_STATE", null, "tcp3");
                 using (var device = new Peer())
@@ -61,8 +65,39 @@ namespace TcpAxia.Tests
                 evt.SetValue("Data", Encoding.ASCII.GetBytes("PING"));
                 Assert.True(EventManager.FireEvent(evt));
                 Assert.Contains("Socket is not connected", (string)tester.Next("ERROR").GetValue("description"));
+                Assert.True(SpinWait.SpinUntil(() => loops.Started == 2, 5000));
+                Assert.Equal(1, loops.Stopped);
                 tester.Connection.Disconnect();
             }
+        }
+
+        /// <summary>
+        /// Counts one link's "Start/Stop DoConnection loop." lines and passes every line on.
+        /// </summary>
+        private sealed class LoopLog : IDebugLog
+        {
+            private readonly IDebugLog _inner;
+            private readonly string _link;
+            public volatile int Started, Stopped;
+
+            public LoopLog(IDebugLog inner, string link)
+            {
+                _inner = inner;
+                _link = link;
+            }
+
+            public void DoDbgLog(string id, string sub_id, string data, EVT_LOG_TYPE event_log_type)
+            {
+                if (sub_id == _link && data == "Start DoConnection loop.")
+                    Started++;
+                if (sub_id == _link && data == "Stop DoConnection loop.")
+                    Stopped++;
+                _inner.DoDbgLog(id, sub_id, data, event_log_type);
+            }
+
+            public void Assert(bool condition, string message1, string message2) => _inner.Assert(condition, message1, message2);
+            public void EnableReleaseAssertion(bool enable) => _inner.EnableReleaseAssertion(enable);
+            public void Register(string id, string user_name, bool enabled = false) => _inner.Register(id, user_name, enabled);
         }
     }
 }

@@ -171,7 +171,7 @@ namespace GalroTor.Connection.Plugins
                     var error_text = $"Error: {ex.Message} SEND_DATA: to {Host}:{Port} {(WriteLogBinary ? "BIN" : "ASCII")}={log}";
                     // Any send failure restarts the connection loop, so the next send waits until
                     // the loop reconnects.
-                    this.Reconnect();
+                    this.Start();
                     return ErrorMessage(error_text, incoming.Sender);
                 }
 
