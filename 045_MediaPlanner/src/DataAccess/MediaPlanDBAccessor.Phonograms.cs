@@ -432,8 +432,8 @@ namespace MediaPlanner.DataAccess
 
 		/// <summary>
 		/// Saves the sponsoring header as an item at position 0 that carries the spot's text. An
-		/// insert returning 0 leaves the id and plan number unchanged. On success PlanNumber
-		/// becomes 0 in memory.
+		/// insert returning 0 leaves the id unchanged. The plan number stays as it is, so the inner
+		/// rows saved after it carry the same number.
 		/// </summary>
 		private void UpdateSponsoring(ObjectModel.Phonogram phonogram)
 		{
@@ -453,7 +453,6 @@ namespace MediaPlanner.DataAccess
 			{
 				ExecuteUpdateQuery(PhonogramsTable, "id = " + phonogram.Id.ToString(), GetPhonogramItemParams(phonogram, refItem));
 			}
-			phonogram.PlanNumber = 0;
 		}
 
 		/// <summary>

@@ -155,12 +155,11 @@ namespace MediaPlanner.Forms
 
                     foreach (Phonogram phonogram in ph.Value.ReferenceSet.Items)
                     {
-                        // UpdatePhonogram may overwrite PlanNumber, so the in-memory plan number
-                        // is kept and restored after the update.
+                        // The in-memory plan number is kept and restored after the update.
                         var planNumber = phonogram.PlanNumber;
                         CurrentComponent.DataAccessor.UpdatePhonogram(phonogram);
                         // Restoring the number keeps the order shown in the media plan, including
-                        // numbers shifted after a removal, even if the stored value differs.
+                        // numbers shifted after a removal.
                         phonogram.PlanNumber = planNumber;
                         phonogram.MediaPlan.ReloadPhonograms();
                     }

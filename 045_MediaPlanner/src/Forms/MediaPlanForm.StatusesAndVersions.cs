@@ -764,8 +764,7 @@ namespace MediaPlanner.Forms
 			// Update phonograms with preserving the plan number.
 			foreach (Phonogram p in phonograms.ReferenceSet.Items)
 			{
-				// UpdatePhonogram may change PlanNumber, so the value is saved first and put back
-				// afterwards.
+				// The plan number is saved first and put back afterwards.
 				var savedPlanNumber = p.PlanNumber;
 
 				component.DataAccessor.UpdatePhonogram(p);
