@@ -1164,7 +1164,7 @@ namespace MediaPlanner
 					}
 				}
 			}
-			block.AcceptChanges();
+			block.AcceptChanges(mediaplanId);
 		}
 
         private Dictionary<string, object> GetPositionAttribute(PositionAttribute attr)
@@ -1461,10 +1461,11 @@ namespace MediaPlanner
                 }
             }
             // Runs only after both batches have been sent, so RemovedItems and other pending
-            // changes stay available for the whole save.
+            // changes stay available for the whole save. Removed spots of other plans stay
+            // pending for their own save.
             foreach (var block in blocks)
             {
-                block.AcceptChanges();
+                block.AcceptChanges(mediaplanId);
             }
         }
 

@@ -205,11 +205,16 @@ namespace MediaPlanner.ObjectModel
         #region ObservableObject Members
 
         /// <summary>
-        /// Snapshots the current references so that RejectChanges can restore them.
+        /// Snapshots the current references so that RejectChanges can restore them. Given a media
+        /// plan id, only that plan's removed spots are dropped; those of other plans stay pending
+        /// until their own plan is saved.
         /// </summary>
-        public void AcceptChanges()
+        public void AcceptChanges(int? mediaplanId = null)
         {
-            Phonograms.ClearRemovedItems();
+            if (mediaplanId.HasValue)
+                Phonograms.ClearRemovedItems(x => x.Value.MediaPlan.Id == mediaplanId.Value);
+            else
+                Phonograms.ClearRemovedItems();
             phonogramsCopy = new List<ReferenceSet<Phonogram>.ReferenceItem>(Phonograms);
         }
 

@@ -57,6 +57,11 @@ namespace MediaPlanner.ObjectModel
             removedItems.Clear();
         }
 
+        public void ClearRemovedItems(Predicate<ReferenceItem> match)
+        {
+            removedItems.RemoveAll(match);
+        }
+
         public void AddParameter(int schedule)
         {
             parameters.Add(schedule);
