@@ -552,6 +552,10 @@ namespace MediaPlanner.Reports
 
                         translationDuration += blockInfo.iDuration;
                         translationCount += blockInfo.TranslationCount;
+                        // The row's per-second cost is taken from the last block whose spots have
+                        // a base cost, as the block's comes from its last such spot.
+                        if (blockInfo.OneSecondCost != decimal.Zero)
+                            oneSecCost = blockInfo.OneSecondCost;
 						
                         XmlNode cellDoc = CreateAttributedElement(doc, "day", "duration", blockInfo.sDuration);
                         if (block != null)
@@ -603,8 +607,7 @@ namespace MediaPlanner.Reports
 
                     rowDoc.AppendChild(ReportHelper.CreateColumn(doc, "one-sec-cost", String.Format("{0:0.000}", oneSecCost)));
                     // r is a percent sum from GetDiscount, so with oneSecCost 2.000 and r 10 the
-                    // discounted value is 2 - 0.2 = 1.800; oneSecCost stays zero here, so both
-                    // columns print 0.000.
+                    // discounted value is 2 - 0.2 = 1.800.
                     rowDoc.AppendChild(ReportHelper.CreateColumn(doc, "discount-one-sec-cost", String.Format("{0:0.000}", oneSecCost - (oneSecCost * r) / 100)));
                     // Same percent applied to the row: rowSumm 1000 with r 15 gives 1000 - 150 =
                     // 850.
