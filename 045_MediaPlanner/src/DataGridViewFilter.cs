@@ -2,6 +2,8 @@ using System;
 using System.ComponentModel;
 using System.Data;
 using System.Data.Common;
+using System.Globalization;
+using System.Linq;
 using System.Text;
 using System.Windows.Forms;
 using System.Collections.Generic;
@@ -38,6 +40,7 @@ namespace MediaPlanner
 		private IBindingListView dataSource;
 		private DataView newDS;
 		private bool inProgress;
+		private List<SortedDictionary<string, List<object>>> gridData;
 
 		public DataGridViewFilter()
 		{
@@ -157,7 +160,7 @@ namespace MediaPlanner
 			originalSelectionMode = grid.SelectionMode;
 			// Distinct values are read before the data source is replaced, while the grid still
 			// shows the real rows.
-			List<SortedDictionary<string, bool>> gridData = FormGridData();
+			gridData = FormGridData();
 			((ISupportInitialize)grid).BeginInit();
 			grid.SuspendLayout();
 			SetupFilterTable();
@@ -226,23 +229,28 @@ namespace MediaPlanner
 		}
 
 		/// <summary>
-		///     Reads data from uinserted grid and form collection of distinct formatted items for each column
+		///     Reads data from uinserted grid and form collection of distinct formatted items for each column,
+		///     each with the values shown as it
 		/// </summary>
-		private List<SortedDictionary<string, bool>> FormGridData()
+		private List<SortedDictionary<string, List<object>>> FormGridData()
 		{
-			List<SortedDictionary<string, bool>> cache = new List<SortedDictionary<string, bool>>();
+			List<SortedDictionary<string, List<object>>> cache = new List<SortedDictionary<string, List<object>>>();
 			foreach (DataGridViewColumn column in originalColumns)
 			{
-				SortedDictionary<string, bool> items = new SortedDictionary<string, bool>();
+				SortedDictionary<string, List<object>> items = new SortedDictionary<string, List<object>>();
 				// Hidden columns get an empty list, so their combos offer only the blank entry.
 				if (column.Visible)
 				{
 					foreach (DataGridViewRow row in grid.Rows)
 					{
 						string text = Convert.ToString(row.Cells[column.Name].FormattedValue);
-						// The dictionary serves as a sorted set; each distinct formatted text is
-						// stored once.
-						items[text] = true;
+						// Each distinct formatted text is stored once, with the values shown as
+						// it, since the filter matches those values and not the text.
+						if (!items.ContainsKey(text))
+						{
+							items[text] = new List<object>();
+						}
+						items[text].Add(row.Cells[column.Name].Value);
 					}
 				}
 				cache.Add(items);
@@ -329,7 +337,8 @@ namespace MediaPlanner
 			grid.Columns.AddRange(originalColumns);
 			grid.SelectionMode = originalSelectionMode;
 			// New conditions are ANDed onto the filter already set on the source; for example, a
-			// filter "A = 'x'" plus a choice of y for B gives "A = 'x' AND B = 'y'".
+			// filter "A = 'x'" plus a choice of y for B gives "A = 'x' AND B IN ('y')". A choice
+			// stands for the values shown as it, written as literals of their own type.
 			StringBuilder sb = new StringBuilder(dataSource.Filter ?? "");
 			DataRow row = formTable.Rows[0];
 			foreach (DataColumn column in formTable.Columns)
@@ -341,12 +350,11 @@ namespace MediaPlanner
 					{
 						sb.Append(" AND ");
 					}
+					int i = Array.FindIndex(originalColumns, c => c.DataPropertyName == column.ColumnName);
 					sb.Append(column.ColumnName);
-					sb.Append(" = '");
-					// Single quotes are doubled so a value like O'Neil becomes 'O''Neil' in the
-					// filter text.
-					sb.Append(value.Replace("'", "''"));
-					sb.Append("'");
+					sb.Append(" IN (");
+					sb.Append(string.Join(", ", gridData[i][value].Distinct().Select(ToFilterLiteral)));
+					sb.Append(")");
 				}
 			}
 			newFilter = sb.ToString();
@@ -365,6 +373,26 @@ namespace MediaPlanner
 			filterTable = null;
 			grid.BindingContext[dataSource].ResumeBinding();
 			inProgress = false;
+		}
+
+		/// <summary>
+		///     Writes a value as a filter literal: a number in invariant form, a date between #,
+		///     other values as quoted invariant text
+		/// </summary>
+		private static string ToFilterLiteral(object value)
+		{
+			if (value is DateTime)
+			{
+				return ((DateTime)value).ToString("'#'MM/dd/yyyy HH:mm:ss.fffffff'#'", CultureInfo.InvariantCulture);
+			}
+			TypeCode code = Convert.GetTypeCode(value);
+			if (code >= TypeCode.SByte && code <= TypeCode.Decimal)
+			{
+				return Convert.ToString(value, CultureInfo.InvariantCulture);
+			}
+			// Single quotes are doubled so a value like O'Neil becomes 'O''Neil' in the filter
+			// text.
+			return "'" + Convert.ToString(value, CultureInfo.InvariantCulture).Replace("'", "''") + "'";
 		}
 
 		/// <summary>
