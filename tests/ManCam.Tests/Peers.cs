@@ -86,7 +86,7 @@ namespace ManCam.Tests
                     if (request.Contains(part))
                         found = request;
                 return found != null;
-            }))
+            }, 10000))
                 throw new TimeoutException("no request with " + part);
             return found;
         }
